@@ -1,0 +1,10 @@
+namespace DaltaVio.DBMaintenance
+{
+    /// <summary>
+    /// Tracks which maintenance step is running.
+    /// </summary>
+    public enum BackupProgressEnum
+    {
+        None, BackupInProgress, UploadInProgress
+    }
+}

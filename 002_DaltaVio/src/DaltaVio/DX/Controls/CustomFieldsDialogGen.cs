@@ -1,0 +1,16 @@
+using DaltaVio.Text;
+using DevExpress.Utils;
+using DevExpress.XtraLayout;
+using DevExpress.XtraLayout.Customization;
+using tornevo.Core;
+using tornevo.Core.ORM.Model;
+
+namespace DaltaVio.DX.Controls
+{
+    /// <summary>
+    /// Binds the generic user control to CustomField and adds no members of its own.
+    /// </summary>
+    public class CustomFieldsDialogGen : MyUserControl<CustomField>
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using DaltaVio.DX.Win;
+namespace DaltaVio.DX.Modules {
+    /// <summary>
+    /// Empty subclass of AttachmentsView_UI with no behaviour of its own.
+    /// </summary>
+    public class AttachmentsView_UItest : AttachmentsView_UI {
+        
+    }
+}

@@ -1,0 +1,42 @@
+namespace DaltaVio.DX.Modules.Reports
+{
+    using DevExpress.XtraGrid;
+    using DevExpress.XtraPivotGrid;
+    using tornevo.Core.ORM.ListViews;
+    using System;
+
+    /// <summary>
+    /// Report list view for invoice VAT that plugs into the grid host through IListView_UI and adds
+    /// no grid or pivot behaviour of its own.
+    /// </summary>
+    public class InvoiceVATReport_UI : InvoiceVATView, IListView_UI
+    {
+        public InvoiceVATReport_UI() { }
+
+        public event Action OnReload;
+
+        /// <summary>
+        /// Hides the base Init with an empty body, so the grid and pivot controls passed in are not
+        /// kept here.
+        /// </summary>
+        public new void Init(MetaData metadata, GridControl gc, PivotGridControl pc)
+        {
+        }
+
+        public void InvokeOnReload()
+        {
+            // Raising with no subscribers throws a NullReferenceException, so a reload handler
+            // must be attached first.
+            this.OnReload();
+        }
+
+        public void LoadCustomEvents(GridControl gc, PivotGridControl pc)
+        {
+        }
+
+        /// <summary>
+        /// Every event type is allowed for this view.
+        /// </summary>
+        bool IListView_UI.AllowEvent<T>() => true;
+    }
+}

@@ -1,0 +1,6 @@
+namespace DaltaVio
+{
+    public partial class InvoiceForm
+    {
+    }
+}

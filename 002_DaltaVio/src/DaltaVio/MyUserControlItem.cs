@@ -1,0 +1,42 @@
+using DaltaVio.DX.Controls.DXLayout;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraLayout;
+using DevExpress.XtraLayout.Utils;
+using tornevo.Core.API;
+using tornevo.Core.Configuration;
+using tornevo.Core.Context;
+using tornevo.Core.DESIGN.MasterData;
+using tornevo.Core.DX.Controls;
+using tornevo.Core.Funcs;
+using tornevo.Core.Funcs.MyExtensions;
+using tornevo.Core.ORM.Model;
+using tornevo.Core.ORM.Model.MasterData;
+using tornevo.Core.ORM.Model.myDATA;
+using tornevo.Core.ORM.Model.ViewModel;
+using tornevo.Core.ORM.Source.Model;
+using tornevo.DESIGN.Common;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using static DaltaVio.DX.Controls.DXLayout.DXLayoutExt;
+
+namespace DaltaVio
+{
+    /// <summary>
+    /// Concrete MyUserControl closed over Item; it adds no members, so behaviour comes entirely
+    /// from the generic base.
+    /// </summary>
+    public class MyUserControlItem : MyUserControl<Item>
+    {
+        /// <summary>
+        /// Parameterless constructor does nothing beyond the base constructor.
+        /// </summary>
+        public MyUserControlItem()
+        {
+        }
+
+
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace DaltaVio.ORM {
+  public static class ControlUtils {
+    /// <summary>
+    /// Binds the non-public Control.CreateControl(bool) once; the true argument forces creation
+    /// even for controls that are not visible.
+    /// </summary>
+    static readonly Action<Control, bool> CreateControlFunc = (Action<Control, bool>)Delegate.CreateDelegate(typeof(Action<Control, bool>), typeof(Control).GetMethod("CreateControl", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(bool) }, null));
+
+    /// <summary>
+    /// Creates handles for a control tree: an uncreated control is created whole, while an already
+    /// created one passes the call down to its children.
+    /// </summary>
+    public static void CreateControls(this Control target) {
+      if (!target.Created) {
+        CreateControlFunc(target, true);
+        return;
+      }
+      for (int i = 0; i < target.Controls.Count; i++)
+        CreateControls(target.Controls[i]);
+    }
+  }
+}

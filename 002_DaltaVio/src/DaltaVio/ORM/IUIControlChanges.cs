@@ -1,0 +1,5 @@
+namespace DaltaVio.ORM {
+    public interface IUIControlChanges {
+        void InvokeChange(UIControl_ChangedEventArgs args);
+    }
+}

@@ -1,0 +1,894 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Web.Script.Serialization;
+using System.Xml.Serialization;
+using DaltaVio.API.Shared;
+using DaltaVio.Model;
+using DaltaVio.ORM.Model;
+using DaltaVio.Sql;
+using Microsoft.SqlServer.Server;
+
+
+namespace DaltaVio.ORM
+{
+    public abstract class ORMObject : IComparable
+    {
+        public IEnumerable<ORMObject> Children = null;
+        public abstract void LoadChildren(bool ondemand);
+
+        public static List<KeyValuePair<string, Dict>> customFields = LoadCustomFields();
+        private string _Language;
+
+        public static List<KeyValuePair<string, Dict>> LoadCustomFields()
+        {
+            return new List<KeyValuePair<string, Dict>>();
+        }
+
+        public string Language
+        {
+            get { return _Language; }
+            set { _Language = value; }
+        }   
+
+        internal List<Tuple<string, int>> Cf_PropCode = null;
+
+        /// <summary>
+        /// Only concrete ORMObject types in this assembly are scanned. GetOrderedProps runs first
+        /// so each type's property cache exists before its DBMetadata is built.
+        /// </summary>
+        static List<DBMetadata> LoadAllDBMetadata()
+        {
+            Type[] types = Assembly.GetExecutingAssembly().GetTypes().Where(p =>
+               typeof(ORMObject).IsAssignableFrom(p) && !p.IsAbstract).ToArray();
+
+            List<DBMetadata> list = new List<DBMetadata>();
+            foreach (var type in types)
+            {
+                GetOrderedProps(type);
+                DBMetadata dbmetadata = new DBMetadata(type);
+
+                if (dbmetadata != null)
+                    list.Add(dbmetadata);
+            }
+
+            return list;
+        }
+
+        public ORMObject()
+        {
+            GetOrderedProps();
+        }
+
+        object current = null;
+
+        public List<PropertyInfo> GetOrderedProps()
+        {
+            return GetOrderedProps(GetType());
+
+        }
+        
+        private static Dictionary<Type, List<PropertyInfo>> AllOrderedProps = new Dictionary<Type, List<PropertyInfo>>();
+        public static Dictionary<Type, Dictionary<PropertyInfo, ModelAttributes>> ModelAttributes = new Dictionary<Type, Dictionary<PropertyInfo, ModelAttributes>>();
+
+        /// <summary>
+        /// Static fields initialize in text order, so customFields, AllOrderedProps and
+        /// ModelAttributes already exist when LoadAllDBMetadata runs here and calls
+        /// GetOrderedProps. Moving this field above them would hand that method null dictionaries.
+        /// </summary>
+        static List<DBMetadata> dbmetadata = LoadAllDBMetadata();
+
+        internal static DBMetadata GetDBMetadata(Type ormtype)
+        {
+            var dbm = dbmetadata.FirstOrDefault(p => p.ORMClass == ormtype);
+            if (dbm != null)
+                return dbm;
+
+            // Types missed by the startup scan are added on first use.
+            var x = new DBMetadata(ormtype);
+            dbmetadata.Add(x);
+            return x;
+        }
+
+        /// <summary>
+        /// Returns null when no known type uses the table.
+        /// </summary>
+        internal static DBMetadata GetDBMetadata(string tablename)
+        {
+            return dbmetadata.FirstOrDefault(p => p.Table == tablename);
+        }
+
+        internal DBMetadata DBMetaData { get { return GetDBMetadata(GetType()); } }
+
+        public static List<PropertyInfo> GetOrderedProps(Type type)
+        {
+            if (!AllOrderedProps.ContainsKey(type))
+            {
+                PropertyInfo[] props = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
+                // Bound properties come first, because OrderByDescending puts true (no
+                // UnboundFunction) ahead of false. Ties are broken by InvokingOrder, then by Field
+                // as text. The row constructors therefore fill plain columns before any unbound
+                // function runs, so those functions can read them. Only properties whose
+                // ModelAttributes has a non-null Field are kept.
+                AllOrderedProps.Add(type, props.Where(p =>
+                        p.GetCustomAttributes(true) != null &&
+                        p.GetCustomAttributes(true).OfType<ModelAttributes>().Count() > 0 &&
+                        p.GetCustomAttributes(true).OfType<ModelAttributes>().First().Field != null
+                    ).OrderByDescending(p => string.IsNullOrEmpty(p.GetCustomAttributes(true).OfType<ModelAttributes>().First().UnboundFunction))
+                    .ThenBy(p => p.GetCustomAttributes(true).OfType<ModelAttributes>().First().InvokingOrder).ThenBy(p => p.GetCustomAttributes(true).OfType<ModelAttributes>().First().Field).ToList());
+                
+                if (!ModelAttributes.ContainsKey(type))
+                {
+                    ModelAttributes.Add(type, AllOrderedProps[type].ToDictionary(t => t, t => t.GetCustomAttributes(true).OfType<ModelAttributes>().First()));
+                }
+            }
+            return AllOrderedProps[type];
+        }
+
+        /// <summary>
+        /// Returns null while customFields is empty, which it is until something fills it. Once
+        /// entries are loaded but none match, it returns an empty array instead. Entity names match
+        /// case-insensitively, and order follows the list, which fixes each slot's index.
+        /// </summary>
+        public static Dict[] GetSortedcustomfields_ForEntity(string entity)
+        {
+            if ((customFields != null && customFields.Count > 0))
+                return customFields.Where(p => p.Key.ToLower() == entity.ToLower()).Select(p => p.Value).ToArray();
+            else
+                return null;
+        }
+
+        /// <summary>
+        /// ToDictionary throws if the key's property name also comes from GetPropertiesForApi, so
+        /// the key property must not be marked for the API.
+        /// </summary>
+        public string ToJsonForApi(bool include_code = true)
+        {
+            List<ORMField> dict = this.GetPropertiesForApi();
+            if (include_code)
+            {
+                var k = DBMetaData.PrimaryKey;
+                k.Value = Code;
+                dict.Insert(0, k);
+            }
+
+            Dictionary<string, object> dictionary = dict.ToDictionary(p => p.PropertyName, v => v.Value);
+            
+            var _json = new JavaScriptSerializer().Serialize(dictionary);
+            return _json;
+        }
+
+        /// <summary>
+        /// Higher ApiProvider values come first, then lower PreviewOrder. Custom, unbound and
+        /// APIProviderEnum.No properties are left out.
+        /// </summary>
+        internal List<ORMField> GetPropertiesForApi(bool setvalues = false)
+        {
+            List<ORMField> l = GetType()
+                .GetProperties(BindingFlags.Instance | BindingFlags.Public)
+                .Where(p =>
+                       {
+                           var f = p.GetCustomAttributes(typeof(ModelAttributes), true).OfType<ModelAttributes>().FirstOrDefault();
+                           return (f != null && f.ApiProvider != APIProviderEnum.No && f.UnboundFunction == null && !f.IsCustomField);
+                       })
+                .Select(p => new ORMField()
+                    {
+                        PropertyInfo = p,
+                        FieldAttributes = p.GetCustomAttributes(typeof (ModelAttributes), true).OfType<ModelAttributes>().FirstOrDefault(),                        
+                        PropertyName = p.Name,
+                        Value = p.GetValue(this, null)
+                    })
+                    .OrderByDescending(p => p.FieldAttributes.ApiProvider)
+                    .ThenBy(p => p.FieldAttributes.PreviewOrder)
+                    .ToList();
+
+            return  l;
+        }
+
+        public ORMObject(Dict row, Dict[] customfields)
+        {
+            if (this is ICustomFields)
+            {
+                Cf_PropCode = new List<Tuple<string, int>>();
+            }
+
+            // The entity name comes from the first value row, so all rows passed in must belong to
+            // one entity.
+            var sortedcustomfields_forentity = (customfields != null && customfields.Length > 0) ? GetSortedcustomfields_ForEntity(customfields[0]["cufi_entity"].ToString()) : null;
+
+            foreach (PropertyInfo p in this.GetOrderedProps())
+            {
+                ModelAttributes ma = ModelAttributes[this.GetType()][p];
+
+                if (ma != null)
+                {
+                    if (!string.IsNullOrEmpty(ma.UnboundFunction))
+                    {
+                        var method = this.GetType().GetMethod(ma.UnboundFunction);
+
+                        if (method != null)
+                        {
+                            if (row.ContainsKey(ma.Field))
+                            {
+                                // The method must be public, take (value, field name) and not be
+                                // overloaded, or GetMethod throws AmbiguousMatchException. Its
+                                // return value is ignored, and it only runs when the row has the
+                                // column.
+                                object v = method.Invoke(this, new object[] { row[ma.Field], ma.Field });
+                            }
+                        }
+                    }
+                    else if ((p.Name.StartsWith("_custom")) && sortedcustomfields_forentity != null && sortedcustomfields_forentity.Length > 0)
+                    {
+                        // A custom slot's Field is its position among the entity's custom field
+                        // definitions, so _custom02 takes the third definition. If the entity has
+                        // only two, the slot is skipped and stays null.
+                        int ind = int.Parse(ma.Field);
+                        if (sortedcustomfields_forentity.Length > ind)
+                        {
+                            var value = CastCustomField(customfields.Where(t => (string)t["cufi_name"] == (string)sortedcustomfields_forentity[ind]["cufi_name"]),
+                                                         (short)sortedcustomfields_forentity[ind]["cufi_type"]);
+
+                            // Records which cufi_code fills each slot, and Save uses this to find
+                            // the definition again. Only ICustomFields types keep the list.
+                            if (Cf_PropCode != null)
+                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, (int)sortedcustomfields_forentity[ind]["cufi_code"]));
+                            p.SetValue(this, value);
+                        }
+                    }
+                    else
+                    {
+                        // Null and DBNull leave the property at its default. SetValue does no
+                        // conversion, so the column type must match the property type.
+                        if ((!String.IsNullOrEmpty(ma.Field)) &&
+                            p.CanWrite &&
+                            (row.ContainsKey(ma.Field)) &&
+                            row[ma.Field] != null && !(row[ma.Field] is System.DBNull)
+                            && string.IsNullOrEmpty(ma.UnboundFunction)
+                            )
+                        {
+                            // A negative RoundingDecimals turns rounding off. The column must hold
+                            // a boxed decimal, or the unboxing cast throws. At 2 decimals, 2.345
+                            // gives 2.35 and -2.345 gives -2.35. The rounded value is written back
+                            // into the caller's row.
+                            if (ma.RoundingDecimals >= 0)
+                            {
+                                row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
+                            }
+                            p.SetValue(this, row[ma.Field], null);
+                        }
+                    }
+                }
+            }
+
+            // These run from the base constructor, so a derived override executes before the
+            // derived constructor body. The snapshot is taken last so it holds every value set
+            // above.
+            LoadChildren(false);
+            LoadForeignKeyObjects(false);
+            ResetCurrentObject();
+        }
+
+        static bool IsNullableType(Type type)
+        {
+            return type.IsGenericType && type.GetGenericTypeDefinition().Equals(typeof(Nullable<>));
+        }
+        
+        public ORMObject(DataRow row, Dict[] customfields)
+        {
+            Cf_PropCode = null;
+            current = null;
+
+            List<Dict> sortedcustomfields_forentity = null;
+
+            if (this is ICustomFields)
+            {
+                Cf_PropCode = new List<Tuple<string, int>>();
+            }
+
+            if ((customfields != null && customfields.Length > 0))
+            {
+                // Unlike GetSortedcustomfields_ForEntity, this compares case-sensitively with the
+                // lowercased entity name. Keys must be stored in lower case to match here.
+                sortedcustomfields_forentity = ORMObject.customFields.Where(p => p.Key == (string)customfields[0]["cufi_entity"].ToString().ToLower()).Select(p => p.Value).ToList();
+            }
+
+            foreach (PropertyInfo p in this.GetOrderedProps())
+            {
+                ModelAttributes ma = ModelAttributes[this.GetType()][p];
+
+                if (ma != null)
+                {
+                    if (!string.IsNullOrEmpty(ma.UnboundFunction))
+                    {
+                        var method = GetType().GetMethod(ma.UnboundFunction);
+
+                        if (method != null)
+                        {
+                            if (row.Table.Columns.Contains(ma.Field))
+                            {
+                                var v = method.Invoke(this, new object[] { row[ma.Field], ma.Field });
+                            }
+                        }
+                    }
+                    else if ((p.Name.StartsWith("_custom")) && sortedcustomfields_forentity != null && sortedcustomfields_forentity.Count > 0)
+                    {
+                        int ind = int.Parse(ma.Field);
+                        if (sortedcustomfields_forentity.Count > ind)
+                        {
+                            var value = CastCustomField(customfields.Where(t => (string) t["cufi_name"] == (string) sortedcustomfields_forentity[ind]["cufi_name"]),
+                                                         (short) sortedcustomfields_forentity[ind]["cufi_type"]);
+
+                            if (Cf_PropCode != null)
+                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, (int)sortedcustomfields_forentity[ind]["cufi_code"]));
+                            p.SetValue(this, value);
+                        }
+                    }
+                    else
+                    {
+                       
+                        if ((!String.IsNullOrEmpty(ma.Field)) &&
+                            p.CanWrite && 
+                            (row.Table.Columns.Contains(ma.Field)) && 
+                            !(row[ma.Field] is System.DBNull)
+                            && string.IsNullOrEmpty(ma.UnboundFunction)
+                            )
+                        {
+                            if (ma.RoundingDecimals >= 0)
+                            {
+                                // Writing the rounded value back also marks an unchanged DataRow
+                                // as Modified.
+                                row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
+                            }                                
+                            p.SetValue(this, row[ma.Field], null);
+                        }
+                    }
+                }
+            }
+
+            LoadChildren(false);
+            LoadForeignKeyObjects(false);
+
+            ResetCurrentObject();
+        }
+
+        /// <summary>
+        /// Returns null for no rows and a typed scalar for exactly one row. Several rows give a
+        /// list of CustomFieldValues, whatever the type. Decimal.Parse and DateTime.Parse use the
+        /// current culture, and Boolean.Parse accepts only "True" or "False" in any case.
+        /// </summary>
+        private object CastCustomField(IEnumerable<Dict> customvalue, short type)
+        {
+            if (customvalue == null || customvalue.Count() == 0)
+                return null;
+
+            if (customvalue.Count() == 1)
+            {
+                Dict dict = customvalue.First();
+
+                if (dict["cufv_value"] is System.DBNull || dict["cufv_value"] == null)
+                    return null;
+
+                switch ((CustomFieldsTypesEnum)type)
+                {
+                    case CustomFieldsTypesEnum.Text:
+                    case CustomFieldsTypesEnum.MemoText:
+                        return dict["cufv_value"].ToString();
+                    case CustomFieldsTypesEnum.Numeric:
+                        return Decimal.Parse(dict["cufv_value"].ToString());
+                    case CustomFieldsTypesEnum.DateTime:
+                        return DateTime.Parse(dict["cufv_value"].ToString());
+                    case CustomFieldsTypesEnum.CheckBox:
+                        return Boolean.Parse(dict["cufv_value"].ToString());
+                    default:
+                        throw new Exception("Custom Value exception");
+                }
+
+            }
+            else
+            {
+                return customvalue.Select(p => new CustomFieldValues(p)).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Every object in the graph must be marked serializable, or BinaryFormatter throws.
+        /// </summary>
+        public static object DeepClone(object obj)
+        {
+            using (var ms = new MemoryStream())
+            {
+                var formatter = new BinaryFormatter();
+                formatter.Serialize(ms, obj);
+                ms.Position = 0;
+
+                return formatter.Deserialize(ms);
+            }
+        }
+
+        /// <summary>
+        /// The snapshot is the baseline Save compares with when updateonlychanged is set, and the
+        /// one Assign copies between.
+        /// </summary>
+        void ResetCurrentObject()
+        {
+            this.current = null;
+            current = this.Copy();
+        }
+
+        public virtual int Code { get; set; }
+        public virtual bool Visible { get; set; }
+
+        /// <summary>
+        /// There are eleven slots, 00 to 10. PreviewOrder -1 keeps them out of BackendOnly layouts.
+        /// </summary>
+        [ModelAttributes(Field = "00", ApiProvider = APIProviderEnum.Optional, IsCustomField=true, PreviewOrder = -1)]
+        public dynamic _custom00 { get; set; }
+
+        [ModelAttributes(Field = "01", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom01 { get; set; }
+
+        [ModelAttributes(Field = "02", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom02 { get; set; }
+
+        [ModelAttributes(Field = "03", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom03 { get; set; }
+
+        [ModelAttributes(Field = "04", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom04 { get; set; }
+
+        [ModelAttributes(Field = "05", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom05 { get; set; }
+
+        [ModelAttributes(Field = "06", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom06 { get; set; }
+
+        [ModelAttributes(Field = "07", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom07 { get; set; }
+
+        [ModelAttributes(Field = "08", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom08 { get; set; }
+
+        [ModelAttributes(Field = "09", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom09 { get; set; }
+
+        [ModelAttributes(Field = "10", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
+        public dynamic _custom10 { get; set; }
+
+        public virtual long CurrentVersion { get; set; }
+
+        /// <summary>
+        /// With copy_current_object_only, mo's snapshot is copied into this one's snapshot instead
+        /// of copying the live values.
+        /// </summary>
+        public void Assign(ORMObject mo, bool copy_current_object_only = false)
+        {
+            if (copy_current_object_only)
+            {
+                dynamic x1, x2;
+                x1 = mo.current;
+                x2 = this.current;
+
+                Assign(x1, x2);
+            }
+            else
+            {
+                Assign(mo, this);
+            }
+        }
+
+        /// <summary>
+        /// Properties are paired by name and Field. A target property with no match is cleared
+        /// rather than left as it was.
+        /// </summary>
+        private static void Assign(ORMObject from, ORMObject to)
+        {
+            Dictionary<PropertyInfo, ModelAttributes> fromprops = ModelAttributes[from.GetType()];
+
+            foreach (var this_prop in ModelAttributes[to.GetType()])
+            {
+                KeyValuePair<PropertyInfo, ModelAttributes> from_prop =
+                    fromprops.FirstOrDefault(p => p.Key.Name == this_prop.Key.Name && p.Value.Field == this_prop.Value.Field);
+
+                if (from_prop.Value != null &&
+                    from_prop.Value.Field != null &&
+                    from_prop.Value.Field == this_prop.Value.Field
+                    )
+                {
+                    this_prop.Key.SetValue(to, from_prop.Key.GetValue(@from, null), null);
+                }
+                else
+                {
+                    if (this_prop.Key.DeclaringType.IsValueType)
+                        this_prop.Key.SetValue(to, Activator.CreateInstance(this_prop.Key.DeclaringType), null);
+                    else
+                        this_prop.Key.SetValue(to, null, null);
+                }
+            }
+        }
+        
+        /// <summary>
+        /// A custom slot is listed only when its index is below the entity's definition count: with
+        /// three definitions, _custom00 to _custom02. Other fields need a PreviewOrder above 0. The
+        /// result is lazy and reads ModelAttributes when enumerated.
+        /// </summary>
+        internal static IEnumerable<PropertyInfo> GetFieldsForLayoutItems(Type type, string entity, FieldTypesEnum fieldstype)
+        {
+            int cnt_cf_for_entity = customFields.Count(k => k.Key.ToLower() == entity.ToLower());
+
+            if (!ModelAttributes.ContainsKey(type))
+            {
+                var x = GetOrderedProps(type);
+            }
+            
+            var result = ModelAttributes[type].Where(p =>
+                      {
+                          if (p.Value.IsCustomField && (fieldstype == FieldTypesEnum.CustomFieldsOnly || fieldstype == FieldTypesEnum.Both))
+                          {                              
+                              int ind = int.Parse(p.Value.Field);
+                              if (cnt_cf_for_entity > ind)
+                                  return true;
+                              else
+                                  return false;
+                          }
+                          else if ((fieldstype == FieldTypesEnum.BackendOnly || fieldstype == FieldTypesEnum.Both) && p.Value.PreviewOrder > 0)
+                              return true;
+                          else
+                              return false;
+                      })
+                .OrderBy(p => p.Value.PreviewOrder).ThenBy(p => p.Value.Field).Select(p => p.Key);
+
+            return result;
+        }
+
+        public static Dict[] GetCustomFieldValues(string table, int[] entity_codes)
+        {
+            // With no entity codes, {1} receives "--" and {2} is empty. Otherwise {1} is empty and
+            // {2} lists the codes, e.g. "5,8,13".
+            var values = Program.conn.QueryScriptList(
+            String.Format(SqlCeQueries.CustomFieldValues, table, (entity_codes != null && entity_codes.Length > 0) ? "" : "--",
+                                                          (entity_codes != null && entity_codes.Length > 0) ? String.Join(",", entity_codes) : ""));
+                        
+            return values;
+        }
+
+        /// <summary>
+        /// cufv_code_entity must be a boxed int, or the cast throws.
+        /// </summary>
+        public static Dict[] JoinCustomFields(Dict[] customvalues, int code)
+        {
+            return customvalues.Where(p => (int)p["cufv_code_entity"] == code).ToArray();
+        }
+
+        /// <summary>
+        /// An unknown name makes FirstOrDefault return null, and the call then throws
+        /// NullReferenceException.
+        /// </summary>
+        public void SetCustomFieldValue(string name, object value)
+        {
+            GetOrderedProps().FirstOrDefault(p => p.Name == name).SetValue(this, value);
+        }
+
+        public virtual void LoadForeignKeyObjects(bool ondemand)
+        {
+
+        }
+        
+        #region IComparable Members
+
+        public int CompareTo(object obj)
+        {
+            throw new NotSupportedException();
+        }
+        #endregion
+
+        public static SqlDbType ToSqlDbType(Type clrType)
+        {
+            return (new SqlMetaData("", SqlDbType.NVarChar, clrType)).SqlDbType;
+        }
+        
+        public virtual DataChange Delete(bool cascadedelete, bool harddelete = false, bool donttouch = false)
+        {
+            return Delete(DBMetaData.Table, cascadedelete, harddelete, donttouch);
+        }
+        public virtual DataChange Delete(string table, bool cascadedelete, bool harddelete = false, bool donttouch = false)
+        {
+            // Children are deleted before the parent, and only those already loaded into Children.
+            // Entries without a table are skipped, and the returned count covers this record only.
+            if (cascadedelete && this.Children != null)
+            {
+                foreach (ORMObject child in this.Children)
+                {
+                    if (!String.IsNullOrEmpty(child.DBMetaData.Table))
+                    {
+                        child.Delete(cascadedelete, harddelete, donttouch);
+                    }
+                }
+            }
+
+            var result = Program.conn.DeleteLocalRecord(table, DBMetaData.PrimaryKeyField, Code, null, false, harddelete, donttouch);
+
+            DataChange change = new DataChange
+            {
+                ExecutionType = TypeOfChange.Delete,
+                NumberOfAffected = result.Number
+            };
+
+            return change;
+        }
+
+        /// <summary>
+        /// A new record (Code below 1) also counts as internal.
+        /// </summary>
+        internal bool IsUserRecord()
+        {
+            if (Code >= 1000) // 0-999 are internal records
+                return true;
+            else
+                return false;
+        }
+
+        internal bool IsUnique(string propertyname, string whereclause, bool selfexclude = true)
+        {
+            var dbm = DBMetaData;
+            ORMField fd = dbm.GetField(propertyname, this);
+            
+            string entityfieldname = fd.FieldAttributes.Field;
+            if (selfexclude)
+                whereclause += (!string.IsNullOrWhiteSpace(whereclause) ? " and " : "") + DBMetaData.PrimaryKeyField + " <> @" + DBMetaData.PrimaryKeyField;
+            // With selfexclude, table Items, key item_code, field item_name and visible flag
+            // item_visible, this gives "select top(1) item_code from [Items] where item_visible =
+            // 1 and item_name = @item_name and item_code <> @item_code". Only visible rows count,
+            // and whereclause is inserted as raw SQL text.
+            string query = string.Format("select top(1) {1} from [{0}] where {3} = 1 and {2} = @{2}" + (!string.IsNullOrWhiteSpace(whereclause) ? " and " + whereclause : ""),
+                dbm.Table, dbm.PrimaryKeyField, entityfieldname, dbm.VisibleKeyField);
+            
+            DbParameter[] parameters = new DbParameter[2];
+            parameters[0] = Db.DbParameter("@" + dbm.PrimaryKeyField, Code);
+            // Strings over 4000 characters exceed the nvarchar length limit, so on the local
+            // database they are bound as NText.
+            parameters[1] = Db.DbParameter("@" + entityfieldname, fd.Value ?? DBNull.Value, GetSqlType(fd.PropertyInfo.PropertyType, (!Conn.RemoteDB && (fd.Value is string) && (fd.Value as string).Length > 4000)));
+
+
+            Dict[] r = Program.conn.QueryScriptList(query, parameters);
+
+            // True when no other visible row holds the same value.
+            return r.Length <= 0;
+        }
+        
+        public virtual DataChange Save(bool updateonlychanged = false, bool customfieldsonly = false)
+        {
+            if (!ModelAttributes.ContainsKey(GetType()))
+                this.GetOrderedProps();
+                
+            var props = ModelAttributes[GetType()];
+
+            // The primary key is never written, and neither are unbound or NonUpdatable fields.
+            props = props.Where(x => x.Key.Name != DBMetadata.code_propertyname).
+                Where(p => p.Value.UnboundFunction == null && !p.Value.NonUpdatable).
+                ToDictionary(p => p.Key, p => p.Value);
+
+            if (customfieldsonly)
+                props = props.Where(p => (p.Value.IsCustomField)).ToDictionary(p => p.Key, p => p.Value);            
+            
+            int pcode = Code;
+            // Versioning applies only to IAuditable objects with a positive Audit_VersionId, and
+            // their inserts go to the versions table.
+            bool versioning_enabled = this is IAuditable && ((IAuditable)this).Audit_VersionId > 0;
+
+            DbParameter[] pparameters_propsvalues = props.Select(p =>
+                {
+                    try
+                    {
+                        // Columns of an extra table are only written when versioning is on.
+                        if (!versioning_enabled && !string.IsNullOrWhiteSpace(p.Value.ExtraTable))
+                        {
+                            return null;
+                        }
+
+                        object this_prop_value = null;
+
+                        // The visible column is always written as true, whatever the property
+                        // holds.
+                        if (p.Key == DBMetaData.VisibleKey.PropertyInfo) // force visible
+                            this_prop_value = true;
+                        else
+                        {
+                            this_prop_value = p.Key.GetValue(this, null);
+                            if (p.Key.PropertyType.IsEnum)
+                                this_prop_value = (Int32)this_prop_value;                            
+                        }
+
+                        // Change detection applies only to stored records (Code above 0) and needs
+                        // the snapshot in current. An object built with the parameterless
+                        // constructor has none, so GetValue(current) would throw. Returning null
+                        // drops the column from the update.
+                        if (pcode > 0
+                            && updateonlychanged
+                            )
+                        {
+                            var old_prop_value = (dynamic)p.Key.GetValue(current, null);
+                            if (p.Key.PropertyType.IsEnum)
+                                old_prop_value = (Int32)old_prop_value;
+
+                            if ((this_prop_value == null && old_prop_value == null) || // null = null so no need to update the value                            
+                                (old_prop_value != null && old_prop_value.Equals(this_prop_value)) // old_prop_value and this_prop_value has the same value
+                                )
+                            {
+                                return null;
+                            }
+
+                            // List values are compared through their JSON text because List.Equals
+                            // compares references.
+                            if (old_prop_value != null && old_prop_value is List<CustomFieldValues> && this_prop_value is List<CustomFieldValues>)
+                            {
+                                var old_values = new JavaScriptSerializer().Serialize(this_prop_value);
+                                var new_values = new JavaScriptSerializer().Serialize(old_prop_value);
+                                if (old_values == new_values)
+                                    return null;
+                            }
+                        }
+
+
+                        if (p.Value.IsCustomField)
+                        {
+                            // A null custom value is skipped, so saving never clears a stored
+                            // custom value.
+                            if (this_prop_value == null)
+                                return null;                            
+                            var cf_propescode_pair = Cf_PropCode.FirstOrDefault(c => c.Item1 == p.Key.Name);
+                            Dict sortedcustomfields_field = null;
+
+                            if (cf_propescode_pair != null)
+                                sortedcustomfields_field = customFields.FirstOrDefault(k => cf_propescode_pair.Item2 == (Int32)k.Value["cufi_code"]).Value;
+                            
+                            if (sortedcustomfields_field == null)
+                                return null;                            
+
+                            System.Type type = null;
+                            type = typeof(string);
+                            if (this_prop_value is List<CustomFieldValues>)
+                            {
+                                // Multi-valued custom fields save each value themselves and add no
+                                // parameter.
+                                foreach (var c in this_prop_value as List<CustomFieldValues>)
+                                {
+                                    c.Save(true);
+                                }
+                                return null;
+                            }
+                            else
+                            {
+                                // The cufi_code travels in the parameter name until the split
+                                // below: code 17 gives "@_cufi_code_17". Scalar custom values are
+                                // always bound as NVarChar, whatever type they were cast to.
+                                return Db.DbParameter("@_cufi_code_" + sortedcustomfields_field["cufi_code"], this_prop_value ?? DBNull.Value, GetSqlType(type, false));
+                            }
+                        }
+                        else
+                        {
+                            return Db.DbParameter("@" + p.Value.Field, this_prop_value ?? DBNull.Value, GetSqlType(p.Key.PropertyType, (!Conn.RemoteDB && ((this_prop_value is string) && (this_prop_value as string).Length > 4000))));
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        // throw; rethrows with the original stack trace after logging.
+                        Utils.Exc(e);
+                        throw;
+                    }
+                }
+            ).ToArray();
+
+
+            // Null entries (skipped or unchanged fields) are dropped, and custom values are split
+            // off for their own table.
+            var pparameters_cutomfields = pparameters_propsvalues.Where(p => p != null && p.ParameterName.StartsWith("@_cufi_code_")).ToArray();
+            pparameters_propsvalues = pparameters_propsvalues.Where(p => p != null && !p.ParameterName.StartsWith("@_cufi_code_")).ToArray();
+
+            DataChange change = new DataChange();
+
+            // A Code of 0 or below marks an unsaved record, so this inserts.
+            if (pcode < 1)
+            {
+                string table = versioning_enabled ? DBMetaData.TableVersions : DBMetaData.Table;
+                change.ExecutionType = TypeOfChange.Insert;
+                change.NumberOfAffected = 1;
+                change.AffectedCode = pcode = Program.conn.InsertLocalRecord(table, pparameters_propsvalues, IdentityInsert.No, null, DBMetaData.PrimaryKeyField);
+                ResetCurrentObject();
+            }
+            else
+            {
+                change.ExecutionType = TypeOfChange.Update;
+                // When nothing changed, no statement runs, NumberOfAffected stays 0 and the
+                // snapshot is kept.
+                if (pparameters_propsvalues.Any())
+                {
+                    change.NumberOfAffected = Program.conn.UpdateLocalRecords(DBMetaData.Table, DBMetaData.PrimaryKeyField + " = " + pcode,
+                                              pparameters_propsvalues.ToArray(), true, null, false,
+                                              DBMetaData.PrimaryKeyField, null, true);
+                    ResetCurrentObject();
+                }
+            }
+
+            // Custom values are written after the main row because they need pcode. On insert,
+            // pcode is only known once InsertLocalRecord has returned the new key.
+            if (Enumerable.Count(pparameters_cutomfields) > 0)
+            {
+                foreach (var cf in pparameters_cutomfields)
+                {
+                    int code_name = Int32.Parse(cf.ParameterName.Replace("@_cufi_code_", ""));
+                    cf.ParameterName = "@cufv_value";
+                    // The row is keyed on field code and entity code, so an entity holds at most
+                    // one row per custom field.
+                    Program.conn.InsertOrReplaceLocalRecord("CustomFieldValues",
+                                                             new DbParameter[] { cf, Db.DbParameter("@cufv_code_entity", pcode), Db.DbParameter("@cufi_code", code_name) },
+                                                             "cufi_code = " + code_name + " and cufv_code_entity = " + pcode,
+                                                             "cufv_visible", IdentityInsert.No, null);
+                }
+            }
+
+            // Code is set only after the custom values are written, and only when the insert
+            // returned a positive key.
+            if (change.ExecutionType == TypeOfChange.Insert && change.AffectedCode > 0)
+            {
+                this.Code = change.AffectedCode;
+            }
+
+            return change;
+        }
+
+        public string SerializeObject<T>(T toSerialize)
+        {
+            XmlSerializer xmlSerializer = new XmlSerializer(toSerialize.GetType());
+
+            using (StringWriter textWriter = new StringWriter())
+            {
+                xmlSerializer.Serialize(textWriter, toSerialize);
+                return textWriter.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Decimal maps to Money, which keeps four decimal places. Types not listed, such as float
+        /// or char, throw ArgumentOutOfRangeException.
+        /// </summary>
+        public static SqlDbType GetSqlType(Type clrtype, bool isntext = false)
+        {
+            if (clrtype == typeof(int) || clrtype == typeof(int?))
+                return SqlDbType.Int;
+            else if (clrtype == typeof(bool) || clrtype == typeof(bool?))
+                return SqlDbType.Bit;
+            else if (clrtype == typeof(DateTime) || clrtype == typeof(DateTime?))
+                return SqlDbType.DateTime;
+            else if (clrtype == typeof(decimal) || clrtype == typeof(decimal?))
+                return SqlDbType.Money;
+            else if (clrtype == typeof(double) || clrtype == typeof(double?))
+                return SqlDbType.Float;
+            else if (clrtype == typeof(long) || clrtype == typeof(long?))
+                return SqlDbType.BigInt;
+            else if (clrtype == typeof(byte?[]) || clrtype == typeof(byte[]))
+                return SqlDbType.Image;
+            else if (clrtype == typeof(string) && !isntext)
+                return SqlDbType.NVarChar;
+            else if (clrtype == typeof(string) && isntext)
+                return SqlDbType.NText;
+            else if (clrtype == typeof(short) || clrtype == typeof(short?))
+                return SqlDbType.SmallInt;
+            else if (clrtype == typeof(byte) || clrtype == typeof(byte?))
+                return SqlDbType.TinyInt;
+            else if (clrtype == typeof(Guid) || clrtype == typeof(Guid?))
+                return SqlDbType.UniqueIdentifier;
+            else if (clrtype.IsEnum)
+                return SqlDbType.Int;
+            else throw new ArgumentOutOfRangeException("sqlType" + clrtype.Name);
+        }
+    }
+
+
+}

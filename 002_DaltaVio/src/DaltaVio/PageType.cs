@@ -1,0 +1,9 @@
+namespace DaltaVio {
+    /// <summary>
+    /// MASTERLIST is the zero member, so it is the default value.
+    /// </summary>
+    public enum PageType {
+        MASTERLIST,
+        DETAIL
+    }
+}

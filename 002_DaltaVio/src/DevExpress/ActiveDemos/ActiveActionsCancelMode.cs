@@ -1,0 +1,18 @@
+namespace DevExpress.ActiveDemos {
+    using System.Windows.Forms;
+    using System.ServiceModel;
+    using DevExpress.Compression;
+
+
+
+    /// <summary>
+    /// None means the automated actions were not cancelled; each other value names a cancellation
+    /// cause.
+    /// </summary>
+    public enum ActiveActionsCancelMode {
+        None,
+        ApplicationDeactivated,
+        UserCancel,
+        UnknownTopWindow
+    }
+}

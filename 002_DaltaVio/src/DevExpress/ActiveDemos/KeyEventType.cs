@@ -1,0 +1,14 @@
+namespace DevExpress.ActiveDemos {
+    using System.Windows.Forms;
+    using System.ServiceModel;
+    using DevExpress.Compression;
+
+    /// <summary>
+    /// Explicit values keep the two event kinds stable for any numeric use.
+    /// </summary>
+    public enum KeyEventType {
+        KeyDown = 0,
+        KeyUp = 1
+    }
+
+}

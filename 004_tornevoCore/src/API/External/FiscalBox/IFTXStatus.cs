@@ -1,0 +1,37 @@
+using tornevo.Core.DataTypes;
+using tornevo.Core.Model;
+using tornevo.Core.API.Hardware;
+using tornevo.Core.DataTypes.Entities;
+using Dict = tornevo.Core.Dict;
+using Newtonsoft.Json.Linq;
+using tornevo.Core.API.Utils;
+using tornevo.Core.ORM.Model;
+using static BoxBase;
+
+
+namespace tornevo.Core.API.External.FiscalBox
+{
+    /// <summary>
+    /// Defines the execution body of a Close-Token attempt.
+    /// </summary>
+    public class CloseTokenRequest : TokenRequest
+    {
+        #region Properties
+        /// <summary>
+        /// Terminal transaction data attached when the token is closed.
+        /// </summary>
+        public string EftTransData { get; set; }
+        #endregion
+    }
+    #region Box related status classes.
+    /// <summary>
+    /// Provides short ZStatus in of the meters of the Box.
+    /// </summary>
+    public class ZStatus { public ZStatus() { } }
+
+    /// <summary>
+    /// Provides a comprehensive report of the Box ZStatus meters.
+    /// </summary>
+    public class ZReport { public ZReport() { } }
+    #endregion
+}

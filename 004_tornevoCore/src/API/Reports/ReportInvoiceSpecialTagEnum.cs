@@ -1,0 +1,15 @@
+using DevExpress.XtraPrinting;
+using DevExpress.XtraReports.UI;
+using eltavex.tools;
+using tornevo.Core.ORM.Model;
+using System.Runtime.InteropServices.ObjectiveC;
+
+namespace tornevo.Core.API.Reports;
+/// <summary>
+/// Implicit values; appending a tag is safe, reordering changes stored numbers.
+/// </summary>
+internal enum ReportInvoiceSpecialTagEnum
+{
+    VisibleForIndividual,
+    HideIfEmpty
+}

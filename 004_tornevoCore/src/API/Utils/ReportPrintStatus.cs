@@ -1,0 +1,1 @@
+namespace tornevo.Core.API.Utils;

@@ -1,0 +1,18 @@
+using Amazon.Lambda.Core;
+using tornevo.Core.API;
+using tornevo.Core.API.Batch;
+using tornevo.Core.API.External.POS.ECR.Model;
+using tornevo.Core.API.Interfaces;
+using tornevo.Core.WebRequests;
+
+namespace tornevo.Core.Model.POS
+{
+    /// <summary>
+    /// Preload request carrying only its request id.
+    /// </summary>
+    public class PreloadRequest : IPreloadRequest
+    {
+        public string RequestId { get; set; }
+
+    }
+}

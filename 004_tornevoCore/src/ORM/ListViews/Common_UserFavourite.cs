@@ -1,0 +1,31 @@
+using tornevo.Core.Data;
+using tornevo.Core.API;
+using tornevo.Core.API.ObjModel;
+using tornevo.Core.API.Utils;
+using tornevo.Core.Controls;
+using alneria.Connectivity;
+using tornevo.Core.ORM.ListViews.Editors;
+
+namespace tornevo.Core.ORM.ListViews
+{
+	public abstract class CommonFieldView : FieldView
+	{
+		public string ColumnName { get; set; }
+		protected CommonFieldView() { }
+	}
+
+	public class Common_UserFavourite : CommonFieldView
+	{
+		/// <summary>
+		/// This is static and mutable, so changing it affects only instances created afterwards,
+		/// since the constructor copies the value.
+		/// </summary>
+		public static string CommonColumnName = "UserFavourite";
+
+
+		public Common_UserFavourite() : base()
+		{
+			ColumnName = CommonColumnName;
+		}
+	}
+}

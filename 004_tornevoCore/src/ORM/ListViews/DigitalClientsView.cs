@@ -1,0 +1,173 @@
+#region using
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using tornevo.Core.API;//ObjectBase
+using tornevo.Core.API.Constants;
+using tornevo.Core.API.ObjModel;
+using tornevo.Core.API.ObjModel.Members;
+using tornevo.Core.API.Utils;
+using tornevo.Core.Constructors.Fis;
+using tornevo.Core.Controls;
+using tornevo.Core.Data;
+using tornevo.Core.Forms.DataEdit;
+using tornevo.Core.ListViews;
+using tornevo.Core.ORM;
+using tornevo.Core.ORM.EntityGUI;
+using tornevo.Core.ORM.Services.AADE.B2G.SoapWrapper;
+using tornevo.Core.Services.AADE.DigitalClient;
+using tornevo.Core.ORM.Model.External.AADE.DCL;
+using tornevo.Core.ORM.ViewModel.TaxRules;
+using tornevo.Core.Views;
+using tlk.Base.Logging;
+using alneria.Connectivity;
+using tornevo.Core.State;
+using tlk.Base.Utils;
+using tornevo.Core.Forms;
+using DevExpress.Utils.Serializing;
+using tornevo.Core.ORM.Model;
+using tornevo.Core.UI;
+using tornevo.Core.BusinessObjects;
+using tornevo.Core.Dialogs;
+using Newtonsoft.Json;
+using System.ComponentModel;
+using tornevo.Core.Services.AADE;
+using tornevo.Core.States;
+using System.Text.Json;
+
+#endregion
+
+namespace tornevo.Core.ORM.ListViews
+{
+	public class DigitalClientsView : ListView<DigitalClientCorrelation>
+	{
+		DigitalClientService digitalClientService = null;
+		public DigitalClientsView(DigitalClientService _service) : base()
+		{
+			this.digitalClientService = _service;
+
+			Name = DataEntityEnum.DigitalClientsReport.ToString();
+			DataEntity = DataEntityEnum.DigitalClientsReport;
+			UseFullNameForColumnCaptions = true;
+			HideGroupPanel = true;
+			this.EnableRowSelection = RowSelectionKind.SingleRow;
+			IsGlobal = true;
+			GridEnabled = true;
+			PivotEnabled = false;
+
+			Columns = new string[] {
+				"FullDatetime",
+				"Year",
+				"Month",
+				"Quarter",
+				"ActivePhase",
+				"ServicingType",
+				"CreationDateTime",
+				"AnyVehicleRegistrationNumber",
+				"IdDcl",
+				"ProvidedServiceCategory",
+				"IsSyncedWithAADE",
+				nameof(DigitalClientCorrelation.Mark),
+				"InvoiceKind"
+			};
+
+			this.HiddenCollumns = new[] {
+				nameof(CorrelatedDigitalClientCorrelation.InvoiceCode),
+				nameof(CorrelatedDigitalClientCorrelation.InvoiceCounterparty),
+				nameof(CorrelatedDigitalClientCorrelation.InvoiceCounterpartyCountry),
+				nameof(DigitalClientCorrelation.VehicleMovementPurpose),
+				nameof(DigitalClientCorrelation.IsDiffVehPickupLocation),
+				nameof(DigitalClientCorrelation.IsDiffVehReturnLocation),
+				nameof(DigitalClientCorrelation.EntryCompletion),
+				nameof(DigitalClientCorrelation.MixedService),
+				nameof(DigitalClientCorrelation.NonIssueInvoice),
+				nameof(DigitalClientCorrelation.OffSiteProvidedService),
+				nameof(DigitalClientCorrelation.OtherBranch),
+				nameof(DigitalClientCorrelation.Periodicity),
+				nameof(DigitalClientCorrelation.PeriodicityOther),
+				nameof(DigitalClientCorrelation.VehicleCategory),
+				nameof(DigitalClientCorrelation.ToAgreedPeriodDate),
+				nameof(DigitalClientCorrelation.TransmissionFailure),
+				nameof(DigitalClientCorrelation.UpdateUniqueId),
+				nameof(DigitalClientCorrelation.ValidationErrors),
+				nameof(DigitalClientCorrelation.VehicleFactory),
+				nameof(DigitalClientCorrelation.VehiclePickupLocation),
+				nameof(DigitalClientCorrelation.VehicleReturnLocation),
+				nameof(DigitalClientCorrelation.ProvidedServiceCategoryOther),
+				nameof(DigitalClientCorrelation.ReasonNonIssueType),
+				nameof(DigitalClientCorrelation.RecurringService),
+				nameof(DigitalClientCorrelation.Amount),
+				nameof(DigitalClientCorrelation.ClientServiceType),
+				nameof(DigitalClientCorrelation.Comments),
+				nameof(DigitalClientCorrelation.CompletionDateTime),
+				nameof(DigitalClientCorrelation.ContinuousLeaseService),
+				nameof(DigitalClientCorrelation.ContinuousService),
+				nameof(DigitalClientCorrelation.CooperatingVatNumber),
+				nameof(DigitalClientCorrelation.CorrelatedDCLIdsString),
+				nameof(DigitalClientCorrelation.CorrelatedDclId),
+				nameof(DigitalClientCorrelation.CurrentPhase),
+				nameof(DigitalClientCorrelation.CustomerCountry),
+				nameof(DigitalClientCorrelation.CustomerCountryCode),
+				nameof(DigitalClientCorrelation.CustomerVatNumber),
+				nameof(DigitalClientCorrelation.EntityVatNumber),
+				nameof(DigitalClientCorrelation.ExitDateTime),
+				nameof(DigitalClientCorrelation.FIMAA),
+				nameof(DigitalClientCorrelation.FIMIssueDate),
+				nameof(DigitalClientCorrelation.FIMIssueTime),
+				nameof(DigitalClientCorrelation.FIMNumber),
+				nameof(DigitalClientCorrelation.VehicleRegistrationNumber),
+				nameof(DigitalClientCorrelation.ForeignVehicleRegistrationNumber),
+				nameof(DigitalClientCorrelation.FromAgreedPeriodDate)
+
+			};
+		}
+		public override Result AllowEnabledRowSelection(ORMObject? obj, bool issingeselection, bool askifnotrequired, bool allowifnotrequired, bool forTooltip)
+		{
+			Result result = new Result();
+			// Any DigitalClientCorrelation is allowed with an empty result. Any other object, null
+			// included, gives null.
+			if (obj is DigitalClientCorrelation adc)
+			{
+				return result;
+			}
+
+			return null;
+		}
+
+		public override object? CreateBindingList(IEnumerable<ITimeValue> data)
+		{
+			// FilterData is applied before binding, and the list is wrapped in a BindingList so
+			// the grid gets change notifications.
+			IEnumerable<DigitalClientCorrelation> filtered = FilterData<DigitalClientCorrelation>(data);
+
+			return new BindingList<DigitalClientCorrelation>(filtered.ToList());
+		}
+
+		public override object? GetData(DateTime? from, DateTime? to, ActivityEnum? activity)
+		{
+			// This search uses a fixed user id and a null entity VAT number.
+			Core.Services.AADE.DigitalClient.Validation.UserInfo user = new Core.Services.AADE.DigitalClient.Validation.UserInfo()
+			{
+				EntityVatNumber = null,
+				UserId = "user001"
+			};
+
+			// With no from date, the search starts at a fixed start date. With no to date, it ends
+			// at the configured current time.
+			DigitalClientSearchCriteria criteria = new DigitalClientSearchCriteria()
+			{
+				CreatedFrom = from ?? new DateTime(2025, 1, 1),
+				CreatedTo = to ?? Configuration.Now,
+				MaxRecords = 1000
+			};
+
+
+			var result = digitalClientService.SearchClients<DigitalClientCorrelation>(criteria);
+			// A null service object becomes an empty array, so the caller never receives null.
+			return result.Object ?? new DigitalClientCorrelation[0];
+
+		}
+
+	}
+}

@@ -1,0 +1,10 @@
+namespace tornevo.Core.ORM.ListViews;
+
+public enum RowPositionEnum
+{
+  /// <summary>
+  /// FirstRow is zero and therefore the value of an unset field.
+  /// </summary>
+  FirstRow = 0,
+  AnyRow = 1
+}

@@ -1,0 +1,17 @@
+using tornevo.Core.ORM.APIParochos;
+using tornevo.Core.WebRequests.Provider;
+using tornevo.Core.WebRequests.RequestModel;
+
+namespace tornevo.Core.ORM.Model
+{
+    /// <summary>
+    /// Result holding an array of provider saves; no Lambda context is passed.
+    /// </summary>
+    public class ProviderAPIInvoicesResult : ProviderResult<ProviderSave[]>
+    {
+        
+        public ProviderAPIInvoicesResult(InvRequestKind? requestkind, JsonSettings jsonSettings) : base(requestkind, jsonSettings, null)
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using tornevo.Core.API;
+using tornevo.Core.WebRequests;
+using tornevo.Core.WebRequests.Fiscal;
+
+namespace tornevo.Core.SignBox
+{
+    public class ReadDeviceIdentificationRequest : DeviceCommandRequest
+    {
+        /// <summary>
+        /// Command code "a" reads the device identification.
+        /// </summary>
+        static string[] requestCode { get; } = new string[] { "a" };
+        public ReadDeviceIdentificationRequest() : base(requestCode)
+        {
+            
+            
+        }
+    }
+}

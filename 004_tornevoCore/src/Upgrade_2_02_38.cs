@@ -1,0 +1,140 @@
+using tornevo.Core.API;
+using tornevo.Core.API.AppLogic;
+using tornevo.Core.API.BatchProcessing;
+using tornevo.Core.API.Controllers.Common;
+using tornevo.Core.API.Controllers.Documents;
+using tornevo.Core.API.Controllers.Eshop;
+using tornevo.Core.API.CustomFields;
+using tornevo.Core.API.DataImport.Methods;
+using tornevo.Core.API.DBTasks;
+using tornevo.Core.API.Eshop.Exporters;
+using tornevo.Core.API.Eshop.Paypal;
+using tornevo.Core.ControlObjects.DataGrid;
+using tornevo.Core.DevExpressReports;
+using tornevo.Core.DevExpressReports.Providers;
+using tornevo.Core.DevExpressReports.Providers.EDocs;
+using tornevo.Core.ControlObjects;
+using tornevo.Core.ControlObjects.DataGrid;
+using tornevo.Core.DevExpressReports;
+using tornevo.Core.DevExpressReports.Printing;
+using tornevo.Core.DevExpressReports.Providers;
+using tornevo.Core.DevExpressReports.Providers.EDocs;
+using tornevo.Core.ORM.Entities;
+using tornevo.Core.ORM.Model;
+using tornevo.Core.API;
+using tornevo.Core.API.AppLogic;
+using tornevo.Core.API.DataImport.Methods;
+using tornevo.Core.API.DataLogic;
+using tornevo.Core.API.DBTasks;
+using tornevo.Core.API.DBTasks.UpgradeSteps;
+using tornevo.Core.API.Eshop.Paypal;
+using tornevo.Core.API.FormLogic;
+using tornevo.Core.ControlObjects.DataGrid;
+using tornevo.Core.DevExpressReports;
+using tornevo.Core.DevExpressReports.EDocs;
+using tornevo.Core.DevExpressReports.Printing;
+using tornevo.Core.DevExpressReports.Providers;
+using tornevo.Core.DevExpressReports.Providers.EDocs;
+using tornevo.Core.ORM.Enums;
+using tornevo.Core.ORM.Model;
+using System;
+using System.Data.Common;
+using System.IO.Compression;
+using System.Xml.Serialization;
+using tlk;
+using alneria.API;
+using alneria.API.Documents;
+using alneria.API.Documents.MyDATA;
+using alneria.API.Documents.MyDATA.Entities;
+using alneria.API.DBTasks;
+using alneria.API.DBTasks.Upgrade;
+using alneria.API.DBTasks.Upgrade.Steps;
+using alneria.Connectivity;
+using alneria.Connectivity.Interfaces;
+using alneria.Connectivity.ORM;
+using alneria.Connectivity.SMTP;
+using alneria.Connectivity.SQLite;
+using tlk.csv;
+using tlk.Export_Import;
+using tlk.Export_Import.Methods;
+using tlk.Serializers;
+using tlk.System;
+using tlk.System.Data;
+using Newtonsoft.Json;
+
+using tornevo.Core.API.AppLogic.Auth;
+using tornevo.Core.RAD.AppLogic;
+using System.ServiceModel;
+using System.ServiceModel.Description;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using NotImplementedException = System.NotImplementedException;
+using NotSupportedException = System.NotSupportedException;
+using alneria.API.DBTasks.Builders;
+
+using tornevo.Core.API.AppLogic;
+using tornevo.Core.DevExpressReports;
+using Amazon.Lambda.APIGatewayEvents;
+using alneria.API.Documents.Purchases;
+using alneria.Connectivity.Interfaces;
+using System.Collections.Concurrent;
+using tlk.Providers;
+using alneria.API.Documents.EShop;
+using DevExpress.XtraPrinting.Drawing;
+
+namespace tornevo.Core
+{
+	/// <summary>
+	/// Adds VAT rate pairs for Estonia and Luxembourg.
+	/// </summary>
+	public class Upgrade_2_02_38 : Upgrade
+	{
+        /// <summary>
+        /// Rates are fractions, so 0.22m means 22%.
+        /// </summary>
+        private static UpgradeTask GlobalData_2_02_38 = new UpgradeDataGlobalData(nameof(Upgrade_Source_2_02_38),
+            // Step 01: VAT rates
+                    new UpgVATRate("Estonia Rates",
+                        country_enabled: "Estonia",
+                        country_fpa_0: 0.20m,
+                        country_fpa_1: 0.22m
+                    ),
+
+                    new UpgVATRate("Luxembourg Rates",
+                        country_enabled: "Luxembourg",
+                        country_fpa_0: 0.16m,
+                        country_fpa_1: 0.17m
+                    )
+		);
+
+        [UpgradeGlobalData(dbVersion: "2.02.38")]
+        public static void Upgrade_Source_2_02_38(string cs)
+        {
+            // To return informatino to upgrade form.
+            Result r = new Result();
+
+            var c = Configuration.conn; // -V3007
+
+            UpgradeTask vtype01 = GlobalData_2_02_38;
+            // Failing checks do not stop the run, so one country failing still lets the other be
+            // applied.
+            vtype01.StopOnCheckError = false;
+
+            vtype01.Start();
+            // The result of ExecuteAll is not merged into r, so the validation below sees an empty
+            // result.
+            vtype01.ExecuteAll(cs);
+            vtype01.ValidateResultBase(r);
+        }
+
+
+        [UpgradeMasterSingleDb(dbVersion: "2.02.38")]
+        public static void Upgrade_Master_2_02_38(string cs)
+        {
+            UpgradeTask G = GlobalData_2_02_38;
+
+            var c = Configuration.conn; // -V3007
+            G.UpgradeMasterData(cs);
+        }
+	}
+}

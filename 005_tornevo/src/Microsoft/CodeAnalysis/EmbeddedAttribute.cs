@@ -1,0 +1,7 @@
+namespace Microsoft.CodeAnalysis
+{
+    /// <summary>
+    /// Internal and sealed, so it stays inside this assembly and cannot be subclassed.
+    /// </summary>
+    internal sealed class EmbeddedAttribute : System.Attribute { }
+}

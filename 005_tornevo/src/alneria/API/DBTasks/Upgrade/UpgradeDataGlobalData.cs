@@ -1,0 +1,17 @@
+using tornevo.Core;
+using tornevo.Core.API;
+using tornevo.Core.Services.Validation;
+using System.Runtime.CompilerServices;
+
+namespace alneria.API.DBTasks.Upgrade
+{
+    /// <summary>
+    /// Task bound to the GlobalData context; the steps run in the order given.
+    /// </summary>
+    public class UpgradeDataGlobalData : UpgradeTask
+    {
+        public UpgradeDataGlobalData(string scriptName, params UpgradeStepBase[] items) : base(UpgradeContext.GlobalData, scriptName, items)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace tornevo.Core.Model;
+
+/// <summary>
+/// Tells how a number is formatted or interpreted, such as a percentage versus a currency amount.
+/// </summary>
+public enum CommonNumericUsage
+{
+    Items = 0,
+    Percentage = 1,
+    Fraction = 2,
+    CurrencyAmounts = 3,
+    Rate = 4,
+    Index = 5
+}

@@ -1,0 +1,12 @@
+namespace tornevo.Core.Model.Executor;
+
+/// <summary>
+/// Started and Stopped are settable so the host can stamp run times.
+/// </summary>
+public interface IEngine
+{
+    bool IsAlive();
+    Task Start();
+    DateTime Started { get; set; }
+    DateTime Stopped { get; set; }
+}

@@ -1,0 +1,17 @@
+namespace tornevo.Core.ORM.Interfaces;
+using API;
+
+public interface ICondition
+{
+    /// <summary>
+    /// Config may be null; language is optional.
+    /// </summary>
+    Result<QueryRepresentation> ToQueryFormat(QueryConfig? config, string language = null);
+
+    ResultItem Validate();
+    
+    /// <summary>
+    /// Default implementation always succeeds with an underscore.
+    /// </summary>
+    protected Result<String> OperatorFormat<T>(T Op) where T : Enum => "_".Success();
+}

@@ -1,0 +1,6 @@
+namespace tornevo.Core.ORM.Model;
+
+public enum CountryTypeExtra
+{
+    XI = 0,
+}

@@ -1,0 +1,11 @@
+namespace tornevo.Core.ORM.Model;
+
+/// <summary>
+/// The method's type parameter shadows the interface's T.
+/// </summary>
+public interface ICaption<T> {
+	public T    Code    { get; set; }
+	public string Caption { get; }
+
+	string GetCaption<T>(T context);
+}

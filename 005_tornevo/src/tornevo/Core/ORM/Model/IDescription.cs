@@ -1,0 +1,6 @@
+namespace tornevo.Core.ORM.Model;
+
+public interface IDescription
+{
+	string Description { get; }
+}

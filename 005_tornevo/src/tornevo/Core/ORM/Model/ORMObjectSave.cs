@@ -1,0 +1,34 @@
+using tornevo.Core.API.Data;
+using tornevo.Core.ORM.Model.Enums;
+using System.Data;
+
+namespace tornevo.Core.ORM.Model
+{
+    /// <summary>
+    /// Same as ORMObjectCustomFieldsSave, but built on ORMObject, so it has no custom-field slots
+    /// and no CustomFieldValues constructor.
+    /// </summary>
+    public class ORMObjectSave : ORMObject, ISaveOnlyChanged
+    {
+        public ORMObjectSave() : base()
+        {
+            // Set only when no row is given, as in ORMObjectCustomFieldsSave.
+            Code = -1;
+        }
+
+        public ORMObjectSave(Dict row, Dict[] customfields, bool keepinternalcopy = true)
+            : base(row, customfields, keepinternalcopy)
+        {
+        }
+
+        public ORMObjectSave(DataRow row, Dict[] customfields, bool keepinternalcopy = true)
+            : base(row, customfields, keepinternalcopy)
+        {
+        }
+
+        public virtual DataChange SaveChanges(bool customfieldsonly = false, bool donttouch = false, bool forceInsert = false, string? cstring = null)
+        {
+            return this.SaveInner(true, customfieldsonly, donttouch, forceInsert, cstring);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace tornevo.Core.ORM;
+
+/// <summary>
+/// None is zero, so an unset relationship reads as none.
+/// </summary>
+public enum RelationshipType
+{
+    None        = 0,
+    Composition = 1,
+    Association = 2,
+    Reference   = 3
+}
