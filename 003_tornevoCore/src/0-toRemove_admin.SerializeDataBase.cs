@@ -5,7 +5,6 @@ using System.Linq;
 using alneria.Connectivity;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Registration;
-using static tornevo.Core.Service.Urls;
 using tornevo.Core.ORM.Model;
 using System.Data.SqlServerCe;
 using Newtonsoft.Json;

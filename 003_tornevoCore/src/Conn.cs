@@ -1,4 +1,3 @@
-using tlk.Configuration;
 using alneria.Connectivity;
 using alneria.API.Admin;
 using tornevo.Core.Registration;
@@ -9,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using tlk.Multilanguage;
 
 
 

@@ -4,7 +4,6 @@ using System.Data.SqlServerCe;
 using System.Linq;
 using tornevo.Core.Sql;
 using alneria.Connectivity;
-using tlk.Data;
 using static tornevo.Core.Sql.ConnContext;
 using tornevo.Core.ORM;
 

@@ -3,7 +3,6 @@ using System.Data.SqlServerCe;
 using System.Linq;
 using tornevo.Core.ORM;
 using alneria.Connectivity;
-using tlk.Data;
 
 namespace tornevo.Core
 {

@@ -1,5 +1,3 @@
-using tornevo.Core.Headers.ORM;
-using tornevo.Core.ORM.Controls;
 using tornevo.Core.ORM.Model;
 using TimeZoneConverter;
 

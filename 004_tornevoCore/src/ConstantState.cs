@@ -7,8 +7,8 @@ public class ConstantState
     /// Editable is one shared instance, so a change to it is seen by every caller. The other states
     /// build a new Result on each access.
     /// </summary>
-    public static Result<tornevo.Core.State> Editable = new Result<tornevo.Core.State>() { Object = tornevo.Core.State.Editable };
-    public static Result<tornevo.Core.State> Hidden => new Result<tornevo.Core.State>() { Object = tornevo.Core.State.Hidden };
-    public static Result<tornevo.Core.State> Immutable => new Result<tornevo.Core.State>() { Object = tornevo.Core.State.Immutable };
-    public static Result<tornevo.Core.State> Disabled => new Result<tornevo.Core.State>() { Object = tornevo.Core.State.Disabled };
+    public static Result<State> Editable = new Result<State>() { Object = State.Editable };
+    public static Result<State> Hidden => new Result<State>() { Object = State.Hidden };
+    public static Result<State> Immutable => new Result<State>() { Object = State.Immutable };
+    public static Result<State> Disabled => new Result<State>() { Object = State.Disabled };
 }

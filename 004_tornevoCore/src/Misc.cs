@@ -4,19 +4,13 @@ using System.Linq;
 using System.IO;
 using System.Text;
 using tornevo.Core.API;
-using tornevo.Core.API.UI;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Mime;
-using tornevo.Core.ORM.Common;
-using tornevo.Core.ORM.DbCommand;
 using System.Collections.Concurrent;
 using System.Xml.Serialization;
 using System.Threading;
-using tornevo.Core.ORM.Communication;
 using System.Xml.Linq;
 using tornevo.Core.ORM.Model;
 using System.Xml.Schema;
-using tornevo.Core.API.Network;
 using tornevo.Core.ProviderService;
 
 namespace tornevo.Core

@@ -1,8 +1,5 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Bussiness;
-using tornevo.Core.API.SDK;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Exceptions;
 using tornevo.Core.ORM.Model;
 using System;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using gr.gsis.rgwspublic.RgWsPublic.wsdl;
 
 [System.CodeDom.Compiler.GeneratedCode("Microsoft.Tools.ServiceModel.Svcutil", "2.1.0")]
 [System.ServiceModel.ServiceContract(Namespace = "http://gr/gsis/rgwspublic/RgWsPublic.wsdl", ConfigurationName = "RgWsPublic")]

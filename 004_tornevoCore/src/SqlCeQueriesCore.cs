@@ -1,4 +1,3 @@
-using tornevo.Core.ORM.Common;
 
 namespace tornevo.Core
 {

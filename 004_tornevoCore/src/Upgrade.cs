@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Linq;
 using System.IO;
 using System.Threading.Tasks;
-using tlk;
 using alneria.API;
 using alneria.Connectivity;
 using tornevo.Core.API;

@@ -4,17 +4,10 @@ using System.Linq;
 using System.Data.Common;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Messages;
-using tornevo.Core.API.Notifications;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Exports;
 using tornevo.Core.ORM.Model;
-using alneria.API.Connectivity;
 using alneria.API.DBTasks;
-using alneria.API.JobTasks;
 using alneria.Connectivity;
-using alneria.Connectivity.DAPPER;
-using CodeAttribute = tornevo.Core.API.CodeAttribute;
 
 namespace tornevo.Core
 {

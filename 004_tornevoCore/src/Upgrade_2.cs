@@ -7,24 +7,17 @@ using System.Transactions;
 using tornevo.Core.API;
 using tornevo.Core.API.Admin;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Json;
 using tornevo.Core.Caching;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using tornevo.Core.Printing;
 using tornevo.Core.Registration;
-using tornevo.Core.myDATA.ModelAdapters;
-using tornevo.Core.Payway.ModelAdapters;
-using tornevo.Core.ePRScloud.ModelAdapters;
-using tlk;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
-using tlk.Database;
 using alneria.ORM;
 using alneria.ORM.Model;
-using static tornevo.Core.API.Download;
-using static tornevo.Core.API.Upload;
+using static tornevo.Core.API.DBTasks.Download;
+using static tornevo.Core.API.DBTasks.Upload;
 
 namespace tornevo.Core {
     public class Upgrade_2 : Upgrade {

@@ -2,23 +2,18 @@ using System;
 
 using System.Xml.Serialization;
 using System.Data.Common;
-using System.Linq.Dynamic.Core;
 
 using System.Collections.Concurrent;
 using System.Linq.Expressions;
 
-using tlk;
 using alneria.API;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
-using alneria.API.DBTasks.Builders;
 using alneria.Connectivity;
-using tlk.System.Data;
 using tornevo.Core;
 using tornevo.Core.API.DBTasks;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
-using alneria.API.Documents;
 
 using System.ServiceModel;
 using System.ServiceModel.Description;
@@ -26,13 +21,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using NotImplementedException = System.NotImplementedException;
 using NotSupportedException = System.NotSupportedException;
-using tornevo.Core.API.AppLogic;
-using tornevo.Core.DevExpressReports;
 using Amazon.Lambda.APIGatewayEvents;
-using alneria.API.Documents.Purchases;
-using alneria.Connectivity.Interfaces;
-using tlk.Providers;
-using alneria.API.Documents.EShop;
 using DevExpress.XtraPrinting.Drawing;
 
 namespace tornevo.Core

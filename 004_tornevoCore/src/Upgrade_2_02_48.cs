@@ -2,25 +2,15 @@
 
 using System;
 using tornevo.Core;
-using tornevo.Core.ORM.GIIS;
 using tornevo.Core.PersistentData;
 using alneria.Connectivity;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
-using CE = alneria.Connectivity.CustomMySqlExtension;
-using CS = alneria.Connectivity.CustomSqlExtension;
 using tornevo.Core.API;
-using tornevo.Core.Attributes;
 using tornevo.Core.DataTypes.Infrastructure.Database;
-using tornevo.Core.ORM.API;
-using tornevo.Core.ORM.Data;
 using tornevo.Core.ORM.Model;
-using tlk;
-using tlk.ClientServer;
-using tlk.FileRepresentation;
 using alneria.ORM;
 using TPType = System.Nullable<tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration>;
-using tornevo.Core.Utilities;
 using tornevo.Core.DataTypes;
 using System.Data.Common;
 

@@ -1,17 +1,14 @@
 using System;
 using System.Configuration;
 using System.Data.Common;
-using tlk;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
 using alneria.API.Admin;
-using tlk.Extensions;
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
 using tornevo.Core.API.DBTasks;
 using static tornevo.Core.API.Result;
-using static alneria.Connectivity.DBUtils;
 using static System.DateTime;
 using static tornevo.Core.Configuration;
 using static tornevo.Core.ORM.Model.VoucherType;

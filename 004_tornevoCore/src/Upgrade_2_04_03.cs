@@ -5,11 +5,8 @@ using tornevo.Core.PersistentData;
 using tornevo.Core.API;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
-using tornevo.Core.ORM.Model.Web;
 using tornevo.Core;
 using alneria.Connectivity;
-using tornevo.Core.DataTypes.Enums;
-using tornevo.Core.ORM.Model.Data;
 
 namespace tornevo.Core
 {

@@ -5,10 +5,8 @@ using tornevo.Core.PersistentData;
 using tornevo.Core.API;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
-using tornevo.Core.ORM.Model.Web;
 using tornevo.Core;
 using alneria.Connectivity;
-using tornevo.Core.DataTypes.Enums;
 
 namespace tornevo.Core
 {

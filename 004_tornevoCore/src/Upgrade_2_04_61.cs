@@ -1,11 +1,8 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.DataTypes.Enums;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Data.Core;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Web;
 using tornevo.Core.PersistentData;
 using System.Data.Common;
 using alneria.API.DBTasks;

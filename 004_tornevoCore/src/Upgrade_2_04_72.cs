@@ -7,17 +7,8 @@ using System.Data.Common;
 using System.Linq.Expressions;
 using System.Resources;
 using System.Xml.Serialization;
-using tlk;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
-using tlk.EntityCore.Serialization;
-using tlk.Log;
-using tlk.ObjectModel.API.Abstractions;
-using tlk.Persistence;
-using tlk.Persistence.Serializer;
-using tlk.Sql.SqlObjects;
-using tlk.Utils;
-using static tornevo.Core.Upgrade_2_03_12;
 
 public class Upgrade_2_04_72 : Upgrade
 {

@@ -4,21 +4,12 @@ using tornevo.Core.API;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using tornevo.Core.Persistence;
 using System.Data.Common;
 using System.Linq.Expressions;
 using System.Resources;
 using System.Xml.Serialization;
-using tlk;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
-using tlk.EntityCore.Serialization;
-using tlk.Log;
-using tlk.ObjectModel.API.Abstractions;
-using tlk.Persistence;
-using tlk.Persistence.Serializer;
-using tlk.Sql.SqlObjects;
-using tlk.Utils;
 
 public class Upgrade_2_04_83 : Upgrade
 {

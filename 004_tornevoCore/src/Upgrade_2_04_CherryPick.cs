@@ -1,14 +1,11 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.DataTypes.Enums;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Core.Messages;
-using tornevo.Core.ORM.Model.Data;
-using tornevo.Core.ORM.Model.Data.Core;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
 using alneria.API.DBTasks;
+using alneria.API.DBTasks.Upgrade;
 
 
 namespace tornevo.Core

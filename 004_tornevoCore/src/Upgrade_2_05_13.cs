@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using alneria.API.DBTasks.SourceChange;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
 

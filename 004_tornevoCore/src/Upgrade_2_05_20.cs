@@ -1,7 +1,6 @@
 using System;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model.External;
-using alneria.API.DBTasks.SourceChange;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
 

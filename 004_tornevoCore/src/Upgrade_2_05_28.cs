@@ -1,6 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.DB;
-using alneria.API.DBTasks.SourceChange;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
 

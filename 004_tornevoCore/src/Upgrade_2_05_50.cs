@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using tornevo.Core.API;
-using tornevo.Core.DB;
 using tornevo.Core.DBTasks;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using alneria.API.DBTasks.SourceChange;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
-using static tornevo.Core.General;
-using static tlk.general;
 using Result = tornevo.Core.API.Result;
 
 namespace tornevo.Core

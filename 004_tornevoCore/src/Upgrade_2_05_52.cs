@@ -1,11 +1,9 @@
 using tornevo.Core.API;
-using tornevo.Core.DB;
 using tornevo.Core.DBTasks;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
-using static tlk.general;
 
 namespace tornevo.Core
 {

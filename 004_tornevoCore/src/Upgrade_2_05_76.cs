@@ -1,3 +1,4 @@
+using alneria.API.DBTasks.Upgrade;
 namespace tornevo.Core;
 
 /// <summary>

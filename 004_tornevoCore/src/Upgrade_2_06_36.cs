@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.Upgrade;
 using alneria.API.DBTasks.Upgrade;
 
 namespace tornevo.Core

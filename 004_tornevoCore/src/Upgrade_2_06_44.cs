@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Upgrade;
 using alneria.API.DBTasks.Upgrade;
 
 namespace tornevo.Core

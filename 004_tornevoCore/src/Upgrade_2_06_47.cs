@@ -1,4 +1,3 @@
-using tornevo.Core.Upgrade;
 using alneria.API.DBTasks.Upgrade;
 
 namespace tornevo.Core

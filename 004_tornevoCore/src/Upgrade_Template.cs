@@ -1,9 +1,7 @@
 using tornevo.Core.API;
-using tornevo.Core.Upgrade;
 using alneria.Connectivity;
 using alneria.API.DBTasks.Upgrade;
 using tornevo.Core.PersistentData;
-using File = alneria.API.File.FileExt.File;
 
 namespace tornevo.Core
 {

@@ -1,10 +1,7 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Admin;
-using tornevo.Core.API.Bussiness;
-using tornevo.Core.Exceptions;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Bussiness;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.Sql;
 using System;

@@ -1,4 +1,3 @@
-using tornevo.Core.Download;
 using tornevo.Core.PersistentData;
 using System;
 

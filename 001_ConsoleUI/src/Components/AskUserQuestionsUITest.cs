@@ -31,7 +31,7 @@ namespace ConsoleUI.Components
             Console.WriteLine();
             AnsiConsole.MarkupLine("[dim]Press any key to exit...[/]");
             // intercept stops the key pressed to exit from being echoed to the console.
-            Console.ReadKey(intercept: true);
+            AnsiConsole.Console.Input.ReadKey(intercept: true);
         }
 
         private static void RunMoodCheckExample()
@@ -71,12 +71,9 @@ namespace ConsoleUI.Components
                 AnsiConsole.MarkupLine("[green]Mood check completed![/]\n");
                 foreach (var q in answers)
                 {
-                    // A custom text takes priority, so once any custom field is filled the
-                    // selected options are not shown.
-                    var displayText = q.IsCustomAnswer ? q.CustomText : string.Join(", ", q.SelectedOptions);
-                    // The answer text is put into markup unescaped, so a "[" typed by the user
-                    // could be read as a markup tag.
-                    AnsiConsole.MarkupLine($"[blue]{q.Header}:[/] {displayText}");
+                    // Checked options and every filled custom field, as the Submit tab lists them.
+                    var displayText = string.Join(", ", q.SelectedOptions.Concat(q.CustomTexts.Where(t => !string.IsNullOrEmpty(t))));
+                    AnsiConsole.MarkupLine($"[blue]{Markup.Escape(q.Header)}:[/] {Markup.Escape(displayText)}");
                 }
             }
             else
@@ -131,10 +128,8 @@ namespace ConsoleUI.Components
                 AnsiConsole.MarkupLine("[green]Tech stack decisions recorded![/]\n");
                 foreach (var q in answers)
                 {
-                    // Only the first custom text is printed, even where a question has two custom
-                    // input fields.
-                    var displayText = q.IsCustomAnswer ? q.CustomText : string.Join(", ", q.SelectedOptions);
-                    AnsiConsole.MarkupLine($"[blue]{q.Header}:[/] {displayText}");
+                    var displayText = string.Join(", ", q.SelectedOptions.Concat(q.CustomTexts.Where(t => !string.IsNullOrEmpty(t))));
+                    AnsiConsole.MarkupLine($"[blue]{Markup.Escape(q.Header)}:[/] {Markup.Escape(displayText)}");
                 }
             }
             else

@@ -32,20 +32,19 @@ namespace ConsoleUI.Utils
         }
 
         public static string AnsiColorBase(this string text, ConsoleColor color, ConsoleColor? back = null)
-            => text.AnsiColorBase(color.ToString(), back?.ToString());
+            => text.AnsiColor((Color)color, (Color?)back);
 
         public static string AnsiColor(this string text, Color color, Color? back = null)
-            => text.AnsiColorBase(color.ToString(), back?.ToString());
+            => text.AnsiColorBase(color.ToMarkup(), back?.ToMarkup());
 
         public static string AnsiColor(this string text, Colors.ConsoleColorPair color)
-            => text.AnsiColorBase(color.Foreground.ToString(), color.Background.ToString());
+            => text.AnsiColor((Color)color.Foreground, (Color)color.Background);
 
         /// <summary>
-        /// When colors is null, both parts passed on are null, so the resulting style string is
-        /// empty.
+        /// When colors is null, the text keeps the default colour.
         /// </summary>
         public static string AnsiColor(this string text, (ConsoleColor color, ConsoleColor? back)? colors = null)
-            => text.AnsiColorBase(colors?.color.ToString(), colors?.back.ToString());
+            => colors is { } c ? text.AnsiColorBase(c.color, c.back) : text.AnsiColorBase("default");
 
         internal static string AnsiColor(this string text, string color, string backcolor = null, bool wrapinpanel = false)
             => text.AnsiColorBase(color, backcolor);

@@ -1,5 +1,5 @@
 using System;
-using bclass = tornevo.Core.APIClass;
+using bclass = tornevo.Core.API.APIClass;
 
 namespace tornevo.Core.API
 {

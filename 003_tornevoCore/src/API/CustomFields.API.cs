@@ -1,6 +1,5 @@
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.XMLPost;
 using System;
 using System.Data;
 using System.Linq;

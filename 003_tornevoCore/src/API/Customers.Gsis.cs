@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
-using tlk;
-using bclass = tornevo.Core.APIClass;
+using bclass = tornevo.Core.API.APIClass;
 using alneria.Connectivity;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;
@@ -9,8 +8,10 @@ using Microsoft.Web.Services3.Design;
 using tornevo.Core.WebRequests.Soap;
 using tornevo.Core.gr.gsis.www1;
 using tornevo.Core.eu.europa.ec;
+using gr.gsis.rgwspublic.RgWsPublic.wsdl;
 namespace tornevo.Core.API
 {
+    using RgWsPublic = tornevo.Core.gr.gsis.www1.RgWsPublic;
     public class CustomersGsis : bclass
     {
         static bool Enable = true;

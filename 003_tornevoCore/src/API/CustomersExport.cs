@@ -7,7 +7,6 @@ using tornevo.Core.ORM;
 using DevExpress.XtraReports.UI;
 using tornevo.Core.API.Reports;
 using alneria.Connectivity;
-using tornevo.Core.ORM.Query.Providers.LINQ;
 
 namespace tornevo.Core.API
 {

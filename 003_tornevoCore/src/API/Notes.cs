@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using bclass = tornevo.Core.APIClass;
-using tlk;
+using bclass = tornevo.Core.API.APIClass;
 using alneria.Connectivity;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;

@@ -5,8 +5,6 @@ using tornevo.Core;
 using tornevo.Core.ORM;
 using alneria.Connectivity;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.DataSource;
-using tornevo.Core.ORM.Validators;
 using System.Web;
 using System.Drawing.Printing;
 using DevExpress.XtraReports.UI;

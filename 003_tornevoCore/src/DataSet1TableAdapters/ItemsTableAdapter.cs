@@ -1,9 +1,7 @@
 using tornevo.Core;
-using tornevo.Core.SqlCeExtentions;
 using System;
 using System.Data;
 using System.Data.SqlServerCe;
-using tlk.edbs;
 
 namespace tornevo.Core.DataSet1TableAdapters
 {

@@ -2,9 +2,7 @@ namespace tornevo.Core.SignBox;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using tlk;
 using alneria.Connectivity;
-using tlk.Utils;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.API.POS;
@@ -104,6 +102,22 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
         SignBox.Status = BoxStatusEnum.NotConnected;
     }
 
+    /// <summary>
+    /// Creates the device driver and reads its folders: GetDllPath gives the driver path and
+    /// the box files as "main;backup".
+    /// </summary>
+    public void Init(string appdir = null)
+    {
+        BoxDll = new T();
+        var dllpath = appdir ?? ""; var boxfiles = "";
+        BoxDll.GetDllPath(ref dllpath, ref boxfiles);
+        DllPath = dllpath;
+        InitPath = appdir ?? "";
+        var folders = (boxfiles ?? "").Split(';');
+        BoxFiles = folders[0];
+        BoxBackupFiles = folders.Length > 1 ? folders[1] : "";
+    }
+
     private string GetBoxName()
     {
         return typeof(T).Name;
@@ -112,7 +126,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     public void SetMinistryKey(string key)
     {
         var _serialno = SerialNo;
-        BoxDll.setMinistryKey(ref _serialno, key);
+        BoxDll.set_setMinistryKey(ref _serialno, key);
     }
 
     public bool PromptForMinistryKey
@@ -122,10 +136,10 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
             return false;
         }
     }
-    public async Task<API.Result<(string qrcode, string signing)?>> SignInvoicePOS<InvData>(InvData idata, Invoice invorm, POSTerminal posTerminal, API.TransmissionTypes requestType) where InvData : ISignBoxInvoiceData
+    public async Task<API.Result<(string signature96, string signatureQR)?>> SignInvoicePOS<InvData>(InvData idata, Invoice invorm, POSTerminal posTerminal, API.TransmissionTypes requestType) where InvData : ISignBoxInvoiceData
     {
         myDATA.Doc invoicedoc;
-        var r = new API.Result<(string qrcode, string signing)?>();
+        var r = new API.Result<(string signature96, string signatureQR)?>();
         string inputfilename = "";
         // Only version 2 with Doc data is sent; anything else returns an empty result with no
         // error.
@@ -159,7 +173,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
 
         return r;
     }
-    public API.Result<(string qrcode, string signing)?> SignInvoice<InvData>(InvData idata, Invoice invorm) where InvData : ISignBoxInvoiceData
+    public API.Result<(string signature96, string signatureQR)?> SignInvoice<InvData>(InvData idata, Invoice invorm) where InvData : ISignBoxInvoiceData
     {
         var filename = "";
 
@@ -191,10 +205,10 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
         return null;
     }
 
-    private API.Result<(string qrcode, string signing)?> SendInvoiceCommon(string filename)
+    private API.Result<(string signature96, string signatureQR)?> SendInvoiceCommon(string filename)
     {
 
-        var r = new API.Result<(string qrcode, string signing)?>();
+        var r = new API.Result<(string signature96, string signatureQR)?>();
         SignBox._OnStartWorking(this, new System.EventArgs());
         var port = ComPort; short result = 0; var exresult = ""; var qrcodeurl = ""; var sharelink = ""; var entersqn = false;
         SimpleLog(nameof(BoxDll.Sign_) + " call",
@@ -207,8 +221,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
              " exresult: " + exresult + " qrcodeurl: " + qrcodeurl
             );
         InputFilename = filename;
-        // On success the pair is stored as (exresult, qrcodeurl), so the qrcode slot receives
-        // exresult and the signing slot the QR URL.
+        // On success the pair is stored as (exresult, qrcodeurl): the signature and the QR URL.
         if (r.Check(ok).Finished)
         {
             ClearError();
@@ -230,7 +243,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     public short InvokeDetailsPopup()
     {
         var port = ComPort; short result = -10; var exresult = "";
-        var ok = BoxDll.InvokePopupDetails(ref port, ref result, ref exresult);
+        BoxDll.InvokePopupDetails(ref port, ref result, ref exresult);
         return result;
     }
 
@@ -472,7 +485,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
                      "port: " + port
                     );
                 var serialno = GetSerialNo();
-                var pr = BoxDll.MakeZReport(ref port, ref result, ref exresult, ref entersqn, ref sharelink, ref resultlen);
+                BoxDll.MakeZReport(ref port, ref result, ref exresult, ref entersqn, ref sharelink, ref resultlen);
                 SimpleLog(nameof(BoxDll.MakeZReport),
                      "result: " + result.ToString(),
                      "exresult: " + exresult
@@ -779,16 +792,8 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
 
 }
 
-public interface ISignBox : IActiveSignBox
+public partial interface ISignBox : IActiveSignBox
 {
-    new System.DateTime GetTime();
-    void CheckStatus(bool tryallports, string ip = null);
-    void SetMinistryKey(string key);
-    string SerialNo { get; set; }
-    API.Result<(string qrcode, string signing)?> SignInvoice<InvData>(InvData idata, Invoice invorm) where InvData : ISignBoxInvoiceData;
-    void SetActivationKey(string serialkey);
-
-    API.Result<string> MakeZReport(ZRequest zrequest);
     API.Result UpdateServer();
 
 }

@@ -73,6 +73,11 @@ namespace tornevo.Core.SignBox
 					return new SignBox<AlgoBox.AlgoBox>(appdir);
 				}
 			}
+			else if (signboxname == SimBox.Name)
+			{
+				DllInstalled = SimBox.CheckDllInstalled();
+				return new SignBox<SimBox>(appdir);
+			}
 			return null;
 		}
 

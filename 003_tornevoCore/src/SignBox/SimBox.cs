@@ -1,7 +1,9 @@
-using SignBox;
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using System.Xml.Serialization;
-using tlk;
+using tornevo.Core.API.External.FiscalBox;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.SignBox {
     public class SimBox : IBox {
@@ -45,6 +47,8 @@ namespace tornevo.Core.SignBox {
 			return new API.VersionsCheck();
 		}
 
+        public (string, string) ExpectedVersion => ("Version 0123", "SimBox");
+
         public void setActivationKey(string serialkey) {
         }
 
@@ -56,7 +60,7 @@ namespace tornevo.Core.SignBox {
 
         public bool CheckBoxSystem_PositiveIsWarning { get; private set; }
 
-        public API.Result<BoxAttempt> ConnectDevice(ref string Port) {
+        public API.Result<BoxAttempt> ConnectDevice(string Port) {
 
             API.Result<BoxAttempt> ret = new API.Result<BoxAttempt>();
             ret.Object = new BoxAttempt(Name);
@@ -99,8 +103,16 @@ namespace tornevo.Core.SignBox {
             // when the first line of this text, trimmed, equals that word.
             Exresult = "SimBox" + Environment.NewLine + @"Version 0123";
         }
+
+        public API.Result<string> GetVersionInfo(string Port) {
+            var r = new API.Result<string>();
+            short result = 0; var exresult = ""; var supresserror = true; var pass = "";
+            GetVersionInfo(ref Port, ref result, ref exresult, ref supresserror, ref pass);
+            r.Object = exresult;
+            return r;
+        }
    
-        public void MakeZReport(ref string Port, ref short Result, ref string Exresult, ref bool SupressError_, ref string Pass) {
+        public void MakeZReport(ref string Port, ref short Result, ref string Exresult, ref bool SupressError_, ref string Pass, ref short clearPendingTOKEN) {
 
            Result = 0;
            Exresult = "";
@@ -126,11 +138,12 @@ namespace tornevo.Core.SignBox {
         public void set_webServer(ref string value) {
         }
 
-        public void Sign_(ref string Port, string Filename_, ref short Result, ref string Exresult, ref string qrcodeurl, ref bool dos, ref string sPayments) {
+        public API.Result<string> Sign_(ref string Port, string Filename_, ref short Result, ref string Exresult, ref string qrcodeurl, ref bool dos, ref string sPayments) {
 
             string qrcode = "QWERTYUIOP123";
             Result = 0;
             Exresult = qrcode;
+            return new API.Result<string>() { Object = qrcode };
         }
     
         public void set_sendTaxFiles(bool? value) {
@@ -146,19 +159,22 @@ namespace tornevo.Core.SignBox {
 
         public static ORM.Model.ConnectionTypeEnum[] AllowedConnectionTypes = new[] { ORM.Model.ConnectionTypeEnum.Tcp, ORM.Model.ConnectionTypeEnum.Udp };
 
-        public short InvokePopupDetails(ref string port, ref short result, ref string exresult) {
-            return 0;
+        public void InvokePopupDetails(ref string port, ref short result, ref string exresult) {
         }
 
-        public void GetBoxSerialNumber(bool forceget, ref string Port, ref short Result, ref string Exresult) {
-            Result = 0;
-            Exresult = "ABC02000001";
+        public API.Result<string> GetBoxSerialNumber(bool forceget, string boxIp) {
+            return new API.Result<string>() { Object = "ABC02000001" };
         }
 
-        public void GetDetails(ref string Port, ref short Result, ref string boxdetails, ref int changesleft,  ref bool SupressError, ref string Pass) {
+        public API.Result<string> GetDetails(string Port, ref short Result, ref string boxdetails, ref int changesleft, bool SupressError, string Pass) {
             Result = 0;
             boxdetails = "SIMULATION DEMO DETAILS\r\n:)";
             changesleft = 99;
+            return new API.Result<string>() { Object = boxdetails };
+        }
+
+        public API.Result<short> UpdateEsend(string port, string boxsn, ref bool supresserror) {
+            return new API.Result<short>() { Object = 0 };
         }
 
         public void eFilesView(string eafdssSerialNumber) {
@@ -168,5 +184,49 @@ namespace tornevo.Core.SignBox {
         public void zStatusView(string eafdssSerialNumber) {
 
         }
+
+        public API.Result ViewEFiles(string serialNumber) {
+            eFilesView(serialNumber);
+            return new API.Result();
+        }
+
+        public API.Result MakeZReport(BoxBaseRequest request, bool clearPendingTOKEN) {
+            return new API.Result();
+        }
+
+        /// <summary>
+        /// The simulator has no fiscal memory, EFTPOS, tokens, payment types or print lines: these
+        /// calls answer with an error.
+        /// </summary>
+        private static R NotSimulated<R>(string call) where R : API.Result, new() {
+            var r = new R();
+            r.AddError(Name + ": " + call + " is not simulated.");
+            return r;
+        }
+
+        public API.Result<ZStatus> GetZStatus(string serialNumber) => NotSimulated<API.Result<ZStatus>>(nameof(GetZStatus));
+        public API.Result<HeaderResponse> GetHeaderInfo(HeaderRequest request) => NotSimulated<API.Result<HeaderResponse>>(nameof(GetHeaderInfo));
+        public API.Result UpdateHeader(HeaderRequest request) => NotSimulated<API.Result>(nameof(UpdateHeader));
+        public API.Result<FooterResponse> GetFooterInfo(FooterRequest request) => NotSimulated<API.Result<FooterResponse>>(nameof(GetFooterInfo));
+        public API.Result UpdateFooter(FooterRequest request) => NotSimulated<API.Result>(nameof(UpdateFooter));
+        public API.Result<EftposInfo> GetEftposTID(string boxIp, short eftposNumber) => NotSimulated<API.Result<EftposInfo>>(nameof(GetEftposTID));
+        public API.Result<string> GetBoxVatRate(short vatCategory) => NotSimulated<API.Result<string>>(nameof(GetBoxVatRate));
+        public API.Result<VatCategoriesInfo> GetVatCategories(BoxBaseRequest request) => NotSimulated<API.Result<VatCategoriesInfo>>(nameof(GetVatCategories));
+        public API.Result UpdateVatCategories(VatCategoryRequest request) => NotSimulated<API.Result>(nameof(UpdateVatCategories));
+        public API.Result<PaymentTypeInfo> GetPaymentTypeInfo(BoxBaseRequest request, short paymentNumber) => NotSimulated<API.Result<PaymentTypeInfo>>(nameof(GetPaymentTypeInfo));
+        public API.Result UpdatePaymentType(PaymentTypeRequest request) => NotSimulated<API.Result>(nameof(UpdatePaymentType));
+        public API.Result DeletePaymentType(BoxBaseRequest request, short paymentNumber) => NotSimulated<API.Result>(nameof(DeletePaymentType));
+        public Task<API.Result<EcrToken>> IssueToken(TokenRequest request) => Task.FromResult(NotSimulated<API.Result<EcrToken>>(nameof(IssueToken)));
+        public Task<API.Result<FiscalBoxToken>> ReadToken(string boxIp, string documentGuid) => Task.FromResult(NotSimulated<API.Result<FiscalBoxToken>>(nameof(ReadToken)));
+        public Task<API.Result<List<FiscalBoxToken>>> ListTokens(string boxIp, string termainalId, string documentGuid) => Task.FromResult(NotSimulated<API.Result<List<FiscalBoxToken>>>(nameof(ListTokens)));
+        public API.Result CloseToken(CloseTokenRequest request) => NotSimulated<API.Result>(nameof(CloseToken));
+        public API.Result CancelToken(TokenRequest request) => NotSimulated<API.Result>(nameof(CancelToken));
+        public API.Result ClearAllTokens(BoxBaseRequest request) => NotSimulated<API.Result>(nameof(ClearAllTokens));
+        public API.Result<EftposInfo> GetEftposConfig(EftposRequest request) => NotSimulated<API.Result<EftposInfo>>(nameof(GetEftposConfig));
+        public API.Result UpdateEftposConfig(EftposConfigRequest request) => NotSimulated<API.Result>(nameof(UpdateEftposConfig));
+        public API.Result DeleteEftpos(BoxBaseRequest request, short eftposNumber) => NotSimulated<API.Result>(nameof(DeleteEftpos));
+        public API.Result<string> CheckEftpos(BoxBaseRequest request, short eftposNumber, byte init) => NotSimulated<API.Result<string>>(nameof(CheckEftpos));
+        public API.Result<string> ProcessEftPayment(EftPaymentRequest request) => NotSimulated<API.Result<string>>(nameof(ProcessEftPayment));
+        public API.Result UpdateEftposErp(EftposErpRequest request) => NotSimulated<API.Result>(nameof(UpdateEftposErp));
     }
 }

@@ -1,6 +1,4 @@
-using tornevo.Core.API.Utils.Dictionary;
 using tornevo.Core.API.Utils.Extensions;
-using tornevo.Core.ORM.Model.Statuses;
 using System;
 
 namespace tornevo.Core.API

@@ -3,7 +3,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
-using tlk;
 using alneria.Connectivity;
 using Tlk.API.Licensing;
 

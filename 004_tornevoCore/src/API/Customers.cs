@@ -1,11 +1,9 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Authentication;
-using tornevo.Core.Configuration2;
 using tornevo.Core.Configuration2.ModelX;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;
-using tornevo.Core.Utilities;
 using CsvHelper;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;

@@ -1,5 +1,4 @@
 using System.Linq;
-using tlk.xJson;
 using alneria.Connectivity;
 using alneria.ORM.Model;
 using tornevo.Core;
@@ -8,7 +7,6 @@ using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.PersistentData;
-using tornevo.Core.Files;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 

@@ -1,4 +1,3 @@
-using tornevo.Core.PersistentData.LOVs;
 using System;
 using System.Linq;
 using tornevo.Core.ORM;

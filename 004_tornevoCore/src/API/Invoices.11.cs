@@ -1,10 +1,6 @@
-using tornevo.Core.API.Enums.Database;
-using tornevo.Core.API.Models.Process;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Printing;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using myDataService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +9,8 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using tornevo.Core.ORM.Model.AADE;
-using tornevo.Core.API.Utils.myDataService;
 using System.Xml.Serialization;
 using DevExpress.XtraRichEdit.Import.Rtf;
-using tornevo.Core.API.Provider.Classification;
 using tornevo.Core.ProviderService;
 using InvoiceItem = tornevo.Core.ORM.Model.InvoiceItem;
 

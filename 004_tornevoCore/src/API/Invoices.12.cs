@@ -1,15 +1,8 @@
-using tornevo.Core.API.Wrappers;
-using tornevo.Core.Drivers.CP;
-using tornevo.Core.LegacyClasses;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.MyEshop;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Services;
-using tornevo.Core.ORM.Persist;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.MyData;
-using tornevo.Core.WebRequests.MyData.Services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,5 +1,4 @@
 using tornevo.Core;
-using tornevo.Core.CustomerAreeas;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using System;

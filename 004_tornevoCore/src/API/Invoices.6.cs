@@ -13,18 +13,15 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
-using System.Formats.Asn1;
 using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Numerics;
-using System.Reflection.Metadata.Ecma335;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Runtime.Intrinsics.Arm;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
@@ -35,16 +32,9 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Xml.Serialization;
 using TimeZoneConverter;
-using static tornevo.Core.API.RestAPI;
-using static tornevo.Core.API.Utils.Crypto;
-using static tornevo.Core.API.Utils.JWT;
-using static tornevo.Core.ConnectionModels;
 using static tornevo.Core.ORM.Model.myDATA.Invoice;
-using static tornevo.Core.WebRequests.MyData.MyDATA;
-using static tornevo.Core.WebRequests.Provider.Providers;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using static System.Text.Json.JsonSerializer;
-using APE;
 using tornevo.Core.API.Utils;
 
 
@@ -56,10 +46,10 @@ namespace tornevo.Core.API
         /// Payments are matched on the mapped payment type. By default, zero and negative amounts
         /// are dropped. A null list returns null.
         /// </summary>
-        public static Model.InvoicePayment[] GetPaymentsByType(List<Model.InvoicePayment> payments, Model.PaymentMethodTypesEnum method, bool onlynonzero = true) => payments?.Where(x => x.PaymentMethod == GetPaymentType(method) && (!onlynonzero || x.Amount > 0))?.ToArray();
-        public static ProviderService.InvoicePayment[] GetPaymentsByType(List<ProviderService.InvoicePayment> paymentLines, Model.PaymentMethodTypesEnum method) => paymentLines?.Where(x => x.PaymentType == method)?.ToArray();
+        public static tornevo.Core.ORM.Model.InvoicePayment[] GetPaymentsByType(List<tornevo.Core.ORM.Model.InvoicePayment> payments, tornevo.Core.ORM.Model.PaymentMethodTypesEnum method, bool onlynonzero = true) => payments?.Where(x => x.PaymentMethod == GetPaymentType(method) && (!onlynonzero || x.Amount > 0))?.ToArray();
+        public static ProviderService.InvoicePayment[] GetPaymentsByType(List<ProviderService.InvoicePayment> paymentLines, tornevo.Core.ORM.Model.PaymentMethodTypesEnum method) => paymentLines?.Where(x => x.PaymentType == method)?.ToArray();
 
-        public static Result ValidateSendInvoiceProviderFinal(Model.NotifySendMethod sendmethod, Model.Invoice inv, Model.myDATA.AadeBookInvoiceType invdoc)
+        public static Result ValidateSendInvoiceProviderFinal(tornevo.Core.ORM.Model.NotifySendMethod sendmethod, tornevo.Core.ORM.Model.Invoice inv, tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType invdoc)
         {
             Result r = new Result();
             // The checks run in order and stop at the first failure, so the email check runs only
@@ -79,7 +69,7 @@ namespace tornevo.Core.API
             return null;
         }
 
-        private static Result<Model.myDATA.ProviderSignatureType> CreatePaymentMethodsProvider(Model.Invoice orminv, Model.InvoicePayment p, int paymentmethodtype, Model.MyDATAProviders useMydataProvider)
+        private static Result<tornevo.Core.ORM.Model.myDATA.ProviderSignatureType> CreatePaymentMethodsProvider(tornevo.Core.ORM.Model.Invoice orminv, tornevo.Core.ORM.Model.InvoicePayment p, int paymentmethodtype, tornevo.Core.ORM.Model.MyDATAProviders useMydataProvider)
         {
             Result<Model.myDATA.ProviderSignatureType> r = new Result<Model.myDATA.ProviderSignatureType>();
             // The author name always comes from the Provider_Welnevex attribute, whichever
@@ -109,13 +99,13 @@ namespace tornevo.Core.API
             return r;
         }
 
-        private static bool ValidForProviderSignature(int paymentmethodtype, Model.Invoice orminv)
+        private static bool ValidForProviderSignature(int paymentmethodtype, tornevo.Core.ORM.Model.Invoice orminv)
         {
             // InvoiceTypeMyData.Value throws if the invoice has no myDATA type.
             return ValidForProviderSignature(paymentmethodtype, orminv.SelfPricing, orminv.InvoiceTypeMyData.Value);
         }
 
-        public static bool ValidForProviderSignature(int paymentmethodtype, bool isSelfPricing, Model.myDATA.InvoiceType invoicetype)           
+        public static bool ValidForProviderSignature(int paymentmethodtype, bool isSelfPricing, tornevo.Core.ORM.Model.myDATA.InvoiceType invoicetype)           
         { 
             // Both conditions must hold: payment method type 7, and the invoice-level rule.
             return ValidForProviderSignature(paymentmethodtype) && ValidForProviderSignature(isSelfPricing, invoicetype); 
@@ -126,9 +116,9 @@ namespace tornevo.Core.API
         /// self-priced, and that the myDATA rule table gives a non-Empty rule for
         /// ProvidersSignature on this invoice type.
         /// </summary>
-        public static bool ValidForProviderSignature(bool isSelfPricing, Model.myDATA.InvoiceType invoicetype) => _UseMyDATAProvider == Model.MyDATAProviders.Provider_Service && !isSelfPricing && PersistentData.ObjectLists_MyData.GetRule(invoicetype,  Model.myDATA.EntityEnum.ProvidersSignature) != Model.myDATA.RuleEnum.Empty;
-        private static string CreateTransactionId(Model.Invoice orminv, bool isfake, string suffix = "") => CreateTransactionId(orminv.InvoiceTypeMyData.Value, isfake, suffix);
-        public static string CreateTransactionId(Model.myDATA.InvoiceType invoiceType, bool isfake, string suffix = "")
+        public static bool ValidForProviderSignature(bool isSelfPricing, tornevo.Core.ORM.Model.myDATA.InvoiceType invoicetype) => _UseMyDATAProvider == Model.MyDATAProviders.Provider_Service && !isSelfPricing && PersistentData.ObjectLists_MyData.GetRule(invoicetype,  Model.myDATA.EntityEnum.ProvidersSignature) != Model.myDATA.RuleEnum.Empty;
+        private static string CreateTransactionId(tornevo.Core.ORM.Model.Invoice orminv, bool isfake, string suffix = "") => CreateTransactionId(orminv.InvoiceTypeMyData.Value, isfake, suffix);
+        public static string CreateTransactionId(tornevo.Core.ORM.Model.myDATA.InvoiceType invoiceType, bool isfake, string suffix = "")
         {
             // When isfake is false, the result is always an empty string.
             string s = "";
@@ -145,7 +135,7 @@ namespace tornevo.Core.API
             return s;
         }
 
-        public static string CreateProvidersSignature(Model.Invoice orminv, Model.InvoicePayment p, string separator = "-")
+        public static string CreateProvidersSignature(tornevo.Core.ORM.Model.Invoice orminv, tornevo.Core.ORM.Model.InvoicePayment p, string separator = "-")
         {
 
             // The encoding is set again inside the tuple overload, so this value is never used by
@@ -222,7 +212,7 @@ namespace tornevo.Core.API
 
         [Authentication.Capability("CAP_INVOICE_MYDATAPROVIDER_SUBMITPAYMENT")]
         public static async Task<WebRequests.Provider.ProviderResultResponse> SendPaymentsProvider<T>(List<T> invorm, 
-            List<Model.myDATA.InvoicesDocDataObject> invdoc) where T : Model.Invoice, new()
+            List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc) where T : tornevo.Core.ORM.Model.Invoice, new()
         {
             Model.InvRequestKind requestkind = Model.InvRequestKind.myDATAProvider_SendPayments;
             var r = new WebRequests.Provider.ProviderResultResponse(requestkind);
@@ -253,7 +243,7 @@ namespace tornevo.Core.API
             return r;
         }
 
-        private static async Task<WebRequests.Provider.ProviderResult<WebRequests.Provider.ProviderResponseType>> SendPaymentProvider(Model.Invoice invorm, Model.myDATA.AadeBookInvoiceType invdoc)
+        private static async Task<WebRequests.Provider.ProviderResult<WebRequests.Provider.ProviderResponseType>> SendPaymentProvider(tornevo.Core.ORM.Model.Invoice invorm, tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType invdoc)
         {
             // Every payment is stamped with the invoice's mark and a transaction id derived from
             // the invoice type before the payments are submitted.
@@ -270,8 +260,8 @@ namespace tornevo.Core.API
 
         [Authentication.Capability("CAP_INVOICE_MYDATAPROVIDER_SENDDOC")]
         public static async Task<WebRequests.Provider.ProviderResultResponse> SendInvoicesProvider<T>(List<T> invorm, 
-            List<Model.myDATA.InvoicesDocDataObject> invdoc,
-            TransmissionTypes transmissionTypes) where T : Model.Invoice, new()
+            List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc,
+            TransmissionTypes transmissionTypes) where T : tornevo.Core.ORM.Model.Invoice, new()
         {
             Model.InvRequestKind requestkind = Model.InvRequestKind.myDATAtornevo_SendInvoices;
             var r = new WebRequests.Provider.ProviderResultResponse(requestkind);
@@ -298,8 +288,8 @@ namespace tornevo.Core.API
 
 
 
-        public static async Task<WebRequests.MyData.MyDataResult<Model.InvoiceSigning[]>> SearchInvoices(List<Model.Invoice> invorm_list, Model.InvRequestStatus failed,
-            Model.ObstructionCauseEnum failedCause, Model.MyDATAProviders useMydataProvider)
+        public static async Task<WebRequests.MyData.MyDataResult<tornevo.Core.ORM.Model.InvoiceSigning[]>> SearchInvoices(List<tornevo.Core.ORM.Model.Invoice> invorm_list, tornevo.Core.ORM.Model.InvRequestStatus failed,
+            tornevo.Core.ORM.Model.ObstructionCauseEnum failedCause, tornevo.Core.ORM.Model.MyDATAProviders useMydataProvider)
         {
             Model.ProviderSave[] search_invoices_ar = default;
             var r = new WebRequests.MyData.MyDataResult<Model.InvoiceSigning[]>(Model.InvRequestKind.myDATAtornevo_SearchInvoices);
@@ -366,8 +356,8 @@ namespace tornevo.Core.API
             return r;
         }
 
-        public static async Task<Result<Model.InvoiceSigning[]>> HandleSendInvoicesResult<T>(WebRequests.MyData.ISigningResult res_send, 
-            List<T> invorm, List<Model.myDATA.InvoicesDocDataObject> invdoc, Model.MyDATAProviders mydataProvider, bool saveData) where T : Model.Invoice, new()
+        public static async Task<Result<tornevo.Core.ORM.Model.InvoiceSigning[]>> HandleSendInvoicesResult<T>(WebRequests.MyData.ISigningResult res_send, 
+            List<T> invorm, List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc, tornevo.Core.ORM.Model.MyDATAProviders mydataProvider, bool saveData) where T : tornevo.Core.ORM.Model.Invoice, new()
         {
 
            
@@ -412,7 +402,7 @@ namespace tornevo.Core.API
 
         }
 
-        public static Result<Model.myDATA.ProviderAttribute[]> GetValidMyDATAProviders(Model.VoucherType voucherType, bool checkUserSettings, Model.OrderByEnum? orderbydesc = Model.OrderByEnum.None)
+        public static Result<tornevo.Core.ORM.Model.myDATA.ProviderAttribute[]> GetValidMyDATAProviders(tornevo.Core.ORM.Model.VoucherType voucherType, bool checkUserSettings, tornevo.Core.ORM.Model.OrderByEnum? orderbydesc = Model.OrderByEnum.None)
         {
             var r = new Result<Model.myDATA.ProviderAttribute[]>(LogStrategies.NoStrategyDependent);
             var providers = Utils.EnumUtils.GetAllValues<Model.MyDATAProviders>();

@@ -1,7 +1,5 @@
-using tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
-using tornevo.Core.X.Model.IDataProcessing;
 using Spectre.Console;
 using System;
 using System.Collections.Generic;
@@ -11,9 +9,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.API.Utils;
 using System.Text;
 using Octokit;
-using tornevo.Core.DbAccess;
-using tornevo.Core.DbAccess.Singles;
-using tornevo.Core.ORM.Model.myDATA.GetDataDoc;
 using tornevo.Core.WebRequests.MyData;
 using System.Collections;
 

@@ -1,26 +1,11 @@
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.API.Utils.URI;
-using tornevo.Core.CreateJobs;
-using tornevo.Core.CreateJobs.Steps;
-using tornevo.Core.Extentions;
-using tornevo.Core.ExtentMethods.EMDataTable;
-using tornevo.Core.Jobs;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Query;
-using tornevo.Core.ORM.Query.Clauses;
-using tornevo.Core.ORM.Query.Commands;
-using tornevo.Core.ORM.Query.Common;
-using tornevo.Core.ORM.Query.Criteria;
-using tornevo.Core.ORM.Query.Parameters;
-using tornevo.Core.ORM.Search;
-using tornevo.Core.Phrases;
-using tornevo.Core.ReportDesigner;
 using tornevo.Core.Utils;
 using tornevo.Core.WebRequests;
-using tornevo.Core.WebRequests.Common;
 
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Parochos;

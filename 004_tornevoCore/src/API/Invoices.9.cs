@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using tornevo.Core.ORM.Model.myDATA;
 using System;
 using System.Reflection;
-using tornevo.Core.LibVATNumber;
 using tornevo.Core.WebRequests;
 using System.Threading.Tasks;
 using tornevo.Core.API.mydata;
@@ -15,16 +14,12 @@ using tornevo.Core.WebRequests.Parochos;
 using Tlk.API.Licensing;
 using tornevo.Core.External.POS;
 using tornevo.Core.API.POS;
-using tornevo.Core.ORM.Model.myDATA.Test;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.Model.POS;
-using tornevo.Core.API.External.POS.Eurobank;
 using tornevo.Core.API.External.POS;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.API.External.POS.Eurobank.XML;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.PersistentData;
-using System.Linq.Dynamic.Core;
 
 namespace tornevo.Core.API
 {

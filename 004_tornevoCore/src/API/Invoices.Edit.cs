@@ -1,21 +1,17 @@
 using tornevo.Core.API.Admin;
 using tornevo.Core.ORM.Model;
 using tornevo.Core;
-using tornevo.Core.ORM.Lists;
 using tornevo.Core.API.Authentication;
 using System.Net.Http.Headers;
 using System.Runtime.InteropServices.ComTypes;
 using System.Xml.Serialization;
 using tornevo.Core.ORM;
-using tornevo.Core.Reporting;
 using alneria.Connectivity;
 using tornevo.Core.Sql;
-using Lambda.Core.Models;
 using System.Data;
 using System.Data.Common;
 using tornevo.Core.API.InvoiceCalculations;
 using TimeZoneConverter;
-using tlk;
 
 namespace tornevo.Core.API
 {

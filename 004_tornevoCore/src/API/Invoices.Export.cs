@@ -5,15 +5,12 @@ using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.ORM.Model.Statuses;
-using tornevo.Core.UserControls;
 using System;
 using System.Linq;
 using System.Drawing.Imaging;
 using System.Text;
 using DevExpress.XtraPrinting;
 using System.IO;
-using tornevo.Core.API.Reports.Invoice.Form80;
 
 namespace tornevo.Core.API
 {

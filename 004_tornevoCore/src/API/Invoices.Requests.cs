@@ -1,5 +1,4 @@
 using tornevo.Core.API.mydata;
-using tornevo.Core.API.mydata.common;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;

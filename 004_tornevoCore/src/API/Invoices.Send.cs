@@ -8,31 +8,17 @@ using System;
 using System.Linq;
 
 using Newtonsoft.Json;
-using Tlk.OData;
-using Tlk.WebServices.Soap;
-using Tlk.WebServices.Soap.Serialization;
-using Tlk.WebServices.Garage;
-using Tlk.WebServices.Garage.Serialization;
 
-using tornevo.Core.Actions;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.Field;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.MyData;
-using tornevo.Core.WebRequests.MyData.Apis;
 
-using tornevo.Core.ORM.Helpers;
-using tornevo.Core.ORM.Login;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.Reports;
-using tornevo.Core.Sys;
-using tornevo.Core.types;
 using static tornevo.Core.OutResult;
 
 namespace tornevo.Core.API;
 
-using static tornevo.Core.ORM.Helpers.TallyORMExtensions;
 
 public partial class Invoices
 {

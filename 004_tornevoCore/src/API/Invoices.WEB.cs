@@ -1,31 +1,18 @@
 using tornevo.Core.API.Utils;
-using tornevo.Core.Converter;
-using tornevo.Core.OutputDocument;
 using tornevo.Core.ProviderService;
-using tornevo.Core.ReportsWeb.Forms;
-using tornevo.Core.ReportsWeb.Utils;
-using tornevo.Core.Utility;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.Provider.WEB;
-using tornevo.Core.WebRequests.WEB;
 using System.Diagnostics.CodeAnalysis;
-using static tornevo.Core.ORM.Model.InvoiceStatus;
-using DocumentType = tornevo.Core.ORM.Model.myDATA.AadeBook.DocumentType;
+using static tornevo.Core.API.Utils.InvoiceStatus;
 using PaymentMethodType = tornevo.Core.ORM.Model.myDATA.PaymentMethodType;
 using PaymentMethodTypesEnum = tornevo.Core.ORM.Model.PaymentMethodTypesEnum;
-using static tornevo.Core.ORM.ORMUtils;
 using AadeBookInvoiceType = tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType;
 using ObstructionCause = tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType.ObstructionCause;
-using ReportExportType = tornevo.Core.ReportsWeb.Forms.ReportFormParams.ReportExportType;
 
 #nullable enable
 
 namespace tornevo.Core.API {
-    using tornevo.Core.API.Services;
-    using tornevo.Core.Configurations;
-    using tornevo.Core.Integration;
     using tornevo.Core.ORM;
     using tornevo.Core.ORM.Model;
     using tornevo.Core.ORM.Model.myDATA;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Form;
 using System.Security.Authentication;
 
 namespace tornevo.Core.API

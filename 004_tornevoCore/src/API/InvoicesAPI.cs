@@ -1,4 +1,3 @@
-using tornevo.Core.ORM.Base;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Logging;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Aws;
 using tornevo.Core.Caching;

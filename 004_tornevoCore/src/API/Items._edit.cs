@@ -7,14 +7,11 @@ using TimeZoneConverter;
 using System.Net.Http;
 using System.Reflection;
 using DevExpress.Utils.Extensions;
-using tlk;
 using alneria.Connectivity;
 using tornevo.Core.API.Authentication;
 using API = tornevo.Core.API;
 using tornevo.Core.API.Reports;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Documents;
-using tornevo.Core.API.Accounting;
 using tornevo.Core.Sql;
 
 namespace tornevo.Core.API;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using xJson = tlk.xJson.JsonValue;
 
-using tlk.xObject;
 using alneria.Connectivity;
 using alneria.ORM.Model;
 
@@ -13,26 +12,19 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.Sql;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Files;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.API.Authentication;
-using tornevo.Core.API.DocumentPrint;
 
-using static tornevo.Core.Utils.ExceptionUtils;
 using static tornevo.Core.Log;
 using static tornevo.Core.Configuration;
-using static tornevo.Core.Utils.Str;
-using static tornevo.Core.Utils.Fmt;
-using static tornevo.Core.ORM.PropertyUtils;
+using static tornevo.Core.ORM.Model.Str;
 using static tornevo.Core.Sql.ConnContext;
-using static tlk.xExtensions.Assert;
 
 using static System.Convert;
-using static tornevo.Core.Utils.Conv;
 
 namespace tornevo.Core.API
 {

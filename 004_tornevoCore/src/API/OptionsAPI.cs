@@ -2,9 +2,7 @@ using System;
 using tornevo.Core.API.Authentication;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM.Model;
-using tlk;
 using TimeZoneConverter;
-using Object = tornevo.Core.ORM.Model.Object;
 
 
 namespace tornevo.Core.API

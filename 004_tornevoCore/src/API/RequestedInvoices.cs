@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using tornevo.Core.API.Utils;
-using tornevo.Core.DB.ManageEventualNewVersion;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;

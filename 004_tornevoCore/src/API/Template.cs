@@ -1,16 +1,12 @@
 using System;
 using tornevo.Core.API.Authentication;
 using tornevo.Core.API.Utils.Extensions;
-using tlk;
 using alneria.Connectivity;
 using tornevo.Core.DataTypes;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;
-using static tornevo.Core.ORM.Model.Constants;
-using tornevo.Core.Exceptions;
 using System.Transactions;
-using tornevo.Core.API.Cache;
 using tornevo.Core.ORM.Model.myDATA;
 using Group = tlk.DataTypes.Group;
 using IsolationLevel = System.Transactions.IsolationLevel;

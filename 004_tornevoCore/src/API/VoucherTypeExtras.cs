@@ -4,12 +4,8 @@ using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.DataTypes;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.Resources;
-using tlk;
-using tlk.Utils;
 using tornevo.Core.ORM;
 using System;
-using tornevo.Core.Exceptions;
 
 namespace tornevo.Core.API
 {

@@ -4,9 +4,7 @@ using System.Data.Common;
 using System.Linq;
 
 using Core;
-using tlk.fox;
 using alneria.Connectivity;
-using static tlk.TLKBase;
 
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;

@@ -4,6 +4,7 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.WebRequests;
 using tornevo.Core.Model.POS;
 using System.Collections.Generic;
+using tornevo.Core.ProviderService.Interfaces;
 
 namespace tornevo.Core.Model {
 

@@ -1,10 +1,7 @@
 using tornevo.Core.API;
 using tornevo.Core.API.ProductKeys;
-using tornevo.Core.Controllers.Products;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Controls;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Registry;
 using tornevo.Core.PersistentData;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,17 +2,13 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Client;
 using tornevo.Core.ORM.Model.External;
-using tornevo.Core.ORM.UI;
-using tornevo.Core.Print;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Diagnostics;
-using tornevo.Core.ORM.Implementation;
 using tornevo.Core.Monitoring;
 using Connectivity = alneria.Connectivity;
 
@@ -34,7 +30,7 @@ namespace tornevo.Core.PersistentData
         public static DateTime initial_starting_date = Configuration.Now.AddDays(-7).Date;
 
 
-        public static Connectivity.ConnBase c
+        public static alneria.Connectivity.ConnBase c
         {
             get { return Configuration.conn; }
         }

@@ -1,11 +1,6 @@
-using tornevo.Core.GoModulesCasting;
-using tornevo.Core.GoModulesCasting.DTO;
-using tornevo.Core.GoModulesCasting.DTO.Mydata;
-using tornevo.Core.ModelExtensions.Mydata;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using static tornevo.Core.ORM.Model.myDATA.DisplayQueryModel;
 using System.Data;
 using static tornevo.Core.PersistentData.ObjectLists_MyData;
 

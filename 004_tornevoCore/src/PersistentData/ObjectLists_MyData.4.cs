@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
-using tornevo.Core.API.DataAccess.LOV;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Chronometer;
 using System.Data;
 
 using tornevo.Core.ORM;

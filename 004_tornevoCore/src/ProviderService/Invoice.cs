@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API;
-using tornevo.Core.API.SearchEngine;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.WebModel.Data.Helpers;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
-using tornevo.Core.Printing;
 using tornevo.Core.ProviderService;
 
 namespace tornevo.Core.ProviderService;

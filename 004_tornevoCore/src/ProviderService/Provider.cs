@@ -2,23 +2,16 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
 using Octokit;
 using CsvHelper.Configuration.Attributes;
-using Tlk.API.Extensions;
 using Message = tornevo.Core.ORM.Model.Message;
 using static tornevo.Core.ORM.Model.ORMObject;
 using Amazon.Runtime.Internal;
 using Amazon.Runtime.Internal.Util;
-using Tlk.Persistency;
-using Tlk.ISO;
-using Tlk.API.Communications.Notifications;
-using tornevo.Core.API.Cron;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ORM.Model.Attributes;
 
-using static tornevo.Core.API.APIContract;
-using static Tlk.API.Licensing.AppLimits;
 using static tornevo.Core.PersistentData.ObjectLists;
-using ActCap;
 using System.Security.Claims;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ProviderService
 {

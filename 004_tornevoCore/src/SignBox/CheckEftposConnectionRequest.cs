@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using tornevo.Core.API.Exceptions;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.SignBox

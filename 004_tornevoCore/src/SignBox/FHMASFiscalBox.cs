@@ -5,7 +5,6 @@ using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.API.Utils.URI;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Fiscal;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.External.API.Parochos;
@@ -14,6 +13,7 @@ using System.Threading.Tasks;
 using tornevo.Core.API.Networking;
 using tornevo.Core.ORM;
 using System.Net.Sockets;
+using System.Net.Http;
 
 namespace tornevo.Core.SignBox
 {

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Exceptions;
 using tornevo.Core.API.Utils;
 using System.Collections.Generic;
 using System.Linq;

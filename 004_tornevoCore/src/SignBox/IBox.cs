@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using tornevo.Core.API;
 using tornevo.Core.API.External.FiscalBox;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.SignBox;
 

@@ -9,7 +9,7 @@ namespace tornevo.Core.SignBox
     /// Contract for a fiscal signing device: it is initialised, status-checked, then used to sign
     /// invoices and produce Z reports.
     /// </summary>
-    public interface ISignBox
+    public partial interface ISignBox
     {
         void Init(string appdir = null);
 

@@ -1,7 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Date;
-using tornevo.Core.API.Utils.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.WebRequests;

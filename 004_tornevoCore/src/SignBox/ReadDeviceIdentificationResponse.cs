@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.WebRequests;
-using tornevo.Core.WebRequests.Fiscal;
 
 namespace tornevo.Core.SignBox
 {

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Exceptions;
 
 namespace tornevo.Core.SignBox;
 

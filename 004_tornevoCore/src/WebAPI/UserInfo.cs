@@ -4,8 +4,6 @@ using tornevo.Core.ORM.Model;
 using alneria.Connectivity;
 using System.Data.Common;
 using Microsoft.Win32;
-using com.tornevo.webapi;
-using tornevo.Core.ORM.Common;
 
 namespace tornevo.Core.WebAPI
 {

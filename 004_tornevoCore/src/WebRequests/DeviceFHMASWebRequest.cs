@@ -1,6 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.External.POS.ECR.Model;
-using tornevo.Core.API.External.PublicProviders;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.SignBox;

@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.External.PublicProviders;
 using tornevo.External.API.Parochos;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM.Model;
@@ -9,7 +8,6 @@ using tornevo.Core.API.Utils;
 using System;
 using System.Threading.Tasks;
 using System.ServiceModel;
-using tlk.GreekParochosEKAFA;
 using System.Collections.Generic;
 
 namespace tornevo.Core.WebRequests

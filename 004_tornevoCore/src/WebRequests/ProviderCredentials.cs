@@ -1,11 +1,8 @@
 using tornevo.Core.API;
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS;
-using tornevo.Core.API.External.PublicProviders;
-using tornevo.Core.API.Licensing;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Utils;
 using tornevo.Core.WebRequests.Provider;
 using System;
 using System.Linq;

@@ -1,13 +1,7 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Batch;
-using tornevo.Core.API.External.PublicProviders;
-using tornevo.Core.API.Interfaces;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Serialization;
-using tornevo.Core.ORM.Lib;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Auxiliary;
-using tornevo.Core.WebRequests.Batch;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.WebRequests;
 using tornevo.External.API.Parochos;

@@ -11,9 +11,7 @@ using System.Text;
 using System.Text.Json;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
-using Alneria.API.Utils;
 using Newtonsoft.Json;
-using selroTo.Lib;
 using Amazon.DynamoDBv2.DocumentModel;
 
 namespace System

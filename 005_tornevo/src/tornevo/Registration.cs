@@ -13,25 +13,14 @@ namespace tornevo
     using TurboActivateDotNet;
     using tornevo.Core;
     using tornevo.Core.API;
-    using tornevo.Core.GC;
     using tornevo.Core.Licensing;
-    using tornevo.Core.ORM.Data;
-    using tornevo.Core.ORM.FileSystem;
     using tornevo.Core;
     using alneria.Connectivity;
-    using alneria.Connectivity.Settings;
-    using tlk.Controls;
-    using tlk.Docs.Shared.Front;
-    using tlk.Licensing;
-    using tlk.Log;
     using Tlk.API;
-    using Tlk.API.FileSystem;
     using Tlk.API.Licensing;
     using Tlk.API.Utils;
-    using Tlk.Docs.Shared.Front;
 
 #if MOFR
-    using tlk.Mofr;
 #endif
 
    

@@ -284,7 +284,7 @@ public class AskUserQuestionsComponent
     /// </summary>
     private InputResult HandleInput()
     {
-        var key = Console.ReadKey(true);
+        var key = AnsiConsole.Console.Input.ReadKey(true) ?? default;
 
         if (_tabComponent.IsOnContentTab)
             return HandleQuestionInput(key);

@@ -286,8 +286,7 @@ public class TabComponent
             if (i > 0)
             {
                 // Add separator between tabs
-                var separatorText = " " + _colors.Separator + " ";
-                AnsiConsole.Markup(ApplyHighlightColor(separatorText, i));
+                AnsiConsole.Markup(" " + ApplyHighlightColor("·", i, color: _colors.Separator) + " ");
             }
 
             var item = _items[i];
@@ -297,15 +296,16 @@ public class TabComponent
             if (item.Type == TabItemType.Action)
             {
                 // Action tabs always show unchecked checkbox
-                checkbox = ApplyHighlightColor(_colors.ContentLabelUnselected, i, isCurrentTab) + 
-                    ApplyHighlightColor(_colors.UncheckedCheckbox, i) + 
-                    ApplyHighlightColor(_colors.ContentLabelUnselected, i, isCurrentTab);
+                checkbox = ApplyHighlightColor("[[", i, isCurrentTab, _colors.ContentLabelUnselected) + 
+                    ApplyHighlightColor(" ", i, color: _colors.UncheckedCheckbox) + 
+                    ApplyHighlightColor("]]", i, isCurrentTab, _colors.ContentLabelUnselected);
             }
             else
             {
-                checkbox = item.IsCompleted 
-                    ? ApplyHighlightColor(_colors.CheckedCheckbox, i)
-                    : ApplyHighlightColor(_colors.UncheckedCheckbox, i);
+                checkbox = ApplyHighlightColor("[[", i, isCurrentTab, _colors.ContentLabelUnselected) + (item.IsCompleted 
+                    ? ApplyHighlightColor("✓", i, color: _colors.CheckedCheckbox)
+                    : ApplyHighlightColor(" ", i, color: _colors.UncheckedCheckbox)) + 
+                    ApplyHighlightColor("]]", i, isCurrentTab, _colors.ContentLabelUnselected);
             }
 
             // Apply highlight color to status indicators and label
@@ -328,8 +328,7 @@ public class TabComponent
         {
             if (i > 0)
             {
-                // This matches the separator drawn as space, separator text, space, which is 3
-                // columns only if the separator text is one character wide.
+                // The separator is drawn as space, "·", space.
                 totalTextWidth += 3; // separator
             }
             // Each tab adds 4 columns for the checkbox and spacing, plus 1 extra for each status
@@ -392,19 +391,20 @@ public class TabComponent
 
     /// <summary>
     /// Applies the appropriate highlight color to text for a given tab.
-    /// Underline first, then entire string reset, then selected color. Always resets at end.
+    /// Underline first, then the default foreground, then the selected color, all in one markup tag closed at the end.
     /// </summary>
     /// <param name="text">The text to color.</param>
     /// <param name="tabIndex">The tab index.</param>
     /// <param name="isSelected">Whether this is the currently selected tab.</param>
-    /// <returns>The text with ANSI color codes applied.</returns>
-    private string ApplyHighlightColor(string text, int tabIndex, bool isSelected = false)
+    /// <param name="color">A color used instead of the tab's own ("" keeps the default color).</param>
+    /// <returns>The text as Spectre markup.</returns>
+    private string ApplyHighlightColor(string text, int tabIndex, bool isSelected = false, string? color = null)
     {
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrWhiteSpace(text))
             return text;
 
-        // Order matters: underline first, then reset only the foreground with 39, then apply the
-        // new colour, so leftover colour from the previous segment does not carry over.
+        // Order matters: underline first, then the default foreground, then the new colour, which
+        // replaces the default when given.
         var codes = new List<string>();
         
         if (_items[tabIndex].Type == TabItemType.Action)
@@ -413,9 +413,9 @@ public class TabComponent
             var action = isSelected ? _colors.SelectedActionTab : _colors.ActionTab;
             if (!string.IsNullOrEmpty(action.Underline))
                 codes.Add(TabColorCodeParser.GetUnderlineCode(action.Underline));
-            codes.Add("\x1b[39m");
-            if (!string.IsNullOrEmpty(action.Color))
-                codes.Add(TabColorCodeParser.GetColorCode(action.Color));
+            codes.Add("default");
+            if (!string.IsNullOrEmpty(color ?? action.Color))
+                codes.Add(TabColorCodeParser.GetColorCode(color ?? action.Color));
         }
         else
         {
@@ -423,15 +423,15 @@ public class TabComponent
             var tabColors = isSelected ? _colors.SelectedTab : _colors.Tab;
             if (!string.IsNullOrEmpty(tabColors.Underline))
                 codes.Add(TabColorCodeParser.GetUnderlineCode(tabColors.Underline));
-            codes.Add("\x1b[39m");
-            if (!string.IsNullOrEmpty(tabColors.Color))
-                codes.Add(TabColorCodeParser.GetColorCode(tabColors.Color));
+            codes.Add("default");
+            if (!string.IsNullOrEmpty(color ?? tabColors.Color))
+                codes.Add(TabColorCodeParser.GetColorCode(color ?? tabColors.Color));
         }
 
-        var ansiPrefix = string.Concat(codes);
-        // A full reset after each segment keeps underline and colour from spreading into the
+        var ansiPrefix = "[" + string.Join(" ", codes) + "]";
+        // Closing the tag after each segment keeps underline and colour from spreading into the
         // separator or the next tab.
-        var ansiSuffix = "\x1b[0m";
+        var ansiSuffix = "[/]";
         // Markup is removed and then the plain text is escaped, so colour tags in labels are
         // dropped and brackets are printed as literal text.
         var textWithoutMarkup = Markup.Remove(text);

@@ -103,7 +103,7 @@ public class SelectionListComponent
     /// <summary>
     /// Gets the set of selected indices (for multi-select mode).
     /// </summary>
-    public IReadOnlySet<int> SelectedIndices => _selectedIndices;
+    public IReadOnlyCollection<int> SelectedIndices => _selectedIndices;
 
     /// <summary>
     /// Gets the list of all selection items.
@@ -608,18 +608,18 @@ public class SelectionListComponent
     /// <param name="direction">Positive for down, negative for up.</param>
     private void MoveHighlight(int direction)
     {
+        if (TotalOptions == 0) return;
         int newIndex = _highlightedIndex + direction;
 
         if (_options.WrapAround)
         {
             // Adding TotalOptions keeps the modulo positive: with 4 items, moving up from 0 gives
-            // (-1 + 4) % 4 = 3. An empty list makes this divide by zero.
+            // (-1 + 4) % 4 = 3.
             newIndex = (newIndex + TotalOptions) % TotalOptions;
         }
         else
         {
-            // Clamps to the first and last item; with no items the result is -1, which every
-            // accessor treats as no highlight.
+            // Clamps to the first and last item.
             newIndex = Math.Max(0, Math.Min(newIndex, TotalOptions - 1));
         }
 
@@ -642,6 +642,8 @@ public class SelectionListComponent
             _selectedIndices.Add(index);
             _items[index].IsSelected = true;
         }
+        // Saved at once, so a toggle counts without Enter on that tab.
+        SaveToBoundData();
     }
 
     /// <summary>
@@ -726,26 +728,22 @@ public class SelectionListComponent
         // Show cursor and position at input location
         Console.CursorVisible = true;
         // Blanks the whole row before rewriting it, because the placeholder text would otherwise
-        // stay visible after the typed input.
-        Console.SetCursorPosition(0, row);
-        Console.Write(new string(' ', Console.WindowWidth)); // Clear line
-        Console.SetCursorPosition(0, row);
+        // stay visible after the typed input. The cursor moves up relative to where it is, as
+        // Mono counts colour codes as columns and so misplaces absolute rows below coloured lines.
+        AnsiConsole.Cursor.MoveUp(Console.CursorTop - row);
+        Console.Write("\r" + new string(' ', Console.WindowWidth) + "\r"); // Clear line
         
         // Write indicator and number prefix
         AnsiConsole.Markup($"[{_colors.SelectionIndicator}]>[/] {index + 1}. ");
         
-        string? input;
-        if (initialChar.HasValue)
+        // Echo the character that was already typed and read the rest of the line key by key, so
+        // Backspace can erase that first character too.
+        string input = initialChar?.ToString() ?? "";
+        Console.Write(input);
+        for (var k = AnsiConsole.Console.Input.ReadKey(true); k?.Key != ConsoleKey.Enter; k = AnsiConsole.Console.Input.ReadKey(true))
         {
-            // Echo the character that was already typed and read the rest of the line
-            Console.Write(initialChar.Value);
-            // ReadLine returns only what was typed after the echoed character, so the two are
-            // joined to form the full text.
-            input = initialChar.Value + Console.ReadLine();
-        }
-        else
-        {
-            input = Console.ReadLine() ?? "";
+            if (k?.Key == ConsoleKey.Backspace && input.Length > 0) { input = input.Substring(0, input.Length - 1); AnsiConsole.Cursor.MoveLeft(); Console.Write(' '); AnsiConsole.Cursor.MoveLeft(); }
+            else if (k is { } c && IsPrintableChar(c)) { input += c.KeyChar; Console.Write(c.KeyChar); }
         }
         Console.CursorVisible = false;
 

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using DaltaVio.gr.gsis.www1;
 using DaltaVio.Model;
-using DaltaVio.WebRequests.Soap;
+using tornevo.Core.WebRequests.Soap;
 using DaltaVio.ORM;
 using DaltaVio.Flow;
 using DaltaVio.API.Customer.Reports;

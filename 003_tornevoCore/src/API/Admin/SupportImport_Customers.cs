@@ -4,9 +4,6 @@ using tornevo.Core.API.Import;
 using tornevo.Core.API.Utils;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.fo_sum_sql;
-using tornevo.Core.API.fo_item.AddSums;
-using tornevo.Core.Context_;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM;
 using DevExpress.Spreadsheet;
@@ -16,11 +13,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.IO;
-using alneria.API.ParamsBinding;
-using tlk.DataBinding;
-using tlk.Extensions;
 using DevExpress.Utils.Extensions;
-using tlk;
 using alneria.API;
 using TLKExtensions;
 using System.Windows.Forms;
@@ -28,8 +21,6 @@ using System.Threading.Tasks;
 using alneria.ORM;
 using alneria.ORM.Model;
 using alneria.API.Admin;
-using alneria.API.Sql;
-using tlk.Sql;
 using DevExpress.Utils;
 using DevExpress.Data.Entity;
 
@@ -40,10 +31,10 @@ namespace tornevo.Core.API.Admin
 
 
 		/// <summary>
-		/// This field is built with the "tsv" extension, so the xlsx conversion step in the
-		/// internal import is taken only when a format with an "xlsx" extension is passed in.
+		/// Built with the "xlsx" extension, so the internal import converts the workbook to a
+		/// tab-separated file first.
 		/// </summary>
-		public static Import.ImportFormatInfo ImportXlsXFileInfoForCustomers = ImportFileInfoForCustomers("tsv");
+		public static Import.ImportFormatInfo ImportXlsXFileInfoForCustomers = ImportFileInfoForCustomers("xlsx");
 
 		static private ImportFormatInfo ImportFileInfoForCustomers(string ext)
 		{

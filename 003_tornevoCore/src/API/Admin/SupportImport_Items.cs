@@ -10,7 +10,6 @@ using DevExpress.Utils.Extensions;
 
 using tornevo.Core.API.DBTasks;
 using tornevo.Core.API.Import;
-using tornevo.Core.API.Resources;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
@@ -18,7 +17,6 @@ using tornevo.Core.Registration;
 
 using alneria.API.Admin;
 using alneria.API.DBTasks;
-using tlk.name;
 
 
 namespace tornevo.Core.API.Admin

@@ -1,5 +1,4 @@
 using DevExpress.Utils;
-using tornevo.Core.API.Utils.UtilTasks;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 

@@ -1,14 +1,11 @@
 using tornevo.Core.API.External;
-using tornevo.Core.API.External.GoogleAPIs;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.MyDATA.Model;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using System;
 using System.Linq;
 using System.IO;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.API.External.Dropbox;
 
 namespace tornevo.Core.API.DBTasks
 {

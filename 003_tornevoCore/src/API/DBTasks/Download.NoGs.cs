@@ -1,11 +1,7 @@
 using System;
 using tornevo.Core;
-using tornevo.Core.DataClient.Interfaces;
 using tornevo.Core.ORM;
-using tornevo.Core.DataClient;
-using tornevo.Core.LocalEnums;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.DataSource;
 using tornevo.Core.API;
 using System.IO.Compression;
 using alneria.Connectivity;

@@ -5,9 +5,7 @@ using tornevo.Core.Aws;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Registration;
 using alneria.API.Admin;
-using alneria.API.Company;
 using alneria.API.DBTasks;
-using tlk.mvc;
 
 namespace tornevo.Core.API.DBTasks
 {

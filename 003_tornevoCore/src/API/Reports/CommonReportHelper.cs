@@ -4,8 +4,6 @@ using DevExpress.XtraReports.UI;
 using Generic_Report;
 using tornevo.Core.API.ReportFiles;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Intern;
-using tornevo.Core.ORM.SQLTables;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

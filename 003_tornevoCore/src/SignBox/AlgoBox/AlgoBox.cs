@@ -1,15 +1,9 @@
 using tornevo.Core.API.External.FiscalBox;
-using tornevo.Core.API.Legacy;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Models;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.ModelExtensions;
 using tornevo.Core.Properties;
-using tornevo.Core.Reports.Base;
-using tornevo.Core.SignBox.AlgoBox.BoxInterfaceAlgo;
 using tornevo.Core.Utils;
-using tornevo.Core.ViewModels;
-using tornevo.Core.Windows.UserControls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -38,6 +32,8 @@ namespace tornevo.Core.SignBox.AlgoBox
             // second is only shown to the user in the update message.
             get => (Version_Expected: "9.9.0", Version_Expected_User: "Algodriver 3.10");
         }
+
+        (string, string) IBox.ExpectedVersion => ExpectedVersion;
 
         public static int ActiveModelVersion => 2;
 
@@ -668,9 +664,15 @@ namespace tornevo.Core.SignBox.AlgoBox
 
         public string BoxIp { get; private set; }
 
-        public short InvokePopupDetails(ref string port, ref short result, ref string exresult)
+        public void InvokePopupDetails(ref string port, ref short result, ref string exresult)
         {
-            return 0;
+        }
+
+        /// <summary>
+        /// AlgoBox takes no ministry key (PromptForMinistryKey is false), so the key is not kept.
+        /// </summary>
+        public void set_setMinistryKey(ref string serialno, string key)
+        {
         }
 
         public API.Result<string> GetDetails(string Port, ref short Result, ref string exresult, ref int changesleft, bool SupressError, string Pass)

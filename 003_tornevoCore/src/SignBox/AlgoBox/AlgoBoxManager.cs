@@ -4,6 +4,7 @@ using System.Text;
 using Tlk.API.Security.Storage;
 using tornevo.Core.API;
 using tornevo.Core.API.External.FiscalBox;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.Networking;
 using tornevo.Core.Model.POS;

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using tornevo.Core.API;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 using System.Data.SqlClient;
 using System.IO;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Context;
-using tornevo.Core.Extensions;
 using System.Windows.Forms;
 
 namespace tornevo.Core.SignBox.ESDProt

@@ -2,15 +2,10 @@ using DevExpress.Utils;
 using tornevo.Core.API.DBTasks;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.API.Options;
-using tornevo.Core.API.UI;
-using tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Registration;
 using System;
 using System.Security.AccessControl;
-using Tlk.ORM.DBModel;
-using static tornevo.Core.API.EntitiesManager;
 
 namespace tornevo.Core.API.Admin
 {

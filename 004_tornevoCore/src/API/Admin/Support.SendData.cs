@@ -2,34 +2,14 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using Tlk.API.Admin;
-using tornevo.Core.API.Aws;
 using tornevo.Core.API.DBTasks;
 using tornevo.Core.API.External.POS;
-using tornevo.Core.API.HttpPost;
-using tornevo.Core.API.Options;
-using tornevo.Core.API.UI;
-using tornevo.Core.API.UI.Configuration;
-using tornevo.Core.API.UI.Help;
-using tornevo.Core.API.UI.Search;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
-using tornevo.Core.API.Utils.JSON;
-using tornevo.Core.API.Utils.Odata;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.API.WebAPI;
-using tornevo.Core.API.WebAPI.Client;
-using tornevo.Core.API.WebAPI.Cnst;
-using tornevo.Core.Configuration;
-using tornevo.Core.MasterData;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.System;
-using tornevo.Core.Printing;
 using tornevo.Core.Registration;
 using alneria.API.Admin;
-using Tlk.API.Admin.Tasks;
-using Tlk.ORM.DBModel;
-using static tornevo.Core.MasterData.TIRSDTree;
 
 namespace tornevo.Core.API.Admin
 {

@@ -1,13 +1,10 @@
 using DevExpress.Utils;
 using tornevo.Core.API.DBTasks;
-using tornevo.Core.API.UI;
 using tornevo.Core.ORM.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Tlk.ORM.DBModel;
-using static tornevo.Core.API.EntitiesManager;
 
 namespace tornevo.Core.API.Admin
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using tlk;
 using alneria.API;
 using alneria.Connectivity;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.API.Upgrade;
 using tornevo.Core.Sql;
 using tornevo.Core.ORM;
 using alneria.API.DBTasks.Upgrade;

@@ -3,7 +3,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 
 using Tlk.API.Licensing;
-using tlk;
 
 using tornevo.Core.ORM.Model;
 using tornevo.Core.WebRequests.Provider;

@@ -4,16 +4,11 @@ using DevExpress.Utils;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.Aws;
-using tornevo.Core.EDI;
-using tornevo.Core.MSSQL;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Snapshots;
 using System.IO;
 using System.Threading;
 using FileSystem = tornevo.Core.API.Utils.FileSystem;
-using tornevo.Core.API.Utils.Guard;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Diagnostics;
 namespace tornevo.Core.API.DBTasks
 {
 	public class DownloadFlow : APIFlow<FilesInfo>

@@ -10,14 +10,9 @@ using tornevo.Core.Aws;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Registration;
 using System.IO;
-using tlk;
 using alneria.API.Admin;
-using alneria.API.Core;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
-using alneria.Connectivity.DBProvider;
-using wpfwcf.Parameters;
-using wpfwcf.lib;
 using tornevo.Core.PersistentData;
 
 namespace tornevo.Core.API.DBTasks;

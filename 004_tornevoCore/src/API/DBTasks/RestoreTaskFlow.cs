@@ -1,5 +1,4 @@
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Snapshots;
 
 namespace tornevo.Core.API.DBTasks
 {

@@ -4,7 +4,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using alneria.API.DBTasks.Upgrade;
-using wpfwcf.lib;
 
 namespace tornevo.Core.API.DBTasks;
 

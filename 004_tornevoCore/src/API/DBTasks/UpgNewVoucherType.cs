@@ -3,9 +3,7 @@ using DevExpress.XtraPrinting.Native;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using System.Reflection.Metadata;
 using alneria.API.DBTasks.Upgrade;
-using wpfwcf.lib;
 
 namespace tornevo.Core.API.DBTasks;
 

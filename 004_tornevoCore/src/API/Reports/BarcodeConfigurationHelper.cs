@@ -12,7 +12,6 @@ using System.ServiceModel.Channels;
 using tornevo.Core.API;
 using tornevo.Core.API.ReportFiles;
 using tornevo.Core.DataTypes;
-using static tornevo.Core.ORM.Model.BulletinReportORM;
 using System.Runtime.CompilerServices;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.BarCode;

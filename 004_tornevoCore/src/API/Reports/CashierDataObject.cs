@@ -4,8 +4,6 @@ using System.Data;
 using System.Security.Principal;
 using System;
 
-using SWData;
-using tlk;
 
 using tornevo.Core.ORM.Model;
 

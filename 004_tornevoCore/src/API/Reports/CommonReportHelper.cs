@@ -1,7 +1,6 @@
 using DevExpress.Drawing;
 using DevExpress.XtraReports.UI;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.API.Utils.Geometry;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes.Utilities;
 using tornevo.Core.DataTypes;

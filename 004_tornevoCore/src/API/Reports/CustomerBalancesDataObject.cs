@@ -3,8 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Security.Principal;
 
-using SWData;
-using tlk;
 
 using tornevo.Core.ORM.Model;
 

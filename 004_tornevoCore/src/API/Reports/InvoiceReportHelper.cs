@@ -1,6 +1,5 @@
 using DevExpress.XtraReports.UI;
 using tornevo.Core.API.Utils;
-using tornevo.Core.compassion.DocuSign;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using System;
@@ -9,7 +8,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using static tornevo.Core.ORM.Model.common.GenericClasses;
 namespace tornevo.Core.API.Reports
 {
     public class InvoiceReportHelper : CommonReportHelper

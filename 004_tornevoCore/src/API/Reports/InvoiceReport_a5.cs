@@ -2,17 +2,8 @@ using System;
 using System.ComponentModel;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using tornevo.Core.API.Utils.Settings;
-using tornevo.Core.Model.Auxiliary;
-using tornevo.Core.Model.EFT;
-using tornevo.Core.Model.Extentions;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Utils;
-using tornevo.Core.Utils.Logic;
-using tornevo.Core.Utils.Model;
-using tornevo.Core.Utils.Reports;
-using tornevo.Core.Utils.Settings;
-using tornevo.Core.Utils.Utilities;
 using Newtonsoft.Json;
 using Spectre.Console;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using DevExpress.XtraReports.UI;
 using tornevo.Core.ORM.Model;
 using System.Text.Json;
-using tornevo.Core.API.Common;
 using DevExpress.XtraPrinting;
 
 namespace tornevo.Core.API.Reports

@@ -5,15 +5,12 @@ using DevExpress.XtraPrinting.BarCode;
 using System.IO.Compression;
 using System.Linq.Expressions;
 
-using Tlk.Utils.Extenders;
 
 using Newtonsoft.Json;
-using Tlk.Utils.Json.Serialization;
 
 using tornevo.Core.ORM.Model;
 
 using tornevo.Core;
-using tornevo.Core.Utilities;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API.Reports;

@@ -1,8 +1,6 @@
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using eltavex.tools;
 using tornevo.Core.ORM.Model;
-using System.Runtime.InteropServices.ObjectiveC;
 
 namespace tornevo.Core.API.Reports;
 /// <summary>

@@ -1,15 +1,11 @@
 using tornevo.aws.myDATAProvider.UBL;
 using tornevo.Core.API.Utils;
-using tornevo.Core.APIService.Helpers;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ORM.Model.myDATA.UBL;
 using tornevo.Core.ORM.Model.UBL;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ProviderService;
-using tornevo.Core.ProviderService.Amazon.Providers;
-using tornevo.Core.ProviderService.myDATAProvider;
-using tornevo.Core.WebRequests.Kind;
 using tornevo.Core.WebRequests.Provider;
 using Spectre.Console;
 using System;

@@ -1,11 +1,9 @@
 using tornevo.Core.API.mydata;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ORM.Model.myDATA.UBL;
-using tornevo.Core.Services.Concrete;
 using ucd = tornevo.Core.API.Utils.TextUtils;
 
 namespace tornevo.Core.API.UBL;

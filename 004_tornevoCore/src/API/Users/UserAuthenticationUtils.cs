@@ -7,9 +7,6 @@ using System.Text.Json;
 using Newtonsoft.Json;
 
 using Tlk.API.Licensing;
-using Tlk.Net;
-using Tlk.Utils.Json.Serialization;
-using Tlk.Utils.Extenders;
 
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;

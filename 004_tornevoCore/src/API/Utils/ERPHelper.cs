@@ -14,7 +14,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ProviderService;
 using Newtonsoft.Json;
-using tornevo.Core.API.mydata.Definitions;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.ORM;
 using tornevo.Core.WebRequests;

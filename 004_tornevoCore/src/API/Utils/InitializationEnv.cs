@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using TimeZoneConverter;
-using tlk;
 using alneria.Connectivity;
 using System.Xml.Serialization;
 using tornevo.Core.ORM.Model;

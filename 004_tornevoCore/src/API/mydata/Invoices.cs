@@ -5,7 +5,6 @@ using System.Linq;
 using tornevo.Core;
 using tornevo.Core.WebRequests;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.API.Authentication;

@@ -1,18 +1,12 @@
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS.Services;
-using tornevo.Core.API.External.Providers;
 using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
-using tornevo.Core.Migrations.MyWork;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Providers;
-using tornevo.Core.Services.Concrete;
-using tornevo.Core.UnitOfWork;
 using tornevo.Core.WebRequests.MyData;
 
 namespace tornevo.Core.API.mydata;

@@ -3,10 +3,10 @@ using tornevo.Core.API;
 using tornevo.Core.API.Networking;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
 using tornevo.Core.ORM.Enums;
 using System.ComponentModel;
 using tornevo.Core.API.External.POS.Services;
+using tornevo.Core.ProviderService.NSPs;
 
 namespace tornevo.Core.Model.POS
 {

@@ -2,6 +2,7 @@ using System;
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS;
 using tornevo.Core.ORM.Model;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.Model.POS
 {

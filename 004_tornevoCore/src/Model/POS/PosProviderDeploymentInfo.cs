@@ -1,7 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.UserPortal;
 using Tlk.API.Licensing;
 
 namespace tornevo.Core.Model.POS

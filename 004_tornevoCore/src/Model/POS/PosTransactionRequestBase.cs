@@ -11,14 +11,12 @@ using tornevo.Core.API.External.POS.WebECR;
 using tornevo.Core.API.External.POS.WebECR.Model;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Serialization;
-using tornevo.Core.API.Utils.Serialization.Formatters;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.PersistentData;
-using tornevo.Core.PersistentData.ObjectLists;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Tlk.API.Swagger;
+using tornevo.Core.ProviderService.Interfaces;
 
 namespace tornevo.Core.Model.POS
 {

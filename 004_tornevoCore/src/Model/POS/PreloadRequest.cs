@@ -1,8 +1,5 @@
 using Amazon.Lambda.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Batch;
-using tornevo.Core.API.External.POS.ECR.Model;
-using tornevo.Core.API.Interfaces;
 using tornevo.Core.WebRequests;
 
 namespace tornevo.Core.Model.POS

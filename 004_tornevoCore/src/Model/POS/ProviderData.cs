@@ -2,6 +2,7 @@ using tornevo.Core.API;
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS;
 using tornevo.Core.API.Utils;
+using tornevo.Core.ProviderService.Interfaces;
 
 namespace tornevo.Core.Model.POS
 {

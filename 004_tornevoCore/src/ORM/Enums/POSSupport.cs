@@ -1,7 +1,7 @@
-using tornevo.Core.API.Collections;
 using tornevo.Core.API.Utils;
 using System.Collections.Generic;
 using Type = System.Type;
+using tornevo.Core.ProviderService.NSPs;
 
 namespace tornevo.Core.ORM.Enums
 {

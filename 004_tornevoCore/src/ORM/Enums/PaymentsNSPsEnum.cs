@@ -1,4 +1,5 @@
 using tornevo.Core.ORM.Model.Attributes;
+using tornevo.Core.ProviderService.NSPs;
 
 namespace tornevo.Core.ORM.Enums;
 

@@ -3,40 +3,19 @@
 using System;
 using System.Collections.Generic;
 using tornevo.Core;
-using tornevo.Core.BusinessObjects;
-using tornevo.Core.DataEntities;
-using tornevo.Core.Forms;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Enums;
-using tornevo.Core.UI;
 using tornevo.Core.Utils;
 using System.Linq;
 using System.Xml.Serialization;
 using tornevo.Core.API;
-using tornevo.Core.API.ObjModel;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Constructors;
-using tornevo.Core.Controls;
-using tornevo.Core.Data;
-using tornevo.Core.Forms.DataEdit;
-using tornevo.Core.ListViews;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.EntityGUI;
-using tornevo.Core.ORM.Model.B2B;
-using tornevo.Core.State;
-using tornevo.Core.Views;
-using tlk.Base.Logging;
-using tlk.Base.Utils;
 using alneria.Connectivity;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Data;
 using System.Data.SqlTypes;
-using tornevo.Core.DOC;
-using tornevo.Core.ORM.ApplicationEntities;
-using tornevo.Core.BusinessObjects.RibbonCommand;
-using tornevo.Core.DataEntities.FinProducts;
-using tornevo.Core.DataEntities.CustomData.FinProducts;
 
 #endregion
 

@@ -1,10 +1,6 @@
-using tornevo.Core.Data;
 using tornevo.Core.API;
-using tornevo.Core.API.ObjModel;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Controls;
 using alneria.Connectivity;
-using tornevo.Core.ORM.ListViews.Editors;
 
 namespace tornevo.Core.ORM.ListViews
 {

@@ -4,36 +4,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API;//ObjectBase
-using tornevo.Core.API.Constants;
-using tornevo.Core.API.ObjModel;
-using tornevo.Core.API.ObjModel.Members;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Constructors.Fis;
-using tornevo.Core.Controls;
-using tornevo.Core.Data;
-using tornevo.Core.Forms.DataEdit;
-using tornevo.Core.ListViews;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.EntityGUI;
-using tornevo.Core.ORM.Services.AADE.B2G.SoapWrapper;
 using tornevo.Core.Services.AADE.DigitalClient;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
-using tornevo.Core.ORM.ViewModel.TaxRules;
-using tornevo.Core.Views;
-using tlk.Base.Logging;
 using alneria.Connectivity;
-using tornevo.Core.State;
-using tlk.Base.Utils;
-using tornevo.Core.Forms;
 using DevExpress.Utils.Serializing;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.UI;
-using tornevo.Core.BusinessObjects;
-using tornevo.Core.Dialogs;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using tornevo.Core.Services.AADE;
-using tornevo.Core.States;
 using System.Text.Json;
 
 #endregion

@@ -1,26 +1,14 @@
 #region using
 
 using System;
-using tlk.Base.Logging;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.API;
-using tornevo.Core.API.ObjModel;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Controls;
-using tornevo.Core.Data;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.EntityGUI;
-using tornevo.Core.Views;
 using DevExpress.Data;
 using DevExpress.Utils;
-using tornevo.Core.Dialogs;
-using tornevo.Core.DataEntities;
 using alneria.Connectivity;
-using tornevo.Core.ListViews;
-using tornevo.Core.API.ObjModel.Members;
-using tornevo.Core.Controls.CommonEditors;
 
-using tornevo.Core.DOC.Data.Exporters;
 
 #endregion
 

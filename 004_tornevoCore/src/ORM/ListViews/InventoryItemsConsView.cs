@@ -7,8 +7,6 @@ using System.Data;
 using System.Data.SqlTypes;
 
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Providers;
-using tornevo.Core.Globalization;
 using tornevo.Core.API;
 using tornevo.Core.Model;
 using System.Data.Common;

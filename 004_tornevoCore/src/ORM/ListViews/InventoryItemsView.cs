@@ -5,17 +5,10 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.Linq;
 using tornevo.Core.API;
-using tornevo.Core.API.Errors;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Fluent;
-using tornevo.Core.Data;
 using tornevo.Core.ORM.Model;
 using TimeZoneConverter;
-using tlk;
 using alneria.Connectivity;
-using tlk.DevExpress;
-using tlk.extensions.DevExpress;
-using tlk.Transform.Syntax;
 
 namespace tornevo.Core.ORM.ListViews;
 

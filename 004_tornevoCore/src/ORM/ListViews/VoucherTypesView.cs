@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using tornevo_data;
 using tornevo.Core;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Reports;
-using tornevo.Core.ORM.Model.Control;
 using tornevo.Core.API;
 
 namespace tornevo.Core.ORM.ListViews {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using tornevo.Core.Dictionary.FieldMapping;
-using tornevo.Core.ORM.Dictionary;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,6 +1,5 @@
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Events;
 using tornevo.Core.ORM.Model.myDATA;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.AADE.B2G;
 using tornevo.Core.ORM.Model.Attributes;
 using System.Drawing;
-using alneria.Connectivity.Attributes;
 
 namespace tornevo.Core.ORM.Model;
 

@@ -1,5 +1,4 @@
 using System;
-using tornevo.Core.API.ERP;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 

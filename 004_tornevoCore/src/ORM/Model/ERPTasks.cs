@@ -1,6 +1,5 @@
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Mapper;
 using System;
 using System.Data;
 

@@ -1,5 +1,4 @@
 using System.Xml.Schema;
-using tornevo.Core.Services.Accounting;
 
 namespace tornevo.Core.ORM.Model
 {

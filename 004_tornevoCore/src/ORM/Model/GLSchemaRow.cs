@@ -1,4 +1,3 @@
-using tornevo.Core.API.GenericExport;
 using System;
 
 namespace tornevo.Core.ORM.Model

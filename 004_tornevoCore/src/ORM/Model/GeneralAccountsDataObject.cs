@@ -1,6 +1,4 @@
-using tornevo.Core.Configuration;
 using static tornevo.Core.ORM.APIProviderEnum;
-using tornevo.Core.Services.ActiveReports.Generals.Model.MyAb;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,7 @@
 using static tornevo.Core.ORM.APIProviderEnum;
-using tornevo.Core.Types;
 using Microsoft.VisualBasic;
 using System;
 using alneria.Connectivity;
-using static tornevo.Core.ORM.Model.Payday.Summary;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using tornevo.Core.DocsReportsLib;
 using static tornevo.Core.PersistentData.ObjectLists;
 using DevExpress.DataAccess.ObjectBinding;
 using DevExpress.XtraReports.UI;

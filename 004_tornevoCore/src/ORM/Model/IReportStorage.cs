@@ -1,4 +1,3 @@
-using tornevo.Core.ORM.Model.ORM;
 
 namespace tornevo.Core.ORM.Model;
 

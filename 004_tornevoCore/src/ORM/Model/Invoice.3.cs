@@ -1,12 +1,7 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Business;
-using tornevo.Core.Conversion;
-using tornevo.Core.ORM.Model.ApiProviders.Shared;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Other;
-using tornevo.Core.Product;
 using System;
 using System.Configuration;
 using System.Linq;

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API;
-using tornevo.Core.BLL;
-using tornevo.Core.Configuration;
 using tornevo.Core.Monitoring;
 using tornevo.Core.PersistentData;
 using alneria.Connectivity;
-using tlk.Containers;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -7,26 +7,15 @@ using System.Runtime.CompilerServices;
 
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.Dictionary;
 using tornevo.Core.Model;
 using tornevo.Core.Model.POS;
-using tornevo.Core.MyData;
-using tornevo.Core.MyData.Model;
 using tornevo.Core.API;
-using tornevo.Core.API.Model;
-using tornevo.Core.API.Model.Attributes;
 using tornevo.Core.Utils;
-using tornevo.Core.Utils.LINQ;
-using tornevo.Core.Utils.Error;
-using tornevo.Core.POS;
-using tornevo.Core.Repository;
 using tornevo.Core.ORM.Enums;
-using static tornevo.Core.API.API_Defs;
 using static tornevo.Core.API.Utils.SimplifiedHTML.SimplifiedHTML;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.API.Utils.Extensions;
-using tornevo.Core.API.Utils.Maps;
 
 
 namespace tornevo.Core.ORM.Model
@@ -63,7 +52,7 @@ namespace tornevo.Core.ORM.Model
         /// Τύπος πληρωμής
         /// </summary>
         [ModelAttributes( Field="ipay_type", ApiProvider=APIProviderEnum.aade)]
-        public virtual API.PaymentTypesEnum PaymentMethod { get; set; } = API.PaymentTypesEnum.PAYMENT_TYPE_CREDITCARD;
+        public virtual tornevo.Core.ORM.Model.PaymentTypesEnum PaymentMethod { get; set; } = API.PaymentTypesEnum.PAYMENT_TYPE_CREDITCARD;
 
         /// <summary>
         /// Δημιουργία νέου αντικειμένου για το ORM

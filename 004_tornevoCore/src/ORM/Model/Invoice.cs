@@ -1,9 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.ISelf;
-using tornevo.Core.Attachments.Model;
-using tornevo.Core.BusinessLogic;
-using tornevo.Core.Entitities.Model;
-using tornevo.Core.ExchangeRates;
 using tornevo.Core.Monitoring;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
@@ -11,7 +6,6 @@ using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ProviderService;
-using tornevo.Core.ProviderService.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +21,7 @@ namespace tornevo.Core.ORM.Model
     /// Class that represents a Invoice
     /// </summary>
     [ClassAttributes(TableName = "Invoices", IsApiProviderReady = false)]
-    public partial class Invoice : ORMObjectCustomFieldsSave, tornevo.Core.ORM.Utilities.ISupportCustomFields, tornevo.Core.ORM.ITimeValue
+    public partial class Invoice : ORMObjectCustomFieldsSave, tornevo.Core.ORM.Model.ISupportCustomFields, tornevo.Core.ORM.Model.ITimeValue
     {
         private string invoiceEN_HTML;
         private string invoiceEN_XML;

@@ -4,7 +4,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
-using static tornevo.Core.ORM.ModelAttributes;
+using static tornevo.Core.ORM.Model.ModelAttributes;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -7,7 +7,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
 using System.ComponentModel;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.API.Allocations;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -9,7 +9,6 @@ using tornevo.Core.ProviderService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using tlk;
 using alneria.Connectivity;
 
 namespace tornevo.Core.ORM.Model

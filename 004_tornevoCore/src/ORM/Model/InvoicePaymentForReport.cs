@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Linq.Expressions;
-using static tornevo.Core.ORM.ModelAttributes;
+using static tornevo.Core.ORM.Model.ModelAttributes;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,14 +1,11 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Authentication;
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ProviderService;
-using tornevo.Core.ProviderService.Utils;
-using tornevo.Core.WebRequests.Aade;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.WebRequests.Provider;

@@ -3,7 +3,6 @@ using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.ORM.Model.Parochos;
 using tornevo.Core.Model.POS;
-using tornevo.Core.ORM.Model.APIParochos;
 namespace tornevo.Core.ORM.Model
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using tornevo.Core.ORM.Attributes;
-using tornevo.Core.ORM.Attributes.ServiceProvider;
 using System.Data;
 using System.Xml.Serialization;
 

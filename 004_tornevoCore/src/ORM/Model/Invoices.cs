@@ -6,16 +6,13 @@ using alneria.Connectivity;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.WEB.Code.Utils;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.PersistentData;
-using TimeZoneConverter.Extensions;
 using tornevo.Core.ORM;
 using tornevo.Core;
 using tornevo.Core.API.mydata.Providers;
-using UUCode = tornevo.Core.ORM.Model.myDATA.UUCodes;
 
 namespace tornevo.Core.ORM.Model
 {

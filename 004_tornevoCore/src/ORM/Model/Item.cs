@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Connection;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
 using System;

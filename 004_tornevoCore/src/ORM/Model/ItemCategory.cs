@@ -16,17 +16,10 @@ global using System.ServiceModel;
 global using System.Data;
 global using System.Xml;
 global using System.Text;
-global using System.ServiceModel.Web;
 global using tornevo.Core;
 global using tornevo.Core.ORM.Model;
 global using tornevo.Core.ORM.Model.myDATA;
-global using static tornevo.Core.myDATAHelper;
-global using static tornevo.Core.Precision;
-global using static tornevo.Core.CustomSettings;
-global using static tornevo.Gateway.Common.OperationalSettings;
-global using Logger = tornevo.Core.Logger;
 global using tornevo.Core.API;
-using Internal.PrimitiveExtensions;
 
 
 namespace tornevo.Core.ORM.Model;

@@ -4,12 +4,8 @@ using ORM.ListViews;
 using API;
 using API.Utils;
 using WebRequests;
-using Xml;
-using Configuration;
-using Reports;
 using API.Reports;
 using alneria.ORM.Model;
-using Encryption;
 using System.Linq.Dynamic.Core;
 
 public class ItemsInventoryDataObject : BaseDataObject

@@ -1,7 +1,6 @@
 namespace tornevo.Core.ORM.Model;
 
 using WebRequests;
-using Configuration;
 
 [ClassAttributes(TableName = "MYFList")]
 public class MYFList : ORMObject, ITimeValue

@@ -1,10 +1,7 @@
 namespace tornevo.Core.ORM.Model;
 using tornevo.Core;
 using WebRequests;
-using Xml;
-using Configuration;
 using API.Utils;
-using API.Integrations.myDATA;
 
 public static class MyDataUtils
 {

@@ -1,7 +1,6 @@
 namespace tornevo.Core.ORM.Model;
 
 using tornevo.Core;
-using Configuration;
 using System.Data;
 
 [ClassAttributes(TableName = "Notes")]

@@ -1,13 +1,10 @@
 using System.Linq;
 using System;
 using System.Configuration;
-using tornevo.Core.BLL.Provider;
 using tornevo.Core.API;
 using alneria.ORM.Model;
 using tornevo.Core.ORM.Enums;
-using Properties = tornevo.Core.Statics.Properties;
 using System.ComponentModel.DataAnnotations;
-using static tornevo.Core.Resource;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -4,7 +4,6 @@ using tornevo.Core.ORM.Model;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
-using static tornevo.Core.API.Utils.PaymentProvider;
 
 namespace tornevo.Core.ORM.Model
 {

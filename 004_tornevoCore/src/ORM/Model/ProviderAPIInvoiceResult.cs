@@ -1,11 +1,8 @@
 using Amazon.DynamoDBv2.Model;
 using tornevo.Core.API.mydata.Providers;
-using tornevo.Core.ORM.APIParochos;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.RequestModel;
-using tornevo.Core.WebRequests.RequestModel.Provider;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,6 +1,4 @@
-using tornevo.Core.ORM.APIParochos;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.RequestModel;
 
 namespace tornevo.Core.ORM.Model
 {

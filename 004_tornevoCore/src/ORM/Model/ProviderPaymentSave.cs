@@ -10,15 +10,15 @@ namespace tornevo.Core.ORM.Model
     [ClassAttributes(IsApiProviderReady = false)]
     public class ProviderPaymentSave
     {
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string Signature { get; set; }
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string OwnerVatNumber { get; set; }
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string SignatureTimestamp { get; set; }
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceGuid { get; set; }
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string TransactionId { get; set; }
         public string Data { get; set; }
         public string SignatureResult { get; set; }

@@ -13,24 +13,24 @@ namespace tornevo.Core.ORM.Model
         public string CreditsBalance { get; set; }
         public string CreditsUsed { get; set; }
         public string FailedCause { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceName { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string OwnerName { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string OwnerVatNumber { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string PaymentSignaturesDetails { get; set; }
         public string ProviderSignature { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string RecipientName { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string RecipientVatNumber { get; set; }
         public string RelatedRequest { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string RequestId { get; set; }
         public string UBLInvoiceDoc { get; set; }
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string owner { get; set; }
         /// <summary>
         /// Copies every reply field one to one. The saved-only fields stay null.
@@ -213,7 +213,7 @@ namespace tornevo.Core.ORM.Model
     [ClassAttributes(IsApiProviderReady = false)]
     public class ProviderSaveRecipient : ProviderSave
     {
-        [Attributes.ModelImmutable]
+        [ModelImmutable]
         public string VatNumber { get; set; }
 
         /// <summary>

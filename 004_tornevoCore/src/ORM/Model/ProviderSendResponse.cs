@@ -19,67 +19,67 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         PaymentSignatureInfo[] _PaymentSignatures;
         [Model.Attributes.Common("Authentication code assigned by the YPAHES provider to validate the invoice submission", "Κωδικός αυθεντικοποίησης που χορηγείται από τον πάροχο ΥΠΑΗΕΣ για την επικύρωση της υποβολής τιμολογίου")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string AuthenticationCode { get; set; }
 
         [Model.Attributes.Common("Unique cancellation mark (MARK) assigned by myDATA when an invoice is cancelled", "Μοναδικός αριθμός καταχώρησης (ΜΑΡΚ) ακύρωσης που χορηγείται από το myDATA όταν ακυρώνεται ένα τιμολόγιο")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string CancellationMark { get; set; }
 
         [Model.Attributes.Common("Classification mark returned by myDATA when income or expense classifications are submitted", "Μοναδικός αριθμός καταχώρησης χαρακτηρισμού που επιστρέφεται από το myDATA κατά την υποβολή χαρακτηρισμών")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string ClassificationMark { get; set; }
 
         [Model.Attributes.Common("Complete invoice data in the format required by myDATA", "Πλήρη δεδομένα τιμολογίου στη μορφή που απαιτείται από το myDATA")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceData { get; set; }
 
         [Model.Attributes.Common("Digital signature of the invoice data for integrity and authenticity", "Ψηφιακή υπογραφή των δεδομένων τιμολογίου για ακεραιότητα και αυθεντικότητα")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceDataSignature { get; set; }
 
         [Model.Attributes.Common("Official issue date of the invoice", "Επίσημη ημερομηνία έκδοσης του τιμολογίου")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public DateTime? InvoiceIssueDate { get; set; }
 
         [Model.Attributes.Common("Permanent URL for accessing the invoice details", "Μόνιμο URL για πρόσβαση στα στοιχεία του τιμολογίου")]
-        [Model.Attributes.ModelURIValueImmutable]
+        [ModelURIValueImmutable]
         public string PermanentURL { get; set; }
 
         [Model.Attributes.Common("URL or path to the PDF representation of the invoice", "URL ή διαδρομή προς την αναπαράσταση PDF του τιμολογίου")]
-        [Model.Attributes.ModelURIValueImmutable(API.Utils.FileExt.Pdf)]
+        [ModelURIValueImmutable(API.Utils.FileExt.Pdf)]
         public string InvoiceEN_PDF { get; set; } // insi_sign2
 
         [Model.Attributes.Common("PDF invoice provided by an external system", "Τιμολόγιο PDF που παρέχεται από εξωτερικό σύστημα")]
-        [Model.Attributes.ModelURIValue(API.Utils.FileExt.Pdf)]
+        [tornevo.Core.ORM.Model.ModelURIValue(API.Utils.FileExt.Pdf)]
         public string InvoiceEN_PDF_External { get; set; }
 
         [Model.Attributes.Common("URL or path to the HTML representation of the invoice", "URL ή διαδρομή προς την αναπαράσταση HTML του τιμολογίου")]
-        [Model.Attributes.ModelURIValueImmutable(API.Utils.FileExt.Html)]
+        [ModelURIValueImmutable(API.Utils.FileExt.Html)]
         public string InvoiceEN_HTML { get; set; }
 
         [Model.Attributes.Common("URL or path to the XML representation in myDATA format", "URL ή διαδρομή προς την αναπαράσταση XML σε μορφή myDATA")]
-        [Model.Attributes.ModelURIValueImmutable(API.Utils.FileExt.Xml)]
+        [ModelURIValueImmutable(API.Utils.FileExt.Xml)]
         public string InvoiceEN_XML { get; set; }
 
         [Model.Attributes.Common("URL or path to the mandatory QR code image for invoice verification", "URL ή διαδρομή προς την υποχρεωτική εικόνα κωδικού QR για επαλήθευση τιμολογίου")]
-        [Model.Attributes.ModelURIValueImmutable(API.Utils.FileExt.Mandatory_QRCODEImage)]
+        [ModelURIValueImmutable(API.Utils.FileExt.Mandatory_QRCODEImage)]
         public string InvoiceEN_QRCODEImage { get; set; }
 
         [Model.Attributes.Common("Unique identifier (UID) assigned to the invoice", "Μοναδικό αναγνωριστικό (UID) που αποδίδεται στο τιμολόγιο")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceGuid { get; set; }
 
         [Model.Attributes.Common("XML request data sent to the myDATA platform", "Δεδομένα αιτήματος XML που αποστέλλονται στην πλατφόρμα myDATA")]
-        [Model.Attributes.ModelURIValueImmutable]
+        [ModelURIValueImmutable]
         public string MyDATARequest_XML { get; set; }
 
         [Model.Attributes.Common("URL to the web-based invoice viewer interface", "URL για τη διεπαφή προβολής τιμολογίων μέσω web")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string WebViewerUrl { get; set; }
 
         [Model.Attributes.Common("Unique registration number (MARK) assigned by myDATA upon successful submission", "Μοναδικός αριθμός καταχώρησης (ΜΑΡΚ) που χορηγείται από το myDATA μετά από επιτυχή υποβολή")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceMark { get; set; }
 
         [Model.Attributes.Common("Text content of the request sent to myDATA", "Περιεχόμενο κειμένου του αιτήματος που αποστέλλεται στο myDATA")]
@@ -89,15 +89,15 @@ namespace tornevo.Core.ORM.Model
         public string MyDataRequestTextSignature { get; set; }
 
         [Model.Attributes.Common("Complete response text received from the myDATA platform", "Πλήρες κείμενο απόκρισης που λήφθηκε από την πλατφόρμα myDATA")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string MyDataResponseText { get; set; }
 
         [Model.Attributes.Common("Status of the invoice submission to myDATA", "Κατάσταση της υποβολής τιμολογίου στο myDATA")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string MyDataStatus { get; set; }
 
         [Model.Attributes.Common("Unique identifier assigned by myDATA for tracking the submission", "Μοναδικό αναγνωριστικό που χορηγείται από το myDATA για την παρακολούθηση της υποβολής")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string MyDataUid { get; set; }
         /// <summary>
         /// A null or unparseable status gives the enum's default member instead of throwing.
@@ -105,22 +105,22 @@ namespace tornevo.Core.ORM.Model
         protected InvRequestStatus _MyDataStatus => Enum.TryParse<InvRequestStatus>(MyDataStatus, out InvRequestStatus val) ? val : default;
 
         [Model.Attributes.Common("Description of any obstruction that prevented successful processing", "Περιγραφή οποιασδήποτε παρεμπόδισης που εμπόδισε την επιτυχή επεξεργασία")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string ObstructionCause { get; set; }
 
         [Model.Attributes.Common("Mark identifying the payment method used for the transaction", "Σήμανση που ταυτοποιεί τον τρόπο πληρωμής που χρησιμοποιήθηκε για τη συναλλαγή")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string PaymentMethodMark { get; set; }
 
         [Model.Attributes.Common("JSON-serialized array of payment signatures for POS transactions", "Σειριοποιημένος πίνακας JSON υπογραφών πληρωμής για συναλλαγές POS")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string PaymentSignatures { get; set; }
 
         /// <summary>
         /// This is not nullable, so an unset value reads as DateTime.MinValue.
         /// </summary>
         [Model.Attributes.Common("Timestamp when the invoice was processed by the provider", "Χρονική σήμανση όταν το τιμολόγιο επεξεργάστηκε από τον πάροχο")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public DateTime ProcessTimestamp { get; set; }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace tornevo.Core.ORM.Model
         protected InvRequestKind _RequestKind => Enum.TryParse<InvRequestKind>(RequestKind, out InvRequestKind val) ? val : default;
 
         [Model.Attributes.Common("Type of request sent to myDATA (submission, cancellation, classification)", "Τύπος αιτήματος που αποστέλλεται στο myDATA (υποβολή, ακύρωση, χαρακτηρισμός)")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string RequestKind { get; set; }
 
         [Model.Attributes.Common("Version of the myDATA API schema used for the request", "Έκδοση του σχήματος API myDATA που χρησιμοποιήθηκε για το αίτημα")]
@@ -139,7 +139,7 @@ namespace tornevo.Core.ORM.Model
         public string ResponseSchemaVersion { get; set; }
 
         [Model.Attributes.Common("Universal timestamp of when the invoice was created", "Παγκόσμια χρονική σήμανση του χρόνου δημιουργίας του τιμολογίου")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string Timestamp { get; set; }
         /// <summary>
         /// A null or unparseable transmission type falls back to the enum's default member.
@@ -147,15 +147,15 @@ namespace tornevo.Core.ORM.Model
         public API.TransmissionTypes _TransmissionType => Enum.TryParse<API.TransmissionTypes>(TransmissionType, out API.TransmissionTypes val) ? val : default;
 
         [Model.Attributes.Common("Type of transmission used for the invoice (B2B, B2G, B2C)", "Τύπος μετάδοσης που χρησιμοποιήθηκε για το τιμολόγιο (B2B, B2G, B2C)")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string TransmissionType { get; set; }
 
         [Model.Attributes.Common("MARK of the original invoice that this document concerns", "ΜΑΡΚ του αρχικού τιμολογίου που αφορά αυτό το έγγραφο")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string InvoiceMarkConcerned { get; set; }
 
         [Model.Attributes.Common("MyDATA UID of the related invoice that this document concerns", "UID myDATA του σχετικού τιμολογίου που αφορά αυτό το έγγραφο")]
-        [Model.Attributes.ModelImmutable]
+        [ModelImmutable]
         public string MyDataMarkConcerned { get; set; }
 
         /// <summary>

@@ -1,9 +1,7 @@
 using Amazon.Lambda.APIGatewayEvents;
-using IO.Swagger.Client;
 using IO.Swagger.Model;
 using tornevo.Core.API;
 using tornevo.Core.API.External;
-using tornevo.Core.API.External.POS.Responses;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.mydata;
 using tornevo.Core.API.mydata.Providers;
@@ -11,28 +9,20 @@ using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.Aws;
 using tornevo.Core.Model.POS;
-using tornevo.Core.Model.WebRequests;
-using tornevo.Core.Model.WebRequests.Parochos;
-using tornevo.Core.ORM.APIParochos;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.APIParochos;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ORM.Model.Parochos;
 using tornevo.Core.ORM.Model.POS;
 using tornevo.Core.ProviderService;
 using tornevo.Core.ProviderService.DynamoDB;
 using tornevo.Core.WebRequests;
-using tornevo.Core.WebRequests.DynamoDBModel;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.RequestModel;
-using tornevo.Core.WebRequests.RequestModel.Provider;
 using Newtonsoft.Json;
 using System.Net;
 using System.Text.RegularExpressions;
 using Tlk.API.Licensing;
-using Tlk.Utils.Extensions;
 
 namespace tornevo.Core.ORM.Model
 {

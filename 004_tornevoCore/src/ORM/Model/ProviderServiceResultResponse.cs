@@ -1,6 +1,5 @@
 using tornevo.Core.API.mydata;
 using tornevo.Core.Model.POS;
-using tornevo.Core.WebRequests.DynamoDBModel;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.Core.WebRequests.Provider;
 using Newtonsoft.Json;

@@ -11,11 +11,6 @@ using alneria.Connectivity;
 using DevExpress.XtraPrinting;
 
 
-using tornevo.Core.API.Localization;
-using ConnServer = alneria.Connectivity.ConnServer;
-using ConnODBC = alneria.Connectivity.ConnODBC;
-using tlk;
-using tlk.Nodes;
 using System.Data;
 using DevExpress.XtraPrinting;
 using alneria.Connectivity;

@@ -1,17 +1,12 @@
 using System.Data;
-using tlk;
 using alneria.Connectivity;
 using System.Data.Common;
 using System.Web;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Localization;
-using tornevo.Core.DataTypes.Entities.Classes;
 using System.Drawing.Drawing2D;
-using tlk.Nodes;
 using System.Data.SQLite;
-using tornevo.Configuration;
 using DevExpress.XtraPrinting.Native.Barcode.Dmtx;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 

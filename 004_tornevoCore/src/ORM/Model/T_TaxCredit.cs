@@ -1,15 +1,9 @@
 using System;
 using System.Data;
-using tlk;
 using alneria.Connectivity;
 using System.Dynamic;
 using tornevo.Core.API;
-using tornevo.Core.DataTypes.Entities.Classes;
-using tornevo.Core.API.Sales;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.API.Localization;
-using tornevo.Core.Logic;
-using tornevo.Core.API.Clients;
 using static tlk.Configuration;
 using tornevo.Core.API.ReportFiles;
 using tornevo.Core.API.Utils;

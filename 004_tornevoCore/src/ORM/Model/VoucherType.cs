@@ -2,22 +2,11 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Criteria;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Voucher;
-using tornevo.Core.ORM.Model.Voucher.OrderItems;
-using tornevo.Core.ORM.Model.Voucher.PaymentMethods;
-using tornevo.Model;
-using tornevo.WebModel;
 using System.Data;
 using System.Text.Json.Serialization;
 using System.Xml.Serialization;
-using tlk;
 using alneria.Connectivity;
-using tlk.Document;
-using tlk.LOV;
-using tlk.LOV.Interfaces;
-using tlk.Repos;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,14 +1,8 @@
-using tornevo.Core.ORM.Entity;
 using tornevo.Core.ORM.Enums;
-using tornevo.Core.ORM.Interface;
 using tornevo.Core.ORM.Model.Attributes;
 using System;
 using System.Data;
 using System.Linq;
-using Tax = tornevo.Core.ORM.Model.Tax;
-using TaxOffice = tornevo.Core.ORM.Model.TaxOffice;
-using VoucherTypeOptions = tornevo.Core.ORM.Model.VoucherTypeOptions;
-using VoucherTypeRole = tornevo.Core.ORM.Model.VoucherTypeRole;
 using VoucherType = tornevo.Core.ORM.Model.VoucherType;
 
 namespace tornevo.Core.ORM.Model

@@ -6,9 +6,9 @@ using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using IoC;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using tornevo.Core.API.Utils.Security;
 
 namespace tornevo.Core.ProviderService.Interfaces;
 

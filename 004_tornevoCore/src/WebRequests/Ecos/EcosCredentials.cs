@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using Std.Lib.StdUtils;
 using System.Net.Http;
 
 namespace tornevo.Core.WebRequests.Ecos

@@ -1,7 +1,6 @@
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using Std.Lib.Logging;
 
 namespace tornevo.Core.WebRequests.Ecos
 {

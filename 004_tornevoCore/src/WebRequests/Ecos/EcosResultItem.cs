@@ -1,9 +1,6 @@
-using tornevo.Core.Configurations;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.WebRequests;
-using tornevo.Core.WebRequests.Http;
-using tornevo.Core.WebRequests.Soap;
 using System;
 using System.CodeDom;
 using System.Security.Policy;

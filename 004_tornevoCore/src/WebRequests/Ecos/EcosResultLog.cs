@@ -1,6 +1,4 @@
 using tornevo.Core.API;
-using Std.Lib.Logging;
-using Std.Lib.StdUtils;
 using System.Linq;
 using System.Text;
 

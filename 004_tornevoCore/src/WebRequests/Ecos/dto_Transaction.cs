@@ -1,4 +1,3 @@
-using tornevo.Core.Strings;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 

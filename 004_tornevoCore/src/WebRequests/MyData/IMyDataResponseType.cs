@@ -1,6 +1,5 @@
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Runtime;
 
 namespace tornevo.Core.WebRequests.MyData
 {

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Runtime;
 
 namespace tornevo.Core.WebRequests.MyData
 {

@@ -3,9 +3,7 @@ namespace tornevo.Core.WebRequests.MyData;
 using System.Net;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Model.Reports.myDATA;
 using tornevo.Core.API;
-using tornevo.Core.API.Reporting;
 using tornevo.Core.API.Utils;
 using Newtonsoft.Json;
 using Tlk.API.Licensing;
@@ -13,7 +11,6 @@ using Tlk.WebRequests;
 using static ORM.Model.OptItems;
 
 using AppCredentials = Tlk.API.Licensing.AppCredentials;
-using tornevo.Core.ORM.Model.json;
 using tornevo.Core.PersistentData;
 
 public static class MyDataRequest

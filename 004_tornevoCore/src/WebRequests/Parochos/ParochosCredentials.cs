@@ -1,6 +1,5 @@
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Licensing;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
 using tornevo.Core.ORM;
@@ -15,7 +14,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         public static string Url_Dev_Portal = "";
 
         public static string Url_Testing_Default {
-            get => External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development).Url;
+            get => tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development).Url;
         }
 
         static string _Parochos_BaseUrl { get; set; }
@@ -27,7 +26,7 @@ namespace tornevo.Core.WebRequests.Parochos {
                     // A first read loads settings from the database; if that still leaves no URL,
                     // the default API endpoint is returned without being stored, so later reads
                     // try the database again.
-                    return _Parochos_BaseUrl ?? External.API.Parochos.ParochosDeploymentInfo.Default_API_Endpoint.Url;
+                    return _Parochos_BaseUrl ?? tornevo.External.API.Parochos.ParochosDeploymentInfo.Default_API_Endpoint.Url;
                 } else
                     return _Parochos_BaseUrl;
             }
@@ -37,8 +36,8 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// A null secret key becomes an empty string before it reaches the base class.
         /// </summary>
         public ParochosCredentials(string userid, string secretkey, string url = null) : base(userid, secretkey ?? "", url) {
-            Url_Prod = External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Production)?.Url;
-            Url_Dev = External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development)?.Url;
+            Url_Prod = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Production)?.Url;
+            Url_Dev = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development)?.Url;
         }
 
         public ParochosCredentials(string friendlyname, string userid, string secretkey, StageEnum? stage, ServiceKindEnum? serviceKind) : base(friendlyname, userid, secretkey, stage, serviceKind) {
@@ -78,7 +77,7 @@ namespace tornevo.Core.WebRequests.Parochos {
             string userid = Configuration.options.GetItemValue(OptItems.MyDataProvider_Parochos_Creds_UserId);
             string secretKey = Configuration.options.GetItemValue(OptItems.MyDataProvider_Parochos_Creds_ApiKey);
             // A null stage lets the deployment info pick the endpoint.
-            string url = External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, null)?.Url;
+            string url = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, null)?.Url;
             // Both user id and API key must be non-blank, or no credentials object is built.
             if(string.IsNullOrWhiteSpace(userid) || string.IsNullOrWhiteSpace(secretKey))
                 res.AddError("Parochos credentials missing");

@@ -8,7 +8,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.PersistentData;
-using tornevo.Core.PersistentData.Managers;
 using tornevo.Core.WebRequests.MyData;
 using Newtonsoft.Json;
 
@@ -20,7 +19,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// <summary>
         /// Request document
         /// </summary>
-        public External.API.Parochos.InvoiceTransmissionRequest RequestDocument { get; set; }
+        public tornevo.External.API.Parochos.InvoiceTransmissionRequest RequestDocument { get; set; }
 
         /// <summary>
         /// Invoice
@@ -57,7 +56,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// <summary>
         /// Constructor
         /// </summary>
-        public ParochosRequestDoc(InvRequestKind kind, External.API.Parochos.InvoiceTransmissionRequest doc, AadeBookInvoiceType invdoc) {
+        public ParochosRequestDoc(InvRequestKind kind, tornevo.External.API.Parochos.InvoiceTransmissionRequest doc, AadeBookInvoiceType invdoc) {
             RequestKind = kind;
             RequestDocument = doc;
             AadeBookInvoiceType = invdoc;

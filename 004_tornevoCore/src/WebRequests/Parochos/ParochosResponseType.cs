@@ -2,12 +2,11 @@ using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.PersistentData.Attributes;
 using tornevo.Core.WebRequests.MyData;
 
 namespace tornevo.Core.WebRequests.Parochos {
     public class ParochosResponse : ResponseDoc, ITransmissionFailureItem {
-        public External.API.Parochos.SendResponse Response { get; set; }
+        public tornevo.External.API.Parochos.SendResponse Response { get; set; }
         public TaggedItem<InvoicesDoc, string> InvoicesDoc { get; set; }
 
         public ObstructionCauseEnum? ObstructionCause { get; set; }
@@ -19,7 +18,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// Builds a single successful entry, preferring the first parsed invoice; with no invoice,
         /// a positive signing mark still counts as success. Otherwise response stays unset.
         /// </summary>
-        public ParochosResponse(External.API.Parochos.InvoiceTransmissionRequest request, External.API.Parochos.SendResponse sendResponse, TaggedItem<InvoicesDoc, string> invoicesDoc) : this() {
+        public ParochosResponse(tornevo.External.API.Parochos.InvoiceTransmissionRequest request, tornevo.External.API.Parochos.SendResponse sendResponse, TaggedItem<InvoicesDoc, string> invoicesDoc) : this() {
             Response = sendResponse;
             InvoicesDoc = invoicesDoc;
             // Indexing [0] requires a non-empty invoice array once the document is present.
@@ -49,7 +48,7 @@ namespace tornevo.Core.WebRequests.Parochos {
     public class ParochosResponseType : ResponseType, ITransmissionFailureItem, IMyDataResponseType<ParochosRequestDoc> {
 
         public ParochosResponseType() : base() { }
-        public ParochosResponseType(External.API.Parochos.InvoiceTransmissionRequest request, External.API.Parochos.SendResponse sendResponse, AadeBookInvoiceType aadeBook) : this() {
+        public ParochosResponseType(tornevo.External.API.Parochos.InvoiceTransmissionRequest request, tornevo.External.API.Parochos.SendResponse sendResponse, AadeBookInvoiceType aadeBook) : this() {
             SendResponse = sendResponse;
             // Signing must be non-null here, since its fields are read without a check.
             var res_signing = sendResponse.Signing;
@@ -63,7 +62,7 @@ namespace tornevo.Core.WebRequests.Parochos {
             // response-only constructor leaves it null.
             if (request != null && aadeBook!= null) RequestDoc = new ParochosRequestDoc(InvRequestKind.myDATAParochos_SendInvoices, request, aadeBook);
         }
-        public ParochosResponseType(External.API.Parochos.SendResponse response) : this(null, response, null) { }
+        public ParochosResponseType(tornevo.External.API.Parochos.SendResponse response) : this(null, response, null) { }
 
         public ParochosRequestDoc GetRequestDoc => RequestDoc;
 
@@ -78,7 +77,7 @@ namespace tornevo.Core.WebRequests.Parochos {
 
         private ParochosRequestDoc RequestDoc { get; set; }
         /// <inheritdoc />
-        public External.API.Parochos.SendResponse SendResponse { get; set; }
+        public tornevo.External.API.Parochos.SendResponse SendResponse { get; set; }
         public List<PaymentSignatureInfo> paymentSignatures { get; set; }
 
 

@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Providers.Invoice;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;

@@ -3,7 +3,6 @@ using Amazon.RDS;
 using Amazon.RDS.Util;
 using Amazon.Runtime;
 using MySqlConnector;
-using alneria.Logging;
 
 namespace alneria.Connectivity
 {

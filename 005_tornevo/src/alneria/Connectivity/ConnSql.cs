@@ -1,9 +1,7 @@
 using DevExpress.Data.Db;
 using DevExpress.Data.Filtering;
-using tornevo.Connectivity.Logging;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.DataTypes.Access;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Caching;
 using tornevo.Core.Connectivity;
@@ -22,7 +20,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using alneria.API;
-using alneria.Connectivity.Updating;
 
 namespace alneria.Connectivity
 {

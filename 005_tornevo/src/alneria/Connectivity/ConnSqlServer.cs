@@ -9,10 +9,7 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.Properties;
 using MySqlConnector;
 using Tlk.API;
-using Tlk.API.Interfaces;
 using Tlk.API.Licensing;
-using Tlk.API.Model;
-using Tlk.API.ORM;
 using Tlk.WebRequests;
 
 namespace alneria.Connectivity;

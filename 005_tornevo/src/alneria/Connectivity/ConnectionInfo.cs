@@ -5,8 +5,6 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Aws;
-using tornevo.Core.Logic.Sql;
-using tornevo.Core.Misc;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using static tornevo.Core.Configuration;

@@ -10,7 +10,6 @@ using System.Data;
 using System.Data.Common;
 using System.Drawing;
 using System.Reflection;
-using Alneria.API.Utils;
 
 namespace alneria.Connectivity;
 

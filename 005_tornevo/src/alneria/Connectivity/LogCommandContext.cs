@@ -16,7 +16,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using tlk;
 
 namespace alneria.Connectivity
 {

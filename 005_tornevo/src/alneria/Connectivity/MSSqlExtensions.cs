@@ -1,7 +1,6 @@
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.Sql;
-using tornevo.Core.Util;
 using System;
 using System.Collections.Generic;
 using System.Data;

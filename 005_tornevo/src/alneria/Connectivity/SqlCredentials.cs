@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.Util;
 using System;
 using System.Data.Common;
 

@@ -1,4 +1,3 @@
-using tornevo.Core.ORM.Schema.Converters;
 
 namespace alneria.Connectivity;
 /// <summary>

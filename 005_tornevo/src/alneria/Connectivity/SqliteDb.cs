@@ -1,7 +1,6 @@
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Data.SqlTypes;
-using tornevo.Core.ORM.Schema.Converters;
 using tornevo.Core.ORM;
 using System.Data.SqlClient;
 using System;

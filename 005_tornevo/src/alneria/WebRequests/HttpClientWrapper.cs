@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using tornevo.Core;
 using tornevo.Core.ORM.Model.Logging;
 using System.Net;
+using Tlk.WebRequests;
 
 namespace Alneria.WebRequests
 {

@@ -16,7 +16,7 @@ using tornevo.Core.Output.ConsoleEx;
 using tornevo.Core.Output.ConsoleExTerminal;
 using Spectre.Console;
 using Spectre.Console.Rendering;
-using Alneria.API.AI;
+using Tlk.API.AI;
 
 namespace tornevo.Core
 {

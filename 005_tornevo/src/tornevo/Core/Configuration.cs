@@ -9,14 +9,10 @@ using System.Net.Http;
 using tornevo.Core.ORM;
 using tornevo.Core.API.POS;
 using tornevo.Core.Caching;
-using tornevo.Core.API.DTO;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Query;
 using tornevo.Core.FileLock;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.Model.Executor;
-using tornevo.Core.Model.StoreManagement;
-using tornevo.Core.API.POS.Acceptable.Documents;
 
 using System;
 using System.IO;
@@ -32,19 +28,16 @@ using System.Runtime.Caching;
 using TimeZoneConverter;
 using System.Collections.Generic;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Licensing;
 using tornevo.Core.API.Utils.Reflection;
 using System.Drawing.Text;
-using tornevo.Core.Model.Store;
 using Alneria.WebRequests;
 using tornevo.Core.API.Import;
-using Alneria.API.Licensing;
-using Alneria.API.Security.Storage;
 using alneria.Connectivity.MySql;
 using alneria.Connectivity;
 using alneria.ORM.Model;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Tlk.API.Licensing;
 
 namespace tornevo.Core
 {

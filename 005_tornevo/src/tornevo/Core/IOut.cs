@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using tornevo.Core.Output;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using tornevo.Core.DataIO;
 using tornevo.Core.ORM.Model.Logging;
 
 namespace tornevo.Core;

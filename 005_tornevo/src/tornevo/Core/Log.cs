@@ -17,7 +17,6 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
-using tornevo.Core.Extensions;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.WebRequests;

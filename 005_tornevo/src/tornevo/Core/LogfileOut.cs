@@ -1,8 +1,6 @@
 using System.Collections.Concurrent;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Async;
-using tornevo.Core.ConsoleUtility;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.Properties;
 using Key = tornevo.Core.ConsoleUtility.ConsoleKeyExt;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DevExpress.Utils;
 using DevExpress.Utils.Design;
-using tornevo.Core.API.Options;
 using tornevo.Core.DataTypes.Utilities;
 
 namespace tornevo.Core

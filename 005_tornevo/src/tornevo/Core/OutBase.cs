@@ -10,10 +10,7 @@ using Tlk.API.Licensing;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.Commands.Implementations;
-using tornevo.Core.Commands.Implementations.GetExamples;
 using tornevo.Core.Model.Executor;
-using tornevo.Core.Models;
 using tornevo.Core.Monitoring;
 using tornevo.Core.ORM.Model.Logging;
 

@@ -5,8 +5,6 @@ using System.Resources;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Conversions;
-using tornevo.Core.ORM.Utils;
 
 namespace tornevo.Core
 {

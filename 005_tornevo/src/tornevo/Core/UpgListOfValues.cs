@@ -1,7 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Meta.Data;
 using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks.Upgrade;
 

@@ -1,5 +1,5 @@
-using tornevo.Core.API.Hardware;
 using tornevo.Core.API.Networking;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.API.External.FiscalBox
 {

@@ -1,7 +1,7 @@
 using tornevo.Core.DataTypes.Entities;
 using tornevo.Core.Model;
-using tornevo.Core.API.Hardware;
 using Dict = tornevo.Core.Dict;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 
 namespace tornevo.Core.API.External.FiscalBox

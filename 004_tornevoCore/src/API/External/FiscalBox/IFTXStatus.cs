@@ -1,12 +1,12 @@
 using tornevo.Core.DataTypes;
 using tornevo.Core.Model;
-using tornevo.Core.API.Hardware;
 using tornevo.Core.DataTypes.Entities;
 using Dict = tornevo.Core.Dict;
 using Newtonsoft.Json.Linq;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using static BoxBase;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 
 namespace tornevo.Core.API.External.FiscalBox

@@ -6,6 +6,7 @@ using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.Model.POS;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.API.External.FiscalBox;
 

@@ -10,7 +10,6 @@ using Newtonsoft.Json.Converters;
 using System.ComponentModel.DataAnnotations;
 using tornevo.Core.API;
 using tornevo.Core.API.External.POS.Services;
-using tornevo.Core.API.mydata.Entities.Interfaces.Request;
 using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.DataTypes;
 using tornevo.Core.DataTypes.Entities.Interfaces;

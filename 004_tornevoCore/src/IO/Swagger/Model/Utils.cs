@@ -5,6 +5,7 @@ using tornevo.Core.PersistentData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using tornevo.Core.ProviderService;
 
 namespace IO.Swagger.Model
 {

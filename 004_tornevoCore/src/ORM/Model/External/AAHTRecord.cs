@@ -5,7 +5,6 @@ using CsvHelper.Configuration;
 using Amazon.Runtime;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Prefs;
 
 namespace tornevo.Core.ORM.Model.External
 {

@@ -2,7 +2,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API;
-using tornevo.Core.ORM.Model.Entities;
 using CsvHelper.Configuration;
 using System.Text.Encodings.Web;
 

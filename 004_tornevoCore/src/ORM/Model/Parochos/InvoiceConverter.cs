@@ -10,11 +10,8 @@ using System.Threading.Tasks;
 using System;
 using tornevo.Core.ORM.Model.External;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.Business;
 
-using InvoiceItem = tornevo.Core.ORM.Model.myDATA.InvoiceItem;
-using Salesman = tornevo.Core.ORM.Model.myDATA.Salesman;
-using tornevo.Core.DataTypes.Enums;
+using InvoiceItem = tornevo.Core.ORM.Model.InvoiceItem;
 using tornevo.Core.ORM.Model.UBL;
 
 namespace tornevo.Core.ORM.Model.Parochos {

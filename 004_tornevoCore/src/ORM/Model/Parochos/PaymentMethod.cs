@@ -1,5 +1,4 @@
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Model.eLock;
 using tornevo.Core.ORM.Model.myDATA;
 
 namespace tornevo.Core.ORM.Model.Parochos

@@ -1,5 +1,4 @@
 using System;
-using tornevo.Core.ORM.Model.UBL.UBO_Businness_Terms;
 
 namespace tornevo.Core.ORM.Model.UBL
 {

@@ -6,13 +6,10 @@ using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils.Serialization;
-using tornevo.Core.Configuration;
 using tornevo.Core.Model.POS;
-using tornevo.Core.ORM.Model.EntityJsonConfigs;
 using tornevo.Core.ORM.Model.Parochos;
 using tornevo.Core.SignBox;
 
-using static tornevo.Core.ORM.Model.EntityJsonConfigs.MyDataEntityConfigs;
 using static tornevo.Core.PersistentData.ObjectLists_MyData;
 
 

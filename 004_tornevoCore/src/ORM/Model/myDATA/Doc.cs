@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.mydata.Providers;
-using tornevo.Core.API.SAF50Model;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.DataTypes.Entities.Interfaces;
 using tornevo.Core.External;
-using tornevo.Core.Models.ModelHelpers.Company;
-using tornevo.Core.Models;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.POS;
@@ -18,8 +15,6 @@ using Newtonsoft.Json;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ProviderService;
 using tornevo.Core.API.External.POS.Services;
-using static tornevo.Core.ORM.Model.myDATA.POSInfoType_AdditionalTransactionDataTypeCode;
-using tornevo.Core.API.SAF50.DataTypes;
 
 namespace tornevo.Core.ORM.Model.myDATA
 {

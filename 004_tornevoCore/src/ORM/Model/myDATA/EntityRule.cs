@@ -3,10 +3,8 @@ using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
-using tornevo.Core.DataTypes.JsonConfigs;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.EntityJsonConfigs;
 using tornevo.Core.PersistentData;
 
 namespace tornevo.Core.ORM.Model.myDATA;

@@ -8,7 +8,6 @@ using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ProviderService.Interfaces;
-using IoC;
 
 namespace tornevo.Core.ORM.Model.myDATA;
 

@@ -2,11 +2,8 @@ namespace tornevo.Core.ORM.Model.myDATA;
 
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Entities;
-using tornevo.Core.Extenstions;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.EDT;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel.DataAnnotations;

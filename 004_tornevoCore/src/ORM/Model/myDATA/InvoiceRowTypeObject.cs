@@ -1,10 +1,9 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Model.myDATA.corepro;
-using tornevo.Core.ORM.Model.myDATA.v1;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.ComponentModel;
 
 namespace tornevo.Core.ORM.Model.myDATA {
     /// <summary>

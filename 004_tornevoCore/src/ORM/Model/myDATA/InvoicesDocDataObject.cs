@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using tornevo.Core.API.Utils;
 using tornevo.Core.PersistentData;
-using myData = tornevo.Core.API.mydata.myData;
+using myData = tornevo.Core.ORM.Model.myDATA;
 using Invoices = tornevo.Core.API.mydata.Invoices;
 using tornevo.Core.API;
 
@@ -17,7 +17,7 @@ namespace tornevo.Core.ORM.Model.myDATA
         /// </summary>
         public DateTime TimeStamp { get => AadeBookInvoiceType.invoiceHeader.issueDate; }
         public decimal Value { get => 0.0M; }
-        private tornevo.Core.API.mydata.DocumentTypeEnum DocumentType { get; set; } = tornevo.Core.API.mydata.DocumentTypeEnum.Invoices;
+        private tornevo.Core.ORM.Model.DocumentTypeEnum DocumentType { get; set; } = tornevo.Core.API.mydata.DocumentTypeEnum.Invoices;
 
         public string ORMShortDesc { get; set; }
         public string ClassificationMark { get; set; }
@@ -496,38 +496,38 @@ namespace tornevo.Core.ORM.Model.myDATA
         /// Statuses not handled below, including the two payment statuses, render as empty icon and
         /// empty text.
         /// </summary>
-        public static (string icon, string status) MyDataStatus(tornevo.Core.Logic.myDATA.MyDataActionRequired status, bool toresend = false, string CancelORMShortDesc = null)
+        public static (string icon, string status) MyDataStatus(tornevo.Core.ORM.Model.myDATA.MyDataActionRequired status, bool toresend = false, string CancelORMShortDesc = null)
         {
-            if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceNotSentCancelled_OK || status == tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSentCancelled_OK)
+            if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceNotSentCancelled_OK || status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSentCancelled_OK)
             {
                 var t = string.Format(tornevo.Core.API.Resource1.InvoiceDocReport_InvoiceAlreadyCancelled, CancelORMShortDesc);
 
                 return ("", t);
             }
-            else if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_CancelPending)
+            else if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_CancelPending)
             {
                 var t = string.Format(tornevo.Core.API.Resource1.InvoiceDocReport_InvoiceSent_CancelPending, CancelORMShortDesc);
 
                 return (HtmlStringImage("failed"), t);
             }
             else
-  if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceCancelled_SendPending)
+  if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceCancelled_SendPending)
             {
                 return (HtmlStringImage("cancelled"), tornevo.Core.API.Resource1.InvoiceCancelled_SendPending);
             }
             else
-            if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_OK)
+            if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_OK)
             {
                 string submittedmarkimg = toresend ? HtmlStringImage("failed") : HtmlStringImage("submitted");
 
                 return (submittedmarkimg, tornevo.Core.API.Resource1.MyData_InvoiceStatus_SubmittedSuccessfully);
             }
-            else if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.None_SendPending)
+            else if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_SendPending)
             {
                 return (HtmlStringImage("failed"), tornevo.Core.API.Resource1.InvoiceDocReport_None_SendPending);
             }
             else
-    if (status == tornevo.Core.Logic.myDATA.MyDataActionRequired.None_CreationFailed)
+    if (status == tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_CreationFailed)
                 return (HtmlStringImage("error"), tornevo.Core.API.Resource1.InvoiceDocReport_None_CreationFailed);
 
             return ("", "");
@@ -711,13 +711,13 @@ namespace tornevo.Core.ORM.Model.myDATA
         /// <summary>
         /// Only these three statuses still need a request to be sent to the platform.
         /// </summary>
-        public static bool AnyPendingAction(tornevo.Core.Logic.myDATA.MyDataActionRequired status)
+        public static bool AnyPendingAction(tornevo.Core.ORM.Model.myDATA.MyDataActionRequired status)
         {
             switch (status)
             {
-                case tornevo.Core.Logic.myDATA.MyDataActionRequired.None_SendPending:
-                case tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_CancelPending:
-                case tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceCancelled_SendPending:
+                case tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_SendPending:
+                case tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_CancelPending:
+                case tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceCancelled_SendPending:
                     return true;
                 default:
                     break;
@@ -725,13 +725,13 @@ namespace tornevo.Core.ORM.Model.myDATA
             return false;
         }
 
-        public static tornevo.Core.Logic.myDATA.MyDataActionRequired GetMyDataStatus(string invoicemark, string cancellationmark, int? cancelRelativeCode = null, bool isb2g = false, SignatureStatus? paymentStatus = null, API.ResultItem[] errors = null)
+        public static tornevo.Core.ORM.Model.myDATA.MyDataActionRequired GetMyDataStatus(string invoicemark, string cancellationmark, int? cancelRelativeCode = null, bool isb2g = false, SignatureStatus? paymentStatus = null, API.ResultItem[] errors = null)
         {
             // After this line paymentStatus is never null, so whenever an invoice mark exists the
             // result is decided by payment status.
             paymentStatus ??= SignatureStatus.None;
 
-            if (errors != null && errors.Any()) return tornevo.Core.Logic.myDATA.MyDataActionRequired.None_CreationFailed;
+            if (errors != null && errors.Any()) return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_CreationFailed;
 
             // Blank marks and "0" both count as no mark.
             invoicemark = string.IsNullOrWhiteSpace(invoicemark) || (invoicemark == "0") ? null : invoicemark;
@@ -741,35 +741,35 @@ namespace tornevo.Core.ORM.Model.myDATA
             // depends only on which marks are present.
             if ((cancelRelativeCode is not null) && (invoicemark is not null) && (cancellationmark is null))
             {
-                return tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_CancelPending;
+                return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_CancelPending;
             }
             else
             if ((cancelRelativeCode is not null) && (invoicemark is null) && (cancellationmark is null))
             {
-                return tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceNotSentCancelled_OK;
+                return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceNotSentCancelled_OK;
             }
             else
             if ((cancelRelativeCode is not null) && (cancellationmark is not null))
             {
-                return tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSentCancelled_OK;
+                return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSentCancelled_OK;
             }
             else
             if ((cancellationmark is not null) && (invoicemark is not null) && (cancellationmark.CompareTo(invoicemark) > 0))
             { //change the mark, if a new mark is generated, the old one is canceled
-                return tornevo.Core.Logic.myDATA.MyDataActionRequired.None_SendPending;
+                return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_SendPending;
             }
             else
             if ((invoicemark is not null) && paymentStatus is not null)
             {
                 if (paymentStatus == SignatureStatus.Payment_Pending)
-                    return tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_PaymentsPending;
+                    return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_PaymentsPending;
                 else if (paymentStatus == SignatureStatus.Payment_SetAndVerified)
-                    return tornevo.Core.Logic.myDATA.MyDataActionRequired.PaymentSet_PaymentsVerified;
-                else return tornevo.Core.Logic.myDATA.MyDataActionRequired.InvoiceSent_OK;
+                    return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.PaymentSet_PaymentsVerified;
+                else return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_OK;
             }
             else
             {
-                return tornevo.Core.Logic.myDATA.MyDataActionRequired.None_SendPending;
+                return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.None_SendPending;
             }
         }
 
@@ -783,7 +783,7 @@ namespace tornevo.Core.ORM.Model.myDATA
         public InvoiceSigning SigningCancelMark { get; set; }
         public InvoiceSigning SigningLatest { get; set; }
 
-        public tornevo.Core.Logic.myDATA.MyDataActionRequired GetMyDataStatus(bool? paymentsPOSPending = null) 
+        public tornevo.Core.ORM.Model.myDATA.MyDataActionRequired GetMyDataStatus(bool? paymentsPOSPending = null) 
         {
             // Only POS payments are considered. The first distinct status in list order is used,
             // and None if there are no POS payments.

@@ -1,6 +1,5 @@
 using System.Data;
 using tornevo.Core.API;
-using tornevo.Core.API.CultureInfos;
 using tornevo.Core.PersistentData;
 
 namespace tornevo.Core.ORM.Model.myDATA;

@@ -1,6 +1,7 @@
 using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.External;
+using tornevo.Core.API.Utils.Security;
 
 namespace tornevo.Core.ORM.Model.myDATA;
 

@@ -1,6 +1,5 @@
 using System;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Types.Utils;
 
 namespace tornevo.Core.ORM.Model.myDATA {
     

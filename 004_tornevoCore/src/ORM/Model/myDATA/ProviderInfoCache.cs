@@ -1,5 +1,4 @@
 using tornevo.Core.API.External;
-using tornevo.Core.API.ExternalServices;
 using tornevo.Core.API.Utils;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
 using tornevo.Core.ProviderService.Interfaces;
-using Utils.ClassLib;
 
 namespace tornevo.Core.ORM.Model.myDATA;
 

@@ -1,8 +1,6 @@
 using Amazon.DynamoDBv2.DataModel;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Attributes;
 using tornevo.Core.ORM.Enums;
-using tornevo.__Localization;
 using M = tornevo.Core.ORM.Model.myDATA;
 
 namespace tornevo.Core.ORM.Model.myDATA;

@@ -2,8 +2,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.External.AADE.DCL;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
-using tornevo.Core.Services.AADE.DigitalClient.Constants;
-using tornevo.Core.Services.AADE.DigitalClient.Contracts;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
 using tornevo.Core.Services.AADE.DigitalClient.Models;
 using tornevo.Core.Services.AADE.DigitalClient.ServiceTypes;

@@ -1,4 +1,3 @@
-using tornevo.Core.Prelude;
 
 namespace Tlk.API.AI;
 

@@ -11,8 +11,6 @@ namespace Tlk.API.Licensing
 	using tornevo.Core.API;
 	using tornevo.Core.API.Storage;
 	using tornevo.Core.API.Utils;
-	using tornevo.Core.API.Utils.FormatUtils;
-	using tornevo.Core.Extensions;
 	using tornevo.Core.ORM.Model;
 	using tornevo.Core.WebRequests;
 	using System.Collections;

@@ -1,12 +1,6 @@
 using Newtonsoft.Json;
-using Tlk.API.ExtCode;
-using Tlk.API.LERC.Data;
-using Tlk.API.LERC.Env;
-using Tlk.API.WP;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.DB;
-using tornevo.Core.API.OraDev;
 using tornevo.Core.API.Storage;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Model;

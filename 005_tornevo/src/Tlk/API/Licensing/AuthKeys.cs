@@ -1,13 +1,7 @@
 using tornevo.Core.API;
-using tornevo.Core.API.DevOps.GitHub;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Licensing;
 using Newtonsoft.Json;
-using Tlk.API.DBTasks;
-using Tlk.API.DBTasks.Encryption;
-using Tlk.API.DynamicCode;
-using Tlk.API.DynamicData;
-using Tlk.API.Typemaps.XPO.Expressions.C_Sharp.SQLDOM;
 using wyDay.TurboActivate;
 using tornevo.Core;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using alneria.API.DBTasks.Encryption;
 using wyDay.TurboActivate;
 
 namespace Tlk.Core.Licensing

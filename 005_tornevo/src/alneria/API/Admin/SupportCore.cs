@@ -13,9 +13,6 @@ using tornevo.Core.Registration;
 using Alneria;
 using alneria.Connectivity;
 using System.Data.Common;
-using tornevo.Core.ConnMarkup;
-using Alneria.Ef.ConnMarkup;
-using Alneria.Ef.CustomersDebit;
 using tornevo.Core.Tools;
 
 namespace alneria.API.Admin

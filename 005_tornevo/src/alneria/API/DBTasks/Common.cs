@@ -1,5 +1,4 @@
 using tornevo.Core;
-using tornevo.Core.DataTypes.Infrastructure.Cache;
 using tornevo.Core.ORM.Model;
 using System;
 using System.Globalization;

@@ -7,7 +7,6 @@ using System.Threading;
 
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.ConnectivityAPI;
 using tornevo.Core.API.Utils;
 
 using System.Text.RegularExpressions;
@@ -15,9 +14,7 @@ using alneria.Connectivity.MySql;
 
 using MySqlConnector;
 using DevExpress.Data.Filtering;
-using tornevo.Core.ORM.Model.Exceptions;
 using tornevo.Core.ORM.Model;
-using alneria.API.SchemaAPI;
 
 namespace alneria.Connectivity.MySql
 {

@@ -1,10 +1,6 @@
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Consts;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Text;
-using tornevo.Core.API.Web;
-using tornevo.Core.Connectivity.DBTasks;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
@@ -14,10 +10,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Net.Mail;
-using alneria.API.DBTasks.Encryption;
 using alneria.Connectivity;
-using tornevo.Core.API.Utils.Web;
-using alneria.ORM.Model.tlk.ORM.Model;
 
 namespace alneria.ORM.Model
 {

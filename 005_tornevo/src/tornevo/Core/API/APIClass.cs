@@ -3,17 +3,10 @@ using System.Linq;
 using System.Net.Mail;
 using System.Runtime.CompilerServices;
 using tornevo.Core.API.Authentication;
-using tornevo.Core.API.Cluster;
-using tornevo.Core.API.Components;
-using tornevo.Core.API.FlowSteps;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Output.Console;
 using tornevo.Core.Sql;
-using tornevo.Core.Triggers;
 using alneria;
-using alneria.API.Hardware;
-using alneria.API.Post;
 
 namespace tornevo.Core.API
 {

@@ -1,17 +1,11 @@
 using System.Linq;
-using tornevo.Core.API.Cluster;
-using tornevo.Core.API.Postgres;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Json;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Output.Console.Controls;
 using tornevo.Core.Registration;
 using tornevo.Core.Sql;
 using tornevo.Core.WebRequests;
 using alneria;
 using alneria.API.Admin;
-using alneria.API.Resources;
-using alneria.API.Support;
 
 namespace tornevo.Core.API
 {

@@ -1,13 +1,10 @@
 namespace tornevo.Core.API
 {
-    using tornevo.Core.API.Model.CognitoIdentity;
-    using tornevo.Core.API.Model.Response;
     using tornevo.Core.API.Utils;
     using tornevo.Core.API.Utils.Serialization;
     using tornevo.Core.ORM;
     using tornevo.Core.ORM.Model;
     using tornevo.Core.ORM.Model.Attributes;
-    using tornevo.Core.REST;
     using Newtonsoft.Json;
     using Spectre.Console;
     using System.Collections.Concurrent;

@@ -1,6 +1,5 @@
 namespace tornevo.Core.API
 {
-    using tornevo.Core.API.Model;
     using tornevo.Core.ORM;
     using tornevo.Core.ORM.Model;
     using System.Collections.Generic;

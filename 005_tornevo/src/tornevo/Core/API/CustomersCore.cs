@@ -1,8 +1,5 @@
 namespace tornevo.Core.API
 {
-    using tornevo.Core.API.Validation;
-    using tornevo.Core.API.Validation.Model;
-    using tornevo.Core.API.Validation.Rules;
     using tornevo.Core.ORM;
     using tornevo.Core.ORM.Model;
     using tornevo.Core.ORM.Model.Attributes;

@@ -2,13 +2,10 @@
 
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.ORM.Model.Base;
-using tornevo.Core.Entities.Types;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using System.Net;
-using static tornevo.Core.ORM.Model.UserInformation;
 using System.Text.Json.Serialization;
 using System.Transactions;
 

@@ -9,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Alneria.API.Utils;
 
 namespace tornevo.Core.API
 {

@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using tornevo.Core.ORM.Model;
-using static tornevo.Core.API.Utils.Consts;
 using static tornevo.Core.API.Utils.TextUtils;
-using static tornevo.Core.API.Logging.LoggingConsts;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API

@@ -2,7 +2,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Storage;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
@@ -16,9 +15,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Threading.Tasks;
-using static tornevo.Core.API.Utils.Consts;
 using static tornevo.Core.API.Utils.TextUtils;
-using static tornevo.Core.API.Logging.LoggingConsts;
 using System.Transactions;
 using tornevo.Core.API.Utils;
 

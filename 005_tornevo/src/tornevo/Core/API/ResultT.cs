@@ -8,7 +8,6 @@ using static tornevo.Core.API.Result;
 using Spectre.Console;
 using System.Xml.Serialization;
 using tornevo.Core.ORM;
-using tlk;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 

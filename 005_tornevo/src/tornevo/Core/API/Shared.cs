@@ -1,5 +1,4 @@
 using tornevo.Core.API.Utils;
-using static tornevo.Core.API.Utils.Collections.CollectionsUtil;
 using static tornevo.Core.API.Utils.TextUtils;
 
 namespace tornevo.Core.API

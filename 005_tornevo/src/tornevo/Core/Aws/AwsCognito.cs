@@ -12,9 +12,7 @@ using System.Configuration;
 
 using YamlDotNet.Core.Tokens;
 using tornevo.Core.API;
-using tornevo.Core.API.Extensions;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Shared;
 
 namespace tornevo.Core.Aws
 {

@@ -4,7 +4,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes.Entities.Base;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Model.Messaging;
 using alneria.Connectivity;
 
 namespace tornevo.Core.Aws

@@ -19,7 +19,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.Registration;
 using Newtonsoft.Json;
 using Module = tornevo.Core.API.Utils.Module;
-using tornevo.Core.Metadata;
 using Amazon.Runtime.CredentialManagement;
 using alneria.Connectivity;
 

@@ -24,7 +24,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http.Json;
 using System.Threading;
-using Alneria.API.Licensing;
+using Tlk.API.Licensing;
 
 namespace tornevo.Core.Aws
 {

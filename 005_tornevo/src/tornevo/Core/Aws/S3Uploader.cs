@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Attributes;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using Log = tlk.Log;

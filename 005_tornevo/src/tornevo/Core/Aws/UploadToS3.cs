@@ -1,6 +1,5 @@
 using Amazon.S3;
 using tornevo.Core.API;
-using tornevo.Core.API.Resources;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;

@@ -7,7 +7,6 @@ using tornevo.Core.API;
 using System;
 using System.Collections.Generic;
 using tornevo.Core.Registration;
-using tlk.Metadata;
 using alneria.Connectivity;
 using Amazon.CognitoIdentityProvider;
 using Amazon.CognitoIdentityProvider.Model;

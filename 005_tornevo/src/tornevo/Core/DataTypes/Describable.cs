@@ -7,7 +7,6 @@ using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API.Utils;
 using System.Text.Json;
-using tornevo.Core.ORM.Model.SQLBuilder;
 using System.Reflection;
 using System.Globalization;
 

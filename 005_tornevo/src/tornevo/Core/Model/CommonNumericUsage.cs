@@ -10,5 +10,9 @@ public enum CommonNumericUsage
     Fraction = 2,
     CurrencyAmounts = 3,
     Rate = 4,
-    Index = 5
+    Index = 5,
+    MoneyAmounts = 6,
+    amount = 7,
+    quantity = 8,
+    Percent = 9
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Text.Json.Serialization;
-using tornevo.API.Engine;
-using tornevo.Core.API.Attributes;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Encoders;
 

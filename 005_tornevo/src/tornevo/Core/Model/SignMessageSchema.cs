@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Serialization;
-using tornevo.API.Engine;
 using tornevo.Core.API;
-using tornevo.Core.API.Attributes;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Encoders;
 

@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
-using tornevo.Core.Logging;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.ORM.Model.Logging;
 using Spectre.Console;

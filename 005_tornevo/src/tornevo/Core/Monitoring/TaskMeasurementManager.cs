@@ -1,4 +1,3 @@
-using tornevo.Core.API.UI;
 using tornevo.Core.Model.Executor;
 using Spectre.Console;
 using Spectre.Console.Rendering;

@@ -1,6 +1,3 @@
-using tornevo.Core.Executor;
-using tornevo.Core.Logging;
-using tornevo.Core.Model.Base;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.ORM.Model.Logging;
 using System;

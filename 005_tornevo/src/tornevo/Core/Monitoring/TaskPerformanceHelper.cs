@@ -1,8 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.Service.Logging;
 using tornevo.Core.Model.Executor;
-using tornevo.Core.Service.SettingAccessor;
 using System;
 using System.Linq;
 using System.Collections.Generic;

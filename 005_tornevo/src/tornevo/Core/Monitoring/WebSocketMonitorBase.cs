@@ -4,9 +4,7 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
 using tornevo.Core.Model.Executor;
-using tornevo.Core.Model.Executor.Metrics;
 using tornevo.Core.Model.Executor.Monitor;
-using tornevo.Core.Model.Executor.StateManagement;
 
 namespace tornevo.Core.Monitoring;
 

@@ -7,7 +7,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 
 using System.Linq.Expressions;
-using tlk;
 using tornevo.Core.API.Utils;
 namespace tornevo.Core.ORM;
 

@@ -5,7 +5,6 @@ using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Interfaces;
 using tornevo.Core.ORM.Model;
 using System.Linq.Expressions;
-using tlk;
 namespace tornevo.Core.ORM;
 /// <summary>
 /// Class that contains metadata of an ORM object.

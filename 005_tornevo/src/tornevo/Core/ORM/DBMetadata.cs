@@ -6,7 +6,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq.Expressions;
 using System.Reflection;
-using tlk;
 using alneria.Connectivity;
 using Configuration = tornevo.Core.Configuration;
 

@@ -1,4 +1,3 @@
-using tornevo.Core.Database;
 using tornevo.Core.DataTypes;
 using tornevo.Core.ORM.Model;
 using System;
@@ -9,7 +8,6 @@ using System.Linq.Expressions;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using System.Xml.XPath;
-using tlk;
 
 namespace tornevo.Core.ORM
 {

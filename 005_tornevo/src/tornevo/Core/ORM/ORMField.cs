@@ -1,10 +1,8 @@
 using tornevo.Core.DataTypes;
 using tornevo.Core.Utils.Markdown;
 using System.Reflection;
-using tornevo.Core.Database;
 using tornevo.Core.ORM.Model;
 using Newtonsoft.Json;
-using tlk;
 
 namespace tornevo.Core.ORM
 {

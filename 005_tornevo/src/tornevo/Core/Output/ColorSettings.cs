@@ -1,5 +1,4 @@
 using System;
-using static tornevo.Core.Output.TypingSpeed;
 using Spectre.Console;
 
 namespace tornevo.Core.Output;

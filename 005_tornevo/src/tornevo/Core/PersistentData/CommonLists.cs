@@ -1,11 +1,9 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Output;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tlk;
 using alneria.Connectivity;
 using alneria.ORM.Model;
 using Amazon.Runtime.Internal.Transform;

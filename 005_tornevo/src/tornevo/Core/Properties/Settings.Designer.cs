@@ -33,6 +33,14 @@ namespace tornevo.Core.Properties
             set { this[nameof(DBConnectionStringRemote)] = value; }
         }
 
+        [ApplicationScopedSetting, DebuggerNonUserCode]
+        [SpecialSetting(SpecialSetting.WebServiceUrl)]
+        [DefaultSettingValue("https://www1.gsis.gr/webtax2/wsgsis/RgWsPublic/RgWsPublicPort")]
+        public string tornevo_Core_gr_gsis_www1_RgWsPublic
+        {
+            get { return (string)this[nameof(tornevo_Core_gr_gsis_www1_RgWsPublic)]; }
+        }
+
         #endregion
 
     }

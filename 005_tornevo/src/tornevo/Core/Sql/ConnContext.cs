@@ -10,7 +10,6 @@ namespace tornevo.Core.Sql
     using System.Linq.Expressions;
     using System.Threading;
     using alneria.Connectivity;
-    using alneria.Connectivity.Dynamic_Model;
 
     /// <summary>
     /// Wraps one opened connection, an optional transaction and the named locks taken on it;

@@ -9,7 +9,6 @@ using System.Xml;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using alneria.Connectivity;
-using tlk.Utilities;
 
 namespace tornevo.Core.Tools
 {

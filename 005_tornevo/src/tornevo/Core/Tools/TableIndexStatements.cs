@@ -1,4 +1,3 @@
-using tornevo.Core.DLL.COMPANY.PROJECT.DB;
 
 namespace tornevo.Core.Tools;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Web;
 using tornevo.Core.ORM.Model;
-using Alneria.Utils.Extensions;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using ApiUtils = tornevo.Core.API.Utils;

@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Attributes;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Serialization;
 using Newtonsoft.Json;
@@ -7,9 +6,7 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using Alneria.API.Licensing;
-using Alneria.Utils.Attributes;
-using Alneria.Utils.Extensions;
+using Tlk.API.Licensing;
 
 namespace tornevo.Core.WebRequests
 {

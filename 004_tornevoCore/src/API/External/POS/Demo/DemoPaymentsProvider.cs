@@ -3,7 +3,6 @@ using tornevo.Core.API.External.POS.Demo.Models;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Encoders;
-using tornevo.Core.Model.METAMongoDB;
 using tornevo.Core.Model.External.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.Model.POS.External;

@@ -1,6 +1,4 @@
 using tornevo.Core.API.Storage;
-using tornevo.Core.Devices;
-using tornevo.Core.Devices.Peripheral;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM;

@@ -9,17 +9,11 @@ using tornevo.Core.API.External.POS.WebECR;
 using tornevo.Core.API.External.POS;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.DataProvider.LocalDB;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.ORM.Model.Parameters;
-using tornevo.Core.ORM.Model.Structures;
-using tornevo.Core.Extensions.POS.WEBECR;
-using tornevo.Core.Common;
 using tornevo.Core.Model.POS;
-using tornevo.Core.POS;
 
 namespace tornevo.Core.API.External.POS.Services;
 

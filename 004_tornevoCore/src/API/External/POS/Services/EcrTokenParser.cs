@@ -6,6 +6,7 @@ using Spectre.Console;
 using System;
 using System.Globalization;
 using System.Linq;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 namespace tornevo.Core.API.External.POS.Services
 {

@@ -1,15 +1,10 @@
 using Amazon.Runtime.Internal.Util;
 using tornevo.Core;
-using tornevo.Core.API.EntityDomain;
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.FiscalBox;
 using tornevo.Core.API.External.POS.Services;
-using tornevo.Core.API.ExternalEndpoints;
 using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.WebRequests;
-using tornevo.Core.AppService;
-using tornevo.Core.Log;
 using tornevo.Core.Model;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
@@ -21,7 +16,7 @@ using tornevo.Core.WebRequests.Parochos;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Tlk.API.Security.SecureStore;
+using tornevo.Core.API.POS;
 
 namespace tornevo.Core.API.External.POS.Services
 {

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Utils.Interfaces;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.Model.POS;
 using System;

@@ -1,5 +1,11 @@
 using System.Threading;
 using System.Threading.Tasks;
+using Tlk.API.Licensing;
+using tornevo.Core.API.POS;
+using tornevo.Core.Model.POS;
+using tornevo.Core.ORM.Enums;
+using tornevo.Core.ProviderService.NSPs;
+using tornevo.Core.WebRequests.Provider;
 
 namespace tornevo.Core.API.External.POS.Services;
 

@@ -2,6 +2,14 @@ using System.Net;
 using System.Net.Http;
 using System.Threading;
 using tornevo.Core.External.POS;
+using Alneria.WebRequests;
+using Tlk.API.Licensing;
+using tornevo.Core.API.External.POS.WebECR;
+using tornevo.Core.API.POS;
+using tornevo.Core.Model.Executor;
+using tornevo.Core.Model.POS;
+using tornevo.Core.ORM.Enums;
+using tornevo.Core.WebRequests;
 
 namespace tornevo.Core.API.External.POS.Services;
 

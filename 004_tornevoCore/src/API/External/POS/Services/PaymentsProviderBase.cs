@@ -2,17 +2,12 @@ using System;
 using System.Net;
 using System.Threading.Tasks;
 using Tlk.API.Licensing;
-using Tlk.Utils.Extensions;
 using static System.Net.WebRequestMethods;
 using tornevo.Core.ORM.Enums;
-using tornevo.Core.API.External.PosServices.Frontier;
-using tornevo.Core.API.Licensing.Model;
-using tornevo.Core.API.External.DTO.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API.Utils;
 using System.Security.Cryptography.X509Certificates;
-using static tornevo.Core.API.External.PosServices.POSConstants;
 using System.Linq.Expressions;
 
 namespace tornevo.Core.API.External.POS.Services {

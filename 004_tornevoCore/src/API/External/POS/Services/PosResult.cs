@@ -1,6 +1,4 @@
 using System;
-using tornevo.Core.API.Licensing.Model;
-using tornevo.Core.Exceptions;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model.Logging;
 

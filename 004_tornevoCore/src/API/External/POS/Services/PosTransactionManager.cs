@@ -1,7 +1,5 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Databases;
 using tornevo.Core.API.POS;
-using tornevo.Core.API.SignatureService;
 using tornevo.Core.API.Storage;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model;
@@ -13,7 +11,6 @@ using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.ORM.Model.POS;
 using Newtonsoft.Json;
 using Tlk.API.Licensing;
-using Tlk.Utils.Extensions;
 
 namespace tornevo.Core.API.External.POS.Services
 {

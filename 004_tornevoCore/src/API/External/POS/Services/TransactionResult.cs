@@ -1,6 +1,4 @@
-using tornevo.Core.API.Utils.Interfaces;
 using tornevo.Core.External.POS;
-using tornevo.Core.ORM.Extensions;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;

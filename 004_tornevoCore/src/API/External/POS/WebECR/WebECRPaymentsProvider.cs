@@ -1,30 +1,15 @@
 using Amazon.Util;
-using Epay.Modules.Common;
-using FileHelpers;
 using tornevo.Core.API;
-using tornevo.Core.API.External.POS.EWPos.API;
-using tornevo.Core.API.External.POS.EWPos.Model;
-using tornevo.Core.API.External.POS.EWPos.Requests;
-using tornevo.Core.API.External.POS.EWPos.Responses;
-using tornevo.Core.API.External.POS.EWPos.Services;
-using tornevo.Core.API.External.POS.EWPos.Services.API.Utils;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.External.POS.WebECR.API;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Hardware;
-using tornevo.Core.Extensions;
 using tornevo.Core.Model.External.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
-using tornevo.Core.WebRequests.Common;
 using tornevo.Core.WebRequests.Provider;
-using Microsoft.EntityFrameworkCore.Metadata.Internal;
-using Microsoft.Extensions.Options;
-using Microsoft.IdentityModel.Tokens;
-using Org.BouncyCastle.Crypto.Signers.Krb5;
 using Org.BouncyCastle.Ocsp;
 using Org.BouncyCastle.X509;
 using System.Data.SqlTypes;
@@ -35,10 +20,7 @@ namespace tornevo.Core.API.External.POS.WebECR
 {
     using tornevo.Core.API.External.POS.WebECR.Model;
     using tornevo.Core.API.POS;
-    using tornevo.Core.Configurator.Wizards.Misc;
     using tornevo.Core.ORM.Enums;
-    using tornevo.Core.WebRequests.Common;
-    using PosAPI.RequestsResponses;
 
     #region WebECR
     public class WebECRPaymentsProvider:PaymentsProviderBase

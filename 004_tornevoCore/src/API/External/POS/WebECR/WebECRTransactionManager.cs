@@ -1,36 +1,18 @@
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.External.POS.FiscalFace.Model;
-using tornevo.Core.API.External.POS.FiscalFace.Objects.ECR;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Endpoints;
-using tornevo.Core.Configurator.Wizards.Misc;
-using tornevo.Core.Extensions;
 using tornevo.Core.Model;
 using tornevo.Core.Model.External.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests.Provider;
-using tornevo.Core.WebRequests.Request;
-using tornevo.Core.WebService.Common.Server;
 
-using tornevo.POS.API;
-using tornevo.POS.API.RequestsResponses;
 
-using PosAPI.Responses;
-using tornevo.Core.WebRequests.Common;
-using tornevo.Core.API.External.POS.EWPos.Services;
-using tornevo.Core.API.External.POS.EWPos.API.RequestsResponses;
 using System.Threading;
-using Epay.Modules.Common;
-using tornevo.Core.API.External.POS.EWPos.API;
 using tornevo.Core.API.External.POS.Common;
-using Microsoft.AspNetCore.Http.Metadata;
 using tornevo.Core.API.External.POS;
-using tornevo.Core.API.External.POS.EWPos.Responses;
-using tornevo.Core.API.External.WebECR;
 using tornevo.Core.API.External.POS.WebECR.API;
 using Amazon.S3.Model;
 using tornevo.Core.WebRequests;
@@ -43,12 +25,8 @@ namespace tornevo.Core.API.External.POS.WebECR
     using tornevo.Core;
     using tornevo.Core.API.External.POS.WebECR.Model;
     using tornevo.Core.API.POS;
-    using static tornevo.Core.API.External.POS.EWPos.Models.EPayConstants;
-    using Microsoft.IdentityModel.Tokens;
-    using tornevo.Model.POS.External;
     using Newtonsoft.Json;
     using tornevo.Core.External.POS;
-    using Elements.Core;
     using tornevo.Core.Model.Executor;
 
     public partial class WebECRTransactionManager : PosTransactionManagerBase<WebECRPaymentsProvider>

@@ -10,7 +10,6 @@ using tornevo.Core.API.External.POS;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.External.POS.Viva;
 using tornevo.Core.API.External.POS.Viva.Models;
-using tornevo.Core.API.External.POS.Viva.Utils;
 using tornevo.Core.API.External.POS.WebECR;
 using tornevo.Core.API.Networking.Messaging;
 using tornevo.Core.API.Networking.Messaging.POS.WebECR;
@@ -19,16 +18,11 @@ using tornevo.Core.API.Networking.Messaging.POS.WebECR.WebSocketServerSession;
 using tornevo.Core.API.Networking.Messaging.POS.Windows;
 using tornevo.Core.API.Networking.Sockets;
 using tornevo.Core.API.POS;
-using tornevo.Core.API.POS.SerialPort;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Communication.HTTP;
-using tornevo.Core.Configuration;
-using tornevo.Core.ConsoleFramework.TransConsole;
 using tornevo.Core.DataTypes;
 using tornevo.Core.Model.External.POS;
 using tornevo.Core.Model.External.POS.Viva;
 using tornevo.Core.Model.POS;
-using tornevo.Core.Model.POS.Events;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.AADE;
@@ -36,9 +30,6 @@ using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.PersistentData;
 using tornevo.Core.WebRequests;
 using Tlk.API.Licensing;
-using tornevo.Core.API.External.POS.Viva.Printing;
-using tornevo.Core.API.External.POS.Interfaces;
-using tornevo.Core.Model.External.POS.Viva.Messages;
 
 namespace tornevo.Core.Model.External.POS.Viva
 {

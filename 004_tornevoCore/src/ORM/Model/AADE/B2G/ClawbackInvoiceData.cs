@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -10,8 +9,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.ORM.Model.External.AADE.myMark;
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 
 namespace tornevo.Core.ORM.Model.AADE.B2G
 {

@@ -1,4 +1,3 @@
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -6,9 +5,7 @@ using tornevo.Core.ORM;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.ORM.Model.External.AADE.myMark;
 
 using System.Text.Json;
 

@@ -1,33 +1,15 @@
 using System.Collections.Generic;
 
 using System.Xml.Serialization;
-using System.ServiceProcess;
 
 using tornevo.Core;
 using tornevo.Core.ORM;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Tables;
-using tornevo.Core.ORM.iTerminal;
-using tornevo.Core.ORM.Model.Schema;
-using tornevo.Core.ORM.Model.Erp;
-using tornevo.Core.ORM.DocDesign;
-using tornevo.Core.ORM.DAL;
-using tornevo.Core.ORM.Reference;
-using tornevo.Core.API.Workflows;
-using tornevo.Core.ORM.Model.Erp.Shared;
 
-using static tornevo.Core.Static;
-using static tornevo.Core.ORM.Static;
 
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Integration;
-using tornevo.Core.ORM.Model.Rest;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.WebUtils;
-using tornevo.Core.API.Drawing;
-using tornevo.Core.ORM.Model.AdminPortal;
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.Send;
 using tornevo.Core.ORM.Model.External.AADE;
 
 namespace tornevo.Core.ORM.Model.AADE.B2G

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -9,9 +8,7 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using System.ComponentModel;
 
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.ORM.Model.External.AADE.myMark;
 
 
 namespace tornevo.Core.ORM.Model.AADE.B2G

@@ -1,5 +1,4 @@
 using System;
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -7,9 +6,7 @@ using tornevo.Core.ORM;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.ORM.Model.External.AADE.myMark;
 
 using System.Text.Json;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -9,9 +8,7 @@ using tornevo.Core.ORM;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.ORM.Model.External.AADE.myMark;
 
 using System.Security.Policy;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.ServiceProcess;
 using Microsoft.CSharp;
 
 using tornevo.Core;
@@ -8,7 +7,6 @@ using tornevo.Core.ORM;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 
-using tornevo.Core.ORM.Model.External.AADE.myMark.Models.CompleteManagement;
 
 namespace tornevo.Core.ORM.Model.AADE.B2G
 {

@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.UBL;
+using tornevo.Core.ORM.Github;
 
 namespace tornevo.Core.ORM.Model.myDATA.UBL
 {

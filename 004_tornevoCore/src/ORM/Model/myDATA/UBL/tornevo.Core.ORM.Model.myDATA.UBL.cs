@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Dynamic;
 using tornevo.Core.ORM.Model.Attributes;
+using tornevo.Core.ORM.Github;
 
 namespace tornevo.Core.ORM.Model.myDATA.UBL
 {

@@ -1,4 +1,3 @@
-using tornevo.Core.API.External.Data;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.API.Networking;
 

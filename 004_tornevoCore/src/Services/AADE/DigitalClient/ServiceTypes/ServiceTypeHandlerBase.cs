@@ -4,13 +4,9 @@ using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Data.Helpers.AADE.DCL;
-using tornevo.Core.Integration.AADE.DCL;
-using tornevo.Core.ISVisitors;
-using tornevo.Core.ORM.Helpers;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
-using tornevo.Core.ORM.Helpers.AADE.DCL;
 using tornevo.Core.Services.AADE.DigitalClient.Validation;
 
 namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes

@@ -1,15 +1,11 @@
-using tornevo.Common.Wrappers;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
-using tornevo.Core.ORM.Entities.myDATA;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
-using tornevo.Core.ORM.Model.mark;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.Services.AADE.DigitalClient.ServiceTypes;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
-using tornevo.Core.UI.App.Gadgets;
 using System;
 using System.Collections.Generic;
 using System.Linq;

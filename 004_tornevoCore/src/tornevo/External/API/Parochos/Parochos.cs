@@ -10,7 +10,6 @@ using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.API.Utils.Serialization;
-using tornevo.Core.Internal;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;

@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Logging.Model;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
@@ -9,7 +8,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using tlk.Modules.Backups;
 
 namespace alneria.API.DBTasks.Upgrade
 {

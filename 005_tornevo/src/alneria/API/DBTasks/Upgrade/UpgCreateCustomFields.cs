@@ -4,7 +4,6 @@ using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using System.Data;
 using System.Data.Common;
-using alneria.API.DBTasks.Admin.Jobs;
 using alneria.Connectivity;
 
 namespace alneria.API.DBTasks.Upgrade

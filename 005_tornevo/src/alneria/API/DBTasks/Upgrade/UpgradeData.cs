@@ -1,4 +1,3 @@
-using tornevo.Core.Application;
 using tornevo.Core.API;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
@@ -7,8 +6,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.InteropServices.Marshalling;
-using tlk.APIStdQueries;
-using tlk.Modules.DBTasks.Utilities;
 
 namespace alneria.API.DBTasks.Upgrade
 {

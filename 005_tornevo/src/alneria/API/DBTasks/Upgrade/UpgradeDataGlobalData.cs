@@ -1,6 +1,5 @@
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.Services.Validation;
 using System.Runtime.CompilerServices;
 
 namespace alneria.API.DBTasks.Upgrade

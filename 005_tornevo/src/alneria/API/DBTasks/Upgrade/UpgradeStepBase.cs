@@ -1,26 +1,15 @@
 using ConsoleUI.Utils;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Entities;
 using tornevo.Core.API.Import;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Attributes;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
-using tornevo.Core.ORM.SqlCommon;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using alneria.API.Admin.Services;
-using alneria.API.Admin.Utils;
-using alneria.API.Interactive.App.HistorySnippets;
-using alneria.API.Utils;
 using alneria.Connectivity;
-using alneria.API.Interactive.App.History;
-using alneria.API.Interactive.App.Utils;
-using TLK.Admin.Migrations.Jobs;
-using alneria.API.DBTasks.Admin.Jobs;
 
 namespace alneria.API.DBTasks.Upgrade
 {

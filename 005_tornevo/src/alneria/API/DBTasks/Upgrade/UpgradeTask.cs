@@ -9,9 +9,7 @@ using tornevo.Core.ORM;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using tornevo.Core.API.Entities;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Services.Validation;
 using tornevo.Core.API.Utils.Schemas;
 
 namespace alneria.API.DBTasks.Upgrade

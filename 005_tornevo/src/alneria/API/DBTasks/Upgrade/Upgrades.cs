@@ -14,8 +14,6 @@ using System.Reflection;
 using Tlk.API.Licensing;
 using alneria.API.Admin;
 using alneria.Connectivity;
-using tlk.Utils;
-using tlk.Utils.Extensions;
 
 namespace alneria.API.DBTasks.Upgrade
 {

@@ -6,7 +6,6 @@ using System;
 using System.Runtime.CompilerServices;
 using alneria.Connectivity;
 using Tlk.API.Licensing;
-using static tornevo.Core.ORM.API.ORMTaskManager;
 
 namespace tornevo.Core.API.Authentication {
     public static class UserPermissions

@@ -4,7 +4,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.Output.ConsoleExTerminal;
 using tornevo.Core.Registration;
 using alneria.Connectivity;
-using static tornevo.Core.Output.OutResult;
 
 namespace tornevo.Core.API.DBTasks {
     public static class SQLTerminal {

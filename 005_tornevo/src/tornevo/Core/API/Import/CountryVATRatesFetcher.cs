@@ -2,7 +2,6 @@ using System;
 using HtmlAgilityPack;
 using System.Linq;
 using System.Collections.Generic;
-using tornevo.Bootstrapper.Models;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API.Import

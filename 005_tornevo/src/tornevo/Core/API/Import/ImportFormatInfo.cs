@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System;
 using tornevo.Core.API.Utils;
-using tornevo.Mobs;
 using System.ComponentModel.Design;
 using System.Data.SqlTypes;
 

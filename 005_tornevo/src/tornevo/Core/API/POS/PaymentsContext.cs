@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
-using Alneria.API.Licensing;
+using Tlk.API.Licensing;
 
 namespace tornevo.Core.API.POS
 {

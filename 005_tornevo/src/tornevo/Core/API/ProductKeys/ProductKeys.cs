@@ -1,5 +1,3 @@
-using tornevo.Core.API.Controllers;
-using tornevo.Core.API.Logic;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Utils;
@@ -8,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using tornevo.Core.API.Logic.Extensions;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
 using Amazon.IdentityManagement.Model;

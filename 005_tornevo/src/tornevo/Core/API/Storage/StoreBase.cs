@@ -1,4 +1,3 @@
-using tornevo.Core.API.Model;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.Model;

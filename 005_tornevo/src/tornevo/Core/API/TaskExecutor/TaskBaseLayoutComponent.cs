@@ -2,7 +2,6 @@ using tornevo.Core.Model.Executor;
 using tornevo.Core.Output.ConsoleEx;
 using Spectre.Console;
 using System.Threading;
-using static tornevo.Core.API.TaskExecutor.Consts;
 
 namespace tornevo.Core.API.TaskExecutor
 {

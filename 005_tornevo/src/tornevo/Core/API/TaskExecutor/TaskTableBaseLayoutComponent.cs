@@ -3,7 +3,6 @@ using tornevo.Core.Output.ConsoleEx;
 using Spectre.Console;
 using System.Collections.Concurrent;
 using System.Threading;
-using static tornevo.Core.API.TaskExecutor.Consts;
 
 namespace tornevo.Core.API.TaskExecutor
 {

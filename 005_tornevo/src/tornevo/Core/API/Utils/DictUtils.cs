@@ -1,5 +1,4 @@
 using tornevo.Core.ORM.Enums;
-using tornevo.Core.ORM.Model.Abstraction;
 
 namespace tornevo.Core.API.Utils;
 

@@ -12,7 +12,6 @@ using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using tornevo.Core.API.Utils.Attributes;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;

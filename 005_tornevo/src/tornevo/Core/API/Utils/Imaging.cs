@@ -1,10 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 
-using tornevo.Core.ORM.Extensions;
-using tornevo.Core.ORM.Wrappers;
 
-using static tornevo.Core.API.Utils.Configuration;
 
 namespace tornevo.Core.API.Utils;
 

@@ -1,8 +1,6 @@
 // Ignore Spelling: App Arecords samp Arg Str Prev Regex CSPARSER PDF
 
 using tornevo.Core.API.Utils.Reflection;
-using tornevo.Core.API.Utils.ShellHandle;
-using tornevo.Core.HTTPServices.Model;
 using tornevo.Core.ORM.Model.Logging;
 using Spectre.Console;
 using System.Diagnostics;
@@ -10,7 +8,6 @@ using System.Net.Http.Headers;
 using System.Runtime.InteropServices;
 using System.Text;
 using TextCopy;
-using static tornevo.Core.API.Utils.ShellHandle.Shell32;
 
 namespace tornevo.Core.API.Utils
 {

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using tornevo.Core.API.Utils.Formatting;
 using tornevo.Core.API.Utils.Reflection;
 using Spectre.Console.Rendering;
 using static System.Net.Mime.MediaTypeNames;

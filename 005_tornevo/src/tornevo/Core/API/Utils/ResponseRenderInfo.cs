@@ -1,7 +1,5 @@
 using System.Text.RegularExpressions;
-using tornevo.Core.API.Structs;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
-using tornevo.Core.API.Utils.Formatting;
 
 namespace tornevo.Core.API.Utils;
 

@@ -8,8 +8,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.DataTypes.Entities;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Behaviour;
-using tornevo.Core.ORM.Runtime;
 using tornevo.Core.Output.Components;
 using Newtonsoft.Json;
 using Spectre.Console;

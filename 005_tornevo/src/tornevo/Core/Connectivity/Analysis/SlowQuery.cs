@@ -1,9 +1,6 @@
-using tornevo.Core.API.Messaging;
 using tornevo.Core.API.Utils;
-using tornevo.Core.com.torneVo.QualityAssurance;
 using tornevo.Core.ORM.Model;
 using System.Data;
-using tlk;
 using alneria.Connectivity;
 
 namespace tornevo.Core.Connectivity.Analysis

@@ -1,5 +1,4 @@
 using tornevo.Core.API.Utils.Reflection;
-using tornevo.Core.DLL.COMPANY.PROJECT.CODEDB.Entities;
 using tornevo.Core.ORM.Model.Attributes;
 using System.Reflection;
 using System;

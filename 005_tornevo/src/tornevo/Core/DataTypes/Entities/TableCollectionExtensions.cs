@@ -1,5 +1,4 @@
 using tornevo.Core.API.Utils.Reflection;
-using tornevo.Core.DLL.COMPANY.PROJECT.CODEDB.Entities;
 using System.Linq.Expressions;
 using System.Reflection;
 using Newtonsoft.Json;

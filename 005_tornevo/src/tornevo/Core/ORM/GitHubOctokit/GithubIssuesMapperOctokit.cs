@@ -9,7 +9,6 @@ using AddProjectV2ItemByIdInput = Octokit.GraphQL.Model.AddProjectV2ItemByIdInpu
 using Result=tornevo.Core.API.Result;
 using Octokit.GraphQL;
 using tornevo.Core.API.Utils;
-using tornevo.Tlk.ai.ValueExtraction;
 
 namespace tornevo.Core.ORM.GitHubOctokit {
     public class GithubIssuesMapperOctokit {

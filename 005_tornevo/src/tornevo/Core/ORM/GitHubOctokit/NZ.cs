@@ -3,7 +3,6 @@ using Octokit.GraphQL;
 using Octokit.GraphQL.Model;
 using YamlDotNet.Core;
 using static System.Net.WebRequestMethods;
-using static tornevo.Core.ORM.GitHubOctokit.ProjectGraph;
 
 namespace tornevo.Core.ORM.GitHubOctokit
 {

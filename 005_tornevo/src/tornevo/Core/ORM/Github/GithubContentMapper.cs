@@ -3,7 +3,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Cryptography;
 using tornevo.Core.API.Utils.Encoders;
-using tornevo.Core.ORM.CMSCore;
 using tornevo.Core.WebRequests;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using tornevo.Core.ORM.Model.Attributes;
 namespace tornevo.Core.ORM.Github;
 
 /// <summary>

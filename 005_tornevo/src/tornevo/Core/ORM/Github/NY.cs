@@ -1,5 +1,5 @@
 using Octokit;
-using static tornevo.Core.ORM.Github.GithubIssueEvent;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ORM.Github
 {

@@ -2,7 +2,6 @@ using tornevo.Core.Aws;
 using tornevo.Core.ORM;
 using Octokit;
 using tornevo.Core.ORM.Model;
-using static tornevo.Core.API.Utils.TextDiff;
 
 namespace tornevo.Core.ORM.Model;
 

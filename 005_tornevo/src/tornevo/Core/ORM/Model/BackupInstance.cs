@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Common;
 using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks;
 

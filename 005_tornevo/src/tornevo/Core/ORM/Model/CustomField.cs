@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.FrontEnd;
 using tornevo.Core.PersistentData;
 using tornevo.Core.Registration;
 using System;
@@ -9,7 +8,6 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using alneria;
-using alneria.API.CS;
 using alneria.ORM.Model;
 
 

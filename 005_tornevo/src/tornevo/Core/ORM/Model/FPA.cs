@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using NXNP.Core;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -1,4 +1,3 @@
-using tornevo.Core.API.ResourceAPI;
 using tornevo.Core.ORM.Model;
 
 namespace tornevo.Core.ORM.Model

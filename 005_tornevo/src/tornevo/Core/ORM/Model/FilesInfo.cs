@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.Attributes;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM.Model;
 using System;

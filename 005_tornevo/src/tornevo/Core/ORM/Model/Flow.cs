@@ -1,10 +1,8 @@
 using System.Data;
 using tornevo.Core.API;
-using tornevo.Core.API.Metadata;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core;
-using tornevo.Core.ORM.Model.Metadata;
 using DevExpress.Utils;
 using System.Threading;
 

@@ -9,7 +9,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Metadata;
 
 namespace tornevo.Core.ORM.Model;
 

@@ -1,6 +1,5 @@
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.API.Utils;
-using NXNP.Core;
 using System;
 
 namespace tornevo.Core.ORM.Model

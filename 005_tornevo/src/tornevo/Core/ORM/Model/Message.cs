@@ -1,8 +1,6 @@
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.API.Authentication;
-using tornevo.Core.API.GlobalCache;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.CryptoUtils;
 using tornevo.Core.API;
 using alneria.Connectivity;
 using Newtonsoft.Json;
@@ -10,8 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Security.Cryptography;
-using tlk.Extensions;
-using tornevo.Core.API.Utils.ApiHelpers;
 
 namespace tornevo.Core.ORM.Model
 {

@@ -4,8 +4,6 @@ using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.API.Utils.SimplifiedHTML.Styles;
 using tornevo.Core.API.Utils.SimplifiedHTML.Tags;
 using tornevo.Core.Aws;
-using tornevo.Core.ORM.Documents;
-using tornevo.Core.ORM.Documents.UploadFiles;
 using tornevo.Core.ORM.Model.Attributes;
 using Markdig.Extensions.EmphasisExtras;
 using MySqlConnector;
@@ -15,9 +13,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using alneria.Connectivity;
-using tlk.DataLib.Lib;
-using tlk.Extensions;
-using tlk.Logging;
 
 
 namespace tornevo.Core.ORM.Model

@@ -1,8 +1,4 @@
-using tornevo.Core.API.Data;
-using tornevo.Core.API.DataHelper;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Enums;
-using tornevo.Core.ORM.Tools;
 using System.Data;
 
 namespace tornevo.Core.ORM.Model

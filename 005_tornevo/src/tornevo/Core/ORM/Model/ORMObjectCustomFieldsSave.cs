@@ -1,5 +1,3 @@
-using tornevo.Core.API.Data;
-using tornevo.Core.ORM.Model.Enums;
 using System.Data;
 
 namespace tornevo.Core.ORM.Model

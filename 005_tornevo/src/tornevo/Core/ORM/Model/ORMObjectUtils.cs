@@ -1,6 +1,5 @@
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Model.Enums;
 using System.Reflection;
 
 namespace tornevo.Core.ORM.Model

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Attributes;
 using tornevo.Core.Connectivity;
 using System;
 using System.Data.Common;

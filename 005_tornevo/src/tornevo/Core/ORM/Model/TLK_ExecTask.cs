@@ -1,5 +1,4 @@
 using tornevo.Core.API;
-using tornevo.Core.API.Utils.Attributes;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM.Model.Logging;
 using System;

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Utils.Attributes;
 using System.Linq;
 using alneria.Connectivity;
 

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 
-using tlk;
 using alneria.Connectivity;
 using tornevo.Core.API;
 using Newtonsoft.Json;
 using System.Data;
-using tornevo.Core.ORM.Misc;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ORM.Model

@@ -1,4 +1,3 @@
-using tornevo.Core.ORM.Manual;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;

@@ -4,7 +4,6 @@ namespace tornevo.Core.ORM.Model
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
     using tornevo.Core.API;
-    using tornevo.Core.API.AppLogging;
     using tornevo.Core.API.Utils;
     using tornevo.Core.Utils.Markdown;
 

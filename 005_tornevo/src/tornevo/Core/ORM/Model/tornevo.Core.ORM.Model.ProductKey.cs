@@ -8,7 +8,6 @@ namespace tornevo.Core.ORM.Model
     using System.Linq;
     using Newtonsoft.Json;
     using tornevo.Core.API;
-    using tornevo.Core.API.AppLogging;
     using tornevo.Core.API.Utils;
     using tornevo.Core.API.Utils.AnsiConsoleExt;
     using tornevo.Core.Licensing;

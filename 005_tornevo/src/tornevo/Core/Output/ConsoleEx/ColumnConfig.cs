@@ -2,7 +2,6 @@ using System;
 using System.Linq.Expressions;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Utils.Extensions;
 using Spectre.Console;
 
 namespace tornevo.Core.Output.ConsoleEx;

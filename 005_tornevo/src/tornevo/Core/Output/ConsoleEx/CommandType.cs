@@ -7,7 +7,6 @@ using tornevo.Core.API.Storage;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.Model;
-using tornevo.Core.Model.DataSource;
 using tornevo.Core.Model.Executor.Monitor;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;

@@ -8,7 +8,6 @@ using tornevo.Core.API.Storage;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.Model;
-using tornevo.Core.Model.DataSource;
 using tornevo.Core.Model.Executor.Monitor;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
@@ -24,7 +23,6 @@ using Newtonsoft.Json;
 using RadLine;
 using Spectre.Console;
 using Spectre.Console.Rendering;
-using Alneria.API.AI;
 using static tornevo.Core.API.Utils.AnsiConsoleExt.AnsiConsoleExt;
 
 

@@ -4,7 +4,7 @@ using tornevo.Core.API.Storage;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using Newtonsoft.Json;
-using Alneria.API.AI;
+using Tlk.API.AI;
 
 #endregion
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Spectre.Console;
 using tornevo.Core.API;
-using tornevo.Core.Globals;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;  // For Dictionary
 using System.Linq;
 using System.Text;
 using System.Windows;
-using tornevo.Core.API.ReturnHelper;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API;
 

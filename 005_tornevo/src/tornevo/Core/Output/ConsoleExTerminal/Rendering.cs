@@ -1,7 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
-using tornevo.Core.Extensions;
 using Newtonsoft.Json;
 using Spectre.Console;
 using Spectre.Console.Rendering;

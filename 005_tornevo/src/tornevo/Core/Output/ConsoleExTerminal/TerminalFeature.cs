@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Code;
 using Spectre.Console.Rendering;
 using tornevo.Core.API;
 

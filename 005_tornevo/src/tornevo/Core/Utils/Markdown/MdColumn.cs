@@ -4,7 +4,6 @@ using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Utils.DataExporters;
 
 namespace tornevo.Core.Utils.Markdown;
 

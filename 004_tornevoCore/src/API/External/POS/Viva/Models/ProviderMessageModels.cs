@@ -1,5 +1,4 @@
 using tornevo.Core.API.Utils;
-using tornevo.Core.Model.META;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;

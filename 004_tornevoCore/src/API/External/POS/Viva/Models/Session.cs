@@ -1,4 +1,3 @@
-using tornevo.Core.API.External.POS.Abstractions;
 using tornevo.Core.Model.POS.External;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;

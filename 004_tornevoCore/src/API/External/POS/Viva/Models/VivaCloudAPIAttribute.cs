@@ -1,6 +1,5 @@
 using tornevo.Core.API.External.POS.Viva;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Model.META;
 using tornevo.Core.Model.POS;
 using tornevo.Core.Model.POS.External;
 using tornevo.Core.ORM;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Tlk.Utils.Repository;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.Utils;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model.POS;
-using tornevo.Core.Model.ExceptionManagement;
 using tornevo.Core.Model.Executor;
-using tornevo.Core.Model.Renewal;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
 using Tlk.API.Licensing;
@@ -17,8 +14,6 @@ using tornevo.Core.API.External.POS.WebECR.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using System.ComponentModel;
 using tornevo.Core.ORM.Model;
-using Tlk.API.Licensing.Communication;
-using Tlk.API.Licensing.Model;
 using System.IO;
 using tornevo.Core.API.POS;
 

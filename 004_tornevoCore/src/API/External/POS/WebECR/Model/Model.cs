@@ -1,9 +1,5 @@
 using tornevo.Core.API.External.POS.Services;
-using tornevo.Core.API.Extensions;
-using tornevo.Core.API.External.POS.Model;
 using tornevo.Core.API.External.POS.WebECR.Model;
-using tornevo.Core.API.External.POS.WebECR.Services;
-using tornevo.Core.API.External.POS.WebECR.Services.Util;
 using tornevo.Core.API.Storage;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Serialization;
@@ -12,6 +8,7 @@ using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.WebRequests;
+using tornevo.Core.ProviderService.Interfaces;
 
 namespace tornevo.Core.API.External.POS.WebECR.Model;
 

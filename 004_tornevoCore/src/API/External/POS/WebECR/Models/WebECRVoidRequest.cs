@@ -2,7 +2,6 @@ using tornevo.Core.Model.POS;
 using System.Text.Json.Serialization;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
-using Tlk.API.Licensing.Database;
 using static tornevo.Core.Model.POS.POSVoidRequestBase;
 
 namespace tornevo.Core.API.External.POS.WebECR.Models

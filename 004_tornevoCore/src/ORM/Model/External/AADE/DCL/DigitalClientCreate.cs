@@ -6,15 +6,8 @@ using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.API;
-using tornevo.Core.ORM.iTerminal;
-using tornevo.Core.ORM.Model.Shared;
-using tornevo.Core.ORM.Model.Erp.Shared;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.ORM.Integration;
-using tornevo.Core.ORM.Model.Rest;
 using tornevo.Core.API.Utils;
-using static tornevo.Core.Static;
-using static tornevo.Core.ORM.Static;
 using System.Net.Http;
 using static tornevo.Core.API.Utils.EnumUtils;
 

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using tornevo.Common.Node.Utils;
 
 namespace tornevo.Core.API.Utils.Extensions;
 

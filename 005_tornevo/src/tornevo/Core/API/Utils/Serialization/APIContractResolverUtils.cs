@@ -2,15 +2,12 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using tornevo.Core.API.Client.AMS;
-using tornevo.Core.API.Utils.AMS.Attributes;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.Logging;
 using Spectre.Console;
 using YamlDotNet.Core;
-using static tornevo.Core.ORM.Model.Logging.Log;
 
 namespace tornevo.Core.API.Utils.Serialization;
 

@@ -1,7 +1,3 @@
-using tornevo.API.Model;
-using tornevo.Core.API.Client.AMS;
-using tornevo.Core.API.Internal.ActionUpdate;
-using tornevo.Core.API.Utils.AMS.Attributes;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;

@@ -2,9 +2,6 @@ using System.Xml;
 using DevLab.JmesPath;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using tornevo.Core.API.Internal.ActionUpdate;
-using tornevo.Core.API.Utils.AMS.Attributes;
-using tornevo.Core.API.Utils.Serialization.Actor;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model.Attributes;
 

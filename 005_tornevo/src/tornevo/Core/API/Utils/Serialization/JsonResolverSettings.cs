@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Converters;
 using System.Linq.Expressions;
-using tornevo.Core.API.HelperModels;
 using System.Runtime.Serialization.Json;
 using System.Text.Json;
 

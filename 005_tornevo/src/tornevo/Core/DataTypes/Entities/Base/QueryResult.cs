@@ -1,5 +1,4 @@
 using tornevo.Core.DataTypes.Entities.Interfaces;
-using tornevo.Core.DLL.COMPANY.PROJECT.TEAMS.SecretBase;
 
 namespace tornevo.Core.DataTypes.Entities.Base;
 
@@ -7,7 +6,6 @@ using System;
 using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Queries;
 
 public class QueryResult<TContent> : Result<TContent[]>, IAPI_QueryResponseResult<TContent> where TContent : class
 {

@@ -1,5 +1,4 @@
 using tornevo.Core.DataTypes.Infrastructure.Database;
-using tornevo.Core.DataTypes.Infrastructure.Environment;
 using alneria.Connectivity;
 
 namespace tornevo.Core.DataTypes.Infrastructure.Cli;

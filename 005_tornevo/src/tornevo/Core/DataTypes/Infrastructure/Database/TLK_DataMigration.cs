@@ -4,7 +4,6 @@
 using System.Configuration;
 using System.Linq;
 using System.Text;
-using tlk;
 using alneria.Connectivity;
 using alneria.Connectivity.Maintenance;
 

@@ -1,7 +1,6 @@
 using Spectre.Console;
 
 using tornevo.Core.Output.ConsoleEx;
-using tornevo.Core.Storage.Database;
 using tornevo.Core.Model.Executor.Monitor.Layouts;
 
 namespace tornevo.Core.Model.Executor.Monitor;

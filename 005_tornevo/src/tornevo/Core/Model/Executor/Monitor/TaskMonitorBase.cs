@@ -1,7 +1,6 @@
 using Spectre.Console;
 using tornevo.Core.Output.ConsoleEx;
 
-using tornevo.Core.Details;
 using tornevo.Core.Monitoring;
 
 namespace tornevo.Core.Model.Executor.Monitor;

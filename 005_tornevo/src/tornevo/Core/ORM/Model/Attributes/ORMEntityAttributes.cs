@@ -3,7 +3,6 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
-using tornevo.Core.ORM.Ops;
 using System.Collections.Generic;
 using System.ComponentModel;
 using tornevo.Core.Output;

@@ -1,4 +1,3 @@
-using tornevo.Core.API.Utils.Schemas.Json;
 
 namespace tornevo.Core.API.Utils.Schemas.TypeScript
 {

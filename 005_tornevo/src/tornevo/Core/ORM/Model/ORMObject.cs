@@ -9,27 +9,49 @@ using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Web.Script.Serialization;
 using System.Xml.Serialization;
-using DaltaVio.API.Shared;
-using DaltaVio.Model;
-using DaltaVio.ORM.Model;
-using DaltaVio.Sql;
 using Microsoft.SqlServer.Server;
+using System.Linq.Expressions;
+using tornevo.Core.API;
+using tornevo.Core.PersistentData;
+using alneria.Connectivity;
 
 
-namespace DaltaVio.ORM
+namespace tornevo.Core.ORM.Model
 {
     public abstract class ORMObject : IComparable
     {
         public IEnumerable<ORMObject> Children = null;
-        public abstract void LoadChildren(bool ondemand);
+        public virtual void LoadChildren(bool ondemand)
+        {
+        }
 
-        public static List<KeyValuePair<string, Dict>> customFields = LoadCustomFields();
+        /// <summary>
+        /// Custom field definitions as (entity, field) pairs, read from CommonLists.CustomFields.
+        /// </summary>
+        public static IEnumerable<KeyValuePair<string, CustomField>> CustomFields =>
+            CommonLists.CustomFields?.SelectMany(p => p.Value.Select(v => new KeyValuePair<string, CustomField>(p.Key, v)));
         private string _Language;
 
-        public static List<KeyValuePair<string, Dict>> LoadCustomFields()
-        {
-            return new List<KeyValuePair<string, Dict>>();
-        }
+        /// <summary>
+        /// The row the object was read from (the nested objects of a JSON reply are read from it
+        /// by SetObject).
+        /// </summary>
+        protected Dict row_dict = null;
+
+        /// <summary>
+        /// Which fetch filled the object (set by the connection after loading it).
+        /// </summary>
+        public DataFetchKind DataFetchKind { get; set; }
+
+        /// <summary>
+        /// Foreign-key relationships of all ORM types, keyed by RelationshipInfo.Key.
+        /// </summary>
+        public static Dictionary<string, RelationshipInfo> Relationships = new Dictionary<string, RelationshipInfo>();
+
+        /// <summary>
+        /// The database version the model attributes are matched against (SinceVersion).
+        /// </summary>
+        public static string GetCurrentVersion() => Configuration.DatabaseVersion ?? Configuration.PublishVersion;
 
         public string Language
         {
@@ -66,6 +88,19 @@ namespace DaltaVio.ORM
             GetOrderedProps();
         }
 
+        /// <summary>
+        /// Builds a nested object of type T from the entry key of the row (a JSON object).
+        /// </summary>
+        protected T SetObject<T>(string key) where T : ORMObject
+        {
+            if (row_dict == null || !row_dict.ContainsKey(key) || row_dict[key] == null)
+                return null;
+            var value = row_dict[key] as Dict ?? (row_dict[key] is Dictionary<string, object> d ? new Dict(d) : null);
+            if (value == null)
+                return null;
+            return Activator.CreateInstance(typeof(T), new object[] { value }) as T;
+        }
+
         object current = null;
 
         public List<PropertyInfo> GetOrderedProps()
@@ -75,7 +110,8 @@ namespace DaltaVio.ORM
         }
         
         private static Dictionary<Type, List<PropertyInfo>> AllOrderedProps = new Dictionary<Type, List<PropertyInfo>>();
-        public static Dictionary<Type, Dictionary<PropertyInfo, ModelAttributes>> ModelAttributes = new Dictionary<Type, Dictionary<PropertyInfo, ModelAttributes>>();
+        public static Dictionary<Type, Dictionary<PropertyInfo, AllAttrs>> ModelAttributes = new Dictionary<Type, Dictionary<PropertyInfo, AllAttrs>>();
+        public static Dictionary<Type, Dictionary<PropertyInfo, AllAttrsMany>> ModelAttributesMany = new Dictionary<Type, Dictionary<PropertyInfo, AllAttrsMany>>();
 
         /// <summary>
         /// Static fields initialize in text order, so customFields, AllOrderedProps and
@@ -84,7 +120,20 @@ namespace DaltaVio.ORM
         /// </summary>
         static List<DBMetadata> dbmetadata = LoadAllDBMetadata();
 
-        internal static DBMetadata GetDBMetadata(Type ormtype)
+        public static List<DBMetadata> DbMetadata => dbmetadata;
+
+        /// <summary>
+        /// With empty the list starts empty (the caller adds what it needs); otherwise every type
+        /// is scanned again, e.g. for a connection to another kind of database.
+        /// </summary>
+        public static void ResetDBMetadata(bool empty = false)
+        {
+            dbmetadata = empty ? new List<DBMetadata>() : LoadAllDBMetadata();
+        }
+
+        public static DBMetadata GetDBMetadata<T>() where T : ORMObject => GetDBMetadata(typeof(T));
+
+        public static DBMetadata GetDBMetadata(Type ormtype)
         {
             var dbm = dbmetadata.FirstOrDefault(p => p.ORMClass == ormtype);
             if (dbm != null)
@@ -104,40 +153,47 @@ namespace DaltaVio.ORM
             return dbmetadata.FirstOrDefault(p => p.Table == tablename);
         }
 
-        internal DBMetadata DBMetaData { get { return GetDBMetadata(GetType()); } }
+        public DBMetadata DBMetaData { get { return GetDBMetadata(GetType()); } }
 
-        public static List<PropertyInfo> GetOrderedProps(Type type)
+        /// <summary>
+        /// Bound properties come first, then by InvokingOrder (PropertyManager), so the row
+        /// constructors fill plain columns before any unbound function runs. With
+        /// admin_showallpropinorm every property with model attributes is listed, whatever its
+        /// SinceVersion.
+        /// </summary>
+        public static List<PropertyInfo> GetOrderedProps(Type type, bool admin_showallpropinorm = false)
         {
             if (!AllOrderedProps.ContainsKey(type))
             {
-                PropertyInfo[] props = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
-                // Bound properties come first, because OrderByDescending puts true (no
-                // UnboundFunction) ahead of false. Ties are broken by InvokingOrder, then by Field
-                // as text. The row constructors therefore fill plain columns before any unbound
-                // function runs, so those functions can read them. Only properties whose
-                // ModelAttributes has a non-null Field are kept.
-                AllOrderedProps.Add(type, props.Where(p =>
-                        p.GetCustomAttributes(true) != null &&
-                        p.GetCustomAttributes(true).OfType<ModelAttributes>().Count() > 0 &&
-                        p.GetCustomAttributes(true).OfType<ModelAttributes>().First().Field != null
-                    ).OrderByDescending(p => string.IsNullOrEmpty(p.GetCustomAttributes(true).OfType<ModelAttributes>().First().UnboundFunction))
-                    .ThenBy(p => p.GetCustomAttributes(true).OfType<ModelAttributes>().First().InvokingOrder).ThenBy(p => p.GetCustomAttributes(true).OfType<ModelAttributes>().First().Field).ToList());
-                
-                if (!ModelAttributes.ContainsKey(type))
-                {
-                    ModelAttributes.Add(type, AllOrderedProps[type].ToDictionary(t => t, t => t.GetCustomAttributes(true).OfType<ModelAttributes>().First()));
-                }
+                var (ordered, many) = PropertyManager.GetOrderedProps(type);
+                AllOrderedProps[type] = ordered;
+                ModelAttributesMany[type] = many;
+                ModelAttributes[type] = PropertyManager.FromMany(many);
             }
+            if (admin_showallpropinorm)
+                return ModelAttributesMany[type].Where(p => p.Value.ModelAttrs.Any()).Select(p => p.Key).ToList();
             return AllOrderedProps[type];
         }
 
         /// <summary>
-        /// Returns null while customFields is empty, which it is until something fills it. Once
-        /// entries are loaded but none match, it returns an empty array instead. Entity names match
-        /// case-insensitively, and order follows the list, which fixes each slot's index.
+        /// The property a selector such as x => x.Name names.
         /// </summary>
-        public static Dict[] GetSortedcustomfields_ForEntity(string entity)
+        public static PropertyInfo GetProperty<T>(Expression<Func<T, object>> selector)
         {
+            Expression body = selector.Body;
+            if (body is UnaryExpression unary)
+                body = unary.Operand;
+            return (body as MemberExpression)?.Member as PropertyInfo;
+        }
+
+        /// <summary>
+        /// Returns null while no custom fields are loaded. Once entries are loaded but none match,
+        /// it returns an empty array instead. Entity names match case-insensitively, and order
+        /// follows the list, which fixes each slot's index.
+        /// </summary>
+        public static CustomField[] GetSortedcustomfields_ForEntity(string entity)
+        {
+            var customFields = CustomFields?.ToList();
             if ((customFields != null && customFields.Count > 0))
                 return customFields.Where(p => p.Key.ToLower() == entity.ToLower()).Select(p => p.Value).ToArray();
             else
@@ -177,13 +233,7 @@ namespace DaltaVio.ORM
                            var f = p.GetCustomAttributes(typeof(ModelAttributes), true).OfType<ModelAttributes>().FirstOrDefault();
                            return (f != null && f.ApiProvider != APIProviderEnum.No && f.UnboundFunction == null && !f.IsCustomField);
                        })
-                .Select(p => new ORMField()
-                    {
-                        PropertyInfo = p,
-                        FieldAttributes = p.GetCustomAttributes(typeof (ModelAttributes), true).OfType<ModelAttributes>().FirstOrDefault(),                        
-                        PropertyName = p.Name,
-                        Value = p.GetValue(this, null)
-                    })
+                .Select(p => new ORMField(p, AllAttrs.GetAllAttrs(p), p.GetValue(this, null)))
                     .OrderByDescending(p => p.FieldAttributes.ApiProvider)
                     .ThenBy(p => p.FieldAttributes.PreviewOrder)
                     .ToList();
@@ -191,9 +241,31 @@ namespace DaltaVio.ORM
             return  l;
         }
 
-        public ORMObject(Dict row, Dict[] customfields)
+        /// <summary>
+        /// The API fields of obj as name/value pairs; with include_code the primary key comes
+        /// first. Without setvalues only the names are listed (values null).
+        /// </summary>
+        public static Dictionary<string, object> GetPropertiesForApi(ORMObject obj, bool setvalues, bool include_code)
         {
-            if (this is ICustomFields)
+            List<ORMField> dict = obj.GetPropertiesForApi(setvalues);
+            if (include_code && obj.DBMetaData.PrimaryKey != null)
+            {
+                var k = obj.DBMetaData.PrimaryKey;
+                k.Value = obj.Code;
+                dict.Insert(0, k);
+            }
+            return dict.ToDictionary(p => p.PropertyName, v => setvalues ? v.Value : null);
+        }
+
+        public ORMObject(Dict row, CustomFieldValues[] customfields, bool keepinternalcopy)
+            : this(row, customfields?.Select(p => p.ToDict()).ToArray(), keepinternalcopy)
+        {
+        }
+
+        public ORMObject(Dict row, Dict[] customfields = null, bool keepinternalcopy = true)
+        {
+            row_dict = row;
+            if (this is ISupportCustomFields)
             {
                 Cf_PropCode = new List<Tuple<string, int>>();
             }
@@ -204,9 +276,9 @@ namespace DaltaVio.ORM
 
             foreach (PropertyInfo p in this.GetOrderedProps())
             {
-                ModelAttributes ma = ModelAttributes[this.GetType()][p];
+                ModelAttributes ma = ModelAttributes[this.GetType()][p].ModelAttr;
 
-                if (ma != null)
+                if (ma != null && row != null)
                 {
                     if (!string.IsNullOrEmpty(ma.UnboundFunction))
                     {
@@ -232,13 +304,13 @@ namespace DaltaVio.ORM
                         int ind = int.Parse(ma.Field);
                         if (sortedcustomfields_forentity.Length > ind)
                         {
-                            var value = CastCustomField(customfields.Where(t => (string)t["cufi_name"] == (string)sortedcustomfields_forentity[ind]["cufi_name"]),
-                                                         (short)sortedcustomfields_forentity[ind]["cufi_type"]);
+                            var value = CastCustomField(customfields.Where(t => Convert.ToInt32(t["cufi_code"]) == sortedcustomfields_forentity[ind].Code),
+                                                         (short)sortedcustomfields_forentity[ind].cufi_type);
 
                             // Records which cufi_code fills each slot, and Save uses this to find
-                            // the definition again. Only ICustomFields types keep the list.
+                            // the definition again. Only ISupportCustomFields types keep the list.
                             if (Cf_PropCode != null)
-                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, (int)sortedcustomfields_forentity[ind]["cufi_code"]));
+                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, sortedcustomfields_forentity[ind].Code));
                             p.SetValue(this, value);
                         }
                     }
@@ -272,7 +344,8 @@ namespace DaltaVio.ORM
             // above.
             LoadChildren(false);
             LoadForeignKeyObjects(false);
-            ResetCurrentObject();
+            if (keepinternalcopy)
+                ResetCurrentObject();
         }
 
         static bool IsNullableType(Type type)
@@ -280,14 +353,14 @@ namespace DaltaVio.ORM
             return type.IsGenericType && type.GetGenericTypeDefinition().Equals(typeof(Nullable<>));
         }
         
-        public ORMObject(DataRow row, Dict[] customfields)
+        public ORMObject(DataRow row, Dict[] customfields = null, bool keepinternalcopy = true)
         {
             Cf_PropCode = null;
             current = null;
 
-            List<Dict> sortedcustomfields_forentity = null;
+            List<CustomField> sortedcustomfields_forentity = null;
 
-            if (this is ICustomFields)
+            if (this is ISupportCustomFields)
             {
                 Cf_PropCode = new List<Tuple<string, int>>();
             }
@@ -296,12 +369,12 @@ namespace DaltaVio.ORM
             {
                 // Unlike GetSortedcustomfields_ForEntity, this compares case-sensitively with the
                 // lowercased entity name. Keys must be stored in lower case to match here.
-                sortedcustomfields_forentity = ORMObject.customFields.Where(p => p.Key == (string)customfields[0]["cufi_entity"].ToString().ToLower()).Select(p => p.Value).ToList();
+                sortedcustomfields_forentity = ORMObject.CustomFields.Where(p => p.Key == (string)customfields[0]["cufi_entity"].ToString().ToLower()).Select(p => p.Value).ToList();
             }
 
             foreach (PropertyInfo p in this.GetOrderedProps())
             {
-                ModelAttributes ma = ModelAttributes[this.GetType()][p];
+                ModelAttributes ma = ModelAttributes[this.GetType()][p].ModelAttr;
 
                 if (ma != null)
                 {
@@ -322,11 +395,11 @@ namespace DaltaVio.ORM
                         int ind = int.Parse(ma.Field);
                         if (sortedcustomfields_forentity.Count > ind)
                         {
-                            var value = CastCustomField(customfields.Where(t => (string) t["cufi_name"] == (string) sortedcustomfields_forentity[ind]["cufi_name"]),
-                                                         (short) sortedcustomfields_forentity[ind]["cufi_type"]);
+                            var value = CastCustomField(customfields.Where(t => Convert.ToInt32(t["cufi_code"]) == sortedcustomfields_forentity[ind].Code),
+                                                         (short) sortedcustomfields_forentity[ind].cufi_type);
 
                             if (Cf_PropCode != null)
-                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, (int)sortedcustomfields_forentity[ind]["cufi_code"]));
+                                Cf_PropCode.Add(new Tuple<string, int>(p.Name, sortedcustomfields_forentity[ind].Code));
                             p.SetValue(this, value);
                         }
                     }
@@ -355,7 +428,8 @@ namespace DaltaVio.ORM
             LoadChildren(false);
             LoadForeignKeyObjects(false);
 
-            ResetCurrentObject();
+            if (keepinternalcopy)
+                ResetCurrentObject();
         }
 
         /// <summary>
@@ -419,47 +493,11 @@ namespace DaltaVio.ORM
         void ResetCurrentObject()
         {
             this.current = null;
-            current = this.Copy();
+            current = this.Copy(false);
         }
 
         public virtual int Code { get; set; }
         public virtual bool Visible { get; set; }
-
-        /// <summary>
-        /// There are eleven slots, 00 to 10. PreviewOrder -1 keeps them out of BackendOnly layouts.
-        /// </summary>
-        [ModelAttributes(Field = "00", ApiProvider = APIProviderEnum.Optional, IsCustomField=true, PreviewOrder = -1)]
-        public dynamic _custom00 { get; set; }
-
-        [ModelAttributes(Field = "01", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom01 { get; set; }
-
-        [ModelAttributes(Field = "02", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom02 { get; set; }
-
-        [ModelAttributes(Field = "03", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom03 { get; set; }
-
-        [ModelAttributes(Field = "04", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom04 { get; set; }
-
-        [ModelAttributes(Field = "05", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom05 { get; set; }
-
-        [ModelAttributes(Field = "06", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom06 { get; set; }
-
-        [ModelAttributes(Field = "07", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom07 { get; set; }
-
-        [ModelAttributes(Field = "08", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom08 { get; set; }
-
-        [ModelAttributes(Field = "09", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom09 { get; set; }
-
-        [ModelAttributes(Field = "10", ApiProvider = APIProviderEnum.Optional, IsCustomField = true, PreviewOrder = -1)]
-        public dynamic _custom10 { get; set; }
 
         public virtual long CurrentVersion { get; set; }
 
@@ -547,13 +585,39 @@ namespace DaltaVio.ORM
             return result;
         }
 
-        public static Dict[] GetCustomFieldValues(string table, int[] entity_codes)
+        /// <summary>
+        /// Reads visible values of custom fields for entity type {0} and entity codes {2}. {2} is
+        /// inserted into IN (...), so it must be a non-empty comma list. {1} is a prefix for the
+        /// line holding that filter, {3} for the line holding the code range. Newest values come
+        /// first within each field.
+        /// </summary>
+        static readonly string CustomFieldValuesQuery =
+            "SELECT \r\n" +
+            "cufv_code_entity, \r\n" +
+            "cufi_name, \r\n" +
+            "cufv_value,\r\n" +
+            "cufi_entity,\r\n" +
+            "cufv_datetime,\r\n" +
+            "cufv_link_1,\r\n" +
+            "cufv_code,\r\n" +
+            "CFV.cufi_code,\r\n" +
+            "cufv_visible\r\n" +
+            "FROM [CustomFields] as CF\r\n" +
+            "JOIN [CustomFieldValues] as CFV on CFV.cufi_code = CF.cufi_code AND CFV.cufv_visible = 1\r\n" +
+            "WHERE (cufi_list = 0 or cufi_list = 1) and cufi_entity = '{0}' AND cufi_visible = 1\r\n" +
+            "{1}AND cufv_code_entity IN ({2})\r\n" +
+            "{3}AND cufv_code_entity BETWEEN @code_from AND @code_to\r\n" +
+            "ORDER BY CF.cufi_code, cufv_datetime DESC";
+
+        public static Dict[] GetCustomFieldValuesDict(string table, int[] entity_codes = null, (int from, int to)? given_range = null)
         {
             // With no entity codes, {1} receives "--" and {2} is empty. Otherwise {1} is empty and
-            // {2} lists the codes, e.g. "5,8,13".
-            var values = Program.conn.QueryScriptList(
-            String.Format(SqlCeQueries.CustomFieldValues, table, (entity_codes != null && entity_codes.Length > 0) ? "" : "--",
-                                                          (entity_codes != null && entity_codes.Length > 0) ? String.Join(",", entity_codes) : ""));
+            // {2} lists the codes, e.g. "5,8,13". The range line is used only with given_range.
+            var values = Configuration.conn.QueryScriptList(
+            String.Format(CustomFieldValuesQuery, table, (entity_codes != null && entity_codes.Length > 0) ? "" : "--",
+                                                          (entity_codes != null && entity_codes.Length > 0) ? String.Join(",", entity_codes) : "",
+                                                          given_range.HasValue ? "" : "--"),
+            given_range.HasValue ? new DbParameter[] { Configuration.conn.Db.DbParameter("@code_from", given_range.Value.from), Configuration.conn.Db.DbParameter("@code_to", given_range.Value.to) } : null);
                         
             return values;
         }
@@ -564,6 +628,56 @@ namespace DaltaVio.ORM
         public static Dict[] JoinCustomFields(Dict[] customvalues, int code)
         {
             return customvalues.Where(p => (int)p["cufv_code_entity"] == code).ToArray();
+        }
+
+        /// <summary>
+        /// Replaces the custom-field slots with the given values (of this record). Without
+        /// forcereload slots that already hold a value keep it.
+        /// </summary>
+        public void SetCustomFieldValues(IEnumerable<CustomFieldValues> values, bool forcereload = true)
+        {
+            var entity = DBMetaData.Table;
+            var defs = entity == null ? null : GetSortedcustomfields_ForEntity(entity);
+            if (defs == null || values == null)
+                return;
+            foreach (PropertyInfo p in GetOrderedProps().Where(p => p.Name.StartsWith("_custom")))
+            {
+                int ind = int.Parse(ModelAttributes[GetType()][p].Field);
+                if (defs.Length <= ind || (!forcereload && p.GetValue(this, null) != null))
+                    continue;
+                var dicts = values.Where(v => v.cufi_code == defs[ind].Code).Select(v => v.ToDict()).Where(d => d != null);
+                p.SetValue(this, CastCustomField(dicts, (short)defs[ind].cufi_type));
+            }
+        }
+
+        /// <summary>
+        /// The custom field definition that fills the slot propname (e.g. "_custom02") of this
+        /// record.
+        /// </summary>
+        public Result<CustomField> GetCustomFieldByFieldName(string propname)
+        {
+            var result = new Result<CustomField>();
+            var prop = GetOrderedProps().FirstOrDefault(p => p.Name == propname);
+            var defs = DBMetaData.Table == null ? null : GetSortedcustomfields_ForEntity(DBMetaData.Table);
+            if (prop == null || defs == null || !int.TryParse(ModelAttributes[GetType()][prop].Field, out int ind) || defs.Length <= ind)
+            {
+                result.Items.Add(new ResultItem() { Message = "Custom field not found: " + propname, Tag = propname });
+                return result;
+            }
+            result.Object = defs[ind];
+            return result;
+        }
+
+        /// <summary>
+        /// A where clause "field = @field and ..." over the named properties, with their current
+        /// values as parameters.
+        /// </summary>
+        public (string, DbParameter[]) PrepareForWhereClause(params string[] propertynames)
+        {
+            var fields = propertynames.Select(n => DBMetaData.GetField(n, this)).ToArray();
+            string where = string.Join(" and ", fields.Select(f => f.FieldAttributes.Field + " = @" + f.FieldAttributes.Field));
+            DbParameter[] parameters = fields.Select(f => Configuration.conn.Db.DbParameter("@" + f.FieldAttributes.Field, f.Value ?? DBNull.Value)).ToArray();
+            return (where, parameters);
         }
 
         /// <summary>
@@ -612,7 +726,7 @@ namespace DaltaVio.ORM
                 }
             }
 
-            var result = Program.conn.DeleteLocalRecord(table, DBMetaData.PrimaryKeyField, Code, null, false, harddelete, donttouch);
+            var result = Configuration.conn.DeleteLocalRecord(table, DBMetaData.PrimaryKeyField, Code, null, false, harddelete, donttouch);
 
             DataChange change = new DataChange
             {
@@ -626,7 +740,7 @@ namespace DaltaVio.ORM
         /// <summary>
         /// A new record (Code below 1) also counts as internal.
         /// </summary>
-        internal bool IsUserRecord()
+        public bool IsUserRecord()
         {
             if (Code >= 1000) // 0-999 are internal records
                 return true;
@@ -634,7 +748,11 @@ namespace DaltaVio.ORM
                 return false;
         }
 
-        internal bool IsUnique(string propertyname, string whereclause, bool selfexclude = true)
+        /// <summary>
+        /// Is: no other visible row holds the value; Value: the value checked; Code: the key of
+        /// the row that holds it already.
+        /// </summary>
+        public (bool Is, object Value, int? Code) IsUnique(string propertyname, string whereclause, DbParameter[] where_params = null, bool selfexclude = true)
         {
             var dbm = DBMetaData;
             ORMField fd = dbm.GetField(propertyname, this);
@@ -649,21 +767,34 @@ namespace DaltaVio.ORM
             string query = string.Format("select top(1) {1} from [{0}] where {3} = 1 and {2} = @{2}" + (!string.IsNullOrWhiteSpace(whereclause) ? " and " + whereclause : ""),
                 dbm.Table, dbm.PrimaryKeyField, entityfieldname, dbm.VisibleKeyField);
             
+            var Db = Configuration.conn.Db;
             DbParameter[] parameters = new DbParameter[2];
             parameters[0] = Db.DbParameter("@" + dbm.PrimaryKeyField, Code);
             // Strings over 4000 characters exceed the nvarchar length limit, so on the local
             // database they are bound as NText.
-            parameters[1] = Db.DbParameter("@" + entityfieldname, fd.Value ?? DBNull.Value, GetSqlType(fd.PropertyInfo.PropertyType, (!Conn.RemoteDB && (fd.Value is string) && (fd.Value as string).Length > 4000)));
+            parameters[1] = Db.DbParameter("@" + entityfieldname, fd.Value ?? DBNull.Value, GetSqlType(fd.PropertyInfo.PropertyType, (!ConnBase.RemoteDB && (fd.Value is string) && (fd.Value as string).Length > 4000)));
+            if (where_params != null)
+                parameters = parameters.Concat(where_params.Where(w => !parameters.Any(x => x.ParameterName == w.ParameterName))).ToArray();
 
 
-            Dict[] r = Program.conn.QueryScriptList(query, parameters);
+            Dict[] r = Configuration.conn.QueryScriptList(query, parameters);
 
             // True when no other visible row holds the same value.
-            return r.Length <= 0;
+            return (r.Length <= 0, fd.Value, r.Length > 0 ? Convert.ToInt32(r[0][dbm.PrimaryKeyField]) : (int?)null);
         }
         
         public virtual DataChange Save(bool updateonlychanged = false, bool customfieldsonly = false)
         {
+            return SaveInner(updateonlychanged, customfieldsonly);
+        }
+
+        /// <summary>
+        /// donttouch leaves the updated timestamp as it is; forceInsert inserts even a record that
+        /// has a Code (keeping that Code); cstring saves into another database.
+        /// </summary>
+        protected DataChange SaveInner(bool updateonlychanged, bool customfieldsonly, bool donttouch = false, bool forceInsert = false, string cstring = null)
+        {
+            var Db = Configuration.conn.Db;
             if (!ModelAttributes.ContainsKey(GetType()))
                 this.GetOrderedProps();
                 
@@ -743,10 +874,10 @@ namespace DaltaVio.ORM
                             if (this_prop_value == null)
                                 return null;                            
                             var cf_propescode_pair = Cf_PropCode.FirstOrDefault(c => c.Item1 == p.Key.Name);
-                            Dict sortedcustomfields_field = null;
+                            CustomField sortedcustomfields_field = null;
 
                             if (cf_propescode_pair != null)
-                                sortedcustomfields_field = customFields.FirstOrDefault(k => cf_propescode_pair.Item2 == (Int32)k.Value["cufi_code"]).Value;
+                                sortedcustomfields_field = CustomFields.FirstOrDefault(k => cf_propescode_pair.Item2 == k.Value.Code).Value;
                             
                             if (sortedcustomfields_field == null)
                                 return null;                            
@@ -768,18 +899,18 @@ namespace DaltaVio.ORM
                                 // The cufi_code travels in the parameter name until the split
                                 // below: code 17 gives "@_cufi_code_17". Scalar custom values are
                                 // always bound as NVarChar, whatever type they were cast to.
-                                return Db.DbParameter("@_cufi_code_" + sortedcustomfields_field["cufi_code"], this_prop_value ?? DBNull.Value, GetSqlType(type, false));
+                                return Db.DbParameter("@_cufi_code_" + sortedcustomfields_field.Code, this_prop_value ?? DBNull.Value, GetSqlType(type, false));
                             }
                         }
                         else
                         {
-                            return Db.DbParameter("@" + p.Value.Field, this_prop_value ?? DBNull.Value, GetSqlType(p.Key.PropertyType, (!Conn.RemoteDB && ((this_prop_value is string) && (this_prop_value as string).Length > 4000))));
+                            return Db.DbParameter("@" + p.Value.Field, this_prop_value ?? DBNull.Value, GetSqlType(p.Key.PropertyType, (!ConnBase.RemoteDB && ((this_prop_value is string) && (this_prop_value as string).Length > 4000))));
                         }
                     }
                     catch (Exception e)
                     {
                         // throw; rethrows with the original stack trace after logging.
-                        Utils.Exc(e);
+                        Log.Exc(e);
                         throw;
                     }
                 }
@@ -793,13 +924,20 @@ namespace DaltaVio.ORM
 
             DataChange change = new DataChange();
 
-            // A Code of 0 or below marks an unsaved record, so this inserts.
-            if (pcode < 1)
+            // A Code of 0 or below marks an unsaved record, so this inserts. forceInsert inserts a
+            // record with its own Code as the key.
+            if (pcode < 1 || forceInsert)
             {
                 string table = versioning_enabled ? DBMetaData.TableVersions : DBMetaData.Table;
+                var identityinsert = IdentityInsert.No;
+                if (pcode > 0)
+                {
+                    pparameters_propsvalues = pparameters_propsvalues.Concat(new[] { Db.DbParameter("@" + DBMetaData.PrimaryKeyField, pcode) }).ToArray();
+                    identityinsert = IdentityInsert.IncludePrimaryKey;
+                }
                 change.ExecutionType = TypeOfChange.Insert;
                 change.NumberOfAffected = 1;
-                change.AffectedCode = pcode = Program.conn.InsertLocalRecord(table, pparameters_propsvalues, IdentityInsert.No, null, DBMetaData.PrimaryKeyField);
+                change.AffectedCode = pcode = Configuration.conn.InsertLocalRecord(table, pparameters_propsvalues, identityinsert, cstring, DBMetaData.PrimaryKeyField);
                 ResetCurrentObject();
             }
             else
@@ -809,9 +947,9 @@ namespace DaltaVio.ORM
                 // snapshot is kept.
                 if (pparameters_propsvalues.Any())
                 {
-                    change.NumberOfAffected = Program.conn.UpdateLocalRecords(DBMetaData.Table, DBMetaData.PrimaryKeyField + " = " + pcode,
-                                              pparameters_propsvalues.ToArray(), true, null, false,
-                                              DBMetaData.PrimaryKeyField, null, true);
+                    change.NumberOfAffected = Configuration.conn.UpdateLocalRecords(DBMetaData.Table, DBMetaData.PrimaryKeyField + " = " + pcode,
+                                              pparameters_propsvalues.ToArray(), true, cstring, donttouch,
+                                              DBMetaData.PrimaryKeyField, null);
                     ResetCurrentObject();
                 }
             }
@@ -826,7 +964,7 @@ namespace DaltaVio.ORM
                     cf.ParameterName = "@cufv_value";
                     // The row is keyed on field code and entity code, so an entity holds at most
                     // one row per custom field.
-                    Program.conn.InsertOrReplaceLocalRecord("CustomFieldValues",
+                    Configuration.conn.InsertOrReplaceLocalRecord("CustomFieldValues",
                                                              new DbParameter[] { cf, Db.DbParameter("@cufv_code_entity", pcode), Db.DbParameter("@cufi_code", code_name) },
                                                              "cufi_code = " + code_name + " and cufv_code_entity = " + pcode,
                                                              "cufv_visible", IdentityInsert.No, null);

@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DaltaVio.ORM;
-using DaltaVio.Model;
+using tornevo.Core.ORM;
+using tornevo.Core.ORM.Model;
 
-namespace DaltaVio.API
+namespace tornevo.Core.API
 {
     /// <summary>
     /// Use this class to wrap an entity and check its API parameters.
     /// </summary>
     /// <typeparam name="T">The type of object for this provider</typeparam>
-    internal class Provider<T> where T : ORMObject, new()
+    public class Provider<T> where T : ORMObject, new()
     {
 
         #region Properties

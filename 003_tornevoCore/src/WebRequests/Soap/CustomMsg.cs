@@ -4,22 +4,22 @@ using Microsoft.Web.Services3.Design;
 using Microsoft.Web.Services3.Security;
 using Microsoft.Web.Services3.Security.Tokens;
 
-namespace DaltaVio.WebRequests.Soap {
+namespace tornevo.Core.WebRequests.Soap {
 
 	/// <summary>
 	/// Policy assertion that adds a filter only to the client's outgoing messages; the other three
 	/// directions return null and add no processing.
 	/// </summary>
-	class PESecurityAssertion : SecurityPolicyAssertion {
+	public class PESecurityAssertion : SecurityPolicyAssertion {
 
 		private string peUsername = null;
 
 		private string pePassword = null;
 
-		internal PESecurityAssertion() {
+		public PESecurityAssertion() {
 		}
 
-		internal PESecurityAssertion(string peUsername, string pePassword) {
+		public PESecurityAssertion(string peUsername, string pePassword) {
 			this.peUsername = peUsername;
 			this.pePassword = pePassword;
 		}
@@ -49,7 +49,7 @@ namespace DaltaVio.WebRequests.Soap {
 	/// <summary>
 	/// Outgoing filter that adds a username token to every request it secures.
 	/// </summary>
-	class SoapSecurityRequestFilter : SendSecurityFilter {
+	public class SoapSecurityRequestFilter : SendSecurityFilter {
 
 		private string peUsername = null;
 

@@ -1,0 +1,2 @@
+namespace Amazon.Lambda { internal static class __NsMarker { } }
+namespace Amazon.Lambda.Model { internal static class __NsMarker { } }

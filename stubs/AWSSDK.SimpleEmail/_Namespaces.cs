@@ -1,0 +1,2 @@
+namespace Amazon.SimpleEmail { internal static class __NsMarker { } }
+namespace Amazon.SimpleEmail.Model { internal static class __NsMarker { } }

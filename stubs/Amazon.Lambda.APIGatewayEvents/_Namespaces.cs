@@ -1,0 +1,1 @@
+namespace Amazon.Lambda.APIGatewayEvents { internal static class __NsMarker { } }

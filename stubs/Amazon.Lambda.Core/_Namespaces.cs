@@ -1,0 +1,1 @@
+namespace Amazon.Lambda.Core { internal static class __NsMarker { } }

@@ -1,0 +1,2 @@
+// Stand-in for DevExpress: empty for now.
+namespace DevExpress { }

@@ -1,0 +1,1 @@
+namespace ErikEJ.SqlCeScripting { internal static class __NsMarker { } }

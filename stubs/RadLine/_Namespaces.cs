@@ -1,0 +1,1 @@
+namespace RadLine { internal static class __NsMarker { } }

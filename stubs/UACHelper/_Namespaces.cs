@@ -1,0 +1,1 @@
+namespace UACHelper { internal static class __NsMarker { } }

@@ -1,0 +1,1 @@
+namespace wyDay.TurboActivate { internal static class __NsMarker { } }
