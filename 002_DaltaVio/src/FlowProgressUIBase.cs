@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DaltaVio.XtraOutExtra;
 using DevExpress.XtraBars.ToastNotifications;
 using DevExpress.XtraEditors;
 using tornevo.Core;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Security;
 
 /// <summary>
 /// Enhanced base class for process progress dialogs with improved styling and functionality

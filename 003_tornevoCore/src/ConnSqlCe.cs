@@ -48,7 +48,7 @@ namespace tornevo.Core
 
         public ConnSqlCe()
         {
-            this.DatabaseKind = DatabaseKindEnum.SQLCE;
+            this.DatabaseKind = DatabaseKindEnum.SqlCe;
             this.Db = new tornevo.Core.Sql.MSSqlCeDb();
             RemoteDB = false;
         }
@@ -1106,7 +1106,7 @@ namespace tornevo.Core
 
         private SQLCEVersion DetermineVersion(string dbfilename) => new SqlCeHelper4().DetermineVersion(dbfilename);
 
-        public Result<(decimal Cost, string PlanHTML)> GetExecutionPlan(string query, bool rebuild = false, bool formatted = true)
+        public Result<(decimal seconds, string planxml)> GetExecutionPlan(string query, bool rebuild = false, bool formatted = true)
         {
 
             // file is not used; the plan comes from the current connection.

@@ -14,11 +14,9 @@ using static tornevo.Core.API.Result;
 using static System.DateTime;
 using static System.ObjectExtensions;
 using static tornevo.Core.Configuration;
-using static tlk.JsonUtils;
 using static tornevo.Core.ORM.Model.VoucherType;
 using static tornevo.Core.API.Admin.SupportCore2;
 using static alneria.API.Admin.SupportCore;
-using MaxLengthAttribute = tlk.DataAnnotations.MaxLengthAttribute;
 
 namespace tornevo.Core
 {

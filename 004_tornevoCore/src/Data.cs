@@ -139,9 +139,9 @@ namespace tornevo.Core
                 if (CommonLists.Messages != null)
                 {
                     Dictionary<LangEnum, Dictionary<string, string>> translations = new Dictionary<LangEnum, Dictionary<string, string>>();
-                    foreach (var lang in new LangEnum[] { LangEnum.GR, LangEnum.EN })
+                    foreach (var lang in new LangEnum[] { LangEnum.el, LangEnum.en })
                     {
-                        translations.Add(lang, TranslateUtils.TryGetTranslations("country_", LangEnum.GR, MatchOp.ILike));
+                        translations.Add(lang, TranslateUtils.TryGetTranslations("country_", LangEnum.el, MatchOp.ILike));
                         foreach (var kvp in translations[lang])
                         {
                             // Translation keys are matched as "country_" followed by the

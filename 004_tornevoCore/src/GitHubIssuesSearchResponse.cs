@@ -1,4 +1,5 @@
 using Octokit;
+using Issue = Octokit.Issue;
 
 namespace tornevo.Core;
 /// <summary>

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Octokit;
+using Issue = Octokit.Issue;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core;

@@ -113,7 +113,7 @@ and         init.vtyp_relative is null");
             Deployment.ParseScript("UPDATE [Items] SET [item_deductible] = 1 WHERE [item_category_books] = 219 and [item_visible] = 1", cstring);
         }
 
-        [Upgrade.UpgradeOncePerDb("1.09.88")]
+        [UpgradeOncePerDb("1.09.88")]
         public static void Upgrade_1_09_88(string cstring)
         {
             // The customer-facing totals are nullable, so existing rows are accepted without a
@@ -126,7 +126,7 @@ and         init.vtyp_relative is null");
             R = conn.AddDbTableColumn("InvoiceItems", "invt_deductionsamount_entity", "int NULL", cstring, true, true, false);
         }
 
-        [Upgrade.UpgradeOncePerDb("1.09.89")]
+        [UpgradeOncePerDb("1.09.89")]
         public static void Upgrade_1_09_89(string cstring)
         {
             // Only visible invoices get the copied totals. Hidden invoices keep NULL in the new
@@ -192,7 +192,7 @@ WHERE     [invt_visible] = 1
 AND       [invt_deductionsamount] is not null", cstring);
         }
 
-        [Upgrade.UpgradeOncePerDb("1.09.85")]
+        [UpgradeOncePerDb("1.09.85")]
         public static void Upgrade_1_09_85(string cstring)
         {
             Result<bool> R = conn.AddDbTableColumn("VoucherTypes", "vtyp_enabled", "bit default (1) NULL", cstring, true, true, false);

@@ -12,8 +12,6 @@ using static tornevo.Core.API.Result;
 using static System.DateTime;
 using static tornevo.Core.Configuration;
 using static tornevo.Core.ORM.Model.VoucherType;
-using static tlk.JsonUtils;
-using MaxLengthAttribute = tlk.DataAnnotations.MaxLengthAttribute;
 
 namespace tornevo.Core
 {

@@ -12,7 +12,6 @@ using alneria.Connectivity;
 using System.Data.Common;
 using System.Data;
 using DevExpress.XtraPrinting.Shape.Native;
-using static System.Runtime.InteropServices.JavaScript.JSType;
 using static tornevo.Core.ORM.Model.myDATA.ExpensesClassificationTypeClassificationType;
 
 namespace tornevo.Core

@@ -9,7 +9,6 @@ using tornevo.Core;
 using alneria.Connectivity;
 using System.Data.Common;
 using DevExpress.XtraPrinting.Shape.Native;
-using static System.Runtime.InteropServices.JavaScript.JSType;
 using static tornevo.Core.ORM.Model.myDATA.ExpensesClassificationTypeClassificationType;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 

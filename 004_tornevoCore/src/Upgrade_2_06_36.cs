@@ -5,6 +5,7 @@ namespace tornevo.Core
 {
     public class Upgrade_2_06_36 : Upgrade
     {
+        private const string Version_2_06_36 = "2.06.36";
         #region Master
         /// <summary>
         /// The master upgrade only applies the per-database change to the single master database.

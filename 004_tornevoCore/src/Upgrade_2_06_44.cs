@@ -6,6 +6,7 @@ namespace tornevo.Core
 {
     public class Upgrade_2_06_44 : Upgrade
     {
+        private const string Version_2_06_44 = "2.06.44";
         #region Master
         [UpgradeMasterSingleDb(Version_2_06_44)]
         public static void Upgrade_Master_2_06_44(string cs)

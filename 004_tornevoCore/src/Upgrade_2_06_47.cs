@@ -4,6 +4,7 @@ namespace tornevo.Core
 {
     public class Upgrade_2_06_47 : Upgrade
     {
+        private const string Version_2_06_47 = "2.06.47";
         #region Master
         [UpgradeMasterSingleDb(Version_2_06_47)]
         public static void Upgrade_Master_2_06_47(string cs)

@@ -5,6 +5,7 @@ namespace tornevo.Core
 {
     public class Upgrade_2_06_58 : Upgrade
     {
+        private const string Version_2_06_58 = "2.06.58";
         #region Master
         [UpgradeMasterSingleDb(Version_2_06_58)]
         public static void Upgrade_Master_2_06_58(string cs)

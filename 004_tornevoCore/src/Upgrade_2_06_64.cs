@@ -6,6 +6,7 @@ namespace tornevo.Core
 {
     public class Upgrade_2_06_64 : Upgrade
     {
+        private const string Version_2_06_64 = "2.06.64";
         #region Master
         [UpgradeMasterSingleDb(Version_2_06_64)]
         public static void Upgrade_Master_2_06_64(string cs)

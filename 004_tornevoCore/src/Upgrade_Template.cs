@@ -7,6 +7,8 @@ namespace tornevo.Core
 {
     public class Upgrade_Template : Upgrade
     {
+        // A template: its version is older than any database, so its steps never run.
+        private const string Version_Template = "0.00.00";
         #region Common
         private static UpgradeTask GlobalData_Template;
         #endregion

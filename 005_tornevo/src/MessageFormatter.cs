@@ -19,7 +19,9 @@ public static class MessageFormatter
 {
     /// <summary>
     /// Replaces each {Name} in the template with the public instance property Name of obj, using
-    /// the declared type T rather than the runtime type.
+    /// the declared type T rather than the runtime type. A section {Name:text} is written only
+    /// when Name has a value, as text with its own placeholders replaced ({Mac:/Q{Mac}} gives
+    /// "/Q" and the Mac, or nothing without a Mac).
     /// </summary>
     public static string PrepareMessage<T>(string template, T obj)
     {
@@ -28,11 +30,20 @@ public static class MessageFormatter
 
         foreach (var placeholder in ExtractPlaceholders(template))
         {
+            var separator = placeholder.IndexOf(':');
+            var name = separator < 0 ? placeholder : placeholder.Substring(0, separator);
+
             // Unknown placeholder names fail the whole call instead of being left in the output.
-            if (!propertyMap.TryGetValue(placeholder, out var property))
-                throw new ArgumentException($"Property '{placeholder}' not found on type {typeof(T).Name}.");
+            if (!propertyMap.TryGetValue(name, out var property))
+                throw new ArgumentException($"Property '{name}' not found on type {typeof(T).Name}.");
 
             var value = property.GetValue(obj);
+            if (separator >= 0)
+            {
+                var section = value == null || value as string == "" ? "" : PrepareMessage(placeholder.Substring(separator + 1), obj);
+                template = template.Replace("{" + placeholder + "}", section);
+                continue;
+            }
             // A null property value is rejected rather than rendered as empty.
             if (value == null)
                 throw new ArgumentException("Property '" + placeholder + "' cannot be null.");
@@ -58,8 +69,8 @@ public static class MessageFormatter
     }
 
     /// <summary>
-    /// Scans left to right and takes the text between each '{' and the next '}'; braces are not
-    /// nested, so "{A:{B}}" yields "A:{B".
+    /// Scans left to right and takes the text between each '{' and its matching '}'; a section
+    /// holds nested placeholders, so "{A:{B}}" yields "A:{B}".
     /// </summary>
     private static List<string> ExtractPlaceholders(string template)
     {
@@ -68,9 +79,14 @@ public static class MessageFormatter
 
         while ((start = template.IndexOf('{')) >= 0)
         {
-            var end = template.IndexOf('}', start);
+            var end = start;
+            for (int depth = 0; end < template.Length; end++)
+            {
+                if (template[end] == '{') depth++;
+                else if (template[end] == '}' && --depth == 0) break;
+            }
             // A '{' with no closing '}' after it makes the template invalid.
-            if (end < 0)
+            if (end >= template.Length)
                 throw new FormatException("Mismatched braces in template.");
 
             placeholders.Add(template.Substring(start + 1, end - start - 1));

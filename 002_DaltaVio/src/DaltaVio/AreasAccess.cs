@@ -3,6 +3,22 @@ using System;
 namespace DaltaVio
 {
     /// <summary>
+    /// Flag values are powers of two so areas can be combined with bitwise OR.
+    /// </summary>
+    [Flags]
+    public enum AreasEnum {
+        None = 0,
+        All = 1,
+        Demo = 2,
+        Sales = 4,
+        Basic = 8,
+        SalesMYF = 16,
+        Purchases = 32,
+        PurchasesMYF = 64,
+        EsodaEksoda = 128
+    }
+
+    /// <summary>
     /// Holds the licensed edition and the program areas it opens; Init must run before CheckArea
     /// gives meaningful answers.
     /// </summary>

@@ -9,7 +9,6 @@ using tornevo.Core.API;
 using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model;
 using DaltaVio.DX.Helpers;
-using DaltaVio.DX.UI;
 using DevExpress.Docs;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;

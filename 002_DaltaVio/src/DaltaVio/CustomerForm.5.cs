@@ -17,9 +17,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraLayout;
-using Module.Users.Workspace.Tools;
 using Spectre.Console;
-using DaltaVio.BLL;
 using Helpers;
 
 

@@ -17,9 +17,6 @@ using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraTreeList.Nodes;
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Extensions;
-using tornevo.Core.ORM.Model.Interfaces;
-using tornevo.Core.ORM.QueryBuilder;
 
 
 namespace DaltaVio

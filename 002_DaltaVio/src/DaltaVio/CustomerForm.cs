@@ -1,11 +1,7 @@
 using DaltaVio.DX;
 using DaltaVio.DX.Controls;
-using DaltaVio.DX.Controls.CustomFields;
-using DaltaVio.DX.Data;
-using DaltaVio.DX.Data.Repositories;
 using DaltaVio.DX.Helpers;
 using DaltaVio.Mod.DigitalClients;
-using DaltaVio.DX.Reports;
 using DaltaVio.Properties;
 using DevExpress.Charts.Model;
 using DevExpress.Data.Filtering;

@@ -7,11 +7,7 @@ using System.Data.Common;
 using DaltaVio;
 using DaltaVio.Sql;
 using DaltaVio.Model;
-using DaltaVio.Sql.Common.Extensions;
 using static DaltaVio.Sql.Db;
-using DaltaVio.Sql.Common;
-using DaltaVio.RestClientIntegration.RestResources;
-using DaltaVio.POSIntegrator.Classes;
 using System.IO;
 
 namespace DaltaVio

@@ -1,4 +1,3 @@
-using DaltaVio.Core.Properties;
 using DaltaVio.Model;
 using DaltaVio.Sql;
 using System;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Email2;
 using static DevExpress.Data.Helpers.QueryResultDefaultValues;
 using DevExpress.XtraEditors;
 

@@ -5,7 +5,6 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;
 using DevExpress.Data;
 using DevExpress.XtraPivotGrid;
-using DaltaVio.API.Shared;
 
 namespace DaltaVio
 {

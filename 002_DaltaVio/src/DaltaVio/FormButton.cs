@@ -1,9 +1,6 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using tornevo.Presentation.DX;
-using tornevo.Core.API.Modular;
 using tornevo.Core.ORM.Model;
-using tornevo.Presentation.Utils;
 using System;
 using System.Windows.Forms;
 

@@ -8,15 +8,11 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraNavBar.ViewInfo;
 using Newtonsoft.Json;
 using tornevo.Core;
-using tornevo.Context;
-using tornevo.DataProcess;
 using DevExpress.XtraSpreadsheet.Model;
 using Newtonsoft.Json.Linq;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
-using Tlk.General;
 using DevExpress.XtraLayout;
-using tornevo.Controls;
 
 namespace DaltaVio {
   public class HitActiveObject {

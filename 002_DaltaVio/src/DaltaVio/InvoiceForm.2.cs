@@ -8,7 +8,6 @@ using tornevo.Core;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
-using tlk;
 
 namespace DaltaVio
 {

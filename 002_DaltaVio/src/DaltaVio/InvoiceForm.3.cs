@@ -17,15 +17,11 @@ using DevExpress.XtraGrid.Utils;
 using DevExpress.XtraPdfViewer;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.AccountingAPI;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.API.Utils.TableProcessor;
-using tornevo.Core.DataOperations;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
-using tornevo.Scripts;
 using static tornevo.Core.Configuration;
 
 namespace DaltaVio

@@ -1,6 +1,3 @@
-using DaltaVio.Sys.Objects;
-using DaltaVio.Tools.Webconnect;
-using Taldevex.OlFilter;
 using DevExpress.Pdf.Native;
 using DevExpress.XtraBars.Docking2010;
 using DevExpress.XtraEditors.Mask;
@@ -11,7 +8,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraLayout;
 using DevExpress.XtraReports.UI;
-using tornevoAPI.Invoice;
 using Octokit;
 using System;
 using System.Collections.Generic;

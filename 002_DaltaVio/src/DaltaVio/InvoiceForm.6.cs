@@ -1,4 +1,3 @@
-using DaltaVio.BG1_PrintLib_UI.UserControlRelated;
 using DevExpress.Utils.Menu;
 using System.Formats.Asn1;
 using DevExpress.Data;

@@ -1,19 +1,13 @@
 using DaltaVio.DX.Controls;
-using DaltaVio.DX.Controls.LayoutControl;
 using DevExpress.Data;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraNavBar;
 using tornevo.Core;
-using tornevo.Core.Exceptions;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.ACrossLib;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
-using tornevo.Core.Profiling;
-using tornevo.Core.Profiling.EvtCtr;
-using tornevo.Core.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -22,7 +16,6 @@ using System.Windows.Forms;
 using static tornevo.Core.Windows.WindowProcessWait;
 using static DaltaVio.DX.Controls.DXLayout.DXLayoutExt;
 using DevExpress.XtraGrid.Columns;
-using tornevo.Core.Globalization.Localization.Macros;
 using static tornevo.Core.API.Invoices;
 using DevExpress.Utils.Svg;
 

@@ -12,10 +12,8 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.Helper;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using tlk;
 using Country = tornevo.Core.Country;
 
 namespace DaltaVio

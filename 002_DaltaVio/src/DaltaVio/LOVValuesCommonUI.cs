@@ -3,16 +3,13 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using tornevo.Core.API;
-using tornevo.Core.Context;
-using tornevo.Core.DX.Controls;
-using tornevo.Core.Funcs;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using static DaltaVio.DX.Controls.DXLayout.DXLayoutExt;
 using Locations = DevExpress.Utils.Locations;
 

@@ -2,35 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using tornevo.Core.System.Data.SqlClient;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using tornevo.Core;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using tornevo.Core.Drawing;
-using tornevo.Core.System.Data;
 using System.Drawing;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using DevExpress.XtraNavBar;
-using tornevo.Core.System.WinForms;
 using DaltaVio.DX.Forms;
-using tornevo.Core.System.Reflection;
 using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraPrinting;
-using tornevo.Core.Utilities;
-using tornevo.Core.Exceptions;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Ribbon;
-using tornevo.Core.Reports;
 using System.Threading;
 using static Tlk.Common.Global;
 using static tornevo.Core.Translations;
-using FileSystemGlobals;
-using DaltaVio.Classes;
 using DaltaVio.ReportFiles;
 
 
@@ -345,6 +335,7 @@ namespace DaltaVio
             var starttime = DateTime.Now;
 
             var container = new UserContainer();
+            container.MdiParent = _Program.mainForm;
 
             // The control is built on a background thread so the UI stays responsive. Everything
             // that touches the tab view is then handed back to the main form's thread in

@@ -13,13 +13,7 @@ using tornevo;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Web;
-using tornevo.Core.Exceptions;
-using tornevo.Core.Forms;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.ORM.Classes;
-using tornevo.Core.ORM.PersistentManager;
-using tornevo.Core.ORM.Schema;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -352,7 +346,7 @@ namespace DaltaVio
             return form;
         }
 
-        public static MySimpleForm CreateModalForm(MetaData md)
+        public static MySimpleForm CreateModalForm(MetaData md = null)
         {
             return CreateModalForm<MySimpleForm>(md);
         }

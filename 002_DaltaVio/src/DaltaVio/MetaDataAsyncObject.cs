@@ -1,6 +1,4 @@
 using DevExpress.XtraEditors;
-using tornevo.Core.ORM.ORM.Classes;
-using tornevo.Core.ORM.Schema;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

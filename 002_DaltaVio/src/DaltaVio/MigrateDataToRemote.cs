@@ -1,6 +1,5 @@
 using DaltaVio;
 using DaltaVio.Sql;
-using DaltaVio.xmlDataSetTableAdapters;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using DaltaVio.DX.Controls.DXLayout;
-using DaltaVio.DX.Controls.Spreadsheet;
 using DaltaVio.DX.Forms;
 using DaltaVio.DX.Helpers;
 using DevExpress.Data.Filtering;
@@ -20,11 +19,7 @@ using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraTreeList.Columns;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Extensions;
-using tornevo.Core.API.Ext;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Base;
-using tornevo.Core.ORM.Util;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -34,10 +29,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Tlk.API.Static;
-using Tlk.API.Util;
 using DaltaVio.DX.Controls.DXLayout;
-using DaltaVio.DX.Controls.Spreadsheet;
 using DaltaVio.DX.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Behaviors;
@@ -50,18 +42,15 @@ using DevExpress.XtraLayout.Customization;
 using DevExpress.XtraTreeList.Columns;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Extensions;
 using tornevo.Core.API.Utils;
 using System.Linq;
 using System;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Util;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DaltaVio.DX;
-using DaltaVio.DX.Ext;
 
 namespace DaltaVio
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using DaltaVio;
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Extensions;
 
 namespace DaltaVio
 {

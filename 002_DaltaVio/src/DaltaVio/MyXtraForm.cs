@@ -1,12 +1,8 @@
 using DaltaVio.DX.Forms;
-using DaltaVio.Helpers;
 using DevExpress.XtraEditors;
 using DevExpress.XtraPdfViewer;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Enums;
-using tornevo.Core.API.Errors;
-using tornevo.Core.API.Extensions;
 using System;
 using System.Linq;
 using System.Windows.Forms;

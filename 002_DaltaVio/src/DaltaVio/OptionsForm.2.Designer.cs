@@ -7,7 +7,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
 using System.Windows.Forms;
-using tlg;
 
 namespace DaltaVio
 {

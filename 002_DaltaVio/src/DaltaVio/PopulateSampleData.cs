@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlServerCe;
 using System.Data.Common;
-using DaltaVio.Data;
 
 namespace DaltaVio
 {

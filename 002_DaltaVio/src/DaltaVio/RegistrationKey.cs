@@ -5,7 +5,6 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using static tornevo.Core.Configuration;
-using tornevo.Core.Extensions;
 using tornevo.Core.Output;
 using tornevo.Core.Registration;
 using Newtonsoft.Json;

@@ -1,14 +1,11 @@
 using DaltaVio;
 using DaltaVio.DX;
 using DaltaVio.DX.Controls.DXLayout;
-using DaltaVio.DX.Controls.Spreadsheet;
 using DaltaVio.DX.Forms;
 using DaltaVio.DX.Helpers;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using tornevo.Core;
-using tornevo.Core.API.Exceptions;
-using tornevo.Core.API.Ext;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Registration;
 using System;
@@ -16,7 +13,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Tlk.API.Licensing;
-using Tlk.API.Standalone;
 using Tlk.API.Utils;
 using wyDay.TurboActivate;
 

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Collections.Generic;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;
-using iEveryRay;
 using DevExpress.Utils;
 using DaltaVio.Model;
 

@@ -1,5 +1,4 @@
 using DaltaVio.Sql;
-using DaltaVio.xmlDataSetTableAdapters;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
   using DaltaVio.Mod.Registration;
   using DaltaVio.Model;
-  using DaltaVio.Workers;
   using DevExpress.XtraEditors;
   using DevExpress.XtraSplashScreen;
   using DevExpress.Utils;

@@ -6,7 +6,6 @@ using System.Data.SqlServerCe;
 using System.Linq;
 using DaltaVio.Caching;
 using DaltaVio.Sql;
-using DaltaVio.SqlCe;
 using System.Data;
 
 namespace DaltaVio

@@ -7,9 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DaltaVio.DX;
 using DaltaVio.DX.Controls;
-using DaltaVio.DX.Drawing;
-using DaltaVio.DX.Flutter;
-using DaltaVio.Output.Serialzation;
 using DevExpress.Utils;
 using DevExpress.Utils.Html;
 using DevExpress.Utils.Internal;
@@ -26,7 +23,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.Output;
 using tornevo.Core.Output.Templates;
 using tornevo.Core.Registration;
-using tornevo.Core.Service;
 using AutoCloseOptions = DevExpress.XtraEditors.AutoCloseOptions;
 using DialogResult = System.Windows.Forms.DialogResult;
 

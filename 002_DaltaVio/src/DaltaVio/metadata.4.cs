@@ -18,20 +18,15 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using tornevo.Core.API;
-using tornevo.Core.ORM.Decorators;
 using tornevo.Core.ORM.Model;
 using alneria.Connectivity;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout;
-using tornevo.Core.Collections;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraBars;
-using tornevo.Core.ORM.Model.Enums;
 using DevExpress.XtraEditors.DXErrorProvider;
-using DaltaVio.UserForms;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraReports.UI;
-using tornevo.Core.Comms;
 using tornevo.Core;
 using Color = System.Drawing.Color;
 using DevExpress.XtraPrinting;
@@ -45,6 +40,9 @@ namespace DaltaVio
         Form modalform;
         MyUserControl userform;
         UserContainer uc;
+        public UserContainer UC { get => uc; set => uc = value; }
+        public PanelControl TopBar { get; set; }
+        public LabelControl ModifiedLabel { get; set; }
         string mandatory_field_is_empty;
         public Type EditForm { get; set; }
         PopupMenu popup;

@@ -1,4 +1,3 @@
-using innercore;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -10,7 +9,6 @@ using DevExpress.XtraBars.Docking2010.Customization;
 using System.Drawing.Text;
 using System.Resources;
 using DaltaVio;
-using OneRowData;
 
 namespace Helpers
 {

@@ -176,6 +176,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     public API.Result<(string signature96, string signatureQR)?> SignInvoice<InvData>(InvData idata, Invoice invorm) where InvData : ISignBoxInvoiceData
     {
         var filename = "";
+        API.Result prepared = null;
 
         if (AlgoBox.AlgoBox.ActiveModelVersion == 1 && idata is API.InvoiceData idata1)
         {
@@ -185,14 +186,23 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
         else if (AlgoBox.AlgoBox.ActiveModelVersion == 2 && idata is myDATA.Doc idata2)
         {
             // CHANGED: Version 2 - prepare 4 sign box with that data
-            idata2.PrepareForSignBox();
+            prepared = idata2.PrepareForSignBox();
             filename = idata2.InputFilename;
         }
         else if (AlgoBox.AlgoBox.ActiveModelVersion == 2 && idata is API.InvoiceData idata3)
         {
             // CHANGED: Version 2 - prepare 4 this data
-            idata3.PrepareForSignBox();
+            prepared = idata3.PrepareForSignBox();
             filename = idata3.InputFilename;
+        }
+
+        // A file that could not be written is not signed (the box would sign what the file
+        // held before).
+        if (prepared != null && !prepared.Finished)
+        {
+            var r = new API.Result<(string signature96, string signatureQR)?>();
+            r.MergeItems(prepared);
+            return r;
         }
 
         // Version 1 data gives no filename, so the call returns null rather than a result object.

@@ -6,7 +6,7 @@ using System.Data.SqlServerCe;
 using System.Threading;
 using tornevo.Core;
 using alneria.Connectivity;
-using alneria.Connectivity.Db;
+using static alneria.Connectivity.Db;
 
 namespace tornevo.Core.Sql
 {

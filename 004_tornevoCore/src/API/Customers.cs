@@ -36,12 +36,12 @@ public class Customers : API.APIClass
 
     public static DataChanges<T> Edit<T>(Provider<T> provider, bool checkonly) where T : Individual, new()
     {
-        EditOptions options = checkonly ? EditOptions.CheckOnly | EditOptions.DoNotSaveCustomFields : EditOptions.Normal;
+        EditOptions options = checkonly ? EditOptions.CheckOnly | EditOptions.DoNotSaveCustomFields : EditOptions.Default;
 
         return Edit<T>(provider, options);
     }
 
-    public static DataChanges<T> Edit<T>(Provider<T> provider, EditOptions options = EditOptions.Normal) where T : Individual, new()
+    public static DataChanges<T> Edit<T>(Provider<T> provider, EditOptions options = EditOptions.Default) where T : Individual, new()
     {
         DataChanges<T> res_editmain = new();
 

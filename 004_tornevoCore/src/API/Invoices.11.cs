@@ -13,6 +13,8 @@ using System.Xml.Serialization;
 using DevExpress.XtraRichEdit.Import.Rtf;
 using tornevo.Core.ProviderService;
 using InvoiceItem = tornevo.Core.ORM.Model.InvoiceItem;
+using Invoice = tornevo.Core.ORM.Model.Invoice;
+using InvoicePayment = tornevo.Core.ORM.Model.InvoicePayment;
 
 namespace tornevo.Core.API
 {

@@ -23,6 +23,7 @@ using static tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType;
 using static tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum;
 using TextUtils = tornevo.Core.API.Utils.TextUtils;
 
+using myDATA = tornevo.Core.ORM.Model.myDATA;
 namespace tornevo.Core.API
 {
 	public partial class Invoices : APIClass

@@ -19,6 +19,7 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using tornevo.Core.ORM.Model.POS;
 using alneria.ORM.Model;
+using OptionsItem = alneria.ORM.Model.OptionsItem;
 using TransmissionType = tornevo.Core.API.TransmissionTypes;
 using Resource1 = tornevo.Core.API.Resource1;
 using Amazon.Lambda.Core;

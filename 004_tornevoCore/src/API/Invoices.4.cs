@@ -90,8 +90,8 @@ public partial class Invoices : APIClass {
                 , ext.HasValue ? ext.Value.GetEnumAttrCommon().ShortDescription : ""
             );
 
-    public static Result<Parochos.TaxTotal[]> GetTaxTotals(InvoiceItem[] lines) {
-        var output = new Result<Parochos.TaxTotal[]>();
+    public static Result<ORM.Model.Parochos.TaxTotal[]> GetTaxTotals(InvoiceItem[] lines) {
+        var output = new Result<ORM.Model.Parochos.TaxTotal[]>();
 
         // Union drops allowances and charges that compare equal, so identical entries on the same
         // line are counted once. The totals then hold one entry per kind, myDATA category and
@@ -107,7 +107,7 @@ public partial class Invoices : APIClass {
                 taxPercentage = x.GetEffectivePerc()
             })
             .Select(x =>
-                new Parochos.TaxTotal(
+                new ORM.Model.Parochos.TaxTotal(
                     x.Key.taxType,
                     x.Sum(t => t.TaxAmount),
                     x.Key.taxCategory,

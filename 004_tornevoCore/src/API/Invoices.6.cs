@@ -32,7 +32,6 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Xml.Serialization;
 using TimeZoneConverter;
-using static tornevo.Core.ORM.Model.myDATA.Invoice;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using static System.Text.Json.JsonSerializer;
 using tornevo.Core.API.Utils;
@@ -71,20 +70,20 @@ namespace tornevo.Core.API
 
         private static Result<tornevo.Core.ORM.Model.myDATA.ProviderSignatureType> CreatePaymentMethodsProvider(tornevo.Core.ORM.Model.Invoice orminv, tornevo.Core.ORM.Model.InvoicePayment p, int paymentmethodtype, tornevo.Core.ORM.Model.MyDATAProviders useMydataProvider)
         {
-            Result<Model.myDATA.ProviderSignatureType> r = new Result<Model.myDATA.ProviderSignatureType>();
+            Result<ORM.Model.myDATA.ProviderSignatureType> r = new Result<ORM.Model.myDATA.ProviderSignatureType>();
             // The author name always comes from the Provider_Welnevex attribute, whichever
             // provider was passed in. A null name becomes an empty string.
-            string signingauthor = GetOtherProviderAttribute( Model.MyDATAProviders.Provider_Welnevex).Name??"";
+            string signingauthor = GetOtherProviderAttribute( ORM.Model.MyDATAProviders.Provider_Welnevex).Name??"";
             switch (useMydataProvider)
             {
-                case Model.MyDATAProviders.Provider_Service:
+                case ORM.Model.MyDATAProviders.Provider_Service:
                     {
                         // A signature is produced only for the Provider_Service case and only when
                         // the payment type qualifies. In every other case r.Object stays null.
                         if (ValidForProviderSignature(paymentmethodtype, orminv))
                         {
                             string psign = CreateProvidersSignature(orminv, p, "-");
-                            Model.myDATA.ProviderSignatureType pst = new Model.myDATA.ProviderSignatureType()
+                            ORM.Model.myDATA.ProviderSignatureType pst = new ORM.Model.myDATA.ProviderSignatureType()
                             {
                                 Signature = psign,
                                 SigningAuthor = signingauthor
@@ -116,7 +115,7 @@ namespace tornevo.Core.API
         /// self-priced, and that the myDATA rule table gives a non-Empty rule for
         /// ProvidersSignature on this invoice type.
         /// </summary>
-        public static bool ValidForProviderSignature(bool isSelfPricing, tornevo.Core.ORM.Model.myDATA.InvoiceType invoicetype) => _UseMyDATAProvider == Model.MyDATAProviders.Provider_Service && !isSelfPricing && PersistentData.ObjectLists_MyData.GetRule(invoicetype,  Model.myDATA.EntityEnum.ProvidersSignature) != Model.myDATA.RuleEnum.Empty;
+        public static bool ValidForProviderSignature(bool isSelfPricing, tornevo.Core.ORM.Model.myDATA.InvoiceType invoicetype) => _UseMyDATAProvider == ORM.Model.MyDATAProviders.Provider_Service && !isSelfPricing && PersistentData.ObjectLists_MyData.GetRule(invoicetype,  ORM.Model.myDATA.EntityEnum.ProvidersSignature) != ORM.Model.myDATA.RuleEnum.Empty;
         private static string CreateTransactionId(tornevo.Core.ORM.Model.Invoice orminv, bool isfake, string suffix = "") => CreateTransactionId(orminv.InvoiceTypeMyData.Value, isfake, suffix);
         public static string CreateTransactionId(tornevo.Core.ORM.Model.myDATA.InvoiceType invoiceType, bool isfake, string suffix = "")
         {
@@ -214,7 +213,7 @@ namespace tornevo.Core.API
         public static async Task<WebRequests.Provider.ProviderResultResponse> SendPaymentsProvider<T>(List<T> invorm, 
             List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc) where T : tornevo.Core.ORM.Model.Invoice, new()
         {
-            Model.InvRequestKind requestkind = Model.InvRequestKind.myDATAProvider_SendPayments;
+            ORM.Model.InvRequestKind requestkind = ORM.Model.InvRequestKind.myDATAProvider_SendPayments;
             var r = new WebRequests.Provider.ProviderResultResponse(requestkind);
             if (!r.Check(CheckMethodUserRole<Invoices>(nameof(SendPaymentsProvider)))) return r;
             List<WebRequests.Provider.ProviderResponseType> rt_ar = new List<WebRequests.Provider.ProviderResponseType>();
@@ -263,7 +262,7 @@ namespace tornevo.Core.API
             List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc,
             TransmissionTypes transmissionTypes) where T : tornevo.Core.ORM.Model.Invoice, new()
         {
-            Model.InvRequestKind requestkind = Model.InvRequestKind.myDATAtornevo_SendInvoices;
+            ORM.Model.InvRequestKind requestkind = ORM.Model.InvRequestKind.myDATAtornevo_SendInvoices;
             var r = new WebRequests.Provider.ProviderResultResponse(requestkind);
             if (!r.Check(CheckMethodUserRole<Invoices>(nameof(SendInvoicesProvider)))) return r;
             List<WebRequests.Provider.ProviderResponseType> rt_ar = new List<WebRequests.Provider.ProviderResponseType>();
@@ -291,12 +290,12 @@ namespace tornevo.Core.API
         public static async Task<WebRequests.MyData.MyDataResult<tornevo.Core.ORM.Model.InvoiceSigning[]>> SearchInvoices(List<tornevo.Core.ORM.Model.Invoice> invorm_list, tornevo.Core.ORM.Model.InvRequestStatus failed,
             tornevo.Core.ORM.Model.ObstructionCauseEnum failedCause, tornevo.Core.ORM.Model.MyDATAProviders useMydataProvider)
         {
-            Model.ProviderSave[] search_invoices_ar = default;
-            var r = new WebRequests.MyData.MyDataResult<Model.InvoiceSigning[]>(Model.InvRequestKind.myDATAtornevo_SearchInvoices);
-            List<Model.InvoiceSigning> list = new List<Model.InvoiceSigning>();
+            ORM.Model.ProviderSave[] search_invoices_ar = default;
+            var r = new WebRequests.MyData.MyDataResult<ORM.Model.InvoiceSigning[]>(ORM.Model.InvRequestKind.myDATAtornevo_SearchInvoices);
+            List<ORM.Model.InvoiceSigning> list = new List<ORM.Model.InvoiceSigning>();
             foreach (var invorm in invorm_list)
             {
-                var res_search = await APIClient.SearchInvoiceProviderOne<Model.ProviderSave[]>(failed, failedCause, invorm);
+                var res_search = await APIClient.SearchInvoiceProviderOne<ORM.Model.ProviderSave[]>(failed, failedCause, invorm);
                 r.Merge(res_search);
                 // The search stops at the first invoice that fails or is not found. Signings saved
                 // for earlier invoices are not returned in r.Object.
@@ -308,12 +307,12 @@ namespace tornevo.Core.API
                     r.AddError("Invoice record cannot be found.");
                     return r;
                 }
-                if (res_search is Model.ProviderAPIInvoicesResult search_invoices && (search_invoices_ar = search_invoices.Content) != null && search_invoices_ar.Length > 0)
+                if (res_search is ORM.Model.ProviderAPIInvoicesResult search_invoices && (search_invoices_ar = search_invoices.Content) != null && search_invoices_ar.Length > 0)
                 {
                     // Records that carry a mark sort first. OrderByDescending is stable, so among
                     // equal keys the provider's original order is kept.
                     var ordered = search_invoices_ar.OrderByDescending(x => !string.IsNullOrEmpty(x.InvoiceMark));
-                    Model.ProviderSave invoicefound = ordered.FirstOrDefault();
+                    ORM.Model.ProviderSave invoicefound = ordered.FirstOrDefault();
                     // Reaching here with an empty mark means no returned record has one, so the
                     // invoice is reported as still pending.
                     if (string.IsNullOrEmpty(invoicefound.InvoiceMark))
@@ -328,9 +327,9 @@ namespace tornevo.Core.API
                         if (invoicefound.InvoiceMark is string invmark)
                             long.TryParse(invmark, out invmarklong);
                         res_search.TimeStamp = invoicefound.ProcessTimestamp;
-                        Model.InvoiceSigning _invsign = new Model.InvoiceSigning(invoicefound);
-                        r.Object = new Model.InvoiceSigning[] { _invsign };
-                        Model.myDATA.ResponseType respType = new Model.myDATA.ResponseType()
+                        ORM.Model.InvoiceSigning _invsign = new ORM.Model.InvoiceSigning(invoicefound);
+                        r.Object = new ORM.Model.InvoiceSigning[] { _invsign };
+                        ORM.Model.myDATA.ResponseType respType = new ORM.Model.myDATA.ResponseType()
                         {
                             authenticationCode = invoicefound.AuthenticationCode,
                             index = 1,
@@ -339,7 +338,7 @@ namespace tornevo.Core.API
                             statusCode = WebRequests.MyData.ResponseTypeStatusCodeEnum.Success.ToString(),
                             cancellationMark = null
                         };
-                        Result<Model.InvoiceSigning> save_invsign = SaveRequest(Model.InvRequestKind.myDATAtornevo_SearchInvoices, invorm, res_search,
+                        Result<ORM.Model.InvoiceSigning> save_invsign = SaveRequest(ORM.Model.InvRequestKind.myDATAtornevo_SearchInvoices, invorm, res_search,
                             respType,
                             _invsign.GetAadeBookInvoiceType().Object, (respType.invoiceUid, respType.invoiceMark ?? default(long), null, null, respType.paymentMethodMark, true),
                             useMydataProvider: useMydataProvider);
@@ -356,72 +355,27 @@ namespace tornevo.Core.API
             return r;
         }
 
-        public static async Task<Result<tornevo.Core.ORM.Model.InvoiceSigning[]>> HandleSendInvoicesResult<T>(WebRequests.MyData.ISigningResult res_send, 
-            List<T> invorm, List<tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject> invdoc, tornevo.Core.ORM.Model.MyDATAProviders mydataProvider, bool saveData) where T : tornevo.Core.ORM.Model.Invoice, new()
+
+        public static Result<tornevo.Core.ORM.Model.myDATA.ProviderAttribute[]> GetValidMyDATAProviders(tornevo.Core.ORM.Model.VoucherType voucherType, bool checkUserSettings, tornevo.Core.ORM.Model.OrderByEnum? orderbydesc = ORM.Model.OrderByEnum.None)
         {
-
-           
-            var res = new Result<Model.InvoiceSigning[]>();
-            WebRequests.Provider.ProviderResultResponse? prov_res_send = null;
-            // The items of an unfinished provider response are copied first, so res keeps the
-            // provider's reasons.
-            if (!res_send.Finished && res_send is WebRequests.Provider.ProviderResultResponse)
-            {
-                prov_res_send = res_send as WebRequests.Provider.ProviderResultResponse;
-                prov_res_send.MergeItemsTo(res);
-            }
-
-            // res is a new Result here, so this branch runs whenever res_send is a Result. Any
-            // errors end processing early.
-            if (res.Finished && res_send is Result _res_send)
-            {
-                res.MergeItems(_res_send);
-                if (res.HasErrors)
-                {
-                    return res;
-                }
-            }
-
-            if (res_send.Finished)
-            {
-                Model.InvRequestKind requestkind = res_send.RequestKind.Value;
-                res = await GetInvoiceSigningList(res_send, invorm, invdoc, mydataProvider, saveData);
-
-            }
-            else
-            {
-                // The signing list is built whether or not the send finished. Unfinished sends
-                // then get their provider items merged again on top.
-                res = await GetInvoiceSigningList(res_send, invorm, invdoc, mydataProvider, saveData);//always return Finished = false signings for check again later ... 
-                prov_res_send?.MergeItemsTo(res);
-
-            }
-
-
-            return res;
-
-        }
-
-        public static Result<tornevo.Core.ORM.Model.myDATA.ProviderAttribute[]> GetValidMyDATAProviders(tornevo.Core.ORM.Model.VoucherType voucherType, bool checkUserSettings, tornevo.Core.ORM.Model.OrderByEnum? orderbydesc = Model.OrderByEnum.None)
-        {
-            var r = new Result<Model.myDATA.ProviderAttribute[]>(LogStrategies.NoStrategyDependent);
-            var providers = Utils.EnumUtils.GetAllValues<Model.MyDATAProviders>();
+            var r = new Result<ORM.Model.myDATA.ProviderAttribute[]>(LogStrategies.NoStrategyDependent);
+            var providers = Utils.EnumUtils.GetAllValues<ORM.Model.MyDATAProviders>();
 
             var settingsvalues = checkUserSettings ? GetUserSettingsMyDATAProviders() : null;
 
-            List<Model.myDATA.ProviderAttribute> infos = new List<Model.myDATA.ProviderAttribute>();
+            List<ORM.Model.myDATA.ProviderAttribute> infos = new List<ORM.Model.myDATA.ProviderAttribute>();
 
             // Each provider is either listed as usable or recorded as a reason item. The checks
             // run in priority order, and only the first reason that fails is reported.
             foreach (var pr in providers)
             {
-                ResultItem<(Model.myDATA.ProviderAttribute, Model.myDATA.ProviderReasonEnum?)>? inv = null;
-                var info = Model.myDATA.ProviderAttribute.GetInfo(pr);
+                ResultItem<(ORM.Model.myDATA.ProviderAttribute, ORM.Model.myDATA.ProviderReasonEnum?)>? inv = null;
+                var info = ORM.Model.myDATA.ProviderAttribute.GetInfo(pr);
 
-                if (info == null) inv = new ResultItem<(Model.myDATA.ProviderAttribute,Model.myDATA.ProviderReasonEnum?)>("Provider is not a MyDATA provider.", (info, Model.myDATA.ProviderReasonEnum.InvalidProvider));
-                else if (info.IsEnabled != null) inv = new ResultItem<(Model.myDATA.ProviderAttribute, Model.myDATA.ProviderReasonEnum?)>("Provider is not enabled for use.", (info, Model.myDATA.ProviderReasonEnum.Disabled));
-                else if (settingsvalues != null && !settingsvalues.HasAny(x => x == pr)) inv = new ResultItem<(Model.myDATA.ProviderAttribute, Model.myDATA.ProviderReasonEnum?)>("Provider is not selected by user.", (info, Model.myDATA.ProviderReasonEnum.UserSettingsDisabled));
-                else if (!voucherType.AllowMyDATAProviderForVoucher(info.Provider)) inv = new ResultItem<(Model.myDATA.ProviderAttribute, Model.myDATA.ProviderReasonEnum?)>("Provider is not allowed for this voucher type.", (info,default));
+                if (info == null) inv = new ResultItem<(ORM.Model.myDATA.ProviderAttribute,ORM.Model.myDATA.ProviderReasonEnum?)>("Provider is not a MyDATA provider.", (info, ORM.Model.myDATA.ProviderReasonEnum.InvalidProvider));
+                else if (info.IsEnabled != null) inv = new ResultItem<(ORM.Model.myDATA.ProviderAttribute, ORM.Model.myDATA.ProviderReasonEnum?)>("Provider is not enabled for use.", (info, ORM.Model.myDATA.ProviderReasonEnum.Disabled));
+                else if (settingsvalues != null && !settingsvalues.HasAny(x => x == pr)) inv = new ResultItem<(ORM.Model.myDATA.ProviderAttribute, ORM.Model.myDATA.ProviderReasonEnum?)>("Provider is not selected by user.", (info, ORM.Model.myDATA.ProviderReasonEnum.UserSettingsDisabled));
+                else if (!voucherType.AllowMyDATAProviderForVoucher(info.Provider)) inv = new ResultItem<(ORM.Model.myDATA.ProviderAttribute, ORM.Model.myDATA.ProviderReasonEnum?)>("Provider is not allowed for this voucher type.", (info,default));
 
                 if (inv != null) r.AddItem(inv);
                 else infos.Add(info);

@@ -14,7 +14,7 @@ using System.Collections;
 
 namespace tornevo.Core.API
 {
-    public class Invoices : APIClass
+    public partial class Invoices : APIClass
     {
         static Result<MyDATAProviders?> ChooseMyDATAProvider2(IEnumerable<ProviderAttribute> all)
         {

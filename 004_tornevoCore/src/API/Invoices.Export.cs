@@ -110,7 +110,7 @@ namespace tornevo.Core.API
         }
 
         public static Result<XtraReport> PrepareReport(InvoiceDatasource report_datasource, ReportSettings report = null
-            , CultureNamesEnum culturename = CultureNamesEnum.el_GR
+            , CultureNamesEnum culturename = CultureNamesEnum.el
             , ReportSettings report_header = null
             , ChangeReportSettingsEnum changesettings = ChangeReportSettingsEnum.DontChange
             )
@@ -172,7 +172,7 @@ namespace tornevo.Core.API
         public static Result<XtraReport> PrepareReport(Invoice invoice, ReportSettings report = null
             , ReportSettings report_header = null
             , ReportSettings report_footer = null
-            , CultureNamesEnum culturename = CultureNamesEnum.el_GR
+            , CultureNamesEnum culturename = CultureNamesEnum.el
             , ChangeReportSettingsEnum changesettings = ChangeReportSettingsEnum.ChangeWithoutWarning
             )
         {
@@ -187,7 +187,7 @@ namespace tornevo.Core.API
             ReportSettings report = null,
             ReportSettings report_header = null,
             ReportSettings report_footer = null,
-            CultureNamesEnum culturename = CultureNamesEnum.el_GR,
+            CultureNamesEnum culturename = CultureNamesEnum.el,
             bool exportpdf = true, bool exporttxt = false, bool exportpng = false, string? filename = null)
         {
             return Export(new Provider<T>[] { provider }, showwarnings, report, report_header, report_footer, culturename, exportpdf, exporttxt, exportpng, filename);
@@ -197,7 +197,7 @@ namespace tornevo.Core.API
        ReportSettings report = null,
        ReportSettings report_header = null,
        ReportSettings report_footer = null,
-                  CultureNamesEnum culturename = CultureNamesEnum.el_GR,
+                  CultureNamesEnum culturename = CultureNamesEnum.el,
             bool exportpdf = true, bool exporttxt = false, bool exportpng = false, string? filename = null)
         {
 

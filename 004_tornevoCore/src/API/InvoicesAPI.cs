@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
+using myDATA = tornevo.Core.ORM.Model.myDATA;
 namespace tornevo.Core.API {
     public partial class Invoices : APIClass {
 

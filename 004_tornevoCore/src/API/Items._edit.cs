@@ -21,7 +21,7 @@ public class Items : APIClass
 	
 	#region Item Edit 
 
-	public static DataChanges<T> Edit<T>( Provider<T> provider, bool checkonly, EditOptions options = EditOptions.None )
+	public static DataChanges<T> Edit<T>( Provider<T> provider, bool checkonly, EditOptions options = EditOptions.Default )
 		where T :  tornevo.Core.ORM.Model.Item, new()
 	{
 			

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Collections.Generic;
 
-using xJson = tlk.xJson.JsonValue;
 
 using alneria.Connectivity;
 using alneria.ORM.Model;

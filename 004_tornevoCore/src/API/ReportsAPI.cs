@@ -172,7 +172,7 @@ namespace tornevo.Core.API
         {
             if (Configuration.Margins == null)
             {
-                var margins = CommonAPI.ReadJsonSettings(filename.WithFileExt(FileExt.JSON));
+                var margins = CommonAPI.ReadJsonSettings(filename.WithFileExt(FileExt.json));
 
                 if (margins.Finished &&
                     margins.Object != null &&

@@ -8,7 +8,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;
 using System.Transactions;
 using tornevo.Core.ORM.Model.myDATA;
-using Group = tlk.DataTypes.Group;
 using IsolationLevel = System.Transactions.IsolationLevel;
 
 namespace tornevo.Core.API

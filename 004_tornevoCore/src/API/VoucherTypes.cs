@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 
-using Core;
 using alneria.Connectivity;
 
 using tornevo.Core.ORM.Model;

@@ -700,7 +700,7 @@ public class InvoicePayment : ORM.Model.InvoicePayment
 /// <summary>
 /// API request model for querying invoices using myDATA Authentication Code
 /// </summary>
-[ProviderClass(APISchemaKind.Request, "InvoiceSearchAuthCodeRequest",
+[ProviderClass(APISchemaKind.RequestModel, "InvoiceSearchAuthCodeRequest",
     "Request model used to query invoice by Authentication Code",
     "Παράμετροι αναζήτησης τιμολογίου μέσω κωδικού αυθεντικοποίησης", IsApiProviderReady = true)]
 public class InvoiceSearchAuthCodeRequest : ORM.Model.ORMObject, DataTypes.Entities.Interfaces.IAPI_RequestBody
@@ -730,7 +730,7 @@ public class InvoiceSearchAuthCodeRequest : ORM.Model.ORMObject, DataTypes.Entit
 /// <summary>
 /// API request model for querying Invoices
 /// </summary>
-[ProviderClass(APISchemaKind.Request, "InvoiceSearchRequest",
+[ProviderClass(APISchemaKind.RequestModel, "InvoiceSearchRequest",
     "Request model used to query invoices by various parameters",
     "Παράμετροι αναζήτησης τιμολογίων μέσω διαφόρων κριτηρίων", IsApiProviderReady = true)]
 public class InvoiceSearchRequest : DataTypes.InvoiceSearchRequestBase, DataTypes.Entities.Interfaces.IAPI_RequestBody

@@ -12,6 +12,7 @@ using tornevo.Core.ORM.Model.Attributes;
 using static tornevo.Core.PersistentData.ObjectLists;
 using System.Security.Claims;
 using tornevo.Core.API.Utils;
+using tornevo.Core.DataTypes.Entities.Interfaces;
 
 namespace tornevo.Core.ProviderService
 {
@@ -312,7 +313,7 @@ namespace tornevo.Core.ProviderService
         /// returns at the first error. The invoice may already be partly changed when an error
         /// comes back.
         /// </summary>
-        public static Result Prepare(Invoice inv, InvoiceStatus? invoiceStatus, InvoiceCalculations.InvoiceCalculationsUse invCalcUse = InvoiceCalculations.InvoiceCalculationsUse.ApplyIfNoError)
+        public static Result Prepare(Invoice inv, InvoiceStatus? invoiceStatus, API.InvoiceCalculations.InvoiceCalculationsUse invCalcUse = API.InvoiceCalculations.InvoiceCalculationsUse.ApplyIfNoError)
         {
             var result = new Result();
             inv.AppVersion = Configuration.PublishVersion;

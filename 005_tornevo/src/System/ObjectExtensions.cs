@@ -13,6 +13,7 @@ using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Amazon.DynamoDBv2.DocumentModel;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace System
 {

@@ -1,8 +1,6 @@
-using DaltaVio.Login;
 using Microsoft.CSharp.RuntimeBinder;
 using ICSharpCode.SharpZipLib.Zip;
 using Amazon.Lambda;
-using DaltaVio.Gui;
 using System.Data.SqlClient;
 using DaltaVio.ORM;
 using DaltaVio.Sql;

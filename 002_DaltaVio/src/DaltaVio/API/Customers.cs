@@ -3,7 +3,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Microsoft.Web.Services3.Design;
 using Microsoft.Web.Services3;
-using DaltaVio.Csv;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
@@ -12,8 +11,6 @@ using DaltaVio.gr.gsis.www1;
 using DaltaVio.Model;
 using tornevo.Core.WebRequests.Soap;
 using DaltaVio.ORM;
-using DaltaVio.Flow;
-using DaltaVio.API.Customer.Reports;
 
 namespace DaltaVio.API
 {

@@ -12,7 +12,6 @@ using DaltaVio.Aws;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using MimeKit;
-using DaltaVio.Gui;
 using Amazon.S3.Transfer;
 using Amazon.S3;
 using Amazon.Lambda;

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Linq;
 using DaltaVio.Model;
 using DaltaVio.ORM;
-using DaltaVio.Security;
 
 namespace DaltaVio.API
 {

@@ -2,7 +2,6 @@ namespace DaltaVio.DBMaintenance
 {
     using DaltaVio;
     using DaltaVio.Sql;
-    using DaltaVio.Sql.Sql92.Dml;
     using DevExpress.XtraEditors;
     using ICSharpCode.SharpZipLib.Zip;
     using System;

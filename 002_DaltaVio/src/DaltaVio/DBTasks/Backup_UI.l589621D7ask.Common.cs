@@ -1,21 +1,15 @@
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Files.Extensions;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.Aws;
 using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks;
-using tlk.Utils;
 using System;
 using System.IO;
 using System.Threading.Tasks;
 using tornevo.Core.API.DBTasks;
-using alneria.API.Utils.Attributes;
 using AwsS3 = tornevo.Core.Aws.AwsS3;
-using alneria.API.DBManager;
-using tornevo.Core.API.DBManager;
-using alneria.API.Files.Extensions;
 
 namespace DaltaVio.DBTasks;
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using DaltaVio.Mobile.Orders.Validators.ORM;
-using DaltaVio.Mobile.Sync;
 using DaltaVio.ORM;
 using DaltaVio.ORM.Model;
 using DaltaVio.Properties;

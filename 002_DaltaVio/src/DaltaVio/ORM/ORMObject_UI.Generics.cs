@@ -32,12 +32,8 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model.Attributes;
-using tornevo.Core.ORM.Selection;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Languages;
 using tornevo.Core.PersistentData;
-using tornevo.Win.Admin;
-using tornevo.Core.API.Attributes;
 
 namespace DaltaVio.ORM
 {

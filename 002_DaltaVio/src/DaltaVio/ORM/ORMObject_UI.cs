@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web;
 using System.Windows.Forms;
 
-using DaltaVio.ORM.SchemaDefinition;
 using DaltaVio.ORM.Model;
 using DaltaVio.DX;
 using DaltaVio.DX.Modules;
@@ -20,7 +19,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraLayout;
 using DevExpress.Utils;
 using DaltaVio.ORM;
-using DaltaVio.DX.Modules.DataGridViewManager.Columns;
 
 namespace DaltaVio.ORM
 {

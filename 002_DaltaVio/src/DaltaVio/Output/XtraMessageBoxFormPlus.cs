@@ -1,4 +1,3 @@
-using DaltaVio.SharedTypes;
 using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.Utils.Design;

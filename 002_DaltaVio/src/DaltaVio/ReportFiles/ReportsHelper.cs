@@ -5,7 +5,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
 using System.Security.Cryptography;
-using tlk;
 using static tornevo.Core.AppAppearanceCore;
 using static tornevo.Core.AppCore;
 using static tornevo.Core.Log;

@@ -1,8 +1,6 @@
-using DaltaVio.SignBox.Properties;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using DaltaVio.Information;
 using System.Linq;
 using DaltaVio.Sql;
 using System.Data.Common;

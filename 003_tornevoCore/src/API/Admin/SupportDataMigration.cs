@@ -2,7 +2,7 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using DevExpress.Utils;
 using tornevo.Core.API.DBTasks;
-using tornevo.Core.API.Utils.TextUtils;
+using static tornevo.Core.API.Utils.TextUtils;
 using tornevo.Core.DataTypes.Infrastructure.Cli;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM;

@@ -15,7 +15,6 @@ using System.Linq;
 using System.IO;
 using DevExpress.Utils.Extensions;
 using alneria.API;
-using TLKExtensions;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using alneria.ORM;

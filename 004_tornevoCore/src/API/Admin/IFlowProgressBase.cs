@@ -19,7 +19,7 @@ public interface IFlowProgressBase
     event EventHandler FlowCompleted;
 
 
-    void UpdateStatus(string message, DialogType dialogType = DialogType.Info);
+    void UpdateStatus(string message, DialogType dialogType = DialogType.Information);
 
     void UpdateOverallProgress(int percentDone);
 

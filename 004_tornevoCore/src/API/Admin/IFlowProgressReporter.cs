@@ -13,7 +13,7 @@ public interface IFlowProgressReporter<T> where T: ORMObject, new()
     /// <summary>
     /// Reports flow-level status text, separate from the per-step calls that follow.
     /// </summary>
-    void UpdateStatus(string message, DialogType dialogType = DialogType.Info);
+    void UpdateStatus(string message, DialogType dialogType = DialogType.Information);
 
     void StartStep(int stepIndex, string stepDescription );
 

@@ -11,7 +11,7 @@ public class SimpleConsoleFlowProgressReporter<T> : IFlowProgressReporter<T> whe
     /// </summary>
     private int _totalSteps;
 
-    public void UpdateStatus(string message, tornevo.Core.DialogType dialogType = tornevo.Core.DialogType.Info)
+    public void UpdateStatus(string message, tornevo.Core.DialogType dialogType = tornevo.Core.DialogType.Information)
     {
         lock (_consoleLock)
         {
@@ -135,7 +135,7 @@ public class SimpleConsoleFlowProgressReporter<T> : IFlowProgressReporter<T> whe
     {
         return dialogType switch
         {
-            tornevo.Core.DialogType.Info => "ℹ",
+            tornevo.Core.DialogType.Information => "ℹ",
             tornevo.Core.DialogType.Success => "✓",
             tornevo.Core.DialogType.Warning => "⚠",
             tornevo.Core.DialogType.Error => "✗",

@@ -24,7 +24,7 @@ public class SpectreFlowProgressReporter<T> : IFlowProgressReporter<T> where T :
         _out = consoleOut;
     }
 
-    public void UpdateStatus(string message, tornevo.Core.DialogType dialogType = tornevo.Core.DialogType.Info)
+    public void UpdateStatus(string message, tornevo.Core.DialogType dialogType = tornevo.Core.DialogType.Information)
     {
         lock (_consoleLock)
         {
@@ -189,7 +189,7 @@ public class SpectreFlowProgressReporter<T> : IFlowProgressReporter<T> where T :
         // Unlisted dialog types fall back to a grey bullet.
         return dialogType switch
         {
-            tornevo.Core.DialogType.Info => "[blue]ℹ[/]",
+            tornevo.Core.DialogType.Information => "[blue]ℹ[/]",
             tornevo.Core.DialogType.Success => "[green]✓[/]",
             tornevo.Core.DialogType.Warning => "[yellow]⚠[/]",
             tornevo.Core.DialogType.Error => "[red]✗[/]",

@@ -455,7 +455,7 @@ namespace tornevo.Core.API.DBTasks
                     // The companion zip path comes from swapping the database extension for the
                     // zip extension in the backup's full path. Any other occurrence of the
                     // extension text elsewhere in the path is replaced too.
-                    var userinfozip = backupresult.Filename.Replace(Configuration.conn_singlefile.DBFile_Extension, FileExt.Zip.GetFromFileExt());
+                    var userinfozip = backupresult.Filename.Replace(Configuration.conn_singlefile.DBFile_Extension, FileExt.zip.GetFromFileExt());
                     if (File.Exists(userinfozip))
                         File.Delete(userinfozip);
 

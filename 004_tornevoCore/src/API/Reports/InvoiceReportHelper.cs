@@ -456,7 +456,7 @@ namespace tornevo.Core.API.Reports
         {
             // Greek is the default language, used when the data source is empty or not an
             // InvoiceDatasource.
-            var language = CultureNamesEnum.el_GR;
+            var language = CultureNamesEnum.el;
 
             ToggleFooter();
 

@@ -12,6 +12,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
+using Invoice = tornevo.Core.ProviderService.Invoice;
+using InvoiceItem = tornevo.Core.ProviderService.InvoiceItem;
 
 namespace tornevo.Core.API.UBL
 {

@@ -1,4 +1,5 @@
 using Octokit;
+using Issue = Octokit.Issue;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -87,7 +87,7 @@ namespace tornevo.Core.ORM.Model
         /// <param name="tipAmount"></param>
         /// <param name="posNumInstallments"></param>
         /// <param name="transactionId"></param>
-        public InvoiceCardPayment(decimal amount, string terminalId, DateTime? posDateTime, SignatureStatus status = SignatureStatus.Unprepared, decimal tipAmount = 0, int posNumInstallments = 0, string transactionId = null)
+        public InvoiceCardPayment(decimal amount, string terminalId, DateTime? posDateTime, SignatureStatus status = SignatureStatus.None, decimal tipAmount = 0, int posNumInstallments = 0, string transactionId = null)
         {
             Amount = amount;
             UTCPaymentPOSDateTime = posDateTime;

@@ -125,12 +125,12 @@ namespace tornevo.Core.ORM.Model
             return invoice;
         }
 
-        public ORM.Model.Individual GetOwner(CultureNamesEnum culturename = CultureNamesEnum.None, bool forcereload = false)
+        public ORM.Model.Individual GetOwner(CultureNamesEnum culturename = CultureNamesEnum._default, bool forcereload = false)
         {
             // A ProviderService invoice never forces a reload of its owner, whatever the caller
             // asks for.
             if (invoice is ProviderService.Invoice) forcereload = false;
-            invoice.LoadOwner(culturename == CultureNamesEnum.None ? Configuration.options.cust_code : Configuration.options.cust_code_en, false, forcereload);
+            invoice.LoadOwner(culturename == CultureNamesEnum._default ? Configuration.options.cust_code : Configuration.options.cust_code_en, false, forcereload);
             return invoice.Owner;
         }
 
@@ -357,7 +357,7 @@ namespace tornevo.Core.ORM.Model
                 // start at 1 and follow this filtered order.
                 IEnumerable<string> pos = (invoice.Payments ?? Enumerable.Empty<InvoicePayment>()).Where(x=>x.Paid==true && x.TransactionId!=null).SelectMany((value, index) =>
                     {
-                        return (new[] { "Πληρωμή με " + Bold(value.GetCaption<CultureNamesEnum>(Language) + " ") + SimplifiedHTML.Sup($"[{index + 1}]") }).Union(InvoiceCardPayment.GetPOSInfo(value, "<b>{0}:  </b> {1}", false, true, "-", false, 0, CultureNamesEnum.None));
+                        return (new[] { "Πληρωμή με " + Bold(value.GetCaption<CultureNamesEnum>(Language) + " ") + SimplifiedHTML.Sup($"[{index + 1}]") }).Union(InvoiceCardPayment.GetPOSInfo(value, "<b>{0}:  </b> {1}", false, true, "-", false, 0, CultureNamesEnum._default));
                     });
                 if (pos.Count() > 0)
                 {

@@ -62,7 +62,7 @@ namespace tornevo.Core.ORM.Model
 
         #region Table Fields
 
-        [ModelAttributes(Field = "invt_code", ApiProvider = APIProviderEnum.Key)]
+        [ModelAttributes(Field = "invt_code", ApiProvider = APIProviderEnum.PKey)]
         [CommonAttribute("Invoice item code", "Κωδικός στοιχείου τιμολογίου")]
         public override int Code { get; set; }
 

@@ -13,7 +13,7 @@ namespace tornevo.Core.ORM.Model
     public class InvoicePaymentForReport
     {
         private InvoicePayment payment = null;
-        private CultureNamesEnum language = CultureNamesEnum.el_GR;
+        private CultureNamesEnum language = CultureNamesEnum.el;
         public InvoicePaymentForReport(InvoicePayment payment)
         {
             this.payment = payment;

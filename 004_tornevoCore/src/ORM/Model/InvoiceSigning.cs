@@ -874,7 +874,7 @@ AND     insi_kind = {(int)kind}", null, new[] { "insi_sign desc" });
         public static string GetAuthCodeUrlForWelnevexPortal(API.StageEnum? stageKind, string authCode)
         {
             var info = ORM.Model.myDATA.ProviderInfoCache.GetInfo(MyDATAProviders.Provider_Welnevex);
-            string url = info.GetPermanentInvoiceLink(new[] { "invoice" }, new() { ["authcode"] = authCode }, stageKind, false, API.ServiceKindEnum.Portal_Service);
+            string url = info.GetPermanentInvoiceLink(new[] { "invoice" }, new() { ["authcode"] = authCode }, stageKind, false, API.ServiceKindEnum.UserPortal);
 
             return url;
         }

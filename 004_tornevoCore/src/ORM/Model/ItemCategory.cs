@@ -1,4 +1,4 @@
-global using static tornevo.Core.PersistentData;
+global using tornevo.Core.PersistentData;
 global using static tornevo.Core.PersistentData.ObjectLists;
 global using tornevo.Core.ORM;
 global using System;
@@ -36,7 +36,7 @@ public class ItemCategory : ORMObject
     public ItemCategory(Dict row) : base(row) { }
     public ItemCategory(DataRow row) : base(row) { }
 
-    [ModelAttributes(Field = "icat_code", ApiProvider = APIProviderEnum.key)] public override int Code { get; set; }
+    [ModelAttributes(Field = "icat_code", ApiProvider = APIProviderEnum.PKey)] public override int Code { get; set; }
     [ModelAttributes(Field = "icat_visible", ApiProvider = APIProviderEnum.manual)] public override bool Visible { get; set; }
     [ModelAttributes(Field = "icat_code_parent")] public int ParentCode { get; protected set; }
     /// <summary>

@@ -18,7 +18,7 @@ public class ItemsInventory : ORMObject
     public ItemsInventory(Dict row) : this(row, null, true) { }
     public ItemsInventory(DataRow row, Dict[] custom) : base(row, custom) { }
 
-    [ModelAttributes(Field = "itin_code", ApiProvider = APIProviderEnum.key)] public override int Code { get; set; }
+    [ModelAttributes(Field = "itin_code", ApiProvider = APIProviderEnum.PKey)] public override int Code { get; set; }
     [ModelAttributes(Field = "itin_visible", ApiProvider = APIProviderEnum.manual)] public override bool Visible { get; set; }
     [ModelAttributes(Field = "item_code")] public int ItemCode { get; set; }
     [ModelAttributes(Field = "itin_issales")] public bool IsSales { get; set; }

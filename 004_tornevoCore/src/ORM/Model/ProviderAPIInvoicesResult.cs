@@ -1,4 +1,5 @@
 using tornevo.Core.WebRequests.Provider;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.ORM.Model
 {

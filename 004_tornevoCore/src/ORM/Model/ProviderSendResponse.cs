@@ -47,23 +47,23 @@ namespace tornevo.Core.ORM.Model
         public string PermanentURL { get; set; }
 
         [Model.Attributes.Common("URL or path to the PDF representation of the invoice", "URL ή διαδρομή προς την αναπαράσταση PDF του τιμολογίου")]
-        [ModelURIValueImmutable(API.Utils.FileExt.Pdf)]
+        [ModelURIValueImmutable(API.Utils.FileExt.pdf)]
         public string InvoiceEN_PDF { get; set; } // insi_sign2
 
         [Model.Attributes.Common("PDF invoice provided by an external system", "Τιμολόγιο PDF που παρέχεται από εξωτερικό σύστημα")]
-        [tornevo.Core.ORM.Model.ModelURIValue(API.Utils.FileExt.Pdf)]
+        [tornevo.Core.ORM.Model.ModelURIValue(API.Utils.FileExt.pdf)]
         public string InvoiceEN_PDF_External { get; set; }
 
         [Model.Attributes.Common("URL or path to the HTML representation of the invoice", "URL ή διαδρομή προς την αναπαράσταση HTML του τιμολογίου")]
-        [ModelURIValueImmutable(API.Utils.FileExt.Html)]
+        [ModelURIValueImmutable(API.Utils.FileExt.html)]
         public string InvoiceEN_HTML { get; set; }
 
         [Model.Attributes.Common("URL or path to the XML representation in myDATA format", "URL ή διαδρομή προς την αναπαράσταση XML σε μορφή myDATA")]
-        [ModelURIValueImmutable(API.Utils.FileExt.Xml)]
+        [ModelURIValueImmutable(API.Utils.FileExt.xml)]
         public string InvoiceEN_XML { get; set; }
 
         [Model.Attributes.Common("URL or path to the mandatory QR code image for invoice verification", "URL ή διαδρομή προς την υποχρεωτική εικόνα κωδικού QR για επαλήθευση τιμολογίου")]
-        [ModelURIValueImmutable(API.Utils.FileExt.Mandatory_QRCODEImage)]
+        [ModelURIValueImmutable(API.Utils.FileExt.png)]
         public string InvoiceEN_QRCODEImage { get; set; }
 
         [Model.Attributes.Common("Unique identifier (UID) assigned to the invoice", "Μοναδικό αναγνωριστικό (UID) που αποδίδεται στο τιμολόγιο")]

@@ -74,14 +74,14 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_repo_code_invoice", ApiProvider = APIProviderEnum.Reference)]
+        [ModelAttributes(Field = "reps_repo_code_invoice", ApiProvider = APIProviderEnum.RefObject)]
         public int? SelectedInvoiceReportCode         
         { 
             get; 
             set; 
         }
 
-        [ModelAttributes(Field = "reps_repo_code_header", ApiProvider = APIProviderEnum.Reference)]
+        [ModelAttributes(Field = "reps_repo_code_header", ApiProvider = APIProviderEnum.RefObject)]
         public int? SelectedHeaderReportCode
         {
             get;

@@ -4,7 +4,7 @@ using alneria.Connectivity;
 using System.Dynamic;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model.External.AADE;
-using static tlk.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.API.ReportFiles;
 using tornevo.Core.API.Utils;
 using System.Security.Claims;

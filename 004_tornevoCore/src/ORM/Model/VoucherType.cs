@@ -4,7 +4,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model.myDATA;
 using System.Data;
-using System.Text.Json.Serialization;
 using System.Xml.Serialization;
 using alneria.Connectivity;
 

@@ -100,7 +100,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         private async Task<Result> SetMyDataXML(string downloadUrl, string externalSystemId) {
             Result r = new Result();
             myDataXMLUrl = downloadUrl;
-            var tres = await GetTextContaints(downloadUrl,FileExt.XML);
+            var tres = await GetTextContaints(downloadUrl,FileExt.xml);
             r.Merge(tres);
             InvoicesDoc doc = null;
             // Parsing runs only on finished, non-null text; any failure adds an error naming the

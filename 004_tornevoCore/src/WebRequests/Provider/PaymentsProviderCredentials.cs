@@ -111,7 +111,7 @@ namespace tornevo.Core.WebRequests.Provider {
         /// NA is the default service kind; GetAPICredsAuthFromStore passes API explicitly, the kind
         /// set when credentials are loaded from settings.
         /// </summary>
-        public static Result<PaymentsProviderCredentials> GetAPICredsFromStore(AppCredentialsStore credsStore, PaymentsNSPsEnum providerNSP, StageEnum stage, ServiceKindEnum serviceKind = ServiceKindEnum.NA) {
+        public static Result<PaymentsProviderCredentials> GetAPICredsFromStore(AppCredentialsStore credsStore, PaymentsNSPsEnum providerNSP, StageEnum stage, ServiceKindEnum serviceKind = ServiceKindEnum.None) {
             return credsStore.GetOne<PaymentsProviderCredentials>(stage, serviceKind, (x) => x.Provider == providerNSP);
         }
     }

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Tlk.API.Licensing;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.WebRequests.Provider
 {

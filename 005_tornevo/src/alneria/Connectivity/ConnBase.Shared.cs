@@ -346,7 +346,7 @@ namespace alneria.Connectivity
 
         public abstract Dictionary<string, CustomField[]> LoadCustomFields();
 
-        public abstract Dict[] GetCustomFieldValues(string table, int? cufi_code, int[] entity_codes, (int start, int withcount)? entityCodeRange = null);
+        public abstract Dict[] GetCustomFieldValues(string table, int? cufi_code, int[] entity_codes, (int from, int to)? entityCodeRange = null);
 
         public abstract T ORMObject<T>(int code, string cstring = null, bool nocache = false) where T : ORMObject, new();
 

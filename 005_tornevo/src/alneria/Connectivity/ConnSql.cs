@@ -629,7 +629,7 @@ namespace alneria.Connectivity
             return dict;
         }
 
-        public override (Type type, object value) ConvertColumnValue(DbDataReader reader, int ordinal, bool typeonly = false)
+        public override (Type Type, Object Value) ConvertColumnValue(DbDataReader reader, int ordinal, bool typeonly = false)
         {
             return (reader.GetFieldType(ordinal), !typeonly ? reader.GetValue(ordinal) : null);
         }

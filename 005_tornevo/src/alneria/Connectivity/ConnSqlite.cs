@@ -127,7 +127,7 @@ namespace alneria.Connectivity
             // intentionally
         }
 
-        public override (Type coltype, object value) ConvertColumnValue(DbDataReader reader, int ordinal, bool typeonly = false)
+        public override (Type Type, Object Value) ConvertColumnValue(DbDataReader reader, int ordinal, bool typeonly = false)
         {
             // In typeonly mode the cell is never read and the value returned is null.
             object value = typeonly ? null : reader.GetValue(ordinal);

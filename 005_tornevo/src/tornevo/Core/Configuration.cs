@@ -35,7 +35,6 @@ using tornevo.Core.API.Import;
 using alneria.Connectivity.MySql;
 using alneria.Connectivity;
 using alneria.ORM.Model;
-using System.Net.Http.Json;
 using System.Text.Json;
 using Tlk.API.Licensing;
 

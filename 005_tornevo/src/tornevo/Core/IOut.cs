@@ -72,10 +72,10 @@ public interface IOut
 		where T : class;
 
 	/// <summary>
-	/// By default a retry is not set. The tuple gives the cancel window in seconds and the retry
-	/// count.
+	/// By default a retry is not set. The tuple gives the number of retries and the delay between
+	/// them in seconds.
 	/// </summary>
-	ResultPair<T, OutResult> ShowTask<T>(string text, ProgressTask<T> task, Func<T, string> text_oncomplete = null, OutChoices choices = OutChoices.OKCancel, (int cancellable_seconds, int retries)? retry = null);
+	ResultPair<T, OutResult> ShowTask<T>(string text, ProgressTask<T> task, Func<T, string> text_oncomplete = null, OutChoices choices = OutChoices.OKCancel, (int retry_count_total, int retry_delay_seconds)? retry = null);
 	/// <summary>
 	/// When false, a dialog cannot wait for the user, so callers should rely on default values.
 	/// </summary>

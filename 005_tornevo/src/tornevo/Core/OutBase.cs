@@ -68,6 +68,17 @@ public abstract class OutBase : IOut
     private ConsoleOut console => Configuration.ConsoleOut;
 
     /// <summary>
+    /// A finished result is shown as a success with its object, an unfinished one as an error with
+    /// its error items.
+    /// </summary>
+    public virtual OutResult ShowDialog<T>(Result<T> res, string title = "", OutChoices choices = OutChoices.OK, bool sanitize = true, TimeSpan timeOut = default, params string[] args)
+        where T : class
+    {
+        string message = res == null ? "" : res.Finished ? res.Object?.ToString() ?? "" : res.ErrorsToString;
+        return ShowDialog(message, title, choices, res == null ? DialogType.None : res.Finished ? DialogType.Success : DialogType.Error, sanitize, timeOut: timeOut);
+    }
+
+    /// <summary>
     /// Window shows a dialog for a specific time
     /// </summary>
     /// <param name="text">Body Text</param>
@@ -309,7 +320,7 @@ public abstract class OutBase : IOut
     public virtual ResultPair<T, OutResult> ShowTask<T>(string text, ORM.Model.ProgressTask<T> task,
                                                              Func<T, string> text_oncomplete = null,
                                                              OutChoices choices = OutChoices.OKCancel,
-                                                             (int, int)? retry = null)
+                                                             (int retry_count_total, int retry_delay_seconds)? retry = null)
     {
         // Blocks until the task finishes; a failure becomes an error on the result rather than an
         // exception, and the OutResult half stays at its default.

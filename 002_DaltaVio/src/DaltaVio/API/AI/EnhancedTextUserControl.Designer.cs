@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraLayout;
 using DaltaVio.DX.Controls;
-using Dual_.Common.Extensions;
 using DaltaVio.DX.Controls.DXBars;
 using tornevo.Core;
 using tornevo.Core.DataTypes.Utilities;

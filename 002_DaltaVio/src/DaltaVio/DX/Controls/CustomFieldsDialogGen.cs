@@ -1,4 +1,3 @@
-using DaltaVio.Text;
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Customization;

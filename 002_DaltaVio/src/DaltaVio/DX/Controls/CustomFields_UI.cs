@@ -5,9 +5,7 @@ using DaltaVio.ORM;
 using DevExpress.XtraLayout;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.Customer;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.APIObjects;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 

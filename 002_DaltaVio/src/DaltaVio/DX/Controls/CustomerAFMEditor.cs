@@ -6,7 +6,6 @@ using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using tornevo.Core;
-using tornevo.Core.DX;
 
 namespace DaltaVio.DX.Controls
 {

@@ -9,7 +9,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using tornevo.Core;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model.Attributes;

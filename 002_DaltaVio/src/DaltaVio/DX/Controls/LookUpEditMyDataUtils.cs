@@ -1,7 +1,6 @@
 #region Using Directives
 
 using System.Diagnostics.CodeAnalysis;
-using DaltaVio.DX.Editors;
 using DaltaVio.ORM;
 using DevExpress.Data;
 using DevExpress.XtraEditors;
@@ -12,9 +11,8 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPivotGrid;
 using DevExpress.XtraVerticalGrid.Rows;
-using tornevo.Aid;
 using tornevo.Core;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;

@@ -10,7 +10,7 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;

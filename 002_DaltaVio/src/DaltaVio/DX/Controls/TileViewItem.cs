@@ -1,11 +1,9 @@
 using DaltaVio.DX.Controls.DXGrid;
 using tornevo.Core;
-using tornevo.Core.API.Text;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Data;
+using static tornevo.Core.Data;
 using tornevo.Core.Data.Model.Finance;
 using tornevo.Core.ORM;
-using tornevo.Core.ORM.Base.IO;
 using tornevo.Core.ORM.Enums;
 using System.Collections.Generic;
 using System.ComponentModel;

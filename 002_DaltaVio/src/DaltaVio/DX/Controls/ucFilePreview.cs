@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraLayout;
 
-using DaltaVio.Utils;
 using System.IO;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraRichEdit;

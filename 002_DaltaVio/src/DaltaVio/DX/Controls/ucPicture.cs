@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 
 namespace DaltaVio.DX.Controls
 {

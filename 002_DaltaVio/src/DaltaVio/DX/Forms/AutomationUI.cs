@@ -13,7 +13,6 @@ using DevExpress.XtraGrid;
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.API;
 using tornevo.Core;
-using tornevo.Core.Extension;
 using System.Reflection;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraVerticalGrid;
@@ -21,9 +20,7 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Navigation;
 
 
-using tornevo.Core.API.Utils.Types;
-using tornevo.Core.API.Utils.Document;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.Configuration.Speech;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;

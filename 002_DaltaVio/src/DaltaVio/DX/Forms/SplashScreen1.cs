@@ -19,7 +19,6 @@ using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.Registration;
 using alneria.Connectivity;
 using Tlk.API.Licensing;
-using Tlk.API.DBTasks.Encryption;
 
 namespace DaltaVio.DX.Forms
 {

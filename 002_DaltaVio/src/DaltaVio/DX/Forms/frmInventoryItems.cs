@@ -10,7 +10,6 @@ using DevExpress.XtraLayout;
 using tornevo.Core;
 using tornevo.Core.DataTypes.Utilities;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.PrintForms;
 
 namespace DaltaVio.DX.Forms
 {

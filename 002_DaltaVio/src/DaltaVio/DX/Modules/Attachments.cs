@@ -1,5 +1,4 @@
 using DaltaVio.DX.Modules;
-using DaltaVio.DX.Modules.Projects;
 using DaltaVio.DX.Modules.Reports;
 using tornevo.Core;
 using tornevo.Core.ORM.ListViews;

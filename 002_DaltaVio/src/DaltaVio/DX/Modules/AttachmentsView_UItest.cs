@@ -1,4 +1,3 @@
-using DaltaVio.DX.Win;
 namespace DaltaVio.DX.Modules {
     /// <summary>
     /// Empty subclass of AttachmentsView_UI with no behaviour of its own.

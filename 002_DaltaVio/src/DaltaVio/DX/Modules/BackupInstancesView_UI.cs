@@ -22,11 +22,9 @@ using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraEditors.Filtering;
-using tornevo.Core.ORM.FieldsChoices;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraPrinting;
-using DaltaVio.DX.Modules.TimeSheets;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Views.Layout;
 using System.Drawing;
@@ -34,10 +32,8 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Views.Tile;
 using DevExpress.Analytics.Functions;
 using DevExpress.Office.History;
-using DaltaVio.DX.Modules.Projects;
 using DevExpress.Services.Implementation;
 using DevExpress.XtraEditors.Filtering.Templates;
-using tornevo.Core.Converters;
 
 namespace DaltaVio.DX.Modules {
 	public class BackupInstancesView_UI : CollectionView_UI<BackupInstance> {

@@ -9,7 +9,6 @@ using DevExpress.XtraEditors.CalendarControl;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
 using DaltaVio.DX.Controls;
-using DaltaVio.DX.Modules.POS;
 using DaltaVio.DX.Modules.Reports;
 using tornevo.Core;
 using tornevo.Core.API.Utils;

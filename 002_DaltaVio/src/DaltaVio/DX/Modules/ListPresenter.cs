@@ -13,7 +13,6 @@ using DevExpress.XtraPivotGrid;
 using DevExpress.XtraSpreadsheet.Layout;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.API.DI;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using System.Runtime;

@@ -11,7 +11,6 @@ using System.Text;
 using DevExpress.Spreadsheet;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DaltaVio.Helpers;
 using DaltaVio.Model;
 using DaltaVio.API;
 using Resource1 = DaltaVio.Resource1;

@@ -2,7 +2,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;

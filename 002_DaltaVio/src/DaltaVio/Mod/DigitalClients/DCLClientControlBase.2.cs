@@ -1,7 +1,6 @@
 using tornevo.Core;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 using tornevo.Core.Services.AADE.DigitalClient;
-using tlk.DOM;
 using System;
 using System.Windows.Forms;
 using DaltaVio.DX.Controls.DXLayout;
@@ -22,7 +21,6 @@ using tornevo.Core.ORM;
 using tornevo.Core.API.Utils.Reflection;
 using alneria.Connectivity;
 using DevExpress.XtraGrid.Columns;
-using tlk;
 using System.Linq.Expressions;
 
 namespace DaltaVio.Mod.DigitalClients

@@ -13,15 +13,10 @@ using DevExpress.XtraLayout;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
-using tornevo.Core.ORM.UI.Models.Base;
-using tornevo.Core.ORM.UI.Models.EF.Contexts;
-using tornevo.Core.ORM.UI.Utils;
 using tornevo.Core.Services.AADE.DigitalClient;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
 using tornevo.Core.Services.AADE.DigitalClient.ServiceTypes;
 using tornevo.Core.Services.AADE.DigitalClient.Validation;
-using tornevo.Core.Vocabulary;
-using tornevo.Core.Vocabulary.AADE;
 
 public partial class DCLClientControlBase : MyUserControl, IUIControlChanges
 {

@@ -18,10 +18,8 @@ using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.External;
-using tornevo.Core.XAF;
 using tornevo.External.API.Parochos;
 using ThemeManager = tornevo.Core.XAF.ThemeManager;
-using tornevo.Core.API.utils.Extensions;
 
 namespace DaltaVio.Mod.Invoices
 {

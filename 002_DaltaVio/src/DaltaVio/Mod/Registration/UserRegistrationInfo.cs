@@ -1,5 +1,4 @@
 using DaltaVio.API;
-using DaltaVio.ORM.Mapping;
 
 namespace DaltaVio.Mod.Registration
 {

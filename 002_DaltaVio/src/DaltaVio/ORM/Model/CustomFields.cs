@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Linq.Dynamic;
 using DaltaVio.Model;
-using DaltaVio.Model.Business.GeneralLedger;
-using DaltaVio.API.Shared;
 using DevExpress.XtraCharts;
 
 

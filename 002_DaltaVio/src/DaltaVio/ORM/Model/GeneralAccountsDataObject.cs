@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq.Dynamic;
 using System.Linq;
 using DaltaVio.Model;
-using DaltaVio.API.Shared;
 
 namespace DaltaVio.ORM.Model
 {

@@ -1,4 +1,3 @@
-using DaltaVio.DB;
 using DaltaVio.Model;
 using System;
 using System.Data;

@@ -1,8 +1,6 @@
-using DaltaVio.DB;
 using DaltaVio.Model;
 using System.Data;
 using DaltaVio.ORM.Model;
-using DaltaVio.Functions;
 
 namespace DaltaVio.ORM.Model
 {

@@ -20,10 +20,7 @@ using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Timers;
 using alneria.Connectivity;
-using tornevo.Core.InternetTasks;
 using DevExpress.XtraEditors.Controls;
-using DaltaVio.Helpers2;
-using tlk.Lib.Misc;
 
 namespace DevExpress.ApplicationUI.Demos
 {

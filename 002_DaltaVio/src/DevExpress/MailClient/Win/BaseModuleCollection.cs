@@ -8,7 +8,6 @@ namespace DevExpress.MailClient.Win {
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraEditors;
     using DaltaVio.ORM;
-    using tornevo.Core.ORM.Collections;
     using tornevo.Core.ORM.Model;
     using tornevo.Core;
     using DevExpress.XtraGrid.Views.Grid;

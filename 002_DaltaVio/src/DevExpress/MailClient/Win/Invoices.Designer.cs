@@ -1,6 +1,5 @@
 using DaltaVio.DX.Forms;
 using DaltaVio.DX.Helpers;
-using DaltaVio.DX.Panels;
 using DevExpress.Utils;
 using DevExpress.Utils.Behaviors;
 using DevExpress.XtraEditors;

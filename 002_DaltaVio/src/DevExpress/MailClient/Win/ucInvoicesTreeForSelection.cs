@@ -3,7 +3,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using System.Windows.Forms;

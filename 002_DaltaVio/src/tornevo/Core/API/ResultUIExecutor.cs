@@ -1,10 +1,5 @@
 using DaltaVio.DX.Forms;
-using DaltaVio.DX.Forms.Grids;
-using DaltaVio.DX.Grids;
 using tornevo.Core.API;
-using tornevo.Core.API.Db;
-using tornevo.Core.Model.Codeline;
-using tornevo.Core.Output.SimpleScreen;
 using System.Reflection;
 using Table = tornevo.Core.API.Db.Table;
 

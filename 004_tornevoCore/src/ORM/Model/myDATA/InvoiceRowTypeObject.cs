@@ -9,7 +9,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
     /// <summary>
     /// An object based on the invoice line type
     /// </summary>
-    public class InvoiceRowTypeObject : ORMObject {
+    public partial class InvoiceRowTypeObject : ORMObject {
 
         /// <summary>
         /// Text appended to categories whose extra amount includes VAT

@@ -22,7 +22,7 @@ public abstract class RuleBase<T, TData> : RuleBase<T> where TData : Describable
 
     public override string DescribeEntity(DataTypes.DescriptionStyles style,
                                           bool onlyWithValue = false,
-                                          LangEnum lang = LangEnum.EL) {
+                                          LangEnum lang = LangEnum.el) {
         if (this.EntityPropertiesInfo.TryGetValue("Entity", out AllAttrsMany entityNameFields)) {
             string PropertyName = "Entity";
             return Describable.GetCommonDescription(PropertyName, entityNameFields.CommonAttr, style | DescriptionStyles.ACode, lang);

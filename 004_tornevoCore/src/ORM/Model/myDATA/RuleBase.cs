@@ -37,7 +37,7 @@ public abstract partial class RuleBase<T> : Describable
     /// Creates a custom string for the Entity field.
     /// </summary>
     public virtual string DescribeEntity(DescriptionStyles style, bool onlyWithValue = false,
-        LangEnum lang = LangEnum.ENG)
+        LangEnum lang = LangEnum.en)
     {
         // Entity is assumed non-null, so ToString is called directly. The raw text is kept when no
         // translation is found.
@@ -50,7 +50,7 @@ public abstract partial class RuleBase<T> : Describable
     /// <summary>
     /// Creates a custom string for the Condition field.
     /// </summary>
-    public string DescribeRule(DescriptionStyles style, bool onlyWithValue = false, LangEnum lang = LangEnum.ENG)
+    public string DescribeRule(DescriptionStyles style, bool onlyWithValue = false, LangEnum lang = LangEnum.en)
     {
         // The enum name is the fallback when no localized text exists for the condition.
         return GetLocalizedText(Condition, lang) ?? Condition.ToString();
@@ -59,7 +59,7 @@ public abstract partial class RuleBase<T> : Describable
     /// <summary>
     /// Returns a description of the rule in the form "entity must be condition".
     /// </summary>
-    public override string Describe(LangEnum lang = LangEnum.ENG, DescriptionStyles style = DescriptionStyles.Full,
+    public override string Describe(LangEnum lang = LangEnum.en, DescriptionStyles style = DescriptionStyles.Full,
         bool onlyWithValue = false)
     {
         // English glue text is used whatever the language argument is. Only the two parts are

@@ -44,7 +44,7 @@ public class ConnSqlServer_Migration
             var res_dbmi = await DownloadDataMigrationRecord(packageRemoteURI);
             if (res.Check(res_dbmi).HasErrors)
                 return res;
-            ALNERIA_DataMigration dbmi = res_dbmi.Object;
+            TLK_DataMigration dbmi = res_dbmi.Object;
             dbmi.SetSourceDatasourcePassword(false);
             if (source_sdf_password == null)
                 source_sdf_password = dbmi.SourceDatasourcePassword;
@@ -121,7 +121,7 @@ public class ConnSqlServer_Migration
         return res;
     }
     
-    public static void WriteDataMigrationReport(ConnBase conn, ALNERIA_DataMigration dbmi, string cs, string entityId, string reportFilename)
+    public static void WriteDataMigrationReport(ConnBase conn, TLK_DataMigration dbmi, string cs, string entityId, string reportFilename)
     {
         string target_cs_mssql = cs ?? conn.GetCS();
 
@@ -217,7 +217,7 @@ public class ConnSqlServer_Migration
             }
         }
 
-        ALNERIA_DataMigration dbmi_import = DataMigrationUtils.StartForSqlServer(MigrationStepType.ImportToSqlServer, dbmi_local);
+        TLK_DataMigration dbmi_import = DataMigrationUtils.StartForSqlServer(MigrationStepType.ImportToSqlServer, dbmi_local);
 
             
         // A resume point is used only when both a table and a positive id are given.
@@ -246,7 +246,7 @@ public class ConnSqlServer_Migration
     }
 
     public static async Task<Result> SqlCeToMySqlRemote(
-        ALNERIA_DataMigration dbmi_import,
+        TLK_DataMigration dbmi_import,
         string exportedPath,
         string dbserver_name, string target_password, bool stoponerror)
     {
@@ -321,7 +321,7 @@ public class ConnSqlServer_Migration
     /// </param>
     /// <returns></returns>
     public static async Task ImportFromSQLFiles(
-        ALNERIA_DataMigration dbmi,
+        TLK_DataMigration dbmi,
         string source_path, string source_filename_fmt,
         string dbserver_name, string target_password,
         bool stoponerror = true) 
@@ -419,7 +419,7 @@ public class ConnSqlServer_Migration
     /// Stop execution of scripts if one of them fails
     /// </param>
     public static async Task ImportFromSQLFiles(
-        ALNERIA_DataMigration dbmi,
+        TLK_DataMigration dbmi,
         string cs_target, 
         string source_path, 
         string source_filename_fmt,
@@ -584,11 +584,11 @@ public class ConnSqlServer_Migration
                 : new SpectreProgressReporter();
     }
 
-    static void ValidateDbSchemas(ALNERIA_DataMigration dbmi, string csTarget)
+    static void ValidateDbSchemas(TLK_DataMigration dbmi, string csTarget)
     {
     }
 
-    static async Task UserConfirmation(ALNERIA_DataMigration dbmi, string cs_target)
+    static async Task UserConfirmation(TLK_DataMigration dbmi, string cs_target)
     {
         try
         {
@@ -701,7 +701,7 @@ public class ConnSqlServer_Migration
 
 
 
-    public static async Task UpdateFKValuesWithProgressAsync(ALNERIA_DataMigration dbmi, IImportProgressReporter reporterKind)
+    public static async Task UpdateFKValuesWithProgressAsync(TLK_DataMigration dbmi, IImportProgressReporter reporterKind)
     {
         if (reporterKind is SpectreProgressReporter spectre)
         {
@@ -719,7 +719,7 @@ public class ConnSqlServer_Migration
 
     public static async Task RunWithProgressAsync(
         ConnContext cc,
-        ALNERIA_DataMigration dbmi,
+        TLK_DataMigration dbmi,
         string[] files,
         ImportDbFromScriptInfo info_script,
         bool splitparts,
@@ -758,7 +758,7 @@ public class ConnSqlServer_Migration
         
     private static async Task ExecuteScriptsAsync(
         ConnContext cc,
-        ALNERIA_DataMigration dbmi,
+        TLK_DataMigration dbmi,
         IEnumerable<string> files,
         ImportDbFromScriptInfo info_script,
         bool splitparts,
@@ -1156,7 +1156,7 @@ public class ConnSqlServer_Migration
     /// <param name="conn"></param>
     /// <param name="cs_target"></param>
     /// <param name="userid"></param>
-    static Result DeleteExistingData(ALNERIA_DataMigration dbmi, ConnSql conn, string cs_target, int userid)
+    static Result DeleteExistingData(TLK_DataMigration dbmi, ConnSql conn, string cs_target, int userid)
     {
         Result r = new Result();
         try
@@ -1221,7 +1221,7 @@ public class ConnSqlServer_Migration
     }
 
     static bool EnsureExtraFields(
-    ALNERIA_DataMigration dbmi, 
+    TLK_DataMigration dbmi, 
     ConnBase conn, 
     string cs_target,
     List<Table> usertables_target)
@@ -1268,7 +1268,7 @@ public class ConnSqlServer_Migration
         return $" {statusTag}: {text} {postfix ?? ""}";
     }
 
-    public static void LogError(ALNERIA_DataMigration dbmi, string message, bool usercancelled = false)
+    public static void LogError(TLK_DataMigration dbmi, string message, bool usercancelled = false)
     {
         if (usercancelled)
             dbmi.SetUserCancelled(ref message);
@@ -1276,16 +1276,16 @@ public class ConnSqlServer_Migration
         Log(dbmi, message, DialogType.Error);
     }
 
-    public static void LogWarning(ALNERIA_DataMigration dbmi, string message)
+    public static void LogWarning(TLK_DataMigration dbmi, string message)
         => Log(dbmi, message, DialogType.Warning);
 
-    public static void LogOK(ALNERIA_DataMigration dbmi, string message)
+    public static void LogOK(TLK_DataMigration dbmi, string message)
         => Log(dbmi, message, DialogType.Success);
 
-    public static void LogInfo(ALNERIA_DataMigration dbmi, string message)
+    public static void LogInfo(TLK_DataMigration dbmi, string message)
         => Log(dbmi, message, DialogType.Information);
 
-    public static void Log(ALNERIA_DataMigration dbmi, string message, DialogType dialogType)
+    public static void Log(TLK_DataMigration dbmi, string message, DialogType dialogType)
     {
         dbmi?.Log(message);
         tornevo.Core.Log.WriteLine(message);
@@ -1332,7 +1332,7 @@ public class ConnSqlServer_Migration
     /// field values are fixed for the final id. Swapping the first two steps would make the staging
     /// user_id filters match nothing.
     /// </summary>
-    static async Task UpdateFKValues(ALNERIA_DataMigration dbmi, IImportProgressReporter progressReporter = null)
+    static async Task UpdateFKValues(TLK_DataMigration dbmi, IImportProgressReporter progressReporter = null)
     {
         ImportDbFromScriptInfo info_script = dbmi.ImportInfo;
 
@@ -1521,9 +1521,9 @@ public class ConnSqlServer_Migration
     }
 
 
-    public static async Task<Result<ALNERIA_DataMigration>> DownloadDataMigrationRecord(string uri)
+    public static async Task<Result<TLK_DataMigration>> DownloadDataMigrationRecord(string uri)
     {
-        Result<ALNERIA_DataMigration> res = new Result<ALNERIA_DataMigration>();
+        Result<TLK_DataMigration> res = new Result<TLK_DataMigration>();
         try
         {
             var res_files = await ExtractDataMigrationPackage(uri);
@@ -1544,7 +1544,7 @@ public class ConnSqlServer_Migration
                 if (recordFileInfo.Exists)
                 {
                     string contents = File.ReadAllText(recordFullFilename);
-                    ALNERIA_DataMigration dbmi = JsonConvert.DeserializeObject<ALNERIA_DataMigration>(contents);
+                    TLK_DataMigration dbmi = JsonConvert.DeserializeObject<TLK_DataMigration>(contents);
                     dbmi.ExtractedFolder = extractFolder;
                     
                     res.Object = dbmi;

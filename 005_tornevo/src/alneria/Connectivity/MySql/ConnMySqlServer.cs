@@ -201,7 +201,7 @@ namespace alneria.Connectivity.MySql
 
         public override string ConcatOp => " || ";
 
-        public override (Type, object) ConvertColumnValue(System.Data.Common.DbDataReader reader, int ordinal, bool typeonly = false)
+        public override (Type Type, Object Value) ConvertColumnValue(System.Data.Common.DbDataReader reader, int ordinal, bool typeonly = false)
         {
             var type = reader.GetFieldType(ordinal);
             var typename = reader.GetDataTypeName(ordinal);

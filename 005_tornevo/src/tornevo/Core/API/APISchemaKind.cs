@@ -16,4 +16,12 @@ public enum APISchemaKind
     SampleModel = 3, // 3
     [Enum("Endpoint schema")]
     EndpointSchema = 4, // 4
+    XML = 5,
+    JSON = 6,
+    MessageRequest = 7,
+    MessageResponse = 8,
+    PublicApi = 9,
+    client = 10,
+    EDocument = 11,
+    View = 12,
 }

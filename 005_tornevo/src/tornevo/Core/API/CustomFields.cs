@@ -7,7 +7,7 @@ using System.Reflection.Metadata.Ecma335;
 
 namespace tornevo.Core.API
 {
-    public class CustomFields : APIClass
+    public partial class CustomFields : APIClass
     {
         /// <summary>
         /// Not read by any check in this class; CheckMaxCount always returns null.

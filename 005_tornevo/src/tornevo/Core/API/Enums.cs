@@ -56,7 +56,8 @@ public enum EditOptions
 	Default = 0,
 	CheckOnly = -1,
 	UpdateAll = 1,
-	ReturnUpdated = 2
+	ReturnUpdated = 2,
+	DoNotSaveCustomFields = 4
 }
 
 public enum ErrorSeverity

@@ -466,6 +466,10 @@ public class ResultItem : LoggableBase, ILString, IStoreItemDate, IStoreItem
     DateTime? IStoreItem.CreatedAt { get; set; }
     string IStoreItem.UniqueId { get; set; }
     string IStoreItem.Name { get; set; }
+    /// <summary>
+    /// For example Name "job" and UniqueId "a1b2c3" give "job-a1b2c3".
+    /// </summary>
+    string IStoreItem.ItemSignatureId => AsStoreItem.Name + "-" + AsStoreItem.UniqueId;
 
     protected static readonly RankEvalutionStrategyEnum DefaultByResolverStrategy =
     RankEvalutionStrategyEnum.NotFallbackWins |

@@ -1,12 +1,12 @@
 namespace tornevo.Core.API;
 
 /// <summary>
-/// Only fields, such as enum members, can carry it. The defaults are no message and all methods
-/// except HEAD.
+/// Only fields, such as enum members, can carry it. The defaults (HttpStatusAttribute.cs) are no
+/// message and all methods except HEAD.
 /// </summary>
 [AttributeUsage(AttributeTargets.Field)]
-public class HttpStatusAttribute(string message = null, HttpMethods applicableMethods = HttpMethods.ALL) : Attribute
+public partial class HttpStatusAttribute
 {
-	public string ResponseMessage { get; } = message;
-	public HttpMethods ApplicableMethods { get; } = applicableMethods;
+	public string ResponseMessage => Description;
+	public HttpMethods ApplicableMethods => Methods;
 }

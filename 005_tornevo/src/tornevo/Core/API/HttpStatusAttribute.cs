@@ -6,10 +6,10 @@ namespace tornevo.Core.API
     /// <summary>
     /// Describes an HTTP status together with the methods it applies to.
     /// </summary>
-    public class HttpStatusAttribute : CommonAttribute
+    public partial class HttpStatusAttribute : CommonAttribute
     {
         public HttpMethods Methods { get; }
-        public HttpStatusAttribute(string description, HttpMethods methods) : base(description)
+        public HttpStatusAttribute(string description = null, HttpMethods methods = HttpMethods.ALL) : base(description)
         {
             this.Methods = methods;
         }

@@ -10,7 +10,19 @@ namespace tornevo.Core.API
         LogStrategies LogStrategy { get; set; }
         TimeSpan Duration { get; }
 
-        static public bool ShouldCreateLog(ILoggable loggable, LogStrategies? expected = null)
+        public interface ILogger
+        {
+            ILoggable Logger { get; set; }
+        }
+    }
+
+    /// <summary>
+    /// The log decision shared by every ILoggable (a static member of the interface itself needs a
+    /// runtime with default interface methods, which .NET Framework lacks).
+    /// </summary>
+    public static class Loggable
+    {
+        public static bool ShouldCreateLog(ILoggable loggable, LogStrategies? expected = null)
         {
             // An item already logged is skipped unless its strategy carries IgnoreLoggedFlag.
             return
@@ -20,14 +32,9 @@ namespace tornevo.Core.API
                     ? true
 
                 : (expected == null || expected.Value.HasFlag(LogStrategies.LogByDebugLevel) || expected.Value.HasFlag(LogStrategies.LogDefault))
-                 && Configuration.DebugLevel >= DebugLevel.MODERATE
+                 && Configuration.DebugLevel >= DebugLevel.Debug
                     ? true
                 : false;
-        }
-
-        public interface ILogger
-        {
-            ILoggable Logger { get; set; }
         }
     }
 }

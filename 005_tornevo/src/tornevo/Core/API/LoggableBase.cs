@@ -20,7 +20,7 @@ namespace tornevo.Core.API
         public TimeSpan Duration { get; private set; }
         public bool ShouldCreateLog(LogStrategies? expected = null)
         {
-            return ILoggable.ShouldCreateLog(this, expected);
+            return Loggable.ShouldCreateLog(this, expected);
         }
 
         public LogStrategies LogStrategy { get; set; } = DefaultLogStrategy;

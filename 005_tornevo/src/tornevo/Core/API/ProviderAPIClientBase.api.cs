@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Tlk.API.Licensing;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.API
 {

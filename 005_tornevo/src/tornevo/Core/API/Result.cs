@@ -16,6 +16,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 using System.Threading.Tasks;
 using static tornevo.Core.API.Utils.TextUtils;
+using Attributes = tornevo.Core.ORM.Model.Attributes;
 using System.Transactions;
 using tornevo.Core.API.Utils;
 
@@ -278,7 +279,7 @@ namespace tornevo.Core.API
 			return other;
 		}
 		private ILoggable Logger => this;
-		public bool ShouldCreateLog(LogStrategies stragegy) => ILoggable.ShouldCreateLog(this, stragegy);
+		public bool ShouldCreateLog(LogStrategies stragegy) => Loggable.ShouldCreateLog(this, stragegy);
 		protected void ShouldLog(LogStrategies logAtCheck, bool markAsLogged = true)
 		{
 			if (ShouldCreateLog(logAtCheck))

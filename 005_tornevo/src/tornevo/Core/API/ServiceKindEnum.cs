@@ -4,6 +4,7 @@ namespace tornevo.Core.API;
 
 public enum ServiceKindEnum
 {
+	None = -1,
 	API = 0,
 	APIAuthentication = 1,
 

@@ -2,6 +2,7 @@ using System;
 using Amazon.SQS;
 using Amazon.SQS.Model;
 using tornevo.Core.API;
+using Message = Amazon.SQS.Model.Message;
 
 namespace tornevo.Core.Aws
 {

@@ -19,6 +19,10 @@ namespace tornevo.Core.DataTypes
         SkipPropertyNames = 1 << 7,  // Binary: 10000000
         UseDescription = 1 << 8,     // Binary: 100000000
         IgnoreEnumIntValue = 1 << 9, // Binary: 1000000000 - Ignore enum integer values
+        Full = 1 << 10,
+        CONDITION = 1 << 11,
+        CONDITIONS = 1 << 12,
+        SHOW_SPECIFIC_CONDITIONS = 1 << 13,
 
         /// <summary>
         /// Default is AsText | VerboseValues | QuoteNames, which is 2 | 8 | 32 = 42.

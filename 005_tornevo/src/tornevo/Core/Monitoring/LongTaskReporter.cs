@@ -6,6 +6,7 @@ using Spectre.Console;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Monitoring
 {

@@ -1,6 +1,7 @@
 using tornevo.Core.Model.Executor;
 using Spectre.Console;
 using Spectre.Console.Rendering;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Monitoring;
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.Json;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.Model.Executor.Monitor;
+using Task = System.Threading.Tasks.Task;
 
 namespace tornevo.Core.Monitoring;
 

@@ -245,6 +245,31 @@ public class Cond : ICondition
     {
         return Validate();
     }
+    /// <summary>
+    /// The SQL comparison written between the field and its value(s); the text matches
+    /// (Contains, StartsWith, EndsWith) are LIKE comparisons.
+    /// </summary>
+    public virtual Result<string> OperatorFormat<T>(T op) where T : Enum
+    {
+        Result<string> ret = new();
+        string? operatorValue = (op as MatchOp?) switch
+        {
+            MatchOp.Equals => "=",
+            MatchOp.DoesNotEqual => "<>",
+            MatchOp.Contains or MatchOp.StartsWith or MatchOp.EndsWith => "LIKE",
+            MatchOp.GreaterThan => ">",
+            MatchOp.LessThan => "<",
+            MatchOp.GreaterThanOrEqualTo => ">=",
+            MatchOp.LessThanOrEqualTo => "<=",
+            MatchOp.Between => "BETWEEN",
+            _ => null
+        };
+        if (operatorValue == null)
+            ret.AddItem(new ResultItem("Invalid operator"));
+        else
+            ret.Object = operatorValue;
+        return ret;
+    }
     public virtual string GetParameterName(string parameter, int index, int suffix)
     {
         // Index adds underscores: index 0 gives "Age_7" and index 1 gives "Age__7".

@@ -15,5 +15,18 @@ public enum DataProvision
 
     Yes = Always | DefIfMissing,
     Maybe = 0x000A,
-	No = Never
+	No = Never,
+
+    // What the value is to the exchange (read back, shown, generated...); bits above Never and Maybe,
+    // so they set none of the Always, DefIfMissing or OnlyIfPresent bits.
+    Readonly = 0x0010,
+    All = 0x0020,
+    Number = 0x0040,
+    VATNumber = 0x0080,
+    OrganizationMandatoryValue = 0x0100,
+    Display = 0x0200,
+    Recieve = 0x0400,
+    Get = 0x0800,
+    Hidden = 0x1000,
+    Generated = 0x2000,
 }

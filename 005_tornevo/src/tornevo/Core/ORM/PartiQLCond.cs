@@ -9,6 +9,15 @@ namespace tornevo.Core.ORM
     {
         public PartiQLCond() : base() { }
         public PartiQLCond(string fieldname, MatchOp matchoperator, object value, object value2=null) : base(fieldname, matchoperator, value, value2) { }
+        /// <summary>
+        /// PartiQL has no LIKE: Contains is the contains() function.
+        /// </summary>
+        public override API.Result<string> OperatorFormat<T>(T op)
+        {
+            if (op is MatchOp.Contains)
+                return new API.Result<string> { Object = "contains" };
+            return base.OperatorFormat(op);
+        }
         protected override string WhereFormat()
         {
             // Contains is written as a function call in the form Comparator(Comparand,

@@ -8,5 +8,10 @@ public enum RelationshipType
     None        = 0,
     Composition = 1,
     Association = 2,
-    Reference   = 3
+    Reference   = 3,
+    ManyToOne   = 4,
+    OneToMany   = 5,
+    OneToOne    = 6,
+    FK          = 7,
+    belongsTo   = 8
 }

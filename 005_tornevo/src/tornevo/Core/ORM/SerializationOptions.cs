@@ -20,5 +20,24 @@ public enum SerializationOptions
     ValidateOnSerialize       = 0x0400,
     UseOrderValue             = 0x0800,
     EnumValueAsString         = 0x1000,
-    Ignore                    = 0x2000
+    Ignore                    = 0x2000,
+    Serialize                 = 0x00004000,
+    IncludeOnSerialize        = 0x00008000,
+    Editable                  = 0x00010000,
+    PublishOptions_App        = 0x00020000,
+    OutputJSON                = 0x00040000,
+    OutputXML                 = 0x00080000,
+    Selective                 = 0x00100000,
+    PublishOptions_Public     = 0x00200000,
+    MobilePreferredOptions    = 0x00400000,
+    Data                      = 0x00800000,
+    API                       = 0x01000000,
+    ShowInCompactTable        = 0x02000000,
+    SerializeBase64           = 0x04000000,
+    PropertyMode              = 0x08000000,
+    Optional                  = 0x10000000,
+    DoNotSerializeIfDefault   = 0x20000000,
+    DataMember                = 0x40000000,
+
+    __ALL                     = OutputJSON | OutputXML
 }

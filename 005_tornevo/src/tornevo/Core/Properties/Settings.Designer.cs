@@ -34,6 +34,62 @@ namespace tornevo.Core.Properties
         }
 
         [ApplicationScopedSetting, DebuggerNonUserCode]
+        [SpecialSetting(SpecialSetting.ConnectionString)]
+        [DefaultSettingValue(@"Data Source=|DataDirectory|\Data\DB.sdf;Password=;Persist Security Info=True")]
+        public string DBConnectionString
+        {
+            get { return (string)this[nameof(DBConnectionString)]; }
+        }
+
+        [ApplicationScopedSetting, DebuggerNonUserCode]
+        [SpecialSetting(SpecialSetting.ConnectionString)]
+        [DefaultSettingValue(@"Data Source=|DataDirectory|\Data\DB_INIT.sdf;Password=;Persist Security Info=True")]
+        public string DB_INITConnectionString
+        {
+            get { return (string)this[nameof(DB_INITConnectionString)]; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("")]
+        public string ConnectionString
+        {
+            get { return (string)this[nameof(ConnectionString)]; }
+            set { this[nameof(ConnectionString)] = value; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("True")]
+        public bool SIGNBOX_SENDFILES
+        {
+            get { return (bool)this[nameof(SIGNBOX_SENDFILES)]; }
+            set { this[nameof(SIGNBOX_SENDFILES)] = value; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("The Bezier")]
+        public string Theme
+        {
+            get { return (string)this[nameof(Theme)]; }
+            set { this[nameof(Theme)] = value; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("Light mode")]
+        public string ColorSwatch
+        {
+            get { return (string)this[nameof(ColorSwatch)]; }
+            set { this[nameof(ColorSwatch)] = value; }
+        }
+
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("True")]
+        public bool UpdateSettings
+        {
+            get { return (bool)this[nameof(UpdateSettings)]; }
+            set { this[nameof(UpdateSettings)] = value; }
+        }
+
+        [ApplicationScopedSetting, DebuggerNonUserCode]
         [SpecialSetting(SpecialSetting.WebServiceUrl)]
         [DefaultSettingValue("https://www1.gsis.gr/webtax2/wsgsis/RgWsPublic/RgWsPublicPort")]
         public string tornevo_Core_gr_gsis_www1_RgWsPublic

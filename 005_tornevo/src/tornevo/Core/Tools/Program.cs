@@ -4,9 +4,9 @@ namespace tornevo.Core.Tools
     using System.IO;
     using System.Text;
 
-    class Program
+    public class Program
     {
-        static void Main(string[] args)
+        public static void Main(string[] args)
         {
             Console.WriteLine("SQL CE Index Advisor");
             Console.WriteLine("====================\n");
@@ -61,6 +61,11 @@ namespace tornevo.Core.Tools
                 sqlQuery = queryBuilder.ToString();
             }
 
+            // The advisor reads table schemas through Configuration.conn, so a SQL CE connection
+            // is set up for the database the connection string names.
+            if (Configuration.conn == null)
+                Configuration.Setup(null, null, ConnSqlCe.Create());
+
             var advisor = new SqlCeIndexAdvisor(connectionString);
             var res = advisor.AnalyzeQuery(sqlQuery);
             // On failure nothing is printed but the errors, and the exit prompt is skipped.
@@ -95,8 +100,13 @@ namespace tornevo.Core.Tools
                 }
             }
 
-            Console.WriteLine("\nPress any key to exit...");
-            Console.ReadKey();
+            // Waits only at a console: with input redirected (a script, a test) there is no key
+            // to read and ReadKey would throw.
+            if (!Console.IsInputRedirected)
+            {
+                Console.WriteLine("\nPress any key to exit...");
+                Console.ReadKey();
+            }
         }
     }
 }

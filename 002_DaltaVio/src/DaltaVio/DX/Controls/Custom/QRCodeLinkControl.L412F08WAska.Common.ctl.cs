@@ -7,13 +7,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DaltaVio.UI;
 using tornevo.Core;
-using tornevo.Core.API.Files.Extensions;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes.Utilities;
 using DevExpress.Utils.Design;
-using tornevo.Core.API.DBManager;
 using tornevo.Core.API;
 
 namespace DaltaVio.DX.Controls.Custom;

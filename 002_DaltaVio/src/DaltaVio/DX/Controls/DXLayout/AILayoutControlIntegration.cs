@@ -5,7 +5,6 @@ using DevExpress.XtraLayout;
 using tornevo.Core;
 using tornevo.Core.API;
 
-using tornevo.AI;
 
 using Spectre.Console;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using DaltaVio.DX;
-using DaltaVio.DX.Messaging;
 
 using DevExpress.Services.Implementation;
 using DevExpress.XtraEditors;

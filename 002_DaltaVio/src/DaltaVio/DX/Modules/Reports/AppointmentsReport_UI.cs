@@ -8,14 +8,11 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
-using tlk.Extensions.Text;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.Registration;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Base;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.API.Office;
 
 namespace DaltaVio.DX.Modules.Reports
 {

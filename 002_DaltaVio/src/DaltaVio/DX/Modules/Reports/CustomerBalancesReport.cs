@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Utils;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.PersistentData;
-using tornevo.Core.API.GlobalizationResources.Report;
 using alneria.Connectivity;
 using tornevo.Core.API.Reports;
 

@@ -6,13 +6,8 @@ using DevExpress.XtraNavBar;
 using DevExpress.XtraPivotGrid;
 using tornevo.Core;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Configuration;
-using tornevo.Core.ORM.Core;
-using tornevo.Core.ORM.Helpers.Structs;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.ORM.ListViews.Columns;
-using tornevo.Core.ORM.ListViews.Interfaces;
-using tornevo.Core.ORM.Locale;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
@@ -20,7 +15,6 @@ using tornevo.Core.Services.AADE.DigitalClient;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using tornevo.Core.Extensions;
 
 namespace DaltaVio.DX.Modules.Reports
 {

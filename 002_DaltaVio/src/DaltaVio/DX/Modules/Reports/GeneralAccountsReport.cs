@@ -6,34 +6,18 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
-using DaltaVio._Base.Entities.Custom;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using tornevo.Activities;
-using tornevo.Config;
 using tornevo.Core;
-using tornevo.Core.Config;
-using tornevo.Core.Config.Gui.v1;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.Service;
 using alneria.Connectivity;
-using DaltaVio.DX.Modules.Customers;
 using tornevo.Core.ORM.ListViews;
 using DevExpress.XtraEditors.Controls;
 using System.Data;
-using TimeTools;
-using tlk.Language;
-using tornevo.Core.ServiceReference2;
 using tornevo.Core.ORM;
 using DevExpress.XtraReports.UI;
-using tornevo.Core.ORM.Reports;
-using DaltaVio.DX.Dialogs.Reportsv2;
-using DaltaVio._Base.Entities.Custom;
-using DaltaVio.DX.Modules.Suppliers;
-using DaltaVio.DX.Modules.Vouchers.MyDocs;
 using System.IO;
-using tlk;
 using System.Runtime.InteropServices;
 
 namespace DaltaVio.DX.Modules.Reports {

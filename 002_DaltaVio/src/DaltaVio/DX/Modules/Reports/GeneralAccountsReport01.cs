@@ -3,7 +3,6 @@ using tornevo.Core;
 using tornevo.Core.API.Admin;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.ORM.Mappings;
 using tornevo.Core.ORM.Model;
 using System;
 using System.CodeDom;

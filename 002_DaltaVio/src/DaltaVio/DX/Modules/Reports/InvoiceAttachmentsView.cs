@@ -6,12 +6,10 @@ using System.Data;
 using System.Linq;
 using System.Dynamic;
 
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Base;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.API.Office;
 
 using DevExpress.XtraScheduler;
 using DevExpress.XtraCharts;
@@ -22,9 +20,6 @@ using DevExpress.XtraGrid.Columns;
 
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
-using tlk;
-using alneria.API.FileSystem;
-using tlk.Extensions.Text;
 
 namespace DaltaVio.DX.Modules.Reports
 {

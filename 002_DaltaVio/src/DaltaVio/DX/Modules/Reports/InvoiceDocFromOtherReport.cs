@@ -3,7 +3,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraGrid.Columns;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model.myDATA;
-using tornevo.Core.Tables;
 using System;
 using System.Collections.Generic;
 using static tornevo.Core.ORM.ListViews.ListView;
@@ -11,13 +10,10 @@ using System.Collections.Specialized;
 using System.Linq;
 using tornevo.Core;
 using tornevo.Core.API;
-using tornevo.Core.mydata;
 using tornevo.Core.ORM;
 using DevExpress.XtraEditors.Repository;
-using DaltaVio.Views.ListViews.DX.Test1;
 using tornevo.Core.ORM.Model;
-using DaltaVio.DX.Modules.Reports.Test1;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 
 namespace DaltaVio.DX.Modules.Reports
 {

@@ -31,18 +31,12 @@ using DevExpress.Utils;
 using tornevo.Core;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.ORM.Model.Objects;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.ORM.ConfigUI;
 using tornevo.Core.ORM.Enums;
-using tornevo.Core.DependencyInjection.Attributes;
-using tornevo.Core.Out;
 
-using Tlk.Globalization;
 using alneria.Connectivity;
 
-using DaltaVio.DependencyInjection.Attributes;
 
 using tornevo.Core.Monitoring;
 using DaltaVio.Mod.Registration;
@@ -57,29 +51,19 @@ using tornevo.Core.API;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Provider;
 using tornevo.Core.ORM.Model.myDATA;
-using DaltaVio.DX.Modules.ORM.Items;
 using DaltaVio.ORM;
-using DaltaVio.DX.Enums;
 using tornevo.Core.API.Utils;
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Helpers;
 using System.Drawing.Text;
 using tornevo.Core.Registration;
-using tornevo.Core.ORM.Model.Detail;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.Excel;
-using tornevo.Core.Excel.Sheets;
-using Tlk.Storage;
-using tornevo.Core.Storage;
 using DevExpress.XtraPrintingLinks;
 using DaltaVio.DX.Forms;
-using DaltaVio.ORM.Controls;
 using alneria.ORM.Model;
 using DevExpress.Pdf;
-using tornevo.Core.ORM.Model.ORMExtensions;
 using DevExpress.XtraPrinting.Export.Pdf;
 using DevExpress.XtraExport;
-using tornevo.Core.Constants;
 using tornevo.Core.WebRequests.Parochos;
 
 namespace DaltaVio.DX.Modules.Reports

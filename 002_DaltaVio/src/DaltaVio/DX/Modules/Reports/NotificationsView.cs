@@ -8,12 +8,10 @@ using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Columns;
 
 using tornevo.Core;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Base;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.ListViews;
-using tornevo.Core.API.Office;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
 

@@ -11,7 +11,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPivotGrid;
-using DaltaVio.Helpers;
 using DaltaVio.Model;
 
 namespace DaltaVio.DX.Modules.Reports

@@ -6,7 +6,6 @@ using DevExpress.XtraEditors;
 using System.IO.Compression;
 using DevExpress.XtraEditors.Repository;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.AdminProc;
 
 namespace tornevo.Core.API.Admin
 {

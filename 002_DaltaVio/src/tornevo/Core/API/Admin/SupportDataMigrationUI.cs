@@ -1,28 +1,17 @@
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using static tornevo.Core.API.Admin.SupportDataMigration;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils.Menu;
 using tornevo.Core.API;
-using tornevo.Core.API.UI;
-using tornevo.Core.DataTypes.User.Configuration;
-using tornevo.Core.DataTypes.Process;
 using System;
 using System.Windows.Forms;
-using tlk.system.core.api;
-using tlk.system.core.api.eventlog;
-using tlk.system.core.api.server;
-using tlk.system.core.api.service;
-using tlk.system.core.api.system.services.impl;
 using tornevo.Core.ORM.Model;
-using tornevo.Core.DataTypes.Client;
-using tornevo.Core.ext;
 using static tornevo.Core.API.FormDefaults;
 using static tornevo.Core.API.UI.WindowUtils;
 using DevExpress.Utils.Extensions;
 using Spectre.Console;
 using tornevo.Core.API.Admin;
 using DevExpress.XtraEditors;
-using tornevo.Core.DataTypes.TPDB;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 
 namespace tornevo.Core.API.Admin

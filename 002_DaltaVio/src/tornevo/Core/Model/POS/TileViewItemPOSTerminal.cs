@@ -1,11 +1,9 @@
 using DaltaVio.DX;
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Forms;
-using DaltaVio.DX.Forms.Grids;
 using DevExpress.Charts.Native;
 using DevExpress.Utils.CommonDialogs.Internal;
 using tornevo.Core.API;
-using tornevo.Core.API.Db;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Model;
 using tornevo.Core.Output.Templates;

@@ -7,7 +7,7 @@ namespace tornevo.Core.API.External.POS.WebECR;
 /// First step of pairing. "{id}" in the route is filled with the terminal id. The same route is
 /// declared once as the request and once as the response.
 /// </summary>
-[WebECRProvider("terminal/{id}/ecrbind/", APISchemaKind.Request)]
+[WebECRProvider("terminal/{id}/ecrbind/", APISchemaKind.RequestModel)]
 public class WebECRBindInitRequest : IPOSECRInit
 {
     public WebECRBindInitRequest()
@@ -17,7 +17,7 @@ public class WebECRBindInitRequest : IPOSECRInit
     [ModelAttributesAPI("EcrId")] public string EcrId { get; set; }
 }
 
-[WebECRProvider("terminal/{id}/ecrbind/", APISchemaKind.Response)]
+[WebECRProvider("terminal/{id}/ecrbind/", APISchemaKind.ResponseModel)]
 public class WebECRBindInitResponse : IPOSECRInit
 {
     public WebECRBindInitResponse()
@@ -36,7 +36,7 @@ public class WebECRBindInitResponse : IPOSECRInit
 /// Second pairing step, sent after ecrbind for the same EcrId. It also implements IPOSECRInit, so
 /// it can be handled as an init message too.
 /// </summary>
-[WebECRProvider("terminal/{id}/ecrkeyexchange/", APISchemaKind.Request)]
+[WebECRProvider("terminal/{id}/ecrkeyexchange/", APISchemaKind.RequestModel)]
 public class WebECRBindExchangeKeysRequest : IPOSECRExchangeKeys, IPOSECRInit
 {
     public WebECRBindExchangeKeysRequest()
@@ -53,7 +53,7 @@ public class WebECRBindExchangeKeysRequest : IPOSECRExchangeKeys, IPOSECRInit
     public string ControlMessage { get; set; }
 }
 
-[WebECRProvider("terminal/{id}/ecrkeyexchange/", APISchemaKind.Response)]
+[WebECRProvider("terminal/{id}/ecrkeyexchange/", APISchemaKind.ResponseModel)]
 public class WebECRBindExchangeKeysResponse : IPOSECRExchangeKeys, IPOSECRInit
 {
     public WebECRBindExchangeKeysResponse()

@@ -97,29 +97,29 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Integration
         [ModelPropertyAPI("updateDateTime", DataProvision.OrganizationMandatoryValue)]
         public DateTime UpdateDateTime { get; set; }
 
-        [ModelPropertyAPI("previousPhase", DataProvision.Optional)]
+        [ModelPropertyAPI("previousPhase", DataProvision.OnlyIfPresent)]
         public WorkflowPhase? PreviousPhase { get; set; }
 
-        [ModelPropertyAPI("message", DataProvision.Optional)]
+        [ModelPropertyAPI("message", DataProvision.OnlyIfPresent)]
         public string Message { get; set; }
 
-        [ModelPropertyAPI("statusCode", DataProvision.Optional)]
+        [ModelPropertyAPI("statusCode", DataProvision.OnlyIfPresent)]
         public string StatusCode { get; set; }
 
-        [ModelPropertyAPI("transactionId", DataProvision.Optional)]
+        [ModelPropertyAPI("transactionId", DataProvision.OnlyIfPresent)]
         public string TransactionId { get; set; }
 
-        [ModelPropertyAPI("processingDurationMs", DataProvision.Optional)]
+        [ModelPropertyAPI("processingDurationMs", DataProvision.OnlyIfPresent)]
         public long ProcessingDurationMs { get; set; }
 
         /// <summary>
         /// Both lists start empty rather than null, so an update with no changed fields or no
         /// warnings serializes as an empty list.
         /// </summary>
-        [ModelPropertyAPI("updatedFields", DataProvision.Optional)]
+        [ModelPropertyAPI("updatedFields", DataProvision.OnlyIfPresent)]
         public string[] UpdatedFields { get; set; } = Array.Empty<string>();
 
-        [ModelPropertyAPI("warnings", DataProvision.Optional)]
+        [ModelPropertyAPI("warnings", DataProvision.OnlyIfPresent)]
         public string[] Warnings { get; set; } = Array.Empty<string>();
     }
 

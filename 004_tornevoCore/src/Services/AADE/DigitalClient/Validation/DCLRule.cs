@@ -55,7 +55,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 
         public override string DescribeEntity(DescriptionStyles style,
             bool onlyWithValue = false,
-            ORM.Model.LangEnum lang = ORM.Model.LangEnum.Default)
+            ORM.Model.LangEnum lang = ORM.Model.LangEnum._default)
         {
             if (EntityPropertiesInfo.TryGetValue(Entity, out var eAttr))
             {

@@ -11,7 +11,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
     /// Request for the ConfirmDeliveryOutcome endpoint. Its XML body is a ConfirmDeliveryOutcomeDoc
     /// root that wraps a ConfirmDeliveryOutcomeRequest data element.
     /// </summary>
-    [APIClassAttributes("aade_ddn_confirm", "ConfirmDeliveryOutcome", APISchemaKind.Request, true, SerializationOptions.__ALL)]
+    [APIClassAttributes("aade_ddn_confirm", "ConfirmDeliveryOutcome", APISchemaKind.RequestModel, true, SerializationOptions.__ALL)]
     public class ConfirmDeliveryOutcomeRequest : IXmlApiRequest
     {
         [ModelPropertyAPI("qrUrl", DataProvision.Generated, 10)]
@@ -23,13 +23,13 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("outcome", DataProvision.Generated, 20, SerializationOptions.OutputJSON)]
         public DeliveryOutcomeType Outcome { get; set; }
 
-        [ModelPropertyAPI("deliveredWithoutRecipient", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("deliveredWithoutRecipient", DataProvision.OnlyIfPresent, 30)]
         public bool? DeliveredWithoutRecipient { get; set; }
 
         /// <summary>
         /// Optional, so it stays null when no delivered packaging is reported.
         /// </summary>
-        [ModelPropertyAPI("deliveredPackaging", DataProvision.Optional, 40)]
+        [ModelPropertyAPI("deliveredPackaging", DataProvision.OnlyIfPresent, 40)]
         public PackagingDetailType[] DeliveredPackaging { get; set; }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         }
     }
 
-    [APIClassAttributes("aade_ddn_generategroup", "GenerateGroupQRCodeResponse", APISchemaKind.Response, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
+    [APIClassAttributes("aade_ddn_generategroup", "GenerateGroupQRCodeResponse", APISchemaKind.ResponseModel, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
     public class GenerateGroupQRCodeAadeResponse
     {
         [ModelPropertyAPI("groupQrUrl", DataProvision.Generated, 10)]
@@ -31,10 +31,10 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         /// <summary>
         /// Kept as a string, so the expiry text passes through unparsed.
         /// </summary>
-        [ModelPropertyAPI("expiresAt", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("expiresAt", DataProvision.OnlyIfPresent, 30)]
         public string ExpiresAt { get; set; }
 
-        [ModelPropertyAPI("statusCode", DataProvision.Optional, 40)]
+        [ModelPropertyAPI("statusCode", DataProvision.OnlyIfPresent, 40)]
         public string StatusCode { get; set; }
     }
 }

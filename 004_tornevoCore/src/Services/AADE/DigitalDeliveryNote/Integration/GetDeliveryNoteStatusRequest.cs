@@ -4,6 +4,7 @@ using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.External.AADE.DDN;
+using TransportDetailType = tornevo.Core.ORM.Model.External.AADE.DDN.TransportDetailType;
 
 namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 {
@@ -36,7 +37,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
     /// Here status is a string and the timestamps are parsed as DateTime, whereas the group QR
     /// responses keep expiresAt as text.
     /// </summary>
-    [APIClassAttributes("aade_ddn_status", "DeliveryNoteStatusResponse", APISchemaKind.Response, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
+    [APIClassAttributes("aade_ddn_status", "DeliveryNoteStatusResponse", APISchemaKind.ResponseModel, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
     public class DeliveryNoteStatusResponse
     {
         [ModelPropertyAPI("invoiceMark", DataProvision.Generated, 10)]
@@ -45,10 +46,10 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("status", DataProvision.Generated, 20)]
         public string Status { get; set; }
 
-        [ModelPropertyAPI("dispatchTimestamp", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("dispatchTimestamp", DataProvision.OnlyIfPresent, 30)]
         public DateTime? DispatchTimestamp { get; set; }
 
-        [ModelPropertyAPI("lifecycleHistory", DataProvision.Optional, 40)]
+        [ModelPropertyAPI("lifecycleHistory", DataProvision.OnlyIfPresent, 40)]
         public LifecycleEvent[] LifecycleHistory { get; set; }
     }
 
@@ -67,16 +68,16 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("actorVat", DataProvision.Generated, 30)]
         public string ActorVat { get; set; }
 
-        [ModelPropertyAPI("mark", DataProvision.Optional, 40)]
+        [ModelPropertyAPI("mark", DataProvision.OnlyIfPresent, 40)]
         public long? Mark { get; set; }
 
-        [ModelPropertyAPI("transportDetails", DataProvision.Optional, 50)]
+        [ModelPropertyAPI("transportDetails", DataProvision.OnlyIfPresent, 50)]
         public TransportDetailType TransportDetails { get; set; }
 
-        [ModelPropertyAPI("outcomeDetails", DataProvision.Optional, 60)]
+        [ModelPropertyAPI("outcomeDetails", DataProvision.OnlyIfPresent, 60)]
         public OutcomeDetailsType OutcomeDetails { get; set; }
 
-        [ModelPropertyAPI("rejectionDetails", DataProvision.Optional, 70)]
+        [ModelPropertyAPI("rejectionDetails", DataProvision.OnlyIfPresent, 70)]
         public RejectionDetailsType RejectionDetails { get; set; }
     }
 
@@ -88,10 +89,10 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("outcome", DataProvision.Generated, 10)]
         public string Outcome { get; set; }
 
-        [ModelPropertyAPI("deliveredWithoutRecipient", DataProvision.Optional, 20)]
+        [ModelPropertyAPI("deliveredWithoutRecipient", DataProvision.OnlyIfPresent, 20)]
         public bool? DeliveredWithoutRecipient { get; set; }
 
-        [ModelPropertyAPI("deliveredPackaging", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("deliveredPackaging", DataProvision.OnlyIfPresent, 30)]
         public PackagingDetailType[] DeliveredPackaging { get; set; }
     }
 
@@ -106,13 +107,13 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("quantity", DataProvision.Generated, 20)]
         public int Quantity { get; set; }
 
-        [ModelPropertyAPI("otherPackagingTypeTitle", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("otherPackagingTypeTitle", DataProvision.OnlyIfPresent, 30)]
         public string OtherPackagingTypeTitle { get; set; }
     }
 
     public class RejectionDetailsType
     {
-        [ModelPropertyAPI("reason", DataProvision.Optional, 10)]
+        [ModelPropertyAPI("reason", DataProvision.OnlyIfPresent, 10)]
         public string Reason { get; set; }
     }
 }

@@ -4,6 +4,7 @@ using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.External.AADE.DDN;
+using TransportDetailType = tornevo.Core.ORM.Model.External.AADE.DDN.TransportDetailType;
 
 namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 {
@@ -11,13 +12,13 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
     /// Registers a transfer at the RegisterTransfer endpoint. The body is a TransportDoc root that
     /// wraps a Transport element.
     /// </summary>
-    [APIClassAttributes("aade_ddn", "DeliveryNote", APISchemaKind.Request, true, SerializationOptions.__ALL)]
+    [APIClassAttributes("aade_ddn", "DeliveryNote", APISchemaKind.RequestModel, true, SerializationOptions.__ALL)]
     public class RegisterTransferRequest : IXmlApiRequest
     {
         /// <summary>
         /// Optional, with order 5, so when it is set it comes before qrUrl in the output.
         /// </summary>
-        [ModelPropertyAPI("transferMark", DataProvision.Optional, 5)]
+        [ModelPropertyAPI("transferMark", DataProvision.OnlyIfPresent, 5)]
         public long? TransferMark { get; set; }
 
         [ModelPropertyAPI("qrUrl", DataProvision.Generated, 10)]

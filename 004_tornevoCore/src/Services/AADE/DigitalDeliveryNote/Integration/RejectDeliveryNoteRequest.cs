@@ -10,19 +10,19 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
     /// Rejects a note at the RejectDeliveryNote endpoint. The QR URL and the invoice mark are both
     /// optional, so a request may carry either one.
     /// </summary>
-    [APIClassAttributes("aade_ddn_reject", "RejectDeliveryNote", APISchemaKind.Request, true, SerializationOptions.__ALL)]
+    [APIClassAttributes("aade_ddn_reject", "RejectDeliveryNote", APISchemaKind.RequestModel, true, SerializationOptions.__ALL)]
     public class RejectDeliveryNoteRequest : IXmlApiRequest
     {
-        [ModelPropertyAPI("qrUrl", DataProvision.Optional, 10)]
+        [ModelPropertyAPI("qrUrl", DataProvision.OnlyIfPresent, 10)]
         public string QrUrl { get; set; }
 
-        [ModelPropertyAPI("invoiceMark", DataProvision.Optional, 20)]
+        [ModelPropertyAPI("invoiceMark", DataProvision.OnlyIfPresent, 20)]
         public long? InvoiceMark { get; set; }
 
         /// <summary>
         /// Optional, so a rejection can be sent without a reason.
         /// </summary>
-        [ModelPropertyAPI("rejectionReason", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("rejectionReason", DataProvision.OnlyIfPresent, 30)]
         public string RejectionReason { get; set; }
 
         public string GetXmlNamespace()

@@ -25,26 +25,26 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         }
     }
 
-    [APIClassAttributes("aade_ddn_requestgroupqrdetails", "RequestGroupQRDetailsResponse", APISchemaKind.Response, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
+    [APIClassAttributes("aade_ddn_requestgroupqrdetails", "RequestGroupQRDetailsResponse", APISchemaKind.ResponseModel, true, SerializationOptions.OutputXML | SerializationOptions.OutputJSON)]
     public class RequestGroupQRDetailsAadeResponse
     {
         /// <summary>
         /// An array under the singular name qrUrl. It is optional, so it is null when no URLs are
         /// returned.
         /// </summary>
-        [ModelPropertyAPI("qrUrl", DataProvision.Optional, 10)]
+        [ModelPropertyAPI("qrUrl", DataProvision.OnlyIfPresent, 10)]
         public string[] QrUrl { get; set; }
 
         [ModelPropertyAPI("qrUrlsCount", DataProvision.Generated, 20)]
         public int QrUrlsCount { get; set; }
 
-        [ModelPropertyAPI("creatorVat", DataProvision.Optional, 30)]
+        [ModelPropertyAPI("creatorVat", DataProvision.OnlyIfPresent, 30)]
         public string CreatorVat { get; set; }
 
-        [ModelPropertyAPI("expiresAt", DataProvision.Optional, 40)]
+        [ModelPropertyAPI("expiresAt", DataProvision.OnlyIfPresent, 40)]
         public string ExpiresAt { get; set; }
 
-        [ModelPropertyAPI("statusCode", DataProvision.Optional, 50)]
+        [ModelPropertyAPI("statusCode", DataProvision.OnlyIfPresent, 50)]
         public string StatusCode { get; set; }
     }
 }

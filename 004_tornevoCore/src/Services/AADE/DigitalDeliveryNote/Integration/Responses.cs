@@ -23,13 +23,13 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
         [ModelPropertyAPI("index", DataProvision.Generated)]
         public int Index { get; set; }
 
-        [ModelPropertyAPI("statusCode", DataProvision.Optional)]
+        [ModelPropertyAPI("statusCode", DataProvision.OnlyIfPresent)]
         public ResponseTypeStatusCodeEnum? StatusCode { get; set; }
 
         /// <summary>
         /// The path "errors.error" maps each child of an errors wrapper to one DDNResponseError.
         /// </summary>
-        [ModelPropertyAPI("errors.error", DataProvision.Optional)]
+        [ModelPropertyAPI("errors.error", DataProvision.OnlyIfPresent)]
         public DDNResponseError[] Errors { get; set; }
     }
 
@@ -47,19 +47,19 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
     /// </summary>
     public class RegisterTransferResponse : AADEDeliveryNoteResponseBase
     {
-        [ModelPropertyAPI("transferMark", DataProvision.Optional)]
+        [ModelPropertyAPI("transferMark", DataProvision.OnlyIfPresent)]
         public long? TransferMark { get; set; }
     }
 
     public class ConfirmDeliveryOutcomeResponse : AADEDeliveryNoteResponseBase
     {
-        [ModelPropertyAPI("deliveryOutcomeMark", DataProvision.Optional)]
+        [ModelPropertyAPI("deliveryOutcomeMark", DataProvision.OnlyIfPresent)]
         public long? DeliveryOutcomeMark { get; set; }
     }
 
     public class RejectDeliveryNoteResponse : AADEDeliveryNoteResponseBase
     {
-        [ModelPropertyAPI("rejectMark", DataProvision.Optional)]
+        [ModelPropertyAPI("rejectMark", DataProvision.OnlyIfPresent)]
         public long? RejectMark { get; set; }
     }
 }

@@ -33,16 +33,16 @@ namespace alneria.API.DBTasks.Upgrade
     /// </summary>
     public class UpgradeOncePerDb : UpgradeDbAttribute
     {
-        public UpgradeOncePerDb(string version, string description = null) : base(version, UpgradeKind.OncePerDb, description) { }
+        public UpgradeOncePerDb(string dbVersion, string description = null) : base(dbVersion, UpgradeKind.OncePerDb, description) { }
     }
 
     public class UpgradeMasterSingleDb : UpgradeDbAttribute
     {
-        public UpgradeMasterSingleDb(string version, string description = null) : base(version, UpgradeKind.SingleFile_UserDb, description) { }
+        public UpgradeMasterSingleDb(string dbVersion, string description = null) : base(dbVersion, UpgradeKind.SingleFile_UserDb, description) { }
     }
 
     public class UpgradeGlobalDataAttribute : UpgradeDbAttribute
     {
-        public UpgradeGlobalDataAttribute(string version, string description = null) : base(version, UpgradeKind.GlobalData, description) { }
+        public UpgradeGlobalDataAttribute(string dbVersion, string description = null) : base(dbVersion, UpgradeKind.GlobalData, description) { }
     }
 }

@@ -32,54 +32,62 @@ public abstract class StoreItemBase : IStoreItem
 public interface IStoreItem
 {
     DateTime? CreatedAt { get; set; }
-    /// <summary>
-    /// Sets the id only when none exists yet, so calling Init again keeps the first id.
-    /// </summary>
-    public void Init(string storeName)
-    {
-        CreatedAt = Configuration.NowInfo.ToUTC();
-        Name = storeName;
-        SetUniqueId(null);
-    }
-    /// <summary>
-    /// These UniqueFunc members are called through IStoreItem, so the Guid and date variants in
-    /// derived interfaces are not picked by SetUniqueId.
-    /// </summary>
-    public string UniqueFunc()=> Crypto.GetRandomHexNumber(6);
     string UniqueId { get; set; }
     string Name { get; set; }
     /// <summary>
     /// For example Name "job" and UniqueId "a1b2c3" give "job-a1b2c3".
     /// </summary>
-    string ItemSignatureId => Name + "-" + UniqueId;
-    /// <summary>
-    /// An existing non-blank id is kept and the refusal returned in the result.
-    /// </summary>
-    public Result SetUniqueId(string? uniqueid)
-    {
-        Result res = new();
-        var c = CanSetUniqueId(this, uniqueid);
-        if (c != null) res.AddItem(c);
-        else
-            UniqueId = uniqueid ?? UniqueFunc();
-        return res;
-    }
-    public ResultItem? CanSetUniqueId(IStoreItem item, string? uniqueid)
-    {
-        return (!string.IsNullOrWhiteSpace(item.UniqueId)) ?
-            new ResultItem("UniqueId is already set for this item.") : null;
-    }
+    string ItemSignatureId { get; }
 }
 
 public interface IStoreItemGuid : IStoreItem
 {
-    public string UniqueFunc() => Guid.NewGuid().ToString();
 }
 public interface IStoreItemDate : IStoreItem
 {
-    public string UniqueFunc()
+}
+
+/// <summary>
+/// The shared behaviour of store items (extensions: .NET Framework runs no default interface
+/// methods).
+/// </summary>
+public static class StoreItemExtensions
+{
+    /// <summary>
+    /// Sets the id only when none exists yet, so calling Init again keeps the first id.
+    /// </summary>
+    public static void Init(this IStoreItem item, string storeName)
+    {
+        item.CreatedAt = Configuration.NowInfo.ToUTC();
+        item.Name = storeName;
+        item.SetUniqueId(null);
+    }
+    /// <summary>
+    /// SetUniqueId calls this IStoreItem form, so the Guid and date variants below are not picked
+    /// by SetUniqueId.
+    /// </summary>
+    public static string UniqueFunc(this IStoreItem item)=> Crypto.GetRandomHexNumber(6);
+    public static string UniqueFunc(this IStoreItemGuid item) => Guid.NewGuid().ToString();
+    public static string UniqueFunc(this IStoreItemDate item)
     {
         // With no CreatedAt the id is null, and two items created in the same second share an id.
-        return CreatedAt != null ? CreatedAt?.ToString("yyyyMMddHHmmss") : null;
+        return item.CreatedAt != null ? item.CreatedAt?.ToString("yyyyMMddHHmmss") : null;
+    }
+    /// <summary>
+    /// An existing non-blank id is kept and the refusal returned in the result.
+    /// </summary>
+    public static Result SetUniqueId(this IStoreItem item, string? uniqueid)
+    {
+        Result res = new();
+        var c = item.CanSetUniqueId(item, uniqueid);
+        if (c != null) res.AddItem(c);
+        else
+            item.UniqueId = uniqueid ?? UniqueFunc(item);
+        return res;
+    }
+    public static ResultItem? CanSetUniqueId(this IStoreItem self, IStoreItem item, string? uniqueid)
+    {
+        return (!string.IsNullOrWhiteSpace(item.UniqueId)) ?
+            new ResultItem("UniqueId is already set for this item.") : null;
     }
 }

@@ -16,6 +16,7 @@ using Tlk.API.Console;
 using tornevo.Core.Output;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
+using tornevo.Core.API.Utils.Serialization;
 using XML = Tlk.API.XML;
 
 namespace tornevo.Core.API.Utils;

@@ -3,16 +3,6 @@ using System.Text;
 
 namespace tornevo.Core.API.Utils;
 
-/// <summary>
-/// Put on each LineEnding member to give its literal line break, or "platform" for
-/// Environment.NewLine.
-/// </summary>
-[AttributeUsage(AttributeTargets.Field)]
-public class LineEndingStringAttribute(string value) : Attribute
-{
-    public string Value { get; } = value;
-}
-
 public static class FileIO
 {
     public static Encoding DefaultEncoding = Encoding.UTF8;

@@ -18,6 +18,7 @@ using System.Xml;
 using System.Xml.Linq;
 using ConsoleUI;
 using System.Linq.Expressions;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.API.Utils
 {

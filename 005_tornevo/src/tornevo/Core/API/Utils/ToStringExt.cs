@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.API.Utils
 {

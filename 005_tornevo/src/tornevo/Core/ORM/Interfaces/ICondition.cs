@@ -9,9 +9,4 @@ public interface ICondition
     Result<QueryRepresentation> ToQueryFormat(QueryConfig? config, string language = null);
 
     ResultItem Validate();
-    
-    /// <summary>
-    /// Default implementation always succeeds with an underscore.
-    /// </summary>
-    protected Result<String> OperatorFormat<T>(T Op) where T : Enum => "_".Success();
 }

@@ -6,8 +6,8 @@ using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ORM.Model
 {
-    [tornevo.Core.ORM.Model.Attributes.ClassAttributes(TableName = "FPA")]
-    public class FPA : tornevo.Core.ORM.Model.ORMObjectSave, tornevo.Core.ORM.Model.API.ITimeValue
+    [tornevo.Core.ORM.Model.ClassAttributes(TableName = "FPA")]
+    public class FPA : tornevo.Core.ORM.Model.ORMObjectSave, tornevo.Core.ORM.Model.ITimeValue
     {
         /// <summary>
         /// A Code of -1 marks a rate record that has not been stored yet.
@@ -16,25 +16,25 @@ namespace tornevo.Core.ORM.Model
         public FPA(Dict row) : base(row, null, true) { }
         public FPA(System.Data.DataRow row) : base(row, null, true) { }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("Code")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_code")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("Code")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_code")]
         [tornevo.Core.ORM.Model.Attributes.Common("Internal Record Code", "Εσωτερικός Κωδικός Εγγραφής")]
         public override int Code { get; set; }
         public int fpa_code { get { return Code; } }
 
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("CountryCode")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "cntr_code")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("CountryCode")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "cntr_code")]
         [tornevo.Core.ORM.Model.Attributes.Common("Country Internal Code", "Εσωτερικός Κωδικός Χώρας")]
         public int? CountryCode { get; set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("VATCategory")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_type")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("VATCategory")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_type")]
         [tornevo.Core.ORM.Model.Attributes.Common("VAT Category", "Κωδικός Κατηγορίας ΦΠΑ")]
         public int RateCategory { get; set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("Value")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_value")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("Value")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_value")]
         [tornevo.Core.ORM.Model.Attributes.Common("Standard VAT Rate", "Κανονικός Συντελεστής ΦΠΑ")]
         public decimal? Rate { get; set; }
         /// <summary>
@@ -43,8 +43,8 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public decimal RateValue => Rate.GetValueOrDefault();
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("ReducedValue")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fla_rvalue")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("ReducedValue")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fla_rvalue")]
         [tornevo.Core.ORM.Model.Attributes.Common("Reduced VAT Rate", "Μειωμένος Συντελεστής ΦΠΑ")]
         public decimal? ReducedRate { get; set; }
         /// <summary>
@@ -52,21 +52,21 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public decimal ReducedRateValue => ReducedRate.GetValueOrDefault();
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("MyDataVATCategory")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_mydatacode")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("MyDataVATCategory")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_mydatacode")]
         [tornevo.Core.ORM.Model.Attributes.Common("myDATA VAT Category", "Κατηγορία ΦΠΑ myDATA")]
         public int? myDataVATCategory { get; protected set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("MyDataVATCategoryReduced")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_rmydatacode")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("MyDataVATCategoryReduced")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_rmydatacode")]
         [tornevo.Core.ORM.Model.Attributes.Common("myDATA Reduced VAT Category", "Μειωμένη Κατηγορία ΦΠΑ myDATA")]
         public int? myDataVATCategory_Reduced { get; protected set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_visible", ApiProvider = Model.API.APIProviderEnum.No)]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_visible", ApiProvider = Model.API.APIProviderEnum.No)]
         public override bool Visible { get; set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributesAPI("Enabled")]
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "fpa_enabled")]
+        [tornevo.Core.ORM.Model.ModelAttributesAPI("Enabled")]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_enabled")]
         [tornevo.Core.ORM.Model.Attributes.Common("Rate Active", "Ενεργός Συντελεστής", Visibility = tornevo.Core.API.MessageVisibility.Internal)]
         public bool Enabled { get; set; }
 

@@ -9,3 +9,10 @@ public interface ICaption<T> {
 
 	string GetCaption<T>(T context);
 }
+
+/// <summary>
+/// Anything shown to the user by a caption (lists, trees, lookups).
+/// </summary>
+public interface ICaption {
+	string Caption { get; }
+}

@@ -4,7 +4,7 @@ using System;
 
 namespace tornevo.Core.ORM.Model
 {
-    [tornevo.Core.ORM.Model.Attributes.ClassAttributes(TableName = "ListOfValues")]
+    [tornevo.Core.ORM.Model.ClassAttributes(TableName = "ListOfValues")]
     public partial class LOVValue : tornevo.Core.ORM.Model.ORMObject, tornevo.Core.ORM.Model.API.ITranslatedCaption
     {
         /// <summary>
@@ -31,7 +31,7 @@ namespace tornevo.Core.ORM.Model
         [tornevo.Core.ORM.Model.Attributes.Common("Record Identifier", "Εσωτερικός Κωδικός Εγγραφής")]
         public override int Code { get; set; }
 
-        [tornevo.Core.ORM.Model.Attributes.ModelAttributes(Field = "lval_visible", ApiProvider = API.APIProviderEnum.No)]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "lval_visible", ApiProvider = API.APIProviderEnum.No)]
         public override bool Visible { get; set; }
 
         /// <summary>

@@ -500,6 +500,23 @@ namespace tornevo.Core.ORM.Model
         public virtual bool Visible { get; set; }
 
         public virtual long CurrentVersion { get; set; }
+        // Common record fields; an entity maps the ones its table has by overriding them.
+        public virtual DateTime? CreatedAt { get; set; }
+        public virtual DateTime? UpdatedAt { get; protected set; }
+        public virtual string AppVersion { get; set; }
+        public virtual string UserId { get; set; }
+        public virtual string Tags { get; set; }
+        public virtual string HashId { get; set; }
+
+        /// <summary>
+        /// How the record is named in short texts (messages, logs); by default its type and code.
+        /// </summary>
+        public virtual string ShortDescription => GetType().Name + " " + Code;
+
+        /// <summary>
+        /// How the record is shown in lists and lookups; by default its short description.
+        /// </summary>
+        public virtual string Caption => ShortDescription;
 
         /// <summary>
         /// With copy_current_object_only, mo's snapshot is copied into this one's snapshot instead
@@ -585,39 +602,11 @@ namespace tornevo.Core.ORM.Model
             return result;
         }
 
-        /// <summary>
-        /// Reads visible values of custom fields for entity type {0} and entity codes {2}. {2} is
-        /// inserted into IN (...), so it must be a non-empty comma list. {1} is a prefix for the
-        /// line holding that filter, {3} for the line holding the code range. Newest values come
-        /// first within each field.
-        /// </summary>
-        static readonly string CustomFieldValuesQuery =
-            "SELECT \r\n" +
-            "cufv_code_entity, \r\n" +
-            "cufi_name, \r\n" +
-            "cufv_value,\r\n" +
-            "cufi_entity,\r\n" +
-            "cufv_datetime,\r\n" +
-            "cufv_link_1,\r\n" +
-            "cufv_code,\r\n" +
-            "CFV.cufi_code,\r\n" +
-            "cufv_visible\r\n" +
-            "FROM [CustomFields] as CF\r\n" +
-            "JOIN [CustomFieldValues] as CFV on CFV.cufi_code = CF.cufi_code AND CFV.cufv_visible = 1\r\n" +
-            "WHERE (cufi_list = 0 or cufi_list = 1) and cufi_entity = '{0}' AND cufi_visible = 1\r\n" +
-            "{1}AND cufv_code_entity IN ({2})\r\n" +
-            "{3}AND cufv_code_entity BETWEEN @code_from AND @code_to\r\n" +
-            "ORDER BY CF.cufi_code, cufv_datetime DESC";
-
         public static Dict[] GetCustomFieldValuesDict(string table, int[] entity_codes = null, (int from, int to)? given_range = null)
         {
-            // With no entity codes, {1} receives "--" and {2} is empty. Otherwise {1} is empty and
-            // {2} lists the codes, e.g. "5,8,13". The range line is used only with given_range.
-            var values = Configuration.conn.QueryScriptList(
-            String.Format(CustomFieldValuesQuery, table, (entity_codes != null && entity_codes.Length > 0) ? "" : "--",
-                                                          (entity_codes != null && entity_codes.Length > 0) ? String.Join(",", entity_codes) : "",
-                                                          given_range.HasValue ? "" : "--"),
-            given_range.HasValue ? new DbParameter[] { Configuration.conn.Db.DbParameter("@code_from", given_range.Value.from), Configuration.conn.Db.DbParameter("@code_to", given_range.Value.to) } : null);
+            // The connection filters by the entity codes when given, and by the code range when
+            // given.
+            var values = Configuration.conn.GetCustomFieldValues(table, null, entity_codes, given_range);
                         
             return values;
         }

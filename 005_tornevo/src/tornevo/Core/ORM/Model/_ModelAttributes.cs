@@ -2,6 +2,7 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
 using System.ComponentModel;
+using DescriptionAttribute = System.ComponentModel.DescriptionAttribute;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using TimeZone = tornevo.Core.API.Utils.TimeZoneHelper;
@@ -721,11 +722,15 @@ public interface ITranslatedCaption
   string CaptionFormat { get; set; }
   string Caption { get; }
 
+}
+
+public static class TranslatedCaptionExtensions
+{
   /// <summary>
   /// Sets the language only when the implementer is an ORMObject. For other types this does
-  /// nothing.
+  /// nothing. (An extension: .NET Framework runs no default interface methods.)
   /// </summary>
-  void SetLanguage(CultureNamesEnum language) { if (this is ORMObject oRMObject) oRMObject.Language = language.ToString(); }
+  public static void SetLanguage(this ITranslatedCaption caption, CultureNamesEnum language) { if (caption is ORMObject oRMObject) oRMObject.Language = language.ToString(); }
 }
 
 public class TranslatedCaptionSimple : ITranslatedCaption

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Spectre.Console;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Output.ConsoleEx;
 

@@ -7,6 +7,7 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using Spectre.Console;
+using Table = Spectre.Console.Table;
 
 
 namespace tornevo.Core.Output.ConsoleEx {

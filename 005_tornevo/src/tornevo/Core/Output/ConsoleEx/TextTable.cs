@@ -4,6 +4,7 @@ using Spectre.Console;
 using tornevo.Core.API;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Output.ConsoleEx {
   /// <summary>

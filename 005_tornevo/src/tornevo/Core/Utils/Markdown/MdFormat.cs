@@ -6,6 +6,7 @@ using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using Spectre.Console;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Utils.Markdown
 {

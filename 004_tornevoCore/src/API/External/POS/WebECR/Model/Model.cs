@@ -14,7 +14,7 @@ namespace tornevo.Core.API.External.POS.WebECR.Model;
 
 /////// REQUEST ///////
 
-[WebECRProvider("token/", APISchemaKind.Request)]
+[WebECRProvider("token/", APISchemaKind.RequestModel)]
 public class WebECRTokenRequest : IGetTokenRequest
 {
     public WebECRTokenRequest() {}
@@ -38,7 +38,7 @@ public class WebECRTokenRequest : IGetTokenRequest
 /// This request starts a transaction on the terminal named by {id}. It carries either ECR token
 /// data or invoice signature data, as PrepareRequest decides.
 /// </summary>
-[WebECRProvider("/terminal/{id}/txninit", APISchemaKind.Request)]
+[WebECRProvider("/terminal/{id}/txninit", APISchemaKind.RequestModel)]
 public class WebECRTransactionIntentRequest : PosTransactionRequestBase
 {
     public WebECRTransactionIntentRequest()
@@ -169,7 +169,7 @@ public class WebECRTransactionIntentRequest : PosTransactionRequestBase
 
 /////// RESPONSE ///////
 
-[WebECRProvider("/transactionintent/{id}/", APISchemaKind.Response)]
+[WebECRProvider("/transactionintent/{id}/", APISchemaKind.ResponseModel)]
 public class WebECRSessionResponse : StoreItemBase, IResponseStatus, ISessionResponse
 {
     public WebECRSessionResponse() { }
@@ -345,7 +345,7 @@ public class WebECRSessionResponse : StoreItemBase, IResponseStatus, ISessionRes
     }
 }
 
-[WebECRProvider("/terminal/{id}/txninit", APISchemaKind.Response)]
+[WebECRProvider("/terminal/{id}/txninit", APISchemaKind.ResponseModel)]
 public class WebECRTransactionIntentResponse : PosTransactionResponseBase, IResponseStatus
 {
     [ModelProperty("TransactionId")]
@@ -623,7 +623,7 @@ public class TODO_WebECRTerminalsResponse
 
 //////
 
-[WebECRProvider("token/", APISchemaKind.Response)]
+[WebECRProvider("token/", APISchemaKind.ResponseModel)]
 public class WebECRTokenResponse : ITokenResponse
 {
     [ModelAttributesAPI("access")]
@@ -651,7 +651,7 @@ public class WebECRTokenResponse : ITokenResponse
     public ITokenResponse As() => this;
 }
 
-[WebECRProvider("terminal/", APISchemaKind.Request)]
+[WebECRProvider("terminal/", APISchemaKind.RequestModel)]
 public class WebECRPosDeviceRequest : PosDeviceRequestBase, IPosRequest
 {
     /// <summary>
@@ -669,7 +669,7 @@ public class WebECRPosDeviceRequest : PosDeviceRequestBase, IPosRequest
     public string? RequestId { get; set; }
 }
 
-[WebECRProvider("terminal/", APISchemaKind.Response)]
+[WebECRProvider("terminal/", APISchemaKind.ResponseModel)]
 public class WebECRPosDeviceResponse : POSTerminal
 {
     public WebECRPosDeviceResponse() : base() {}

@@ -7,7 +7,7 @@ namespace tornevo.Core.API.External.POS.WebECR.Model
     /// Per-transaction detail block from /transaction/{id}/. Property names follow the service's
     /// keys.
     /// </summary>
-    [WebECRProvider("/transaction/{id}/", APISchemaKind.Response)]
+    [WebECRProvider("/transaction/{id}/", APISchemaKind.ResponseModel)]
     public class TransactionDetails
     {
         [ModelProperty("VoidTimestamp")]

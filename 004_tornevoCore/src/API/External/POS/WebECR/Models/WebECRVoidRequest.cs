@@ -1,5 +1,4 @@
 using tornevo.Core.Model.POS;
-using System.Text.Json.Serialization;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using static tornevo.Core.Model.POS.POSVoidRequestBase;

@@ -1,5 +1,6 @@
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using Spectre.Console;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.API.Utils.Schemas
 {

@@ -5,6 +5,7 @@ using Newtonsoft.Json.Serialization;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
+using Formatting = Newtonsoft.Json.Formatting;
 
 namespace tornevo.Core.API.Utils.Serialization;
 

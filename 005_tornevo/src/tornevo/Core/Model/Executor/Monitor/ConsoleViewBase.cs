@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using CommandType = tornevo.Core.Output.ConsoleEx.CommandType;
 
 namespace tornevo.Core.Model.Executor.Monitor;
 

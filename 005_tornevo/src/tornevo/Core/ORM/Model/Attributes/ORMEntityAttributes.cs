@@ -5,6 +5,7 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes;
 using System.Collections.Generic;
 using System.ComponentModel;
+using DescriptionAttribute = System.ComponentModel.DescriptionAttribute;
 using tornevo.Core.Output;
 
 // ReSharper disable once CheckNamespace
@@ -236,7 +237,7 @@ public class DataFormatAttribute: ShortDescriptionAttribute
 
 public class LogStatusAttribute: CommonAttribute
 {
-    public LogStatusAttribute(string desc, string? shortdesc = null, DialogType dialogType = DialogType.None, string? icon = null) 
+    public LogStatusAttribute(string desc, string? shortdesc = null, DialogType dialogType = tornevo.Core.DialogType.None, string? icon = null) 
         : base(desc, shortdesc, url: icon)
     {
         DialogType = dialogType;

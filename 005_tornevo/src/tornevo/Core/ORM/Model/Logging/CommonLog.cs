@@ -15,11 +15,12 @@ namespace tornevo.Core.ORM.Model.Logging
             Configuration.DebugLevel >= dialog.GetEnumAttr<CriticalityAttribute, DialogType>().Level;
     }
 
+    /// <summary>
+    /// A kind of log line; each kind has its own static Label and matches lines starting with it.
+    /// </summary>
     public interface ILogLineTypeBase
     {
-        public static string Label { get; set; }
-
-        public bool MatchCondition(string[] p) => p.Any() && p[0].StartsWith(Label);
+        bool MatchCondition(string[] p);
     }
     public class LogAttribute : CommonAttribute
     {

@@ -1,0 +1,45 @@
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace DaltaVio
+{
+    /// <summary>
+    /// Holder of one user control: a tab document of the main form (as its MDI child) or the
+    /// content of a dialog panel. Controls[0] is "MainPanelControl", where the user control goes;
+    /// above it a top bar shows the modified state.
+    /// </summary>
+    public class UserContainer : XtraForm
+    {
+        public UserContainer()
+        {
+            TopLevel = false;
+            FormBorderStyle = FormBorderStyle.None;
+            Name = "UserContainer";
+
+            var main = new PanelControl { Name = "MainPanelControl", Dock = DockStyle.Fill, BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder };
+            TopBar = new PanelControl { Name = "TopBar", Dock = DockStyle.Top, Height = 24, Visible = false, BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder };
+            Controls.Add(main);
+            Controls.Add(TopBar);
+            Visible = true;
+        }
+
+        public PanelControl TopBar { get; }
+
+        public MyUserControl GetMyUserControl => Controls["MainPanelControl"].Controls.OfType<MyUserControl>().FirstOrDefault();
+
+        /// <summary>
+        /// The label of the top bar that shows whether the content has unsaved changes.
+        /// </summary>
+        public LabelControl InitModifiedLabel()
+        {
+            var label = TopBar.Controls.OfType<LabelControl>().FirstOrDefault();
+            if (label == null)
+            {
+                label = new LabelControl { Name = "ModifiedLabel", Dock = DockStyle.Right, AutoSizeMode = LabelAutoSizeMode.Horizontal };
+                TopBar.Controls.Add(label);
+            }
+            return label;
+        }
+    }
+}

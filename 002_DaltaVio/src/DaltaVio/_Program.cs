@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DaltaVio.DX.Forms;
+using DevExpress.MailClient.Win;
+using DevExpress.XtraEditors;
+using alneria.Connectivity;
+using tornevo.Core;
+using tornevo.Core.API;
+using tornevo.Core.FileLock;
+
+namespace DaltaVio
+{
+    /// <summary>
+    /// The program's start and what its forms share: the two main forms, the splash (login)
+    /// screen, the image cache and the defaults every form applies.
+    /// </summary>
+    public static class _Program
+    {
+        /// <summary>
+        /// The start-up form: owner check, trial set-up, first-run wizard and login, and the host of
+        /// the tabbed documents.
+        /// </summary>
+        public static Main mainForm;
+
+        /// <summary>
+        /// The main window: ribbon, modules navigator and desktop.
+        /// </summary>
+        public static frmMain mainFormNew;
+
+        public static SplashScreen1 Splash;
+
+        public static Repository Repository = new Repository();
+
+        /// <summary>
+        /// Folder of the icon files (Images/&lt;size&gt;/&lt;name&gt;.png) beside the program.
+        /// </summary>
+        public static string iconset => Path.Combine(Configuration.startup_dir ?? "", "Images");
+
+        public static bool Global_UseDoubleBuffered = true;
+        public static FormStartPosition Global_StartPosition = FormStartPosition.CenterScreen;
+        public static FormShowMode Global_FormShowMode = FormShowMode.AfterInitialization;
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            Configuration.startup_filename = typeof(_Program).Assembly.Location;
+            Configuration.startup_dir = Path.GetDirectoryName(Configuration.startup_filename);
+            Configuration.Out = new XtraOut();
+            Configuration.Setup(DatabaseKindEnum.SQLServerCE, tornevo.Core.Properties.Settings.Default,
+                new[] { typeof(Configuration).Assembly.GetName().Name, typeof(_Program).Assembly.GetName().Name });
+
+            var admin = tornevo.Program.CommandLineHandler.PreHandleArguments(args);
+            if (!admin.Finished) return -1;
+            Configuration.AdminMethod = admin.Object;
+
+            var handled = tornevo.Program.CommandLineHandler.HandleArguments(false, args, out string login_owner);
+            if (handled.HasValue) return handled.Value;
+
+            if (!tornevo.Core.Program.InitApi().Finished) return -1;
+            tornevo.Core.Program.SetAppLockOrExit(FileLockTypeEnum.Global);
+            tornevo.Core.Program.Start(login_owner);
+
+            Splash = new SplashScreen1();
+            Application.Run(Splash);
+
+            // Main's Load runs the start-up sequence (owner, trial, first-run wizard, login). The
+            // wizard may ask for a new start (Retry): Main closes itself and both forms are built
+            // again.
+            do
+            {
+                mainFormNew = new frmMain();
+                mainForm = new Main();
+                mainForm.Show();
+            }
+            while (mainForm.DialogResult == DialogResult.Retry && mainForm.IsDisposed);
+
+            Application.Run(mainFormNew);
+
+            tornevo.Core.Program.ReleaseResources();
+            return 0;
+        }
+
+        /// <summary>
+        /// Opens or creates the local database and brings it to the current version; a server
+        /// connection needs nothing here.
+        /// </summary>
+        public static async Task<Result<bool>> CheckDB()
+        {
+            if (Configuration.conn_singlefile == null)
+                return new Result<bool>(true);
+            return await Deployment.IsFirstRun();
+        }
+
+        /// <summary>
+        /// Runs func on the UI thread (through the first form whose window exists) and returns
+        /// its value.
+        /// </summary>
+        public static T SafeInvoke<T>(Func<object, T> func, object arg = null)
+        {
+            var ui = new Control[] { mainFormNew, mainForm, Splash }
+                .Concat(Application.OpenForms.Cast<Form>())
+                .FirstOrDefault(c => c != null && !c.IsDisposed && c.IsHandleCreated);
+            if (ui != null && ui.InvokeRequired)
+                return (T)ui.Invoke(func, arg);
+            return func(arg);
+        }
+
+        public static void SafeInvoke(Action<object> action, object arg = null)
+        {
+            SafeInvoke<object>(a => { action(a); return null; }, arg);
+        }
+    }
+}

@@ -1,2 +1,0 @@
-namespace Amazon.IdentityManagement { internal static class __NsMarker { } }
-namespace Amazon.IdentityManagement.Model { internal static class __NsMarker { } }

@@ -1,2 +1,0 @@
-namespace Amazon.Lambda { internal static class __NsMarker { } }
-namespace Amazon.Lambda.Model { internal static class __NsMarker { } }

@@ -1,2 +1,0 @@
-namespace Amazon.SimpleEmail { internal static class __NsMarker { } }
-namespace Amazon.SimpleEmail.Model { internal static class __NsMarker { } }

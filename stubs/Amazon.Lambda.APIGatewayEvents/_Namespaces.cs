@@ -1,1 +1,0 @@
-namespace Amazon.Lambda.APIGatewayEvents { internal static class __NsMarker { } }

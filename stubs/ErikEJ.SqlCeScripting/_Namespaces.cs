@@ -1,1 +1,0 @@
-namespace ErikEJ.SqlCeScripting { internal static class __NsMarker { } }

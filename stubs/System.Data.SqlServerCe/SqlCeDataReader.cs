@@ -1,0 +1,83 @@
+// Stand-in for System.Data.SqlServerCe (SQL Server Compact 4.0): the data reader, over SQLite's
+// reader. Columns declared INTEGER (the identity columns, and SQL Server Compact's integer type)
+// are read as Int32 as SQL Server Compact returns them; typed getters convert the stored value.
+using System.Collections;
+using System.Data.Common;
+using System.Data.SQLite;
+using System.Globalization;
+
+namespace System.Data.SqlServerCe
+{
+    public sealed class SqlCeDataReader : DbDataReader
+    {
+        readonly SQLiteDataReader inner;
+        readonly SQLiteCommand command;
+
+        internal SqlCeDataReader(SQLiteDataReader inner, SQLiteCommand command)
+        {
+            this.inner = inner;
+            this.command = command;
+        }
+
+        bool IsInt32(int i) => string.Equals(inner.GetDataTypeName(i), "INTEGER", StringComparison.OrdinalIgnoreCase);
+
+        public override object GetValue(int ordinal)
+        {
+            var v = inner.GetValue(ordinal);
+            if (v is long l && l >= int.MinValue && l <= int.MaxValue && IsInt32(ordinal)) return (int)l;
+            return v;
+        }
+
+        public override Type GetFieldType(int ordinal) => IsInt32(ordinal) ? typeof(int) : inner.GetFieldType(ordinal);
+        public override int GetValues(object[] values)
+        {
+            int n = Math.Min(values.Length, FieldCount);
+            for (int i = 0; i < n; i++) values[i] = GetValue(i);
+            return n;
+        }
+
+        public override object this[int ordinal] => GetValue(ordinal);
+        public override object this[string name] => GetValue(GetOrdinal(name));
+        public override int FieldCount => inner.FieldCount;
+        public override bool HasRows => inner.HasRows;
+        public override bool IsClosed => inner.IsClosed;
+        public override int RecordsAffected => inner.RecordsAffected;
+        public override int Depth => 0;
+
+        public override bool Read() { try { return inner.Read(); } catch (Exception ex) { throw SqlCeException.From(ex); } }
+        public override bool NextResult() { try { return inner.NextResult(); } catch (Exception ex) { throw SqlCeException.From(ex); } }
+        public override string GetName(int ordinal) => inner.GetName(ordinal);
+        public override int GetOrdinal(string name) => inner.GetOrdinal(name);
+        public override string GetDataTypeName(int ordinal) => IsInt32(ordinal) ? "int" : inner.GetDataTypeName(ordinal);
+        public override bool IsDBNull(int ordinal) => inner.IsDBNull(ordinal);
+        public override DataTable GetSchemaTable() => inner.GetSchemaTable();
+        public override IEnumerator GetEnumerator() => new DbEnumerator(this);
+
+        public override bool GetBoolean(int ordinal) => Convert.ToBoolean(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override byte GetByte(int ordinal) => Convert.ToByte(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override char GetChar(int ordinal) => Convert.ToChar(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override DateTime GetDateTime(int ordinal) => Convert.ToDateTime(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override decimal GetDecimal(int ordinal) => Convert.ToDecimal(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override double GetDouble(int ordinal) => Convert.ToDouble(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override float GetFloat(int ordinal) => Convert.ToSingle(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override Guid GetGuid(int ordinal) => GetValue(ordinal) is Guid g ? g : new Guid(GetValue(ordinal).ToString());
+        public override short GetInt16(int ordinal) => Convert.ToInt16(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override int GetInt32(int ordinal) => Convert.ToInt32(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override long GetInt64(int ordinal) => Convert.ToInt64(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override string GetString(int ordinal) => Convert.ToString(GetValue(ordinal), CultureInfo.InvariantCulture);
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) => inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
+
+        public override void Close()
+        {
+            inner.Close();
+            command.Dispose();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Close();
+            base.Dispose(disposing);
+        }
+    }
+}

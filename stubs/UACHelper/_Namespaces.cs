@@ -1,1 +1,0 @@
-namespace UACHelper { internal static class __NsMarker { } }

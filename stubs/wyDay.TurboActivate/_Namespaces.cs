@@ -1,1 +1,0 @@
-namespace wyDay.TurboActivate { internal static class __NsMarker { } }
