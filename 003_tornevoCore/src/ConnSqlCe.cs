@@ -57,10 +57,15 @@ namespace tornevo.Core
         {
             switch (tableType)
             {
-                case TableTypeEnum.BaseTable: return "TABLE";
+                case TableTypeEnum.Table: return "TABLE";
                 case TableTypeEnum.View: return "VIEW";
                 default: throw new ArgumentOutOfRangeException(nameof(tableType), tableType, null);
             }
+        }
+
+        public override Exception CreateException(string message)
+        {
+            return new Exception(message);
         }
 
         #region Static members ...
@@ -643,7 +648,7 @@ namespace tornevo.Core
             // The version is read from the source file, but any upgrade is applied to the stage
             // copy only.
             var dbVersion = helper.DetermineVersion(source_filename);
-            if (dbVersion != SQLCEVersion.SQL40)
+            if (dbVersion != SQLCEVersion.SQLCE40)
             {
                 Maintenance.ConnSqlServer_Migration.LogWarning(dbmi, "Database version expected SQL CE 4.0 and found " + dbVersion.ToString() + "Upgrading to SQL CE 4.0");
                 try
@@ -735,7 +740,7 @@ namespace tornevo.Core
         #region stage tables
         public IEnumerable<Table> GetTables(string tablename = null, string cstring = null, bool nocache = false, StepProgressArgs<TLK_DataMigration> progressData = null)
         {
-            return base.GetTables(null, TableTypeEnum.BaseTable, tablename, cstring, nocache, progressData);
+            return base.GetTables(null, TableTypeEnum.Table, tablename, cstring, nocache, progressData);
         }
         #endregion
         /// <summary>

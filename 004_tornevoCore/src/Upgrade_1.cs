@@ -4,10 +4,12 @@ using System.Linq;
 using System.Data.Common;
 using tornevo.Core;
 using tornevo.Core.API;
+using alneria.API.DBTasks.Upgrade;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks;
 using alneria.Connectivity;
+using alneria.API.DBTasks.Upgrade;
 
 namespace tornevo.Core
 {

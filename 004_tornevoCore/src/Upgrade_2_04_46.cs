@@ -11,7 +11,6 @@ using tornevo.Core;
 using alneria.Connectivity;
 using System.Data.Common;
 using System.Data;
-using DevExpress.XtraPrinting.Shape.Native;
 using static tornevo.Core.ORM.Model.myDATA.ExpensesClassificationTypeClassificationType;
 
 namespace tornevo.Core

@@ -8,7 +8,6 @@ using alneria.API.DBTasks.Upgrade;
 using tornevo.Core;
 using alneria.Connectivity;
 using System.Data.Common;
-using DevExpress.XtraPrinting.Shape.Native;
 using static tornevo.Core.ORM.Model.myDATA.ExpensesClassificationTypeClassificationType;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 

@@ -3,7 +3,7 @@ using System.Reflection;
 using Newtonsoft.Json.Serialization;
 using tornevo.Core.ORM;
 using tornevo.Core.API.Utils.Serialization;
-using tornevo.Core.Configuration;
+using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.Model.Logging;
 using Newtonsoft.Json;
 

@@ -17,6 +17,8 @@ namespace Amazon.IdentityManagement
     public class AmazonIdentityManagementServiceConfig
     {
         public RegionEndpoint RegionEndpoint { get; set; }
+        public System.Net.IWebProxy WebProxy { get; private set; }
+        public void SetWebProxy(System.Net.IWebProxy proxy) => WebProxy = proxy;
     }
 
     public class ReportStateType : ConstantClass

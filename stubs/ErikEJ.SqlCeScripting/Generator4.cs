@@ -12,16 +12,11 @@ namespace ErikEJ.SqlCeScripting
     public enum Scope
     {
         Schema,
-        SchemaData,
         Data_Schema,
         DataStructure,
         Data,
-        DataOnlyForSqlServer,
-        SchemaSQLite,
         Sqlite_Schema,
-        SchemaDataSQLite,
         Sqlite_Data_Schema,
-        DataOnly,
         Sqlite_Data,
     }
 
@@ -59,9 +54,9 @@ namespace ErikEJ.SqlCeScripting
         /// <summary>Scripts the tables (all but the excluded ones) to the file given to the constructor.</summary>
         public void ScriptDatabaseToFile(Scope scope)
         {
-            sqlite = scope == Scope.SchemaSQLite || scope == Scope.Sqlite_Schema || scope == Scope.SchemaDataSQLite || scope == Scope.Sqlite_Data_Schema || scope == Scope.DataOnly || scope == Scope.Sqlite_Data;
-            bool schema = scope != Scope.Data && scope != Scope.DataOnlyForSqlServer && scope != Scope.DataOnly && scope != Scope.Sqlite_Data;
-            bool data = scope != Scope.Schema && scope != Scope.SchemaSQLite && scope != Scope.Sqlite_Schema;
+            sqlite = scope == Scope.Sqlite_Schema || scope == Scope.Sqlite_Data_Schema || scope == Scope.Sqlite_Data;
+            bool schema = scope != Scope.Data && scope != Scope.Sqlite_Data;
+            bool data = scope != Scope.Schema && scope != Scope.Sqlite_Schema;
             script = new StringBuilder();
             var tables = repository.GetAllTableNames().Where(t => !excluded.Contains(t)).ToList();
             if (schema) foreach (var t in tables) CreateTable(t);

@@ -71,6 +71,14 @@ namespace DaltaVio
             this.IsLeafItem = true;
         }
         /// <summary>
+        /// The same button written with named arguments: enabled and visible are the context-menu
+        /// and toolbar flags, module the type the button belongs to.
+        /// </summary>
+        public FormButton(string name, string imagename, bool enabled, bool visible, DevExpress.XtraBars.ItemClickEventHandler handler, EnabledBarItemCallback enabledcallback, Type module)
+            : this(name, imagename, enabled, visible, handler, enabledcallback, module, new object[0])
+        {
+        }
+        /// <summary>
         /// If the bar item already exists, its Enabled state is updated at once. Otherwise the
         /// value is only stored and has to be applied when the item is created.
         /// </summary>

@@ -782,6 +782,19 @@ public class Main : MyRibbonForm
 		this.tabbedView1 = new DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView(this.components);
 		this.dockManager1 = new DevExpress.XtraBars.Docking.DockManager(this.components);
 		this.deactivateregkey = new DevExpress.XtraEditors.SimpleButton();
+		this.ribbon = new DevExpress.XtraBars.Ribbon.RibbonControl();
+		this.homeRibbonPage = new DevExpress.XtraBars.Ribbon.RibbonPage();
+		this.rpgDocuments = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+		this.rpgSettings = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+		this.rpgView = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+		this.newInvoiceRButton = new DevExpress.XtraBars.BarButtonItem();
+		this.newCustomerRButton = new DevExpress.XtraBars.BarButtonItem();
+		this.newItemRButton = new DevExpress.XtraBars.BarButtonItem();
+		this.optionsRButton = new DevExpress.XtraBars.BarButtonItem();
+		this.voucherStartRBItem = new DevExpress.XtraBars.BarButtonItem();
+		this.backupRBItem = new DevExpress.XtraBars.BarButtonItem();
+		this.AM_closeButtonItem = new DevExpress.XtraBars.BarButtonItem();
+		this.skinGalleryItem = new DevExpress.XtraBars.RibbonGalleryBarItem();
 		this.menuStrip1.SuspendLayout();
 		((System.ComponentModel.ISupportInitialize)(this.MainTabControl)).BeginInit();
 		this.MainTabControl.SuspendLayout();
@@ -996,6 +1009,103 @@ public class Main : MyRibbonForm
 		this.deactivateregkey.Name = "deactivateregkey";
 		this.deactivateregkey.Tag = "debug";
 		// 
+		// ribbon
+		// 
+		this.ribbon.ApplicationButtonDropDownControl = this.applicationMenu1;
+		this.ribbon.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
+            this.newInvoiceRButton,
+            this.newCustomerRButton,
+            this.newItemRButton,
+            this.optionsRButton,
+            this.voucherStartRBItem,
+            this.backupRBItem,
+            this.AM_closeButtonItem,
+            this.barButtonItem1,
+            this.skinGalleryItem});
+		this.ribbon.Name = "ribbon";
+		this.ribbon.Pages.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPage[] {
+            this.homeRibbonPage});
+		this.ribbon.SelectedPageChanging += new DevExpress.XtraBars.Ribbon.RibbonPageChangingEventHandler(this.Ribbon_SelectedPageChanging);
+		this.ribbon.MouseClick += new System.Windows.Forms.MouseEventHandler(this.ribbon_MouseClick);
+		this.applicationMenu1.ItemLinks.Add(this.AM_closeButtonItem);
+		this.applicationMenu1.Ribbon = this.ribbon;
+		// 
+		// homeRibbonPage
+		// 
+		this.homeRibbonPage.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] {
+            this.ribbonPageGroup1,
+            this.rpgDocuments,
+            this.rpgSettings,
+            this.rpgView});
+		this.homeRibbonPage.Name = "homeRibbonPage";
+		this.homeRibbonPage.Text = "Αρχική";
+		this.homeRibbonPage.Tag = this.WelcomeTabPage;
+		this.ribbonPageGroup1.ItemLinks.Add(this.newInvoiceRButton);
+		this.ribbonPageGroup1.ItemLinks.Add(this.newCustomerRButton);
+		this.ribbonPageGroup1.ItemLinks.Add(this.newItemRButton);
+		this.ribbonPageGroup1.Text = "Νέο";
+		this.newInvoiceRButton.Caption = "Νέο παραστατικό";
+		this.newInvoiceRButton.Name = "newInvoiceRButton";
+		this.newInvoiceRButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
+		this.newInvoiceRButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.newInvoiceRButton_ItemClick);
+		this.newCustomerRButton.Caption = "Νέος πελάτης";
+		this.newCustomerRButton.Name = "newCustomerRButton";
+		this.newCustomerRButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
+		this.newCustomerRButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.newCustomerRButton_ItemClick);
+		this.newItemRButton.Caption = "Νέο είδος";
+		this.newItemRButton.Name = "newItemRButton";
+		this.newItemRButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
+		this.newItemRButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.newItemRButton_ItemClick);
+		// 
+		// rpgDocuments: the items that the open document's FormButtons bind to by Tag
+		// 
+		this.rpgDocuments.Name = "rpgDocuments";
+		this.rpgDocuments.Text = "Ενέργειες";
+		foreach (var tag in new[] { "new", "edit", "delete", "save", "saveclose", "preview", "ExportPreview", "select", "Daterange" })
+		{
+			var item = new DevExpress.XtraBars.BarButtonItem(this.ribbon.Manager, tornevo.Core.Translations.S("BarItem_" + tag)) { Name = "bbi_" + tag, Tag = tag };
+			this.rpgDocuments.ItemLinks.Add(item);
+		}
+		// 
+		// rpgSettings
+		// 
+		this.rpgSettings.ItemLinks.Add(this.optionsRButton);
+		this.rpgSettings.ItemLinks.Add(this.voucherStartRBItem);
+		this.rpgSettings.ItemLinks.Add(this.backupRBItem);
+		this.rpgSettings.Name = "rpgSettings";
+		this.rpgSettings.Text = "Ρυθμίσεις";
+		this.optionsRButton.Caption = "Παράμετροι";
+		this.optionsRButton.Name = "optionsRButton";
+		this.optionsRButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
+		this.optionsRButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.optionsRButton_ItemClick);
+		this.voucherStartRBItem.Caption = "Σειρές παραστατικών";
+		this.voucherStartRBItem.Name = "voucherStartRBItem";
+		this.voucherStartRBItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.voucherStartRBItem_ItemClick);
+		this.backupRBItem.Caption = "Αντίγραφο ασφαλείας";
+		this.backupRBItem.Name = "backupRBItem";
+		this.backupRBItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(Main.Backup_ItemClick);
+		this.AM_closeButtonItem.Caption = "Κλείσιμο";
+		this.AM_closeButtonItem.Name = "AM_closeButtonItem";
+		this.AM_closeButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.AM_closeButtonItem_ItemClick);
+		// 
+		// rpgView
+		// 
+		this.rpgView.ItemLinks.Add(this.skinGalleryItem);
+		this.rpgView.ItemLinks.Add(this.barButtonItem1);
+		this.rpgView.Name = "rpgView";
+		this.rpgView.Text = "Εμφάνιση";
+		this.skinGalleryItem.Name = "skinGalleryItem";
+		this.barButtonItem1.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
+		this.barButtonItem1.DropDownControl = this.ScreenResPopupMenu;
+		this.ScreenResPopupMenu.Ribbon = this.ribbon;
+		foreach (var bi in this.resolutions)
+		{
+			bi.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.bi_ItemClick);
+			this.ScreenResPopupMenu.AddItem(bi);
+		}
+		Main.AddThemeChooser(this.skinGalleryItem, new DevExpress.XtraBars.PopupMenu(this.components) { Ribbon = this.ribbon });
+		this.deactivateregkey.Click += new System.EventHandler(this.deactivateregkey_Click);
+		// 
 		// Main
 		// 
 		this.Appearance.BackColor = ((System.Drawing.Color)(resources.GetObject("Main.Appearance.BackColor")));
@@ -1008,10 +1118,13 @@ public class Main : MyRibbonForm
 		this.Controls.Add(this.removedataButton);
 		this.Controls.Add(this.panelControl1);
 		this.Controls.Add(this.menuStrip1);
+		this.Controls.Add(this.ribbon);
+		this.Ribbon = this.ribbon;
 		this.IsMdiContainer = true;
 		this.MainMenuStrip = this.menuStrip1;
 		this.Name = "Main";
 		this.Load += new System.EventHandler(this.Main_Load);
+		this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Main_FormClosing);
 		this.menuStrip1.ResumeLayout(false);
 		this.menuStrip1.PerformLayout();
 		((System.ComponentModel.ISupportInitialize)(this.MainTabControl)).EndInit();
@@ -1097,6 +1210,32 @@ public class Main : MyRibbonForm
 	private SimpleButton deactivateregkey;
 
 	private SplashScreenManager splashScreenManager1;
+
+	private RibbonControl ribbon;
+
+	private RibbonPage homeRibbonPage;
+
+	private RibbonPageGroup rpgDocuments;
+
+	private RibbonPageGroup rpgSettings;
+
+	private RibbonPageGroup rpgView;
+
+	private BarButtonItem newInvoiceRButton;
+
+	private BarButtonItem newCustomerRButton;
+
+	private BarButtonItem newItemRButton;
+
+	private BarButtonItem optionsRButton;
+
+	private BarButtonItem voucherStartRBItem;
+
+	private BarButtonItem backupRBItem;
+
+	private BarButtonItem AM_closeButtonItem;
+
+	private RibbonGalleryBarItem skinGalleryItem;
 
 	private class ControlNavigationHelper
 	{

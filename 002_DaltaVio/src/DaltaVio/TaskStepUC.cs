@@ -34,7 +34,7 @@ namespace DaltaVio
 
         public void ChangeStatus(TaskStatusEnum status)
         {
-
+            TaskPictureEdit.Image = Images[status];
         }
     }
 

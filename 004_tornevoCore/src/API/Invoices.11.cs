@@ -10,7 +10,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using tornevo.Core.ORM.Model.AADE;
 using System.Xml.Serialization;
-using DevExpress.XtraRichEdit.Import.Rtf;
 using tornevo.Core.ProviderService;
 using InvoiceItem = tornevo.Core.ORM.Model.InvoiceItem;
 using Invoice = tornevo.Core.ORM.Model.Invoice;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using DevExpress.XtraReports.Serialization;
 
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;

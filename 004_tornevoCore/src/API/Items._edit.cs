@@ -6,7 +6,6 @@ using System.Data.Common;
 using TimeZoneConverter;
 using System.Net.Http;
 using System.Reflection;
-using DevExpress.Utils.Extensions;
 using alneria.Connectivity;
 using tornevo.Core.API.Authentication;
 using API = tornevo.Core.API;

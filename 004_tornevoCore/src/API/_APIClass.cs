@@ -1,5 +1,4 @@
 using Amazon.Runtime.Internal;
-using DevExpress.XtraPrinting.Caching;
 using tornevo.Core.API.Import;
 using tornevo.Core.API.Utils;
 using tornevo.Core.PersistentData;
@@ -373,7 +372,7 @@ namespace tornevo.Core.API
 		}
 
 		Log.WriteLine(string.Format("Creating db backup in temp folder ({0}).", backup_path));
-		var backup_result = await DBTasks.Backup.CreateUserBackup(backup_path, DBTasks.BackupReason.ImportScript);
+		var backup_result = await DBTasks.Backup.CreateUserBackup(backup_path, alneria.API.DBTasks.BackupReason.ImportScript);
 		if (!backup_result.Finished)
 		{
 			result.MergeItems(backup_result);

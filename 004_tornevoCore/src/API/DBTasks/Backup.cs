@@ -18,7 +18,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.Aws;
 using alneria.Connectivity;
 using tornevo.Core.SignBox;
-using DevExpress.XtraExport.Helpers;
 using tornevo.Core.Registration;
 using tornevo.Core.API.Utils;
 

@@ -1,5 +1,4 @@
 using DevExpress.Utils;
-using DevExpress.XtraPrinting.Native;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;

@@ -9,7 +9,6 @@ using tornevo.Core.ORM;
 using tornevo.Core.Services.AADE.DigitalClient;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 using alneria.Connectivity;
-using DevExpress.Utils.Serializing;
 using tornevo.Core.ORM.Model;
 using Newtonsoft.Json;
 using System.ComponentModel;

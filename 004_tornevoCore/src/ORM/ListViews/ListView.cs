@@ -6,7 +6,6 @@ using tornevo.Core.ORM.Model;
 using System.Collections.Generic;
 using tornevo.Core.API;
 using System.Collections.ObjectModel;
-using DevExpress.Data.Linq;
 using static tornevo.Core.ORM.Model.ReportDataObject;
 
 namespace tornevo.Core.ORM.ListViews

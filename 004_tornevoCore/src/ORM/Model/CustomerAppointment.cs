@@ -6,7 +6,7 @@ using System.Linq;
 namespace tornevo.Core.ORM.Model
 {
     [ClassAttributes(TableName = "Appointments")]
-    public class CustomerAppointment : ORMObject, PelroLia.API.SchedulerAppointment.ITimeValue
+    public class CustomerAppointment : ORMObject, ITimeValue
     {
         #region virtual properties
 

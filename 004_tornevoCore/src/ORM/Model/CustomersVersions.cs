@@ -28,7 +28,7 @@ namespace tornevo.Core.ORM.Model
         [ModelAttributes(Field = "cust_code", ApiProvider = APIProviderEnum.All & (~APIProviderEnum.PeriodsFromRow))]
         public override int Code { get; set; }
         public override string FullName => base.FullName;
-        public override CustomersVersions Clone()
+        public override Customer Clone()
         {
             return new CustomersVersions(this);
         }

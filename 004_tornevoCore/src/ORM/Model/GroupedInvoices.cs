@@ -77,7 +77,7 @@ namespace tornevo.Core.ORM.Model
 		[ModelAttributes(Field = "ginv_notes2")]
 		public string ginv_notes2 { get; set; }
 
-		[ModelAttributes(ApiProvider = Not_Allowed, Field = "ginv_visible")]
+		[ModelAttributes(ApiProvider = APIProviderEnum.No, Field = "ginv_visible")]
 		public override bool Visible { get; set; }
 
 

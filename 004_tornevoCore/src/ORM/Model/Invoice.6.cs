@@ -52,7 +52,7 @@ namespace tornevo.Core.ORM.Model
         /// Τύπος πληρωμής
         /// </summary>
         [ModelAttributes( Field="ipay_type", ApiProvider=APIProviderEnum.aade)]
-        public virtual tornevo.Core.ORM.Model.PaymentTypesEnum PaymentMethod { get; set; } = API.PaymentTypesEnum.PAYMENT_TYPE_CREDITCARD;
+        public virtual tornevo.Core.ORM.Model.PaymentTypesEnum PaymentMethod { get; set; } = tornevo.Core.ORM.Model.PaymentTypesEnum.PAYMENT_TYPE_CREDITCARD;
 
         /// <summary>
         /// Δημιουργία νέου αντικειμένου για το ORM
@@ -219,7 +219,7 @@ namespace tornevo.Core.ORM.Model
         /// Πάροχος πληρμωής
         /// </summary>
         [ModelAttributesAPI()]
-        [CommonAttributeAttribute("Payment NSP", "Πάροχος Πληρωμής")]
+        [Common("Payment NSP", "Πάροχος Πληρωμής")]
         public PaymentsNSPsEnum? PaymentNSP { get; set; }
 
         /// <summary>
@@ -339,6 +339,18 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public string Caption
         { get => this.GetCaption(CultureName);
+        }
+
+        /// <summary>
+        /// The language the texts of the payment are shown in.
+        /// </summary>
+        public CultureNamesEnum CultureName { get; set; } = CultureNamesEnum.el;
+
+        /// <summary>
+        /// The name of the payment method in the given language (a CultureNamesEnum), from the translations.
+        /// </summary>
+        public string GetCaption<T>(T context)
+        { return PaymentMethod.ToString().S(context is CultureNamesEnum c && c != CultureNamesEnum._default ? c.ToString() : null);
         }
 
         /// <summary>

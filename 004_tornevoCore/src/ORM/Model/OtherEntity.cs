@@ -6,7 +6,7 @@ namespace tornevo.Core.ORM.Model
     [ClassAttributes(TableName = "Customers", TableVersions = "CustomersVersions", IsApiProviderReady = true)]
     public class OtherEntity : Individual
     {
-        public override Individual Clone()
+        public override Customer Clone()
         {
             // The clone is built through the Customer-typed constructor, so only what Assign
             // copies is carried over, with all three flags false.

@@ -15,7 +15,6 @@ using System.Data;
 using DevExpress.XtraPrinting;
 using alneria.Connectivity;
 using tornevo.Core.API;
-using DevExpress.XtraRichEdit.Layout;
 using tornevo.Core.API.ReportFiles;
 using System.Linq.Expressions;
 using DataTable = System.Data.DataTable;
@@ -224,7 +223,7 @@ namespace tornevo.Core.ORM.Model
         public ImageSizeMode LogoSizing { get; set; }
 
 
-        [ModelAttributes(Field = "reps_style10_font", _Widget = (int)ControlWidget.FontSelectBox, Order = 30)]
+        [ModelAttributes(Field = "reps_style10_font", _Widget = (int)ModelWidgets.ComboBox, Order = 30)]
         public override int BasicFontFamily
         {
             get;
@@ -238,7 +237,7 @@ namespace tornevo.Core.ORM.Model
             set; 
         } 
 
-        [ModelAttributes(Field = "reps_style10_bordercolor", _Widget = (int)ControlWidget.ColorSelector, Order = 75)]
+        [ModelAttributes(Field = "reps_style10_bordercolor", _Widget = (int)ModelWidgets.ColorEdit, Order = 75)]
         public int  BasicBorderColor
         {
             get;
@@ -246,7 +245,7 @@ namespace tornevo.Core.ORM.Model
         }
 
 
-        [ModelAttributes(Field = "reps_style10_forecolor", _Widget = (int)ControlWidget.ColorSelector, Image = "pictureshapefillcolor_16x16", Order = 110)]
+        [ModelAttributes(Field = "reps_style10_forecolor", _Widget = (int)ModelWidgets.ColorEdit, Image = "pictureshapefillcolor_16x16", Order = 110)]
         public int  BasicForeColor
         {
             get;
@@ -254,7 +253,7 @@ namespace tornevo.Core.ORM.Model
         }
        
        
-        [ModelAttributes(Field = "reps_style10_backcolor", _Widget = (int)ControlWidget.ColorSelector, Image = "fillbackground_16x16", Order = 120)]
+        [ModelAttributes(Field = "reps_style10_backcolor", _Widget = (int)ModelWidgets.ColorEdit, Image = "fillbackground_16x16", Order = 120)]
         public int BasicBackColor
         {
             get;
@@ -429,14 +428,14 @@ namespace tornevo.Core.ORM.Model
 
         #region Basic Style
 
-        [ModelAttributes(Field = "reps_style0_font",   _Widget = (int)ControlWidget.FontSelectBox, Order = 70)]
+        [ModelAttributes(Field = "reps_style0_font",   _Widget = (int)ModelWidgets.ComboBox, Order = 70)]
         public override int BasicFontFamily 
         {
             get;
             set;
         }
 
-        [ModelAttributes(Field = "reps_style0_bordercolor", _Widget = (int)ControlWidget.ColorSelector, Order = 75)]
+        [ModelAttributes(Field = "reps_style0_bordercolor", _Widget = (int)ModelWidgets.ColorEdit, Order = 75)]
         public int BasicBorderColor        
         {
             get;
@@ -460,14 +459,14 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_style0_forecolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsBasic", Image = "pictureshapefillcolor_16x16", Order = 110)]
+        [ModelAttributes(Field = "reps_style0_forecolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsBasic", Image = "pictureshapefillcolor_16x16", Order = 110)]
         public int  BasicForeColor        
         {
             get;
             set;
         }        
 
-        [ModelAttributes(Field = "reps_style0_backcolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsBasic", Image = "fillbackground_16x16", Order = 120)]
+        [ModelAttributes(Field = "reps_style0_backcolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsBasic", Image = "fillbackground_16x16", Order = 120)]
         public int BasicBackColor        
         {
             get;
@@ -492,7 +491,7 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_style1_forecolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsLabel", Image = "pictureshapefillcolor_16x16", Order = 210)]
+        [ModelAttributes(Field = "reps_style1_forecolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsLabel", Image = "pictureshapefillcolor_16x16", Order = 210)]
         public int? LabelForeColor
         {
             get;
@@ -500,7 +499,7 @@ namespace tornevo.Core.ORM.Model
         }
               
 
-        [ModelAttributes(Field = "reps_style1_backcolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsLabel", Image = "fillbackground_16x16", Order = 220)]
+        [ModelAttributes(Field = "reps_style1_backcolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsLabel", Image = "fillbackground_16x16", Order = 220)]
         public int? LabelBackColor      
         {
             get;
@@ -525,7 +524,7 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_style2_forecolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsBound", Image = "pictureshapefillcolor_16x16", Order = 310)]
+        [ModelAttributes(Field = "reps_style2_forecolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsBound", Image = "pictureshapefillcolor_16x16", Order = 310)]
         public int? BoundForeColor        
         {
             get;
@@ -533,7 +532,7 @@ namespace tornevo.Core.ORM.Model
         }
       
 
-        [ModelAttributes(Field = "reps_style2_backcolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsBound", Image = "fillbackground_16x16", Order = 320)]
+        [ModelAttributes(Field = "reps_style2_backcolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsBound", Image = "fillbackground_16x16", Order = 320)]
         public int? BoundBackColor    
         {
             get;
@@ -558,7 +557,7 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_style3_forecolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsStyle_1", Image = "pictureshapefillcolor_16x16", Order = 410)]
+        [ModelAttributes(Field = "reps_style3_forecolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsStyle_1", Image = "pictureshapefillcolor_16x16", Order = 410)]
         public int? Style_1ForeColor
         {
             get;
@@ -566,7 +565,7 @@ namespace tornevo.Core.ORM.Model
         }
 
 
-        [ModelAttributes(Field = "reps_style3_backcolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsStyle_1", Image = "fillbackground_16x16", Order = 420)]
+        [ModelAttributes(Field = "reps_style3_backcolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsStyle_1", Image = "fillbackground_16x16", Order = 420)]
         public int? Style_1BackColor
         {
             get;
@@ -591,7 +590,7 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "reps_style4_forecolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsStyle_2", Image = "pictureshapefillcolor_16x16", Order = 510)]
+        [ModelAttributes(Field = "reps_style4_forecolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsStyle_2", Image = "pictureshapefillcolor_16x16", Order = 510)]
         public int? Style_2ForeColor
         {
             get;
@@ -599,7 +598,7 @@ namespace tornevo.Core.ORM.Model
         }
 
 
-        [ModelAttributes(Field = "reps_style4_backcolor", _Widget = (int)ControlWidget.ColorSelector, GroupName = "InvoiceReportSettingsStyle_2", Image = "fillbackground_16x16", Order = 520)]
+        [ModelAttributes(Field = "reps_style4_backcolor", _Widget = (int)ModelWidgets.ColorEdit, GroupName = "InvoiceReportSettingsStyle_2", Image = "fillbackground_16x16", Order = 520)]
         public int? Style_2BackColor
         {
             get;

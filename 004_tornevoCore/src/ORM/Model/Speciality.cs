@@ -7,7 +7,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.API.Utils;
 using System.Drawing.Drawing2D;
 using System.Data.SQLite;
-using DevExpress.XtraPrinting.Native.Barcode.Dmtx;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 
 

@@ -177,5 +177,6 @@ namespace tornevo.Core.ORM.Model
         #endregion
 
         public string Caption => Name;
+        public string GetCaption<T>(T context) => Caption;
     }
 }

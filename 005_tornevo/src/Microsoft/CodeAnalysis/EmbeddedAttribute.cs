@@ -3,5 +3,5 @@ namespace Microsoft.CodeAnalysis
     /// <summary>
     /// Internal and sealed, so it stays inside this assembly and cannot be subclassed.
     /// </summary>
-    internal sealed class EmbeddedAttribute : System.Attribute { }
+    internal sealed partial class EmbeddedAttribute : System.Attribute { }
 }

@@ -415,7 +415,7 @@ AND         name = '{indexname}'", cstring: cstring);
 
         }
 
-        public override void AddDbForeignKey((string table, ForeignKeyDefinition fk_info)[] foreign_keys, string cstring, bool ifnotexists)
+        public override void AddDbForeignKey((string table, ForeignKeyDefinition fk)[] foreign_keys, string cstring, bool ifnotexists)
         {
             // NOT SUPPORTED
             Log.WriteLine("SQLite doesn't support the ADD CONSTRAINT variant of the ALTER TABLE", forced: true);

@@ -488,7 +488,7 @@ namespace tornevo.Core
 			return (ConsoleColor)index;
 		}
 
-		public override (T, OutResult choice) ShowLookup<T>(string bodytext, List<T> list, string? title = null, string? defaultvalue = null, LookupViewType viewType = LookupViewType.List, OutChoices choices = OutChoices.OK, string[]? columns = null, string? emptyListText = null)
+		public override (T, OutResult) ShowLookup<T>(string bodytext, List<T> list, string? title = null, string? defaultvalue = null, LookupViewType viewType = LookupViewType.List, OutChoices choices = OutChoices.OK, string[]? columns = null, string? emptyListText = null)
 		{
 			// A null or empty list shows the empty-list text and returns the default item with
 			// OutResult.None.

@@ -37,6 +37,7 @@ using alneria.Connectivity;
 using alneria.ORM.Model;
 using System.Text.Json;
 using Tlk.API.Licensing;
+using Tlk.API.Security.Storage;
 
 namespace tornevo.Core
 {

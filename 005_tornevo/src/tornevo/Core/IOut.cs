@@ -4,7 +4,6 @@ using tornevo.Core.ORM.Model;
 using Spectre.Console;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.Monitoring;
-using System.Runtime.InteropServices.JavaScript;
 using System.Collections.Generic;
 using tornevo.Core.Output;
 using System.Runtime.CompilerServices;

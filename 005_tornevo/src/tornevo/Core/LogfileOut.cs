@@ -3,7 +3,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.Properties;
-using Key = tornevo.Core.ConsoleUtility.ConsoleKeyExt;
 using Spectre.Console;
 
 namespace tornevo.Core

@@ -71,6 +71,8 @@ namespace DevExpress.MailClient.Win {
         }
 
         protected internal virtual void ButtonClick(string tag) {
+            if (tag == "rightpanel")
+                ToggleRightPanel();
         }
 
         protected virtual void ShowData(ModuleData data, string caption) {

@@ -69,6 +69,10 @@ namespace DevExpress.MailClient.Win {
         protected virtual void CreateNavBarItems(NavBarGroup group) {
         }
         protected ModuleData CurrentKey { get; set; }
+        /// <summary>
+        /// The record of the focused grid row, or null.
+        /// </summary>
+        protected T CurrentItem { get { return gridView?.GetFocusedRow() as T; } }
         protected GridView gridView { get; set; }
         protected GridControl gridControl { get; set; }
 

@@ -28,10 +28,14 @@ namespace tornevo.Core.ORM.Model.myDATA
 		/// <summary>
 		/// Lines are joined with a newline unless another separator is given.
 		/// </summary>
-		protected string GetListForPrintLines(T obj, bool showlabel = true, bool onlyifnotempty = true, string sep = null, params System.Linq.Expressions.Expression<System.Func<T, object>>[] array)
+		/// <summary>
+		/// lines puts each field on its own line, otherwise they share one line joined by map;
+		/// singleColumn prints the values alone, otherwise each as "label: value".
+		/// </summary>
+		protected string GetListForPrintLines(T obj, bool lines, bool singleColumn, string map, params System.Linq.Expressions.Expression<System.Func<T, object>>[] array)
 		{
-			sep = sep ?? "\n";
-			return array.Select(x => GetPrintLines(x, obj, showlabel, onlyifnotempty)).ToText(sep, false);
+			var sep = lines ? "\n" : map ?? " ";
+			return array.Select(x => GetPrintLines(x, obj, !singleColumn, true)).ToText(sep, false);
 		}
 	}
 }

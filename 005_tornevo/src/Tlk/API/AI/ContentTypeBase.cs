@@ -5,7 +5,7 @@ namespace Tlk.API.AI;
 /// <summary>
 /// Serialized by member name, so the lowercase and snake_case names are the wire values.
 /// </summary>
-[JsonConverter(typeof(JsonStringEnumConverter))]
+[System.Text.Json.Serialization.JsonConverter(typeof(JsonStringEnumConverter))]
 public enum ContentTypeBase
 {
 	text,

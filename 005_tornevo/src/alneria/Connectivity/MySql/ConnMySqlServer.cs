@@ -316,7 +316,7 @@ namespace alneria.Connectivity.MySql
             return x;
         }
 
-        public override (String output, String limit) LimitRecordsSQLText(int norecords)
+        public override (String, String) LimitRecordsSQLText(int norecords)
         {
             // MySQL has no TOP-style prefix, so the output part is empty and the limit goes at the
             // end. For example, norecords = 50 gives " LIMIT 50 ".
@@ -403,18 +403,18 @@ namespace alneria.Connectivity.MySql
             return WhereGenerator.Process(filterCriteria);
         }
 
-        public override void GrantPrivilege(string privtype, string objtype, string privlevel, (string user, string host) user_role, string cstring)
+        public override void GrantPrivilege(string privtype, string objtype, string privlevel, (string user, string role) user_role, string cstring)
         {
             var conn = tornevo.Core.Configuration.conn;
 
             var qry = $"GRANT {privtype} " +
                         $"ON {objtype} {Wrap(privlevel)} " +
-                        $"TO {Wrap(user_role.user)}@{Wrap(user_role.host)};";
+                        $"TO {Wrap(user_role.user)}@{Wrap(user_role.role)};";
 
             var executed = conn.ExecuteScript(qry, cstring);
         }
 
-        public override void AddDbForeignKey((string Table, ForeignKeyDefinition fk)[] foreign_keys, string cstring, bool ifnotexists)
+        public override void AddDbForeignKey((string table, ForeignKeyDefinition fk)[] foreign_keys, string cstring, bool ifnotexists)
         {
             var conn = (ConnSqlServer)tornevo.Core.Configuration.conn_server;
 
@@ -428,10 +428,10 @@ namespace alneria.Connectivity.MySql
             conn.ExecuteScript(conn.SetForeignKeysChecks(true), cstring);
         }
 
-        public override void CreateDbFunction(string func_name, bool dropifexists, (string column, string type)[] func_params, string returns_type, string body, string cstring)
+        public override void CreateDbFunction(string func_name, bool dropifexists, (string param, string type)[] func_params, string returns_type, string body, string cstring)
             => CreateDbRoutine("FUNCTION", func_name, dropifexists, func_params, returns_type, body, cstring);
 
-        public override void CreateDbProcedure(string proc_name, bool dropifexists, (string col, string type)[] proc_params, string body, string cstring)
+        public override void CreateDbProcedure(string proc_name, bool dropifexists, (string param, string type)[] proc_params, string body, string cstring)
             => CreateDbRoutine("PROCEDURE", proc_name, dropifexists, proc_params, null, body, cstring);
 
         private void CreateDbRoutine(string routine_type, string rout_name, bool dropifexists, (string col, string type)[] rout_params, string returns_type, string body, string cstring)

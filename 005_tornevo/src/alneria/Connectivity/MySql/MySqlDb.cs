@@ -224,7 +224,7 @@ public class MySqlDb : MSSqlServerDb
 	/// <summary>
 	/// Returns the column type name used for DDL. Scale and precision are never filled in here.
 	/// </summary>
-	public override (string TypeName, int? Size, int? Scale, int? Precision)? GetDbTypeDetails(SqlDbType sqlDbType, int? maxlen) 
+	public override (string, int?, int?, int?)? GetDbTypeDetails(SqlDbType sqlDbType, int? maxlen) 
 	{
 		MySqlDbType mysqlDbType;
 

@@ -3,7 +3,6 @@ using tornevo.Core.Monitoring;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using System.Data;
-using System.Reflection.Metadata.Ecma335;
 
 namespace tornevo.Core.API
 {

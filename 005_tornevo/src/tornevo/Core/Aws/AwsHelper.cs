@@ -18,7 +18,6 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Registration;
 using Newtonsoft.Json;
-using Module = tornevo.Core.API.Utils.Module;
 using Amazon.Runtime.CredentialManagement;
 using alneria.Connectivity;
 

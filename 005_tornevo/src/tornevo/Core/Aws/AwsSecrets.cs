@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using System.Text.Json;
-using System.Net.Http.Json;
 using Amazon.CognitoIdentityProvider;
 using Amazon.CognitoIdentityProvider.Model;
 using Amazon.SecretsManager.Model;

@@ -1,7 +1,7 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using Log = tlk.Log;
+using Log = tornevo.Core.Log;
 
 namespace tornevo.Core.Aws
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection.Metadata.Ecma335;
 using static tornevo.Core.Output.InputRequirement<string>;
 
 namespace tornevo.Core.Output;

@@ -5,7 +5,7 @@ using System;
 namespace alneria.API.DBTasks.Upgrade
 {
     /// <summary>
-    /// Status starts as NotStarted. AsFailed, AsSuccess and IsFailed are default interface members,
+    /// Status starts as NotStarted. AsFailed, AsSuccess and IsFailed are extensions of ITaskResult,
     /// so they are reachable only through an ITaskResult reference.
     /// </summary>
     public class CheckFuncResult<T> : Result<T>, ITaskResult<T>

@@ -10,20 +10,26 @@ namespace alneria.API.DBTasks.Upgrade
         LogTaskStatus CheckStatus { get; }
 
         void AddError(string message);
+    }
 
+    /// <summary>
+    /// The shared behaviour of ITaskResult (.NET Framework runs no default interface methods).
+    /// </summary>
+    internal static class TaskResultExtensions
+    {
         /// <summary>
         /// Only Failed counts. NotStarted and Completed do not.
         /// </summary>
-        public bool IsFailed() => CheckStatus == LogTaskStatus.Failed;
+        public static bool IsFailed(this ITaskResult r) => r.CheckStatus == LogTaskStatus.Failed;
 
-        public void AsFailed(string message) {
+        public static void AsFailed(this ITaskResult r, string message) {
             // A null or empty message records no error, but the status still becomes Failed.
-            if (!String.IsNullOrEmpty(message)) AddError(message);
-            SetStatus(LogTaskStatus.Failed);
+            if (!String.IsNullOrEmpty(message)) r.AddError(message);
+            r.SetStatus(LogTaskStatus.Failed);
         }
 
 
-        public void AsSuccess() => SetStatus(LogTaskStatus.Completed);
+        public static void AsSuccess(this ITaskResult r) => r.SetStatus(LogTaskStatus.Completed);
     }
     internal interface ITaskResult<T> : ITaskResult
     {

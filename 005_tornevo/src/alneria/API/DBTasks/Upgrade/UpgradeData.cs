@@ -5,7 +5,6 @@ using tornevo.Core.PersistentData;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Runtime.InteropServices.Marshalling;
 
 namespace alneria.API.DBTasks.Upgrade
 {

@@ -2,6 +2,8 @@ using tornevo.Core;
 using tornevo.Core.API;
 using System.Runtime.CompilerServices;
 
+using UpgradeContext = alneria.API.DBTasks.Upgrade.UpgradeKind;
+
 namespace alneria.API.DBTasks.Upgrade
 {
     /// <summary>

@@ -12,6 +12,8 @@ using System;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Schemas;
 
+using UpgradeContext = alneria.API.DBTasks.Upgrade.UpgradeKind;
+
 namespace alneria.API.DBTasks.Upgrade
 {
     /// <summary>

@@ -17,7 +17,7 @@ using tornevo.Core.Output;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using tornevo.Core.API.Utils.Serialization;
-using XML = Tlk.API.XML;
+using XML = tornevo.Core.API.Utils.XML;
 
 namespace tornevo.Core.API.Utils;
 

@@ -46,6 +46,17 @@ namespace tornevo.Core.API.Utils
         /// <summary>
         /// Indicates that the UI update should be performed on the UI thread.
         /// </summary>
-        RunOnUIThread = 1 << 6
+        RunOnUIThread = 1 << 6,
+
+        /// <summary>
+        /// Indicates that the caller keeps the result of the operation (the UI helpers' AsyncHelperUI).
+        /// </summary>
+        CaptureResult = 1 << 7,
+
+        // The names the UI helpers (AsyncHelperUI) use for the same flags.
+        Blocking = WaitForCompletion,
+        NonBlocking = RunInBackground,
+        ShowProgressDialog = ShowLoadingIndicator,
+        ExecuteOnControlUIThread = RunOnUIThread
     }
 }

@@ -35,47 +35,6 @@ namespace tornevo.Core.API.Utils {
     }
 
     /// <summary>
-    /// Enumerates execution options for an asynchronous operation.
-    /// </summary>
-    /// <remarks>
-    /// The <see cref="AsyncExecutionOptions"/> enumeration provides flags to control whether an asynchronous operation should run in the background,
-    /// wait for its completion, or both. These flags can be combined to achieve fine-tuned asynchronous behavior.
-    /// 
-    /// Available options:
-    /// - <see cref="RunInBackground"/>: The operation is executed in a non-blocking background task.
-    /// - <see cref="WaitForCompletion"/>: The operation is executed synchronously and waits until it completes.
-    /// - <see cref="Both"/>: A combination of background execution and waiting for completion, leveraging bitwise OR.
-    /// </remarks>
-    [Flags]
-    public enum AsyncExecutionOptions
-    {
-        /// <summary>
-        /// Indicates that an asynchronous operation should run in the background.
-        /// </summary>
-        /// <remarks>
-        /// The operation is executed in a non-blocking manner, allowing the caller to proceed without waiting for the operation to complete.
-        /// </remarks>
-        RunInBackground = 1,
-
-        /// <summary>
-        /// Specifies that the method enforces synchronous execution instead of running asynchronously in the background.
-        /// </summary>
-        /// <remarks>
-        /// This flag is typically used to require the execution to complete before returning,
-        /// rather than offloading the work to a background task.
-        /// </remarks>
-        WaitForCompletion = 2,
-
-        /// <summary>
-        /// Combines the options to run the method in the background and to require synchronous completion.
-        /// </summary>
-        /// <remarks>
-        /// This flag indicates that the method should be executed in a background task while also ensuring that it waits for its completion before returning.
-        /// </remarks>
-        Both = RunInBackground | WaitForCompletion,
-    }
-
-    /// <summary>
     /// Provides helper methods for executing asynchronous tasks with configurable execution options.
     /// </summary>
     /// <remarks>

@@ -16,7 +16,6 @@ using tornevo.Core.API.Utils.Extensions;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.Logging;
-using jsUNIT;
 
 namespace tornevo.Core.API.Utils {
 	public static class FileSystem {

@@ -7,7 +7,6 @@ using System.Collections;
 using Formatting = System.Xml.Formatting;
 using System.Diagnostics.CodeAnalysis;
 using System.Configuration;
-using Microsoft.Extensions.Configuration;
 
 using System.Text;
 using System.Xml;

@@ -6,7 +6,7 @@ namespace tornevo.Core.Model.Executor;
 public interface IEngine
 {
     bool IsAlive();
-    Task Start();
+    System.Threading.Tasks.Task Start();
     DateTime Started { get; set; }
     DateTime Stopped { get; set; }
 }

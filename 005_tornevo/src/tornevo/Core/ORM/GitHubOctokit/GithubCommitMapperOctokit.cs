@@ -10,7 +10,6 @@ using tornevo.Core.API.Utils.Cryptography;
 using tornevo.Core.API.Utils.Encoders;
 using tornevo.Core.WebRequests;
 using EncodingType = Octokit.EncodingType;
-using Endpoints = Octokit.Endpoints;
 using FileMode = Octokit.FileMode;
 using TreeType = Octokit.TreeType;
 using tornevo.Core.ORM.Github;

@@ -7,6 +7,10 @@ using Octokit.GraphQL.Core;
 using ProjectV2FieldType = Octokit.GraphQL.Model.ProjectV2FieldType;
 using AddProjectV2ItemByIdInput = Octokit.GraphQL.Model.AddProjectV2ItemByIdInput;
 using Result=tornevo.Core.API.Result;
+using Issue = Octokit.Issue;
+using Label = Octokit.Label;
+using Milestone = Octokit.Milestone;
+using User = Octokit.User;
 using Octokit.GraphQL;
 using tornevo.Core.API.Utils;
 

@@ -1,4 +1,3 @@
-using AshConsole;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Cryptography;

@@ -422,6 +422,25 @@ namespace tornevo.Core.ORM.Github
             }
 
             /// <summary>
+            /// ITreeNode's form: the same walk with an asynchronous action.
+            /// </summary>
+            public async Task<Result> TraverseTree<Tree,TObject>(Tree currentNode,TObject obj, Func<Tree,TObject,Task<TObject>> action) where Tree: ITreeNode
+            {
+                var result = new Result();
+                if (currentNode != null)
+                {
+                    obj = await action(currentNode,obj);
+                    foreach (var child in currentNode.GetChildren().Cast<Tree>())
+                    {
+                        result.Check(await TraverseTree(child,obj,action));
+                        if (result.HasErrors)
+                            break;
+                    }
+                }
+                return result;
+            }
+
+            /// <summary>
             /// The context argument is ignored. The caption is the same for any context.
             /// </summary>
             public string GetCaption<T>(T context)

@@ -66,7 +66,7 @@ namespace tornevo.Core.DataTypes.Infrastructure.Cli
     /// </summary>
     public enum MigrationCommand
     {
-        [Common("Import data from a remote package.", "Εισαγωγή δεδομένων από αρχείο δεδομένων.", value: "import")]
+        [Common("Import data from a remote package.", "Εισαγωγή δεδομένων από αρχείο δεδομένων.", "import")]
         Import,
         [Common("Post-import operations.", "Ενέργειες μετά την εισαγωγή δεδομένων.", "postimport")]
         PostImport,

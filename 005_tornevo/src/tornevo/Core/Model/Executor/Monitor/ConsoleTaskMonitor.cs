@@ -4,6 +4,7 @@ using tornevo.Core.Output.ConsoleEx;
 using tornevo.Core.Model.Executor.Monitor.Layouts;
 
 namespace tornevo.Core.Model.Executor.Monitor;
+using Task = System.Threading.Tasks.Task;
 
 public class ConsoleTaskMonitor : TaskMonitorBase, IPanelLayout
 {

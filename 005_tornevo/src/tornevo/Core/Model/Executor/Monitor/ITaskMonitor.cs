@@ -1,4 +1,5 @@
 namespace tornevo.Core.Model.Executor.Monitor;
+using Task = System.Threading.Tasks.Task;
 
 /// <summary>
 /// Monitor for a TaskManager; Attach binds it and can forward its logs, Detach unbinds it.

@@ -4,6 +4,7 @@ using tornevo.Core.Output.ConsoleEx;
 using tornevo.Core.Monitoring;
 
 namespace tornevo.Core.Model.Executor.Monitor;
+using Task = System.Threading.Tasks.Task;
 
 public abstract class TaskMonitorBase : ConsoleViewBase, ITaskMonitor
 {

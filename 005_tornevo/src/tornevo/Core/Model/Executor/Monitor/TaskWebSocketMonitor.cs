@@ -32,7 +32,7 @@ public partial class TaskWebSocketMonitor(int port = 5000) : WebSocketMonitorBas
         }
     }
 
-    private async Task BroadcastInitialState()
+    private async System.Threading.Tasks.Task BroadcastInitialState()
     {
         if (_taskManager == null) return;
 
@@ -95,7 +95,7 @@ public partial class TaskWebSocketMonitor(int port = 5000) : WebSocketMonitorBas
         await BroadcastMessageAsync("transitionList", transitions);
     }
 
-    protected override async Task HandleClientMessageAsync(WebSocket client, string message)
+    protected override async System.Threading.Tasks.Task HandleClientMessageAsync(WebSocket client, string message)
     {
         try
         {
@@ -122,7 +122,7 @@ public partial class TaskWebSocketMonitor(int port = 5000) : WebSocketMonitorBas
         }
     }
 
-    private async Task HandleKillTaskCommand(Dictionary<string, string> command)
+    private async System.Threading.Tasks.Task HandleKillTaskCommand(Dictionary<string, string> command)
     {
         if (_taskManager != null && command.TryGetValue("taskId", out var taskId))
         {
@@ -136,7 +136,7 @@ public partial class TaskWebSocketMonitor(int port = 5000) : WebSocketMonitorBas
         }
     }
 
-    private async Task HandleStartTaskCommand(Dictionary<string, string> command)
+    private async System.Threading.Tasks.Task HandleStartTaskCommand(Dictionary<string, string> command)
     {
         if (_taskManager != null && command.TryGetValue("taskId", out var taskId))
         {
@@ -150,7 +150,7 @@ public partial class TaskWebSocketMonitor(int port = 5000) : WebSocketMonitorBas
         }
     }
 
-    private async Task HandleDisableTaskCommand(Dictionary<string, string> command)
+    private async System.Threading.Tasks.Task HandleDisableTaskCommand(Dictionary<string, string> command)
     {
         if (_taskManager != null && command.TryGetValue("taskId", out var taskId))
         {

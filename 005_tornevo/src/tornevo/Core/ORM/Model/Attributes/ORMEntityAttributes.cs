@@ -102,11 +102,11 @@ public class CommonAttribute: DescriptionAttribute, IGroupAttributeA
     public CommonAttribute(string desc, string shortdesc, DescriptionStyles styles, int order)
         : this(desc, shortdesc, order) => this.DescriptionStyle = styles;
 
-    public CommonAttribute(string desc, string shortdesc, int order)
+    public CommonAttribute(string desc, string shortdesc, int priority)
         : this(desc)
     {
         this.ShortDescription = shortdesc ?? this.Description;
-        this.Order = order;
+        this.Order = priority;
     }
 
     public CommonAttribute(string desc, string shortdesc, string symbol) : this(desc)

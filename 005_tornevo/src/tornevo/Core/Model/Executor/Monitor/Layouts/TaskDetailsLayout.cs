@@ -3,7 +3,6 @@ using tornevo.Core.Output.ConsoleEx;
 using Spectre.Console;
 using System;
 using System.Text.Json;
-using Task = tornevo.Core.API.Task;
 namespace tornevo.Core.Model.Executor.Monitor.Layouts;
 
 public class TaskDetailsLayout : Core.API.TaskExecutor.TaskTableBaseLayoutComponent<TaskModel>

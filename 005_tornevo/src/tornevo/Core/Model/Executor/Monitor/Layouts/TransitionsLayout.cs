@@ -2,7 +2,6 @@ using tornevo.Core.API;
 using tornevo.Core.Output.ConsoleEx;
 using Spectre.Console;
 using System.Text.Json;
-using Task = tornevo.Core.API.Task;
 
 namespace tornevo.Core.Model.Executor.Monitor.Layouts;
 public class TransitionsLayout : Core.API.TaskExecutor.TaskTableBaseLayoutComponent<TransitionDetail>

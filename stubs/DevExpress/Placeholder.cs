@@ -1,2 +1,0 @@
-// Stand-in for DevExpress: empty for now.
-namespace DevExpress { }

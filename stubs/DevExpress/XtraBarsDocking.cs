@@ -1,0 +1,400 @@
+// Stand-in for DevExpress (v24.2 API): DevExpress.XtraBars.Docking (dock panels), Docking2010 (document manager,
+// tabbed and widget views, button panels) and DevExpress.XtraEditors.ButtonsPanelControl / ButtonPanel.
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors.ButtonPanel
+{
+    public interface IBaseButton { string Caption { get; set; } object Tag { get; set; } bool Visible { get; set; } bool Enabled { get; set; } bool Checked { get; set; } string ToolTip { get; set; } }
+    public interface IButton : IBaseButton { }
+    public class BaseButton : IButton
+    {
+        public BaseButton() { }
+        public BaseButton(string caption) { Caption = caption; }
+        public string Caption { get; set; }
+        public object Tag { get; set; }
+        public bool Visible { get; set; } = true;
+        public bool Enabled { get; set; } = true;
+        public bool Checked { get; set; }
+        public string ToolTip { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public int GroupIndex { get; set; }
+        public bool IsLeft { get; set; }
+        public int VisibleIndex { get; set; }
+        public DevExpress.XtraBars.Docking2010.ButtonStyle Style { get; set; }
+        public DevExpress.XtraEditors.ButtonsPanelControl.ButtonImageOptions ImageOptions { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.ButtonImageOptions();
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool UseCaption { get; set; } = true;
+        public bool UseImage { get; set; } = true;
+    }
+}
+
+namespace DevExpress.XtraEditors.ButtonsPanelControl
+{
+    using DevExpress.XtraEditors.ButtonPanel;
+    public class ButtonImageOptions : ImageOptions { }
+    public class BaseButtonCollection : CollectionBase, IEnumerable<IBaseButton>
+    {
+        public IBaseButton this[int index] => (IBaseButton)List[index];
+        public int Add(IBaseButton button) => List.Add(button);
+        public void AddRange(IBaseButton[] buttons) { foreach (var b in buttons) List.Add(b); }
+        public void Remove(IBaseButton button) => List.Remove(button);
+        public bool Contains(IBaseButton button) => List.Contains(button);
+        public new IEnumerator<IBaseButton> GetEnumerator() => List.Cast<IBaseButton>().GetEnumerator();
+    }
+    public class GroupBoxButton : BaseButton
+    {
+        public GroupBoxButton() { }
+        public GroupBoxButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
+        { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; UseCaption = useCaption; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+        public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
+        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int visibleIndex, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
+        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010
+{
+    using DevExpress.XtraEditors.ButtonPanel;
+    public enum ButtonStyle { PushButton, CheckButton }
+    public interface IButton : DevExpress.XtraEditors.ButtonPanel.IBaseButton { }
+    public class BaseButtonEventArgs : EventArgs { public BaseButtonEventArgs(IBaseButton button) { Button = button; } public IBaseButton Button { get; } }
+    public delegate void BaseButtonEventHandler(object sender, BaseButtonEventArgs e);
+    public delegate void ButtonEventHandler(object sender, ButtonEventArgs e);
+    public class ButtonEventArgs : BaseButtonEventArgs { public ButtonEventArgs(IBaseButton button) : base(button) { } }
+    public class WindowsUIButton : BaseButton, IButton { public WindowsUIButton() { } public WindowsUIButton(string caption, Image image) { Caption = caption; ImageOptions.Image = image; } }
+    public class WindowsUISeparator : BaseButton { }
+    /// <summary>A row of buttons over a FlowLayoutPanel of WinForms buttons.</summary>
+    public class WindowsUIButtonPanel : FlowLayoutPanel
+    {
+        public WindowsUIButtonPanel() { }
+        public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection Buttons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
+        public AppearanceObject AppearanceButton2 => null;
+        public bool UseButtonBackgroundImages { get; set; }
+        public event ButtonEventHandler ButtonClick, ButtonChecked, ButtonUnchecked;
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            Controls.Clear();
+            foreach (var b in Buttons.Where(b => b.Visible && !(b is WindowsUISeparator)))
+            {
+                var btn = new Button { Text = b.Caption, Enabled = b.Enabled, AutoSize = true };
+                var bb = b;
+                btn.Click += (s, e) => ButtonClick?.Invoke(this, new ButtonEventArgs(bb));
+                Controls.Add(btn);
+            }
+        }
+    }
+
+    /// <summary>Hosts documents (forms and user controls) in a view: each document is shown in a tab page or as a panel.</summary>
+    public class DocumentManager : Component, ISupportInitialize
+    {
+        Views.BaseView view;
+        public DocumentManager() { }
+        public DocumentManager(IContainer container) { container?.Add(this); }
+        public Form MdiParent { get; set; }
+        public Control ContainerControl { get; set; }
+        public Control ClientControl { get; set; }
+        public Views.BaseView View { get => view; set { view = value; if (value != null) value.Manager = this; } }
+        public List<Views.BaseView> ViewCollection { get; } = new List<Views.BaseView>();
+        public DevExpress.XtraBars.BarManager BarAndDockingController2 { get; set; }
+        public DevExpress.XtraBars.BarManager MenuManager { get; set; }
+        public bool ShowThumbnailsInTaskBar2 { get; set; }
+        public DefaultBoolean ShowThumbnailsInTaskBar { get; set; }
+        public DefaultBoolean SnapMode2 { get; set; }
+        public bool ArrangeMdiChildOnModeChanged2 { get; set; }
+        public void BeginInit() { }
+        public void EndInit() => view?.Attach();
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views
+{
+    public class DocumentEventArgs : EventArgs { public DocumentEventArgs(BaseDocument document) { Document = document; } public BaseDocument Document { get; } }
+    public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
+    public class DocumentCancelEventArgs : DocumentEventArgs { public DocumentCancelEventArgs(BaseDocument d) : base(d) { } public bool Cancel { get; set; } }
+    public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
+    public class QueryControlEventArgs : DocumentEventArgs { public QueryControlEventArgs(BaseDocument d) : base(d) { } public Control Control { get; set; } }
+    public delegate void QueryControlEventHandler(object sender, QueryControlEventArgs e);
+    public class DeferredControlLoadEventArgs : DocumentEventArgs { public DeferredControlLoadEventArgs(BaseDocument d) : base(d) { } }
+    public delegate void DeferredControlLoadEventHandler(object sender, DeferredControlLoadEventArgs e);
+    public class BaseDocumentCollection : List<BaseDocument> { public void AddRange(BaseDocument[] d) => base.AddRange(d); }
+    public class BaseDocument : Component
+    {
+        public string Caption { get; set; }
+        public string ControlName { get; set; }
+        public string ControlTypeName { get; set; }
+        public Control Control { get; set; }
+        public Form Form => Control as Form;
+        public object Tag { get; set; }
+        public bool IsActive { get; internal set; }
+        public bool IsVisible { get; set; } = true;
+        public bool IsFloating { get; set; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
+        public BaseDocumentProperties Properties { get; } = new BaseDocumentProperties();
+        public string Header { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public BaseView Manager2 => null;
+        internal BaseView View;
+    }
+    public class BaseDocumentProperties { public DefaultBoolean AllowClose { get; set; } public DefaultBoolean AllowFloat { get; set; } public DefaultBoolean AllowDock { get; set; } public DefaultBoolean AllowMaximize { get; set; } public DefaultBoolean AllowResize { get; set; } public DefaultBoolean AllowCollapse { get; set; } public DefaultBoolean AllowActivate { get; set; } public DefaultBoolean AllowPin { get; set; } public DefaultBoolean ShowPinButton { get; set; } }
+    public class BaseView : Component
+    {
+        public DocumentManager Manager { get; internal set; }
+        public BaseDocumentCollection Documents { get; } = new BaseDocumentCollection();
+        public BaseDocumentCollection FloatDocuments { get; } = new BaseDocumentCollection();
+        public BaseDocument ActiveDocument { get; private set; }
+        public bool UseLoadingIndicator { get; set; }
+        public bool UseDocumentSelector2 { get; set; }
+        public DefaultBoolean UseDocumentSelector { get; set; }
+        public DefaultBoolean AllowMdiLayout { get; set; }
+        public DocumentProperties2 DocumentProperties { get; } = new DocumentProperties2();
+        public AppearanceObject Appearance2 => null;
+        public string Caption { get; set; }
+        public event QueryControlEventHandler QueryControl;
+        public event DeferredControlLoadEventHandler ControlShown2;
+        public event DeferredControlLoadEventHandler ControlShown;
+        public event DocumentEventHandler DocumentActivated, DocumentAdded, DocumentRemoved, DocumentClosed, DocumentDeactivated, Floating, EndDocking;
+        public event DocumentCancelEventHandler DocumentClosing, BeginFloating2;
+        public event EventHandler Layout, Load, Paint2;
+        internal TabControl tabs;
+        internal void Attach()
+        {
+            var host = Manager?.ClientControl ?? Manager?.ContainerControl ?? Manager?.MdiParent;
+            if (host == null || tabs != null) return;
+            tabs = new TabControl { Dock = DockStyle.Fill };
+            tabs.SelectedIndexChanged += (s, e) => { var d = tabs.SelectedTab?.Tag as BaseDocument; if (d != null) Activate(d); };
+            host.Controls.Add(tabs); tabs.BringToFront();
+            foreach (var d in Documents) Show(d);
+        }
+        void Show(BaseDocument d)
+        {
+            if (tabs == null) return;
+            if (d.Control == null) { var q = new QueryControlEventArgs(d); QueryControl?.Invoke(this, q); d.Control = q.Control; }
+            if (d.Control == null) return;
+            var page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d);
+            if (page == null)
+            {
+                page = new TabPage(d.Caption ?? d.Control.Text) { Tag = d };
+                if (d.Control is Form f) { f.TopLevel = false; f.FormBorderStyle = FormBorderStyle.None; f.Dock = DockStyle.Fill; f.Visible = true; }
+                d.Control.Dock = DockStyle.Fill;
+                page.Controls.Add(d.Control);
+                tabs.TabPages.Add(page);
+                ControlShown?.Invoke(this, new DeferredControlLoadEventArgs(d));
+            }
+        }
+        public BaseDocument AddDocument(Control control) => AddDocument(control, control?.Text);
+        public BaseDocument AddDocument(Control control, string caption) { var d = CreateDocument(control); d.Caption = caption; Documents.Add(d); d.View = this; Show(d); DocumentAdded?.Invoke(this, new DocumentEventArgs(d)); Activate(d); return d; }
+        public BaseDocument AddDocument(string caption, string controlName) { var d = CreateDocument(null); d.Caption = caption; d.ControlName = controlName; Documents.Add(d); Show(d); return d; }
+        protected virtual BaseDocument CreateDocument(Control control) => new BaseDocument { Control = control };
+        public void RemoveDocument(Control control) { var d = Documents.FirstOrDefault(x => x.Control == control); if (d != null) RemoveDocument(d); }
+        public void RemoveDocument(BaseDocument d) { Documents.Remove(d); var page = tabs?.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d); if (page != null) tabs.TabPages.Remove(page); DocumentRemoved?.Invoke(this, new DocumentEventArgs(d)); }
+        public void ActivateDocument(Control control) { var d = Documents.FirstOrDefault(x => x.Control == control); if (d != null) Activate(d); }
+        public void ActivateDocument(BaseDocument d) => Activate(d);
+        void Activate(BaseDocument d)
+        {
+            if (ActiveDocument == d) return;
+            if (ActiveDocument != null) ActiveDocument.IsActive = false;
+            ActiveDocument = d; d.IsActive = true;
+            var page = tabs?.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d);
+            if (page != null && tabs.SelectedTab != page) tabs.SelectedTab = page;
+            DocumentActivated?.Invoke(this, new DocumentEventArgs(d));
+        }
+        public void Controller2() { }
+        public BaseViewController Controller { get; } = new BaseViewController();
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+        public void SaveLayoutToXml(string path) { }
+        public void RestoreLayoutFromXml(string path) { }
+        public void ReleaseDeferredLoadControl(BaseDocument d) { }
+        public void ReleaseDeferredLoadControls() { }
+        public void FloatDocument(BaseDocument d) { }
+        public void LayoutChanged() { }
+    }
+    public class BaseViewController { public void Close(BaseDocument d) { d.View?.RemoveDocument(d); } public void Activate(BaseDocument d) => d.View?.ActivateDocument(d); public void Float(BaseDocument d) { } public void CloseAll() { } public void Dock(BaseDocument d) { } }
+    public class DocumentProperties2 { public bool AllowClose { get; set; } = true; public bool AllowFloat { get; set; } = true; public bool AllowDock { get; set; } = true; public bool AllowMaximize { get; set; } = true; public bool AllowResize { get; set; } = true; public bool AllowCollapse { get; set; } public bool ShowPinButton { get; set; } public bool AllowPin { get; set; } public bool AllowActivate { get; set; } = true; public bool UseFormIconAsDocumentImage { get; set; } public bool AllowDockFill { get; set; } = true; public bool AllowGlyphSkinning { get; set; } public bool ShowInDocumentSelector { get; set; } = true; }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
+{
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public bool Pinned { get; set; } public bool ShowPinButton2 { get; set; } }
+    public class DocumentGroup : Component { public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection(); }
+    public class TabbedView : DevExpress.XtraBars.Docking2010.Views.BaseView
+    {
+        public TabbedView() { }
+        public TabbedView(IContainer container) { container?.Add(this); }
+        public List<DocumentGroup> DocumentGroups { get; } = new List<DocumentGroup>();
+        public DevExpress.XtraBars.Docking2010.Views.Tabbed.IDocumentGroupProperties DocumentGroupProperties { get; } = new IDocumentGroupProperties();
+        public bool ShowDocumentSelectorButton2 { get; set; }
+        public DefaultBoolean ShowDocumentSelectorButton { get; set; }
+        public DevExpress.XtraTab.TabOrientation Orientation2 { get; set; }
+        public DefaultBoolean EnableFreeLayoutMode { get; set; }
+        public DefaultBoolean UseDocumentSelector2 { get; set; }
+        protected override DevExpress.XtraBars.Docking2010.Views.BaseDocument CreateDocument(Control control) => new Document { Control = control };
+    }
+    public class IDocumentGroupProperties { public bool ShowTabHeader2 { get; set; } public DefaultBoolean ShowTabHeader { get; set; } public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; } public DevExpress.XtraTab.ClosePageButtonShowMode ClosePageButtonShowMode { get; set; } public DevExpress.XtraTab.PinPageButtonShowMode PinPageButtonShowMode { get; set; } public bool ShowDocumentSelectorButton { get; set; } = true; public DevExpress.XtraTab.TabButtons CustomHeaderButtons2 { get; set; } public DefaultBoolean AllowMultiLine2 { get; set; } public int MaxDocuments { get; set; } }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Views.Widget
+{
+    public enum FlowDirection2 { }
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); public int MaximizedControl2 { get; set; } }
+    public class StackGroup : Component
+    {
+        public StackGroup() { }
+        public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection();
+        public float Length { get; set; }
+        public LengthUnit2 LengthUnit { get; set; }
+        public string Caption { get; set; }
+        public Size Size2 { get; set; }
+    }
+    public class LengthUnit2 { public double UnitValue { get; set; } public LengthUnitType UnitType { get; set; } }
+    public enum LengthUnitType { Star, Pixel }
+    public class StackGroupCollection : List<StackGroup> { public void AddRange(StackGroup[] g) => base.AddRange(g); }
+    public enum LayoutMode { StackLayout, TableLayout, FlowLayout, FreeLayout }
+    public class WidgetView : DevExpress.XtraBars.Docking2010.Views.BaseView
+    {
+        public WidgetView() { }
+        public WidgetView(IContainer container) { container?.Add(this); }
+        public StackGroupCollection StackGroups { get; } = new StackGroupCollection();
+        public LayoutMode LayoutMode { get; set; }
+        public Orientation Orientation { get; set; }
+        public bool AllowDocumentStateChangeAnimation2 { get; set; }
+        public DefaultBoolean AllowDocumentStateChangeAnimation { get; set; }
+        public DefaultBoolean AllowResizeAnimation { get; set; }
+        public DefaultBoolean AllowStartupAnimation { get; set; }
+        public bool AllowDragDropWobbleAnimation2 { get; set; }
+        public List<ColumnDefinition2> Columns { get; } = new List<ColumnDefinition2>();
+        public List<RowDefinition2> Rows { get; } = new List<RowDefinition2>();
+        public AppearanceObject AppearanceCaption2 => null;
+        public FlowLayoutProperties FlowLayoutProperties { get; } = new FlowLayoutProperties();
+        public DocumentSpacing2 DocumentSpacing2 { get; } = new DocumentSpacing2();
+        public int DocumentSpacing { get; set; }
+        public WidgetDocumentProperties DocumentProperties2 { get; } = new WidgetDocumentProperties();
+        protected override DevExpress.XtraBars.Docking2010.Views.BaseDocument CreateDocument(Control control) => new Document { Control = control };
+    }
+    public class ColumnDefinition2 { }
+    public class RowDefinition2 { }
+    public class DocumentSpacing2 { }
+    public class FlowLayoutProperties { public System.Windows.Forms.FlowDirection FlowDirection { get; set; } public bool WrapContents { get; set; } = true; }
+    public class WidgetDocumentProperties { public bool AllowClose { get; set; } = true; public bool AllowMaximize { get; set; } = true; }
+}
+
+namespace DevExpress.XtraBars.Docking2010.Customization
+{
+    public class FlyoutAction { public string Caption { get; set; } public string Description { get; set; } public Image Image { get; set; } public List<FlyoutCommand> Commands { get; } = new List<FlyoutCommand>(); }
+    public class FlyoutCommand { public string Text { get; set; } public DialogResult Result { get; set; } public static FlyoutCommand OK => new FlyoutCommand { Text = "OK", Result = DialogResult.OK }; public static FlyoutCommand Cancel => new FlyoutCommand { Text = "Cancel", Result = DialogResult.Cancel }; public static FlyoutCommand Yes => new FlyoutCommand { Text = "Yes", Result = DialogResult.Yes }; public static FlyoutCommand No => new FlyoutCommand { Text = "No", Result = DialogResult.No }; }
+    public class FlyoutProperties { public FlyoutStyle Style { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    public enum FlyoutStyle { MessageBox, Popup }
+    public static class FlyoutDialog
+    {
+        public static DialogResult Show(Form owner, FlyoutAction action) => MessageBox.Show(owner, action.Description, action.Caption, action.Commands.Count > 1 ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK);
+        public static DialogResult Show(Form owner, Control content, FlyoutAction action = null, FlyoutProperties properties = null) => DevExpress.XtraEditors.XtraDialog.Show(owner, content, action?.Caption ?? "");
+        public static DialogResult Show(Form owner, Control content) => DevExpress.XtraEditors.XtraDialog.Show(owner, content, "");
+    }
+}
+
+namespace DevExpress.XtraBars.Docking
+{
+    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public class CustomHeaderButtonImageOptions : ImageOptions { }
+    public class CustomHeaderButton : DevExpress.XtraEditors.ButtonPanel.BaseButton
+    {
+        public CustomHeaderButton() { }
+        public CustomHeaderButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, object tag, int groupIndex) { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; Tag = tag; GroupIndex = groupIndex; }
+        public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
+        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
+        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+    }
+    public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool FloatOnDblClick { get; set; } = true; public bool ResizeDirection2 { get; set; } }
+    public class ControlContainer : Panel { }
+    /// <summary>A dockable panel: a WinForms panel docked to its side of the form, with a caption.</summary>
+    public class DockPanel : Panel
+    {
+        DockingStyle dock = DockingStyle.Left;
+        public DockPanel() { Width = 200; }
+        public DockManager DockManager { get; internal set; }
+        public ControlContainer ControlContainer { get; } = new ControlContainer { Dock = DockStyle.Fill };
+        public DockingStyle DockedAsTabbedDocument2 { get; set; }
+        public DockingStyle Dock2 { get => dock; set => dock = value; }
+        public new DockingStyle Dock { get => dock; set { dock = value; base.Dock = value switch { DockingStyle.Top => DockStyle.Top, DockingStyle.Bottom => DockStyle.Bottom, DockingStyle.Right => DockStyle.Right, DockingStyle.Fill => DockStyle.Fill, DockingStyle.Float => DockStyle.None, _ => DockStyle.Left }; } }
+        public DockingStyle SavedDock { get; set; }
+        public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set => Visible = value != DockVisibility.Hidden; }
+        public Size OriginalSize { get; set; }
+        public Point FloatLocation { get; set; }
+        public Size FloatSize { get; set; }
+        public DockPanelOptions Options { get; } = new DockPanelOptions();
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public string TabText { get; set; }
+        public string Hint { get; set; }
+        public int Index { get; set; }
+        public int ID2 { get; set; }
+        public Guid ID { get; set; } = Guid.NewGuid();
+        public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
+        public bool Tabbed { get; set; }
+        public bool IsTab => false;
+        public DockPanel ParentPanel => null;
+        public DockPanel RootPanel => this;
+        public List<DockPanel> Panels2 => null;
+        public DockPanel ActiveChild { get; set; }
+        public bool FloatVertical { get; set; }
+        public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick, CustomButtonChecked, CustomButtonUnchecked;
+        public event DockPanelEventHandler ClosedPanel, VisibilityChanged2;
+        public event DockPanelCancelEventHandler ClosingPanel;
+        public event VisibilityChangedEventHandler VisibilityChanged;
+        public new void Show() { Visible = true; }
+        public new void Hide() { Visible = false; }
+        public void Close() { var c = new DockPanelCancelEventArgs(this); ClosingPanel?.Invoke(this, c); if (c.Cancel) return; Visible = false; ClosedPanel?.Invoke(this, new DockPanelEventArgs(this)); }
+        public void HideSliding() { }
+        public void ShowSliding() { }
+        public void MakeFloat() { }
+        public void DockTo(DockingStyle style) => Dock = style;
+        public void DockTo(DockPanel panel) { }
+        public DockPanel AddPanel() { var p = new DockPanel(); Controls.Add(p); return p; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+    public class DockPanelEventArgs : EventArgs { public DockPanelEventArgs(DockPanel p) { Panel = p; } public DockPanel Panel { get; } }
+    public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
+    public class DockPanelCancelEventArgs : DockPanelEventArgs { public DockPanelCancelEventArgs(DockPanel p) : base(p) { } public bool Cancel { get; set; } }
+    public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
+    public class VisibilityChangedEventArgs : DockPanelEventArgs { public VisibilityChangedEventArgs(DockPanel p, DockVisibility v, DockVisibility old) : base(p) { Visibility = v; OldVisibility = old; } public DockVisibility Visibility { get; } public DockVisibility OldVisibility { get; } }
+    public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
+    public class DockPanelCollection : List<DockPanel> { public void AddRange(DockPanel[] p) => base.AddRange(p); public DockPanel this[string name] => this.FirstOrDefault(p => p.Name == name); }
+    public class DockManager : Component, ISupportInitialize
+    {
+        public DockManager() { }
+        public DockManager(IContainer container) { container?.Add(this); }
+        public ContainerControl Form { get; set; }
+        public DockPanelCollection RootPanels { get; } = new DockPanelCollection();
+        public DockPanelCollection Panels => RootPanels;
+        public DockPanelCollection HiddenPanels { get; } = new DockPanelCollection();
+        public DockPanel ActivePanel { get; set; }
+        public string[] TopZIndexControls { get; set; } = new string[0];
+        public DockManagerOptions DockingOptions { get; } = new DockManagerOptions();
+        public DevExpress.XtraBars.BarManager MenuManager { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public event DockPanelEventHandler ClosedPanel, ActivePanelChanged2;
+        public event DockPanelCancelEventHandler ClosingPanel;
+        public event VisibilityChangedEventHandler VisibilityChanged;
+        public DockPanel AddPanel(DockingStyle dock) { var p = new DockPanel { Dock = dock }; p.DockManager = this; p.Controls.Add(p.ControlContainer); RootPanels.Add(p); Form?.Controls.Add(p); return p; }
+        public void RemovePanel(DockPanel p) { RootPanels.Remove(p); p.Parent?.Controls.Remove(p); }
+        public void BeginInit() { }
+        public void EndInit() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+        public void SaveLayoutToXml(string path) { }
+        public void RestoreLayoutFromXml(string path) { }
+        public void ForceInitialize() { }
+    }
+    public class DockManagerOptions { public bool ShowCloseButton { get; set; } = true; public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public bool ShowCaptionImage2 { get; set; } public bool CloseActiveTabOnly { get; set; } = true; }
+}

@@ -1,0 +1,455 @@
+// Stand-in for DevExpress (v24.2 API): the forms, panels, labels, buttons and message boxes of DevExpress.XtraEditors,
+// each a plain WinForms control underneath (XtraForm over Form, SimpleButton over Button, LabelControl over Label...).
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.Utils;
+
+namespace DevExpress.XtraEditors
+{
+    public class XtraForm : Form
+    {
+        public XtraForm() { }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public FormShowMode FormShowMode { get; set; }
+        public FormBorderEffect FormBorderEffect { get; set; }
+        public Color ActiveGlowColor { get; set; }
+        public Color InactiveGlowColor { get; set; }
+        public DefaultBoolean AllowFormSkin { get; set; }
+        public bool AllowMdiBar { get; set; }
+        public bool ShowMdiChildCaptionInParentTitle { get; set; }
+        public DevExpress.Utils.Svg.SvgImage IconOptions2 { get; set; }
+        public FormIconOptions IconOptions { get; } = new FormIconOptions();
+        public bool CloseBox2 { get; set; }
+        public object HtmlTemplate { get; set; }
+        public static bool IsSkinned => true;
+        public new bool IsMdiContainer { get => base.IsMdiContainer; set => base.IsMdiContainer = value; }
+        public virtual bool AllowDisplayRibbon { get; set; } = true;
+        public static void SuppressDeactivation(bool value) { }
+    }
+    public enum FormShowMode { Default, AfterInitialization }
+    public class FormIconOptions { public Image Image { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true; public Color SvgImageColorizationMode2 { get; set; } public Size SvgImageSize { get; set; } }
+    public class XtraBaseForm : XtraForm { }
+    public class DirectXForm : XtraForm { }
+    public class XtraDialogForm : XtraForm { }
+    public class ToolbarForm : XtraForm { }
+
+    public class XtraUserControl : UserControl
+    {
+        public XtraUserControl() { }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public SuperToolTip SuperTip { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public object HtmlTemplate { get; set; }
+    }
+    public class XtraScrollableControl : ScrollableControl
+    {
+        public XtraScrollableControl() { AutoScroll = true; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool AlwaysScrollActiveControlIntoView { get; set; }
+        public bool FireScrollEventOnMouseWheel { get; set; }
+        public event XtraScrollEventHandler Scroll2;
+    }
+    public class XtraScrollEventArgs : EventArgs { }
+    public delegate void XtraScrollEventHandler(object sender, XtraScrollEventArgs e);
+
+    public class PanelControl : Panel
+    {
+        public PanelControl() { }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
+        DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
+        public bool ContentImageAlignment2 { get; set; }
+        public Image ContentImage { get; set; }
+        public ContentAlignment ContentImageAlignment { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public bool AllowTouchScroll { get; set; }
+        public bool UseDisabledStatePainter { get; set; }
+        public object HtmlTemplate { get; set; }
+    }
+    public class SidePanel : PanelControl { public bool AllowResize { get; set; } }
+    public class StackPanel : FlowLayoutPanel { public StackPanelLayoutDirection LayoutDirection { get => FlowDirection == FlowDirection.TopDown ? StackPanelLayoutDirection.TopDown : StackPanelLayoutDirection.LeftToRight; set => FlowDirection = value == StackPanelLayoutDirection.TopDown ? FlowDirection.TopDown : FlowDirection.LeftToRight; } }
+    public enum StackPanelLayoutDirection { LeftToRight, TopDown, RightToLeft, BottomUp }
+
+    /// <summary>A panel with a caption: over a GroupBox-like panel that draws its caption.</summary>
+    public class GroupControl : PanelControl
+    {
+        public GroupControl() { Padding = new Padding(2, 20, 2, 2); }
+        public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();
+        public bool ShowCaption { get; set; } = true;
+        public Locations CaptionLocation { get; set; }
+        public GroupControlImageOptions CaptionImageOptions { get; } = new GroupControlImageOptions();
+        public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
+        public GroupStyle GroupStyle { get; set; }
+        public GroupElementLocation CustomHeaderButtonsLocation { get; set; }
+        public event DevExpress.XtraBars.Docking2010.BaseButtonEventHandler CustomButtonClick, CustomButtonChecked, CustomButtonUnchecked;
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (!ShowCaption) return;
+            using var f = new Font(Font, FontStyle.Bold);
+            e.Graphics.FillRectangle(SystemBrushes.ControlLight, 0, 0, Width, 18);
+            TextRenderer.DrawText(e.Graphics, Text, f, new Rectangle(4, 1, Width - 8, 17), ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+        }
+    }
+    public class GroupControlImageOptions : ImageOptions { }
+
+    /// <summary>A label over a WinForms Label.</summary>
+    public class LabelControl : Label
+    {
+        public LabelControl() { AutoSize = true; }
+        public AppearanceObject Appearance { get; } = new LabelAppearance();
+        public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None && value != LabelAutoSizeMode.Vertical; } }
+        LabelAutoSizeMode autoSizeMode;
+        public bool AllowHtmlString { get; set; }
+        public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
+        public LabelLineOrientation LineOrientation { get; set; }
+        public LabelLineStyle2 LineStyle2 { get; set; }
+        public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
+        public Color LineColor { get; set; }
+        public LineLocation LineLocation { get; set; }
+        public bool LineVisible { get; set; }
+        public bool ShowLineShadow { get; set; }
+        public int IndentBetweenImageAndText { get; set; }
+        public LabelControlImageOptions ImageOptions { get; } = new LabelControlImageOptions();
+        public ImageAlignToText ImageAlignToText { get; set; }
+        public string ToolTip { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public event HyperlinkClickEventHandler HyperlinkClick;
+        public override string Text { get => base.Text; set => base.Text = AllowHtmlString && value != null ? System.Text.RegularExpressions.Regex.Replace(value, "<[^>]+>", "") : value; }
+        public new Image Image { get => base.Image; set => base.Image = value; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            var a = Appearance;
+            if (a.Options.UseForeColor && !a.ForeColor.IsEmpty && ForeColor != a.ForeColor) ForeColor = a.ForeColor;
+            if (a.Options.UseBackColor && !a.BackColor.IsEmpty && BackColor != a.BackColor) BackColor = a.BackColor;
+            base.OnPaint(e);
+        }
+    }
+    class LabelAppearance : AppearanceObject { }
+    public enum LabelLineOrientation { Default, Horizontal, Vertical }
+    public enum LabelLineStyle2 { }
+    public enum LineLocation { Default, Center, Top, Bottom, Left, Right }
+    public class LabelControlImageOptions : ImageOptions { }
+    public class HyperlinkLabelControl : LabelControl
+    {
+        public HyperlinkLabelControl() { Cursor = Cursors.Hand; ForeColor = Color.Blue; Click += (s, e) => HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Text = Text, Link = Text }); }
+        public new event HyperlinkClickEventHandler HyperlinkClick;
+        public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
+    }
+
+    /// <summary>A button over a WinForms Button.</summary>
+    public class SimpleButton : Button
+    {
+        public SimpleButton() { }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
+        public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+        public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
+        public new Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; base.Image = value; } }
+        public ImageLocation ImageLocation { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles ButtonStyle { get; set; }
+        public PaintStyles PaintStyle { get; set; }
+        public bool AllowFocus { get; set; } = true;
+        public bool AllowHtmlDraw2 { get; set; }
+        public DefaultBoolean AllowHtmlDraw { get; set; }
+        public bool AllowGlyphSkinning { get; set; }
+        public bool ShowFocusRectangle2 { get; set; }
+        public DefaultBoolean ShowFocusRectangle { get; set; }
+        public bool AutoWidthInLayoutControl { get; set; }
+        public string ToolTip { get; set; }
+        public string ToolTipTitle { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+        public ToolTipController ToolTipController { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public IStyleController StyleController { get; set; }
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
+        public new bool AutoSize { get => base.AutoSize; set => base.AutoSize = value; }
+        public AutoSizeMode2 AutoSizeMode2 { get; set; }
+        protected override void OnPaint(PaintEventArgs pevent)
+        {
+            if (ImageOptions.Image != null && base.Image != ImageOptions.Image) base.Image = ImageOptions.Image;
+            base.OnPaint(pevent);
+        }
+    }
+    public enum AutoSizeMode2 { }
+    public enum PaintStyles { Default, Light }
+    public class SimpleButtonImageOptions : ImageOptions { }
+    public class CheckButton : SimpleButton
+    {
+        bool isChecked;
+        public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; FlatStyle = value ? FlatStyle.Flat : FlatStyle.Standard; CheckedChanged?.Invoke(this, EventArgs.Empty); } }
+        public int GroupIndex { get; set; } = -1;
+        public bool AllowAllUnchecked { get; set; }
+        public event EventHandler CheckedChanged;
+        protected override void OnClick(EventArgs e) { Checked = !Checked; base.OnClick(e); }
+    }
+    /// <summary>A button with a drop-down menu.</summary>
+    public class DropDownButton : SimpleButton
+    {
+        public object DropDownControl { get; set; }
+        public DropDownArrowStyle DropDownArrowStyle { get; set; }
+        public bool ShowArrowButton { get; set; } = true;
+        public bool ActAsDropDown { get; set; }
+        public event EventHandler ArrowButtonClick, ShowDropDownControl2;
+        public void ShowDropDown()
+        {
+            if (DropDownControl is DevExpress.XtraBars.PopupMenu pm) pm.ShowPopup(this, new Point(0, Height));
+            else if (DropDownControl is DevExpress.Utils.Menu.DXPopupMenu dx) dx.ShowPopup(this, new Point(0, Height));
+            else if (DropDownControl is ContextMenuStrip cms) cms.Show(this, new Point(0, Height));
+        }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); if (ActAsDropDown) ShowDropDown(); }
+    }
+
+    public class SplitContainerControl : SplitContainer
+    {
+        public SplitContainerControl() { }
+        public SplitGroupPanel Panel1Ex => null;
+        public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        public SplitFixedPanel FixedPanel2 { get; set; }
+        public new SplitFixedPanel FixedPanel { get => fixedPanel; set { fixedPanel = value; base.FixedPanel = value == SplitFixedPanel.Panel1 ? System.Windows.Forms.FixedPanel.Panel1 : value == SplitFixedPanel.Panel2 ? System.Windows.Forms.FixedPanel.Panel2 : System.Windows.Forms.FixedPanel.None; } }
+        SplitFixedPanel fixedPanel;
+        public int SplitterPosition { get => SplitterDistance; set { try { SplitterDistance = Math.Max(0, value); } catch (Exception) { } } }
+        public SplitPanelVisibility PanelVisibility { get => Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; set { Panel1Collapsed = value == SplitPanelVisibility.Panel2; Panel2Collapsed = value == SplitPanelVisibility.Panel1; } }
+        public bool IsSplitterFixed2 { get; set; }
+        public bool ShowSplitGlyph2 { get; set; }
+        public DefaultBoolean ShowSplitGlyph { get; set; }
+        public bool AlwaysScrollActiveControlIntoView { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool Collapsed { get => Panel1Collapsed || Panel2Collapsed; set { if (FixedPanel == SplitFixedPanel.Panel2) Panel2Collapsed = value; else Panel1Collapsed = value; } }
+        public SplitCollapsePanel CollapsePanel { get; set; }
+        public event EventHandler SplitGroupPanelCollapsed2;
+        public event EventHandler SplitterPositionChanged { add => SplitterMoved += (s, e) => value(s, e); remove { } }
+    }
+    public class SplitGroupPanel : Panel { }
+    public enum SplitCollapsePanel { None, Panel1, Panel2 }
+    public class SplitterControl : Splitter { public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default; }
+    public class SeparatorControl : Control
+    {
+        public SeparatorControl() { Height = 20; }
+        public Color LineColor { get; set; } = SystemColors.ControlDark;
+        public int LineThickness { get; set; } = 1;
+        public Orientation LineOrientation { get; set; }
+        public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
+        public bool AutoSizeMode2 { get; set; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            using var p = new Pen(LineColor, LineThickness);
+            if (LineOrientation == Orientation.Vertical) e.Graphics.DrawLine(p, Width / 2, 0, Width / 2, Height);
+            else e.Graphics.DrawLine(p, 0, Height / 2, Width, Height / 2);
+        }
+    }
+
+    public class ListBoxControl : ListBox
+    {
+        public ListBoxControl() { }
+        public new object SelectedValue { get => DataSource == null && SelectedItem is DevExpress.XtraEditors.Controls.ListBoxItem li ? li.Value : base.SelectedValue; set => base.SelectedValue = value; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool HotTrackItems { get; set; }
+        public bool HighlightedItemStyle2 { get; set; }
+        public bool MultiColumn2 { get; set; }
+        public int ItemHeight2 { get; set; }
+        public bool IncrementalSearch { get; set; }
+        public bool SortOrder2 { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public object GetItem(int index) => index >= 0 && index < Items.Count ? Items[index] : null;
+        public object GetItemValue(int index) { var it = GetItem(index); return string.IsNullOrEmpty(ValueMember) ? it : DevExpress.XtraEditors.Repository.LookUpRows.Value(it, ValueMember); }
+        public string GetItemText(int index) => GetItemText(GetItem(index));
+        public new event DevExpress.XtraEditors.Controls.ListBoxDrawItemEventHandler DrawItem;
+        public event DevExpress.XtraEditors.Controls.CustomItemDisplayTextEventHandler CustomItemDisplayText;
+    }
+    public class ImageListBoxControl : ListBoxControl { public object ImageList { get; set; } }
+    /// <summary>A list with check boxes over a CheckedListBox of CheckedListBoxItems.</summary>
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        readonly DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection items = new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection();
+        bool filling;
+        public CheckedListBoxControl()
+        {
+            CheckOnClick = true;
+            items.Changed += (s, e) => Refill();
+            base.ItemCheck += (s, e) =>
+            {
+                if (filling) return;
+                if (e.Index >= 0 && e.Index < items.Count) items[e.Index].CheckState = e.NewValue;
+                BeginInvokeSafe(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, e.NewValue)));
+            };
+        }
+        void BeginInvokeSafe(Action a) { if (IsHandleCreated) BeginInvoke(a); else a(); }
+        void Refill()
+        {
+            filling = true;
+            base.Items.Clear();
+            foreach (var i in items) base.Items.Add(i, i.CheckState);
+            filling = false;
+        }
+        public new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection Items => items;
+        public new event DevExpress.XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
+        public event DevExpress.XtraEditors.Controls.ItemCheckingEventHandler ItemChecking;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public bool HotTrackItems { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public new IEnumerable<object> CheckedItems => items.Where(i => i.CheckState == CheckState.Checked).Cast<object>();
+        public List<object> CheckedItemsValues => items.Where(i => i.CheckState == CheckState.Checked).Select(i => i.Value).ToList();
+        public void CheckAll() { foreach (var i in items) i.CheckState = CheckState.Checked; Refill(); }
+        public void UnCheckAll() { foreach (var i in items) i.CheckState = CheckState.Unchecked; Refill(); }
+        public void SetItemChecked2(int index, bool value) { }
+        public new void SetItemChecked(int index, bool value) { if (index >= 0 && index < items.Count) { items[index].CheckState = value ? CheckState.Checked : CheckState.Unchecked; Refill(); } }
+        public new bool GetItemChecked(int index) => index >= 0 && index < items.Count && items[index].CheckState == CheckState.Checked;
+        public object GetItemValue(int index) => index >= 0 && index < items.Count ? items[index].Value : null;
+        public string GetItemText2(int index) => null;
+    }
+
+    public enum DialogResult2 { }
+
+    /// <summary>Message boxes: hands on to the WinForms MessageBox.</summary>
+    public static class XtraMessageBox
+    {
+        public static bool AllowHtmlText { get; set; }
+        public static DefaultBoolean AllowCustomLookAndFeel2 { get; set; }
+        public static bool SmartTextWrap { get; set; }
+        public static DialogResult Show(string text) => MessageBox.Show(text);
+        public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
+        public static DialogResult Show(IWin32Window owner, string text) => MessageBox.Show(owner, text);
+        public static DialogResult Show(IWin32Window owner, string text, string caption) => MessageBox.Show(owner, text, caption);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(owner, text, caption, buttons);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton def) => MessageBox.Show(text, caption, buttons, icon, def);
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton def) => MessageBox.Show(owner, text, caption, buttons, icon, def);
+        public static DialogResult Show(object lookAndFeel, IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(owner, text, caption, buttons, icon);
+        public static DialogResult Show(object lookAndFeel, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(XtraMessageBoxArgs args) => MessageBox.Show(args.Owner, args.Text, args.Caption, ButtonsOf(args.Buttons), args.Icon == null ? MessageBoxIcon.None : MessageBoxIcon.Information);
+        static MessageBoxButtons ButtonsOf(DialogResult[] b) => b == null ? MessageBoxButtons.OK : b.Contains(DialogResult.Cancel) && b.Contains(DialogResult.Yes) ? MessageBoxButtons.YesNoCancel : b.Contains(DialogResult.Yes) ? MessageBoxButtons.YesNo : b.Contains(DialogResult.Cancel) ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK;
+    }
+    public class XtraMessageBoxArgs
+    {
+        public XtraMessageBoxArgs() { }
+        public XtraMessageBoxArgs(IWin32Window owner, string text, string caption, DialogResult[] buttons = null, Icon icon = null, int defaultButtonIndex = 0) { Owner = owner; Text = text; Caption = caption; Buttons = buttons; Icon = icon; DefaultButtonIndex = defaultButtonIndex; }
+        public IWin32Window Owner { get; set; }
+        public string Text { get; set; }
+        public string Caption { get; set; }
+        public DialogResult[] Buttons { get; set; }
+        public Icon Icon { get; set; }
+        public int DefaultButtonIndex { get; set; }
+        public bool AllowHtmlText2 { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
+        public int AutoCloseOptions2 { get; set; }
+        public AutoCloseOptions AutoCloseOptions { get; } = new AutoCloseOptions();
+        public DefaultBoolean DoNotShowAgainCheckBoxVisible { get; set; }
+        public object HtmlTemplate { get; set; }
+        public event EventHandler<EventArgs> Showing;
+    }
+    public class AutoCloseOptions { public int Delay { get; set; } public bool ShowTimerOnDefaultButton { get; set; } }
+    public static class XtraDialog
+    {
+        public static DialogResult Show(Control content, string caption) => Show(null, content, caption, MessageBoxButtons.OKCancel);
+        public static DialogResult Show(IWin32Window owner, Control content, string caption) => Show(owner, content, caption, MessageBoxButtons.OKCancel);
+        public static DialogResult Show(Control content, string caption, MessageBoxButtons buttons) => Show(null, content, caption, buttons);
+        public static DialogResult Show(IWin32Window owner, Control content, string caption, MessageBoxButtons buttons)
+        {
+            using var f = new Form { Text = caption, StartPosition = FormStartPosition.CenterParent, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false };
+            var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+            var ok = new Button { Text = buttons == MessageBoxButtons.YesNo ? "Yes" : "OK", DialogResult = buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK };
+            bar.Controls.Add(ok);
+            if (buttons != MessageBoxButtons.OK) { var c = new Button { Text = buttons == MessageBoxButtons.YesNo ? "No" : "Cancel", DialogResult = buttons == MessageBoxButtons.YesNo ? DialogResult.No : DialogResult.Cancel }; bar.Controls.Add(c); f.CancelButton = c; }
+            f.AcceptButton = ok;
+            content.Dock = DockStyle.Fill;
+            f.ClientSize = new Size(Math.Max(content.Width, 250), content.Height + 36);
+            f.Controls.Add(content); f.Controls.Add(bar);
+            var r = f.ShowDialog(owner);
+            f.Controls.Remove(content);
+            return r;
+        }
+    }
+    public static class XtraInputBox
+    {
+        public static string Show(string prompt, string title, string defaultResponse) => Show(null, prompt, title, defaultResponse);
+        public static string Show(IWin32Window owner, string prompt, string title, string defaultResponse)
+        {
+            var panel = new Panel { Size = new Size(300, 50) };
+            var lbl = new Label { Text = prompt, Dock = DockStyle.Top, AutoSize = true };
+            var tb = new TextBox { Text = defaultResponse, Dock = DockStyle.Bottom };
+            panel.Controls.Add(tb); panel.Controls.Add(lbl);
+            return XtraDialog.Show(owner, panel, title, MessageBoxButtons.OKCancel) == DialogResult.OK ? tb.Text : null;
+        }
+        public static object Show(XtraInputBoxArgs args)
+        {
+            var editor = args.Editor ?? new TextEdit();
+            editor.EditValue = args.DefaultResponse;
+            var panel = new Panel { Size = new Size(300, 50) };
+            panel.Controls.Add(editor); editor.Dock = DockStyle.Bottom;
+            panel.Controls.Add(new Label { Text = args.Prompt, Dock = DockStyle.Top, AutoSize = true });
+            return XtraDialog.Show(args.Owner, panel, args.Caption, MessageBoxButtons.OKCancel) == DialogResult.OK ? editor.EditValue : null;
+        }
+    }
+    public class XtraInputBoxArgs
+    {
+        public IWin32Window Owner { get; set; }
+        public string Prompt { get; set; }
+        public string Caption { get; set; }
+        public object DefaultResponse { get; set; }
+        public BaseEdit Editor { get; set; }
+        public DialogResult[] DefaultButtonIndex2 { get; set; }
+        public int DefaultButtonIndex { get; set; }
+        public DialogResult[] Buttons { get; set; }
+    }
+
+    public class XtraOpenFileDialog : Component
+    {
+        readonly OpenFileDialog d = new OpenFileDialog();
+        public XtraOpenFileDialog() { }
+        public XtraOpenFileDialog(IContainer container) { container?.Add(this); }
+        public string FileName { get => d.FileName; set => d.FileName = value; }
+        public string[] FileNames => d.FileNames;
+        public string Filter { get => d.Filter; set => d.Filter = value; }
+        public int FilterIndex { get => d.FilterIndex; set => d.FilterIndex = value; }
+        public string InitialDirectory { get => d.InitialDirectory; set => d.InitialDirectory = value; }
+        public string Title { get => d.Title; set => d.Title = value; }
+        public bool Multiselect { get => d.Multiselect; set => d.Multiselect = value; }
+        public bool CheckFileExists { get => d.CheckFileExists; set => d.CheckFileExists = value; }
+        public bool RestoreDirectory { get => d.RestoreDirectory; set => d.RestoreDirectory = value; }
+        public string DefaultExt { get => d.DefaultExt; set => d.DefaultExt = value; }
+        public DialogResult ShowDialog() => d.ShowDialog();
+        public DialogResult ShowDialog(IWin32Window owner) => d.ShowDialog(owner);
+    }
+    public class XtraSaveFileDialog : Component
+    {
+        readonly SaveFileDialog d = new SaveFileDialog();
+        public XtraSaveFileDialog() { }
+        public XtraSaveFileDialog(IContainer container) { container?.Add(this); }
+        public string FileName { get => d.FileName; set => d.FileName = value; }
+        public string Filter { get => d.Filter; set => d.Filter = value; }
+        public int FilterIndex { get => d.FilterIndex; set => d.FilterIndex = value; }
+        public string InitialDirectory { get => d.InitialDirectory; set => d.InitialDirectory = value; }
+        public string Title { get => d.Title; set => d.Title = value; }
+        public string DefaultExt { get => d.DefaultExt; set => d.DefaultExt = value; }
+        public bool OverwritePrompt { get => d.OverwritePrompt; set => d.OverwritePrompt = value; }
+        public bool RestoreDirectory { get => d.RestoreDirectory; set => d.RestoreDirectory = value; }
+        public DialogResult ShowDialog() => d.ShowDialog();
+        public DialogResult ShowDialog(IWin32Window owner) => d.ShowDialog(owner);
+    }
+    public class XtraFolderBrowserDialog : Component
+    {
+        readonly FolderBrowserDialog d = new FolderBrowserDialog();
+        public XtraFolderBrowserDialog() { }
+        public XtraFolderBrowserDialog(IContainer container) { container?.Add(this); }
+        public string SelectedPath { get => d.SelectedPath; set => d.SelectedPath = value; }
+        public string Description { get => d.Description; set => d.Description = value; }
+        public string Title { get => d.Description; set => d.Description = value; }
+        public bool ShowNewFolderButton { get => d.ShowNewFolderButton; set => d.ShowNewFolderButton = value; }
+        public DialogResult ShowDialog() => d.ShowDialog();
+        public DialogResult ShowDialog(IWin32Window owner) => d.ShowDialog(owner);
+    }
+}

@@ -1,1 +1,0 @@
-namespace RadLine { internal static class __NsMarker { } }
