@@ -187,7 +187,7 @@ namespace tornevo.Core
         public static void ReleaseAppLockAll()
         {
             ReleaseAppLock(FileLockTypeEnum.Global);
-            ReleaseAppLock(FileLockTypeEnum.Local);
+            ReleaseAppLock(FileLockTypeEnum.Owner);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace tornevo.Core
                     Configuration.ApplockGlobal.ReleaseLock();
                 Configuration.ApplockGlobal = null;
             }
-            else if (locktype == FileLockTypeEnum.Local && Configuration.Applock != null)
+            else if (locktype == FileLockTypeEnum.Owner && Configuration.Applock != null)
             {
                 if (force_deletefile)
                     Configuration.Applock.DeleteLockFile();

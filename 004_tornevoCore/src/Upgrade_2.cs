@@ -16,8 +16,6 @@ using alneria.API.DBTasks.Upgrade;
 using alneria.Connectivity;
 using alneria.ORM;
 using alneria.ORM.Model;
-using static tornevo.Core.API.DBTasks.Download;
-using static tornevo.Core.API.DBTasks.Upload;
 
 namespace tornevo.Core {
     public class Upgrade_2 : Upgrade {

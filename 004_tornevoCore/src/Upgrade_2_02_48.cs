@@ -10,7 +10,6 @@ using tornevo.Core.API;
 using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Core.ORM.Model;
 using alneria.ORM;
-using TPType = System.Nullable<tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration>;
 using tornevo.Core.DataTypes;
 using System.Data.Common;
 

@@ -80,6 +80,7 @@ namespace DevExpress.Drawing
         public static implicit operator DXImage(Image image) => FromImage(image);
         public static implicit operator Image(DXImage image) => image?.Image;
         public void Save(System.IO.Stream s, DXImageFormat format) => Image?.Save(s, System.Drawing.Imaging.ImageFormat.Png);
+        public void Save(string path, DXImageFormat format) => Image?.Save(path, System.Drawing.Imaging.ImageFormat.Png);
     }
 }
 
@@ -197,6 +198,8 @@ namespace DevExpress.LookAndFeel
 
     public static class LookAndFeelHelper
     {
+
+        public static void ForceDefaultLookAndFeelChanged() { }
         public static DevExpress.Utils.AppearanceDefault GetHighlightSearchAppearance(object lookAndFeel, bool focused = false) => new DevExpress.Utils.AppearanceDefault(Color.Black, Color.Yellow);
         public static Color GetSystemColor(UserLookAndFeel lookAndFeel, Color color) => color;
     }
@@ -206,6 +209,8 @@ namespace DevExpress.Skins
 {
     public static class CommonColors
     {
+        public static Color GetQuestionColor(object lookAndFeel) => Color.FromArgb(0, 99, 177);
+        public const string HideSelection = "HideSelection";
         public const string ControlText = "ControlText", DisabledControl = "DisabledControl", Highlight = "Highlight", HighlightText = "HighlightText",
             Window = "Window", WindowText = "WindowText", Control = "Control", DisabledText = "DisabledText", Critical = "Critical", Warning = "Warning", Question = "Question";
     }
@@ -241,6 +246,10 @@ namespace DevExpress.Skins
 
     public class Skin
     {
+
+        public Color MaskColor2 { get; set; }
+
+        public Color MaskColor { get; set; }
         public string Name { get; set; } = "Basic";
         public SkinColors Colors { get; } = new SkinColors();
         public SkinColors CustomSvgPalettes => Colors;

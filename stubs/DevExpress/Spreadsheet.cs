@@ -94,10 +94,24 @@ namespace DevExpress.Spreadsheet
         public bool Hidden { get => p().Hidden; set => p().Hidden = value; }
     }
 
+    /// <summary>A cell style: either the style of a range, or a named built-in style (Good, Bad, Neutral, Heading...).</summary>
     public class Style
     {
         readonly Func<IXLStyle> style;
         internal Style(Func<IXLStyle> style) { this.style = style; }
+        internal Style(string name) { Name = name; var own = XLWorkbook.DefaultStyle; style = () => own; }
+        public string Name { get; }
+        internal void ApplyTo(IXLStyle target)
+        {
+            switch (Name)
+            {
+                case "Bad": target.Fill.BackgroundColor = XLColor.FromArgb(255, 199, 206); target.Font.FontColor = XLColor.FromArgb(156, 0, 6); break;
+                case "Good": target.Fill.BackgroundColor = XLColor.FromArgb(198, 239, 206); target.Font.FontColor = XLColor.FromArgb(0, 97, 0); break;
+                case "Neutral": target.Fill.BackgroundColor = XLColor.FromArgb(255, 235, 156); target.Font.FontColor = XLColor.FromArgb(156, 87, 0); break;
+                case "Normal": target.Fill.BackgroundColor = XLColor.NoColor; target.Font.FontColor = XLColor.Black; target.Font.Bold = false; break;
+                default: if (Name != null && Name.StartsWith("Heading")) target.Font.Bold = true; break;
+            }
+        }
         public SpreadsheetFont Font => new SpreadsheetFont(() => style().Font);
         public Protection Protection => new Protection(() => style().Protection);
         public string NumberFormat { get => style().NumberFormat.Format; set => style().NumberFormat.Format = value; }
@@ -119,7 +133,7 @@ namespace DevExpress.Spreadsheet
         public int ColumnCount => range.ColumnCount();
         public Protection Protection => new Protection(() => range.Style.Protection);
         public SpreadsheetFont Font => new SpreadsheetFont(() => range.Style.Font);
-        public Style Style => new Style(() => range.Style);
+        public Style Style { get => new Style(() => range.Style); set { if (value?.Name != null) value.ApplyTo(range.Style); } }
         public Cell this[int row, int column] => new Cell(sheet, range.Cell(row + 1, column + 1));
         public Cell this[int index] => this[index / ColumnCount, index % ColumnCount];
         public IEnumerable<Cell> ExistingCells => range.CellsUsed().Select(c => new Cell(sheet, c));
@@ -155,6 +169,8 @@ namespace DevExpress.Spreadsheet
 
     public class Row : IEnumerable<Cell>
     {
+
+        public Protection Protection => new Protection(() => row.Style.Protection);
         readonly Worksheet sheet; readonly IXLRow row;
         internal Row(Worksheet sheet, IXLRow row) { this.sheet = sheet; this.row = row; }
         public int Index => row.RowNumber() - 1;
@@ -292,6 +308,7 @@ namespace DevExpress.Spreadsheet
     public class ImportOptions { public CultureInfo Culture { get; set; } }
     public class WorkbookOptions
     {
+        public WorkbookSaveOptions Save { get; } = new WorkbookSaveOptions();
         public CultureInfo Culture { get; set; } = CultureInfo.CurrentCulture;
         public ExportOptions Export { get; } = new ExportOptions();
         public ImportOptions Import { get; } = new ImportOptions();
@@ -299,6 +316,12 @@ namespace DevExpress.Spreadsheet
 
     public interface IWorkbook : IDisposable
     {
+
+        object Tag { get; set; }
+
+        StyleCollection Styles { get; }
+
+        bool Modified { get; set; }
         WorksheetCollection Worksheets { get; }
         WorkbookOptions Options { get; }
         bool LoadDocument(string path);
@@ -315,6 +338,8 @@ namespace DevExpress.Spreadsheet
     /// <summary>A workbook: loads and saves .xlsx (and writes tab-separated text or CSV).</summary>
     public class Workbook : IWorkbook
     {
+        public object Tag { get; set; }
+        public StyleCollection Styles { get; } = new StyleCollection();
         internal XLWorkbook xl = NewBook();
         internal int activeIndex;
         static XLWorkbook NewBook() { var b = new XLWorkbook(); b.Worksheets.Add("Sheet1"); return b; }
@@ -441,6 +466,7 @@ namespace DevExpress.Spreadsheet
     public delegate void ActiveSheetChangedEventHandler(object sender, ActiveSheetChangedEventArgs e);
     public class SpreadsheetCellEventArgs : EventArgs
     {
+        public CellValueChangedAction Action { get; set; }
         public SpreadsheetCellEventArgs(Cell cell) { Cell = cell; }
         public Cell Cell { get; }
         public CellValue Value => Cell?.Value;
@@ -461,7 +487,7 @@ namespace DevExpress.XtraSpreadsheet
     using DevExpress.Spreadsheet;
 
     /// <summary>Shows the active worksheet of its Document in a grid; typed values go back into the cells.</summary>
-    public class SpreadsheetControl : UserControl, DevExpress.XtraPrinting.IPrintable
+    public class SpreadsheetControl : UserControl, DevExpress.XtraPrinting.IPrintable, ISupportInitialize
     {
         readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = true, RowHeadersWidth = 50 };
         readonly Workbook book = new Workbook();
@@ -535,7 +561,7 @@ namespace DevExpress.XtraSpreadsheet
         public void ShowRibbonPrintPreview() { }
         public void Print() { }
         public void RefreshData() => Fill();
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class SpreadsheetControlOptions
     {
         public SpreadsheetBehaviorOptions Behavior { get; } = new SpreadsheetBehaviorOptions();

@@ -8,6 +8,8 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
+    // Delegate with the result type first, as the core's flow steps name it (FlowStepProcess<T>.Action).
+    public delegate R Function2<R, T1, T2>(T1 arg1, T2 arg2);
     public enum DefaultBoolean { True, False, Default }
     public enum HorzAlignment { Default, Near, Center, Far }
     public enum VertAlignment { Default, Top, Center, Bottom }
@@ -75,6 +77,10 @@ namespace DevExpress.Utils
 
     public class TextOptions
     {
+        public TextOptions() { }
+        public TextOptions(HorzAlignment h, VertAlignment v, WordWrap w, Trimming t) { HAlignment = h; VAlignment = v; WordWrap = w; Trimming = t; }
+
+        public static TextOptions DefaultOptionsNoWrapEx => new TextOptions { WordWrap = WordWrap.NoWrap };
         public HorzAlignment HAlignment { get; set; }
         public VertAlignment VAlignment { get; set; }
         public WordWrap WordWrap { get; set; }
@@ -90,6 +96,8 @@ namespace DevExpress.Utils
 
     public class AppearanceOptions
     {
+
+        public bool UseImageAlign { get; set; }
         public bool UseBackColor { get; set; }
         public bool UseForeColor { get; set; }
         public bool UseFont { get; set; }
@@ -102,6 +110,7 @@ namespace DevExpress.Utils
     /// <summary>Colours, font and text options that a control paints with.</summary>
     public class AppearanceObject
     {
+        public System.Drawing.ContentAlignment ImageAlign { get; set; }
         Font font;
         public event EventHandler Changed;
         public AppearanceObject() { }
@@ -115,7 +124,7 @@ namespace DevExpress.Utils
         public Color BorderColor { get; set; }
         public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
         public Font Font { get => font ?? Control.DefaultFont; set { font = value; Options.UseFont = true; OnChanged(); } }
-        public DevExpress.Drawing.DXFontStyle FontStyleDelta { get; set; }
+        public FontStyle FontStyleDelta { get; set; }
         public int FontSizeDelta { get; set; }
         public Image Image { get; set; }
         public TextOptions TextOptions { get; } = new TextOptions();
@@ -198,11 +207,11 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Images by index or name: a list of WinForms images.</summary>
-    public class ImageCollection : Component, IEnumerable
+    public class ImageCollection : Component, IEnumerable, ISupportInitialize
     {
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
-        public ImageCollectionImageOptions Images { get; } = new ImageCollectionImageOptions();
+        public ImageCollectionImages Images { get; } = new ImageCollectionImages();
         public Size ImageSize { get; set; } = new Size(16, 16);
         public ImageCollectionStreamer ImageStream { get; set; }
         public Color TransparentColor { get; set; }
@@ -215,10 +224,14 @@ namespace DevExpress.Utils
         public static Image GetImageListImage(object images, int index) => images is ImageCollection c && index >= 0 && index < c.Images.Count ? c.Images[index] :
             images is ImageList l && index >= 0 && index < l.Images.Count ? l.Images[index] : images is SvgImageCollection s && index >= 0 && index < s.Count ? s.GetImage(index) : null;
         public static bool IsImageListImageExists(object images, int index) => GetImageListImage(images, index) != null;
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
-    public class ImageCollectionImageOptions : IEnumerable<Image>
+    public class ImageCollectionImages : IEnumerable<Image>
     {
+
+        public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
+
+        public Size SvgImageSize { get; set; }
         readonly List<Image> list = new(); readonly List<string> names = new();
         public int Count => list.Count;
         public Image this[int index] => index >= 0 && index < list.Count ? list[index] : null;
@@ -241,8 +254,10 @@ namespace DevExpress.Utils
     }
 
     /// <summary>A set of SVG images, by index or name.</summary>
-    public class SvgImageCollection : Component, IEnumerable<DevExpress.Utils.Svg.SvgImage>
+    public class SvgImageCollection : Component, IEnumerable<DevExpress.Utils.Svg.SvgImage>, ISupportInitialize
     {
+        public IEnumerable<string> Keys => names;
+        public void Clear() { list.Clear(); names.Clear(); }
         readonly List<DevExpress.Utils.Svg.SvgImage> list = new(); readonly List<string> names = new();
         public SvgImageCollection() { }
         public SvgImageCollection(IContainer container) { container?.Add(this); }
@@ -259,11 +274,15 @@ namespace DevExpress.Utils
         public Image GetImage(string name) => this[name]?.Render(ImageSize);
         public IEnumerator<DevExpress.Utils.Svg.SvgImage> GetEnumerator() => list.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => list.GetEnumerator();
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     /// <summary>A named image of the image gallery (shown as a blank placeholder).</summary>
     public class DxImageUri
     {
+        public DevExpress.Utils.Design.ImageSize ImageSize { get; set; }
+        public Image GetLargeImage() => HasImage ? new Bitmap(32, 32) : null;
+        public DevExpress.Utils.Svg.SvgImage GetDefaultSvgImage() => GetSvgImage();
+        public Image GetDefaultSvgImage2() => null;
         public DxImageUri() { }
         public DxImageUri(string uri) { Uri = uri; }
         public string Uri { get; set; }
@@ -278,6 +297,7 @@ namespace DevExpress.Utils
     }
 
     /// <summary>Images of a control or item: Image, ImageIndex/ImageList, SvgImage, ImageUri.</summary>
+    public class ImageCollectionImageOptions : ImageOptions { }
     public class ImageOptions
     {
         public Image Image { get; set; }
@@ -292,8 +312,7 @@ namespace DevExpress.Utils
         public SvgImageColorizationMode SvgImageColorizationMode { get; set; }
         public DxImageUri ImageUri { get; set; } = new DxImageUri();
         public DxImageUri LargeImageUri { get; set; } = new DxImageUri();
-        public bool AllowGlyphSkinning { get; set; }
-        public DefaultBoolean AllowGlyphSkinningDefault { get; set; }
+        public DefaultBoolean AllowGlyphSkinning { get; set; }
         public int ImageToTextDistance { get; set; }
         public DevExpress.XtraEditors.ImageLocation Location { get; set; }
         public DevExpress.XtraEditors.ImageAlignToText ImageToTextAlignment { get; set; }
@@ -316,6 +335,8 @@ namespace DevExpress.Utils
 
     public class ToolTipItem
     {
+
+        public int ImageToTextDistance { get; set; }
         public string Text { get; set; }
         public Image Image { get; set; }
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
@@ -326,12 +347,14 @@ namespace DevExpress.Utils
         public int LeftIndent { get; set; }
         public ToolTipIconType Icon { get; set; }
     }
-    public class ToolTipItemImageOptions : ImageOptions { }
+    public class ToolTipItemImageOptions : ImageCollectionImageOptions { }
     public class ToolTipTitleItem : ToolTipItem { }
     public class ToolTipSeparatorItem : ToolTipItem { }
 
     public class SuperToolTip
     {
+
+        public static SuperToolTip FromString(string text) { var t = new SuperToolTip(); t.Items.Add(new ToolTipItem { Text = text }); return t; }
         public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
         public bool AllowHtmlText { get; set; }
         public DefaultBoolean AllowHtmlTextDefault { get; set; }
@@ -357,7 +380,7 @@ namespace DevExpress.Utils
         public ToolTipItem Contents { get; } = new ToolTipItem();
         public ToolTipItem Footer { get; } = new ToolTipTitleItem();
         public bool ShowFooterSeparator { get; set; }
-        public bool AllowHtmlText { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
     }
 
     public class ToolTipControlInfo
@@ -376,8 +399,8 @@ namespace DevExpress.Utils
         public bool ImmediateToolTip { get; set; }
         public Point ToolTipPosition { get; set; }
         public ToolTipLocation ToolTipLocation { get; set; }
-        public bool AllowHtmlText { get; set; }
-        public bool Interval { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
+        public int Interval { get; set; }
     }
 
     public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
@@ -394,6 +417,8 @@ namespace DevExpress.Utils
 
     public class ToolTipControllerShowEventArgs : EventArgs
     {
+
+        public int RoundRadius { get; set; }
         public ToolTipControllerShowEventArgs() { }
         public Control SelectedControl { get; set; }
         public object SelectedObject { get; set; }
@@ -414,7 +439,7 @@ namespace DevExpress.Utils
     public delegate void ToolTipControllerBeforeShowEventHandler(object sender, ToolTipControllerBeforeShowEventArgs e);
 
     /// <summary>Tooltips of controls: hands on to a WinForms ToolTip.</summary>
-    public class ToolTipController : Component
+    public class ToolTipController : Component, ISupportInitialize
     {
         readonly ToolTip tip = new ToolTip();
         public ToolTipController() { }
@@ -452,7 +477,7 @@ namespace DevExpress.Utils
         public void HideHint() { }
         public ToolTipControllerShowEventArgs CreateShowArgs() => new ToolTipControllerShowEventArgs();
         protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     public class HyperlinkClickEventArgs : EventArgs
     {
@@ -478,6 +503,8 @@ namespace DevExpress.Utils
 
     public class ContextItem
     {
+
+        public ContextItemAlignmentOptions AlignmentOptions2 => null;
         public string Name { get; set; }
         public string Caption { get; set; }
         public object Tag { get; set; }
@@ -487,12 +514,14 @@ namespace DevExpress.Utils
         public Image Glyph { get; set; }
         public string ToolTip { get; set; }
     }
-    public class ContextItemImageOptions : ImageOptions { }
+    public class ContextItemImageOptions : ImageCollectionImageOptions { }
     public class ContextButton : ContextItem { }
-    public class CheckContextButton : ContextItem { public bool Checked { get; set; } }
-    public class ContextItemCollection : List<ContextItem> { }
+    public class CheckContextButton : ContextItem { public bool Checked { get; set; } public ContextItemAlignmentOptions AlignmentOptions { get; set; } = new ContextItemAlignmentOptions(); }
+    public class ContextItemCollection : List<ContextItem> { public void UpdateCollection() { } }
     public class ContextItemClickEventArgs : EventArgs
     {
+        public DevExpress.XtraGrid.Views.Tile.KanbanGroup KanbanGroup { get; set; }
+        public object GroupValue { get; set; }
         public ContextItem Item { get; set; }
         public object DataItem { get; set; }
         public Rectangle ItemBounds { get; set; }
@@ -510,6 +539,9 @@ namespace DevExpress.Utils
     /// <summary>A panel that pops up over its owner control.</summary>
     public class FlyoutPanel : Panel
     {
+        public event FlyoutPanelEventHandler Showing;
+        public FlyoutPanelBeakOptions OptionsBeakPanel { get; } = new FlyoutPanelBeakOptions();
+        protected virtual void OnLoad(EventArgs e) { }
         public Control OwnerControl { get; set; }
         public FlyoutPanelOptions Options { get; } = new FlyoutPanelOptions();
         public FlyoutPanelButtonOptions OptionsButtonPanel { get; } = new FlyoutPanelButtonOptions();
@@ -529,7 +561,7 @@ namespace DevExpress.Utils
         public DevExpress.Utils.Win.PopupToolWindowAnimation AnimationType { get; set; }
     }
     public enum PopupToolWindowAnchor { Default, Left, Top, Right, Bottom, Center, TopLeft, TopRight, Manual }
-    public class FlyoutPanelButtonOptions { public bool ShowButtonPanel { get; set; } }
+    public class FlyoutPanelButtonOptions { public bool ShowButtonPanel { get; set; } public FlyoutPanelButtonPanelLocation ButtonPanelLocation { get; set; } }
     public class FlyoutPanelControl : Panel { public FlyoutPanel FlyoutPanel { get; set; } }
 
     public static class DeserializationSettings
@@ -570,6 +602,8 @@ namespace DevExpress.Utils.Svg
     /// <summary>An SVG image, kept as its text; it renders as a blank placeholder.</summary>
     public class SvgImage
     {
+        public void Save(string path) => File.WriteAllText(path, Text ?? "");
+        public void Save(Stream stream) { var b = System.Text.Encoding.UTF8.GetBytes(Text ?? ""); stream.Write(b, 0, b.Length); }
         public SvgImage() { }
         public SvgImage(System.IO.Stream stream) { using var r = new System.IO.StreamReader(stream); Text = r.ReadToEnd(); }
         public string Text { get; set; }
@@ -599,7 +633,7 @@ namespace DevExpress.Utils.Svg
 namespace DevExpress.Utils.Design
 {
     public enum ImageSize { Any, Default, Size16, Size32, Size16x16, Size32x32 }
-    public enum ImageType { Default, Colored, GrayScaled, Office2013, Svg }
+    public enum ImageType { Default, Colored, GrayScaled, Office2013, Svg, FontAwesomeRegular, FontAwesomeSolid }
     public interface ISvgPaletteProvider { }
     public static class DesignTimeTools
     {
@@ -613,6 +647,7 @@ namespace DevExpress.Utils.Drawing
     /// <summary>Wraps the Graphics that a paint event hands on.</summary>
     public class GraphicsCache : IDisposable
     {
+        public bool IsNeedDrawRect(Rectangle r) => r.Width > 0 && r.Height > 0;
         public GraphicsCache(Graphics g) { Graphics = g; }
         public GraphicsCache(PaintEventArgs e) { Graphics = e.Graphics; PaintArgs = e; }
         public GraphicsCache(DevExpress.Utils.Drawing.DXPaintEventArgs e) { Graphics = e.Graphics; }
@@ -695,7 +730,7 @@ namespace DevExpress.Utils.Menu
             return ti;
         }
     }
-    public class DXMenuItemImageOptions : ImageOptions { }
+    public class DXMenuItemImageOptions : ImageCollectionImageOptions { }
     public class DXMenuCheckItem : DXMenuItem
     {
         public DXMenuCheckItem() { }
@@ -757,6 +792,7 @@ namespace DevExpress.Utils.Html
     /// <summary>An HTML/CSS template, kept as its text.</summary>
     public class HtmlTemplate
     {
+        public string Name { get; set; }
         public HtmlTemplate() { }
         public HtmlTemplate(string template, string styles) { Template = template; Styles = styles; }
         public string Template { get; set; }
@@ -777,11 +813,15 @@ namespace DevExpress.Utils.VisualEffects
     }
     public class Badge : AdornerElement
     {
+        public TargetElementRegion TargetElementRegion { get; set; }
+        public void EndUpdate() { }
+        public void BeginUpdate() { }
         public BadgeProperties Properties { get; } = new BadgeProperties();
         public BadgeAppearance Appearance { get; } = new BadgeAppearance();
     }
     public class BadgeProperties
     {
+        public Padding TextMargin { get; set; }
         public string Text { get; set; }
         public ContentAlignment Location { get; set; }
         public Point Offset { get; set; }
@@ -790,6 +830,10 @@ namespace DevExpress.Utils.VisualEffects
     public class BadgeAppearance : AppearanceObject { }
     public class AdornerUIManager : Component
     {
+        public event EventHandler<AdornerUIEventArgs> SelectedElementChanged;
+        public event EventHandler<QueryGuideFlyoutControlEventArgs> QueryGuideFlyoutControl;
+        public event MouseEventHandler Click;
+        public DevExpress.Utils.DefaultBoolean ShowGuides { get; set; }
         public AdornerUIManager() { }
         public AdornerUIManager(IContainer container) { container?.Add(this); }
         public ContainerControl Owner { get; set; }
@@ -804,7 +848,7 @@ namespace DevExpress.Utils.Behaviors
         public virtual void Dispose() { }
     }
     public interface IBehaviorSource { }
-    public class BehaviorManager : Component
+    public class BehaviorManager : Component, ISupportInitialize
     {
         public BehaviorManager() { }
         public BehaviorManager(IContainer container) { container?.Add(this); }
@@ -814,7 +858,7 @@ namespace DevExpress.Utils.Behaviors
         public void Detach(object target) => map.Remove(target);
         public void Detach<T>(object target) where T : Behavior { if (map.TryGetValue(target, out var l)) l.RemoveAll(b => b is T); }
         public T GetBehavior<T>(object target) where T : Behavior => map.TryGetValue(target, out var l) ? l.OfType<T>().FirstOrDefault() : null;
-    }
+     public void BeginInit() { } public void EndInit() { } }
 }
 
 namespace DevExpress.Utils.CommonDialogs.Internal

@@ -33,7 +33,7 @@ namespace DevExpress.XtraBars
         public override string ToString() => Key == Keys.None ? "" : Key.ToString();
     }
     public class BarItemAppearance { public AppearanceObject Normal { get; } = new AppearanceObject(); public AppearanceObject Hovered { get; } = new AppearanceObject(); public AppearanceObject Pressed { get; } = new AppearanceObject(); public AppearanceObject Disabled { get; } = new AppearanceObject(); }
-    public class BarItemImageOptions : ImageOptions { }
+    public class BarItemImageOptions : ImageCollectionImageOptions { }
 
     public class ItemClickEventArgs : EventArgs
     {
@@ -46,6 +46,8 @@ namespace DevExpress.XtraBars
     /// <summary>An item of bars, menus and ribbons: a command with caption, images and ItemClick.</summary>
     public class BarItem : Component
     {
+        public object DropDownControl { get; set; }
+        public DxImageUri ImageUri { get => ImageOptions.ImageUri; set => ImageOptions.ImageUri = value; }
         string caption; BarItemVisibility visibility; bool enabled = true;
         public BarItem() { }
         public BarManager Manager { get; set; }
@@ -120,7 +122,6 @@ namespace DevExpress.XtraBars
         public bool AllowAllUp { get; set; }
         public int GroupIndex { get; set; }
         public bool ActAsDropDown { get; set; }
-        public object DropDownControl { get; set; }
         public bool DropDownEnabled { get; set; } = true;
         public bool RememberLastCommand { get; set; }
         public event ItemClickEventHandler DownChanged;
@@ -129,6 +130,7 @@ namespace DevExpress.XtraBars
     public class BarLargeButtonItem : BarButtonItem { }
     public class BarCheckItem : BarItem
     {
+        public bool AllowAllUp { get; set; }
         bool isChecked;
         public BarCheckItem() { }
         public BarCheckItem(BarManager manager, bool check) { Manager = manager; isChecked = check; }
@@ -160,6 +162,8 @@ namespace DevExpress.XtraBars
     public class BarHeaderItem : BarStaticItem { }
     public class BarEditItem : BarItem
     {
+        public BarEditItem() { }
+        public BarEditItem(BarManager manager, DevExpress.XtraEditors.Repository.RepositoryItem edit) { Manager = manager; Edit = edit; }
         object editValue;
         public DevExpress.XtraEditors.Repository.RepositoryItem Edit { get; set; }
         public object EditValue { get => editValue; set { if (Equals(editValue, value)) return; editValue = value; EditValueChanged?.Invoke(this, EventArgs.Empty); Changed(); } }
@@ -235,7 +239,7 @@ namespace DevExpress.XtraBars
     public class BarLinkContainerItem : BarSubItem { }
     public class BarMdiChildrenListItem : BarSubItem { }
     public class SkinBarSubItem : BarSubItem { }
-    public class SkinDropDownButtonItem : BarButtonItem { public SkinDropDownButtonItem() { Caption = "Skin"; } public SkinDropDownButtonItem(BarManager m) : this() { Manager = m; } }
+    public class SkinDropDownButtonItem : BarButtonItem { public SkinDropDownButtonItem() { Caption = "Skin"; } public SkinDropDownButtonItem(BarManager m) : this() { Manager = m; } public SkinDropDownGallery DropDownGallery { get; } = new SkinDropDownGallery(); }
     public class SkinPaletteDropDownButtonItem : BarButtonItem { public SkinPaletteDropDownButtonItem() { Caption = "Palette"; } }
     public class BarDockingMenuItem : BarSubItem { }
     public class RibbonGalleryBarItem : BarItem
@@ -243,10 +247,14 @@ namespace DevExpress.XtraBars
         public DevExpress.XtraBars.Ribbon.RibbonGalleryBarItemGallery Gallery { get; } = new DevExpress.XtraBars.Ribbon.RibbonGalleryBarItemGallery();
         public event DevExpress.XtraBars.Ribbon.GalleryItemClickEventHandler GalleryItemClick;
     }
-    public class SkinRibbonGalleryBarItem : RibbonGalleryBarItem { }
+    public class SkinRibbonGalleryBarItem : RibbonGalleryBarItem { public SkinRibbonGalleryBarItem() { } public SkinRibbonGalleryBarItem(BarManager manager) { Manager = manager; } }
 
     public class BarItemLink
     {
+
+        public Point LinkPointToScreen(Point p) => p;
+
+        public bool Enabled => Item?.Enabled ?? false;
         public BarItemLink(BarItem item) { Item = item; }
         public BarItem Item { get; }
         public bool BeginGroup { get; set; }
@@ -266,10 +274,12 @@ namespace DevExpress.XtraBars
         public void Focus() { }
         public void ShowPopup() { }
         public object NavBar { get; set; }
+        public virtual bool ContainsSubItemLink(BarItemLink link) => false;
+        public virtual bool ContainsSubItemLink(BarItem item) => false;
     }
     public class BarLinkViewInfo2 { }
     public class BarButtonItemLink : BarItemLink { public BarButtonItemLink(BarItem i) : base(i) { } }
-    public class BarSubItemLink : BarItemLink { public BarSubItemLink(BarItem i) : base(i) { } public void OpenMenu() { } }
+    public class BarSubItemLink : BarItemLink { public BarSubItemLink(BarItem i) : base(i) { } public void OpenMenu() { } public new BarSubItem Item => (BarSubItem)base.Item; public override bool ContainsSubItemLink(BarItemLink link) => Item.ItemLinks.Contains(link); public override bool ContainsSubItemLink(BarItem item) => Item.ItemLinks.Contains(item); public void Refresh() { } }
     public class BarEditItemLink : BarItemLink { public BarEditItemLink(BarItem i) : base(i) { } public object EditValue { get => (Item as BarEditItem)?.EditValue; set { if (Item is BarEditItem e) e.EditValue = value; } } public void ShowEditor() { } public DevExpress.XtraEditors.BaseEdit ActiveEditor => null; }
     public class BarItemLinkCollection : List<BarItemLink>
     {
@@ -353,8 +363,9 @@ namespace DevExpress.XtraBars
     public class BarDockControls : List<BarDockControl> { public void AddRange(BarDockControl[] c) => base.AddRange(c); }
 
     /// <summary>Owns the bars and items of a form; on EndInit the bars are built into the form's dock controls.</summary>
-    public class BarManager : Component, ISupportInitialize
+    public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
         Control form;
         public BarManager() { }
         public BarManager(IContainer container) { container?.Add(this); }
@@ -424,7 +435,7 @@ namespace DevExpress.XtraBars
     public class StandaloneBarDockControl : BarDockControl { public bool AutoSize2 { get; set; } public bool IsVertical { get; set; } }
 
     /// <summary>A popup menu of bar items: shown through a WinForms ContextMenuStrip.</summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, ISupportInitialize
     {
         public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
@@ -468,7 +479,7 @@ namespace DevExpress.XtraBars
         public void ShowPopup(BarManager manager, Point screenPoint) => ShowPopup(screenPoint);
         public void ShowPopup(Control control, Point location) => ToContextMenuStrip().Show(control, location);
         public void HidePopup() { }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     public class BarLocalizer2 { }
     public static class BarItemsExtensions2 { }
@@ -491,7 +502,7 @@ namespace DevExpress.XtraBars.Alerter
     public enum AlertFormLocation { TopLeft, TopRight, BottomLeft, BottomRight }
     public enum AlertFormControlBoxPosition { Top, Right }
     public class AlertButton { public AlertButton() { } public AlertButton(Image image) { Image = image; } public string Name { get; set; } public string Hint { get; set; } public Image Image { get; set; } public AlertButtonStyle Style { get; set; } public bool Down { get; set; } public AlertButtonImageOptions ImageOptions { get; } = new AlertButtonImageOptions(); }
-    public class AlertButtonImageOptions : ImageOptions { }
+    public class AlertButtonImageOptions : ImageCollectionImageOptions { }
     public enum AlertButtonStyle { Button, CheckButton }
     public class AlertButtonCollection : List<AlertButton> { }
     public class AlertInfo { public AlertInfo(string caption, string text) { Caption = caption; Text = text; } public AlertInfo(string caption, string text, Image image) : this(caption, text) { Image = image; } public string Caption { get; set; } public string Text { get; set; } public Image Image { get; set; } public string HotTrackedText { get; set; } public object Tag { get; set; } }
@@ -499,13 +510,16 @@ namespace DevExpress.XtraBars.Alerter
     public delegate void AlertClickEventHandler(object sender, AlertClickEventArgs e);
     public class AlertButtonClickEventArgs : EventArgs { public AlertButton Button { get; set; } public string ButtonName => Button?.Name; public AlertInfo Info { get; set; } public object AlertForm { get; set; } }
     public delegate void AlertButtonClickEventHandler(object sender, AlertButtonClickEventArgs e);
-    public class AlertFormLoadEventArgs : EventArgs { public object AlertForm { get; set; } public bool Buttons2 { get; set; } }
+    public class AlertFormLoadEventArgs : EventArgs { public object AlertForm { get; set; } public bool Buttons2 { get; set; } public Point Location { get; set; } }
     public delegate void AlertFormLoadEventHandler(object sender, AlertFormLoadEventArgs e);
     public class AlertFormClosingEventArgs : EventArgs { public object AlertForm { get; set; } public bool Cancel { get; set; } }
     public delegate void AlertFormClosingEventHandler(object sender, AlertFormClosingEventArgs e);
     /// <summary>Pop-up notifications: shown as a small borderless form in a screen corner, closed after a delay.</summary>
-    public class AlertControl : Component
+    public class AlertControl : Component, ISupportInitialize
     {
+        public event EventHandler<AlertFormWidthEventArgs> GetDesiredAlertFormWidth;
+        public List<object> HtmlPopupList { get; } = new List<object>();
+        public AlertFormShowingEffect FormShowingEffect { get; set; }
         public AlertControl() { }
         public AlertControl(IContainer container) { container?.Add(this); }
         public AlertButtonCollection Buttons { get; } = new AlertButtonCollection();
@@ -522,7 +536,7 @@ namespace DevExpress.XtraBars.Alerter
         public AppearanceObject AppearanceText { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHotTrackedText { get; } = new AppearanceObject();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public object HtmlTemplate { get; set; }
+        public DevExpress.Utils.Html.HtmlTemplateCollection HtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplateCollection();
         public object HtmlImages { get; set; }
         public event AlertClickEventHandler AlertClick;
         public event AlertButtonClickEventHandler ButtonClick;
@@ -531,6 +545,7 @@ namespace DevExpress.XtraBars.Alerter
         public event EventHandler FormClosed2;
         public void Show(Form owner, string caption, string text) => Show(owner, new AlertInfo(caption, text));
         public void Show(Form owner, string caption, string text, Image image) => Show(owner, new AlertInfo(caption, text, image));
+        public void Show(Form owner, string caption, string text, DevExpress.Utils.Svg.SvgImage image) => Show(owner, new AlertInfo(caption, text));
         public void Show(Form owner, string caption, string text, string hotTrackedText) => Show(owner, new AlertInfo(caption, text) { HotTrackedText = hotTrackedText });
         public void Show(Form owner, string caption, string text, string hotTrackedText, Image image, object tag) => Show(owner, new AlertInfo(caption, text, image) { HotTrackedText = hotTrackedText, Tag = tag });
         public void Show(Form owner, AlertInfo info)
@@ -547,7 +562,7 @@ namespace DevExpress.XtraBars.Alerter
             f.FormClosed += (s, e) => FormClosed2?.Invoke(this, EventArgs.Empty);
             f.Show(); t.Start();
         }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 }
 
 namespace DevExpress.XtraBars.ToastNotifications

@@ -8,7 +8,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors.ButtonPanel
 {
-    public interface IBaseButton { string Caption { get; set; } object Tag { get; set; } bool Visible { get; set; } bool Enabled { get; set; } bool Checked { get; set; } string ToolTip { get; set; } }
+    public interface IBaseButton { string Caption { get; set; } object Tag { get; set; } bool Visible { get; set; } bool Enabled { get; set; } bool Checked { get; set; } string ToolTip { get; set; } DevExpress.XtraEditors.ButtonPanel.IButtonProperties Properties { get; } }
     public interface IButton : IBaseButton { }
     public class BaseButton : IButton
     {
@@ -29,13 +29,14 @@ namespace DevExpress.XtraEditors.ButtonPanel
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool UseCaption { get; set; } = true;
         public bool UseImage { get; set; } = true;
+        public IButtonProperties Properties { get; } = new IButtonProperties();
     }
 }
 
 namespace DevExpress.XtraEditors.ButtonsPanelControl
 {
     using DevExpress.XtraEditors.ButtonPanel;
-    public class ButtonImageOptions : ImageOptions { }
+    public class ButtonImageOptions : ImageCollectionImageOptions { }
     public class BaseButtonCollection : CollectionBase, IEnumerable<IBaseButton>
     {
         public IBaseButton this[int index] => (IBaseButton)List[index];
@@ -43,11 +44,12 @@ namespace DevExpress.XtraEditors.ButtonsPanelControl
         public void AddRange(IBaseButton[] buttons) { foreach (var b in buttons) List.Add(b); }
         public void Remove(IBaseButton button) => List.Remove(button);
         public bool Contains(IBaseButton button) => List.Contains(button);
-        public new IEnumerator<IBaseButton> GetEnumerator() => List.Cast<IBaseButton>().GetEnumerator();
+        public new IEnumerator<IBaseButton> GetEnumerator() => InnerList.Cast<IBaseButton>().GetEnumerator();
     }
     public class GroupBoxButton : BaseButton
     {
         public GroupBoxButton() { }
+        public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, bool enabled, string toolTip) { Caption = caption; UseCaption = useCaption; Enabled = enabled; ToolTip = toolTip; }
         public GroupBoxButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
         { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; UseCaption = useCaption; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
         public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
@@ -122,11 +124,12 @@ namespace DevExpress.XtraBars.Docking2010.Views
     public delegate void DocumentCancelEventHandler(object sender, DocumentCancelEventArgs e);
     public class QueryControlEventArgs : DocumentEventArgs { public QueryControlEventArgs(BaseDocument d) : base(d) { } public Control Control { get; set; } }
     public delegate void QueryControlEventHandler(object sender, QueryControlEventArgs e);
-    public class DeferredControlLoadEventArgs : DocumentEventArgs { public DeferredControlLoadEventArgs(BaseDocument d) : base(d) { } }
+    public class DeferredControlLoadEventArgs : DocumentEventArgs { public DeferredControlLoadEventArgs(BaseDocument d) : base(d) { } public Control Control => Document?.Control; }
     public delegate void DeferredControlLoadEventHandler(object sender, DeferredControlLoadEventArgs e);
-    public class BaseDocumentCollection : List<BaseDocument> { public void AddRange(BaseDocument[] d) => base.AddRange(d); }
-    public class BaseDocument : Component
+    public class BaseDocumentCollection : List<BaseDocument> { public void AddRange(BaseDocument[] d) => base.AddRange(d); public BaseDocument FindFirst(Predicate<BaseDocument> match) => this.FirstOrDefault(d => match(d)); }
+    public class BaseDocument : Component, ISupportInitialize
     {
+        public void LayoutChanged() { }
         public string Caption { get; set; }
         public string ControlName { get; set; }
         public string ControlTypeName { get; set; }
@@ -136,16 +139,16 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public bool IsActive { get; internal set; }
         public bool IsVisible { get; set; } = true;
         public bool IsFloating { get; set; }
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public BaseDocumentProperties Properties { get; } = new BaseDocumentProperties();
         public string Header { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public BaseView Manager2 => null;
         internal BaseView View;
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class BaseDocumentProperties { public DefaultBoolean AllowClose { get; set; } public DefaultBoolean AllowFloat { get; set; } public DefaultBoolean AllowDock { get; set; } public DefaultBoolean AllowMaximize { get; set; } public DefaultBoolean AllowResize { get; set; } public DefaultBoolean AllowCollapse { get; set; } public DefaultBoolean AllowActivate { get; set; } public DefaultBoolean AllowPin { get; set; } public DefaultBoolean ShowPinButton { get; set; } }
-    public class BaseView : Component
+    public class BaseView : Component, ISupportInitialize
     {
         public DocumentManager Manager { get; internal set; }
         public BaseDocumentCollection Documents { get; } = new BaseDocumentCollection();
@@ -217,14 +220,14 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public void ReleaseDeferredLoadControls() { }
         public void FloatDocument(BaseDocument d) { }
         public void LayoutChanged() { }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class BaseViewController { public void Close(BaseDocument d) { d.View?.RemoveDocument(d); } public void Activate(BaseDocument d) => d.View?.ActivateDocument(d); public void Float(BaseDocument d) { } public void CloseAll() { } public void Dock(BaseDocument d) { } }
     public class DocumentProperties2 { public bool AllowClose { get; set; } = true; public bool AllowFloat { get; set; } = true; public bool AllowDock { get; set; } = true; public bool AllowMaximize { get; set; } = true; public bool AllowResize { get; set; } = true; public bool AllowCollapse { get; set; } public bool ShowPinButton { get; set; } public bool AllowPin { get; set; } public bool AllowActivate { get; set; } = true; public bool UseFormIconAsDocumentImage { get; set; } public bool AllowDockFill { get; set; } = true; public bool AllowGlyphSkinning { get; set; } public bool ShowInDocumentSelector { get; set; } = true; }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 {
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public bool Pinned { get; set; } public bool ShowPinButton2 { get; set; } }
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public bool Pinned { get; set; } public bool ShowPinButton2 { get; set; } }
     public class DocumentGroup : Component { public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection(); }
     public class TabbedView : DevExpress.XtraBars.Docking2010.Views.BaseView
     {
@@ -245,22 +248,27 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 namespace DevExpress.XtraBars.Docking2010.Views.Widget
 {
     public enum FlowDirection2 { }
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); public int MaximizedControl2 { get; set; } }
-    public class StackGroup : Component
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); public int MaximizedControl2 { get; set; } public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } }
+    public class StackGroup : Component, ISupportInitialize
     {
         public StackGroup() { }
+        public StackGroup(IContainer container) { container?.Add(this); }
         public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection();
         public float Length { get; set; }
         public LengthUnit2 LengthUnit { get; set; }
         public string Caption { get; set; }
         public Size Size2 { get; set; }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class LengthUnit2 { public double UnitValue { get; set; } public LengthUnitType UnitType { get; set; } }
     public enum LengthUnitType { Star, Pixel }
     public class StackGroupCollection : List<StackGroup> { public void AddRange(StackGroup[] g) => base.AddRange(g); }
     public enum LayoutMode { StackLayout, TableLayout, FlowLayout, FreeLayout }
     public class WidgetView : DevExpress.XtraBars.Docking2010.Views.BaseView
     {
+        public event DevExpress.XtraBars.Docking2010.Views.PopupMenuShowingEventHandler PopupMenuShowing;
+        public event EventHandler EndDragging;
+        public event DevExpress.XtraBars.Docking2010.Views.DeferredControlLoadEventHandler ControlLoaded;
+        public WidgetRootContainer RootContainer { get; } = new WidgetRootContainer();
         public WidgetView() { }
         public WidgetView(IContainer container) { container?.Add(this); }
         public StackGroupCollection StackGroups { get; } = new StackGroupCollection();
@@ -305,20 +313,22 @@ namespace DevExpress.XtraBars.Docking
 {
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
     public enum DockVisibility { Visible, Hidden, AutoHide }
-    public class CustomHeaderButtonImageOptions : ImageOptions { }
+    public class CustomHeaderButtonImageOptions : ImageCollectionImageOptions { }
     public class CustomHeaderButton : DevExpress.XtraEditors.ButtonPanel.BaseButton
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, object tag, int groupIndex) { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; Tag = tag; GroupIndex = groupIndex; }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
         { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool visible, bool isChecked, bool useImage, SerializableAppearanceObject appearance, object tag, int groupIndex)
+        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Enabled = enabled; SuperTip = superTip; Visible = visible; Checked = isChecked; UseImage = useImage; Tag = tag; GroupIndex = groupIndex; }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
         { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
     }
     public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool FloatOnDblClick { get; set; } = true; public bool ResizeDirection2 { get; set; } }
     public class ControlContainer : Panel { }
     /// <summary>A dockable panel: a WinForms panel docked to its side of the form, with a caption.</summary>
-    public class DockPanel : Panel
+    public class DockPanel : Panel, ISupportInitialize
     {
         DockingStyle dock = DockingStyle.Left;
         public DockPanel() { Width = 200; }
@@ -333,7 +343,7 @@ namespace DevExpress.XtraBars.Docking
         public Point FloatLocation { get; set; }
         public Size FloatSize { get; set; }
         public DockPanelOptions Options { get; } = new DockPanelOptions();
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public string TabText { get; set; }
         public string Hint { get; set; }
         public int Index { get; set; }

@@ -36,7 +36,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageGroupAlignment Alignment { get; set; }
         public RibbonPageGroupState State { get; set; }
         public RibbonPageGroupItemLinkCollection ItemLinks { get; } = new RibbonPageGroupItemLinkCollection();
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public Image Glyph { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public RibbonPage Page { get; internal set; }
@@ -58,6 +58,9 @@ namespace DevExpress.XtraBars.Ribbon
     }
     public class RibbonPage : Component
     {
+        public AccessibleRole AccessibleRole { get; set; }
+        public string AccessibleDescription { get; set; }
+        public string AccessibleName { get; set; }
         public RibbonPage() { Groups = new RibbonPageGroupCollection(this); }
         public RibbonPage(string text) : this() { Text = text; }
         public string Name { get; set; }
@@ -66,14 +69,16 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Visible { get => visible; set { visible = value; Ribbon?.Refresh2(); } }
         bool visible = true;
         public RibbonPageGroupCollection Groups { get; }
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public RibbonPageAppearance Appearance { get; } = new RibbonPageAppearance();
         public RibbonPageCategory Category { get; set; }
         public RibbonControl Ribbon { get; internal set; }
         public int MergeOrder { get; set; }
+        public RibbonPageInfo PageInfo => new RibbonPageInfo { IsSelected = Ribbon?.SelectedPage == this };
         public RibbonPageGroup GetGroupByName(string name) => Groups.GetGroupByName(name);
         public override string ToString() => Text;
     }
+    public class RibbonPageInfo { public bool IsSelected { get; set; } public Rectangle Bounds { get; set; } }
     public class RibbonPageAppearance { public AppearanceObject Normal { get; } = new AppearanceObject(); public AppearanceObject Hovered { get; } = new AppearanceObject(); public AppearanceObject Pressed { get; } = new AppearanceObject(); }
     public class RibbonPageCollection : List<RibbonPage>
     {
@@ -81,11 +86,12 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageCollection(RibbonControl ribbon) { this.ribbon = ribbon; }
         public new void Add(RibbonPage p) { p.Ribbon = ribbon; base.Add(p); ribbon?.Refresh2(); }
         public void AddRange(RibbonPage[] pages) { foreach (var p in pages) Add(p); }
+        public RibbonPage Add(string text) { var p = new RibbonPage(text); Add(p); return p; }
         public new void Insert(int index, RibbonPage p) { p.Ribbon = ribbon; base.Insert(Math.Min(index, Count), p); ribbon?.Refresh2(); }
         public RibbonPage this[string text] => this.FirstOrDefault(p => p.Text == text || p.Name == text);
         public RibbonPage GetPageByName(string name) => this.FirstOrDefault(p => p.Name == name);
     }
-    public class RibbonPageCategory : Component { public string Name { get; set; } public string Text { get; set; } public bool Visible { get; set; } = true; public Color Color { get; set; } public RibbonPageCollection Pages { get; } = new RibbonPageCollection(null); }
+    public class RibbonPageCategory : Component { public string Name { get; set; } public string Text { get; set; } public bool Visible { get; set; } = true; public Color Color { get; set; } public RibbonPageCollection Pages { get; } = new RibbonPageCollection(null); public List<RibbonPage> GetVisiblePages() => Pages.Where(p => p.Visible).ToList(); internal RibbonControl Owner; }
     public class RibbonPageCategoryCollection : List<RibbonPageCategory> { public void AddRange(RibbonPageCategory[] c) => base.AddRange(c); }
     public class RibbonQuickAccessToolbar { public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection(); public bool ShowCustomizeItem { get; set; } = true; }
     public class RibbonPageChangingEventArgs : CancelEventArgs { public RibbonPageChangingEventArgs(RibbonPage page) { Page = page; } public RibbonPage Page { get; } }
@@ -95,7 +101,7 @@ namespace DevExpress.XtraBars.Ribbon
     public class RibbonOptionsDataBinding2 { }
 
     /// <summary>The ribbon: page tabs and the selected page's items as ToolStrip buttons.</summary>
-    public class RibbonControl : Control, ISupportInitialize
+    public class RibbonControl : Control, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         readonly ToolStrip tabs = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, RenderMode = ToolStripRenderMode.System };
         readonly ToolStrip items = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(24, 24), AutoSize = false, Height = 46 };
@@ -308,13 +314,13 @@ namespace DevExpress.XtraBars.Ribbon
     }
     public enum GalleryItemCheckMode { None, SingleCheck, SingleRadio, Multiple, SingleRadioInGroup, SingleCheckInGroup }
     public class GalleryItemGroupCollection : List<GalleryItemGroup> { public void AddRange(GalleryItemGroup[] g) => base.AddRange(g); }
-    public class GalleryItemGroup { public GalleryItemGroup() { } public string Caption { get; set; } public GalleryItemCollection Items { get; } = new GalleryItemCollection(); public bool Visible { get; set; } = true; public object Tag { get; set; } }
+    public class GalleryItemGroup { public GalleryItemGroup() { } public string Caption { get; set; } public GalleryItemCollection Items { get; } = new GalleryItemCollection(); public bool Visible { get; set; } = true; public object Tag { get; set; } public bool HasVisibleItems() => Items.Any(i => i.Visible); }
     public class GalleryItemCollection : List<GalleryItem> { public void AddRange(GalleryItem[] i) => base.AddRange(i); }
-    public class GalleryItem { public GalleryItem() { } public GalleryItem(Image image, string caption, string description) { ImageOptions.Image = image; Caption = caption; Description = description; } public string Caption { get; set; } public string Description { get; set; } public object Tag { get; set; } public object Value { get; set; } public bool Checked { get; set; } public bool Visible { get; set; } = true; public string Hint { get; set; } public ImageOptions ImageOptions { get; } = new ImageOptions(); public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; } public SuperToolTip SuperTip { get; set; } }
+    public class GalleryItem { public GalleryItem() { } public GalleryItem(Image image, string caption, string description) { ImageOptions.Image = image; Caption = caption; Description = description; } public string Caption { get; set; } public string Description { get; set; } public object Tag { get; set; } public object Value { get; set; } public bool Checked { get; set; } public bool Visible { get; set; } = true; public string Hint { get; set; } public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions(); public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; } public SuperToolTip SuperTip { get; set; } }
     public class GalleryItemClickEventArgs : EventArgs { public GalleryItemClickEventArgs(GalleryItem item) { Item = item; } public GalleryItem Item { get; } public object Gallery { get; set; } }
     public delegate void GalleryItemClickEventHandler(object sender, GalleryItemClickEventArgs e);
-    public class GalleryControl : Control { public GalleryControlGallery Gallery { get; } = new GalleryControlGallery(); }
-    public class GalleryControlGallery : BaseGallery { public int ColumnCount { get; set; } public bool ShowGroupCaption { get; set; } public bool ShowItemText { get; set; } public Size ImageSize { get; set; } }
+    public class GalleryControl : Control, ISupportInitialize{ public GalleryControlGallery Gallery { get; } = new GalleryControlGallery();  public void BeginInit() { } public void EndInit() { } }
+    public class GalleryControlGallery : BaseGallery { public int ColumnCount { get; set; } public bool ShowGroupCaption { get; set; } public bool ShowItemText { get; set; } public Size ImageSize { get; set; } public GalleryItem GetItemByCaption(string caption) => GetAllItems().FirstOrDefault(i => i.Caption == caption); }
     public class BackstageViewControl : Control { public List<object> Items { get; } = new List<object>(); public RibbonControl Ribbon { get; set; } public object SelectedTab { get; set; } }
     public class BackstageViewTabItem : Component { public string Caption { get; set; } public Control ContentControl { get; set; } public bool Selected { get; set; } }
     public class BackstageViewButtonItem : Component { public string Caption { get; set; } public event EventHandler ItemClick; }

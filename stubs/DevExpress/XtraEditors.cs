@@ -12,6 +12,9 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
+    public enum PopupCloseMode { Normal, Cancel, Immediate, CloseUpKey, ButtonClick }
+    public enum VistaCalendarViewStyle { Default, MonthView, YearView, YearsGroupView, CenturyView, All }
+    public enum TokenEditMode { Default, Manual, TokenList }
     public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, TopLeft, TopRight, BottomCenter, BottomLeft, BottomRight }
     public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
     public enum DropDownArrowStyle { Default, SplitButton, Show, Hide }
@@ -20,12 +23,9 @@ namespace DevExpress.XtraEditors
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
     public enum FormatConditionComparisonType { Greater, GreaterOrEqual }
     public enum FormatConditionValueType { Automatic, Number, Percent }
-    public enum IndicatorDrawMode { Default, Gradient, Solid }
+    public enum IndicatorDrawMode { Default, Gradient, Solid, ActiveStateImage, InactiveStateImage, Full, None }
     public enum SplitFixedPanel { None, Panel1, Panel2 }
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
-    public enum GroupStyle2 { Default }
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
-    public enum DefaultBoolean2 { }
 
     public interface IStyleController { }
     public class StyleController : Component, IStyleController
@@ -43,6 +43,10 @@ namespace DevExpress.XtraEditors
     /// <summary>A control with the DevExpress extras (look-and-feel, tooltips, menu manager, style controller).</summary>
     public class BaseControl : Control
     {
+        protected override void OnCreateControl() { base.OnCreateControl(); OnLoad(EventArgs.Empty); }
+        protected virtual bool UpdateTouchUIMode() => false;
+        protected virtual void OnLoad(EventArgs e) { }
+        protected virtual void LookAndFeelStyleChanged() { }
         public BaseControl() { }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public string ToolTip { get; set; }
@@ -55,12 +59,11 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public bool IsLoading => false;
         public bool IsDesignMode => DesignMode;
-        public BorderStyles BorderStyle { get; set; }
-        public virtual void ResetBackColor2() { }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
     }
 
     /// <summary>An editor: hosts a WinForms control and keeps the EditValue in step with it.</summary>
-    public class BaseEdit : BaseControl
+    public class BaseEdit : BaseControl, ISupportInitialize
     {
         RepositoryItem properties; object editValue, oldEditValue; int updating;
         protected readonly Control inner;
@@ -91,6 +94,8 @@ namespace DevExpress.XtraEditors
         protected virtual Size DefaultEditSize => new Size(100, 20);
         protected override Size DefaultSize => new Size(100, 20);
         protected virtual Control CreateInnerControl() => null;
+        protected virtual void OnLoaded() { }
+        protected override void OnCreateControl() { base.OnCreateControl(); OnLoaded(); }
         public Control InnerControl => inner;
         public virtual string EditorTypeName => "BaseEdit";
         public RepositoryItem Properties
@@ -225,7 +230,7 @@ namespace DevExpress.XtraEditors
             base.OnKeyDown(e);
             if (!e.Handled && EnterMoveNextControl && e.KeyCode == Keys.Enter && !(inner is TextBox t && t.Multiline)) { e.Handled = true; Parent?.SelectNextControl(this, true, true, true, true); }
         }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     /// <summary>A text editor over a TextBox.</summary>
     public class TextEdit : BaseEdit
@@ -463,6 +468,8 @@ namespace DevExpress.XtraEditors
     }
     public class LookUpEdit : LookUpEditBase
     {
+        public event CancelEventHandler BeforePopup;
+        public event DevExpress.XtraEditors.Popup.LookUpCustomDrawCellEventHandler CustomDrawCell;
         public override string EditorTypeName => "LookUpEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
         public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
@@ -635,6 +642,10 @@ namespace DevExpress.XtraEditors
 
     public class MemoEdit : TextEdit
     {
+
+        public Size CalcBestSize() => TextBox?.GetPreferredSize(new Size(Width, 0)) ?? Size;
+
+        public bool UseOptimizedRendering { get; set; }
         public MemoEdit() { if (inner is TextBox t) { t.Multiline = true; t.ScrollBars = ScrollBars.Vertical; t.AcceptsReturn = true; t.WordWrap = true; } Size = new Size(100, 96); }
         public override string EditorTypeName => "MemoEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
@@ -648,6 +659,7 @@ namespace DevExpress.XtraEditors
     }
     public class MemoExEdit : ButtonEdit
     {
+        public void ShowPopup() { }
         public override string EditorTypeName => "MemoExEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoExEdit();
         public new RepositoryItemMemoExEdit Properties => (RepositoryItemMemoExEdit)base.Properties;
@@ -727,11 +739,11 @@ namespace DevExpress.XtraEditors
         }
         public bool Checked { get => StateOf(EditValue) == CheckState.Checked; set => EditValue = value ? Properties.ValueChecked : Properties.ValueUnchecked; }
         public CheckState CheckState { get => StateOf(EditValue); set => EditValue = ValueOf(value); }
-        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public override string Text { get => Properties.Caption ?? string.Empty; set => Properties.Caption = value; }
         public event EventHandler CheckedChanged, CheckStateChanged;
         public CheckBoxImageOptions ImageOptions => Properties.ImageOptions;
     }
-    public class CheckBoxImageOptions : ImageOptions { public Image ImageChecked { get; set; } public Image ImageUnchecked { get; set; } public Image ImageGrayed { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImageChecked { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImageUnchecked { get; set; } }
+    public class CheckBoxImageOptions : ImageCollectionImageOptions { public Image ImageChecked { get; set; } public Image ImageUnchecked { get; set; } public Image ImageGrayed { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImageChecked { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImageUnchecked { get; set; } }
 
     /// <summary>An on/off switch over a CheckBox shown as a button: IsOn, Toggled.</summary>
     public class ToggleSwitch : CheckEdit

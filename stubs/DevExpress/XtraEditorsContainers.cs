@@ -7,6 +7,7 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
+    public delegate void TokenEditCustomDrawTokenTextEventHandler(object sender, TokenEditCustomDrawTokenTextEventArgs e);
     public class XtraForm : Form
     {
         public XtraForm() { }
@@ -32,10 +33,10 @@ namespace DevExpress.XtraEditors
     public class FormIconOptions { public Image Image { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true; public Color SvgImageColorizationMode2 { get; set; } public Size SvgImageSize { get; set; } }
     public class XtraBaseForm : XtraForm { }
     public class DirectXForm : XtraForm { }
-    public class XtraDialogForm : XtraForm { }
+    public class XtraDialogForm : XtraForm { protected virtual DialogResult DoShowDialog(IWin32Window owner) => ShowDialog(owner); protected virtual DialogResult ShowMessageBoxDialog() => ShowDialog(); }
     public class ToolbarForm : XtraForm { }
 
-    public class XtraUserControl : UserControl
+    public class XtraUserControl : UserControl, ISupportInitialize
     {
         public XtraUserControl() { }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -43,8 +44,8 @@ namespace DevExpress.XtraEditors
         public SuperToolTip SuperTip { get; set; }
         public ToolTipController ToolTipController { get; set; }
         public object HtmlTemplate { get; set; }
-    }
-    public class XtraScrollableControl : ScrollableControl
+     public void BeginInit() { } public void EndInit() { } }
+    public class XtraScrollableControl : ScrollableControl, ISupportInitialize
     {
         public XtraScrollableControl() { AutoScroll = true; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -52,11 +53,11 @@ namespace DevExpress.XtraEditors
         public bool AlwaysScrollActiveControlIntoView { get; set; }
         public bool FireScrollEventOnMouseWheel { get; set; }
         public event XtraScrollEventHandler Scroll2;
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class XtraScrollEventArgs : EventArgs { }
     public delegate void XtraScrollEventHandler(object sender, XtraScrollEventArgs e);
 
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
         public PanelControl() { }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -71,7 +72,7 @@ namespace DevExpress.XtraEditors
         public bool AllowTouchScroll { get; set; }
         public bool UseDisabledStatePainter { get; set; }
         public object HtmlTemplate { get; set; }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class SidePanel : PanelControl { public bool AllowResize { get; set; } }
     public class StackPanel : FlowLayoutPanel { public StackPanelLayoutDirection LayoutDirection { get => FlowDirection == FlowDirection.TopDown ? StackPanelLayoutDirection.TopDown : StackPanelLayoutDirection.LeftToRight; set => FlowDirection = value == StackPanelLayoutDirection.TopDown ? FlowDirection.TopDown : FlowDirection.LeftToRight; } }
     public enum StackPanelLayoutDirection { LeftToRight, TopDown, RightToLeft, BottomUp }
@@ -98,16 +99,20 @@ namespace DevExpress.XtraEditors
             TextRenderer.DrawText(e.Graphics, Text, f, new Rectangle(4, 1, Width - 8, 17), ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
         }
     }
-    public class GroupControlImageOptions : ImageOptions { }
+    public class GroupControlImageOptions : ImageCollectionImageOptions { }
 
     /// <summary>A label over a WinForms Label.</summary>
-    public class LabelControl : Label
+    public class LabelControl : Label, ISupportInitialize
     {
+        public object HtmlImages { get; set; }
+        public IStyleController StyleController { get; set; }
         public LabelControl() { AutoSize = true; }
         public AppearanceObject Appearance { get; } = new LabelAppearance();
         public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None && value != LabelAutoSizeMode.Vertical; } }
         LabelAutoSizeMode autoSizeMode;
         public bool AllowHtmlString { get; set; }
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder || value == DevExpress.XtraEditors.Controls.BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
+        DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
         public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
         public LabelLineOrientation LineOrientation { get; set; }
         public LabelLineStyle2 LineStyle2 { get; set; }
@@ -133,22 +138,24 @@ namespace DevExpress.XtraEditors
             if (a.Options.UseBackColor && !a.BackColor.IsEmpty && BackColor != a.BackColor) BackColor = a.BackColor;
             base.OnPaint(e);
         }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     class LabelAppearance : AppearanceObject { }
     public enum LabelLineOrientation { Default, Horizontal, Vertical }
     public enum LabelLineStyle2 { }
     public enum LineLocation { Default, Center, Top, Bottom, Left, Right }
-    public class LabelControlImageOptions : ImageOptions { }
+    public class LabelControlImageOptions : ImageCollectionImageOptions { }
     public class HyperlinkLabelControl : LabelControl
     {
+        public IStyleController StyleController { get; set; }
         public HyperlinkLabelControl() { Cursor = Cursors.Hand; ForeColor = Color.Blue; Click += (s, e) => HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Text = Text, Link = Text }); }
         public new event HyperlinkClickEventHandler HyperlinkClick;
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
     }
 
     /// <summary>A button over a WinForms Button.</summary>
-    public class SimpleButton : Button
+    public class SimpleButton : Button, ISupportInitialize
     {
+        public DxImageUri ImageUri { get => ImageOptions.ImageUri; set => ImageOptions.ImageUri = value; }
         public SimpleButton() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
@@ -180,10 +187,10 @@ namespace DevExpress.XtraEditors
             if (ImageOptions.Image != null && base.Image != ImageOptions.Image) base.Image = ImageOptions.Image;
             base.OnPaint(pevent);
         }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public enum AutoSizeMode2 { }
     public enum PaintStyles { Default, Light }
-    public class SimpleButtonImageOptions : ImageOptions { }
+    public class SimpleButtonImageOptions : ImageCollectionImageOptions { }
     public class CheckButton : SimpleButton
     {
         bool isChecked;
@@ -233,8 +240,8 @@ namespace DevExpress.XtraEditors
     }
     public class SplitGroupPanel : Panel { }
     public enum SplitCollapsePanel { None, Panel1, Panel2 }
-    public class SplitterControl : Splitter { public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default; }
-    public class SeparatorControl : Control
+    public class SplitterControl : Splitter, ISupportInitialize{ public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;  public void BeginInit() { } public void EndInit() { } }
+    public class SeparatorControl : Control, ISupportInitialize
     {
         public SeparatorControl() { Height = 20; }
         public Color LineColor { get; set; } = SystemColors.ControlDark;
@@ -248,9 +255,9 @@ namespace DevExpress.XtraEditors
             if (LineOrientation == Orientation.Vertical) e.Graphics.DrawLine(p, Width / 2, 0, Width / 2, Height);
             else e.Graphics.DrawLine(p, 0, Height / 2, Width, Height / 2);
         }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
         public ListBoxControl() { }
         public new object SelectedValue { get => DataSource == null && SelectedItem is DevExpress.XtraEditors.Controls.ListBoxItem li ? li.Value : base.SelectedValue; set => base.SelectedValue = value; }
@@ -267,11 +274,17 @@ namespace DevExpress.XtraEditors
         public string GetItemText(int index) => GetItemText(GetItem(index));
         public new event DevExpress.XtraEditors.Controls.ListBoxDrawItemEventHandler DrawItem;
         public event DevExpress.XtraEditors.Controls.CustomItemDisplayTextEventHandler CustomItemDisplayText;
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class ImageListBoxControl : ListBoxControl { public object ImageList { get; set; } }
     /// <summary>A list with check boxes over a CheckedListBox of CheckedListBoxItems.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
+        public IStyleController StyleController { get; set; }
+        public bool ReadOnly { get => !Enabled; set => Enabled = !value; }
+        public object HtmlImages { get; set; }
+        public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
+        public AppearanceObject AppearanceSelected { get; } = new AppearanceObject();
+        public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
         readonly DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection items = new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection();
         bool filling;
         public CheckedListBoxControl()
@@ -308,7 +321,7 @@ namespace DevExpress.XtraEditors
         public new bool GetItemChecked(int index) => index >= 0 && index < items.Count && items[index].CheckState == CheckState.Checked;
         public object GetItemValue(int index) => index >= 0 && index < items.Count ? items[index].Value : null;
         public string GetItemText2(int index) => null;
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     public enum DialogResult2 { }
 
@@ -335,8 +348,12 @@ namespace DevExpress.XtraEditors
     }
     public class XtraMessageBoxArgs
     {
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; set; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public Padding TextPadding { get; set; }
         public XtraMessageBoxArgs() { }
         public XtraMessageBoxArgs(IWin32Window owner, string text, string caption, DialogResult[] buttons = null, Icon icon = null, int defaultButtonIndex = 0) { Owner = owner; Text = text; Caption = caption; Buttons = buttons; Icon = icon; DefaultButtonIndex = defaultButtonIndex; }
+        public XtraMessageBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex, DefaultBoolean allowHtmlText) : this(owner, text, caption, buttons, icon, defaultButtonIndex) { AllowHtmlText = allowHtmlText; }
+        public XtraMessageBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex, DefaultBoolean allowHtmlText, MessageBeepSound beep) : this(lookAndFeel, owner, text, caption, buttons, icon, defaultButtonIndex, allowHtmlText) { }
         public IWin32Window Owner { get; set; }
         public string Text { get; set; }
         public string Caption { get; set; }
@@ -351,6 +368,7 @@ namespace DevExpress.XtraEditors
         public object HtmlTemplate { get; set; }
         public event EventHandler<EventArgs> Showing;
     }
+    public enum MessageBeepSound { Default, None, Information, Warning, Error, Question }
     public class AutoCloseOptions { public int Delay { get; set; } public bool ShowTimerOnDefaultButton { get; set; } }
     public static class XtraDialog
     {
@@ -375,6 +393,7 @@ namespace DevExpress.XtraEditors
     }
     public static class XtraInputBox
     {
+        public enum Buttons { OK, OKCancel, YesNo, YesNoCancel }
         public static string Show(string prompt, string title, string defaultResponse) => Show(null, prompt, title, defaultResponse);
         public static string Show(IWin32Window owner, string prompt, string title, string defaultResponse)
         {
@@ -396,6 +415,12 @@ namespace DevExpress.XtraEditors
     }
     public class XtraInputBoxArgs
     {
+        public XtraInputBoxArgs() { }
+        public XtraInputBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string prompt, string caption, object defaultResponse, DialogResult[] buttons, int defaultButtonIndex, DefaultBoolean allowHtmlText) { Owner = owner; Prompt = prompt; Caption = caption; DefaultResponse = defaultResponse; Buttons = buttons; DefaultButtonIndex = defaultButtonIndex; AllowHtmlText = allowHtmlText; }
+        public event EventHandler<XtraMessageShowingArgs> Showing;
+        public Padding ButtonPadding { get; set; }
+        public Padding ContentPadding { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
         public IWin32Window Owner { get; set; }
         public string Prompt { get; set; }
         public string Caption { get; set; }

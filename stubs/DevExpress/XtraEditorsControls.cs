@@ -15,27 +15,26 @@ namespace DevExpress.XtraEditors.Controls
     public enum EditValueChangedFiringMode { Default, Buffered }
     public enum ExceptionMode { Default, DisplayError, ThrowException, NoAction, Ignore }
     public enum CheckStyles { Standard, Radio, UserDefined, Style1, Style2, Style3, Style4, Style5, Style6, Style7, Style8, Style9, Style10, Style11, Style12, Style13, Style14, Style15, Style16 }
-    public enum StyleIndeterminate { Grayed, Inactive, Unchecked }
+    public enum StyleIndeterminate { Grayed, Inactive, Unchecked, Checked }
     public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
     public enum HeaderClickMode { Default, AutoSearch, Sorting }
     public enum FilterButtonShowMode { Default, SmartTag, Button }
     public enum CameraMenuItemVisibility { Auto, Always, Never }
-    public enum PopupCloseMode { Normal, Cancel, Immediate, CloseUpKey, ButtonClick }
     public enum SearchMode { OnlyInPopup, AutoComplete, AutoFilter, AutoSearch }
     public enum PopupFilterMode { Default, StartsWith, Contains }
     public enum PopupWidthMode { Default, ContentWidth, UseEditorWidth }
     public enum ShowDropDown { SingleClick, DoubleClick, Never }
     public enum NullStyle { Default, Inactive, Unchecked }
-    public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, TopLeft, TopRight, BottomCenter, BottomLeft, BottomRight }
     public enum CalendarView { Default, Classic, Fluent, Vista, TouchUI }
-    public enum VistaCalendarViewStyle { Default, MonthView, YearView, YearsGroupView, CenturyView, All }
     public enum PopupFormSizeMode { Default }
     public enum IncrementalSearchMode { Default }
-    public enum TokenEditMode { Default, Manual, TokenList }
 
     /// <summary>A button of a ButtonEdit (ellipsis, combo, glyph...): shown as a small WinForms button beside the text.</summary>
     public class EditorButton
     {
+        internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
+        public event EventHandler Click;
+        public DxImageUri ImageUri { get => ImageOptions.ImageUri; set => ImageOptions.ImageUri = value; }
         public EditorButton() { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
         public EditorButton(ButtonPredefines kind, string caption) : this(kind) { Caption = caption; }
@@ -45,6 +44,7 @@ namespace DevExpress.XtraEditors.Controls
         { Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; if (imageOptions != null) ImageOptions = imageOptions; ToolTip = toolTip; Tag = tag; SuperTip = superTip; }
         public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image, KeyShortcut shortcut, SerializableAppearanceObject appearance, string toolTip, object tag, SuperToolTip superTip, bool enableImageTransparency)
         { Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; ImageOptions.Image = image; ToolTip = toolTip; Tag = tag; SuperTip = superTip; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, EditorButtonImageOptions imageOptions) : this(kind, caption) { Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft; if (imageOptions != null) ImageOptions = imageOptions; }
         public EditorButton(object tag, ButtonPredefines kind) : this(kind) { Tag = tag; }
         public EditorButton(object tag, ButtonPredefines kind, string caption) : this(kind, caption) { Tag = tag; }
         public EditorButton(Image image) : this(ButtonPredefines.Glyph) { ImageOptions.Image = image; }
@@ -79,7 +79,7 @@ namespace DevExpress.XtraEditors.Controls
             ButtonPredefines.Right or ButtonPredefines.SpinRight => "›", ButtonPredefines.Left or ButtonPredefines.SpinLeft => "‹", ButtonPredefines.Undo => "↶", ButtonPredefines.Redo => "↷", _ => "…",
         };
     }
-    public class EditorButtonImageOptions : ImageOptions
+    public class EditorButtonImageOptions : ImageCollectionImageOptions
     {
         public EditorButtonImageOptions() { }
         public EditorButtonImageOptions(Image image) { Image = image; }
@@ -101,7 +101,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void OnRemoveComplete(int index, object value) { base.OnRemoveComplete(index, value); Raise(); }
         protected override void OnClearComplete() { base.OnClearComplete(); Raise(); }
         void Raise() => CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
-        public new IEnumerator<EditorButton> GetEnumerator() => List.Cast<EditorButton>().GetEnumerator();
+        public new IEnumerator<EditorButton> GetEnumerator() => InnerList.Cast<EditorButton>().GetEnumerator();
         public static EditorButtonCollection Empty => new EditorButtonCollection();
     }
 
@@ -166,7 +166,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void OnClearComplete() { base.OnClearComplete(); Raise(); }
         protected override void OnSetComplete(int index, object oldValue, object newValue) { base.OnSetComplete(index, oldValue, newValue); Raise(); }
         void Raise() => CollectionChanged?.Invoke(this, new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
-        public new IEnumerator<object> GetEnumerator() => List.Cast<object>().GetEnumerator();
+        public new IEnumerator<object> GetEnumerator() => InnerList.Cast<object>().GetEnumerator();
     }
 
     public class ImageComboBoxItem : ComboBoxItem
@@ -207,6 +207,7 @@ namespace DevExpress.XtraEditors.Controls
     }
     public class RadioGroupItemCollection : List<RadioGroupItem>
     {
+        public RadioGroupItem GetItemByValue(object value) => this.FirstOrDefault(i => Equals(i.Value, value));
         public event EventHandler Changed;
         public new void Add(RadioGroupItem i) { base.Add(i); Changed?.Invoke(this, EventArgs.Empty); }
         public void AddRange(RadioGroupItem[] items) { base.AddRange(items); Changed?.Invoke(this, EventArgs.Empty); }
@@ -225,6 +226,8 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem(object value, string description, CheckState state) : this(value, description) { CheckState = state; }
         public CheckedListBoxItem(object value, string description, CheckState state, bool enabled) : this(value, description, state) { Enabled = enabled; }
         public CheckedListBoxItem(object value, CheckState state) : this(value) { CheckState = state; }
+        public CheckedListBoxItem(object value, string description, CheckState state, bool enabled, object tag) : this(value, description, state, enabled) { Tag = tag; }
+        public CheckedListBoxItem(object value, string description, bool isChecked, bool enabled, object tag) : this(value, description, isChecked ? CheckState.Checked : CheckState.Unchecked, enabled) { Tag = tag; }
         public object Value { get; set; }
         public string Description { get; set; }
         public CheckState CheckState { get; set; }
@@ -234,6 +237,7 @@ namespace DevExpress.XtraEditors.Controls
     }
     public class CheckedListBoxItemCollection : List<CheckedListBoxItem>
     {
+        public CheckedListBoxItemCollection Items => this;
         public event EventHandler Changed;
         public CheckedListBoxItem Add(object value) { var i = value as CheckedListBoxItem ?? new CheckedListBoxItem(value); base.Add(i); Changed?.Invoke(this, EventArgs.Empty); return i; }
         public CheckedListBoxItem Add(object value, bool isChecked) { var i = new CheckedListBoxItem(value, isChecked); base.Add(i); Changed?.Invoke(this, EventArgs.Empty); return i; }
@@ -367,14 +371,6 @@ namespace DevExpress.XtraEditors.Controls
         public void DefaultDraw() { }
     }
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
-    public class PopupMenuShowingEventArgs : EventArgs
-    {
-        public DevExpress.Utils.Menu.DXPopupMenu Menu { get; set; } = new DevExpress.Utils.Menu.DXPopupMenu();
-        public bool Allow { get; set; } = true;
-        public Point Point { get; set; }
-        public bool RestoreMenu { get; set; }
-    }
-    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
     public class CustomItemDisplayTextEventArgs : EventArgs
     {
         public object Value { get; set; }
@@ -384,6 +380,10 @@ namespace DevExpress.XtraEditors.Controls
     public delegate void CustomItemDisplayTextEventHandler(object sender, CustomItemDisplayTextEventArgs e);
     public class ListItemDisplayTextEventArgs : CustomItemDisplayTextEventArgs { }
 
+}
+
+namespace DevExpress.XtraEditors
+{
     public class TokenEditToken
     {
         public TokenEditToken() { }
@@ -401,7 +401,7 @@ namespace DevExpress.XtraEditors.Controls
         public void BeginUpdate() { }
         public void EndUpdate() { }
     }
-    public class TokenEditCustomDrawTokenTextEventArgs : EventArgs { public string Description { get; set; } public object Value { get; set; } public bool Handled { get; set; } }
+    public class TokenEditCustomDrawTokenTextEventArgs : EventArgs { public string Description { get; set; } public object Value { get; set; } public bool Handled { get; set; } public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo Info { get; set; } = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(null); public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; } public Rectangle Bounds { get; set; } }
     public class TokenEditValidateTokenEventArgs : EventArgs { public TokenEditValidateTokenEventArgs(string text) { Description = text; } public string Description { get; } public object Value { get; set; } public bool IsValid { get; set; } }
     public delegate void TokenEditValidateTokenEventHandler(object sender, TokenEditValidateTokenEventArgs e);
     public class TokenEditTokenClickEventArgs : EventArgs { public object Value { get; set; } public string Description { get; set; } }
@@ -448,7 +448,7 @@ namespace DevExpress.XtraEditors.DXErrorProvider
     public enum CompareControlOperator { Equals, NotEquals, Less, Greater, GreaterOrEqual, LessOrEqual }
 
     /// <summary>Shows an error icon and text beside a control: hands on to a WinForms ErrorProvider.</summary>
-    public class DXErrorProvider : Component
+    public class DXErrorProvider : Component, ISupportInitialize
     {
         readonly ErrorProvider provider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
         readonly Dictionary<Control, (string text, ErrorType type)> errors = new();
@@ -477,7 +477,7 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public static void RegisterErrorIcon(ErrorType type, Image image) { }
         public static Image GetErrorIconInternal(ErrorType type) => SystemIcons.Error.ToBitmap();
         protected override void Dispose(bool disposing) { if (disposing) provider.Dispose(); base.Dispose(disposing); }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
     public abstract class ValidationRuleBase
     {
@@ -533,7 +533,7 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 
     public enum ValidationMode { Manual, Auto }
     /// <summary>Validates editors by their rules and shows the errors through a DXErrorProvider.</summary>
-    public class DXValidationProvider : Component
+    public class DXValidationProvider : Component, ISupportInitialize
     {
         readonly Dictionary<Control, ValidationRuleBase> rules = new();
         readonly DXErrorProvider errors = new DXErrorProvider();
@@ -562,7 +562,7 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void RemoveControlError(Control control) => errors.SetError(control, null);
         public Control[] GetInvalidControls() => errors.GetControlsWithError();
         public IList<Control> InvalidControls => errors.GetControlsWithError();
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class ValidationFailedEventArgs : EventArgs { public ValidationFailedEventArgs(Control c, string t) { InvalidControl = c; ErrorText = t; } public Control InvalidControl { get; } public string ErrorText { get; set; } }
     public delegate void ValidationFailedEventHandler(object sender, ValidationFailedEventArgs e);
     public class ValidationSucceededEventArgs : EventArgs { public ValidationSucceededEventArgs(Control c) { ValidControl = c; } public Control ValidControl { get; } }

@@ -10,9 +10,13 @@ using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors.Repository
 {
+    using DevExpress.XtraEditors;
+    public enum ExportMode { Default, Value, DisplayText }
     /// <summary>The settings of an editor. Changes raise PropertiesChanged, which the owning editor applies.</summary>
-    public class RepositoryItem : Component
+    public class RepositoryItem : Component, ISupportInitialize
     {
+        public object HtmlImages { get; set; }
+        public DevExpress.XtraEditors.Repository.ExportMode ExportMode { get; set; }
         bool readOnly; string nullText = string.Empty;
         public RepositoryItem() { }
         public virtual string EditorTypeName => "BaseEdit";
@@ -24,8 +28,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; } = true;
         public string NullText { get => nullText; set { nullText = value; OnPropertiesChanged(); } }
         public bool AllowFocused { get; set; } = true;
-        public bool AllowHtmlDraw { get; set; }
-        public DefaultBoolean AllowHtmlDrawDefault { get; set; }
+        public DefaultBoolean AllowHtmlDraw { get; set; }
         public bool AllowMouseWheel { get; set; } = true;
         public bool UseReadOnlyAppearance { get; set; } = true;
         public bool UseParentBackground { get; set; }
@@ -106,6 +109,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
+
+        public DevExpress.Utils.DefaultBoolean UseAdvancedMode { get; set; }
         char passwordChar; int maxLength; CharacterCasing casing; bool useSystemPasswordChar;
         public override string EditorTypeName => "TextEdit";
         public char PasswordChar { get => passwordChar; set { passwordChar = value; OnPropertiesChanged(); } }
@@ -206,6 +211,7 @@ namespace DevExpress.XtraEditors.Repository
     /// <summary>Rows of a lookup's data source: the display text and value member of each.</summary>
     public class RepositoryItemLookUpEditBase : RepositoryItemPopupBaseAutoSearchEdit
     {
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         object dataSource; string displayMember, valueMember;
         public override string EditorTypeName => "LookUpEditBase";
         public object DataSource { get => dataSource; set { dataSource = value; OnPropertiesChanged(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
@@ -302,6 +308,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
     {
+
+        public bool UseDropDownRowsAsMaxCount { get; set; }
         public override string EditorTypeName => "LookUpEdit";
         public LookUpColumnInfoCollection Columns { get; } = new LookUpColumnInfoCollection();
         public bool ShowHeader { get; set; } = true;
@@ -331,6 +339,7 @@ namespace DevExpress.XtraEditors.Repository
     }
     public class RepositoryItemGridLookUpEditBase : RepositoryItemLookUpEditBase
     {
+        public void PopulateViewColumns() { View.Columns.Clear(); foreach (PropertyDescriptor p in LookUpRows.Properties(DataSource)) View.Columns.AddVisible(p.Name); }
         DevExpress.XtraGrid.Views.Base.ColumnView view;
         public override string EditorTypeName => "GridLookUpEditBase";
         public DevExpress.XtraGrid.Views.Base.ColumnView View { get => view ??= CreateViewInstance(); set => view = value; }
@@ -346,7 +355,7 @@ namespace DevExpress.XtraEditors.Repository
             return col != null ? Convert.ToString(LookUpRows.Value(row, col.FieldName)) : base.GetRowDisplayText(row);
         }
     }
-    public class RepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEditBase { public override string EditorTypeName => "GridLookUpEdit"; }
+    public class RepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEditBase { public override string EditorTypeName => "GridLookUpEdit"; public new DevExpress.XtraGrid.Views.Grid.GridView View { get => (DevExpress.XtraGrid.Views.Grid.GridView)base.View; set => base.View = value; } }
     public class RepositoryItemSearchLookUpEdit : RepositoryItemGridLookUpEdit
     {
         public override string EditorTypeName => "SearchLookUpEdit";
@@ -371,6 +380,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemComboBox : RepositoryItemPopupBaseAutoSearchEdit
     {
+
+        public DevExpress.Utils.Html.HtmlTemplateCollection HtmlTemplates { get; } = new DevExpress.Utils.Html.HtmlTemplateCollection();
         public RepositoryItemComboBox() { items.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public override string EditorTypeName => "ComboBoxEdit";
         readonly ComboBoxItemCollection items = new ComboBoxItemCollection();
@@ -394,6 +405,7 @@ namespace DevExpress.XtraEditors.Repository
     }
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
+        public DevExpress.Utils.DefaultBoolean UseAdvancedMode { get; set; }
         readonly ImageComboBoxItemCollection imageItems = new ImageComboBoxItemCollection();
         public RepositoryItemImageComboBox() { imageItems.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public override string EditorTypeName => "ImageComboBoxEdit";
@@ -467,6 +479,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
     {
+
+        public string EditMask { get => Mask.EditMask; set => Mask.EditMask = value; }
         decimal min, max;
         public override string EditorTypeName => "SpinEdit";
         public decimal MinValue { get => min; set { min = value; OnPropertiesChanged(); } }
@@ -533,6 +547,14 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
+
+        public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
+
+        public string DisplayValueUnchecked { get; set; }
+
+        public string DisplayValueChecked { get; set; }
+
+        public bool AutoWidth { get; set; }
         string caption; CheckStyles checkStyle;
         public override string EditorTypeName => "CheckEdit";
         public string Caption { get => caption; set { caption = value; OnPropertiesChanged(); } }
@@ -566,6 +588,10 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemBaseToggleSwitch : RepositoryItemCheckEdit { }
     public class RepositoryItemToggleSwitch : RepositoryItemBaseToggleSwitch
     {
+        public int ValueOn { get; set; }
+        public int ValueOff { get; set; }
+        public DevExpress.Utils.HorzAlignment ContentAlignment { get; set; }
+        public bool AutoWidth { get; set; }
         string onText = "On", offText = "Off";
         public override string EditorTypeName => "ToggleSwitch";
         public string OnText { get => onText; set { onText = value; OnPropertiesChanged(); } }
@@ -595,6 +621,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemPictureEdit : RepositoryItem
     {
+
+        public DevExpress.Utils.SvgImageColorizationMode SvgImageColorizationMode { get; set; }
         public override string EditorTypeName => "PictureEdit";
         public PictureSizeMode SizeMode { get; set; }
         public bool ShowMenu { get; set; } = true;
@@ -655,6 +683,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemRangeTrackBar : RepositoryItemTrackBar { public override string EditorTypeName => "RangeTrackBarControl"; }
     public class RepositoryItemHypertextLabel : RepositoryItem
     {
+        public event OpenHyperlinkEventHandler OpenHyperlink;
+        public bool SingleClick { get; set; }
         public override string EditorTypeName => "HypertextLabel";
         public object HtmlImages { get; set; }
         public event HyperlinkClickEventHandler HyperlinkClick;
@@ -662,6 +692,10 @@ namespace DevExpress.XtraEditors.Repository
     }
     public class RepositoryItemTokenEdit : RepositoryItem
     {
+        public TokenEditGlyphLocation TokenGlyphLocation { get; set; }
+        public TokenEditDropDownShowMode DropDownShowMode { get; set; }
+        public bool ShowTokenGlyph { get; set; }
+        public DevExpress.Utils.DefaultBoolean ShowDropDownOnClick { get; set; }
         public override string EditorTypeName => "TokenEdit";
         public TokenEditTokenCollection Tokens { get; } = new TokenEditTokenCollection();
         public TokenEditMode EditMode { get; set; }
@@ -679,7 +713,7 @@ namespace DevExpress.XtraEditors.Repository
         public string EditValueSeparatorChar { get; set; } = ",";
         public TokenEditPopupPanelOptions PopupPanelOptions { get; } = new TokenEditPopupPanelOptions();
         public event TokenEditValidateTokenEventHandler ValidateToken;
-        public event TokenEditCustomDrawTokenTextEventHandler CustomDrawTokenText;
+        public event DevExpress.XtraEditors.TokenEditCustomDrawTokenTextEventHandler CustomDrawTokenText;
         public event TokenEditTokenClickEventHandler TokenClick;
         public event EventHandler SelectedItemsChanged;
         internal bool RaiseValidateToken(object s, TokenEditValidateTokenEventArgs e) { ValidateToken?.Invoke(s, e); return e.IsValid; }
@@ -687,7 +721,6 @@ namespace DevExpress.XtraEditors.Repository
     public enum TokenEditCheckMode2 { Default, Single, Multiple }
     public enum EditValueTypeEnum { String, List }
     public class TokenEditPopupPanelOptions { public bool ShowPopupPanel { get; set; } public Point Location { get; set; } }
-    public delegate void TokenEditCustomDrawTokenTextEventHandler(object sender, TokenEditCustomDrawTokenTextEventArgs e);
     public class RepositoryItemSearchControl : RepositoryItemMRUEdit
     {
         public override string EditorTypeName => "SearchControl";
@@ -705,7 +738,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCollection : CollectionBase, IEnumerable<RepositoryItem>
     {
         public RepositoryItem this[int index] => (RepositoryItem)List[index];
-        public RepositoryItem this[string name] => List.Cast<RepositoryItem>().FirstOrDefault(r => r.Name == name);
+        public RepositoryItem this[string name] => InnerList.Cast<RepositoryItem>().FirstOrDefault(r => r.Name == name);
         public int Add(RepositoryItem item) => List.Contains(item) ? List.IndexOf(item) : List.Add(item);
         public RepositoryItem Add(string editorTypeName)
         {
@@ -716,14 +749,14 @@ namespace DevExpress.XtraEditors.Repository
         public void AddRange(RepositoryItem[] items) { foreach (var i in items) Add(i); }
         public void Remove(RepositoryItem item) => List.Remove(item);
         public bool Contains(RepositoryItem item) => List.Contains(item);
-        public new IEnumerator<RepositoryItem> GetEnumerator() => List.Cast<RepositoryItem>().GetEnumerator();
+        public new IEnumerator<RepositoryItem> GetEnumerator() => InnerList.Cast<RepositoryItem>().GetEnumerator();
     }
-    public class PersistentRepository : Component
+    public class PersistentRepository : Component, ISupportInitialize
     {
         public PersistentRepository() { }
         public PersistentRepository(IContainer container) { container?.Add(this); }
         public RepositoryItemCollection Items { get; } = new RepositoryItemCollection();
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class EditorsRepositoryBase : Component
     {
         public RepositoryItemCollection Items { get; } = new RepositoryItemCollection();
@@ -780,9 +813,10 @@ namespace DevExpress.XtraEditors.ViewInfo
         public bool MatchedStringUseContains { get; set; }
         public bool AllowDrawFocusRect { get; set; }
         public object ErrorIcon { get; set; }
+        public Rectangle DescriptionBounds { get; set; }
     }
     public class TextEditViewInfo : BaseEditViewInfo { public TextEditViewInfo(RepositoryItem item) : base(item) { } public Rectangle MaskBoxRect { get; set; } }
-    public class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } }
+    public class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } public DevExpress.XtraEditors.Drawing.EditorButtonObjectInfoArgs ButtonInfoByPoint(Point p) => null; }
     public class PopupBaseEditViewInfo : ButtonEditViewInfo { public PopupBaseEditViewInfo(RepositoryItem item) : base(item) { } }
     public class LookUpEditViewInfo : PopupBaseEditViewInfo { public LookUpEditViewInfo(RepositoryItem item) : base(item) { } }
     public class GridLookUpEditBaseViewInfo : PopupBaseEditViewInfo { public GridLookUpEditBaseViewInfo(RepositoryItem item) : base(item) { } }

@@ -19,7 +19,7 @@ namespace DevExpress.XtraEditors
     public enum TileItemBorderVisibility { Auto, Always, Never }
     public enum TileItemSize { Default, Small, Medium, Wide, Large }
     public enum TileItemCheckMode { None, Single, Multiple }
-    public class TileItemElementImageOptions : ImageOptions { public Point ImageLocation { get; set; } public TileItemContentAlignment ImageAlignment { get; set; } public TileItemImageScaleMode ImageScaleMode { get; set; } public Size ImageSize { get; set; } }
+    public class TileItemElementImageOptions : ImageCollectionImageOptions { public Point ImageLocation { get; set; } public TileItemContentAlignment ImageAlignment { get; set; } public TileItemImageScaleMode ImageScaleMode { get; set; } public Size ImageSize { get; set; } }
     public class TileItemAppearances { public AppearanceObject Normal { get; } = new AppearanceObject(); public AppearanceObject Hovered { get; } = new AppearanceObject(); public AppearanceObject Pressed { get; } = new AppearanceObject(); public AppearanceObject Selected { get; } = new AppearanceObject(); }
     public class TileItemElement
     {
@@ -44,7 +44,7 @@ namespace DevExpress.XtraEditors
     }
     public class TileItemElementCollection : List<TileItemElement> { public void AddRange(TileItemElement[] e) => base.AddRange(e); }
     public class TileItemFrame { public TileItemElementCollection Elements { get; } = new TileItemElementCollection(); public int Interval { get; set; } public object Tag { get; set; } }
-    public class TileItem : Component
+    public class TileItem : Component, ISupportInitialize
     {
         public TileItem() { }
         public string Name { get; set; }
@@ -67,12 +67,12 @@ namespace DevExpress.XtraEditors
         public int CurrentFrameIndex { get; set; }
         public event TileItemClickEventHandler ItemClick, ItemDoubleClick, RightItemClick, CheckedChanged;
         internal void RaiseClick(bool dbl) { var e = new TileItemEventArgs(this); if (dbl) ItemDoubleClick?.Invoke(this, e); else ItemClick?.Invoke(this, e); Control?.RaiseItemClick(this, dbl); }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class TileBarItem : TileItem { public TileBarDropDownContainer DropDownControl { get; set; } public bool ShowDropDownButton { get; set; } }
     public class TileBarDropDownContainer : Panel { }
     public class TileItemEventArgs : EventArgs { public TileItemEventArgs(TileItem item) { Item = item; } public TileItem Item { get; } }
     public delegate void TileItemClickEventHandler(object sender, TileItemEventArgs e);
-    public class TileGroup : Component
+    public class TileGroup : Component, ISupportInitialize
     {
         public TileGroup() { Items = new TileItemCollection(this); }
         public string Name { get; set; }
@@ -81,7 +81,7 @@ namespace DevExpress.XtraEditors
         public object Tag { get; set; }
         public TileItemCollection Items { get; }
         public TileControl Control { get; internal set; }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class TileItemCollection : List<TileItem>
     {
         readonly TileGroup g;
@@ -97,7 +97,7 @@ namespace DevExpress.XtraEditors
         public void AddRange(TileGroup[] groups) { foreach (var g in groups) Add(g); }
     }
     /// <summary>Tiles as buttons in a flow panel: clicking a tile raises ItemClick.</summary>
-    public class TileControl : FlowLayoutPanel
+    public class TileControl : FlowLayoutPanel, ISupportInitialize
     {
         public TileControl() { Groups = new TileGroupCollection(this); AutoScroll = true; }
         public TileGroupCollection Groups { get; }
@@ -137,11 +137,16 @@ namespace DevExpress.XtraEditors
         }
         public void BeginUpdate() => SuspendLayout();
         public void EndUpdate() { ResumeLayout(); Rebuild(); }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class TileBar : TileControl { }
 
     public class StepProgressBarItem : Component
     {
+
+
+        public StepProgressBarItemAppearance Appearance { get; } = new StepProgressBarItemAppearance();
+
+        public int Progress { get; set; }
         public StepProgressBarItem() { }
         public StepProgressBarItem(string caption) { ContentBlock2.Caption = caption; }
         public StepProgressBarItemContentBlock ContentBlock1 { get; } = new StepProgressBarItemContentBlock();
@@ -153,20 +158,28 @@ namespace DevExpress.XtraEditors
         public StepProgressBarItemOptions Options { get; } = new StepProgressBarItemOptions();
     }
     public class StepProgressBarItemOptions { public StepProgressBarItemIndicatorOptions Indicator { get; } = new StepProgressBarItemIndicatorOptions(); }
-    public class StepProgressBarItemIndicatorOptions { public Image ActiveStateImage { get; set; } public Image InactiveStateImage { get; set; } public ImageOptions ActiveStateImageOptions { get; } = new ImageOptions(); public ImageOptions InactiveStateImageOptions { get; } = new ImageOptions(); public int Width { get; set; } }
+    public class StepProgressBarItemIndicatorOptions { public Image ActiveStateImage { get; set; } public Image InactiveStateImage { get; set; } public ImageOptions ActiveStateImageOptions { get; } = new ImageOptions(); public ImageOptions InactiveStateImageOptions { get; } = new ImageOptions(); public int Width { get; set; } public DevExpress.XtraEditors.IndicatorDrawMode InactiveStateDrawMode { get; set; } public DevExpress.Utils.DefaultBoolean AutoCropImage { get; set; } public IndicatorDrawMode ActiveStateDrawMode { get; set; } }
     public enum StepProgressBarItemState { Inactive, Active }
     public class StepProgressBarItemContentBlock { public string Caption { get; set; } public string Description { get; set; } public AppearanceObject Appearance2 => null; public StepProgressBarAppearance Appearance { get; } = new StepProgressBarAppearance(); }
-    public class StepProgressBarAppearance { public AppearanceObject Caption { get; } = new AppearanceObject(); public AppearanceObject Description { get; } = new AppearanceObject(); }
+    public class StepProgressBarAppearance { public AppearanceObject Caption { get; } = new AppearanceObject(); public AppearanceObject Description { get; } = new AppearanceObject(); public System.Drawing.Color CommonActiveColor { get; set; } public System.Drawing.Color CommonInactiveColor { get; set; } public StepProgressBarContentBlockAppearance FirstContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); public StepProgressBarContentBlockAppearance SecondContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); }
     public class StepProgressBarItemCollection : List<StepProgressBarItem> { public void AddRange(StepProgressBarItem[] i) => base.AddRange(i); }
     /// <summary>Steps shown as labels in a row; the selected step is bold.</summary>
-    public class StepProgressBar : FlowLayoutPanel
+    public class StepProgressBar : FlowLayoutPanel, ISupportInitialize
     {
+        public IStyleController StyleController { get; set; }
+        public StepProgressBarShadowDrawMode ShadowDrawMode { get; set; }
+        public ContentAlignment ContentAlignment { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
+        public int ShadowSize { get; set; }
+        public int IndicatorToContentBlockDistance { get; set; }
+        public int IndentBetweenItems { get; set; }
         int selected = -1;
         public StepProgressBar() { Items = new StepProgressBarItemCollection(); }
         public StepProgressBarItemCollection Items { get; }
         public int SelectedItemIndex { get => selected; set { selected = value; for (int i = 0; i < Items.Count; i++) Items[i].State = i <= value ? StepProgressBarItemState.Active : StepProgressBarItemState.Inactive; Rebuild(); SelectedItemChanged?.Invoke(this, EventArgs.Empty); } }
         public StepProgressBarItem SelectedItem { get => selected >= 0 && selected < Items.Count ? Items[selected] : null; set => SelectedItemIndex = Items.IndexOf(value); }
         public DevExpress.XtraEditors.Controls.StepProgressBar.ScrollMode ScrollMode { get; set; }
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public Orientation Orientation { get; set; }
         public int ItemOptions2 { get; set; }
         public StepProgressBarItemOptions ItemOptions { get; } = new StepProgressBarItemOptions();
@@ -187,13 +200,17 @@ namespace DevExpress.XtraEditors
             }
         }
         protected override void OnCreateControl() { base.OnCreateControl(); Rebuild(); }
-    }
+     public void BeginInit() { } public void EndInit() { } }
 
-    public class RangeControlRange { public RangeControlRange() { } public RangeControlRange(object min, object max) { Minimum = min; Maximum = max; } public object Minimum { get; set; } public object Maximum { get; set; } }
+    public class RangeControlRange { public RangeControlRange() { } public RangeControlRange(object min, object max) { Minimum = min; Maximum = max; } public object Minimum { get; set; } public object Maximum { get; set; } public RangeControl Owner { get; set; } }
     public class RangeControlRangeEventArgs : EventArgs { public RangeControlRange Range { get; set; } }
     public delegate void RangeChangedEventHandler(object sender, RangeControlRangeEventArgs e);
-    public class RangeControl : Control
+    public class RangeControl : Control, ISupportInitialize
     {
+        public IStyleController StyleController { get; set; }
+        public bool AllowSelection { get; set; }
+        public double VisibleRangeMaximumScaleFactor { get; set; }
+        public bool ShowToolTips { get; set; }
         public RangeControlRange SelectedRange { get => range; set { range = value; RangeChanged?.Invoke(this, new RangeControlRangeEventArgs { Range = value }); } }
         RangeControlRange range = new RangeControlRange();
         public object Client { get; set; }
@@ -201,7 +218,7 @@ namespace DevExpress.XtraEditors
         public bool ShowZoomScrollBar { get; set; }
         public bool AllowSelection2 { get; set; }
         public event RangeChangedEventHandler RangeChanged;
-    }
+     public void BeginInit() { } public void EndInit() { } }
 }
 
 namespace DevExpress.XtraEditors.Controls.StepProgressBar

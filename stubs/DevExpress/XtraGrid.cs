@@ -17,7 +17,6 @@ namespace DevExpress.XtraGrid
 {
     public enum ColumnSortMode { Default, Value, DisplayText, Custom }
     public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
-    public enum GridMultiSelectMode { RowSelect, CellSelect, CheckBoxRowSelect }
     public enum ColumnFilterMode { Value, DisplayText }
 
     public class GridLevelNode { public string RelationName { get; set; } public BaseView LevelTemplate { get; set; } public List<GridLevelNode> Nodes { get; } = new List<GridLevelNode>(); }
@@ -25,8 +24,12 @@ namespace DevExpress.XtraGrid
     public class ViewRepositoryCollection : List<BaseView> { public void AddRange(BaseView[] views) => base.AddRange(views); }
 
     /// <summary>The grid: a DataGridView showing the main view's columns over the data source's rows.</summary>
-    public class GridControl : UserControl, DevExpress.XtraPrinting.IPrintableLines
+    public class GridControl : UserControl, DevExpress.XtraPrinting.IPrintableLines, ISupportInitialize
     {
+        public IEnumerable<BaseView> Views => ViewCollection;
+        public bool IsPrinting { get; internal set; }
+        public GridControlEditorHelper EditorHelper { get; } = new GridControlEditorHelper();
+        public bool UseDisabledStatePainter { get; set; }
         public const int InvalidRowHandle = int.MinValue, NewItemRowHandle = int.MinValue + 1, AutoFilterRowHandle = int.MinValue + 2;
         internal readonly DataGridView dgv;
         object dataSource; BaseView mainView; string dataMember;
@@ -147,6 +150,7 @@ namespace DevExpress.XtraGrid
     }
     public class GridColumnSummaryItem : GridSummaryItem
     {
+        public string GetDefaultDisplayFormat() => SummaryType == SummaryItemType.Count ? "{0}" : "{0:#.##}";
         public GridColumnSummaryItem() { }
         public GridColumnSummaryItem(SummaryItemType type) { SummaryType = type; }
         public GridColumnSummaryItem(SummaryItemType type, string fieldName, string displayFormat) : base(type, fieldName, displayFormat) { }
@@ -230,6 +234,7 @@ namespace DevExpress.XtraGrid.Columns
     }
     public class OptionsColumnFilter
     {
+        public ExcelFilterDefaultTab PopupExcelFilterDefaultTab { get; set; }
         public bool AllowFilter { get; set; } = true;
         public bool AllowAutoFilter { get; set; } = true;
         public AutoFilterCondition AutoFilterCondition { get; set; }
@@ -271,6 +276,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSortInfo Add(GridColumn column, ColumnSortOrder order) { column.SortOrder = order; var i = this.FirstOrDefault(x => x.Column == column); if (i == null) { i = new GridColumnSortInfo(column, order); base.Add(i); } i.SortOrder = order; return i; }
         public new void Add(GridColumnSortInfo info) { if (info.Column != null) info.Column.SortOrder = info.SortOrder; base.Add(info); }
         public void AddRange(GridColumnSortInfo[] infos) { foreach (var i in infos) Add(i); }
+        public void Add(GridColumn[] columns, ColumnSortOrder[] orders) { for (int i = 0; i < columns.Length; i++) Add(columns[i], i < orders.Length ? orders[i] : ColumnSortOrder.Ascending); }
         public void ClearAndAddRange(GridColumnSortInfo[] infos, int groupCount = 0) { ClearSorting(); AddRange(infos); }
         public new void Clear() => ClearSorting();
         public void ClearSorting() { foreach (var i in this) if (i.Column != null) i.Column.SortOrder = ColumnSortOrder.None; base.Clear(); }
@@ -283,6 +289,7 @@ namespace DevExpress.XtraGrid.Columns
     /// <summary>A column of a grid view: the field it shows, its caption, format and in-place editor.</summary>
     public class GridColumn : Component
     {
+        public bool CanShowInCustomizationForm => OptionsColumn.ShowInCustomizationForm;
         bool visible; int visibleIndex = -1; ColumnSortOrder sortOrder;
         public GridColumn() { }
         public string Name { get; set; }
@@ -341,7 +348,7 @@ namespace DevExpress.XtraGrid.Columns
         public void Assign(GridColumn c) { FieldName = c.FieldName; Caption = c.Caption; Width = c.Width; Visible = c.Visible; ColumnEdit = c.ColumnEdit; DisplayFormat.Assign(c.DisplayFormat); }
         public override string ToString() => GetCaption();
     }
-    public class GridColumnImageOptions : ImageOptions { }
+    public class GridColumnImageOptions : ImageCollectionImageOptions { }
     public class OptionsColumnEditForm { public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public bool Visible2 { get; set; } public DefaultBoolean Visible { get; set; } public int VisibleIndex { get; set; } public bool UseEditorColRowSpan { get; set; } = true; public bool StartNewRow { get; set; } public string Caption { get; set; } public DevExpress.Utils.Locations CaptionLocation { get; set; } }
     public class LayoutViewColumn : GridColumn { public DevExpress.XtraGrid.Views.Layout.LayoutViewField LayoutViewField { get; set; } = new DevExpress.XtraGrid.Views.Layout.LayoutViewField(); public OptionsLayoutField OptionsField { get; } = new OptionsLayoutField(); }
     public class OptionsLayoutField { public bool SortFilterButtonShowMode2 { get; set; } }
@@ -353,8 +360,8 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnCollection(ColumnView view) { this.view = view; }
         public GridColumn this[int index] => (GridColumn)List[index];
         public GridColumn this[string fieldName] => ColumnByFieldName(fieldName);
-        public GridColumn ColumnByFieldName(string fieldName) => List.Cast<GridColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.Ordinal)) ?? List.Cast<GridColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
-        public GridColumn ColumnByName(string name) => List.Cast<GridColumn>().FirstOrDefault(c => c.Name == name);
+        public GridColumn ColumnByFieldName(string fieldName) => InnerList.Cast<GridColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.Ordinal)) ?? InnerList.Cast<GridColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
+        public GridColumn ColumnByName(string name) => InnerList.Cast<GridColumn>().FirstOrDefault(c => c.Name == name);
         public int Add(GridColumn column) { column.View = view; var i = List.Add(column); view?.ColumnsChanged(); return i; }
         public GridColumn AddField(string fieldName) { var c = view?.CreateColumn() ?? new GridColumn(); c.FieldName = fieldName; c.Name = "col" + fieldName; Add(c); return c; }
         public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
@@ -365,7 +372,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool Contains(GridColumn column) => List.Contains(column);
         public int IndexOf(GridColumn column) => List.IndexOf(column);
         protected override void OnClearComplete() { base.OnClearComplete(); view?.ColumnsChanged(); }
-        public new IEnumerator<GridColumn> GetEnumerator() => List.Cast<GridColumn>().GetEnumerator();
+        public new IEnumerator<GridColumn> GetEnumerator() => InnerList.Cast<GridColumn>().GetEnumerator();
     }
     public class GridColumnReadOnlyCollection : List<GridColumn>
     {

@@ -44,6 +44,12 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>The grid view: a ColumnView with the grid's own events (row clicks, cell edits, menus, styles).</summary>
     public class GridView : ColumnView
     {
+        public event MasterRowGetRelationNameEventHandler MasterRowGetRelationDisplayCaption;
+        public event MasterRowCanExpandEventHandler MasterRowExpanding;
+        public object SourceRow { get; set; }
+        public bool IsFirstRow => FocusedRowHandle == 0;
+        public bool Editable => OptionsBehavior.Editable;
+        public DataController DataController { get; } = new DataController();
         public GridView() { }
         public GridView(GridControl grid) : base(grid) { }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
@@ -208,7 +214,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void EditFormShowingEventHandler(object sender, EditFormShowingEventArgs e);
     public class EditFormHiddenEventArgs : EventArgs { public DialogResult Result { get; set; } }
     public delegate void EditFormHiddenEventHandler(object sender, EditFormHiddenEventArgs e);
-    public class ShowingPopupEditFormEventArgs : EventArgs { public Form EditForm { get; set; } public Control EditFormPanel2 { get; set; } public bool Allow { get; set; } = true; }
+    public class ShowingPopupEditFormEventArgs : EventArgs { public Form EditForm { get; set; } public Control EditFormPanel2 { get; set; } public bool Allow { get; set; } = true; public int RowHandle { get; set; } }
     public delegate void ShowingPopupEditFormEventHandler(object sender, ShowingPopupEditFormEventArgs e);
     public class RowObjectEventArgs : EventArgs { public int RowHandle { get; set; } }
     public delegate void RowObjectEventHandler(object sender, RowObjectEventArgs e);
@@ -280,6 +286,8 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     public class GridColumnInfoArgs { public GridColumn Column { get; set; } public Rectangle Bounds { get; set; } }
     public class GridCellInfo
     {
+        public DevExpress.XtraEditors.Repository.RepositoryItem Editor { get; set; }
+        public Rectangle CellValueRect { get; set; }
         public int RowHandle { get; set; }
         public GridColumn Column { get; set; }
         public Rectangle Bounds { get; set; }
@@ -293,7 +301,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 namespace DevExpress.XtraGrid.Views.Grid.Drawing
 {
-    public class GridViewDrawArgs : EventArgs { public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo ViewInfo { get; } = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo(); public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; } }
+    public class GridViewDrawArgs : EventArgs { public GridViewDrawArgs() { } public GridViewDrawArgs(DevExpress.Utils.Drawing.GraphicsCache cache, DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo viewInfo, Rectangle bounds) { Cache = cache; } public DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo ViewInfo { get; } = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo(); public DevExpress.Utils.Drawing.GraphicsCache Cache { get; set; } }
     public class GridPainter : ColumnViewPainter
     {
         public GridPainter(DevExpress.XtraGrid.Views.Grid.GridView view) : base(view) { }
@@ -443,9 +451,11 @@ namespace DevExpress.XtraGrid.Views.Tile
         public int MaxWidth { get; set; }
     }
     public class TileViewElementCollection : List<TileViewItemElement> { public TileViewItemElement Add(TileViewItemElement e) { base.Add(e); return e; } public void AddRange(TileViewItemElement[] e) => base.AddRange(e); }
-    public class TileViewItem { public TileViewElementCollection Elements { get; } = new TileViewElementCollection(); public int RowHandle { get; set; } public bool Checked { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    public class TileViewItem { public TileViewItemElement this[string name] => Elements.FirstOrDefault(e => e.Name == name || e.Column?.FieldName == name); public TileViewElementCollection Elements { get; } = new TileViewElementCollection(); public int RowHandle { get; set; } public bool Checked { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     public class TileViewOptionsTiles
     {
+        public HighlightFocusedTileStyle HighlightFocusedTileStyle { get; set; }
+        public DevExpress.Utils.VertAlignment VerticalContentAlignment { get; set; }
         public Size ItemSize { get; set; } = new Size(248, 124);
         public Padding Padding { get; set; }
         public Padding ItemPadding { get; set; }
@@ -473,10 +483,10 @@ namespace DevExpress.XtraGrid.Views.Tile
     public enum TileItemSizeMode { Default, Fixed, Auto }
     public enum TileViewLayoutMode { Default, List, Kanban }
     public enum TileViewItemAutoHeight { }
-    public class TileViewOptionsKanban { public List<KanbanGroup> Groups { get; } = new List<KanbanGroup>(); public bool ShowGroupBackground2 { get; set; } public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; } public DefaultBoolean ShowGroupFooter2 { get; set; } public int GroupFooterButton2 { get; set; } public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton(); public bool ShowColumnHeader2 { get; set; } }
-    public class KanbanGroupFooterButton { public bool Visible { get; set; } public string Text { get; set; } }
+    public class TileViewOptionsKanban { public List<KanbanGroup> Groups { get; } = new List<KanbanGroup>(); public bool ShowGroupBackground2 { get; set; } public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; } public DefaultBoolean ShowGroupFooter2 { get; set; } public int GroupFooterButton2 { get; set; } public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton(); public bool ShowColumnHeader2 { get; set; } public DevExpress.Utils.ContextItemCollection GroupHeaderContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); }
+    public class KanbanGroupFooterButton { public DefaultBoolean Visible { get; set; } public string Text { get; set; } }
     public enum KanbanGroupLayout { Default, Fixed, Auto, All }
-    public class KanbanGroup { public KanbanGroup() { } public KanbanGroup(object value) { GroupValue = value; } public object GroupValue { get; set; } public string Caption { get; set; } public bool Visible { get; set; } = true; public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); public object Tag { get; set; } }
+    public class KanbanGroup { public KanbanGroup() { } public KanbanGroup(object value) { GroupValue = value; } public object GroupValue { get; set; } public string Caption { get; set; } public bool Visible { get; set; } = true; public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); public object Tag { get; set; } public string Name { get; set; } }
     public class TileViewItemCustomizeEventArgs : EventArgs { public TileViewItem Item { get; set; } = new TileViewItem(); public int RowHandle { get; set; } }
     public delegate void TileViewItemCustomizeEventHandler(object sender, TileViewItemCustomizeEventArgs e);
     public class TileViewItemClickEventArgs : EventArgs { public TileViewItem Item { get; set; } = new TileViewItem(); }
@@ -484,6 +494,10 @@ namespace DevExpress.XtraGrid.Views.Tile
     public class TileViewColumns { public GridColumn GroupColumn { get; set; } public GridColumn CheckedColumn { get; set; } public GridColumn BackgroundImageColumn { get; set; } public GridColumn EnabledColumn { get; set; } }
     public class TileView : ColumnView
     {
+        public event DevExpress.XtraGrid.Views.Grid.ShowingPopupEditFormEventHandler ShowingPopupEditForm;
+        public event DevExpress.XtraGrid.Views.Grid.EditFormPreparedEventHandler EditFormPrepared;
+        public DevExpress.Utils.Html.HtmlTemplate TileHtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplate();
+        public void ShowEditForm() { }
         public TileView() { }
         public TileView(GridControl grid) : base(grid) { }
         public TileViewOptionsTiles OptionsTiles { get; } = new TileViewOptionsTiles();
@@ -492,6 +506,7 @@ namespace DevExpress.XtraGrid.Views.Tile
         public TileViewColumns ColumnSet { get; } = new TileViewColumns();
         public TileViewTemplates2 Templates2 { get; } = new TileViewTemplates2();
         public event TileViewItemCustomizeEventHandler ItemCustomize;
+        public new event TileViewContextButtonCustomizeEventHandler ContextButtonCustomize;
         public event TileViewItemClickEventHandler ItemClick, ItemDoubleClick, ItemRightClick;
         public event EventHandler<EventArgs> GroupHeaderContextButtonCustomize2;
         public event DevExpress.Utils.ContextItemClickEventHandler GroupHeaderContextButtonClick;
@@ -507,6 +522,8 @@ namespace DevExpress.XtraGrid.Views.Tile
         }
     }
     public class TileViewTemplates2 { }
+    public class TileViewContextButtonCustomizeEventArgs : EventArgs { public ContextItem Item { get; set; } public int RowHandle { get; set; } public object GroupValue { get; set; } }
+    public delegate void TileViewContextButtonCustomizeEventHandler(object sender, TileViewContextButtonCustomizeEventArgs e);
     public class TileViewGroupFooterButtonClickEventArgs : EventArgs { public object GroupValue { get; set; } public KanbanGroup Group { get; set; } }
     public delegate void TileViewGroupFooterButtonClickEventHandler(object sender, TileViewGroupFooterButtonClickEventArgs e);
     public class TileViewCustomItemTemplateEventArgs : EventArgs { public int RowHandle { get; set; } public object Template { get; set; } public List<object> Templates { get; } = new List<object>(); }
@@ -520,7 +537,7 @@ namespace DevExpress.XtraGrid.Views.WinExplorer
     public enum WinExplorerViewStyle { Default, ExtraLarge, Large, Medium, Small, Tiles, List, Content }
     public class WinExplorerViewColumns { public GridColumn TextColumn { get; set; } public GridColumn DescriptionColumn { get; set; } public GridColumn ExtraLargeImageColumn { get; set; } public GridColumn LargeImageColumn { get; set; } public GridColumn MediumImageColumn { get; set; } public GridColumn SmallImageColumn { get; set; } public GridColumn CheckBoxColumn { get; set; } public GridColumn GroupColumn { get; set; } }
     public class WinExplorerViewItemDoubleClickEventArgs : EventArgs { public WinExplorerViewItemDoubleClickEventArgs(int rowHandle) { ItemInfo = new WinExplorerItemViewInfo { RowHandle = rowHandle }; } public WinExplorerItemViewInfo ItemInfo { get; } public MouseEventArgs MouseInfo { get; set; } }
-    public class WinExplorerItemViewInfo { public int RowHandle { get; set; } }
+    public class WinExplorerItemViewInfo { public int RowHandle { get; set; } public WinExplorerRowInfo Row { get; set; } = new WinExplorerRowInfo(); }
     public delegate void WinExplorerViewItemDoubleClickEventHandler(object sender, WinExplorerViewItemDoubleClickEventArgs e);
     public class WinExplorerViewOptionsView { public WinExplorerViewStyle Style { get; set; } public bool ShowCheckBoxes { get; set; } public bool ShowExpandCollapseButtons { get; set; } public bool ShowViewCaption { get; set; } public bool DrawCheckedItemsAsSelected { get; set; } }
     public class WinExplorerView : ColumnView

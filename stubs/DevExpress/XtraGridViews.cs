@@ -19,6 +19,8 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class ViewAppearances
     {
+
+        public AppearanceObject Group => Get(nameof(Group));
         readonly Dictionary<string, AppearanceObject> items = new();
         AppearanceObject Get(string name) => items.TryGetValue(name, out var a) ? a : items[name] = new AppearanceObject(name);
         public AppearanceObject Row => Get(nameof(Row)); public AppearanceObject EvenRow => Get(nameof(EvenRow)); public AppearanceObject OddRow => Get(nameof(OddRow));
@@ -49,6 +51,7 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public class ColumnViewOptionsBehavior : ViewBaseOptions
     {
+        public bool AllowSmoothScrolling { get; set; }
         public bool AllowIncrementalSearch { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
         public bool AutoSelectAllInEditor { get; set; } = true;
@@ -158,6 +161,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
     public class ColumnViewOptionsSelection
     {
+        public DevExpress.Utils.DefaultBoolean EnableAppearanceHotTrackedRow { get; set; }
         public bool MultiSelect { get; set; }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
         public bool EnableAppearanceFocusedRow { get; set; } = true;
@@ -273,6 +277,7 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public class ColumnViewOptionsDetail
     {
+        public bool AllowZoomDetail { get; set; }
         public bool EnableMasterViewMode { get; set; } = true;
         public bool ShowDetailTabs { get; set; } = true;
         public bool AllowExpandEmptyDetails { get; set; }
@@ -324,7 +329,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public class OptionsHtmlTemplate { public bool ItemAutoHeight { get; set; } }
 
     /// <summary>The base of grid views: the grid it belongs to and the common events.</summary>
-    public class BaseView : Component
+    public class BaseView : Component, ISupportInitialize
     {
         public BaseView() { }
         GridControl grid;
@@ -386,6 +391,7 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>A view with columns over the grid's rows: row handles, focus, selection, values, filter and sort.</summary>
     public class ColumnView : BaseView
     {
+        public event DevExpress.XtraGrid.Views.Base.CustomDrawEventHandler CustomDrawEmptyForeground;
         List<object> rows = new List<object>(); PropertyDescriptorCollection props = PropertyDescriptorCollection.Empty;
         int focusedRowHandle = GridControl.InvalidRowHandle; bool filling; CriteriaOperator activeFilter;
         readonly Dictionary<(object, string), object> unbound = new();
@@ -455,7 +461,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event DevExpress.Data.CustomSummaryExistEventHandler CustomSummaryExists;
         public event FilterControlEventHandler FilterEditorCreated;
         public event CustomFilterDialogEventHandler CustomFilterDialog;
-        public event ColumnPositionChangedHandler ColumnPositionChanged;
+        public event EventHandler ColumnPositionChanged;
         public event EventHandler<EventArgs> ColumnWidthChanged2;
         public event DevExpress.XtraGrid.Views.Grid.FilterPopupListBoxEventHandler ShowFilterPopupListBox;
         public event DevExpress.XtraGrid.Views.Grid.FilterPopupCheckedListBoxEventHandler ShowFilterPopupCheckedListBox;

@@ -52,14 +52,17 @@ namespace DevExpress.XtraLayout
     public class RowDefinitions : List<RowDefinition> { public void AddRange(RowDefinition[] d) => base.AddRange(d); }
     public class OptionsTableLayoutGroup { public ColumnDefinitions ColumnDefinitions { get; } = new ColumnDefinitions(); public RowDefinitions RowDefinitions { get; } = new RowDefinitions(); public bool AutoSizeDefaultDefinitionLength { get; set; } }
     public class OptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } public bool EnableIconToolTip { get; set; } public string IconToolTip { get; set; } public bool AllowHtmlString2 { get; set; } public DefaultBoolean AllowHtmlString { get; set; } public SuperToolTip SuperTip { get; set; } public ToolTipIconType IconToolTipIconType { get; set; } public bool IconAllowHtmlString2 { get; set; } public DefaultBoolean IconAllowHtmlString { get; set; } public string IconToolTipTitle { get; set; } public SuperToolTip IconSuperTip { get; set; } }
-    public class LayoutItemImageOptions : ImageOptions { }
+    public class LayoutItemImageOptions : ImageCollectionImageOptions { }
     public class OptionsItemText { public int TextToControlDistance { get; set; } = 5; public TextAlignModeGroup TextAlignMode { get; set; } public bool EnableAutoSize2 { get; set; } }
     public class OptionsPrintItem { public bool AllowPrint { get; set; } = true; }
     public class OptionsCustomizationItem { public bool AllowDrag2 { get; set; } }
 
     /// <summary>An item of a layout: its place and size inside its group, its caption and visibility.</summary>
-    public class BaseLayoutItem : Component
+    public class BaseLayoutItem : Component, ISupportInitialize
     {
+        public AccessibleRole AccessibleRole { get; set; }
+        public string AccessibleDescription { get; set; }
+        public string AccessibleName { get; set; }
         Point location; Size size = new Size(100, 24); LayoutVisibility visibility; string text; bool textVisible = true;
         internal bool locationSet; internal int row = -1;
         public BaseLayoutItem() { }
@@ -124,6 +127,14 @@ namespace DevExpress.XtraLayout
 
     public class LayoutControlItem : BaseLayoutItem
     {
+
+        public event EventHandler TextChanged;
+
+        public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
+
+        public DevExpress.Utils.DefaultBoolean HighlightFocusedItem { get; set; }
+
+        public System.Drawing.ContentAlignment ImageAlignment { get; set; }
         Control control;
         public LayoutControlItem() { }
         public LayoutControlItem(LayoutControl owner, Control control) { Control = control; owner?.Root.Items.Add(this); }
@@ -143,26 +154,32 @@ namespace DevExpress.XtraLayout
     public class SimpleSeparator : BaseLayoutItem { public SimpleSeparator() { TextVisible = false; } }
     public class SplitterItem : BaseLayoutItem { public SplitterItem() { TextVisible = false; } public bool IsCollapsed { get; set; } public bool IsCollapsible2 { get; set; } public DefaultBoolean IsCollapsible { get; set; } public SplitterItemFixedStyles FixedStyle { get; set; } }
     public enum SplitterItemFixedStyles { None, LeftTop, RightBottom }
-    public class SimpleLabelItem : BaseLayoutItem { public SimpleLabelItem() { } public AppearanceObject AppearanceItemCaption2 => AppearanceItemCaption; }
+    public class SimpleLabelItem : LayoutControlItem { public SimpleLabelItem() { } public AppearanceObject AppearanceItemCaption2 => AppearanceItemCaption; }
 
     public class LayoutGroupItemCollection : CollectionBase, IEnumerable<BaseLayoutItem>
     {
+
+        public int ItemCount => Count;
         readonly LayoutGroup owner;
         internal LayoutGroupItemCollection(LayoutGroup owner) { this.owner = owner; }
         public BaseLayoutItem this[int index] => (BaseLayoutItem)List[index];
-        public BaseLayoutItem this[string name] => List.Cast<BaseLayoutItem>().FirstOrDefault(i => i.Name == name);
+        public BaseLayoutItem this[string name] => InnerList.Cast<BaseLayoutItem>().FirstOrDefault(i => i.Name == name);
         public int Add(BaseLayoutItem item) { if (List.Contains(item)) return List.IndexOf(item); item.Parent?.Items.Remove(item); item.Parent = owner; var i = List.Add(item); owner.ItemAdded(item); return i; }
         public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
         public void Remove(BaseLayoutItem item) { if (List.Contains(item)) { List.Remove(item); item.Parent = null; owner.Owner?.RequestLayout(); } }
         public bool Contains(BaseLayoutItem item) => List.Contains(item);
         public int IndexOf(BaseLayoutItem item) => List.IndexOf(item);
         public BaseLayoutItem FindByName(string name) => this[name];
-        public new IEnumerator<BaseLayoutItem> GetEnumerator() => List.Cast<BaseLayoutItem>().GetEnumerator();
+        public new IEnumerator<BaseLayoutItem> GetEnumerator() => InnerList.Cast<BaseLayoutItem>().GetEnumerator();
     }
 
     /// <summary>A group of layout items: its items, caption and border.</summary>
     public class LayoutGroup : BaseLayoutItem
     {
+        public TabbedControlGroup ParentTabbedGroup => tabOwner;
+        public bool IsInTabbedGroup => tabOwner != null;
+        public void RotateLayout() { }
+        public void FlipLayout() { }
         bool expanded = true;
         internal TabbedControlGroup tabOwner;
         public LayoutGroup() { Items = new LayoutGroupItemCollection(this); Padding = new DevExpress.XtraLayout.Utils.Padding(9); }
@@ -254,7 +271,7 @@ namespace DevExpress.XtraLayout
         public void Remove(LayoutGroup page) => List.Remove(page);
         public int IndexOf(LayoutGroup page) => List.IndexOf(page);
         public void Insert(int index, LayoutGroup page) { page.tabOwner = owner; List.Insert(index, page); }
-        public new IEnumerator<LayoutGroup> GetEnumerator() => List.Cast<LayoutGroup>().GetEnumerator();
+        public new IEnumerator<LayoutGroup> GetEnumerator() => InnerList.Cast<LayoutGroup>().GetEnumerator();
     }
     public class LayoutTabPageChangedEventArgs : EventArgs { public LayoutTabPageChangedEventArgs(LayoutGroup prev, LayoutGroup page) { PrevPage = prev; Page = page; } public LayoutGroup PrevPage { get; } public LayoutGroup Page { get; } }
     public delegate void LayoutTabPageChangedEventHandler(object sender, LayoutTabPageChangedEventArgs e);
@@ -263,7 +280,7 @@ namespace DevExpress.XtraLayout
 
     public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } = true; public bool ShareLookAndFeelWithChildren { get; set; } = true; public bool HighlightFocusedItem { get; set; } public bool DrawItemBorders { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } = true; public bool AllowItemSkinning { get; set; } = true; public bool EnableIndentsInGroupsWithoutBorders2 { get; set; } public DefaultBoolean EnableIndentsInGroupsWithoutBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } public bool IsReadOnly2 { get; set; } public DefaultBoolean IsReadOnly { get; set; } public bool ItemBorderColor2 { get; set; } public bool AllowHotTrack { get; set; } public bool GroupStyle2 { get; set; } public GroupStyle GroupStyle { get; set; } public bool AllowGlyphSkinning { get; set; } public bool RightToLeftMirroringApplied { get; set; } public bool FitControlsToDisplayAreaHeight { get; set; } public bool FitControlsToDisplayAreaWidth { get; set; } public bool AutoSizeModeInLayoutControl2 { get; set; } public DevExpress.XtraLayout.AutoSizeModes AutoSizeInLayoutControl { get; set; } public bool ControlDefaultMaxSizeCalcMode2 { get; set; } public bool DrawAdornerLayer2 { get; set; } public DefaultBoolean DrawAdornerLayer { get; set; } }
     public enum AutoSizeModes { ResizeToMinSize, UseMinSizeAndGrow, UseMinAndMaxSize, UseMinSizeAndPreferredSize }
-    public class OptionsCustomizationForm { public bool ShowPropertyGrid { get; set; } public bool ShowLayoutTreeView { get; set; } = true; public bool ShowLoadButton { get; set; } = true; public bool ShowSaveButton { get; set; } = true; public bool ShowUndoButton { get; set; } = true; public bool ShowRedoButton { get; set; } = true; public bool EnableUndoManager { get; set; } = true; public DefaultBoolean AllowHandleDeleteKey { get; set; } public bool DesignTimeCustomizationFormPositionAndSize2 { get; set; } public bool DefaultPage2 { get; set; } public DefaultBoolean AllowUndoManager { get; set; } }
+    public class OptionsCustomizationForm { public bool ShowPropertyGrid { get; set; } public bool ShowLayoutTreeView { get; set; } = true; public bool ShowLoadButton { get; set; } = true; public bool ShowSaveButton { get; set; } = true; public bool ShowUndoButton { get; set; } = true; public bool ShowRedoButton { get; set; } = true; public bool EnableUndoManager { get; set; } = true; public DefaultBoolean AllowHandleDeleteKey { get; set; } public bool DesignTimeCustomizationFormPositionAndSize2 { get; set; } public bool DefaultPage2 { get; set; } public DefaultBoolean AllowUndoManager { get; set; } public System.Drawing.Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class OptionsFocus { public bool EnableAutoTabOrder { get; set; } = true; public bool ActivateSelectedControlOnGotFocus { get; set; } = true; public bool AllowFocusGroups { get; set; } = true; public bool AllowFocusTabbedGroups { get; set; } = true; public bool AllowFocusControlOnLabelClick { get; set; } public bool AllowFocusControlOnActivatedTabPage { get; set; } public bool AllowFocusReadonlyEditors { get; set; } = true; public MoveFocusDirection MoveFocusDirection { get; set; } public bool MoveFocusRightToLeft { get; set; } }
     public enum MoveFocusDirection { AcrossThenDown, DownThenAcross }
     public class OptionsItemTextLC { public int TextToControlDistance { get; set; } = 5; public TextAlignMode TextAlignMode { get; set; } public bool AllowFocusControlOnLabelClick2 { get; set; } }
@@ -271,13 +288,14 @@ namespace DevExpress.XtraLayout
     public class LayoutAppearanceCollection { public AppearanceObject Control { get; } = new AppearanceObject(); public AppearanceObject ControlFocused { get; } = new AppearanceObject(); public AppearanceObject ControlDisabled { get; } = new AppearanceObject(); public AppearanceObject ControlReadOnly { get; } = new AppearanceObject(); public AppearanceObject ControlDropDown { get; } = new AppearanceObject(); public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject(); public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject(); public AppearanceObject ControlDropDownHeader { get; } = new AppearanceObject(); }
 
     /// <summary>The layout container: places the controls of its items.</summary>
-    public class LayoutControl : ContainerControl
+    public class LayoutControl : ContainerControl, DevExpress.XtraEditors.IStyleController, DevExpress.XtraPrinting.IPrintable, ISupportInitialize
     {
+        public CustomizationModes CustomizationMode { get; set; }
         LayoutControlGroup root; int lockCount; bool layoutPending;
         readonly Dictionary<BaseLayoutItem, Label> labels = new();
         readonly List<(Rectangle rect, LayoutGroup group)> captions = new();
         readonly List<(Rectangle rect, TabbedControlGroup tabs, int index)> tabHeaders = new();
-        public LayoutControl() { Root = new LayoutControlGroup(this) { Name = "Root", GroupBordersVisible = false, TextVisible = false, Padding = new DevExpress.XtraLayout.Utils.Padding(2) }; SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); AutoScroll = true; }
+        public LayoutControl() { Root = new LayoutControlGroup(this) { Name = "Root", GroupBordersVisible = false, TextVisible = false, Padding = new DevExpress.XtraLayout.Utils.Padding(2) }; SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); }
         public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.ownerControl = this; RequestLayout(); } }
         public IEnumerable<BaseLayoutItem> Items => root == null ? Enumerable.Empty<BaseLayoutItem>() : new[] { (BaseLayoutItem)root }.Concat(root.AllItems());
         public List<BaseLayoutItem> HiddenItems => Items.Where(i => i.IsHidden).ToList();
@@ -298,7 +316,6 @@ namespace DevExpress.XtraLayout
         public event DevExpress.XtraLayout.Utils.LayoutGroupCancelEventHandler GroupExpandChanging;
         public event DevExpress.XtraLayout.Utils.LayoutGroupEventHandler GroupExpandChanged;
         public event EventHandler ShowCustomization, HideCustomization, LayoutUpdate;
-        public event PopupMenuShowingEventHandler PopupMenuShowing;
         public void BeginUpdate() => lockCount++;
         public void EndUpdate() { if (lockCount > 0) lockCount--; if (lockCount == 0) RequestLayout(); }
         public void BeginInit() => BeginUpdate();
@@ -444,6 +461,13 @@ namespace DevExpress.XtraLayout
                         break;
                     }
                 case LayoutGroup g: PlaceGroup(g, r, sx, shown, shownLabels, false); break;
+                case SimpleLabelItem sl:
+                    {
+                        var lbl = LabelOf(sl);
+                        lbl.Bounds = new Rectangle(r.X + 2, r.Y + 2, Math.Max(1, r.Width - 4), Math.Max(1, r.Height - 4));
+                        shownLabels.Add(lbl);
+                        break;
+                    }
                 case LayoutControlItem li:
                     {
                         var inner = new Rectangle(r.X + li.Padding.Left + li.Spacing.Left, r.Y + li.Padding.Top + li.Spacing.Top, Math.Max(1, r.Width - li.Padding.Width - li.Spacing.Width), Math.Max(1, r.Height - li.Padding.Height - li.Spacing.Height));
@@ -478,13 +502,6 @@ namespace DevExpress.XtraLayout
                             li.Control.Visible = li.ContentVisible;
                             shown.Add(li.Control);
                         }
-                        break;
-                    }
-                case SimpleLabelItem sl:
-                    {
-                        var lbl = LabelOf(sl);
-                        lbl.Bounds = new Rectangle(r.X + 2, r.Y + 2, Math.Max(1, r.Width - 4), Math.Max(1, r.Height - 4));
-                        shownLabels.Add(lbl);
                         break;
                     }
                 case SimpleSeparator: captions.Add((new Rectangle(r.X, r.Y + r.Height / 2, r.Width, 0), null)); break;
@@ -540,10 +557,8 @@ namespace DevExpress.XtraLayout
                 }
         }
     }
-    public class LayoutHitInfo { public Point HitPoint { get; set; } public BaseLayoutItem Item { get; set; } public bool IsLastRow { get; set; } public LayoutItemHitTest HitType { get; set; } }
+    public class LayoutHitInfo { public Point HitPoint { get; set; } public BaseLayoutItem Item { get; set; } public bool IsLastRow { get; set; } public LayoutItemHitTest HitType { get; set; } public bool IsGroup => Item is LayoutGroup; }
     public enum LayoutItemHitTest { None, Item, TextArea, ControlsArea }
-    public class PopupMenuShowingEventArgs : EventArgs { public DevExpress.Utils.Menu.DXPopupMenu Menu { get; } = new DevExpress.Utils.Menu.DXPopupMenu(); public LayoutHitInfo HitInfo { get; set; } public Point Point { get; set; } public bool Allow { get; set; } = true; }
-    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 }
 
 namespace DevExpress.XtraLayout.Converter

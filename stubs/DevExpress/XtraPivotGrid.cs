@@ -24,8 +24,8 @@ namespace DevExpress.XtraPivotGrid
     public enum CustomizationFormAllowedLayouts2 { }
     public class PivotGridOptionsLayout { public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } public bool StoreDataSettings { get; set; } = true; public bool StoreLayoutOptions { get; set; } = true; public bool StoreVisualOptions { get; set; } = true; public bool AddNewGroups { get; set; } = true; public PivotGridResetOptions ResetOptions { get; set; } public PivotGridColumnsLayoutOptions Columns { get; } = new PivotGridColumnsLayoutOptions(); }
     public enum PivotGridResetOptions { None, All }
-    public class PivotGridColumnsLayoutOptions { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAllOptions { get; set; } }
-    public class PivotGridOptionsPrint { public bool PrintColumnHeaders2 { get; set; } public DefaultBoolean PrintColumnHeaders { get; set; } public DefaultBoolean PrintRowHeaders { get; set; } public DefaultBoolean PrintDataHeaders { get; set; } public DefaultBoolean PrintFilterHeaders { get; set; } public bool PrintHorzLines2 { get; set; } public DefaultBoolean PrintHorzLines { get; set; } public DefaultBoolean PrintVertLines { get; set; } public bool UsePrintAppearance { get; set; } public bool MergeColumnFieldValues { get; set; } = true; public bool MergeRowFieldValues { get; set; } = true; public PivotGridPageSettings PageSettings { get; } = new PivotGridPageSettings(); public bool PrintUnusedFilterFields { get; set; } = true; public bool VerticalContentSplitting2 { get; set; } }
+    public class PivotGridColumnsLayoutOptions { public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAllOptions { get; set; } public bool StoreAppearance { get; set; } }
+    public class PivotGridOptionsPrint { public bool PrintColumnHeaders2 { get; set; } public DefaultBoolean PrintColumnHeaders { get; set; } public DefaultBoolean PrintRowHeaders { get; set; } public DefaultBoolean PrintDataHeaders { get; set; } public DefaultBoolean PrintFilterHeaders { get; set; } public bool PrintHorzLines2 { get; set; } public DefaultBoolean PrintHorzLines { get; set; } public DefaultBoolean PrintVertLines { get; set; } public bool UsePrintAppearance { get; set; } public bool MergeColumnFieldValues { get; set; } = true; public bool MergeRowFieldValues { get; set; } = true; public PivotGridPageSettings PageSettings { get; } = new PivotGridPageSettings(); public bool PrintUnusedFilterFields { get; set; } = true; public bool VerticalContentSplitting2 { get; set; } public bool PrintHeadersOnEveryPage { get; set; } }
     public class PivotGridPageSettings { public bool Landscape { get; set; } public System.Drawing.Printing.PaperKind PaperKind { get; set; } public System.Drawing.Printing.Margins Margins { get; set; } }
     public class PivotGridOptionsMenu { public bool EnableFieldValueMenu { get; set; } = true; public bool EnableHeaderAreaMenu { get; set; } = true; public bool EnableHeaderMenu { get; set; } = true; public bool EnableFormatRulesMenu { get; set; } }
     public class PivotGridOptionsData { public bool DataFieldUnboundExpressionMode2 { get; set; } public bool CaseSensitive { get; set; } = true; public bool AutoExpandGroups2 { get; set; } public DefaultBoolean AutoExpandGroups { get; set; } }
@@ -40,6 +40,8 @@ namespace DevExpress.XtraPivotGrid
     public class ExpressionDataBinding : DataBindingBase { public ExpressionDataBinding() { } public ExpressionDataBinding(string expression) { Expression = expression; } public string Expression { get; set; } }
     public class PivotGridField : Component
     {
+        public int ColumnValueLineCount { get; set; } = 1;
+        public int RowValueLineCount { get; set; }
         public PivotGridField() { }
         public PivotGridField(string fieldName, PivotArea area) { FieldName = fieldName; Area = area; }
         public string Name { get; set; }
@@ -89,19 +91,19 @@ namespace DevExpress.XtraPivotGrid
         readonly PivotGridControl owner;
         public PivotGridFieldCollection(PivotGridControl owner) { this.owner = owner; }
         public PivotGridField this[int index] => (PivotGridField)List[index];
-        public PivotGridField this[string fieldName] => List.Cast<PivotGridField>().FirstOrDefault(f => f.FieldName == fieldName || f.Name == fieldName);
+        public PivotGridField this[string fieldName] => InnerList.Cast<PivotGridField>().FirstOrDefault(f => f.FieldName == fieldName || f.Name == fieldName);
         public int Add(PivotGridField field) { field.PivotGrid = owner; var i = List.Add(field); owner?.Rebuild(); return i; }
         public PivotGridField Add(string fieldName, PivotArea area) { var f = new PivotGridField(fieldName, area); Add(f); return f; }
         public void AddRange(PivotGridField[] fields) { foreach (var f in fields) { f.PivotGrid = owner; List.Add(f); } owner?.Rebuild(); }
         public void Remove(PivotGridField field) => List.Remove(field);
         public bool Contains(PivotGridField field) => List.Contains(field);
         public int IndexOf(PivotGridField field) => List.IndexOf(field);
-        public PivotGridField GetFieldByName(string name) => List.Cast<PivotGridField>().FirstOrDefault(f => f.Name == name);
-        public new IEnumerator<PivotGridField> GetEnumerator() => List.Cast<PivotGridField>().GetEnumerator();
+        public PivotGridField GetFieldByName(string name) => InnerList.Cast<PivotGridField>().FirstOrDefault(f => f.Name == name);
+        public new IEnumerator<PivotGridField> GetEnumerator() => InnerList.Cast<PivotGridField>().GetEnumerator();
     }
 
     /// <summary>Lists the data source's rows under the visible fields (row, column, then data area).</summary>
-    public class PivotGridControl : UserControl, DevExpress.XtraPrinting.IPrintableLines
+    public class PivotGridControl : UserControl, DevExpress.XtraPrinting.IPrintableLines, ISupportInitialize
     {
         readonly DataGridView dgv = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AutoGenerateColumns = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
         object dataSource; int lockCount;
@@ -184,19 +186,19 @@ namespace DevExpress.XtraPivotGrid
         public PivotGridField GetFieldByArea(PivotArea area, int index) => Fields.Where(f => f.Area == area).OrderBy(f => f.AreaIndex).ElementAtOrDefault(index);
         public List<PivotGridField> GetFieldsByArea(PivotArea area) => Fields.Where(f => f.Area == area).OrderBy(f => f.AreaIndex).ToList();
         public PivotCellEventArgs Cells2 => null;
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public class PivotDrillDownDataSource : List<object> { public int RowCount => Count; }
     public class PivotGridHitInfo { public PivotGridHitTest HitTest { get; set; } public PivotFieldValueEventArgs ValueInfo { get; set; } public PivotCellEventArgs CellInfo { get; set; } public PivotGridField HeaderField { get; set; } }
     public enum PivotGridHitTest { None, Value, Cell, HeadersArea }
     public class PivotFieldEventArgs : EventArgs { public PivotFieldEventArgs(PivotGridField field) { Field = field; } public PivotGridField Field { get; } }
     public delegate void PivotFieldEventHandler(object sender, PivotFieldEventArgs e);
-    public class PivotFieldDisplayTextEventArgs : PivotFieldEventArgs { public PivotFieldDisplayTextEventArgs(PivotGridField f, object value) : base(f) { Value = value; DisplayText = Convert.ToString(value); } public object Value { get; } public string DisplayText { get; set; } public PivotGridValueType ValueType { get; set; } public bool IsPopulatingFilterDropdown { get; set; } public bool IsColumn { get; set; } public int MinIndex { get; set; } public int MaxIndex { get; set; } }
+    public class PivotFieldDisplayTextEventArgs : PivotFieldEventArgs { public PivotFieldDisplayTextEventArgs(PivotGridField f, object value) : base(f) { Value = value; DisplayText = Convert.ToString(value); } public object Value { get; } public string DisplayText { get; set; } public PivotGridValueType ValueType { get; set; } public bool IsPopulatingFilterDropdown { get; set; } public bool IsColumn { get; set; } public int MinIndex { get; set; } public int MaxIndex { get; set; } public PivotGridField DataField { get; set; } }
     public delegate void PivotFieldDisplayTextEventHandler(object sender, PivotFieldDisplayTextEventArgs e);
     public class PivotCellEventArgs : EventArgs { public PivotGridField DataField { get; set; } public PivotGridField ColumnField { get; set; } public PivotGridField RowField { get; set; } public object Value { get; set; } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public PivotGridValueType ColumnValueType { get; set; } public PivotGridValueType RowValueType { get; set; } public object GetFieldValue(PivotGridField field) => null; public PivotDrillDownDataSource CreateDrillDownDataSource() => new PivotDrillDownDataSource(); public string DisplayText { get; set; } }
     public delegate void PivotCellEventHandler(object sender, PivotCellEventArgs e);
     public class PivotCellDisplayTextEventArgs : PivotCellEventArgs { }
     public delegate void PivotCellDisplayTextEventHandler(object sender, PivotCellDisplayTextEventArgs e);
-    public class PivotCustomFieldValueCellsEventArgs : EventArgs { public int RowCount { get; set; } public int ColumnCount { get; set; } public bool IsUpdateRequired { get; set; } public FieldValueCell GetCell(bool isColumn, int index) => null; public void Remove(FieldValueCell cell) { } public void Split(FieldValueCell cell, bool isPrimary, params FieldValueSplitData[] data) { } public FieldValueCell FindCell(bool isColumn, Predicate<object[]> match) => null; }
+    public class PivotCustomFieldValueCellsEventArgs : EventArgs { public int RowCount { get; set; } public int ColumnCount { get; set; } public bool IsUpdateRequired { get; set; } public FieldValueCell GetCell(bool isColumn, int index) => null; public void Remove(FieldValueCell cell) { } public void Split(FieldValueCell cell, bool isPrimary, params FieldValueSplitData[] data) { } public FieldValueCell FindCell(bool isColumn, Predicate<object[]> match) => null; public int GetCellCount(bool isColumn) => 0; public object GetCellValue(int columnIndex, int rowIndex) => null; public int GetLevelCount(bool isColumn) => 0; }
     public class FieldValueCell { public PivotGridField Field { get; set; } public object Value { get; set; } public PivotGridValueType ValueType { get; set; } public int StartLevel { get; set; } public int EndLevel { get; set; } public int MinIndex { get; set; } public int MaxIndex { get; set; } public PivotGridField DataField { get; set; } public bool IsVisible { get; set; } }
     public class FieldValueSplitData { public FieldValueSplitData(object value, int size) { Value = value; Size = size; } public object Value { get; } public int Size { get; } }
     public delegate void PivotCustomFieldValueCellsEventHandler(object sender, PivotCustomFieldValueCellsEventArgs e);

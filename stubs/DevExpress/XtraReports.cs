@@ -183,8 +183,10 @@ namespace DevExpress.XtraReports.UI
     }
 
     /// <summary>A control of a report: position and size (report units), text, look, bindings and child controls.</summary>
-    public class XRControl : Component
+    public class XRControl : Component, IEnumerable, ISupportInitialize
     {
+        public IEnumerator GetEnumerator() => Controls.GetEnumerator();
+        public PointF LocationF { get => LocationFloat; set => LocationFloat = value; }
         public XRControl() { Controls = new XRControlCollection(this); }
         public string Name { get; set; }
         public virtual string Text { get; set; }
@@ -347,6 +349,7 @@ namespace DevExpress.XtraReports.UI
     public class XRFieldEmbeddableControl : XRControl { }
     public class XRLabel : XRFieldEmbeddableControl
     {
+        public Font GetEffectiveFont() => (Font ?? Parent?.Font ?? new DXFont("Arial", 9)).ToFont();
         public bool AllowMarkupText { get; set; }
         public float WidthFForText { get; set; }
         public event EventHandler SummaryGetResult, SummaryReset, SummaryRowChanged;
@@ -357,20 +360,22 @@ namespace DevExpress.XtraReports.UI
     public class XRRichText : XRFieldEmbeddableControl { public string Rtf { get; set; } public string Html { get; set; } }
     public class XRPageInfo : XRLabel
     {
+        public string Format { get => TextFormatString; set => TextFormatString = value; }
         public PageInfo PageInfo { get; set; } = PageInfo.NumberOfTotal;
         public int StartPageNumber { get; set; } = 1;
         public bool RunningBand { get; set; }
         internal override IEnumerable<string> PrintLines(object row)
         {
             if (!Visible || !RaiseBeforePrint()) yield break;
-            var t = PageInfo switch { PageInfo.DateTime => Format(DateTime.Now), PageInfo.UserName => Environment.UserName, PageInfo.Number => "1", PageInfo.NumberOfTotal => Format(1, 1), _ => Text };
+            var t = PageInfo switch { PageInfo.DateTime => FormatInfo(DateTime.Now), PageInfo.UserName => Environment.UserName, PageInfo.Number => "1", PageInfo.NumberOfTotal => FormatInfo(1, 1), _ => Text };
             if (!string.IsNullOrEmpty(t)) yield return t;
         }
-        string Format(params object[] args) => string.IsNullOrEmpty(TextFormatString) ? string.Join(" / ", args) : string.Format(TextFormatString, args);
+        string FormatInfo(params object[] args) => string.IsNullOrEmpty(TextFormatString) ? string.Join(" / ", args) : string.Format(TextFormatString, args);
     }
-    public class XRPanel : XRControl { }
+    public class XRPanel : XRControl { public PointF LocationF { get; set; } }
     public class XRLine : XRControl
     {
+        public DevExpress.Utils.PointFloat LocationF { get; set; }
         public LineDirection LineDirection { get; set; }
         public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
         public float LineWidth { get; set; } = 1;
@@ -378,6 +383,7 @@ namespace DevExpress.XtraReports.UI
     }
     public class XRPictureBox : XRControl
     {
+        public Image Image { get => ImageSource?.Image; set => ImageSource = value == null ? null : new ImageSource(value); }
         public ImageSource ImageSource { get; set; }
         public ImageSizeMode Sizing { get; set; }
         public ImageAlignment ImageAlignment { get; set; }
@@ -387,6 +393,7 @@ namespace DevExpress.XtraReports.UI
     }
     public class XRBarCode : XRControl
     {
+        public DXImage ToImage() { var b = new Bitmap(Math.Max(1, Width), Math.Max(1, Height)); using (var g = Graphics.FromImage(b)) { g.Clear(Color.White); g.DrawString(Text ?? "", System.Windows.Forms.Control.DefaultFont, Brushes.Black, 2, 2); } return b; }
         public DevExpress.XtraPrinting.BarCode.BarCodeGeneratorBase Symbology { get; set; } = new DevExpress.XtraPrinting.BarCode.Code128Generator();
         public bool ShowText { get; set; } = true;
         public bool AutoModule { get; set; }
@@ -435,6 +442,10 @@ namespace DevExpress.XtraReports.UI
 
     public class XRTable : XRControl
     {
+
+        public ProcessHiddenCellMode ProcessHiddenCellMode { get; set; }
+
+        public DevExpress.Utils.PointFloat LocationF { get; set; }
         public XRTable() { Rows = new XRTableRowCollection(this); }
         public XRTableRowCollection Rows { get; }
         public void AdjustSize() { }
@@ -537,6 +548,7 @@ namespace DevExpress.XtraReports.UI
     public class SubBand : Band { public override BandKind BandKind => BandKind.SubBand; }
     public class DetailBand : Band
     {
+        public bool Expanded { get; set; }
         public override BandKind BandKind => BandKind.Detail;
         public XRGroupSortingSummary SortingSummary { get; } = new XRGroupSortingSummary();
         public GroupFieldCollection SortFields { get; } = new GroupFieldCollection();
@@ -692,7 +704,7 @@ namespace DevExpress.XtraReports.UI
         public bool ExportOptionsPdfNull => false;
         public DetailBand DetailBand => Bands.OfType<DetailBand>().FirstOrDefault();
         public event EventHandler ParametersRequestSubmit, ParametersRequestBeforeShow, DataSourceDemanded;
-        public event EventHandler<EventArgs> FillEmptySpace;
+        public event BandEventHandler FillEmptySpace;
 
         public void CreateDocument() => CreateDocument(false);
         public void CreateDocument(bool buildPagesInBackground)
@@ -838,6 +850,7 @@ namespace DevExpress.XtraReports.UI
     /// <summary>Previews and prints a report (no print preview window in the stand-in: the document is created).</summary>
     public class ReportPrintTool : IDisposable
     {
+        public void ShowPageSetup() { }
         public ReportPrintTool(IReport report) { Report = report; }
         public ReportPrintTool(IReport report, bool ownReport) : this(report) { }
         public IReport Report { get; }
@@ -934,7 +947,7 @@ namespace DevExpress.DataAccess.ObjectBinding
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor | AttributeTargets.Property)] public class HighlightedMemberAttribute : Attribute { }
 
     /// <summary>A report data source over an object or a type.</summary>
-    public class ObjectDataSource : Component, IListSource
+    public class ObjectDataSource : Component, IListSource, ISupportInitialize
     {
         public ObjectDataSource() { }
         public ObjectDataSource(IContainer container) { container?.Add(this); }

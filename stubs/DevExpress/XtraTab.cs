@@ -22,7 +22,7 @@ namespace DevExpress.XtraTab
         public bool PageEnabled { get => Enabled; set => Enabled = value; }
         public bool ShowCloseButton2 { get; set; }
         public DefaultBoolean ShowCloseButton { get; set; }
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public AppearanceObject Appearance2 => null;
         public XtraTabPageAppearance Appearance { get; } = new XtraTabPageAppearance();
@@ -52,7 +52,7 @@ namespace DevExpress.XtraTab
     public enum TabPageCancelEventArgs2 { }
     public class XtraTabControlAppearance { public AppearanceObject Header2 => null; }
     /// <summary>A tab control over a WinForms TabControl; PageVisible=false takes a page out of the headers.</summary>
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, ISupportInitialize
     {
         XtraTabPage prev;
         public XtraTabControl() { TabPages = new XtraTabPageCollection(this); base.SelectedIndexChanged += (s, e) => { var p = SelectedTabPage; SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(prev, p)); prev = p; }; base.Selecting += (s, e) => { var c = new TabPageChangingEventArgs(prev, e.TabPage as XtraTabPage); SelectedPageChanging?.Invoke(this, c); e.Cancel = c.Cancel; }; }
@@ -96,6 +96,6 @@ namespace DevExpress.XtraTab
         public void BeginUpdate() => SuspendLayout();
         public void EndUpdate() => ResumeLayout();
         public void MakePageVisible(XtraTabPage p) { }
-    }
+     public void BeginInit() { } public void EndInit() { } }
     public delegate void TabPageCancelEventHandler2(object sender, TabPageCancelEventArgs e);
 }

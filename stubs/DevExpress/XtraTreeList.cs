@@ -17,9 +17,14 @@ namespace DevExpress.XtraTreeList
     public enum NodeCheckBoxStyle { Default, Check, Radio }
     public enum TreeListFilterMode { Default, Standard, Extended, Smart, ParentBranch, EntireBranch, Matches }
     public enum TreeListMenuType { User, Column, Node, Summary }
+    public enum ColumnFilterMode { Value, DisplayText }
 
     public class TreeListOptionsView
     {
+
+        public TreeListBestFitMode BestFitMode { get; set; }
+
+        public DevExpress.Utils.DefaultBoolean ColumnHeaderAutoHeight { get; set; }
         public bool ShowColumns { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowHorzLines { get; set; } = true;
@@ -74,7 +79,7 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsSelection { public bool MultiSelect { get; set; } public bool EnableAppearanceFocusedCell { get; set; } = true; public bool EnableAppearanceFocusedRow { get; set; } = true; public bool InvertSelection { get; set; } public bool UseIndicatorForSelection { get; set; } public TreeListMultiSelectMode MultiSelectMode { get; set; } public bool SelectNodesOnRightClick { get; set; } public bool EnableAppearanceHotTrackedRow2 { get; set; } public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; } }
     public enum TreeListMultiSelectMode { RowSelect, CellSelect }
     public class TreeListOptionsFind { public bool AlwaysVisible { get; set; } public bool AllowFindPanel { get; set; } = true; public string FindNullPrompt { get; set; } public string FindFilterColumns { get; set; } = "*"; public bool ShowCloseButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; public int FindDelay { get; set; } = 1000; public DevExpress.XtraEditors.FindMode FindMode { get; set; } public bool ExpandNodesOnSearch2 { get; set; } public DevExpress.Data.Filtering.Helpers.ClauseType Condition { get; set; } public bool ClearFindOnClose { get; set; } = true; }
-    public class TreeListOptionsFilter { public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public FilterPopupMode ColumnFilterPopupMode { get; set; } public TreeListFilterMode FilterMode { get; set; } public bool ShowAllValuesInFilterPopup { get; set; } public bool ShowAllValuesInCheckedFilterPopup { get; set; } = true; public DefaultBoolean ExpandNodesOnFiltering { get; set; } }
+    public class TreeListOptionsFilter { public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public FilterPopupMode ColumnFilterPopupMode { get; set; } public TreeListFilterMode FilterMode { get; set; } public bool ShowAllValuesInFilterPopup { get; set; } public bool ShowAllValuesInCheckedFilterPopup { get; set; } = true; public DefaultBoolean ExpandNodesOnFiltering { get; set; } public DevExpress.Utils.DefaultBoolean AllowAutoFilterConditionChange { get; set; } }
     public class TreeListOptionsCustomization { public bool AllowColumnMoving { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowBandMoving { get; set; } = true; public bool AllowBandResizing { get; set; } = true; public bool AllowChangeColumnParent { get; set; } public bool AllowChangeBandParent { get; set; } public bool ShowBandsInCustomizationForm { get; set; } = true; public bool AllowRowSizing2 { get; set; } }
     public class TreeListOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; public bool EnableNodeMenu { get; set; } = true; public bool ShowAutoFilterRowItem { get; set; } = true; public bool ShowExpandCollapseItems { get; set; } = true; public bool ShowConditionalFormattingItem { get; set; } }
     public class TreeListOptionsPrint { public bool PrintTree { get; set; } = true; public bool PrintPreview { get; set; } public bool PrintHorzLines { get; set; } = true; public bool PrintVertLines { get; set; } = true; public bool PrintFilledTreeIndent { get; set; } public bool PrintTreeButtons { get; set; } = true; public bool PrintAllNodes { get; set; } public bool AutoWidth { get; set; } = true; public bool UsePrintStyles { get; set; } = true; public bool PrintPageHeader { get; set; } = true; public bool PrintReportFooter { get; set; } = true; }
@@ -83,8 +88,10 @@ namespace DevExpress.XtraTreeList
     public class TreeListAppearanceCollection : DevExpress.XtraGrid.Views.Base.ViewAppearances { }
 
     /// <summary>A tree of nodes over a WinForms TreeView.</summary>
-    public class TreeList : UserControl, DevExpress.XtraPrinting.IPrintableLines
+    public class TreeList : UserControl, DevExpress.XtraPrinting.IPrintableLines, ISupportInitialize
     {
+        public event AfterDropNodeEventHandler AfterDropNode;
+        public object GetRow(int nodeId) => FindNodeByID(nodeId)?.Data;
         internal readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true };
         object dataSource; bool filling; TreeListNode focused;
         public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); }
@@ -445,6 +452,7 @@ namespace DevExpress.XtraTreeList.Columns
     public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; public AutoFilterCondition AutoFilterCondition { get; set; } public DevExpress.XtraTreeList.FilterPopupMode FilterPopupMode { get; set; } public bool ShowEmptyDateFilter { get; set; } }
     public class TreeListColumn : Component
     {
+        public DevExpress.XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }
         bool visible; int visibleIndex = -1;
         public string Name { get; set; }
         public string FieldName { get; set; }
@@ -481,6 +489,7 @@ namespace DevExpress.XtraTreeList.Columns
         public DevExpress.XtraTreeList.Columns.TreeListColumnFilterInfo FilterInfo { get; set; } = new TreeListColumnFilterInfo();
         public DevExpress.Utils.ImageOptions ImageOptions { get; } = new DevExpress.Utils.ImageOptions();
         public StringAlignment ImageAlignment { get; set; }
+        public DevExpress.XtraTreeList.ColumnFilterMode FilterMode { get; set; }
     }
     public enum FixedStyle { None, Left, Right }
     public enum SummaryItemType { None, Sum, Min, Max, Count, Average, Custom }
@@ -491,18 +500,18 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListColumnCollection(TreeList owner) { this.owner = owner; }
         public TreeListColumn this[int index] => (TreeListColumn)List[index];
         public TreeListColumn this[string fieldName] => ColumnByFieldName(fieldName);
-        public TreeListColumn ColumnByFieldName(string fieldName) => List.Cast<TreeListColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
-        public TreeListColumn ColumnByName(string name) => List.Cast<TreeListColumn>().FirstOrDefault(c => c.Name == name);
+        public TreeListColumn ColumnByFieldName(string fieldName) => InnerList.Cast<TreeListColumn>().FirstOrDefault(c => string.Equals(c.FieldName, fieldName, StringComparison.OrdinalIgnoreCase));
+        public TreeListColumn ColumnByName(string name) => InnerList.Cast<TreeListColumn>().FirstOrDefault(c => c.Name == name);
         public int Add(TreeListColumn column) { column.TreeList = owner; return List.Add(column); }
         public TreeListColumn Add() { var c = new TreeListColumn(); Add(c); return c; }
         public TreeListColumn AddField(string fieldName) { var c = new TreeListColumn { FieldName = fieldName, Name = "col" + fieldName, Caption = fieldName }; Add(c); return c; }
-        public TreeListColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; c.VisibleIndex = List.Cast<TreeListColumn>().Count(x => x.Visible) - 1; return c; }
+        public TreeListColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; c.VisibleIndex = InnerList.Cast<TreeListColumn>().Count(x => x.Visible) - 1; return c; }
         public TreeListColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
         public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
         public void Remove(TreeListColumn column) => List.Remove(column);
         public int IndexOf(TreeListColumn column) => List.IndexOf(column);
         public bool Contains(TreeListColumn column) => List.Contains(column);
-        public new IEnumerator<TreeListColumn> GetEnumerator() => List.Cast<TreeListColumn>().GetEnumerator();
+        public new IEnumerator<TreeListColumn> GetEnumerator() => InnerList.Cast<TreeListColumn>().GetEnumerator();
     }
 }
 

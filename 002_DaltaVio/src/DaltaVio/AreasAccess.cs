@@ -1,4 +1,6 @@
 using System;
+using tornevo.Core;
+using wyDay.TurboActivate;
 
 namespace DaltaVio
 {

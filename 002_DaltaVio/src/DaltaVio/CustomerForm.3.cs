@@ -165,7 +165,7 @@ namespace DaltaVio
                 new PInfo(new List<string> { "cust_addressTextEdit", "cust_addressEdit" }, address),
                 new PInfo(new List<string> { "cust_areaTextEdit" }, string.Empty),
                 new PInfo(new List<string> { "cust_zipTextEdit" }, string.Empty),
-                new PInfo(new List<string> { "statusbygsis" }, vies.IsValid ? CustomerStatusEnum.ACTIVE.ToString() : CustomerStatusEnum.INACTIVE.ToString())
+                new PInfo(new List<string> { "statusbygsis" }, vies.IsValid ? CustomerStatusEnum.Active.ToString() : CustomerStatusEnum.INACTIVE.ToString())
             };
             // The statusbygsis entry comes from IsValid: ACTIVE when valid, otherwise INACTIVE.
             return pInfos;
@@ -212,7 +212,7 @@ namespace DaltaVio
             bool bold = true;
             switch (currentContact.StatusByGsis)
             {
-                case CustomerStatusEnum.ACTIVE:
+                case CustomerStatusEnum.Active:
                 case CustomerStatusEnum.RELIABLE:
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Green, true, bold, 7);
@@ -301,7 +301,7 @@ namespace DaltaVio
                 ((DataRowView)customersBindingSource.Current).Row["cust_type"] = 1;
                 ((DataRowView)customersBindingSource.Current).Row["cust_internal"] = 0;
                 ((DataRowView)customersBindingSource.Current).Row["cust_priority"] = 0;
-                ((DataRowView)customersBindingSource.Current).Row["cust_issales"] = Activity == ActivityEnum.SALES ? 1 : 0;
+                ((DataRowView)customersBindingSource.Current).Row["cust_issales"] = Activity == ActivityEnum.Sales ? 1 : 0;
                 ((DataRowView)customersBindingSource.Current).Row["cust_taxtype"] =
                     cust_taxtypeLookUpEdit.EditValue == DBNull.Value
                         ? (object)10

@@ -68,7 +68,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
                 Dict res = tornevo.Core.Configuration.conn.SelectLocalRecord("T_CustomersDebit", "cust_code = " + Metadata.SelectedCode + " and tcud_visible = 1 and invi_code is NULL");
                 if (res.Count > 0)
                 {
-                    string previousbalance_field = Activity == ActivityEnum.SALES ? "tcud_debit" : "tcud_credit";
+                    string previousbalance_field = Activity == ActivityEnum.Sales ? "tcud_debit" : "tcud_credit";
                     cust_previousBalanceTextEdit.EditValue = (decimal)res[previousbalance_field];
                 }
 

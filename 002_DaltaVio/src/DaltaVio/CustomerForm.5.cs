@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using DaltaVio.DX.Controls;
 using tornevo.Core;
-using DataContext = tornevo.Core.DataContext;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;

@@ -339,28 +339,28 @@ namespace DaltaVio
                         f.FormatInfo = tornevo.Core.Field.decimalthree;
                         // Decimal and Money columns sum their values in the group footer.
                         f.GroupFooter = (SummaryItemType.Sum, null);
-                        f.HAligh = HAlign.right;
+                        f.HAligh = HAlign.Right;
                         break;
 
                     case tornevo.Core.API.CustomFieldsTypesEnum.Money:
                         f.FormatInfo = tornevo.Core.Field.fimoney;
                         f.GroupFooter = (SummaryItemType.Sum, null);
-                        f.HAligh = HAlign.right;
+                        f.HAligh = HAlign.Right;
                         break;
 
                     case tornevo.Core.API.CustomFieldsTypesEnum.Date:
                         f.FormatInfo = tornevo.Core.Field.dateonly;
-                        f.HAligh = HAlign.right;
+                        f.HAligh = HAlign.Right;
                         break;
 
                     case tornevo.Core.API.CustomFieldsTypesEnum.DateTime:
                         f.FormatInfo = tornevo.Core.Field.datetime;
-                        f.HAligh = HAlign.right;
+                        f.HAligh = HAlign.Right;
                         break;
 
                     case tornevo.Core.API.CustomFieldsTypesEnum.Time:
                         f.FormatInfo = tornevo.Core.Field.timeonly;
-                        f.HAligh = HAlign.right;
+                        f.HAligh = HAlign.Right;
                         break;
 
                     default:

@@ -5,6 +5,9 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;
 using DevExpress.Data;
 using DevExpress.XtraPivotGrid;
+using tornevo.Core;
+using tornevo.Core.API;
+using tornevo.Core.ORM.ListViews;
 
 namespace DaltaVio
 {

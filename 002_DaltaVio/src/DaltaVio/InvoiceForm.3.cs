@@ -503,10 +503,10 @@ namespace DaltaVio
         {
             var control = DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.vatExemptionCategory);
             control.MaximumSize = new System.Drawing.Size(350, 0);
-            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YES_NO_CANCEL, DialogType.CONFIRMATION, true, controlOnButtons: new[] { (Control)control }); ;
+            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YesNoCancel, DialogType.CONFIRMATION, true, controlOnButtons: new[] { (Control)control }); ;
             // A category is returned only on Yes with an int chosen; No, Cancel or an empty editor
             // all give null.
-            if (result == OutResult.YES)
+            if (result == OutResult.Yes)
             {
                 if (control.EditValue is int i)
                     return i;
@@ -524,13 +524,13 @@ namespace DaltaVio
             var result = new Result<VoucherTypeSeries?>();
 
             // τσεκάρουμε αν υποστηρίζεται η σειρά για αυτόν τον τύπο παραστατικο
-            if (!result.Check(VoucherTypeSeriesAPI.VoucherTypeSupportsSeries(SeriesSourceTypeEnum.third_party, VoucherType)))
+            if (!result.Check(VoucherTypeSeriesAPI.VoucherTypeSupportsSeries(SeriesSourceTypeEnum.ThirdParty, VoucherType)))
                 return result;
 
             var vts = new VoucherTypeSeries();
             vts.Name = text;
             vts.VoucherTypeCode = invoice_type;
-            vts.SourceType = SeriesSourceTypeEnum.third_party;
+            vts.SourceType = SeriesSourceTypeEnum.ThirdParty;
             vts.Visible = true;
             var r2 = VoucherTypeSeriesAPI.Edit(new[] { vts });
             if (!r2.Finished)

@@ -24,8 +24,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
-using RoundGridRow = DaltaVio.Api.Vouchers.ViewModels.Round.RoundGridRow;
-using TransportVehicle = tornevo.Core.ORM.Model.TransportVehicle;
 
 namespace DaltaVio {
   public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.ComponentModel.ISupportInitializeNotification, System.ComponentModel.ISupportInitialize {

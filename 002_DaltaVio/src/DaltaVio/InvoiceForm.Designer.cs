@@ -635,7 +635,7 @@ namespace DaltaVio
             // 
             // customFields_UI_Invoice1
             // 
-            customFields_UI_Invoice1.Activity = tornevo.Core.ActivityEnum.NONE;
+            customFields_UI_Invoice1.Activity = tornevo.Core.ActivityEnum.None;
             customFields_UI_Invoice1.Appearance.BackColor = System.Drawing.Color.Transparent;
             customFields_UI_Invoice1.Appearance.Options.UseBackColor = true;
             customFields_UI_Invoice1.Args = null;

@@ -13,11 +13,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using static tornevo.Core.Windows.WindowProcessWait;
 using static DaltaVio.DX.Controls.DXLayout.DXLayoutExt;
 using DevExpress.XtraGrid.Columns;
 using static tornevo.Core.API.Invoices;
 using DevExpress.Utils.Svg;
+using tornevo.Core.ORM.Model.myDATA;
 
 namespace DaltaVio
 {

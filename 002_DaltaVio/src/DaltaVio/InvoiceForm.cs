@@ -5,8 +5,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid;
 using DevExpress.Utils;
-using static DaltaVio.DX.Helpers.Core;
-using static DaltaVio.DX.Helpers.Messages;
 using DevExpress.XtraEditors.Repository;
 using tornevo.Core;
 using tornevo.Core.ORM;

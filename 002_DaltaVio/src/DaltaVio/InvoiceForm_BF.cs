@@ -14,7 +14,6 @@ using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
-using Country = tornevo.Core.Country;
 
 namespace DaltaVio
 {

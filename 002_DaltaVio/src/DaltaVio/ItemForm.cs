@@ -124,7 +124,7 @@ namespace DaltaVio
                         // not only when the button state was set.
                         if (Metadata.SelectedCode > -1 && CheckItemInternalForDelete(bi_delete) && CheckInventoryPair(Metadata.SelectedCode).Object == null)
                         {
-                            if (tornevo.Core.Configuration.Out.ShowWarning(Resource1.CONFIRM_DELETE, tornevo.Core.OutChoices.OkCancel) != tornevo.Core.OutResult.Ok)
+                            if (tornevo.Core.Configuration.Out.ShowWarning(Resource1.CONFIRM_DELETE, tornevo.Core.OutChoices.OKCancel) != tornevo.Core.OutResult.OK)
                                 return;
 
                             var res = tornevo.Core.API.Items.Delete(Metadata.SelectedCode);

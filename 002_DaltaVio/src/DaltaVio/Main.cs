@@ -279,7 +279,7 @@ public class Main : MyRibbonForm
 			}
 			// Login is required only for authorized or expired licences, and a failed login ends
 			// the process.
-			if (UserRegInfo.Status == StatusEnum.Authorized || UserRegInfo.Status == StatusEnum.Expired)
+			if (UserRegInfo.Status == StatusEnum.Authorized || UserRegInfo.Status == StatusEnum.EXPIRED)
 			{
 				bool flag = AsyncHelperUI.BlockingWithUIUpdate(() => SplashScreen1.HandleLogin(), false);
 				if (!flag)
@@ -298,7 +298,7 @@ public class Main : MyRibbonForm
 	{
 		// An expired licence may not create an owner, so the program exits before any wizard UI is
 		// built.
-		if (UserRegInfo.Status == StatusEnum.Expired)
+		if (UserRegInfo.Status == StatusEnum.EXPIRED)
 		{
 			Configuration.Out.ShowError(Resource1.CannotCreateOwnerWhenExpired);
 			Environment.Exit(0);

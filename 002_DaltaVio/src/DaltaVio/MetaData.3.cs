@@ -27,7 +27,6 @@ using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using Str = tornevo.Core.Str;
 using DevExpress.Data.Extensions;
 using tornevo.Core.API.Utils;
 using System.Reflection.Emit;

@@ -30,7 +30,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using alneria.Connectivity;
-using static tornevo.Core.Aws.AwsHandler;
 using static tornevo.Core.Registration.UserRegInfo;
 
 namespace DaltaVio
@@ -579,7 +578,7 @@ namespace DaltaVio
             {
               Log.WriteResult(cast_result, null, true);
 
-              if (aws_response.Status != AwsResult.SUCCEEDED)
+              if (aws_response.Status != AwsResponseEnum.OK)
                 r.InternetResult = internet_rejected_result;
               else
                 r.InternetResult = InternetResultEnum.OK;
@@ -602,7 +601,7 @@ namespace DaltaVio
         }
         else
         {
-          OutResult or = OutResult.RETRY;
+          OutResult or = OutResult.Retry;
           // With no parent form, no prompt is shown and the rejected result is returned at once.
           // Answers other than OPEN_SETTINGS also end here.
           while (parent != null && (or = AskForInternet(parent, text)) == OutResult.OPEN_SETTINGS)

@@ -541,7 +541,7 @@ namespace DaltaVio
             }
 
             // Nothing is deleted unless the user confirms.
-            if (Out.ShowWarning(Resource1.CONFIRM_DELETE, OutChoices.YES_NO, default) == OutResult.YES)
+            if (Out.ShowWarning(Resource1.CONFIRM_DELETE, OutChoices.YesNo, default) == OutResult.Yes)
             {
 
                 if (gridview != null && gridview.FocusedRowHandle >= 0)
@@ -717,7 +717,7 @@ namespace DaltaVio
 
             if (string.IsNullOrEmpty(tablename)) tablename = MasterTable;
 
-            Table masterTable = conn.GetTable(tablename, null, false, null, TableTypeEnum.TABLE);
+            Table masterTable = conn.GetTable(tablename, null, false, null, TableTypeEnum.Table);
 
             masterTable?.LoadTableReferencedFK();
 

@@ -19,7 +19,6 @@ using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Ribbon;
 using System.Threading;
-using static Tlk.Common.Global;
 using static tornevo.Core.Translations;
 using DaltaVio.ReportFiles;
 

@@ -23,13 +23,11 @@ using System.Threading.Tasks;
 using DevExpress.XtraEditors.Repository;
 using tornevo.Core.ORM.Model.myDATA;
 using DevExpress.XtraEditors.Controls;
-using System.Runtime.Intrinsics.X86;
 using DevExpress.XtraLayout.Adapters;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraTreeList;
-using Mapper = tornevo.Core.API.ORM;
 using System.ComponentModel;
 
 namespace DaltaVio
@@ -39,7 +37,7 @@ namespace DaltaVio
 		bool ensuremandatoryfill = false;
 
 		TransmissionChannelEnum[] mydataproviders = EnumUtils.GetAllValues<TransmissionChannelEnum>()
-																			.Where(x => x != TransmissionChannelEnum.NONE)
+																			.Where(x => x != TransmissionChannelEnum.None)
 																			.ToArray();
 
 		private BackupInstance latestclouddb = null;
@@ -615,7 +613,7 @@ namespace DaltaVio
 			// Country and tax office names are copied as text in the default culture, for when no
 			// matching country or tax office is found they stay as they were.
 			if (_tileCountry is not null)
-				copy_temp_orm.CountryText = _tileCountry.GetTranslation(CultureNamesEnum.DEFAULT);
+				copy_temp_orm.CountryText = _tileCountry.GetTranslation(CultureNamesEnum._default);
 
 			var taxa = Data.TaxAuthorities.FirstOrDefault(p => p.Code == copy_temp_orm.taxa_code);
 
@@ -646,7 +644,7 @@ namespace DaltaVio
 		{
 			// Cancel leaves the English details untouched. Ok overwrites them with the current
 			// Greek ones.
-			if (Out.ShowWarning(Resource1.Confirm_Populate_English_Options_Details, OutChoices.OkCancel) == OutResult.Cancel)
+			if (Out.ShowWarning(Resource1.Confirm_Populate_English_Options_Details, OutChoices.OKCancel) == OutResult.Cancel)
 				return;
 
 			CopyGreekDataToEnglish();

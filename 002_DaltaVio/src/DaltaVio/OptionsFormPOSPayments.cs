@@ -25,6 +25,7 @@ using tornevo.Core.Output;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.Model.POS;
+using tornevo.Core.ProviderService.NSPs;
 
 namespace DaltaVio
 {
@@ -127,7 +128,7 @@ namespace DaltaVio
             POSTerminalBase[] posTerminals = null;
             List<TileViewItemPOSTerminal> datasource = null;
 
-            var res_updateManagers = await IPosTransactionManager.UpdatePaymentManagers(Configuration.AppCredentialsStore);
+            var res_updateManagers = await PosTransactionManagers.UpdatePaymentManagers(Configuration.AppCredentialsStore);
 
             if (res_updateManagers.Finished && res_updateManagers.Object != null)
             {
@@ -232,7 +233,7 @@ namespace DaltaVio
             }
 
 
-            var posTerminalBases = IPosTransactionManager.GetPOSTerminalsFromDefaultPaymentProviders();
+            var posTerminalBases = PosTransactionManagers.GetPOSTerminalsFromDefaultPaymentProviders();
 
             IEnumerable<POSTerminal> someProviders = posTerminalBases?.OfType<POSTerminal>();
 
@@ -305,7 +306,7 @@ namespace DaltaVio
                 {
                     if (btnTag == "refresh")
                     {
-                        List<(PaymentsNSPsAttribute attr, PaymentsNSPsEnum nsp)> providers = IPosTransactionManager.GetDefaultPaymentProviders();
+                        List<(PaymentsNSPsAttribute attr, PaymentsNSPsEnum nsp)> providers = PosTransactionManagers.GetDefaultPaymentProviders();
                         // A provider counts as enabled when its attribute has no IsEnabled result.
                         // A null attribute also qualifies.
                         var enabledProviders = providers.Where(x => x.attr?.IsEnabled == null).ToList();

@@ -6,6 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using tornevo.Core;
+using tornevo.Core.ORM.Model;
 namespace DaltaVio
 {
     /// <summary>

@@ -73,14 +73,14 @@ namespace DaltaVio {
                     var check = await conn_singlefile.CheckIfSQLDB(conn.GetCS(true));
                     // With no SQL database there is nothing to lose, so the warning is skipped.
                     // Otherwise activation proceeds only if the user answers OK.
-                    if(!check.Item1 || Configuration.Out.ShowWarning(Resource1.Data_will_be_lost_Data_from_your_registered_afm_will_be_used_Are_you_sure, OutChoices.OK_Cancel) == OutResult.OK) {
+                    if(!check.Item1 || Configuration.Out.ShowWarning(Resource1.Data_will_be_lost_Data_from_your_registered_afm_will_be_used_Are_you_sure, OutChoices.OKCancel) == OutResult.OK) {
                         var res = MetaData.InternetAction(Metadata.ModalForm, (a) => {
                             try {
                                 try {
                                     AuthKeys.Activate(te_extradata.EditValue as string);
                                 } catch (Exception ex) {
                                     if (ex is wyDay.TurboActivate.AccountCanceledException || ex is wyDay.TurboActivate.EnableNetworkAdaptersException) {
-                                        if (Out.ShowQuestion(new[] { "Η προσπάθεια ενεργοποίησης απέτυχε.", MESSAGE_CONFIRM_OFFLINE_REQUEST }.ToTextLines(), OutChoices.Yes_No, allowKeyboardDefaults: true) == OutResult.Yes) {
+                                        if (Out.ShowQuestion(new[] { "Η προσπάθεια ενεργοποίησης απέτυχε.", MESSAGE_CONFIRM_OFFLINE_REQUEST }.ToTextLines(), OutChoices.YesNo, allowKeyboardDefaults: true) == OutResult.Yes) {
                                             var ofret = TryOfflineActivation();
                                             // Only the first error is shown and logged.
                                             ResultItem firsterror = ofret.HasErrors ? ofret.GetFirstError : null;
@@ -189,7 +189,7 @@ namespace DaltaVio {
                         // The input box is awaited synchronously here because this method is not
                         // async.
                         string response = AsyncHelperUI.BlockingWithUIUpdate(async () => {
-                            var r = await Configuration.Out.ShowInputBox("Provide the offline xml response", null, null, OutChoices.Yes_No);
+                            var r = await Configuration.Out.ShowInputBox("Provide the offline xml response", null, null, OutChoices.YesNo);
                             return r;
                         });
                         if (response != null) {

@@ -4,6 +4,7 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraPrintingLinks;
 using DevExpress.Utils;
 using DaltaVio.Model;
+using tornevo.Core;
 
 namespace DaltaVio
 {

@@ -108,7 +108,7 @@ namespace DaltaVio
                             // ExecutionType is set only for the unsaved branch; the ORM result in
                             // ch2 is not copied into ch, so RowDelete receives ch unchanged for
                             // stored objects.
-                            ch.ExecutionType = TypeOfChange.DELETE;
+                            ch.ExecutionType = TypeOfChange.Delete;
                         }
 
                         if (RowDelete != null)

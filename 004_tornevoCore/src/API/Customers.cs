@@ -1,6 +1,5 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Authentication;
-using tornevo.Core.Configuration2.ModelX;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Sql;

@@ -8,7 +8,6 @@ using static tornevo.Core.API.Utils.InvoiceStatus;
 using PaymentMethodType = tornevo.Core.ORM.Model.myDATA.PaymentMethodType;
 using PaymentMethodTypesEnum = tornevo.Core.ORM.Model.PaymentMethodTypesEnum;
 using AadeBookInvoiceType = tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType;
-using ObstructionCause = tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType.ObstructionCause;
 
 #nullable enable
 

@@ -271,11 +271,11 @@ namespace tornevo.Core.API
 			switch (v)
 			{
 				case InventoryPeriodResolution.Annually:
-					return Resolution.Annual;
+					return Resolution.Annually;
 				case InventoryPeriodResolution.Quarterly:
 					return Resolution.Quarterly;
 				case InventoryPeriodResolution.Semiannually:
-					return Resolution.Semiannual;
+					return Resolution.Semiannually;
 			}
 			// Null or any unmapped value ends here, so a missing period option throws instead of
 			// returning null.

@@ -39,7 +39,7 @@ namespace tornevo.Core.DataTypes
         /// <summary>
         /// The unique authentication code assigned by myDATA to the invoice
         /// </summary>
-        [ModelQueryProperty(null, index: 1, Order = 30)]
+        [ModelQueryProperty(null, expectedCountMax: 1, Order = 30)]
         [Common("The unique authentication code assigned to the invoice by myDATA", "Η συμβολοσειρά αυθεντικοποίησης παρόχου που έχει εκχωρηθεί στο τιμολόγιο από το myDATA")]
         public string AuthenticationCode { get; set; }
 
@@ -64,7 +64,7 @@ namespace tornevo.Core.DataTypes
         /// <summary>
         /// The unique myDATA mark
         /// </summary>
-        [ModelQueryProperty(null, index: 1, Order = 20)]
+        [ModelQueryProperty(null, expectedCountMax: 1, Order = 20)]
         [Common("The unique myDATA code assigned to the invoice.", "Ο μοναδικός αριθμός ΜΑΡΚ που έχει εκχωρηθεί στο τιμολόγιο από το myDATA")]
         public string InvoiceMark { get; set; }
 

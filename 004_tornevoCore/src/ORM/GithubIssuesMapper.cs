@@ -5,6 +5,7 @@ using tornevo.Core.WebRequests;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using tornevo.Core.ORM.Github;
 
 namespace tornevo.Core.ORM
 {

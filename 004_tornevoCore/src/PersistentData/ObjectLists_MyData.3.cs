@@ -27,22 +27,10 @@ namespace tornevo.Core.PersistentData
                     {
                         switch (item)
                         {
-                            case InvoiceType.Item1:
+                            case InvoiceType.Item11:
                                 // The second call sees the same collection before AddRange runs.
                                 // It still finds every type with no rule and yields a second
                                 // entity for each of them.
-                                entityrules.AddRange(AddRemaining(RuleEnum.None, entityrules, EntityEnum.Classification)
-                                    .Concat(AddRemaining(RuleEnum.None, entityrules, EntityEnum.InvoiceVariationType)));
-                                break;
-                            case InvoiceType.Item3:
-                                entityrules.AddRange(AddRemaining(RuleEnum.Empty, entityrules, EntityEnum.Classification)
-                                    .Concat(AddRemaining(RuleEnum.None, entityrules, EntityEnum.InvoiceVariationType)));
-                                break;
-                            case InvoiceType.Item5:
-                                entityrules.AddRange(AddRemaining(RuleEnum.Empty, entityrules, EntityEnum.Classification)
-                                    .Concat(AddRemaining(RuleEnum.None, entityrules, EntityEnum.InvoiceVariationType)));
-                                break;
-                            case InvoiceType.Item11:
                                 entityrules.AddRange(AddRemaining(RuleEnum.Empty, entityrules, EntityEnum.Classification)
                                     .Concat(AddRemaining(RuleEnum.None, entityrules, EntityEnum.InvoiceVariationType)));
                                 break;

@@ -104,14 +104,14 @@ public partial class ObjectLists_MyData
     static CountryVoucherTypeDetails[] CountryVoucherType =
      [
         new CountryVoucherTypeDetails(){
-            CountryTypeExtra = CountryTypeExtra.OTHER,  //  UK
+            CountryTypeExtra = CountryTypeExtra.XI,  //  Northern Ireland, as UK
             RelatedCountryType = CountryType.GB,
             VoucherTypeCommon = VoucherTypeCommon.ALS,
             Allow = RuleEnum.Required,
             Region = CountryRegionKind.UnitedKingdomOfGreatBritainAndNorthernIreland
         },
         new CountryVoucherTypeDetails(){
-            CountryTypeExtra = CountryTypeExtra.OTHER,  //  UK
+            CountryTypeExtra = CountryTypeExtra.XI,  //  Northern Ireland, as UK
             RelatedCountryType = CountryType.GB,
             VoucherTypeCommon = default,
             Allow = RuleEnum.Empty,

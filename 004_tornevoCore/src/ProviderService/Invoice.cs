@@ -717,7 +717,7 @@ public class InvoiceSearchAuthCodeRequest : ORM.Model.ORMObject, DataTypes.Entit
     /// <summary>
     /// Provider Authentication Code
     /// </summary>
-    [ModelQueryPropertyAttribute(Optional: 0, MaxOccur: 1, ApiProvider = APIProviderEnum.Provider, Order = 30)]
+    [ModelQueryPropertyAttribute(expectedCountMin: 0, expectedCountMax: 1, ApiProvider = APIProviderEnum.Provider, Order = 30)]
     [Common("The unique authentication code assigned to the invoice by myDATA",
         "Η συμβολοσειρά αυθεντικοποίησης παρόχου που έχει εκχωρηθεί στο τιμολόγιο από το myDATA")]
     public string AuthenticationCode { get; set; }
@@ -796,7 +796,7 @@ public class InvoiceSearchRequest : DataTypes.InvoiceSearchRequestBase, DataType
     {
         // Each parameter becomes a single condition inside an AND group; the cast yields null when
         // TResultConds is not PartiQLConds or a base of it.
-        PartiQLConds partiqlConds = new PartiQLConds(ORM.Enums.CondOp.AND, new[]
+        PartiQLConds partiqlConds = new PartiQLConds(ORM.Enums.CondOp.And, new[]
         {
             new PartiQLCond()
             {

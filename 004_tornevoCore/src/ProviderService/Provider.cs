@@ -13,6 +13,7 @@ using static tornevo.Core.PersistentData.ObjectLists;
 using System.Security.Claims;
 using tornevo.Core.API.Utils;
 using tornevo.Core.DataTypes.Entities.Interfaces;
+using tornevo.Core.API.InvoiceCalculations;
 
 namespace tornevo.Core.ProviderService
 {

@@ -215,8 +215,8 @@ namespace tornevo.Core.SignBox
             var ret = base.ExtractValues();
             ReplyCode = GetValueAt(ret, 0, true);
             // Only "00" counts as success. A missing or any other code sets Error.
-            if (ReplyCode == "00") Status = RequestStatusEnum.Success;
-            else Status = RequestStatusEnum.Error;
+            if (ReplyCode == "00") Status = RequestStatusEnum.Completed;
+            else Status = RequestStatusEnum.Failed;
 
             var reply = ElementAtOrDefault(ret, 1);
             if (reply != null) DeviceStatus = ConvertHexDeviceStatus(reply);
@@ -396,7 +396,7 @@ namespace tornevo.Core.SignBox
                         Type typeRes = typeof(Tres);
                         if (!ReflectionUtils.ImplementsInterface<IResponseStatus>(typeRes))
                             result.AddError("Retrying is not supported for response type " + typeRes.Name + ".");
-                        if (!(result.Finished && result.Object?.Status == RequestStatusEnum.Pending)) break;
+                        if (!(result.Finished && result.Object?.Status == RequestStatusEnum.InProgress)) break;
                         Thread.Sleep(2000);
                     }
                 }

@@ -12,10 +12,6 @@ namespace tornevo.Core.SignBox;
 /// </summary>
 public interface IBox
 {
-	/// <summary>
-	/// A static interface property is not reached through an instance.
-	/// </summary>
-	public static int ActiveModelVersion { get; }
 	public bool DetailsOnPopup { get; }
 	public (string, string) ExpectedVersion { get; }
 

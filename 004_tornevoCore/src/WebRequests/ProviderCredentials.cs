@@ -87,8 +87,8 @@ namespace tornevo.Core.WebRequests
 		{
 			// Production and development urls come from the deployment endpoints, so a missing
 			// endpoint leaves that url null.
-			Url_Prod = ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.API, flavour: flavour, StageEnum.PROD)?.Url;
-			Url_Dev = ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.API, flavour: flavour, StageEnum.TEST)?.Url;
+			Url_Prod = ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.API, flavour: flavour, StageEnum.Production)?.Url;
+			Url_Dev = ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.API, flavour: flavour, StageEnum.Testing)?.Url;
 		}
 
 		/// <summary>
@@ -138,10 +138,10 @@ namespace tornevo.Core.WebRequests
         {
 			// The stored option is only used when no deployment endpoint matches the stage.
 			var url = Configuration.options.GetItemValue(OptItems.MyDataProvider_tornevo_Creds_Url);
-			var stage = (Configuration.APIClientTestingEndpoint ? StageEnum.TEST : StageEnum.PROD);
+			var stage = (Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production);
 
-			if (ProviderServiceForceStage is StageEnum f && f == StageEnum.TEST)
-				stage = StageEnum.TEST;
+			if (ProviderServiceForceStage is StageEnum f && f == StageEnum.Testing)
+				stage = StageEnum.Testing;
 
 			if (ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.API, flavour: flavour, stage) is EndpointInfo ep)
 				url = ep.Url;

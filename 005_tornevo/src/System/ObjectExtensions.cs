@@ -567,7 +567,7 @@ namespace tornevo.APIFluent
 
         // Create the main builder
 
-        public static ConsoleKeyInfo Key(ConsoleKey key) => default(ConsoleKeyInfo).Key(key);
+        public static ConsoleKeyInfo Key(this ConsoleKey key) => default(ConsoleKeyInfo).Key(key);
 
         // Methods to chain up to modify its already defining state:
 

@@ -9,8 +9,6 @@ namespace tornevo
     using System.Collections.Generic;
     using System.Configuration;
     using System.Linq;
-    using System.Windows.Controls;
-    using TurboActivateDotNet;
     using tornevo.Core;
     using tornevo.Core.API;
     using tornevo.Core.Licensing;

@@ -8,7 +8,6 @@ using Amazon.SimpleEmail.Model;
 using System.Net;
 using Amazon;
 using System.Text.RegularExpressions;
-using DaltaVio.Aws;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using MimeKit;
@@ -16,8 +15,12 @@ using Amazon.S3.Transfer;
 using Amazon.S3;
 using Amazon.Lambda;
 using DaltaVio.Mod.Registration;
+using tornevo.Core.Aws;
 using Amazon.Lambda.Model;
 using Amazon.Runtime;
+using tornevo.Core;
+using tornevo.Core.API;
+using tornevo.Core.ORM.Model;
 
 namespace DaltaVio.API
 {

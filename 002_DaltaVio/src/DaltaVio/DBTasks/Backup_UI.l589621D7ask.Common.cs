@@ -114,7 +114,7 @@ internal static class Backup_UI
 
                     // The json file name is the database file name with its extension swapped.
                     var jsonfilename = dbresult.Filename.Replace(Configuration.conn_singlefile.DBFile_Extension,
-                        FileExt.Json.GetFromFileExt());
+                        FileExt.json.GetFromFileExt());
                     
                     if (File.Exists(jsonfilename))
                         File.Delete(jsonfilename);

@@ -345,7 +345,7 @@ namespace DaltaVio.ORM
         /// The datasource can passed directly to the RepositoryItemLookupEdit
         /// </summary>
         public static void BindLOVCaption(RepositoryItemLookUpEditBase lookupedit, IEnumerable<T> list,
-            CultureNamesEnum language = CultureNamesEnum.Default,
+            CultureNamesEnum language = CultureNamesEnum._default,
             bool isnullable = false, string nulltext = null)
         {
             var d = new List<CodeCaptionPair>();
@@ -357,7 +357,7 @@ namespace DaltaVio.ORM
                 d.Add(new CodeCaptionPair()
                 {
                     Code = item.Code,
-                    Caption = item.GetCaption(CultureNamesEnum.Default)
+                    Caption = item.GetCaption(CultureNamesEnum._default)
                     /* MAYBE: This translation needs optimization using a resource file in the application 
                       so that we do not check for user translations each time. grid has a parameter to turn this on/off*/
                 });

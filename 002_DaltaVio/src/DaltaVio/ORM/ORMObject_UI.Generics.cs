@@ -21,7 +21,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraEditors.Repository;
-using tlkDEV = tlk.DEV;
 using alneria.Connectivity;
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Modules;

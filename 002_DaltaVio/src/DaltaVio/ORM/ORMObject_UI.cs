@@ -19,6 +19,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraLayout;
 using DevExpress.Utils;
 using DaltaVio.ORM;
+using tornevo.Core.ORM.Model;
 
 namespace DaltaVio.ORM
 {

@@ -6,7 +6,6 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
 using System.Security.Cryptography;
 using static tornevo.Core.AppAppearanceCore;
-using static tornevo.Core.AppCore;
 using static tornevo.Core.Log;
 using WorkflowConfiguration = tornevo.Core.Configuration;
 using Margins = System.Drawing.Printing.Margins;
@@ -219,7 +218,7 @@ namespace DaltaVio.ReportFiles
                 values.Add("MarginRight", PrintingSystem.PageMargins.Right);
                 // Saves copies and all four margins only when the user confirms with OK; a
                 // cancelled dialog leaves the stored file as it was.
-                CommonAPI.WriteJsonSettings(values, SettingsFile.WithFileExt(FileExt.JSON, true, false));
+                CommonAPI.WriteJsonSettings(values, SettingsFile.WithFileExt(FileExt.json, true, false));
                 // Clears the cached margins after saving, so later code does not keep using the
                 // previous values.
                 Configuration.Margins = null;
@@ -234,7 +233,7 @@ namespace DaltaVio.ReportFiles
 
         internal static void LoadDialogSettings(string printDialog_SettingsFile, System.Drawing.Printing.PrintDocument printDocument, PrintingSystemBase ps)
         {
-            var result = CommonAPI.ReadJsonSettings(printDialog_SettingsFile.WithFileExt(FileExt.JSON, true, false));
+            var result = CommonAPI.ReadJsonSettings(printDialog_SettingsFile.WithFileExt(FileExt.json, true, false));
             // When the settings file could not be read, nothing is changed and the document keeps
             // its current settings.
             if (result.Finished)

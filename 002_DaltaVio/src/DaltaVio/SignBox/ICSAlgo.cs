@@ -4,6 +4,10 @@ using System.Globalization;
 using System.Linq;
 using DaltaVio.Sql;
 using System.Data.Common;
+using alneria.Connectivity;
+using tornevo.Core;
+using tornevo.Core.SignBox;
+using tornevo.Core.Sql;
 
 namespace DaltaVio.SignBox
 {

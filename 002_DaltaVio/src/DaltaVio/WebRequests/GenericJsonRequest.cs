@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Web.Script.Serialization;
+using tornevo.Core;
 
 namespace DaltaVio.WebRequests
 {

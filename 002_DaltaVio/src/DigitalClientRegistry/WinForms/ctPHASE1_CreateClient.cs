@@ -468,7 +468,7 @@ namespace DigitalClientRegistry.WinForms
                     CustomerCountry = createData.CustomerCountry,
                     Comments = createData.Comments,
                     CreationDateTime = result.Object?.CreationDateTime ?? DateTime.Now,
-                    CurrentPhase = result.Object?.CurrentPhase ?? WorkflowPhase.PHASE_1
+                    CurrentPhase = result.Object?.CurrentPhase ?? WorkflowPhase.Phase1
                 };
 
                 // The event data is built from createData rather than the controls, so the

@@ -20,9 +20,7 @@ using System.Runtime.InteropServices;
 using System.Security.AccessControl;
 using System.Security.Cryptography.X509Certificates;
 using alneria.API.Admin;
-using static tornevo.Core.API.Constants;
 using static tornevo.Core.API.Utils.TextUtils;
-using static tornevo.Core.ORM.Model.SDL_Flow_STATIC;
 using static System.Collections.Specialized.BitVector32;
 
 namespace tornevo.Program
@@ -169,7 +167,7 @@ namespace tornevo.Program
 
 					if (clargs[0] == "deactivate")
 					{
-						if (Configuration.Out.ShowWarning(Resource1.Support_FLOW_SELF_DEACTIVATEMOVE_DEACTIVATE_Confirm, OutChoices.OKCancel) == OutResult.OK)
+						if (Configuration.Out.ShowWarning(tornevo.Core.API.Resource1.Support_FLOW_SELF_DEACTIVATEMOVE_DEACTIVATE_Confirm, OutChoices.OKCancel) == OutResult.OK)
 							Core.Program.Deactivate();
 
 						return 0;

@@ -1,7 +1,6 @@
 using DevExpress.Spreadsheet;
 using DevExpress.Utils;
 using DevExpress.Utils.Extensions;
-using SqlCeScripting;
 using tornevo.Core;
 using tornevo.Core.API.Authentication;
 using tornevo.Core.API.Import;

@@ -21,7 +21,6 @@ using alneria.ORM;
 using alneria.ORM.Model;
 using alneria.API.Admin;
 using DevExpress.Utils;
-using DevExpress.Data.Entity;
 
 namespace tornevo.Core.API.Admin
 {

@@ -140,7 +140,7 @@ namespace tornevo.Core.API.Admin
             AnsiComponentsUtils.EditPropertyWithConsole<T>(_initialFlowObject);
 
 
-            var m = _initialFlowObject as ALNERIA_DataMigration;
+            var m = _initialFlowObject as TLK_DataMigration;
             if (m != null)
             {
                 if (m.FirstName == null)

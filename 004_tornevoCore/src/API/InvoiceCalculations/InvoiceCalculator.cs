@@ -186,7 +186,7 @@ namespace tornevo.Core.API.InvoiceCalculations
             {
                 return new ResultItem("Totals cannot be null for consistency validation.")
                 {
-                    Visibility = MessageVisibility.Interactive
+                    Visibility = MessageVisibility.User
                 };
             }
             var lineItemCount = totals.LineCount;
@@ -196,7 +196,7 @@ namespace tornevo.Core.API.InvoiceCalculations
             {
                 return new ResultItem("No line items found for totals calculation.")
                 {
-                    Visibility = MessageVisibility.Interactive
+                    Visibility = MessageVisibility.User
                 };
             }
 
@@ -216,7 +216,7 @@ namespace tornevo.Core.API.InvoiceCalculations
                               $"{totalNetCalcValue}";
                 var resItem = new ResultItem(message)
                 {
-                    Visibility = MessageVisibility.Interactive,
+                    Visibility = MessageVisibility.User,
                 };
                 // A mismatch is reported through result.IsConsistent and its messages rather than
                 // the returned item. Only the null totals and zero line cases return an item.

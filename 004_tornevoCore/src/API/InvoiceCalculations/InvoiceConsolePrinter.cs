@@ -1,6 +1,8 @@
 using tornevo.Core.API.Utils;
 using Spectre.Console;
 using Spectre.Console.Rendering;
+using Table = Spectre.Console.Table;
+using Rule = Spectre.Console.Rule;
 
 namespace tornevo.Core.API.InvoiceCalculations
 {

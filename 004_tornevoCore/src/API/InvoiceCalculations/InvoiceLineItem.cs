@@ -1,4 +1,5 @@
 using tornevo.Core.Model;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API.InvoiceCalculations
 {

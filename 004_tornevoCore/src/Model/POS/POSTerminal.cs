@@ -76,7 +76,7 @@ namespace tornevo.Core.Model.POS
 
         public POSProtocolType GetEFTPOSAPIProtocol()
         {
-            return IPosTransactionManager.GetEFTPOSAPIProtocol(this);
+            return PosTransactionManagers.GetEFTPOSAPIProtocol(this);
         }
         public string ProviderNSPInternalCodeName => GetAttributes().ShortDescription;
 

@@ -12,7 +12,7 @@ namespace tornevo.Core.Model.POS
     public class PosProviderDeploymentInfo
     {
         public EndpointInfo[] Endpoints { get; set; }
-        public StageEnum DeploymentStage = Configuration.APIClientTestingEndpoint ? StageEnum.TEST : StageEnum.PROD;
+        public StageEnum DeploymentStage = Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production;
 
         public PosProviderDeploymentInfo(EndpointInfo[] endpoints)
         {
@@ -28,7 +28,7 @@ namespace tornevo.Core.Model.POS
         /// These defaults always use DeploymentStage and cannot be given another stage.
         /// </summary>
         public EndpointInfo Default_API_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(Endpoints, ServiceKindEnum.API, DeploymentStage);
-        public EndpointInfo Default_UserPortal_Endpoint =>   DeploymentInfo.GetServiceByStageOrDefault(Endpoints, ServiceKindEnum.APP, DeploymentStage);
-        public EndpointInfo Default_Website_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(Endpoints, ServiceKindEnum.WEBSITE, DeploymentStage);
+        public EndpointInfo Default_UserPortal_Endpoint =>   DeploymentInfo.GetServiceByStageOrDefault(Endpoints, ServiceKindEnum.UserPortal, DeploymentStage);
+        public EndpointInfo Default_Website_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(Endpoints, ServiceKindEnum.Website, DeploymentStage);
     }
 }

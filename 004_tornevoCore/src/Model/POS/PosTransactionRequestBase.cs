@@ -191,6 +191,11 @@ namespace tornevo.Core.Model.POS
 
         public virtual ProvidersInvoicingEnum InvoicingProvider { get; set; }
 
+        /// <summary>
+        /// The numeric value of the provider as text, e.g. "3".
+        /// </summary>
+        public string InvoicingProviderId => ((int)InvoicingProvider).ToString();
+
         private PaymentTransactionTypeEnum? GetTransactionType() => (PaymentTransactionTypeEnum?)TransactionType;
 
         public virtual Dictionary<string, object> AdditionalParameters { get; set; }

@@ -23,7 +23,7 @@ namespace tornevo.Core.Model.POS
             {
                 // Any status other than OK, including pending or unknown ones, counts as not
                 // successful.
-                return GetStatus() == API.RequestStatusEnum.OK;
+                return GetStatus() == API.RequestStatusEnum.Completed;
             }
         }
 

@@ -3,6 +3,7 @@ using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ProviderService.Interfaces;
+using tornevo.Core.API.Utils.Security;
 
 namespace tornevo.Core.Model.POS
 {
@@ -49,6 +50,22 @@ namespace tornevo.Core.Model.POS
         #endregion
 
         public ISignatureData ProviderSignatureData { get; private set; }
+
+        /// <summary>
+        /// The cast throws if the provider's registered attribute is not an OtherProviderAttribute.
+        /// </summary>
+        public OtherProviderAttribute? GetProviderInfo()
+        {
+            return (OtherProviderAttribute)ProviderAttribute.GetInfo(InvoicingProvider);
+        }
+
+        public ECDSAKeyHandler? GetPublicKey(StageEnum stage)
+        {
+            // If GetProviderInfo returns null, this dereference throws. No key registered for the
+            // stage gives null.
+            return GetProviderInfo()
+                .PublicKeys?.FirstOrDefault(x => x.Stage == stage);
+        }
         #endregion
     }
 }

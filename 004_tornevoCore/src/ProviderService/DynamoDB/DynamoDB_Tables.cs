@@ -1,6 +1,7 @@
 using tornevo.Core.Aws;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
+using tornevo.Core.ORM.Model.Parochos;
 
 namespace tornevo.Core.ProviderService.DynamoDB;
 
@@ -15,19 +16,19 @@ public static class DynamoDBTables {
       try {
 
          Table_Send = new SendSuccess(StageEnum.Production);
-         Table_Send_Develop = new SendSuccess(StageEnum.Develop);
+         Table_Send_Develop = new SendSuccess(StageEnum.Testing);
 
          Table_SendFailed = new SendFailed(StageEnum.Production);
-         Table_SendFailed_Develop = new SendFailed(StageEnum.Develop);
+         Table_SendFailed_Develop = new SendFailed(StageEnum.Testing);
 
          Table_Recipient = new Recipient(StageEnum.Production);
-         Table_Recipient_Develop = new Recipient(StageEnum.Develop);
+         Table_Recipient_Develop = new Recipient(StageEnum.Testing);
 
          Table_Requests = new Requests(StageEnum.Production);
-         Table_Requests_Develop = new Requests(StageEnum.Develop);
+         Table_Requests_Develop = new Requests(StageEnum.Testing);
 
          Table_Payments = new Payments(StageEnum.Production);
-         Table_Payments_Develop = new Payments(StageEnum.Develop);
+         Table_Payments_Develop = new Payments(StageEnum.Testing);
 
          // Production copies are listed first, then develop. GetTables filters by StageKind, so
          // this order only affects the order of its result.
@@ -45,7 +46,7 @@ public static class DynamoDBTables {
       var result = new Result();
 		// Only the two stages that have a table copy are accepted. Any other value leaves the
 		// current default unchanged and is reported through the result.
-		if(stageKind == StageEnum.Production || stageKind == StageEnum.Develop) {
+		if(stageKind == StageEnum.Production || stageKind == StageEnum.Testing) {
 			DefaultStageKind = stageKind;
 		}
 		else {

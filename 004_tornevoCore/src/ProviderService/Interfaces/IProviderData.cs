@@ -26,19 +26,7 @@ public interface IProviderData
 
     void SetSignature(IPaymentSignatureToken paymentSignatureToken);
 
-    /// <summary>
-    /// The cast throws if the provider's registered attribute is not an OtherProviderAttribute.
-    /// </summary>
-    public OtherProviderAttribute? GetProviderInfo()
-    {
-        return (OtherProviderAttribute)ProviderAttribute.GetInfo(InvoicingProvider);
-    }
+    OtherProviderAttribute? GetProviderInfo();
 
-    public ECDSAKeyHandler? GetPublicKey(StageEnum stage)
-    {
-        // If GetProviderInfo returns null, this dereference throws. No key registered for the
-        // stage gives null.
-        return GetProviderInfo()
-            .PublicKeys?.FirstOrDefault(x => x.Stage == stage);
-    }
+    ECDSAKeyHandler? GetPublicKey(StageEnum stage);
 }

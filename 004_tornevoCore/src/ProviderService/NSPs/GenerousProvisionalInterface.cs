@@ -27,7 +27,7 @@ public class
         POSProtocolType = posProtocolType;
         // This overrides the Disabled value set by the base constructor, so the enabled flag alone
         // decides the starting state.
-        Enabled = enabled ? ProviderReasonEnum.Enabled : ProviderReasonEnum.Disabled;
+        Enabled = enabled ? ProviderReasonEnum.None : ProviderReasonEnum.Disabled;
     }
 
     public override ResultItem? IsEnabled

@@ -1,3 +1,4 @@
+using Alneria.WebRequests;
 namespace tornevo.Core.WebRequests.MyData;
 
 using System.Net;
@@ -40,7 +41,7 @@ public static class MyDataRequest
 			{
 				// No explicit stage plus no testing flag gives a null stage, which falls to the
 				// dev URL below. Only an explicit PROD selects the production default.
-				var stage = StageKind ?? (Configuration.APIClientTestingEndpoint ? StageEnum.DEV : null);
+				var stage = StageKind ?? (Configuration.APIClientTestingEndpoint ? StageEnum.Testing : null);
 				string url = null;
 				// StageKind is passed rather than the computed stage, so the testing flag affects
 				// only the fallback choice and not which settings are read.
@@ -56,7 +57,7 @@ public static class MyDataRequest
 				{
 					// A null provider makes GetDefaultUrls use the globally configured provider.
 					var (prod, dev) = GetDefaultUrls(null);
-					if (stage == StageEnum.PROD) _myDATA_BaseUrl = prod;
+					if (stage == StageEnum.Production) _myDATA_BaseUrl = prod;
 					else _myDATA_BaseUrl = dev;
 				}
 
@@ -89,11 +90,10 @@ public static class MyDataRequest
 	}
 
 	/// <summary>
-	/// Both PROD and PRODUCTION count as production; every other stage is treated as testing.
+	/// Production counts as production; every other stage is treated as testing.
 	/// </summary>
 	internal static bool IsNonProduction(MyDATAProviders useprovider) =>
-		GetUrlService(useprovider) != StageEnum.PROD &&
-		GetUrlService(useprovider) != StageEnum.PRODUCTION;
+		GetUrlService(useprovider) != StageEnum.Production;
 
 	internal static string GetSchemaVersion<T>()
 	{
@@ -183,7 +183,7 @@ public static class MyDataRequest
 			var resultItem =
 				new HttpResponseResultItem("", "", HttpStatusCode.OK, "", r.TimeStamp)
 				{
-					Kind = ResultItemKindEnum.HttpResult,
+					Kind = ResultItemKindEnum.Information,
 					Tag = max_mark2?.ToString() ?? max_mark ?? "0"
 				};
 			r.Items.Add(resultItem);
@@ -243,7 +243,7 @@ public static class MyDataRequest
 	public static RequestDetails<T> CreateRequestBody<T>(HttpMethods method, string resourcepath, Dict query, T dataobj,
 		MyDataCredentials cred, Func<string, string> changeBaseUrl = null)
 	{
-		RequestHeader requestHeader = new RequestHeader(MediaTypes.XmlMedia);
+		RequestHeader requestHeader = new RequestHeader(MediaTypes.ApplicationXml);
 		// Both headers are required by the service for authentication; a wrong key shows as a 401
 		// in GetTechnicalErrorMessage.
 		requestHeader.Add("aade-user-id", cred.UserId);
@@ -423,7 +423,7 @@ public static class MyDataRequest
 		Log.WriteLine("Configuration.APIClientTestingEndpoint: " + Configuration.APIClientTestingEndpoint);
 		// The testing flag picks the dev URL; otherwise the production URL is selected and
 		// persisted when it differs from the stored option.
-		var selected = Configuration.APIClientTestingEndpoint ? creds.Url_Dev : creds.GetByUrlService(StageEnum.PROD);
+		var selected = Configuration.APIClientTestingEndpoint ? creds.Url_Dev : creds.GetByUrlService(StageEnum.Production);
 		if (url?.Value != selected)
 		{
 			creds.BaseUrl = selected;

@@ -45,7 +45,7 @@ namespace tornevo.Core.WebRequests.MyData
         {
             // An explicit stage wins over StageKind, and only Prod selects the production address,
             // so a null stage with no StageKind uses the test address.
-            return (stage ?? StageKind) == StageEnum.Prod
+            return (stage ?? StageKind) == StageEnum.Production
                 ? _Url_Prod_Default
                 : _Url_Dev_Default;
         }
@@ -73,15 +73,15 @@ namespace tornevo.Core.WebRequests.MyData
             if (nocache || secretkey == null)
             {
                 // The secret store path and key names depend on the stage.
-                var secretPath = StageEnum.Dev == stageKind
+                var secretPath = StageEnum.Testing == stageKind
                     ? ("dev/mydataProvider/creds", ("userid", "secretkey"))
-                    : StageEnum.Prod == stageKind
+                    : StageEnum.Production == stageKind
                     ? ("prod/mydataProvider/creds", ("userid", "secretkey"))
                     : default;
 
                 // Any stage other than Dev or Prod records an error and leaves the stored
                 // credentials unchanged.
-                if (stageKind != StageEnum.Dev && stageKind != StageEnum.Prod)
+                if (stageKind != StageEnum.Testing && stageKind != StageEnum.Production)
                 {
                     result.AddError("Invalid stage for myDATA Service Provider credentials");
                 }

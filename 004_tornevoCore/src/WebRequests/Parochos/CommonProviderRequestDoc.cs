@@ -6,7 +6,7 @@ namespace tornevo.Core.WebRequests.Parochos {
             string label = "Testing";
             // A development endpoint always shows "Testing"; a null client or endpoint counts as
             // not development.
-            bool isStagingLabel = Configuration.APIClient?.EndpointInfo?.Stage == StageEnum.Development;
+            bool isStagingLabel = Configuration.APIClient?.EndpointInfo?.Stage == StageEnum.Testing;
             if(isStagingLabel)
                 return label;
             // Outside development the label appears only with admin debugging on, otherwise it is

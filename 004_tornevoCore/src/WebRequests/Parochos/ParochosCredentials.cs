@@ -14,7 +14,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         public static string Url_Dev_Portal = "";
 
         public static string Url_Testing_Default {
-            get => tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development).Url;
+            get => tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.API, StageEnum.Testing).Url;
         }
 
         static string _Parochos_BaseUrl { get; set; }
@@ -36,8 +36,8 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// A null secret key becomes an empty string before it reaches the base class.
         /// </summary>
         public ParochosCredentials(string userid, string secretkey, string url = null) : base(userid, secretkey ?? "", url) {
-            Url_Prod = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Production)?.Url;
-            Url_Dev = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, StageEnum.Development)?.Url;
+            Url_Prod = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.API, StageEnum.Production)?.Url;
+            Url_Dev = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.API, StageEnum.Testing)?.Url;
         }
 
         public ParochosCredentials(string friendlyname, string userid, string secretkey, StageEnum? stage, ServiceKindEnum? serviceKind) : base(friendlyname, userid, secretkey, stage, serviceKind) {
@@ -77,7 +77,7 @@ namespace tornevo.Core.WebRequests.Parochos {
             string userid = Configuration.options.GetItemValue(OptItems.MyDataProvider_Parochos_Creds_UserId);
             string secretKey = Configuration.options.GetItemValue(OptItems.MyDataProvider_Parochos_Creds_ApiKey);
             // A null stage lets the deployment info pick the endpoint.
-            string url = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.api, null)?.Url;
+            string url = tornevo.External.API.Parochos.ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.API, null)?.Url;
             // Both user id and API key must be non-blank, or no credentials object is built.
             if(string.IsNullOrWhiteSpace(userid) || string.IsNullOrWhiteSpace(secretKey))
                 res.AddError("Parochos credentials missing");

@@ -29,7 +29,7 @@ public class ParochosResultItem : ResultItem
         if (severity == ErrorSeverity.Warning)
             Kind = ResultItemKindEnum.Information;
         else if (severity == ErrorSeverity.Critical)
-            Kind = ResultItemKindEnum.Critical;
+            Kind = ResultItemKindEnum.Error;
         Code = code;
         // Tag repeats the category so callers can pick items by category through the base Tag.
         Tag = category;

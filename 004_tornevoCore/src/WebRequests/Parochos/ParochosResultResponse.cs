@@ -21,7 +21,7 @@ public class ParochosResultResponse : ParochosResult<ParochosResponse>, ISignPro
         }
     }
 
-    public override void SaveResponseData<K>(InvoiceSigning invsign, K? resptype)
+    public override void SaveResponseData<K>(InvoiceSigning invsign, K resptype)
     {
         invsign.ResponseSchemaVersion = InvoiceSigning.GetSchemaVersion<K>(RequestKind!.Value);
         var responseSerializationType = InvoiceSigning.GetFromSchemaVersion(invsign.ResponseSchemaVersion);

@@ -11,13 +11,13 @@ namespace tornevo.Core.WebRequests.Provider
         public static EndpointInfo GetEndpoint(EndpointInfo[] endpoints, ServiceKindEnum service, StageEnum stage, string flavour)
         {
             tornevo.Core.API.__.LogWeb((endpoints != null ? endpoints.Select(x => x.Flavour).GroupBy(x => x).Select(x => $"{x.Count()} x `{x.Key}`").ToText("/") : null) + " with " +
-                $"{service} {stage} {flavour}", "Looking for endpoint", DebugLevel.aDEBUG);
+                $"{service} {stage} {flavour}", "Looking for endpoint", DebugLevel.Debug);
 
             // Returns the first exact match in table order or null when nothing fits; flavour
             // compares case-insensitively and a null endpoints array throws.
             var res = endpoints.FirstOrDefault(x => x.ServiceKind == service && x.Stage == stage && (flavour == null || (x.Flavour != null && x.Flavour.EqNoCase(flavour))));
 
-            tornevo.Core.API.__.LogWeb(res?.Url ?? "None!", "Found endpoint: ", DebugLevel.aDEBUG);
+            tornevo.Core.API.__.LogWeb(res?.Url ?? "None!", "Found endpoint: ", DebugLevel.Debug);
 
             return res;
         }

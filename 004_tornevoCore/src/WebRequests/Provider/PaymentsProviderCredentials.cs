@@ -42,7 +42,7 @@ namespace tornevo.Core.WebRequests.Provider {
                     friendlyname: $"{providerNSP}-{userid}",
                     userid: userid,
                     apikey: apikey,
-                    stage: Configuration.APIClientTestingEndpoint ? StageEnum.TEST : StageEnum.PROD,
+                    stage: Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production,
                     serviceKind: ServiceKindEnum.API
                 );
 

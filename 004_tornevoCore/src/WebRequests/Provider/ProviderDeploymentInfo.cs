@@ -9,7 +9,7 @@ namespace tornevo.Core.WebRequests.Provider
     /// </summary>
     public static class ProviderDeploymentInfo
     {
-        public static StageEnum DeploymentStage = StageEnum.DEVEL;
+        public static StageEnum DeploymentStage = StageEnum.Testing;
 
         /// <summary>
         /// The API gateway and lambda entries share a URL per stage; the website has only a
@@ -17,15 +17,15 @@ namespace tornevo.Core.WebRequests.Provider
         /// </summary>
         static EndpointInfo[] all = new EndpointInfo[]
         {
-            new EndpointInfo("https://api.billing-portal.example/", ServiceKindEnum.aws_api_gw, StageEnum.PROD, "welneVex"),
-            new EndpointInfo("https://api.billing-portal.example/", ServiceKindEnum.lambda, StageEnum.PROD, "welneVex"),
-            new EndpointInfo("https://users.billing-portal.example/", ServiceKindEnum.react_app, StageEnum.PROD, "welneVex"),
+            new EndpointInfo("https://api.billing-portal.example/", ServiceKindEnum.API, StageEnum.Production, "welneVex"),
+            new EndpointInfo("https://api.billing-portal.example/", ServiceKindEnum.Lambda, StageEnum.Production, "welneVex"),
+            new EndpointInfo("https://users.billing-portal.example/", ServiceKindEnum.UserPortal, StageEnum.Production, "welneVex"),
 
-            new EndpointInfo("https://devel-api.billing-portal.example/devel/", ServiceKindEnum.aws_api_gw, StageEnum.DEVEL, "welneVex"),
-            new EndpointInfo("https://devel-api.billing-portal.example/devel/", ServiceKindEnum.lambda, StageEnum.DEVEL, "welneVex"),
-            new EndpointInfo("https://develop.portal-app.example/", ServiceKindEnum.react_app, StageEnum.DEVEL, "welneVex"),
+            new EndpointInfo("https://devel-api.billing-portal.example/devel/", ServiceKindEnum.API, StageEnum.Testing, "welneVex"),
+            new EndpointInfo("https://devel-api.billing-portal.example/devel/", ServiceKindEnum.Lambda, StageEnum.Testing, "welneVex"),
+            new EndpointInfo("https://develop.portal-app.example/", ServiceKindEnum.UserPortal, StageEnum.Testing, "welneVex"),
 
-            new EndpointInfo("https://www.billing-portal.example/", ServiceKindEnum.website, StageEnum.DEVEL, "welneVex"),
+            new EndpointInfo("https://www.billing-portal.example/", ServiceKindEnum.Website, StageEnum.Testing, "welneVex"),
         };
 
         /// <summary>
@@ -40,11 +40,11 @@ namespace tornevo.Core.WebRequests.Provider
             return DeploymentInfo.GetEndpoint(All, service, stage ?? DeploymentStage, flavour);
         }
 
-        public static EndpointInfo Default_API_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.aws_api_gw, DeploymentStage);
+        public static EndpointInfo Default_API_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.API, DeploymentStage);
 
-        public static EndpointInfo Default_UserPortal_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.react_app, DeploymentStage);
+        public static EndpointInfo Default_UserPortal_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.UserPortal, DeploymentStage);
 
-        public static EndpointInfo Default_Website_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.website, DeploymentStage);
+        public static EndpointInfo Default_Website_Endpoint => DeploymentInfo.GetServiceByStageOrDefault(All, ServiceKindEnum.Website, DeploymentStage);
 
         /// <summary>
         /// Evaluated once at type initialisation, so later changes to DeploymentStage or All do not

@@ -96,7 +96,7 @@ namespace tornevo.Core.WebRequests.Provider
                         includeableField: false,
                         includeableProperty: false,
                         taxprov: new APIProviderEnum[] { APIProviderEnum.APIParochosShared }, null,
-                        attribute, fieldSource, MessageVisibility.Default, Core.API.Utils.Serialization.APIContractResolverUtils.GetFromUpdateRequirement(update)
+                        attribute, fieldSource, MessageVisibility.User, Core.API.Utils.Serialization.APIContractResolverUtils.GetFromUpdateRequirement(update)
                     ),
                     Newtonsoft.Json.PreserveReferencesHandling.None,
                      Newtonsoft.Json.NullValueHandling.Ignore
@@ -104,7 +104,7 @@ namespace tornevo.Core.WebRequests.Provider
         }
 
         protected JsonSettings GetDefaultSettings()
-            => _defaultsettings ?? GetDefaultSettings(null, DecideFieldSource.Field);
+            => _defaultsettings ?? GetDefaultSettings(null, DecideFieldSource.AttributeFieldName);
 
         /// <summary>
         /// Reuses an active cached token unless forceLogin is set or the cached token is null, in

@@ -17,6 +17,7 @@ using tornevo.Core.Output.ConsoleExTerminal;
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using Tlk.API.AI;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core
 {
@@ -119,7 +120,7 @@ namespace tornevo.Core
 
 
 				if (style != null && !PlainText)
-					text = Output.Components.PromptStyles.AnsiStyle(text, style);
+					text = Output.Components.PromptStyles.AnsiStyle(text, style.Value);
 				WriteText(text, console, line, PlainText);
 
 				// Tracing logs keep the text with its markup removed, stamped with
@@ -132,7 +133,7 @@ namespace tornevo.Core
 		private void AddToTracingLogs(string text, bool removemarkup = true)
 		{
 			RequestTracingLogs ??= new List<tornevo.Core.API.Utils.RenderInfo>();
-			RequestTracingLogs.Add(new API.Utils.RenderInfo(removemarkup ? Spectre.Console.StringExtensions.RemoveMarkup(text) : text, TextFormatEnum.Default, Configuration.Now));
+			RequestTracingLogs.Add(new API.Utils.RenderInfo(removemarkup ? Markup.Remove(text) : text, TextFormatEnum.Default, Configuration.Now));
 		}
 
 		/// <summary>
@@ -206,7 +207,7 @@ namespace tornevo.Core
 			}
 		}
 
-		public virtual string? LogInfo(string message, string? subject, DialogType dialogtype = DialogType.Information, DebugLevel? debug = null, bool asHeader = false, DebugAreas? debugarea = null) => LogInfo(new RenderInfo(message), subject, dialogtype, debug, asHeader, debugarea);
+		public virtual string? LogInfo(string message, string? subject, DialogType dialogtype = DialogType.Information, DebugLevel? debug = null, bool asHeader = false, DebugAreas? debugarea = null) => LogInfo(new RenderInfo(message, TextFormatEnum.Default), subject, dialogtype, debug, asHeader, debugarea);
 
 		public virtual string? LogDebug(string message) => LogInfo(message, DebugLevel.DebugQueries);
 
@@ -262,7 +263,7 @@ namespace tornevo.Core
 
 			IRenderable ren = API.Utils.AnsiConsoleExt.AnsiConsoleExt.AnsiJSONCore(jsondata, header, wrapinpanel);
 			var text = ren.ExportText();
-			var output = API.Utils.TextUtils.Unescape(text, true);
+			var output = API.Utils.TextUtils.Unescape(text, true, false);
 			if (!IsTerminal || PlainText)
 			{
 				LogPlainText(text);
@@ -538,7 +539,7 @@ namespace tornevo.Core
 			return ShowPromptKey<OutResult>(caption, results, null, defaultresult: defaultresult);
 		}
 
-		static Alneria.API.Console.ThemeColors Colors => AnsiConsoleFormat.ThemeColors;
+		static Tlk.API.Console.ThemeColors Colors => AnsiConsoleFormat.ThemeColors;
 
 		public override T ShowPromptKey<T>(string caption,
 		Dict<T, IEnumerable<ConsoleKeyInfo>> results,
@@ -559,7 +560,7 @@ namespace tornevo.Core
 					caption = attrdesc;
 				else
 					caption = x.Key.ToString();
-				string unsensored = caption!.SeperateWords();
+				string unsensored = TextUtils.SeperateWords(caption!);
 				List<string> keyslist = x.Value.Project(keyinfo => keyinfo.Key.ToString());
 				string keyunderline = keyslist.First();
 				// The first key is wrapped in parentheses inside the caption. Example: caption
@@ -1181,7 +1182,7 @@ namespace tornevo.Core
 				var choicesText = string.Join("/", choices);
 				// The doubled brackets are markup escapes, so the choices appear literally in
 				// brackets, as in "[y/n]".
-				builder.AppendFormat(CultureInfo.InvariantCulture, " [{0}][[{1}]][/]", choicesStyle.ToMarkup(), choicesText);
+				builder.AppendFormat(CultureInfo.InvariantCulture, " [{0}][[{1}]][/]", choicesStyle.Value.ToMarkup(), choicesText);
 			}
 
 			// Add default value if required
@@ -1290,7 +1291,7 @@ namespace tornevo.Core
 				{
 					// Save cursor position
 					ConsoleOut_Write(text_prompt);
-					(int left, int top) = System.Console.GetCursorPosition();
+					(int left, int top) = (System.Console.CursorLeft, System.Console.CursorTop);
 					Position? timerPos = null;
 
 
@@ -1588,7 +1589,7 @@ namespace tornevo.Core
 			InputRequirement? requirement = null,
 			InputKindEnum inputKind = InputKindEnum.SingleLine)
 		{
-			requirement = requirement ?? new InputRequirement();
+			requirement = requirement ?? new InputRequirement(false);
 			PromptTypeEnum prompt = inputKind == InputKindEnum.Secret ? PromptTypeEnum.TextSecret : inputKind == InputKindEnum.MultiLine ? PromptTypeEnum.Multiline : PromptTypeEnum.Text;
 
 			var parts = ToParts(title, bodyText, false);

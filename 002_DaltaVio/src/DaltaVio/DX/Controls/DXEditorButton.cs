@@ -13,6 +13,7 @@ using tornevo.Core;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.ButtonsPanelControl;
 
 namespace DaltaVio.DX.Controls
 {

@@ -118,7 +118,7 @@ namespace DaltaVio.DX.Controls
             tileView.Appearance.ItemNormal.Font = new Font(tileView.Appearance.ItemNormal.Font.FontFamily, 8.75f, FontStyle.Regular);
             tileView.Appearance.ItemNormal.Options.UseFont = true;
             tileView.OptionsBehavior.AllowSmoothScrolling = true;
-            tileView.OptionsKanban.GroupHeaderContextButtons.Add(DXGrid.Extensions.CreateContextButton(IconType.Delete, "Διαγραφή",12));
+            tileView.OptionsKanban.GroupHeaderContextButtons.Add(DXGrid.Extensions.CreateContextButton(IconType.delete, "Διαγραφή",12));
             // Set item appearance
             tileView.Appearance.ItemSelected.FontStyleDelta = FontStyle.Bold;
 

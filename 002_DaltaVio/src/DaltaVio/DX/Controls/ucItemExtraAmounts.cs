@@ -331,7 +331,7 @@ namespace DaltaVio.DX.Controls
             {
                 if (sender == tle_vatexemptioncategory)
                 {
-                    string displaytext = MyDataListTypesEnum_CustomDisplayText(MyDataListTypesEnum.VATexemption, (Int32)e.Value);
+                    string displaytext = MyDataListTypesEnum_CustomDisplayText(MyDataListTypesEnum.VatExemption, (Int32)e.Value);
                     e.DisplayText = displaytext;
                 }
                 else

@@ -331,7 +331,7 @@ namespace DaltaVio.DX.Forms
                     obj.Info = info;
                     
                     string[] s = obj.GetScript("ouga");
-                    Out.ShowDialog(s.ToTextLines(), null, OutChoices.Ok);
+                    Out.ShowDialog(s.ToTextLines(), null, OutChoices.OK);
                 }
             }
 

@@ -67,7 +67,7 @@ namespace DaltaVio.DX.Forms
          string header,
          string bodyText,
          T initialValue,
-         OutChoices choices = OutChoices.OkCancel,
+         OutChoices choices = OutChoices.OKCancel,
          bool allowDelete = false,
          bool allowAdd = false,
          InputRequirement<T> requirement = null)

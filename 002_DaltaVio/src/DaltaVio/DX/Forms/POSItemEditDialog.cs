@@ -23,7 +23,7 @@ namespace DaltaVio.DX.Forms
       /// Error.
       /// </summary>
       public POSItemEditDialog(string header, string bodyText, string initialValue, bool allowDelete, InputRequirement requirement)
-         : base(header, bodyText, initialValue, OutChoices.OkCancel, allowDelete, false, requirement)
+         : base(header, bodyText, initialValue, OutChoices.OKCancel, allowDelete, false, requirement)
       {
       }
 

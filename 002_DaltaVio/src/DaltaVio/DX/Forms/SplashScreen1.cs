@@ -88,7 +88,7 @@ namespace DaltaVio.DX.Forms
 
                 this.Properties.UseFadeOutEffect = false;
                 this.Properties.UseFadeInEffect = false;
-                this.Icon = DaltaVio.DX.Forms.Resource1.appicon;
+                this.Icon = DaltaVio.Resource1.appicon;
 
                 tornevo.Core.Deployment.CopyDbInit();
 
@@ -402,7 +402,7 @@ namespace DaltaVio.DX.Forms
                 // Dont' show registration window, if key is
                 //   (1) active and
                 //   (2) more than 30 days to expire
-                if ((UserRegInfo.Status == StatusEnum.Active) && (DaltaVio.RegistrationPanel.Expires.Subtract(Configuration.Now).TotalDays > 30))
+                if ((UserRegInfo.Status == StatusEnum.ACTIVE) && (DaltaVio.RegistrationPanel.Expires.Subtract(Configuration.Now).TotalDays > 30))
                     closeOnFinish = true;
                 else
                 {
@@ -415,7 +415,7 @@ namespace DaltaVio.DX.Forms
                         ucConnection1.UpdateStatus();
                     }
 
-                    if (UserRegInfo.Status == StatusEnum.Expired)
+                    if (UserRegInfo.Status == StatusEnum.EXPIRED)
                     {
                         continueButton.Enabled = false;
                         EnsureHideMarqueeProgressBar();
@@ -478,7 +478,7 @@ namespace DaltaVio.DX.Forms
 
         public void UpdateRegistration(object sender, EventArgs e)
         {
-            if ((UserRegInfo.Status == StatusEnum.Active) || (UserRegInfo.Status == StatusEnum.Trial))
+            if ((UserRegInfo.Status == StatusEnum.ACTIVE) || (UserRegInfo.Status == StatusEnum.Trial))
                 continueButton.Enabled = true;
             else continueButton.Enabled = false;
 

@@ -52,7 +52,7 @@ namespace DaltaVio.DX.Forms
 
             // The control opens as sales or purchases by the customer's IsSales flag; a null flag
             // counts as purchases.
-            MyUserControlList.Add(MetaData.OpenUserControlInModal(typeof(CustomerForm), Panel, null, (contact.IsSales == true) ? ActivityEnum.SALES : ActivityEnum.PURCHASES, contact.Code, this));
+            MyUserControlList.Add(MetaData.OpenUserControlInModal(typeof(CustomerForm), Panel, null, (contact.IsSales == true) ? ActivityEnum.Sales : ActivityEnum.Purchases, contact.Code, this));
             this.Size = new System.Drawing.Size(1035, 723);
             // Set after the control exists, because MyUserControl refers to the control just
             // added.

@@ -79,13 +79,13 @@ namespace DaltaVio.DX.Forms
         private MyUserControl SetupReport(DevExpress.XtraEditors.PanelControl panel, Item item, Dictionary<string, object>? prefilled = null)
         {
             // The report always opens in sales mode, matching the sales item passed in.
-            var ic = MetaData.OpenUserControlInModal(typeof(InventoryItemsUC), panel, prefilled, tornevo.Core.ActivityEnum.SALES, item.Code, this);
+            var ic = MetaData.OpenUserControlInModal(typeof(InventoryItemsUC), panel, prefilled, tornevo.Core.ActivityEnum.Sales, item.Code, this);
             return ic;
         }
 
         private MyUserControl SetupItem(DevExpress.XtraEditors.PanelControl panel, Item item, Dictionary<string, object>? prefilled = null)
         {
-            var ic = MetaData.OpenUserControlInModal(typeof(ItemForm), panel, prefilled, item.IsSales ? tornevo.Core.ActivityEnum.SALES : tornevo.Core.ActivityEnum.PURCHASES, item.Code, this);
+            var ic = MetaData.OpenUserControlInModal(typeof(ItemForm), panel, prefilled, item.IsSales ? tornevo.Core.ActivityEnum.Sales : tornevo.Core.ActivityEnum.Purchases, item.Code, this);
             return ic;
         }
 

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using DevExpress.XtraRichEdit;
 
 namespace DaltaVio.DX.Forms
 {
@@ -99,8 +100,8 @@ namespace DaltaVio.DX.Forms
             {
                 // confirmation required
                 var msg = GetConfirmDetails(flow);
-                var ret = Out.ShowWarning(msg, OutChoices.YES_NO);
-                if (ret != OutResult.YES)
+                var ret = Out.ShowWarning(msg, OutChoices.YesNo);
+                if (ret != OutResult.Yes)
                     e.Cancel = true;
             }
         }

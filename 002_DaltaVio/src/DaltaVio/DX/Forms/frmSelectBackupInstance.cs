@@ -79,7 +79,7 @@ namespace DaltaVio.DX.Forms
         }
         bool Restore(bool firsttimeuse, BackupInstance bi)
         {
-            if (Out.ShowWarning(Resource1.Confirm_DB_Restore, OutChoices.OK_CANCEL) == OutResult.OK)
+            if (Out.ShowWarning(Resource1.Confirm_DB_Restore, OutChoices.OKCancel) == OutResult.OK)
             {
                 if (firsttimeuse && !bi.IsCloud)
                 {

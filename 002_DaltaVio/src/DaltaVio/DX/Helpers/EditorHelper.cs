@@ -1,4 +1,3 @@
-using DaltaVio.Data.Models;
 using DaltaVio.DX.Controls;
 using DaltaVio.Properties;
 using DevExpress.Data.Filtering;
@@ -278,10 +277,10 @@ namespace DaltaVio.DX.Helpers
 
                 edit.Items.AddRange(new ImageComboBoxItem[]
                 {
-                        new ImageComboBoxItem(HTMLText(Resource1.Basic.ToUpper2(), ColorEnum.None, false, false, 6, true), TaxTypeEnum.BASIC, -1),
-                        new ImageComboBoxItem(HTMLText(Resource1.Reduced.ToUpper2(), ColorEnum.Orange, true, false, 6, true), TaxTypeEnum.REDUCED,-1),
-                        new ImageComboBoxItem(HTMLText(Resource1.TaxTypeNone.ToUpper2(), ColorEnum.Red, true,false,6,true), TaxTypeEnum.NONE, -1),
-                        new ImageComboBoxItem(HTMLText(Resource1.TaxTypeWithout.ToUpper2(), ColorEnum.Red, true,false,6,true), TaxTypeEnum.WITHOUT, -1)
+                        new ImageComboBoxItem(HTMLText(Resource1.Basic.ToUpper2(), ColorEnum.None, false, false, 6, true), TaxTypeEnum.Basic, -1),
+                        new ImageComboBoxItem(HTMLText(Resource1.Reduced.ToUpper2(), ColorEnum.Orange, true, false, 6, true), TaxTypeEnum.Reduced,-1),
+                        new ImageComboBoxItem(HTMLText(Resource1.TaxTypeNone.ToUpper2(), ColorEnum.Red, true,false,6,true), TaxTypeEnum.None, -1),
+                        new ImageComboBoxItem(HTMLText(Resource1.TaxTypeWithout.ToUpper2(), ColorEnum.Red, true,false,6,true), TaxTypeEnum.Without, -1)
                 });
             }
         }

@@ -21,6 +21,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Size = System.Drawing.Size;
+using tornevo.Core.ORM.ListViews;
 
 namespace DaltaVio.DX.Modules
 {

@@ -14,6 +14,8 @@ using DevExpress.XtraBars.Ribbon;
 using DaltaVio.Model;
 using DaltaVio.API;
 using Resource1 = DaltaVio.Resource1;
+using tornevo.Core;
+using tornevo.Core.API;
 
 namespace DaltaVio.DX.Modules
 {
@@ -143,7 +145,7 @@ namespace DaltaVio.DX.Modules
 						case "importinsert":
 							// Inserting writes records, so it asks for confirmation first; the
 							// check-only run does not ask.
-							if (Program.Out.ShowDialog(API.Resource1.Import_InsertConfirm, API.Resource1.Common_Warning, OutChoices.OKCancel, true) == OutResult.OK)
+							if (Program.Out.ShowDialog(tornevo.Core.API.Resource1.Import_InsertConfirm, tornevo.Core.API.Resource1.Common_Warning, OutChoices.OKCancel, true) == OutResult.OK)
 								StartImport(checkonly: false);
 							break;
 					}
@@ -225,7 +227,7 @@ namespace DaltaVio.DX.Modules
 			{
 				ResultItems = r.Items.ToList();
 				Program.Out.ShowDialog(
-					string.Format(API.Resource1.Import_ErrorsFound, r.Items.Count)
+					string.Format(tornevo.Core.API.Resource1.Import_ErrorsFound, r.Items.Count)
 					, Resource1.Error
 					, OutChoices.OK, true);
 			}
@@ -235,13 +237,13 @@ namespace DaltaVio.DX.Modules
 				if (checkonly)
 				{
 					Program.Out.ShowDialog(
-						string.Format(API.Resource1.Import_NoErrorsFound, r.Items.Count)
+						string.Format(tornevo.Core.API.Resource1.Import_NoErrorsFound, r.Items.Count)
 						, Resource1.Error
 						, OutChoices.OK, true);
 				}
 				else
 				{
-					Program.Out.ShowDialog(string.Format(API.Resource1.Import_RecordsInserted, r.Number), Resource1.Error, OutChoices.OK, true);
+					Program.Out.ShowDialog(string.Format(Resource1.Import_RecordsInserted, r.Number), Resource1.Error, OutChoices.OK, true);
 				}
 			}	 
 		}

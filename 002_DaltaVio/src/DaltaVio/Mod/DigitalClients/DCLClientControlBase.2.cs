@@ -10,7 +10,6 @@ using tornevo.Core.Services.AADE.DigitalClient.Models;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
 using tornevo.Core.API;
-using static DaltaVio.ORM.DataSourceCacher;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -20,13 +20,13 @@ public partial class DCLClientControlBase
     private void UpdateButtons()
     {
         var isCancelled = (_recordUpdate as DigitalClientBase)?.IsCancelled == true;
-        if (ActivePhase == WorkflowPhase.Phase_3 || ActivePhase == WorkflowPhase.Phase_4)
+        if (ActivePhase == WorkflowPhase.Phase3 || ActivePhase == WorkflowPhase.Phase4)
         {
             btn_completion.Enabled = true;
             btn_completion.Visible = true;
             // In this branch the phase is Phase_3 or Phase_4, so Min returns the active phase
             // itself and the label shows its symbol.
-            btn_completion.Text = EnumUtils.GetEnumAttrCommon(new[] { ActivePhase, WorkflowPhase.Phase_4 }.Min()).Symbol;
+            btn_completion.Text = EnumUtils.GetEnumAttrCommon(new[] { ActivePhase, WorkflowPhase.Phase4 }.Min()).Symbol;
         }
         else
         {
@@ -34,13 +34,13 @@ public partial class DCLClientControlBase
             btn_completion.Visible = false;
         }
 
-        if (ActivePhase <= WorkflowPhase.Phase_3)
+        if (ActivePhase <= WorkflowPhase.Phase3)
         {
             btn_submit.Visible = true;
             btn_submit.Enabled = true;
             // The label is capped at Phase_2's symbol. Phases up to Phase_2 show their own symbol,
             // and Phase_3 shows Phase_2's (Min(Phase_3, Phase_2) = Phase_2).
-            btn_submit.Text = EnumUtils.GetEnumAttrCommon(new[] { ActivePhase, WorkflowPhase.Phase_2 }.Min()).Symbol;
+            btn_submit.Text = EnumUtils.GetEnumAttrCommon(new[] { ActivePhase, WorkflowPhase.Phase2 }.Min()).Symbol;
         }
         else
         {
@@ -176,10 +176,10 @@ public partial class DCLClientControlBase
 
         // Each tab page is enabled once the workflow reaches it, and the later page is selected as
         // soon as it is enabled.
-        lcg_TabPage_1.PageEnabled = phase >= WorkflowPhase.Phase_1;
-        lcg_TabPage_3.PageEnabled = phase >= WorkflowPhase.Phase_3;
+        lcg_TabPage_1.PageEnabled = phase >= WorkflowPhase.Phase1;
+        lcg_TabPage_3.PageEnabled = phase >= WorkflowPhase.Phase3;
 
-        if (phase >= WorkflowPhase.Phase_3)
+        if (phase >= WorkflowPhase.Phase3)
         {
             tabcontrol1.SelectedTabPage = lcg_TabPage_3;
         }
@@ -201,15 +201,15 @@ public partial class DCLClientControlBase
                     visGroup = lcg_rental;
                     // The rental group is editable from Phase_1. Garage and parking/car wash
                     // become editable only after Phase_1.
-                    visGroup.Enabled = ActivePhase >= WorkflowPhase.Phase_1;
+                    visGroup.Enabled = ActivePhase >= WorkflowPhase.Phase1;
                     break;
                 case ClientServiceType.Garage:
                     visGroup = lcg_garage;
-                    visGroup.Enabled = ActivePhase > WorkflowPhase.Phase_1;
+                    visGroup.Enabled = ActivePhase > WorkflowPhase.Phase1;
                     break;
                 case ClientServiceType.ParkingCarWash:
                     visGroup = lcg_parkingcarwash;
-                    visGroup.Enabled = ActivePhase > WorkflowPhase.Phase_1;
+                    visGroup.Enabled = ActivePhase > WorkflowPhase.Phase1;
                     break;
             }
         }
@@ -391,7 +391,7 @@ public partial class DCLClientControlBase
             {
                 showMovement = true;
             }
-            else if (ActivePhase >= WorkflowPhase.Phase_2 && 
+            else if (ActivePhase >= WorkflowPhase.Phase2 && 
                 GetComboBoxEditor<VehicleMovementPurposeType>(nameof(DigitalClientUpdate.VehicleMovementPurpose), fields)?.Item2 is VehicleMovementPurposeType movementtype
                 && ServiceTypeHandlerBase.InvoiceKind_VehMovPurposeType.Contains(movementtype))
             {

@@ -19,7 +19,6 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.External;
 using tornevo.External.API.Parochos;
-using ThemeManager = tornevo.Core.XAF.ThemeManager;
 
 namespace DaltaVio.Mod.Invoices
 {

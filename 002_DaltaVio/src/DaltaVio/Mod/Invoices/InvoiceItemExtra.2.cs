@@ -652,7 +652,7 @@ namespace DaltaVio.Mod.Invoices
                     return;
                 }
 
-                DXEditorButton.SetupLayoutItemOptions(lci, new ButtonOptions(tornevo.Core.DataTypes.Utilities.IconType.Warning)
+                DXEditorButton.SetupLayoutItemOptions(lci, new ButtonOptions(tornevo.Core.DataTypes.Utilities.IconType.warning)
                 {
                     Tooltip = ri.Message
                 });
@@ -663,7 +663,7 @@ namespace DaltaVio.Mod.Invoices
                 if (ri is null)
                     DXEditorButton.ClearCustomHeaderButtons(lcg);
                 else
-                    DXEditorButton.SetupCustomHeaderOptions(lcg, new ButtonOptions(tornevo.Core.DataTypes.Utilities.IconType.Warning)
+                    DXEditorButton.SetupCustomHeaderOptions(lcg, new ButtonOptions(tornevo.Core.DataTypes.Utilities.IconType.warning)
                     {
                         Caption = null,
                         Enabled = o => true,

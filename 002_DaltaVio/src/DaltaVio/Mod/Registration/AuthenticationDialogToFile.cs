@@ -1,3 +1,4 @@
+using tornevo.Core.ServiceReference;
 namespace DaltaVio.Mod.Registration
 {
     using DevExpress.XtraEditors;
@@ -165,7 +166,7 @@ namespace DaltaVio.Mod.Registration
             Form parentform)
              : base(
                 parentform,
-                Resource1.myDATA_CredentialsDescription,
+                DaltaVio.Resource1.myDATA_CredentialsDescription,
                 "userid",
                 "secretkey",
                 "mydataurl",
@@ -175,8 +176,8 @@ namespace DaltaVio.Mod.Registration
         {
             // Relabels the base dialog's username and password items with the texts for this
             // service.
-            layoutControl1.GetItemByControl(teUsername).Text = Resource1.MyData_Credentials_Username;
-            layoutControl1.GetItemByControl(tePassword).Text = Resource1.MyData_Credentials_Password;
+            layoutControl1.GetItemByControl(teUsername).Text = DaltaVio.Resource1.MyData_Credentials_Username;
+            layoutControl1.GetItemByControl(tePassword).Text = DaltaVio.Resource1.MyData_Credentials_Password;
         }
 
         /// <summary>

@@ -223,7 +223,7 @@ namespace DaltaVio.Mod.Registration
                                 Configuration.forceloginowner == item.Folder) ||
                                 (askforfolderinit && Configuration.Out.ShowWarning(
 string.Format(Resource1.ASK_ALTERNATIVE_OWNER_FOR_INIT, installationFolder)
-                                    , OutChoices.YES_NO, null, false) == OutResult.YES))
+                                    , OutChoices.YesNo, null, false) == OutResult.Yes))
                             {
                                 Support.SetAlternativeOwner(installationFolder, !item.IsAllowedAlternativeOwner,
                                     null);

@@ -1,4 +1,6 @@
 using DaltaVio.API;
+using tornevo.Core;
+using wyDay.TurboActivate;
 
 namespace DaltaVio.Mod.Registration
 {

@@ -391,7 +391,7 @@ namespace DevExpress.ApplicationUI.Demos
 
             if (latestdboncloud != null)
             {
-                if (latestdboncloud.InternetResult != InternetResultEnum.Ok)
+                if (latestdboncloud.InternetResult != InternetResultEnum.OK)
                 {
                     if (UserRegInfo.ThereIsNewerCloudDB == null)
                         UserRegInfo.ThereIsNewerCloudDB = latestdboncloud;
@@ -444,9 +444,9 @@ namespace DevExpress.ApplicationUI.Demos
             // This runs after the branch above and overwrites labelControl2 whenever the cloud
             // call has not succeeded. The text depends on the marker: null means no answer yet, Ok
             // means there is no cloud copy, anything else means no connection.
-            if (latestdboncloud is null || latestdboncloud.InternetResult != InternetResultEnum.Ok)
+            if (latestdboncloud is null || latestdboncloud.InternetResult != InternetResultEnum.OK)
             {
-                labelControl2.Text = $"{Resource1.BackupInfo_LastBackupOnCloud}: {this.HTMLText(UserRegInfo.ThereIsNewerCloudDB is null ? "Trying to connect...." : (UserRegInfo.ThereIsNewerCloudDB.InternetResult == InternetResultEnum.Ok ? Resource1.BackupInfo_LastBackupOnCloudNone : "Connection unavailable"), DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Neutral, size)}";
+                labelControl2.Text = $"{Resource1.BackupInfo_LastBackupOnCloud}: {this.HTMLText(UserRegInfo.ThereIsNewerCloudDB is null ? "Trying to connect...." : (UserRegInfo.ThereIsNewerCloudDB.InternetResult == InternetResultEnum.OK ? Resource1.BackupInfo_LastBackupOnCloudNone : "Connection unavailable"), DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Neutral, size)}";
                 layoutControlItem5.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.OnlyInCustomization;
             }
 

@@ -205,7 +205,7 @@ namespace DevExpress.MailClient.Win
             resources.ApplyResources(this.ucReportViewer1, "ucReportViewer1");
             this.ucReportViewer1.Cancelled = false;
             this.ucReportViewer1.Changed = null;
-            this.ucReportViewer1.CultureName = tornevo.Core.ORM.Model.CultureNamesEnum.Default;
+            this.ucReportViewer1.CultureName = tornevo.Core.ORM.Model.CultureNamesEnum._default;
             this.ucReportViewer1.CurrentVersion = 0L;
             this.ucReportViewer1.EmptyTile = null;
             this.ucReportViewer1.EnableDesigner = false;

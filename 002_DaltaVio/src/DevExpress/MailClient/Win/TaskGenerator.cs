@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using DaltaVio;
 using DaltaVio.Model;
+using tornevo.Core;
+using tornevo.Core.ORM.Model;
 
 namespace DevExpress.MailClient.Win {
     /// <summary>

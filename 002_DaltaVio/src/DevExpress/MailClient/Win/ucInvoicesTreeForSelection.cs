@@ -76,7 +76,7 @@ namespace DevExpress.MailClient.Win
             // choice is refused only if the user answers OK.
             if (!availableResult.Finished)
                 if (Out.ShowError(availableResult.GetFirstError.Message
-                            , Resource1.Support_ContactUsForModuleUpgrade)== OutResult.OK)
+                            , DaltaVio.Resource1.Support_ContactUsForModuleUpgrade)== OutResult.OK)
                     return false;
             SelectedNode = node;
             return true;            

@@ -1,7 +1,6 @@
 using DaltaVio.DX.Forms;
 using tornevo.Core.API;
 using System.Reflection;
-using Table = tornevo.Core.API.Db.Table;
 
 namespace tornevo.Core.API
 {

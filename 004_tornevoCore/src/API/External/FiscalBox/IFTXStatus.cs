@@ -5,7 +5,6 @@ using Dict = tornevo.Core.Dict;
 using Newtonsoft.Json.Linq;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
-using static BoxBase;
 using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 
 

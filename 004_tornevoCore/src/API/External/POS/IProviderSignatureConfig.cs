@@ -10,9 +10,9 @@ namespace tornevo.Core.API.External.POS;
 public interface IProviderSignatureConfig 
 {
 
-    DigitalSignatureConfig DigitalSignatureConfig { get; protected set; }
+    DigitalSignatureConfig DigitalSignatureConfig { get; set; }
 
-    DataEncoding DataEncoding { get; protected set; }
+    DataEncoding DataEncoding { get; set; }
 
 
     (string publicKey, string privateKey) GetKeys();

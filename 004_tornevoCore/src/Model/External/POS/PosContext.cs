@@ -35,8 +35,8 @@ namespace tornevo.Core.Model.External.POS {
         /// Main returns null until SetCredentials is called; unknown kinds also return null.
         /// </summary>
         public AppCredentials GetCredentials(ServiceKindEnum serviceKind) => serviceKind switch {
-            ServiceKindEnum.Main => Credentials,
-            ServiceKindEnum.Authentication => CredentialsAuth,
+            ServiceKindEnum.API => Credentials,
+            ServiceKindEnum.APIAuthentication => CredentialsAuth,
             _ => null
         };
     }

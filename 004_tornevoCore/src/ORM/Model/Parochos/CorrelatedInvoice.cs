@@ -15,13 +15,13 @@ namespace tornevo.Core.ORM.Model.Parochos
 		/// <summary>
 		/// Original Invoice id as defined in your ERP System
 		/// </summary>
-		[ModelBTAttributes(required: false, description: "Original Invoice id as defined in your ERP System")]
+		[ModelBTAttributes(mandatory: false, description: "Original Invoice id as defined in your ERP System")]
 		public string extSystemId { get; set; }
 
 		/// <summary>
 		/// Original Invoice transmission M.AR.K
 		/// </summary>
-		[ModelBTAttributes(required: false, description: "Original Invoice transmission M.AR.K")]
+		[ModelBTAttributes(mandatory: false, description: "Original Invoice transmission M.AR.K")]
 		public long? mark { get; set; }
 	}
 }

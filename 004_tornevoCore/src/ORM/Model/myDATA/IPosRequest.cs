@@ -6,6 +6,13 @@ public interface IPosRequest
 {
     string? RequestId { get; set; }
 
+}
+
+/// <summary>
+/// Helpers for POS requests.
+/// </summary>
+public static class PosRequest
+{
     /// <summary>
     /// The copy uses the property name and the exact property type. Properties that differ only in
     /// nullability are not copied.

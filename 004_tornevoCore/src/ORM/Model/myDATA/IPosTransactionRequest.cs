@@ -52,7 +52,7 @@ public interface IPosTransactionRequest : IPosRequest
     /// <summary>
     /// This is the numeric value of the enum as text. For example, a member with value 3 gives "3".
     /// </summary>
-    string InvoicingProviderId => ((int)InvoicingProvider).ToString();
+    string InvoicingProviderId { get; }
 
     Dictionary<string, object?>? AdditionalParameters { get; set; }
 

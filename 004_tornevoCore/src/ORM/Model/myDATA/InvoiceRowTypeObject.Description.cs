@@ -9,16 +9,22 @@ namespace tornevo.Core.ORM.Model.myDATA
         [System.AttributeUsage(System.AttributeTargets.Property | System.AttributeTargets.Field)]
         public class DescriptionAttribute : System.ComponentModel.DescriptionAttribute
         {
-            public DescriptionAttribute(string description, string name = null) : base(description)
+            public DescriptionAttribute(string description, string name = null, bool isVisible = true) : base(description)
             {
                 Name = name;
+                IsVisible = isVisible;
             }
 
-            public DescriptionAttribute(int descriptionId, string name = null) : this(descriptionId.ToString(), name)
+            public DescriptionAttribute(int descriptionId, string name = null, bool isVisible = true) : this(descriptionId.ToString(), name, isVisible)
             {
             }
 
             public string Name { get; }
+
+            /// <summary>
+            /// False for helper columns that are not shown by default.
+            /// </summary>
+            public bool IsVisible { get; }
         }
     }
 }

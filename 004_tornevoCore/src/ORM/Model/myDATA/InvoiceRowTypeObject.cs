@@ -16,10 +16,10 @@ namespace tornevo.Core.ORM.Model.myDATA {
         /// </summary>
         public static string ExtraAmount_BehaviourText;
 
-        private myDATA.v1.InvoiceRowType invoiceRowType { get; set; }
-        private myDATA.v1.ExpensesClassificationType expensesClassificationType { get; set; }
+        private InvoiceRowType invoiceRowType { get; set; }
+        private ExpensesClassificationType expensesClassificationType { get; set; }
 
-        public InvoiceRowTypeObject(myDATA.v1.InvoiceRowType row, myDATA.v1.ExpensesClassificationType expensesclass = null) {
+        public InvoiceRowTypeObject(InvoiceRowType row, ExpensesClassificationType expensesclass = null) {
             invoiceRowType = row;
             expensesClassificationType = expensesclass;
         }
@@ -577,11 +577,16 @@ namespace tornevo.Core.ORM.Model.myDATA {
         /// If Custom is inserted, a function should be provided.
         /// </summary>
         public AmountChangeEnum AmountChange { get; set; }
+        /// <summary>
+        /// Whether the income/expense classification applies to the type, and whether it is filled automatically.
+        /// </summary>
+        public bool IsClassificationActive { get; set; }
+        public bool IsClassificationAutomatic { get; set; }
 
         /// <summary>
         /// Constructor.
         /// </summary>
-        public InvoiceTypeExternal(int id, int code, string description1, string description2, AmountChangeEnum? amountChange, bool allowed, bool invoice, InvoiceType? invoiceType = null) {
+        public InvoiceTypeExternal(int id, int code, string description1, string description2 = "", AmountChangeEnum? amountChange = null, bool isClassificationActive = false, bool isClassificationAutomatic = false, InvoiceType? classificationType = null) {
             Id = id;
             Code = code;
             Description1 = description1;
@@ -592,9 +597,9 @@ namespace tornevo.Core.ORM.Model.myDATA {
             // The returned Result is discarded, so a Custom type built here has no function and
             // Change returns the amount unchanged.
             SetAmountChangeFunc(amountChange);
-            Allowed = allowed;
-            Invoice = invoice;
-            myDATAInvoiceType = invoiceType;
+            IsClassificationActive = isClassificationActive;
+            IsClassificationAutomatic = isClassificationAutomatic;
+            myDATAInvoiceType = classificationType;
         }
         /// <summary>
         /// Supplying a delegate always switches AmountChange to Custom; a null delegate leaves both

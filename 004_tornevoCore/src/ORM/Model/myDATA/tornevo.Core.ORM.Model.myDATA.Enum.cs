@@ -76,6 +76,13 @@ namespace tornevo.Core.ORM.Model.myDATA
         [Common("Expenses Classification Category", "Κατηγορία Χαρακτηρισμού Εξόδων")] ExpensesClassificationCategory = 26,
         [Common("Expenses Classification Type", "Τύπος Χαρακτηρισμού Εξόδων")] ExpensesClassificationType = 27,
         [Common("Expenses Classification Pair", "Ζεύγος Χαρακτηρισμού Εξόδων")] ExpensesClassificationPair = 28,
+        [Common("Classification", "Χαρακτηρισμός")] Classification = 29,
+        [Common("Invoice Variation Type", "Τύπος Απόκλισης Παραστατικού")] InvoiceVariationType = 30,
+        [Common("myDATA Category", "Κατηγορία myDATA")] MyDataCategory = 31,
+        [Common("VAT Type", "Κατηγορία ΦΠΑ")] VatType = 32,
+        [Common("Income Classification Summary", "Σύνοψη Χαρακτηρισμού Εσόδων")] IncomeClassificationSummary = 33,
+        [Common("Income Classification Extra", "Επιπλέον Χαρακτηρισμός Εσόδων")] IncomeClassificationExtra = 34,
+        [Common("VAT Type (Expenses)", "Κατηγορία ΦΠΑ (Έξοδα)")] VatTypeExpenses = 35,
     }
 
     [System.Flags]
@@ -102,6 +109,8 @@ namespace tornevo.Core.ORM.Model.myDATA
 
     public enum MyDataListTypesEnum
     {
+        None = -1,
+
         InvoiceType,
 
         [MyDataListType("unitmeasurement", "Μονάδα Μέτρησης", 7, true)]

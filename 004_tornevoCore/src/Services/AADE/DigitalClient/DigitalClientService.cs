@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using tornevo.Core.Sql;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.Services.AADE.DigitalClient
 {

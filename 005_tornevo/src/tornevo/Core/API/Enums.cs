@@ -64,5 +64,6 @@ public enum ErrorSeverity
 {
 	None,
 	Warning,
-	Error
+	Error,
+	Critical
 }

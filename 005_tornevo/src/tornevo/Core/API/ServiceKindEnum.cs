@@ -10,7 +10,8 @@ public enum ServiceKindEnum
 
 	Website = 2,
 	UserPortal = 3,
-	Documentation = 4
+	Documentation = 4,
+	Lambda = 5
 }
 
 /// <summary>

@@ -187,7 +187,7 @@ WHERE  		  {whereClause} {(sortkey != null ? $"\n{(orderbysortkey != OrderBySort
                     {
                         commandText = commandText.Replace(param.ParameterName ?? "", param.Value.ToDefaultString());
                     }
-                    ConsoleOut.LogInfo(commandText, "Actual SQL");
+                    Configuration.ConsoleOut.LogInfo(commandText, "Actual SQL");
                     Log.WriteLine("Actual SQL:" + commandText);
                 }
                 catch (Exception ex)
@@ -241,7 +241,7 @@ WHERE  		  {whereClause} {(sortkey != null ? $"\n{(orderbysortkey != OrderBySort
                 };
                 string rqinfo = new string[] { "DynamoDB Query Index Request:", "TableName: " + request.TableName, "IndexName: " + request.IndexName, "KeyConditionExpression: " + request.KeyConditionExpression, "FilterExpression: " + request.FilterExpression, "ExpressionAttributeValues: ",
                     request.ExpressionAttributeValues.Select(kvp=>kvp.Key+"="+kvp.Value.S).ToTextLines()}.ToTextLines();
-                ConsoleOut.LogInfo(rqinfo, "QueryRequest");
+                Configuration.ConsoleOut.LogInfo(rqinfo, "QueryRequest");
                 Log.WriteLine("QueryRequest:" + rqinfo);
                 QueryResponse response = client.QueryAsync(request).GetAwaiter().GetResult();
                 // When Items is null, Object stays null. Non-string attributes come back as null

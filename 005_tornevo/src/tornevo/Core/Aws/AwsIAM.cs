@@ -24,6 +24,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Tlk.API.Licensing;
+using Group = Amazon.IdentityManagement.Model.Group;
+using Formatting = Newtonsoft.Json.Formatting;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.Aws
 {

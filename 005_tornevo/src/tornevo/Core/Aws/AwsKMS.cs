@@ -196,7 +196,7 @@ namespace tornevo.Core.Aws
                 {
                     // IsVerified is cleared at entry and set only from the service's answer, so
                     // any failure path leaves it false.
-                    details.IsVerified= responseVerify.SignatureValid;
+                    details.IsVerified= responseVerify.SignatureValid == true;
                     result.Object = details.IsVerified;
                 }
                 else

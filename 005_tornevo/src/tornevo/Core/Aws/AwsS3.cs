@@ -255,7 +255,7 @@ namespace tornevo.Core.Aws {
                 // Runs only after UploadAsync has completed, so the object already exists when its
                 // info is read.
                 var r2 = await S3FilesInfo.From(uploadRequest, client);
-                if (r.CheckValue(r2)) r.Object = r2.Object;
+                if (!r.CheckValue(r2).HasErrors) r.Object = r2.Object;
             } catch (Exception exc) {
                 uploadresult = GetAwsErrorResponse(exc);
             }
@@ -274,7 +274,7 @@ namespace tornevo.Core.Aws {
         /// empty or whitespace afm or folder is left out. For example, afm "A1", folder "docs" and
         /// path "C:\x\f.pdf" give the parts A1, docs and f.pdf, which S3PathHelper then joins.
         /// </summary>
-        public static string GetObjectKey(string fullfilepath, string folder, string afm) {
+        public static string GetObjectKey(string fullfilepath, string folder, string afm = null) {
             var useAFM = !string.IsNullOrEmpty(afm);
             var parts = new List<string>();
             if (useAFM && !string.IsNullOrWhiteSpace(afm)) parts.Add(afm!);
@@ -343,7 +343,7 @@ namespace tornevo.Core.Aws {
                     data.AddRange(response.S3Objects);
 
                     // If response is truncated, set the marker to get the next set of keys.
-                    if (response.IsTruncated) {
+                    if (response.IsTruncated == true) {
                         // Listing continues from NextMarker until a page is not truncated.
                         listobjectRequest.Marker = response.NextMarker;
                     } else {
@@ -377,7 +377,7 @@ namespace tornevo.Core.Aws {
                         // Keys from the listing already contain the afm prefix, so they are passed
                         // unchanged.
                         var r2 = await this.GetObjectMetadata(result.Key);
-                        if (r.CheckValue(r2)) {
+                        if (!r.CheckValue(r2).HasErrors) {
                             var response2 = r2.Object as GetObjectMetadataResponse;
                             if (response2 != null) {
                                 var metadata = GetMetadataDict(response2.Metadata);

@@ -34,7 +34,7 @@ namespace tornevo.Core.Aws
 
             var cols = new List<string> { "Num.", "Version", filenameCol, "Last Modified", "Live/Public?" };
             if (detailedView) cols.Add("Size");
-            var table = cols.ToArray().Table();
+            var table = new Table().AddColumns(cols.ToArray());
 
             var liveObject = s3Objects.FirstOrDefault(x => x.IsPublic);
 
@@ -46,7 +46,7 @@ namespace tornevo.Core.Aws
                 var key = (folderName != null ) ? o.Key.Substring(folderName.Length + 1) : o.Key; // Remove folder name from key
                 bool isLive=false;
                 if (o.Key == liveObject?.RelatedObject) isLive = true;
-                var link =forMarkdown? Markup.Escape(MdFormat.BuildMdLink(key, url: o.URL)) : o.URL.Link(key); // Generate link
+                var link =forMarkdown? Markup.Escape(MdFormat.BuildMdLink(key, url: o.URL)) : o.URL.AnsiLink(key); // Generate link
                 List<IRenderable> v = new List<IRenderable> {
                     new Markup(num.ToString()),
                     new Markup(o.VersionNumber ?? ""),
@@ -54,7 +54,7 @@ namespace tornevo.Core.Aws
                     new Markup(o.LastModified.ToString()),
                     new Markup(new[] { isLive ? "live" : "", o.IsPublic ? "public" : "" }.ToText(" / ", true))
             };
-                if (detailedView) v.Add(new Markup((o.Size.FormatSize(2))));
+                if (detailedView) v.Add(new Markup((FileSystem.FormatSize(o.Size ?? 0, 2))));
                 table.AddRow(v.ToArray());
                 num++;
             }

@@ -43,7 +43,7 @@ public abstract class DynamoDBTable
 
     protected string GetTableNameByStage(StageEnum stageKind) =>
         new string[] { DefaultName, stageKind == StageEnum.Testing ? "develop" : null }
-            .ToText('-', removeEmptyParts: true);
+            .ToText('-', removeempty: true);
 
 
 

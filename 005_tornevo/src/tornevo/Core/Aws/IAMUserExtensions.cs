@@ -1,5 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.Aws;
 

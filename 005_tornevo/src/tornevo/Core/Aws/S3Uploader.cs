@@ -57,7 +57,7 @@ namespace tornevo.Core.Aws
             {
 
                 // The key is computed only for the log line; the upload works out its own key.
-                string objectKey = _s3Client.GetObjectKey(filePath, _credentials.S3Folder);
+                string objectKey = AwsS3.GetObjectKey(filePath, _credentials.S3Folder);
                 _logger.Info($"Starting upload to: {objectKey}");
 
                 // Uploads asynchronously to the bucket from the client, as public, with no signed

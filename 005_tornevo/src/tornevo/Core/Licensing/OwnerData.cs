@@ -4,7 +4,6 @@ using System.Linq;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API;
-using DevExpress.Utils.Filtering.Internal;
 using tornevo.Core.API.Utils;
 using System.Linq.Expressions;
 

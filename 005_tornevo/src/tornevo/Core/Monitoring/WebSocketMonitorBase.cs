@@ -6,6 +6,7 @@ using System.Text.Json;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.Model.Executor.Monitor;
 using Task = System.Threading.Tasks.Task;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace tornevo.Core.Monitoring;
 

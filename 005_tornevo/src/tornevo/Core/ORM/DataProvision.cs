@@ -29,4 +29,5 @@ public enum DataProvision
     Get = 0x0800,
     Hidden = 0x1000,
     Generated = 0x2000,
+    ReadMulti = 0x4000,
 }

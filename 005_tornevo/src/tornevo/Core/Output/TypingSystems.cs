@@ -141,7 +141,7 @@ namespace tornevo.Core.Output
                 {
                     // Each character goes back through Markup, so a '[' or ']' in the segment text
                     // is read as markup here.
-                    console.Write(new Markup(c.ToString(), segment.Style ?? Style.Plain));
+                    console.Write(new Markup(c.ToString(), segment.Style));
                     int delay = IsPunctuation(c)
                         ? this.Settings.PunctuationDelay
                         : random.Next(this.Settings.MinDelay, Settings.MaxDelay);

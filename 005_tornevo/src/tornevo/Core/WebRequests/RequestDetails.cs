@@ -14,7 +14,7 @@ namespace tornevo.Core.WebRequests
 
         
 
-        public override RequestDetails GetNew(string url, HttpMethods? method = null, Dict parameters = null, RequestAuthorization cred = null, RequestHeader header = null)
+        public new RequestDetails GetNew(string url, HttpMethods? method = null, Dict parameters = null, RequestAuthorization cred = null, RequestHeader header = null)
         {
             // The cast assumes that the base GetNew builds a RequestDetails; any other type throws
             // InvalidCastException.

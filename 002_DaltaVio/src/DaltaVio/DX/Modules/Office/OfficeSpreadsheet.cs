@@ -32,7 +32,7 @@ namespace DaltaVio.DX.Modules.Office
         private SplitterControl splitterControl1;
         public Dictionary<EntityForImport, string> ImportFilenames = new Dictionary<EntityForImport, string>
         {
-            { EntityForImport.persons, Path.Combine(tornevo.Core.Configuration.startup_dir, "API", "Import", "Import_Persons_01.xlsx")}
+            { EntityForImport.Persons, Path.Combine(tornevo.Core.Configuration.startup_dir, "API", "Import", "Import_Persons_01.xlsx")}
         };
         protected FormButton importfile_items = null;
         protected FormButton exportfile_items = null;
@@ -60,7 +60,7 @@ namespace DaltaVio.DX.Modules.Office
         {
             var curmode = false;
             // more than one condition can be feasible
-            if (mode == EntityForImport.items && SupportImport_Common.CheckExpectedHeader(ImportItemsInfo, ActiveSheet).Finished)
+            if (mode == EntityForImport.Items && SupportImport_Common.CheckExpectedHeader(ImportItemsInfo, ActiveSheet).Finished)
                 curmode = true;
             else if (mode == EntityForImport.normal)
                 curmode = true;
@@ -146,14 +146,14 @@ namespace DaltaVio.DX.Modules.Office
         {
             // The items import sheet must keep its name and stay in the workbook. Renaming is
             // refused while the active sheet shows the expected items header.
-            e.Cancel = DetectSpecialDoc(EntityForImport.items);
+            e.Cancel = DetectSpecialDoc(EntityForImport.Items);
         }
 
         private void SpreadsheetControl_SheetRemoving(object sender, SheetRemovingEventArgs e)
         {
             // Same rule as renaming: while the items header is detected, the import sheet cannot
             // be removed.
-            e.Cancel = DetectSpecialDoc(EntityForImport.items);
+            e.Cancel = DetectSpecialDoc(EntityForImport.Items);
         }
 
         private void EmptyDocumentCreated(object sender, EventArgs e)
@@ -165,7 +165,7 @@ namespace DaltaVio.DX.Modules.Office
             var res = new Result();
             if (ActiveWorkBook.Modified)
             {
-                var r = Configuration.Out.ShowWarning(Resource1.SpreadsheetDocumentReplace_Confirm, OutChoices.YesNoCancel, null, true);
+                var r = Configuration.Out.ShowWarning(DaltaVio.Resource1.SpreadsheetDocumentReplace_Confirm, OutChoices.YesNoCancel, null, true);
                 if (r == OutResult.Cancel)
                 {
                     res.UserCancelled = true;
@@ -200,7 +200,7 @@ namespace DaltaVio.DX.Modules.Office
 
             // Uses the cached mode rather than checking the header again, so a plain edit does not
             // scan the header row each time.
-            if (LastDetected_SpreadSheetMode == EntityForImport.items)
+            if (LastDetected_SpreadSheetMode == EntityForImport.Items)
             {
                 e.Cell.Style = style_changed;
                 DocumentIsTouched(true);
@@ -225,7 +225,7 @@ namespace DaltaVio.DX.Modules.Office
 
         void CheckSpecialMode()
         {
-            EntityForImport[] modes = { EntityForImport.items }; // add more for special modes 
+            EntityForImport[] modes = { EntityForImport.Items }; // add more for special modes 
             foreach (var mode in modes)
             {
                 var r = DetectSpecialDoc(mode);
@@ -299,9 +299,9 @@ namespace DaltaVio.DX.Modules.Office
                     // The question is asked only when the items sheet has data rows below the
                     // header, and only after an export that was not "all". In every other case all
                     // items are exported.
-                    if (DetectSpecialDoc(EntityForImport.items) && ActiveSheet.GetDataRange().BottomRowIndex >= ImportItemsInfo.Idx_FirstDataRow && !exportall)
+                    if (DetectSpecialDoc(EntityForImport.Items) && ActiveSheet.GetDataRange().BottomRowIndex >= ImportItemsInfo.Idx_FirstDataRow && !exportall)
                     {
-                        var ret = Configuration.Out.ShowQuestion(Resource1.Inventory_ExportOnlyVisibleItems, OutChoices.YesNoCancel);
+                        var ret = Configuration.Out.ShowQuestion(DaltaVio.Resource1.Inventory_ExportOnlyVisibleItems, OutChoices.YesNoCancel);
                         if (ret == OutResult.Yes)
                             items = FindORMListInWorkbook<Item>(ImportItemsInfo);
                         else if (ret == OutResult.No)
@@ -356,7 +356,7 @@ namespace DaltaVio.DX.Modules.Office
             }
             if (typeof(T) == typeof(Item))
             {
-                if (!DetectSpecialDoc(EntityForImport.items))
+                if (!DetectSpecialDoc(EntityForImport.Items))
                 {
                     return null;
                 }

@@ -9,6 +9,7 @@ using tornevo.Core.PersistentData;
 using alneria.Connectivity;
 using tornevo.Core.API.Reports;
 using tornevo.Core.API;
+using tornevo.Core;
 
 namespace DaltaVio.DX.Modules.Reports
 {

@@ -8,6 +8,7 @@ using tornevo.Core.ORM.ListViews;
 using tornevo.Core.PersistentData;
 using alneria.Connectivity;
 using tornevo.Core.API.Reports;
+using tornevo.Core;
 
 namespace DaltaVio.DX.Modules.Reports
 {

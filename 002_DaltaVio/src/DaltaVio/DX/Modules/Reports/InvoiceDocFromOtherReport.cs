@@ -43,7 +43,7 @@ namespace DaltaVio.DX.Modules.Reports
             });
 
             UseFullNameForColumnCaptions = false;
-            NameForColumnCaptions = DataEntityEnum.invoice.ToString();
+            NameForColumnCaptions = DataEntityEnum.Invoice.ToString();
             EnableRowSelection = RowSelectionKind.RowsAndGroupRows;
             EnableMasterDetail = true;
             DisableGridFiltering = DisableGridSorting = true;

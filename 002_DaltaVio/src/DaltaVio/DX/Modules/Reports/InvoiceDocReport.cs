@@ -65,6 +65,7 @@ using DevExpress.Pdf;
 using DevExpress.XtraPrinting.Export.Pdf;
 using DevExpress.XtraExport;
 using tornevo.Core.WebRequests.Parochos;
+using tornevo.Core.ProviderService.NSPs;
 
 namespace DaltaVio.DX.Modules.Reports
 {
@@ -539,8 +540,8 @@ namespace DaltaVio.DX.Modules.Reports
 
 			//Setup the tax category
 			var ri_itemtaxcategory = ri_mydatalov.Clone() as RepositoryItemTreeListLookUpEdit;
-			LOVValue_UI<LOVValue>.BindLOV(ri_itemtaxcategory, GetLOVs(MyDataListTypesEnum.Taxcategory), null, "MyDataCode", false, "-", null);
-			ri_itemtaxcategory.Tag = MyDataListTypesEnum.Taxcategory;
+			LOVValue_UI<LOVValue>.BindLOV(ri_itemtaxcategory, GetLOVs(MyDataListTypesEnum.TaxCategory), null, "MyDataCode", false, "-", null);
+			ri_itemtaxcategory.Tag = MyDataListTypesEnum.TaxCategory;
 			Fields.Add("invoicerowtype_vatCategory", new FieldView { RepositoryItem = ri_itemtaxcategory });
 
 			// SameCategoryEditable is empty, so this loop does nothing until entries are added.
@@ -744,11 +745,11 @@ namespace DaltaVio.DX.Modules.Reports
 					if (mydatatype == MyDataListTypesEnum.IncomeClassificationCategoryType)
 						entity = EntityEnum.Invoice;
 					else if (mydatatype == MyDataListTypesEnum.incomeClassificationValueType)
-						entity = EntityEnum.incomeClassificationType;
+						entity = EntityEnum.IncomeClassificationType;
 					else if (mydatatype == MyDataListTypesEnum.ExpensesClassificationCategory)
 						entity = EntityEnum.ExpensesClassificationCategory;
 					else if (mydatatype == MyDataListTypesEnum.expensesClassificationType)
-						entity = EntityEnum.expensesClassificationType;
+						entity = EntityEnum.ExpensesClassificationType;
 
 					var rules = tornevo.Core.PersistentData.ObjectLists_MyData.EntityRules.Where(x => x.Entity == entity).ToArray();
 					var invoicetyperules = rules.Where(x => x.InvoiceType == invoicetype);
@@ -1083,7 +1084,7 @@ namespace DaltaVio.DX.Modules.Reports
 				Configuration.Out.ShowDialog(
 					"",
 					GetCommonResultsText(mydataprovider),
-					OutChoices.Ok, error.Kind == ResultItemKindEnum.Error ? DialogType.Error : DialogType.Warning, true, false, false, default, null, null, new[] { detail });
+					OutChoices.OK, error.Kind == ResultItemKindEnum.Error ? DialogType.Error : DialogType.Warning, true, false, false, default, null, null, new[] { detail });
 			}
 			else if (res.Object != null && res.Object.Any())
 			{
@@ -1091,7 +1092,7 @@ namespace DaltaVio.DX.Modules.Reports
 				return Configuration.Out.ShowDialog(
 					"",
 					GetCommonResultsText(mydataprovider),
-					OutChoices.Ok, DialogType.Info, true, false, false, default, null, null, new[] { detail });
+					OutChoices.OK, DialogType.Info, true, false, false, default, null, null, new[] { detail });
 			}
 			else if (!res.Finished && !res.UserCancelled)
 			{
@@ -1208,7 +1209,7 @@ namespace DaltaVio.DX.Modules.Reports
 					if (detailview.Columns.Any(x => x.FieldName == cat.Item2))
 					{
 						//check eligibility for category editing once per detailview level, detail rows will be usccessfully checked in view_showingeditor/view_customdraccell events
-						var enabledIfApplyValue = cat.Item1 == MyDataListTypesEnum.Taxcategory && InvoiceEditVersion.IsSupported(masterrow.AppVersion, InvoiceSchemasEnum.Clear20);
+						var enabledIfApplyValue = cat.Item1 == MyDataListTypesEnum.TaxCategory && InvoiceEditVersion.IsSupported(masterrow.AppVersion, InvoiceSchemasEnum.Clear20);
 						DXLookup.FilterDatasourceSameValue(enabledIfApplyValue, detailview, cat.Item2, Fields.FirstOrDefault(x => x.Key == cat.Item2).Value, cat.Item1);
 					}
 				}

@@ -1,3 +1,4 @@
+using tornevo.Core;
 namespace DaltaVio.DX.Modules.Reports
 {
     using DevExpress.Utils;

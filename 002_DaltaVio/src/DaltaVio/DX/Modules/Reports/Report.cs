@@ -12,6 +12,9 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPivotGrid;
 using DaltaVio.Model;
+using tornevo.Core;
+using tornevo.Core.ORM.ListViews;
+using tornevo.Core.ORM.Model;
 
 namespace DaltaVio.DX.Modules.Reports
 {

@@ -47,8 +47,6 @@ using tornevo.Core.Monitoring;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.ORM.Model;
 using DaltaVio.Properties;
-using static tornevo.Core.CoreTypes;
-using Ctl = DaltaVio.DX.Controls.Controls2;
 using tornevo.Core.ORM;
 using DaltaVio.DX.Controls.DXGrid;
 using tornevo.Core.ORM.ListViews;
@@ -825,7 +823,7 @@ namespace DaltaVio.DX.Modules.Reports
             // the user is asked.
             if (report!=null && report.UserConfirm!=UserConfirmEnum.NotNeeded && ((report!=null && report.UserConfirm == UserConfirmEnum.Always) || useto.Subtract(usefrom).TotalDays > 90))
             {
-                if (Configuration.Out.ShowWarning(String.Format(DaltaVio.DX.Modules.Reports.Resource1.ConfirmReportCreation, from.HasValue ? from.Value.ToString(tornevo.Core.Field.dateonly.FormatString) : Resource1.DateRangeAlways, to.HasValue ? to.Value.ToString(tornevo.Core.Field.dateonly.FormatString) : Resource1.DateRangeNow)) == OutResult.CancelAbort)
+                if (Configuration.Out.ShowWarning(String.Format(DaltaVio.Resource1.ConfirmReportCreation, from.HasValue ? from.Value.ToString(tornevo.Core.Field.dateonly.FormatString) : Resource1.DateRangeAlways, to.HasValue ? to.Value.ToString(tornevo.Core.Field.dateonly.FormatString) : Resource1.DateRangeNow)) == OutResult.CancelAbort)
                 {
                     return false;
                 }

@@ -1,3 +1,4 @@
+using tornevo.Core.gr.gsis.www1;
 namespace DaltaVio.gr.gsis.www1 {
     using System.Web.Services;
     using System.Xml.Serialization;

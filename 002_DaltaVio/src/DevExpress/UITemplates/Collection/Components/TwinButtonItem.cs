@@ -1,6 +1,7 @@
 using DevExpress.Utils;
 using DevExpress.Utils.Html;
 using System;
+using tornevo.Core.ORM.Model.myDATA.UBL;
 
 namespace DevExpress.UITemplates.Collection.Components
 {

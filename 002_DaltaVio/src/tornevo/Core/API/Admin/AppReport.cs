@@ -185,7 +185,7 @@ namespace tornevo.Core.API.Admin
                 "Would you like to create a debug report?".Size(2, true),
                 "Error Report", "Describe the issue...");
 
-            if (res is not OutResult.yes)
+            if (res is not OutResult.Yes)
             {
                 r.UserCancelled = true;
                 return r;

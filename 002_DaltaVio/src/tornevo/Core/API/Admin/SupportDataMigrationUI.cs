@@ -6,8 +6,6 @@ using tornevo.Core.API;
 using System;
 using System.Windows.Forms;
 using tornevo.Core.ORM.Model;
-using static tornevo.Core.API.FormDefaults;
-using static tornevo.Core.API.UI.WindowUtils;
 using DevExpress.Utils.Extensions;
 using Spectre.Console;
 using tornevo.Core.API.Admin;

@@ -25,7 +25,7 @@ namespace tornevo.Core.API.External.POS.Common
 		{
 			this.DigitalSignatureConfig = new ECDSASignatureConfig
 				(
-					systemHashingAlgorithm: HashingAlgorithm.SHA256,
+					systemHashingAlgorithm: HashingAlgorithm.HASH_SHA256,
 					stringEncoding: Encoding.ASCII, // ECDSA public and private keys in PEM format are typed in ASCII
 					signatureEncoding: signatureEncoding,
 					certificate: null,
@@ -36,7 +36,7 @@ namespace tornevo.Core.API.External.POS.Common
 			// These settings decide the exact bytes that get signed, so the signer and verifier
 			// must use identical ones or verification fails.
 			this.DataEncoding = new DataEncoding(
-				CommonEncodings.CompressedAndSorted, // All fields are flatten and ordered asc by key
+				CommonEncodings.ScaleAndRemoveDecimal, // Amounts are written in cents, without a decimal point
                 "yyyyMMddHHmmss", // Will be used to encode datetime properties
 				";", // Fields will be separated by a ; character
                 false,
@@ -65,14 +65,14 @@ namespace tornevo.Core.API.External.POS.Common
 			this.SetKeys(keys);
 		}
 
-		public void SetKeys((string PublicPemKey, string PrivatePemKey) keys)
+		public void SetKeys((string publicKey, string privateKey) keys)
 		{
 			// Captures the tuple, so the keys are read when fetched, not copied into the config.
 			this.DigitalSignatureConfig.FetchPublicPemKey = () => keys.Item1;
             this.DigitalSignatureConfig.FetchPrivatePemKey = () => keys.Item2;
 		}
 
-		public (string PublicPemKey, string PrivatePemKey) GetKeys()
+		public (string publicKey, string privateKey) GetKeys()
 		{
 			return (DigitalSignatureConfig.GetPublicPemKey(), DigitalSignatureConfig.GetPrivatePemKey());
 		}

@@ -35,10 +35,10 @@ namespace tornevo.Core.API.External.POS.Demo
         public DemoSignatureConfig((string publicKey, string privateKey) keys)
             : base(keys,
                   DSASignatureFormat.Rfc3279DerSequence,
-              TextEncoding.Hex
+              TextEncoding.HEX
                     )
         {
-            DataEncoding = new DataEncoding(CommonEncodings.StandardText, "yyyyMMddHHmmss",
+            DataEncoding = new DataEncoding(CommonEncodings.ScaleAndRemoveDecimal, "yyyyMMddHHmmss",
                                             ";", false, "null", false, "[]");
             DigitalSignatureConfig.SignatureEncoding = TextEncoding.Base64;
         }
@@ -57,25 +57,25 @@ namespace tornevo.Core.API.External.POS.Demo
                     new Tlk.API.Licensing.EndpointInfo
                         (
                             "https://demo-api.demoprovider.com/",
-                            ServiceKindEnum.Main,
-                            StageEnum.Staging
+                            ServiceKindEnum.API,
+                            StageEnum.Testing
                         ),
                     new Tlk.API.Licensing.EndpointInfo
                         (
                             "https://demo-accounts.demoprovider.com/",
-                            ServiceKindEnum.Accounts,
-                            StageEnum.Staging
+                            ServiceKindEnum.APIAuthentication,
+                            StageEnum.Testing
                         ),
                     new Tlk.API.Licensing.EndpointInfo
                         (
                             "https://accounts.demoprovider.com/",
-                            ServiceKindEnum.Accounts,
+                            ServiceKindEnum.APIAuthentication,
                             StageEnum.Production
                         ),
                     new Tlk.API.Licensing.EndpointInfo
                         (
                             "https://api.demoprovider.com/",
-                            ServiceKindEnum.Main,
+                            ServiceKindEnum.API,
                             StageEnum.Production
                         )
             );
@@ -110,7 +110,7 @@ namespace tornevo.Core.API.External.POS.Demo
             if (res_token.Object is DemoTokenResponse tokenResponse)
             {
                 ProviderCredentials cred = new(credsAuth.Name, credsAuth.UserId,
-                    tokenResponse.As().ToCredentialsToken(), credsAuth.Stage, ServiceKindEnum.Main);
+                    tokenResponse.As().ToCredentialsToken(), credsAuth.Stage, ServiceKindEnum.API);
                 SetCredentials(cred);
                 r.Object = cred as T;
             }            
@@ -160,7 +160,7 @@ namespace tornevo.Core.API.External.POS.Demo
         {
             PosResult<PosTransactionResponseBase> r = new();
             var res_copy = new Result<DemoTransactionRequest>().ExecuteMerge(() =>
-                  IPosRequest.CopyProperties<PosTransactionRequestBase, DemoTransactionRequest>(request));
+                  PosRequest.CopyProperties<PosTransactionRequestBase, DemoTransactionRequest>(request));
             Result __;
             if ((__ = r.Check(res_copy)).HasErrors)
                 return r;
@@ -175,7 +175,7 @@ namespace tornevo.Core.API.External.POS.Demo
                 RequestId = request.RequestId,
                 TransactionId = "",
                 AuthorizedAmount = request.Amount,
-                Status =  RequestStatusEnum.Pending
+                Status =  RequestStatusEnum.InProgress
             }, true);
 
             return r;

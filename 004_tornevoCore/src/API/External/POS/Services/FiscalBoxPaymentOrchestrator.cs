@@ -17,6 +17,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using tornevo.Core.API.POS;
+using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
+using tornevo.Core.WebRequests.MyData;
 
 namespace tornevo.Core.API.External.POS.Services
 {

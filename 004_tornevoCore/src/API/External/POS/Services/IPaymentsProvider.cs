@@ -13,16 +13,15 @@ using Tlk.API.Licensing;
 namespace tornevo.Core.API.External.POS.Services;
 
 /// <summary>
-/// Payment provider contract; endpoints, provider and mapping are protected members visible only to
-/// implementers.
+/// Payment provider contract: endpoints, provider, mapping, credentials and the transactions.
 /// </summary>
 public interface IPaymentsProvider
 {
-    protected PosProviderDeploymentInfo Endpoints { get; }
+    PosProviderDeploymentInfo Endpoints { get; }
 
-    protected PaymentsNSPsEnum ProviderNSP { get; }
+    PaymentsNSPsEnum ProviderNSP { get; }
 
-    protected IPosMapping Mapping { get; }
+    IPosMapping Mapping { get; }
 
     IPosContext Context { get; }
 
@@ -34,10 +33,6 @@ public interface IPaymentsProvider
     IPaymentsAPIClient ApiService { get; }
 
    
-    IPosTransactionResponse CompleteTransaction(IPosTransactionRequest completionRequest);
-
-    IPreloadRequest PreloadTransaction(InvoiceData invoiceData);
-
     Task<PosResult<tornevo.Core.Model.POS.PosTransactionResponseBase>> ProcessTransaction(PosTransactionRequestBase request);
 
     Task<PosResult<tornevo.Core.Model.POS.PosTransactionResponseBase>> ProcessVoidTransaction(POSVoidRequestBase request);

@@ -6,6 +6,11 @@ using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.ProviderService.NSPs;
 using tornevo.Core.WebRequests.Provider;
+using tornevo.Core.API.External.POS.Demo;
+using tornevo.Core.API.External.POS.WebECR;
+using tornevo.Core.API.Utils;
+using tornevo.Core.API.Utils.Serialization;
+using tornevo.Core.Model.External.POS.Viva;
 
 namespace tornevo.Core.API.External.POS.Services;
 
@@ -16,7 +21,7 @@ public interface IPosTransactionManager<out TPayProv> : IPosTransactionManager, 
 {
     TPayProv PaymentsProvider { get; }
 
-    public T GetPaymentsProvider<T>() where T : class => PaymentsProvider as T;
+    T GetPaymentsProvider<T>() where T : class;
 }
 
 /// <summary>
@@ -28,15 +33,10 @@ public interface IPosTransactionManager<out TPayProv> : IPosTransactionManager, 
 /// </summary>
 public interface IPosTransactionManager : IPosTransactionManagerCore
 {
-    /// <summary>
-    /// Shared by every caller so that only one UpdatePaymentManagers run can read and replace the
-    /// manager list at a time.
-    /// </summary>
-    private static SemaphoreSlim _updateManagersSemaphore = new(1, 1);
     IInvoicingProvider InvoicingProvider { get; }
     PaymentsNSPsEnum PaymentProviderNSP { get; }
 
-    PaymentsNSPsAttribute PaymentProviderInfo => PaymentProviderNSP.GetEnumAttr<PaymentsNSPsAttribute, PaymentsNSPsEnum>(false);
+    PaymentsNSPsAttribute PaymentProviderInfo { get; }
 
     ProviderAPIClientBase ApiService { get; }
     Task<PosResult<PosTransactionResponseBase>> InitiatePOSPayment(PosTransactionRequestBase request);
@@ -59,6 +59,22 @@ public interface IPosTransactionManager : IPosTransactionManagerCore
 
     ResultItem Error { get; }
 
+    POSProtocolType GetEFTPOSAPIProtocol();
+
+}
+
+/// <summary>
+/// Creates and keeps the POS transaction managers of the payment providers (the static part of
+/// IPosTransactionManager).
+/// </summary>
+public static class PosTransactionManagers
+{
+    /// <summary>
+    /// Shared by every caller so that only one UpdatePaymentManagers run can read and replace the
+    /// manager list at a time.
+    /// </summary>
+    private static SemaphoreSlim _updateManagersSemaphore = new(1, 1);
+
     /// <summary>
     /// Returns Unknown for a null terminal, a terminal without a provider, or a provider without a
     /// PaymentsNSPsAttribute.
@@ -75,7 +91,6 @@ public interface IPosTransactionManager : IPosTransactionManagerCore
         return  POSProtocolType.Unknown;    
     }
 
-    POSProtocolType GetEFTPOSAPIProtocol();
     /// <summary>
     /// Returns an empty result with no error and no manager when the credentials or their provider
     /// are null, so callers must check Object as well as errors.
@@ -170,7 +185,7 @@ public interface IPosTransactionManager : IPosTransactionManagerCore
 
         return  null;
     }
-    
+
     /// <summary>
     /// A new manager with a terminal replaces every existing manager of the same provider; a
     /// manager without a terminal only copies its error onto the existing ones and is not added.
@@ -233,9 +248,9 @@ public interface IPosTransactionManager : IPosTransactionManagerCore
         {
             // The testing-endpoint switch selects which stage's credentials are used.
             StageEnum stage = Configuration.APIClientTestingEndpoint ?
-                        StageEnum.TEST : StageEnum.Prod;
+                        StageEnum.Testing : StageEnum.Production;
 
-            var creds = store.GetAll(x => x.Stage == stage && x.ServiceKind == ServiceKindEnum.Account && x is PaymentsProviderCredentials)
+            var creds = store.GetAll(x => x.Stage == stage && x.ServiceKind == ServiceKindEnum.APIAuthentication && x is PaymentsProviderCredentials)
                 .OfType<PaymentsProviderCredentials>().ToList();
 
             var currentManagers = Configuration.PaymentsContext?.GetManagersOfNsp<IPosTransactionManager>() ?? new();

@@ -7,9 +7,14 @@ using Tlk.API.Licensing;
 using tornevo.Core.API.External.POS.WebECR;
 using tornevo.Core.API.POS;
 using tornevo.Core.Model.Executor;
+using Task = System.Threading.Tasks.Task;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
+using tornevo.Core.API.Utils;
+using tornevo.Core.API.Utils.Reflection;
+using tornevo.Core.API.Utils.Serialization;
+using tornevo.Core.ORM.Model.Logging;
 
 namespace tornevo.Core.API.External.POS.Services;
 
@@ -72,15 +77,15 @@ public  abstract  class
     /// </summary>
     public PaymentAPIClient(IPosContext context, PosProviderDeploymentInfo endpoints, StageEnum stage, string name) : base(name) 
     {
-        ConsoleOut.Set(OutWriterEnum.Console);
+        ConsoleOut.Set(OutWriterEnum.DefaultConsole);
         httpClientWrapper = HttpClientWrapperFactory.Get();
         Context = context;
 
-        EndpointAPI = endpoints.GetEndpoint(ServiceKindEnum.Payment, stage, name);
-        EndpointAccountAPI = endpoints.GetEndpoint(ServiceKindEnum.Account, stage, name);
+        EndpointAPI = endpoints.GetEndpoint(ServiceKindEnum.API, stage, name);
+        EndpointAccountAPI = endpoints.GetEndpoint(ServiceKindEnum.APIAuthentication, stage, name);
         this.endpoints = endpoints;
     }
-    public bool LogRequests => Configuration.CustomDebugLogging.Contains(DebugAreas.WebRequests);
+    public bool LogRequests => Configuration.CustomDebugLogging.Contains(DebugAreas.LOG_WEBREQUESTS);
 
     private readonly RetryPolicy ImmediateRetry_Oncee = RetryPolicy.ImmediateRetry;
     private readonly RetryPolicy ImmediateRetry_Three = new RetryPolicy(RetryPolicy.ImmediateRetry, 3);
@@ -201,7 +206,7 @@ public  abstract  class
                 if (res.Finished && 
                     res.Object is IPosResponse posresp &&
                     res.Object is IResponseStatus posstatus &&
-                        posstatus.GetStatus() == RequestStatusEnum.Error)
+                        posstatus.GetStatus() == RequestStatusEnum.Failed)
                 {
                     if (Configuration.DebugLevel.IsLevel())
                         ConsoleOut.LogInfo(retryPolicy.GetDescription());

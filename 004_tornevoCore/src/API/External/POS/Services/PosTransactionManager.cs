@@ -11,6 +11,7 @@ using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.ORM.Model.POS;
 using Newtonsoft.Json;
 using Tlk.API.Licensing;
+using System;
 
 namespace tornevo.Core.API.External.POS.Services
 {
@@ -69,6 +70,10 @@ namespace tornevo.Core.API.External.POS.Services
 
         public PaymentsNSPsEnum PaymentProviderNSP { get; }
 
+        public PaymentsNSPsAttribute PaymentProviderInfo => PaymentProviderNSP.GetEnumAttr<PaymentsNSPsAttribute, PaymentsNSPsEnum>(false);
+
+        public T GetPaymentsProvider<T>() where T : class => PaymentsProvider as T;
+
         #endregion
 
         #region <CTOR>
@@ -112,7 +117,7 @@ namespace tornevo.Core.API.External.POS.Services
         /// <returns></returns>
         public POSProtocolType GetEFTPOSAPIProtocol()
         {
-            return PosTerminal is POSTerminal t ? IPosTransactionManager.GetEFTPOSAPIProtocol(t) : POSProtocolType.None;
+            return PosTerminal is POSTerminal t ? PosTransactionManagers.GetEFTPOSAPIProtocol(t) : POSProtocolType.Unknown;
         }
 
         /// <summary>
@@ -161,7 +166,7 @@ namespace tornevo.Core.API.External.POS.Services
                     posTerminal.ProviderNSP = paymentNsp;
                     // The saved user settings are parsed again for every terminal found; the
                     // result is the same each time because userSettings is read once above.
-                    POSTerminalBase[]? userPOSTerminals = IPosTransactionManager.GetPOSTerminalsForUser(userSettings);
+                    POSTerminalBase[]? userPOSTerminals = PosTransactionManagers.GetPOSTerminalsForUser(userSettings);
                     // Saved user settings are applied only when they parse to a non-empty array;
                     // with null or empty settings each terminal keeps the values the provider
                     // sent.
@@ -236,7 +241,7 @@ namespace tornevo.Core.API.External.POS.Services
                     if (r.Check(res_process).Finished
                         && (response = res_process.GetObject()!) != null)
                     {
-                        Out.LogInfo("",response.ToJsonString(), DialogType.SuccessSimple);
+                        Out.LogInfo("",response.ToJsonString(), DialogType.Success);
                         r.Object = response;
                     }
                     else return r;
@@ -301,7 +306,7 @@ namespace tornevo.Core.API.External.POS.Services
                     if (r.Check(res_process).Finished
                         && (response = res_process.GetObject()!) != null)
                     { 
-                        Out.LogInfo("",response.ToJsonString(), DialogType.SuccessSimple);
+                        Out.LogInfo("",response.ToJsonString(), DialogType.Success);
                         r.Object = response;
                     }
                     else return r;
@@ -440,11 +445,11 @@ namespace tornevo.Core.API.External.POS.Services
             if (r.Check(res_session).Finished)
             {
                 // A session that has an event description adds an error when its status is
-                // StatusError and a warning otherwise; the session is still returned in both
+                // Failed and a warning otherwise; the session is still returned in both
                 // cases.
                 if (res_session.Object is ISessionResponse __ && (descr = __.EventDescription!) != null)
                 {
-                    if (__.Status == RequestStatusEnum.StatusError)
+                    if (__.Status == RequestStatusEnum.Failed)
                         r.AddError(descr, __.EventId.ToString(), null, null, 2, __.EventId.ToString());
                     else
                         r.AddWarning(descr, __.EventId.ToString());
@@ -487,7 +492,7 @@ namespace tornevo.Core.API.External.POS.Services
         /// <returns></returns>
         public async Task<Result<AppCredentials>> EnsureAuthentication()
         {
-            var r = new Result<AppCredentials>(LogStrategies.LogAll);
+            var r = new Result<AppCredentials>(LogStrategies.LogDefault);
             // An active cached token is reused and no login is made.
             if (HasActiveCredentials)
             {

@@ -114,16 +114,16 @@ namespace tornevo.Core.API.External.POS.WebECR
                 new EndpointInfo[]
                 {
                         // Sandbox
-                        new EndpointInfo("https://uat.mreceipts.com/api/",ServiceKindEnum.SOAP,StageEnum.SandBox,null),
-                        new EndpointInfo("https://uat.mreceipts.com/api/v2.1/",ServiceKindEnum.REST,StageEnum.SandBox,null),
+                        new EndpointInfo("https://uat.mreceipts.com/api/",ServiceKindEnum.APIAuthentication,StageEnum.Testing,null),
+                        new EndpointInfo("https://uat.mreceipts.com/api/v2.1/",ServiceKindEnum.API,StageEnum.Testing,null),
 
                         // ePay
-                        new EndpointInfo("https://webecr-test.epayworldwide.com/",ServiceKindEnum.SOAP,StageEnum.SandBox,EndpointsNSP_Testing[PaymentsNSPsEnum.Epay]),
-                        new EndpointInfo("https://webecr-test.epayworldwide.com/",ServiceKindEnum.REST,StageEnum.SandBox,EndpointsNSP_Testing[PaymentsNSPsEnum.Epay]),
+                        new EndpointInfo("https://webecr-test.epayworldwide.com/",ServiceKindEnum.APIAuthentication,StageEnum.Testing,EndpointsNSP_Testing[PaymentsNSPsEnum.Epay]),
+                        new EndpointInfo("https://webecr-test.epayworldwide.com/",ServiceKindEnum.API,StageEnum.Testing,EndpointsNSP_Testing[PaymentsNSPsEnum.Epay]),
 
                         // Nexi FintechIQ
-                        new EndpointInfo("https://ecr-sandbox.prd.api-fintechiq.com/v1/",ServiceKindEnum.SOAP,StageEnum.SandBox,EndpointsNSP_Testing[PaymentsNSPsEnum.NexiFintechIQ]),
-                        new EndpointInfo("https://ecr-sandbox.prd.api-fintechiq.com/v1/",ServiceKindEnum.REST,StageEnum.SandBox,EndpointsNSP_Testing[PaymentsNSPsEnum.NexiFintechIQ]),
+                        new EndpointInfo("https://ecr-sandbox.prd.api-fintechiq.com/v1/",ServiceKindEnum.APIAuthentication,StageEnum.Testing,EndpointsNSP_Testing[PaymentsNSPsEnum.NexiFintechIQ]),
+                        new EndpointInfo("https://ecr-sandbox.prd.api-fintechiq.com/v1/",ServiceKindEnum.API,StageEnum.Testing,EndpointsNSP_Testing[PaymentsNSPsEnum.NexiFintechIQ]),
 
                     // Production
                     new ProductionAPIAuth("https://www.mreceipts.com/api/","www"),
@@ -204,7 +204,7 @@ namespace tornevo.Core.API.External.POS.WebECR
             var isProld = !Configuration.APIClientTestingEndpoint;
 
             (string username, string password) creds = GetCredentials(paymentsnsp);
-            var stage = isProld ? StageEnum.Production : StageEnum.SandBox;
+            var stage = isProld ? StageEnum.Production : StageEnum.Testing;
             // Friendly name is "provider_username", for example "Epay_user1".
             string[] friendlyname = { paymentsnsp?.ToString(), creds.username };
             // Throws when credsAuth is not PaymentsProviderCredentials, because paymentsnsp stays
@@ -214,7 +214,7 @@ namespace tornevo.Core.API.External.POS.WebECR
                 creds.username,
                 creds.password,
                 stage,
-                ServiceKindEnum.SOAP) as T;
+                ServiceKindEnum.APIAuthentication) as T;
             PosContext context = new((AppCredentials)credsAuth);
 
             WebECRTransactionManager manager = new WebECRTransactionManager(context, null, paymentsnsp);
@@ -232,7 +232,7 @@ namespace tornevo.Core.API.External.POS.WebECR
             if (manager.HasActiveCredentials)
             {
                 r.AddError($"Manager for {paymentsnsp.ToString()} has already active credentials", null, null, null, 0, null, null,
-                    MessageVisibility.Admin);
+                    MessageVisibility.Internal);
                 return r;
             }
 
@@ -255,7 +255,7 @@ namespace tornevo.Core.API.External.POS.WebECR
                     credsAuth.UserId,
                     tokenResponse.As<WebECRTokenResponse>().ToCredentialsToken(),
                     credsAuth.Stage,
-                    ServiceKindEnum.REST);
+                    ServiceKindEnum.API);
 
 
 

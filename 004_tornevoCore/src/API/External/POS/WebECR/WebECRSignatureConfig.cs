@@ -16,12 +16,12 @@ namespace tornevo.Core.API.External.POS.WebECR
         public WebECRSignatureConfig() : this(("", "")) { }
 
         public WebECRSignatureConfig((string priv, string publ) keys)
-            : base(keys, DSASignatureFormat.Rfc3279DerSequence, TextEncoding.WINDOWS1250)
+            : base(keys, DSASignatureFormat.Rfc3279DerSequence, TextEncoding.HEX)
         {
 
             // This is the default format
             DataEncoding = new DataEncoding(
-                CommonEncodings.UNKNOWN,
+                CommonEncodings.ScaleAndRemoveDecimal,
                 "yyyyMMddHHmmss",
                 ";",
                 false,
@@ -30,9 +30,8 @@ namespace tornevo.Core.API.External.POS.WebECR
                 "[]"
                 );
 
-            // Set after the base constructor so signatures are encoded in UTF-8 while the base
-            // text encoding stays Windows-1250.
-            DigitalSignatureConfig.SignatureEncoding = TextEncoding.UTF8;
+            // Set after the base constructor: the signature is sent as hex text.
+            DigitalSignatureConfig.SignatureEncoding = TextEncoding.HEX;
         }
 
     }

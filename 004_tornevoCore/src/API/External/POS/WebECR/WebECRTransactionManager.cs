@@ -35,6 +35,17 @@ namespace tornevo.Core.API.External.POS.WebECR
         {
         }
 
+        /// <summary>
+        /// A null provider falls back to WebECRPaymentsProvider.DefaultPaymentNSP; the provider's
+        /// endpoint key is the flavour of the API client.
+        /// </summary>
+        public WebECRTransactionManager(PosContext posContext, (string publicKey, string privateKey)? pairKeys, PaymentsNSPsEnum? nsp)
+            : this(new WebECRSignatureConfig(pairKeys.GetValueOrDefault()),
+                  new WebECRPaymentsProvider(posContext, WebECRPaymentsProvider.GetFromNSP(nsp ?? WebECRPaymentsProvider.DefaultPaymentNSP), nsp),
+                  posContext)
+        {
+        }
+
 
         /// <summary>
         /// Throws NullReferenceException when credsAuth is not PaymentsProviderCredentials. The
@@ -129,7 +140,7 @@ namespace tornevo.Core.API.External.POS.WebECR
         {
             var r = new Result<WebECRTransactionIntentRequest>()
                    .ExecuteMerge(() =>
-                       IPosRequest.CopyProperties<PosTransactionRequestBase, WebECRTransactionIntentRequest>(request));
+                       PosRequest.CopyProperties<PosTransactionRequestBase, WebECRTransactionIntentRequest>(request));
 
 
             return r;

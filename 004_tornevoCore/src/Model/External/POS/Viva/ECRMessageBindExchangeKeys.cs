@@ -10,7 +10,7 @@ namespace tornevo.Core.Model.External.POS.Viva
     {
         public ECRMessageBindExchangeKeys(string ecrTid, string sessionKey, string checksum) : base(null, null)
         {
-            this.Header = new ECRMessageHeader(DirectionIndicator.Download, ProtocolVariant.AADENoCard, "10", null);
+            this.Header = new ECRMessageHeader(DirectionIndicator.ECRtoEFTPOS, ProtocolVariant.AADENoCard, "10", null);
 
             this.Body = new ECRMessageBody('U',
                 new ECRMessageField[]

@@ -10,7 +10,7 @@ namespace tornevo.Core.Model.External.POS.Viva
     {
         public ECRMessageInit(string ecrTid) : base(null, null)
         {
-            this.Header = new ECRMessageHeader(DirectionIndicator.Download, ProtocolVariant.AADENoCard, "10", null);
+            this.Header = new ECRMessageHeader(DirectionIndicator.ECRtoEFTPOS, ProtocolVariant.AADENoCard, "10", null);
             this.Body = new ECRMessageBody('X',
                                       new ECRMessageField[]
                                       {

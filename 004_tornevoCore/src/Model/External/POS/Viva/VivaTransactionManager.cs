@@ -104,7 +104,7 @@ namespace tornevo.Core.Model.External.POS.Viva
         public Result<VivaTransactionRequest> CopyRequestProperties(PosTransactionRequestBase request)
         {
             var r = new Result<VivaTransactionRequest>().ExecuteMerge(() =>
-                IPosRequest.CopyProperties<PosTransactionRequestBase, VivaTransactionRequest>(request));
+                PosRequest.CopyProperties<PosTransactionRequestBase, VivaTransactionRequest>(request));
 
             return r;
         }

@@ -497,7 +497,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Integration
         /// - Source: API-USAGE-DCL_2.37.md, Lines 119-123
         /// - Data Type: Decimal (max 15 digits, 2 decimal places)
         /// </remarks>
-        [ModelPropertyAPI("amount", DataProvision.Recieve, 20, SerializationOptions.Serialize, formatString: "c3")]
+        [ModelPropertyAPI("amount", DataProvision.Recieve, 20, SerializationOptions.Serialize, displayFormat: "c3")]
         [Common("Service agreed amount", "Συμφωνηθέν Ποσό")]
         public decimal? Amount { get; set; } = null;
         

@@ -98,7 +98,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             {
                 return new ResultItem(
                     $"Invalid off-site service type for parking/car wash: {data.OffSiteProvidedService.Value}",
-                    MessageVisibility.UserOnly,
+                    MessageVisibility.User,
                     propertyName: "OffSiteProvidedService",
                     messageGr: $"Μη έγκυρος τύπος εκτός εγκατάστασης υπηρεσίας για πάρκινγκ/πλυντήριο: {data.OffSiteProvidedService.Value}"
                 );

@@ -58,7 +58,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
         if (data.IsDiffVehReturnLocation == true)
             return new ResultItem(
                 $"Different vehicle return location flag is not applicable for {serviceTypeName}",
-                                  MessageVisibility.Technical,
+                                  MessageVisibility.Internal,
                                   null,
                                   nameof(data.IsDiffVehReturnLocation),
                                   null,
@@ -72,7 +72,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
         if (!string.IsNullOrEmpty(data.VehicleReturnLocation))
             return new ResultItem(
                 $"Vehicle return location is not applicable for {serviceTypeName}",
-                                  MessageVisibility.Technical,
+                                  MessageVisibility.Internal,
                                   null,
                                   nameof(data.VehicleReturnLocation),
                                   null,
@@ -96,7 +96,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
         if (data.ProvidedServiceCategory.HasValue)
             return new ResultItem(
                 "Service category (providedServiceCategory) is not applicable for rental services during updates",
-                                  MessageVisibility.Technical,
+                                  MessageVisibility.Internal,
                                   null,
                                   nameof(data.ProvidedServiceCategory),
                                   null,
@@ -123,7 +123,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
             if (data.OffSiteProvidedService.HasValue)
                 return new ResultItem(
                     "OffSiteProvidedService is not allowed for rental services",
-                                      MessageVisibility.Technical,
+                                      MessageVisibility.Internal,
                                       null,
                                       nameof(data.OffSiteProvidedService),
                                       null,
@@ -138,7 +138,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
             if (data.IsDiffVehReturnLocation.HasValue && data.IsDiffVehReturnLocation.Value && string.IsNullOrEmpty(data.VehicleReturnLocation))
                 return new ResultItem(
                     "Vehicle return location is required for rental services when different return location is specified",
-                                      MessageVisibility.Technical,
+                                      MessageVisibility.Internal,
                                       null,
                                       nameof(data.VehicleReturnLocation),
                                       null,
@@ -153,7 +153,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
             if ((!data.IsDiffVehReturnLocation.HasValue || !data.IsDiffVehReturnLocation.Value) && !string.IsNullOrEmpty(data.VehicleReturnLocation))
                 return new ResultItem(
                     "Vehicle return location should not be specified when different return location is not used",
-                                      MessageVisibility.Technical,
+                                      MessageVisibility.Internal,
                                       null,
                                       nameof(data.VehicleReturnLocation),
                                       null,
@@ -169,7 +169,7 @@ public class RentalServiceHandler : ServiceTypeHandlerBase
             if (record.VehicleMovementPurpose == VehicleMovementPurposeType.Rental && !data.InvoiceKind.HasValue)
                 return new ResultItem(
                     "InvoiceKind is mandatory when VehicleMovementPurposeType is Rental.",
-                    MessageVisibility.Technical,
+                    MessageVisibility.Internal,
                     null,
                     nameof(data.InvoiceKind),
                     null,

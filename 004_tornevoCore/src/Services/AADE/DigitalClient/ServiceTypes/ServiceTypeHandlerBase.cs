@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.Data.Helpers.AADE.DCL;
 using tornevo.Core.ORM.Model.External.AADE.DCL;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.Services.AADE.DigitalClient.Integration;
@@ -453,7 +452,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                 }
 
                 // Validate record is in correct phase for correlation
-                if (record.CurrentPhase < WorkflowPhase.Phase3_Completing_w_warn)
+                if (record.CurrentPhase < WorkflowPhase.Phase3)
                 {
                     result.AddError(
                         $"DCL record {record.IdDcl} must be completed (Phase 3) before correlation. Current phase: {record.CurrentPhase}");

@@ -59,7 +59,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         {
             if (EntityPropertiesInfo.TryGetValue(Entity, out var eAttr))
             {
-                return Describable.GetCommonDescription(Entity, eAttr.CommonAttr, style | DescriptionStyles.VALUE, lang);
+                return Describable.GetCommonDescription(Entity, eAttr.CommonAttr, style | DescriptionStyles.VerboseValues, lang);
             }
 
             return "";
@@ -148,10 +148,10 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                     var isNull = value.IsNullOrDefault();
 
                     if (Condition == RuleEnum.Required && isNull)
-                        return new ResultItem(Describe(), API.MessageVisibility.Operator, null, Entity,
+                        return new ResultItem(Describe(), API.MessageVisibility.User, null, Entity,
                             null);
                     else if (Condition == RuleEnum.Empty && !isNull)
-                        return new ResultItem(Describe(), API.MessageVisibility.Operator, null, Entity,
+                        return new ResultItem(Describe(), API.MessageVisibility.User, null, Entity,
                             null);
                 }
             }
@@ -190,7 +190,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         }
 
 
-        private string Describe() => base.Describe(style: DescriptionStyles.VALUE
+        private string Describe() => base.Describe(style: DescriptionStyles.VerboseValues
             | DescriptionStyles.SHOW_SPECIFIC_CONDITIONS
             | DescriptionStyles.CONDITIONS);
     }

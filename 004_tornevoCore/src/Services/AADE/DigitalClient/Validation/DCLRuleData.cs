@@ -37,7 +37,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 
 
         [CommonAttribute("Vehicle return location address", "Διεύθυνση Επιστροφής Οχήματος", (DescriptionStyles)170, 20)]
-        [ModelPropertyAPI(dp: ReadMulti)]
+        [ModelPropertyAPI(provision: ReadMulti)]
         public string VehicleReturnLocation { get; set; }
     }
 
@@ -54,12 +54,12 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 
 
         [CommonAttribute("Current phase", "Φάση ενεργειών", (DescriptionStyles)170, 10)]
-        [ModelPropertyAPI(dp: ReadMulti)]
+        [ModelPropertyAPI(provision: ReadMulti)]
         public WorkflowPhase? ActivePhase { get; set; }
 
 
         [CommonAttribute("Type of service business", "Τύπος Πελατολογίου", (DescriptionStyles)170, 20)]
-        [ModelPropertyAPI(dp: ReadMulti)]
+        [ModelPropertyAPI(provision: ReadMulti)]
         public ClientServiceType? ClientServiceType { get; set; }
 
 
@@ -67,7 +67,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         /// Forces useConnectorIfPair to false, whatever the caller passes, so two conditions are
         /// not joined with a pair connector.
         /// </summary>
-        protected override string JoinPhrases((string pName, string pValue)[] _phrases, DescriptionStyles style,
+        protected override string JoinPhrases((string, string)[] _phrases, DescriptionStyles style,
             ORM.Model.LangEnum lang, bool useConnectorIfPair = true)
 
             => base.JoinPhrases(_phrases, style, lang, false);

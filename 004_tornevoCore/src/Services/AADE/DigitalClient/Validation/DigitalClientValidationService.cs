@@ -217,7 +217,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 
             // Writes each rule's description at debug level in both styles, so the log gets two
             // entries per rule.
-            DescriptionStyles[] styles = [DescriptionStyles.Detailed, DescriptionStyles.ForRuleRunResultDetails];
+            DescriptionStyles[] styles = [DescriptionStyles.Full, DescriptionStyles.SHOW_SPECIFIC_CONDITIONS];
             foreach (var rule in Rules)
             {
                 foreach (var eStyle in styles)

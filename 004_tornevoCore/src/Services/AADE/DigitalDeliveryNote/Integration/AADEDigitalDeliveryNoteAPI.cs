@@ -510,7 +510,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 			}
 			catch (Exception ex)
 			{
-				r.AddException(ex, MessageVisibility.All);
+				r.AddException(ex, MessageVisibility.User);
 			}
 
 			return r;
@@ -555,7 +555,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 					if (errors != null)
 					{
 						foreach (var e in errors)
-							r.AddItem(new ResultItem(e.Message, MessageVisibility.All, code: e.Code.ToString(), severity: ResultItemKindEnum.ERROR));
+							r.AddItem(new ResultItem(e.Message, MessageVisibility.User, code: e.Code.ToString(), severity: ResultItemKindEnum.Error));
 					}
 					else
 					{

@@ -27,8 +27,8 @@ public static class ParochosDeploymentInfo
 	/// redirects later endpoint lookups without a restart.
 	/// </summary>
 	public static StageEnum DeploymentStage => Core.Configuration.APIClientTestingEndpoint
-		? StageEnum.BETA
-		: StageEnum.PRODUCTION;
+		? StageEnum.Testing
+		: StageEnum.Production;
 
 	/// <summary>
 	/// One auth and one API endpoint per stage; lookups match on service kind, stage and the
@@ -38,26 +38,26 @@ public static class ParochosDeploymentInfo
 	[
 		new(
 			"https://beta-account.parochos.gr",
-			ServiceKindEnum.APIAuth,
-			StageEnum.BETA,
+			ServiceKindEnum.APIAuthentication,
+			StageEnum.Testing,
 			DefaultName),
 
 		new(
 			"https://beta-srv.parochos.gr",
 			ServiceKindEnum.API,
-			StageEnum.BETA,
+			StageEnum.Testing,
 			DefaultName),
 
 		new(
 			"https://account.parochos.gr",
-			ServiceKindEnum.APIAuth,
-			StageEnum.PRODUCTION,
+			ServiceKindEnum.APIAuthentication,
+			StageEnum.Production,
 			DefaultName),
 
 		new(
 			"https://srv.parochos.gr",
 			ServiceKindEnum.API,
-			StageEnum.PRODUCTION,
+			StageEnum.Production,
 			DefaultName)
 	];
 
@@ -114,7 +114,7 @@ public static class ParochosDeploymentInfo
 	public static EndpointInfo? Default_APIAuth_Endpoint =>
 		Core.WebRequests.Provider.DeploymentInfo.GetServiceByStageOrDefault(
 			All,
-			ServiceKindEnum.APIAuth,
+			ServiceKindEnum.APIAuthentication,
 			DeploymentStage);
 }
 
@@ -297,7 +297,7 @@ public class InvoiceTransmissionRequest : CommonRequest
 		Source = invoiceDoc.JSON(null, jSettings);
 
 		// Debug output only; Source is sent either way.
-		if (Core.Configuration.DebugLevel == DebugLevel.DEBUG)
+		if (Core.Configuration.DebugLevel == DebugLevel.Debug)
 		{
 			Source.AnsiJSON();
 			Source.WriteLine();

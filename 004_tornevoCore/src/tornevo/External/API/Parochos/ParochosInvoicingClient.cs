@@ -30,6 +30,7 @@ using System.ComponentModel;
 using Tlk.API.Licensing;
 using static System.Net.Mime.MediaTypeNames;
 using System.Net.Http;
+using System;
 
 namespace tornevo.External.API.Parochos
 {
@@ -324,7 +325,7 @@ namespace tornevo.External.API.Parochos
 
             if (result.Finished && (response_get = result.Object) is not null)
             {
-                if (response_get.Status == RequestStatusEnum.Success)
+                if (response_get.Status == RequestStatusEnum.Completed)
                 {
                     InvoiceTransmissionResponse response = response_get;
                     // On Success the signing fields are copied up onto the response. Uid, QrCode
@@ -338,7 +339,7 @@ namespace tornevo.External.API.Parochos
                     response.PdfUploaded = response.Signing.PdfUploaded;
                     result.Object = response;
                 }
-                else if (response_get.Status == RequestStatusEnum.Pending)
+                else if (response_get.Status == RequestStatusEnum.InProgress)
                 {
                     InvoiceTransmissionResponse pendingResponse = response_get;
                     result.Object = pendingResponse;
@@ -550,10 +551,10 @@ namespace tornevo.External.API.Parochos
 
                     // for B2C, should return after first request as there is a document.
                     // For B2G, should continue the cycle until Success or Fail.
-                    if (r.Finished && r.Object is CommonResponse response && response.Status == RequestStatusEnum.Pending)
+                    if (r.Finished && r.Object is CommonResponse response && response.Status == RequestStatusEnum.InProgress)
                         Thread.Sleep(retryPolicy.RetryInterval);
                     else if (r.PublishType == PublishTypeEnum.B2G && r.Finished
-                        && r.Object is CommonResponse response4 && response4.Status == RequestStatusEnum.Success
+                        && r.Object is CommonResponse response4 && response4.Status == RequestStatusEnum.Completed
                         && r.Object is InvoiceTransmissionResponse response2
                         && response2.Signing is { PublishStatus: B2GPublishStatus.Pending })
                     {
@@ -942,7 +943,7 @@ namespace tornevo.External.API.Parochos
             if (res.Finished && res.Object is InvoiceTransmissionResponse response)
             {
                 resultResponse.TimeStamp = response.UtcTimestamp.ToLocalTime();
-                if (response.Status == RequestStatusEnum.Pending)
+                if (response.Status == RequestStatusEnum.InProgress)
                 {
                     InvoiceTransmissionRequest invTransReq = new()
                     {
@@ -953,7 +954,7 @@ namespace tornevo.External.API.Parochos
                     // A Success status is taken even if the status call itself did not finish;
                     // otherwise only the messages and any invoice document are kept on the send
                     // result.
-                    if (res_status.Finished || res_status.Object?.Status == RequestStatusEnum.Success)
+                    if (res_status.Finished || res_status.Object?.Status == RequestStatusEnum.Completed)
                         res = res_status;
                     else
                     {
@@ -968,7 +969,7 @@ namespace tornevo.External.API.Parochos
             var transResponse = res.Object;
             // A response object is built even from an unfinished result, as long as the status
             // reads Success.
-            if (res.Finished || transResponse?.Status == RequestStatusEnum.Success)
+            if (res.Finished || transResponse?.Status == RequestStatusEnum.Completed)
                 resultResponse.Object = new(request, transResponse, res.InvoicesDoc);
 
             return resultResponse;
@@ -1007,12 +1008,12 @@ namespace tornevo.External.API.Parochos
             if (!getfiles) return result;
             // Files are fetched only after a Success status; a Pending or failed status returns
             // without them.
-            if (result.Finished && result.Object is { Status: RequestStatusEnum.Success } response_get)
+            if (result.Finished && result.Object is { Status: RequestStatusEnum.Completed } response_get)
             {
                 var res_files = await GetFiles(request, max_retries: max_retries);
                 result.Merge(res_files);
                 result.MergeItems(res_files);
-                if (result.Finished && res_files.Object is { Status: RequestStatusEnum.Success } files)
+                if (result.Finished && res_files.Object is { Status: RequestStatusEnum.Completed } files)
                     await result.SetFiles(files.Files, request.externalSystemId);
             }
             return result;

@@ -8,16 +8,16 @@ namespace tornevo.aws.myDATAProvider.UBL
     /// </summary>
     public enum DocumentRefCode
     {
-        [CommonAttribute(Description: "Αριθμός ΜΑΡΚ από myDATA", Value: "##M.AR.K##")]
+        [CommonAttribute(desc: "Αριθμός ΜΑΡΚ από myDATA", symbol: "##M.AR.K##")]
         myDATA_mark = 0,
         
-        [CommonAttribute(Description: "Συμβολοσειρά Αυθεντικοποίησης από myDATA", Value: "##AUTHCODE##")]
+        [CommonAttribute(desc: "Συμβολοσειρά Αυθεντικοποίησης από myDATA", symbol: "##AUTHCODE##")]
         myDATA_authocode = 1,
         
-        [CommonAttribute(Description: "Invoice URL", Value: "##INVOICE|URL##")]
+        [CommonAttribute(desc: "Invoice URL", symbol: "##INVOICE|URL##")]
         invoice_url = 2,
         
-        [CommonAttribute(Description: "Provider URL", Value: "##INVOICE|PROVIDER|URL##")]
+        [CommonAttribute(desc: "Provider URL", symbol: "##INVOICE|PROVIDER|URL##")]
         provider_url = 3
        
     }

@@ -31,6 +31,11 @@ namespace tornevo.Core.API.POS
 		[ModelAttributes("request")]
 		public Request CommandRequest { get; set; } = null!;
 
+		/// <summary>
+		/// The text the command carries: its request's.
+		/// </summary>
+		public string ControlMessage => CommandRequest?.ControlMessage;
+
 
 		public class Request : IECRPOSCommand
 		{

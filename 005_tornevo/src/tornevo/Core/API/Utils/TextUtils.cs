@@ -34,6 +34,11 @@ namespace tornevo.Core.API.Utils
         /// <param name="separator">a separator char</param>
         /// <param name="removeempty">remove empty values?</param>
         /// <returns>the concatanted text</returns>
+        /// <summary>
+        /// The items joined with no separator.
+        /// </summary>
+        public static string? ToText<T>(this IEnumerable<T>? array) => array.ToText("");
+
         public static string? ToText<T>(this IEnumerable<T>? array, char separator, bool removeempty = false, bool uniqueOnly = false,
             bool forceCapitalization = false)
             => array.ToText(separator.ToString(), removeempty, uniqueOnly: uniqueOnly, forceCapitalization: forceCapitalization);

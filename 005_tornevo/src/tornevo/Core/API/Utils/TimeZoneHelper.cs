@@ -6,7 +6,8 @@ namespace tornevo.Core.API.Utils
         {
             Utc,         // UTC Time
             Local,       // Local system's time zone
-            Custom       // Custom time zone identifier
+            Custom,      // Custom time zone identifier
+            UtcToLondon  // UK time (Europe/London), for times given in UTC
         }
 
         public static TimeZoneInfo GetTimeZoneInfo(TimeZoneType type = TimeZoneType.Local, string timeZoneId = null)
@@ -20,6 +21,7 @@ namespace tornevo.Core.API.Utils
             return type switch
             {
                 TimeZoneType.Utc => TimeZoneInfo.Utc,
+                TimeZoneType.UtcToLondon => TimeZoneConverter.TZConvert.GetTimeZoneInfo("Europe/London"),
                 TimeZoneType.Custom when !string.IsNullOrEmpty(timeZoneId) => TimeZoneInfo.FindSystemTimeZoneById(timeZoneId),
                 _ => TimeZoneInfo.Local
             };

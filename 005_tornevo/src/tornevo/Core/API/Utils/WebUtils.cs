@@ -395,20 +395,21 @@ namespace tornevo.Core.API.Utils
             _ = request ?? throw new ArgumentNullException(nameof(request));
 
             // Reading Value throws when timeout is null, so callers must pass a concrete TimeSpan.
-            request.Options.Set(TimeoutOptionKey, timeout.Value);
+            request.Properties[TimeoutOptionKey] = timeout.Value;
         }
 
         public static TimeSpan? GetTimeout(this HttpRequestMessage request)
         {
             _ = request ?? throw new ArgumentNullException(nameof(request));
 
-            return request.Options.TryGetValue(TimeoutOptionKey, out TimeSpan value) ? value : null;
+            return request.Properties.TryGetValue(TimeoutOptionKey, out object value) && value is TimeSpan timeout ? timeout : null;
         }
         public static TimeSpan DefaultTimeout { get; set; } = TimeSpan.FromSeconds(HttpClientConfig.DefaultTimeoutSeconds);
 
         /// <summary>
-        /// Keyed by name and type; GetTimeout and SetTimeout both use this one key.
+        /// GetTimeout and SetTimeout both use this one key of the request's properties (.NET Framework
+        /// has no typed request options).
         /// </summary>
-        private static readonly HttpRequestOptionsKey<TimeSpan> TimeoutOptionKey = new HttpRequestOptionsKey<TimeSpan>("RequestTimeout");
+        private const string TimeoutOptionKey = "RequestTimeout";
     }
 }

@@ -104,6 +104,11 @@ namespace tornevo.Core.Model.Executor
             }
         }
 
+        /// <summary>
+        /// Every transition stored.
+        /// </summary>
+        public IEnumerable<TransitionDetail> GetAll() => GetAll(null);
+
         public Task? GetTaskByUniqueId(string id)
         {
             return _taskStorage.ContainsKey(id) ? _taskStorage[id] : null;
@@ -115,25 +120,25 @@ namespace tornevo.Core.Model.Executor
             return _taskStorage.FirstOrDefault(x => x.Value.ItemSignatureId == signature).Value;
         }
 
-        public Result<IEnumerable<Task>> GetTasksByState(string? last, params TaskStateEnum?[]? states)
+        public Result<IEnumerable<Task>> GetTasksByState(string? last = null, params TaskStateEnum?[]? states)
         {
             var result = new Result<IEnumerable<Task>>().ExecuteMerge(() =>
                 _taskStorage
                     .Where(x => last == null || x.Key.CompareTo(last) > 0 )
-                    .Where(x => states == null || states.Contains(x.Value.State))
+                    .Where(x => states == null || states.Length == 0 || states.Contains(x.Value.State))
                     .Distinct()
                     .Select(x => x.Value)
             );
 
             return result;
         }
-        public Result<IEnumerable<Task>> GetRunningTasks(string? last)
+        public Result<IEnumerable<Task>> GetRunningTasks(string? last = null)
         {
             return GetTasksByState(last, TaskStateEnum.Running);
         }
 
 
-        public Result<IEnumerable<Task>> GetNonStartedTasks(string? last)
+        public Result<IEnumerable<Task>> GetNonStartedTasks(string? last = null)
         {
             return GetTasksByState(last, SchedulerEngine.NotStartedStates);
         }

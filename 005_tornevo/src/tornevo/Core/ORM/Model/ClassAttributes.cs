@@ -64,4 +64,12 @@ namespace tornevo.Core.ORM.Model
             return (table, TableType);
         }
     }
+
+    /// <summary>
+    /// Marks a class as a data model of its own (kept outside the database tables, e.g. OwnerData).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ModelAttribute : Attribute
+    {
+    }
 }

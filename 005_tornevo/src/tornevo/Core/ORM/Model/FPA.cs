@@ -62,7 +62,7 @@ namespace tornevo.Core.ORM.Model
         [tornevo.Core.ORM.Model.Attributes.Common("myDATA Reduced VAT Category", "Μειωμένη Κατηγορία ΦΠΑ myDATA")]
         public int? myDataVATCategory_Reduced { get; protected set; }
 
-        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_visible", ApiProvider = Model.API.APIProviderEnum.No)]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "fpa_visible", ApiProvider = APIProviderEnum.No)]
         public override bool Visible { get; set; }
 
         [tornevo.Core.ORM.Model.ModelAttributesAPI("Enabled")]
@@ -108,9 +108,9 @@ namespace tornevo.Core.ORM.Model
                 return myDataVATCategory_Reduced;
         }
 
-        public tornevo.Core.ORM.Model.DataChange SaveChanges(bool customfieldsonly, bool donttouch, bool forceInsert = false, string sdf = null)
+        public DataChange SaveChanges(bool customfieldsonly, bool donttouch, bool forceInsert = false, string sdf = null)
         {
-            tornevo.Core.ORM.Model.DataChange dc = base.SaveChanges(customfieldsonly, donttouch, forceInsert, sdf);
+            DataChange dc = base.SaveChanges(customfieldsonly, donttouch, forceInsert, sdf);
             return dc;
         }
 

@@ -1,4 +1,3 @@
-using System.Reflection.Metadata;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;

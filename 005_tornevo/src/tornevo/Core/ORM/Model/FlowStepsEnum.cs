@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using tornevo.Core.ORM.Model.Attributes;
 namespace tornevo.Core.ORM.Model;
 

@@ -5,7 +5,7 @@ using System;
 namespace tornevo.Core.ORM.Model
 {
     [tornevo.Core.ORM.Model.ClassAttributes(TableName = "ListOfValues")]
-    public partial class LOVValue : tornevo.Core.ORM.Model.ORMObject, tornevo.Core.ORM.Model.API.ITranslatedCaption
+    public partial class LOVValue : tornevo.Core.ORM.Model.ORMObject, ITranslatedCaption
     {
         /// <summary>
         /// A Code of -1 marks an entry that has not been stored yet.
@@ -27,11 +27,11 @@ namespace tornevo.Core.ORM.Model
         public string? CustomField02 { get; set; }
 
         [ModelAttributesAPI(null)]  
-        [ModelAttributes(Field = "lval_code", ApiProvider = API.APIProviderEnum.PKey)]
+        [ModelAttributes(Field = "lval_code", ApiProvider = APIProviderEnum.PKey)]
         [tornevo.Core.ORM.Model.Attributes.Common("Record Identifier", "Εσωτερικός Κωδικός Εγγραφής")]
         public override int Code { get; set; }
 
-        [tornevo.Core.ORM.Model.ModelAttributes(Field = "lval_visible", ApiProvider = API.APIProviderEnum.No)]
+        [tornevo.Core.ORM.Model.ModelAttributes(Field = "lval_visible", ApiProvider = APIProviderEnum.No)]
         public override bool Visible { get; set; }
 
         /// <summary>
@@ -193,11 +193,11 @@ namespace tornevo.Core.ORM.Model
             return text;
         }
 
-        public string GetShortName(tornevo.Core.API.LangEnum language)
+        public string GetShortName(LangEnum language)
         {
             // All and el share one cache, and every other language shares a second one. The first
             // language requested in each group fixes the text that group returns.
-            if (language == tornevo.Core.API.LangEnum.All || language == tornevo.Core.API.LangEnum.el)
+            if (language == LangEnum.All || language == LangEnum.el)
             {
                 // This assignment repeats what S already wrote through the ref argument.
                 if (translatedNameShort is null) translatedNameShort = S(tornevo.Core.API.Utils.TranslateUtils.ToCultureNames(language), "#short", ref translatedNameShort);

@@ -16,3 +16,14 @@ public enum ModelWidgets
     ButtonEdit,
     TokenEdit
 }
+
+/// <summary>
+/// ModelAttributes._Widget values as constants (attribute arguments must be constants).
+/// </summary>
+public static class Widget
+{
+    /// <summary>
+    /// A read-only text shown as information (a label).
+    /// </summary>
+    public const int Info = (int)ModelWidgets.Label;
+}

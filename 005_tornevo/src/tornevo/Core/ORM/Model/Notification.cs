@@ -1,8 +1,6 @@
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
-using tornevo.Core.API.Utils.SimplifiedHTML.Styles;
-using tornevo.Core.API.Utils.SimplifiedHTML.Tags;
 using tornevo.Core.Aws;
 using tornevo.Core.ORM.Model.Attributes;
 using Markdig.Extensions.EmphasisExtras;

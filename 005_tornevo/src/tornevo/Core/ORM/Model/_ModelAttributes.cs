@@ -401,7 +401,28 @@ public class ModelAttributesAPI : ModelAttributes
   {
     ApiProvider = APIProviderEnum.Optional;
   }
+
+  /// <summary>
+  /// A property whose API visibility is given by scope; VisibilityScope.None keeps it out of the API.
+  /// </summary>
+  public ModelAttributesAPI(VisibilityScope scope) : this((string?)null)
+  {
+    Scope = scope;
+    if (scope == VisibilityScope.None)
+      ApiProvider = APIProviderEnum.No;
+  }
   #endregion New ctors
+
+  public VisibilityScope Scope { get; } = VisibilityScope.All;
+}
+
+/// <summary>
+/// Where a property is shown through the API.
+/// </summary>
+public enum VisibilityScope
+{
+  None = 0,
+  All = 1,
 }
 
 public class ModelAttributesAPINo : ModelAttributesAPI

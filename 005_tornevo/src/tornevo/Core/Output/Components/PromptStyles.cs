@@ -5,6 +5,8 @@ using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.ORM.Model;
 using Spectre.Console;
 using System.Linq.Expressions;
+using Table = Spectre.Console.Table;
+using Rule = Spectre.Console.Rule;
 
 
 namespace tornevo.Core.Output.Components
@@ -55,7 +57,7 @@ namespace tornevo.Core.Output.Components
 			return new string?[] {
 					style == null?null:$"[{style!.ToMarkup()}]",
 					ensureEscape?text.EnsureMarkup():text,
-					style==null?null:"[/]" }.ToText(delimiter: "");
+					style==null?null:"[/]" }.ToText(separator: "");
 		}
 		public abstract class AnsiConsoleStylesBase : IAnsiConsoleStyles
 		{
@@ -103,7 +105,7 @@ namespace tornevo.Core.Output.Components
 			public string GetPromptLabel(ControlInfo? info, string? inputValue = null)
 			{
 				var parts = PromptMarkup(info, inputValue);
-				return parts.Select(p => p.Text).ToText(delimiter: " ");
+				return parts.Select(p => p.Text).ToText(separator: " ");
 			}
 
 			/// <summary>
@@ -366,7 +368,7 @@ namespace tornevo.Core.Output.Components
 					var texts = new List<String>();
 					foreach (var (key, value) in themeStyles)
 					{
-						texts.Add(((key as string).AnsiStyle(value as Style)));
+						texts.Add(((key as string).AnsiStyle((Style)value)));
 
 					}
 					dictRows.Add(onetheme, texts);

@@ -8,13 +8,13 @@ namespace tornevo.Core.Output.ConsoleEx;
 /// AllowMultiple lets one method carry several command tags, each with its own key prefix and
 /// shortcut.
 /// </summary>
-[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+[AttributeUsage(AttributeTargets.Method | AttributeTargets.Field, AllowMultiple = true)]
 internal class CommandsAttribute : CommonAttribute
 {
     /// <summary>
     /// Key and modifier default to None, so a command without a shortcut is still valid.
     /// </summary>
-    public CommandsAttribute(string desc, string keyprefix, string symbol, ConsoleKey consoleKey = ConsoleKey.None, ConsoleModifiers consoleModifier = ConsoleModifiers.None)
+    public CommandsAttribute(string desc, string keyprefix, string symbol, ConsoleKey consoleKey = 0, ConsoleModifiers consoleModifier = 0)
         : base(desc, symbol: symbol)
     {
         Keyprefix = keyprefix;

@@ -21,7 +21,7 @@ public class CommonLineNumberPrompt : ILineEditorPrompt
   /// Initializes a new instance of the <see cref="CommonLineNumberPrompt"/> class.
   /// </summary>
   /// <param name="style">The style used to format the line number characters.</param>
-  public CommonLineNumberPrompt(Style style = null)
+  public CommonLineNumberPrompt(Style? style = null)
   {
     // Without a style, line numbers are drawn yellow on blue.
     _style = style ?? new Style(Color.Yellow, Color.Blue);

@@ -13,10 +13,8 @@ using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Output.ConsoleExTerminal;
 using Markdig;
-using Markdig.Extensions.AlertBlocks;
 using Markdig.Extensions.Tables;
 using Markdig.Renderers;
-using Markdig.Renderers.Json;
 using Markdig.Renderers.Normalize;
 using Markdig.Syntax;
 using Newtonsoft.Json;
@@ -24,6 +22,8 @@ using RadLine;
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using static tornevo.Core.API.Utils.AnsiConsoleExt.AnsiConsoleExt;
+using Table = Spectre.Console.Table;
+using Tlk.API.AI;
 
 
 #endregion

@@ -15,6 +15,15 @@ namespace tornevo.Core.Output.ConsoleEx;
 /// </summary>
 public class ConsoleMessage : StoreItemBase, IMessage
 {
+    public ConsoleMessage() { }
+
+    /// <summary>
+    /// A message typed now, named by the client that sends it.
+    /// </summary>
+    public ConsoleMessage(string name, string textContent) : base(name, null)
+    {
+        TextContent = textContent;
+    }
    
     /// <summary>
     ///     Gets or sets the text content of the message.

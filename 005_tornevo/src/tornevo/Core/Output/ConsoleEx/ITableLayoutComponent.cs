@@ -4,20 +4,19 @@ using tornevo.Core.API;
 
 namespace tornevo.Core.Output.ConsoleEx;
 
+/// <summary>
+/// A layout part that pages its rows through a TableAdv (BaseTableLayoutComponent implements it).
+/// .NET Framework runs no protected or default interface members: the members are public and the
+/// default GetData is BaseTableLayoutComponent's.
+/// </summary>
 public interface ITableLayoutComponent<T>
 {
 
-    protected int PageSize { get; set; }
+    int PageSize { get; set; }
 
-    protected TableAdv<T> _table { get; set; }
+    TableAdv<T> _table { get; set; }
 
-    protected Spectre.Console.Table CreateEmptyTable();
+    Spectre.Console.Table CreateEmptyTable();
 
-    /// <summary>
-    /// The default implementation returns null, so implementers must supply their own data.
-    /// </summary>
-    protected Result<List<T>> GetData()
-    {
-        return null;
-    }
+    Result<List<T>> GetData();
 }

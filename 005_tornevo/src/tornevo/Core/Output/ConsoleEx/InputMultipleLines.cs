@@ -63,11 +63,11 @@ namespace tornevo.Core.Output.ConsoleEx
                 // argument.
                 var keyBindings = new List<KeyBindingInfo>
                 {
-                    new KeyBindingInfo(ConsoleKey.Escape, ConsoleModifiers.None, typeof(CloseModeCommand), "Exit the commands mode", needContext: true),
+                    new KeyBindingInfo(ConsoleKey.Escape, (ConsoleModifiers)0, typeof(CloseModeCommand), "Exit the commands mode", needContext: true),
                     new KeyBindingInfo(ConsoleKey.R, ConsoleModifiers.Control, typeof(ReverseIncrementalSearchCommand), "Use Reverse incremental search", needContext: true),
-                    new KeyBindingInfo(ConsoleKey.UpArrow, ConsoleModifiers.None, typeof(HistoryKeyPreviousBinding), "Go to the previous command in the history", needContext: true),
+                    new KeyBindingInfo(ConsoleKey.UpArrow, (ConsoleModifiers)0, typeof(HistoryKeyPreviousBinding), "Go to the previous command in the history", needContext: true),
                     new KeyBindingInfo(ConsoleKey.PageUp, ConsoleModifiers.Control, typeof(HistoryKeyPreviousBinding), "Go to the previous command in the history", needContext: true),
-                    new KeyBindingInfo(ConsoleKey.DownArrow, ConsoleModifiers.None, typeof(HistoryKeyNextBinding), "Go to the next command in the history", needContext: true),
+                    new KeyBindingInfo(ConsoleKey.DownArrow, (ConsoleModifiers)0, typeof(HistoryKeyNextBinding), "Go to the next command in the history", needContext: true),
                     new KeyBindingInfo(ConsoleKey.PageDown, ConsoleModifiers.Control, typeof(HistoryKeyNextBinding), "Go to the next command in the history", needContext: true),
                     
                     new KeyBindingInfo(ConsoleKey.N, ConsoleModifiers.Control, typeof(NewLineBinding), "Insert a new line"),
@@ -88,7 +88,7 @@ namespace tornevo.Core.Output.ConsoleEx
                 // Plain Enter then asks for confirmation before accepting.
                 if (confirm_stop)
                 {
-                    keyBindings.Add(new KeyBindingInfo(ConsoleKey.Enter, ConsoleModifiers.None, typeof(TestKeyBinding), "Confirm stop"));
+                    keyBindings.Add(new KeyBindingInfo(ConsoleKey.Enter, (ConsoleModifiers)0, typeof(TestKeyBinding), "Confirm stop"));
                 }
 
                 var contextBindings = keyBindings.Where(x => x.NeedContext).ToList();
@@ -124,7 +124,7 @@ namespace tornevo.Core.Output.ConsoleEx
                 
                 //configure history
                 #region Setup history
-                if (history != null)
+                if (history != null && config.UseHistory)
                 {
                     // Added in reverse, so the first entry of history is added last.
                     foreach (var item in history.Reverse())

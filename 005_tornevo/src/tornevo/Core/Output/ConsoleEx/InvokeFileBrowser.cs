@@ -39,7 +39,7 @@ namespace tornevo.Core.Output.ConsoleEx
                         $"Filename `{filename}({name.FullName})` already attached. " +
                         $" Attach new file?", OutChoices.YesNo) == OutResult.Yes)
 
-                        filename = name.FullName.GetFilename();
+                        filename = Path.GetFileName(name.FullName);
                     else
                         return;
                 }

@@ -1,8 +1,8 @@
 namespace tornevo.Core.Output.ConsoleEx;
 
-public class LayoutComponentFactory(System.Threading.CancellationTokenSource cancellationSource, params object[] parameters)
+public class LayoutComponentFactory(System.Threading.CancellationTokenSource cancellationSource, params object[] parameter_list)
 {
-    private readonly object[] _parameters = parameters;
+    private readonly object[] _parameters = parameter_list;
     private readonly System.Threading.CancellationTokenSource _cancellationSource = cancellationSource;
 
     public BaseLayoutComponent Create<T>() where T : BaseLayoutComponent

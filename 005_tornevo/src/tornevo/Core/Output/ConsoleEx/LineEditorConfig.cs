@@ -14,7 +14,21 @@ public class LineEditorConfig
         Prompt = prompt;
     }
 
+    /// <summary>
+    /// A config whose editor leaves out the given history (UseHistory false) and starts with
+    /// defaultPrompt; the line mode is left unset.
+    /// </summary>
+    public LineEditorConfig(bool UseHistory, ILineEditorPrompt defaultPrompt) : this(null, defaultPrompt)
+    {
+        this.UseHistory = UseHistory;
+    }
+
     public bool? MultiLine { get; set; }
+
+    /// <summary>
+    /// Whether the editor is filled with the history it is given.
+    /// </summary>
+    public bool UseHistory { get; set; } = true;
 
     public string Text { get; set; }
 

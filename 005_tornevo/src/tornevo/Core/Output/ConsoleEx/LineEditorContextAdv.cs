@@ -18,7 +18,7 @@ public class LineEditorContextAdv
 
     public ConsoleKeyInfo LastKey => LastInputKeys.LastOrDefault();
 
-    public (int current, int previous) ConsecutiveKeyCount => LastInputKeys.GetConsecutiveCounts();
+    public (int current, int previous) ConsecutiveKeyCount => MathUtils.GetConsecutiveCounts(LastInputKeys.Select(k => (k.Key, k.KeyChar, k.Modifiers)).ToList());
 
     public InputBuffer InputAdv { get; internal set; }
 

@@ -8,6 +8,7 @@ using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using Spectre.Console;
 using Table = Spectre.Console.Table;
+using AnsiConsoleExt = tornevo.Core.API.Utils.AnsiConsoleExt;
 
 
 namespace tornevo.Core.Output.ConsoleEx {

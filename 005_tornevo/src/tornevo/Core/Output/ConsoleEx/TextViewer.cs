@@ -19,7 +19,7 @@ namespace tornevo.Core.Output.ConsoleEx
 
         private readonly int _autoUpdateIntervalMs = 1000;
         private readonly string _filePath;
-        private BoundingBox _boundingBox = null;
+        private BoundingBox _boundingBox;
         public TextViewer(string filePath)
         {
             // The path is kept so the factory can hand it to each component it creates.

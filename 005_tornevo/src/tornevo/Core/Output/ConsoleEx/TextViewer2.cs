@@ -20,7 +20,7 @@ namespace tornevo.Core.Output.ConsoleEx
 
         private readonly int _autoUpdateIntervalMs = 1000;
         private readonly string _filePath;
-        private BoundingBox _boundingBox = null;
+        private BoundingBox _boundingBox;
         public TextViewer2(string filePath)
         {
             _filePath = filePath;

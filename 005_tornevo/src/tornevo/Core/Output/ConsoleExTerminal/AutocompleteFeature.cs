@@ -141,7 +141,7 @@ namespace tornevo.Core.Output.ConsoleExTerminal
                     {
                         suggestion = Out.ShowLookup("",
                                 this.Suggestions.ToList(), null, null,
-                                 renderer: LookupViewType.List, choices: OutChoices.OKCancel).Item1.Caption;
+                                 viewType: LookupViewType.List, choices: OutChoices.OKCancel).Item1.Caption;
                     }
                     else if (this.Status == AutocompleteMode.Inline)
                     {

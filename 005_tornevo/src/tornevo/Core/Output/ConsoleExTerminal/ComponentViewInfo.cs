@@ -1,3 +1,4 @@
+using ArrayExtensions;
 using tornevo.Core.API.Utils;
 using Spectre.Console;
 using Spectre.Console.Rendering;

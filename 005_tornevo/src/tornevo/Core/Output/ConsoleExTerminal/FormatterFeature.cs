@@ -25,7 +25,7 @@ namespace tornevo.Core.Output.ConsoleExTerminal
             {
                 if (keyInfo.Key == ConsoleKey.E)
                 {
-                    var currentsentence = this.Terminal.GetInputContent().ToTextLines();
+                    var currentsentence = this.Terminal.GetInputContent();
                     var formatted = Format(currentsentence);
                     result.Merge(formatted);
                     // The input is re-rendered with formatted.Object even when the formatter
@@ -41,6 +41,14 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         protected Result<string> Format(string text)
         {
             return Formatter(text);
+        }
+
+        /// <summary>
+        /// A formatter adds no panel content.
+        /// </summary>
+        internal override string Update(IComponent component)
+        {
+            return "";
         }
     }
 }

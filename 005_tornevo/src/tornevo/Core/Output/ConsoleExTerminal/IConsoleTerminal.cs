@@ -1,22 +1,19 @@
 using tornevo.Core.API;
 using tornevo.Core.ORM;
 using Spectre.Console;
+using Spectre.Console.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Text;
 
 namespace tornevo.Core.Output.ConsoleExTerminal
 {
-    public interface IConsoleTerminal
+    public interface IConsoleTerminal : ITerminal
     {
         /// <summary>
         /// This is one static instance shared by every implementation of the interface.
         /// </summary>
         public static TerminalConsoleUtils _Console { get; } = new TerminalConsoleUtils();
-        /// <summary>
-        /// All terminals return the same shared _Console.
-        /// </summary>
-        public TerminalConsoleUtils Console => _Console;
         Layout layout { get; set; }
         InputComponent InputComponent { get; set; }
         StringBuilder CurrentLine { get; }
@@ -50,5 +47,19 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         void ClearPanel<TFeature>() where TFeature : TerminalFeature;
         void UpdateByFeature<TFeature>() where TFeature : TerminalFeature;
         IEnumerable<IComponent> GetComponents<TFeature>() where TFeature : TerminalFeature;
+    }
+
+    /// <summary>
+    /// .NET Framework runs no default interface members: the shared console is an extension.
+    /// </summary>
+    public static class ConsoleTerminalExtensions
+    {
+        extension(IConsoleTerminal terminal)
+        {
+            /// <summary>
+            /// All terminals return the same shared _Console.
+            /// </summary>
+            public TerminalConsoleUtils Console => IConsoleTerminal._Console;
+        }
     }
 }

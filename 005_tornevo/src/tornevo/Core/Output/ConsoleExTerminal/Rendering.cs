@@ -345,7 +345,7 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         /// <summary>
         /// Converts a position relative to the given boxes into an absolute console position.
         /// </summary>
-        public Position GetAbsolutePosition(Position relPosition, params BoundingBox[] boxes) => relPosition.CalculateAbsolutePosition(boxes);
+        public Position GetAbsolutePosition(Position relPosition, params BoundingBox[] boxes) => MathUtils.CalculateAbsolutePosition(relPosition, boxes);
 
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace tornevo.Core.Utils.Markdown
             /// </summary>
             public static string GetFullPath(string filename, string basePath)
         {
-            if (Path.IsPathFullyQualified(filename))
+            if (Path.IsPathRooted(filename))
                 return filename;
             else
                 return Path.Combine(basePath, filename);

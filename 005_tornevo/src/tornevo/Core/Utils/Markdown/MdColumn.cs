@@ -172,7 +172,7 @@ public class MdTable : Dict<TColContent>
         // the same filtering and padding.
         string[][] vtable = this.CreateVertivalTable();
         
-        string[][] hTable = vtable.TransposeRowsAndColumns();
+        string[][] hTable = System.ArrayExtensions.ArrayExtensions.TransposeRowsAndColumns(vtable);
 
         return hTable;
     }
@@ -247,7 +247,7 @@ public class MdTable : Dict<TColContent>
         if (value is MdTable reftable && PlaceholderName("tableref", header) is string placeholder)
         {
             // add its copy
-            this.TablesRef.Add(placeholder, value.Copy() as MdTable);
+            this.TablesRef.Add(placeholder, value.Copy(true) as MdTable);
             return placeholder;
         } 
         else if (value is ContentText text)

@@ -214,9 +214,9 @@ public static class MdConvert
             if (convert != null)
                 fileNameWithExt = convert(fileNameWithExt);
             
-            result.Object = new RenderInfo(render: r.Object,
-                                                fileext: TextFormatEnum.HTML,
-                                                outputFile: fileNameWithExt);
+            result.Object = new RenderInfo(content: r.Object,
+                                                format: TextFormatEnum.HTML,
+                                                filename: fileNameWithExt);
 
         }
 

@@ -64,7 +64,7 @@ namespace tornevo.Core.Utils.Markdown
         /// The class name is the lowercase enum name, and a missing link details attribute means no
         /// icon and position Same.
         /// </summary>
-        public static string? BuildMdLink(string value, WidgetAttr linkattr, LinkDetailsAttribute? linkwidgetdetails,
+        public static string? BuildMdLink(this string value, WidgetAttr linkattr, LinkDetailsAttribute? linkwidgetdetails,
             TContent ormfield)
         {
             return BuildMdLink(value, "#", 
@@ -97,7 +97,7 @@ namespace tornevo.Core.Utils.Markdown
         /// </summary>
         public static string? WrapAttributes(params string?[] attr)
         {
-            string? temp = attr?.ToText(" ", nullify: true);
+            string? temp = attr?.ToText(" ", removeempty: true);
             if (string.IsNullOrEmpty(temp)) return "";
             return "{" + temp + "}";
         }
@@ -108,9 +108,9 @@ namespace tornevo.Core.Utils.Markdown
         /// Only a string value yields an attribute; any other type or null gives null, which
         /// WrapAttributes then drops.
         /// </summary>
-        public static string? MdDataId(this ORMField ormfield)
+        public static string? MdDataId(this TContent ormfield)
         {
-            var value = ormfield.Value as string;
+            var value = ormfield.GetValue() as string;
             if (value == null) return null;
             return value.MdDataId();
         }

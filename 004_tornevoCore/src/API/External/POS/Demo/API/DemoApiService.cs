@@ -4,6 +4,7 @@ using tornevo.Core.API.Storage;
 using static tornevo.Core.Configuration;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model.Executor;
+using Task = System.Threading.Tasks.Task;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
@@ -23,7 +24,7 @@ namespace tornevo.Core.API.External.POS.Demo.API
         /// Fixed to the NP stage under the name "DemoApi", whatever the endpoints say.
         /// </summary>
         public DemoApiService(IPosContext context, PosProviderDeploymentInfo endpoints) 
-            : base(context, endpoints, StageEnum.NP, "DemoApi")
+            : base(context, endpoints, StageEnum.Testing, "DemoApi")
         {
         }
 
@@ -52,7 +53,7 @@ namespace tornevo.Core.API.External.POS.Demo.API
             // Create a successful demo transaction response
             var saleResponse = new DemoPosTransactionResponse
             {
-                Status = RequestStatusEnum.Success,
+                Status = RequestStatusEnum.Completed,
                 RequestId = saleRequest.RequestId,
                 TransactionId = "DEMO_" + Guid.NewGuid().ToString("N"),
                 Amount = saleRequest.Amount,

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ISessionResponse = tornevo.Core.External.POS.ISessionResponse;
+using tornevo.Core.ORM.Model.AADE.B2G;
 
 namespace tornevo.Core.API.External.POS.Viva.Models
 {
@@ -315,8 +316,8 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         /// A success flag wins. Otherwise an EventId that matches a known error code means Failed,
         /// and any other code, including an unknown non-zero one, leaves the session Pending.
         /// </summary>
-        public RequestStatusEnum Status => IsSuccessful ? RequestStatusEnum.Succeeded : VivaAPIErrorId.HasValue ?
-            RequestStatusEnum.Failed : RequestStatusEnum.Pending;
+        public RequestStatusEnum Status => IsSuccessful ? RequestStatusEnum.Completed : VivaAPIErrorId.HasValue ?
+            RequestStatusEnum.Failed : RequestStatusEnum.InProgress;
 
         /// <summary>
         /// Store signature key, for example terminal "T1" and request "R9" give "T1-R9". If either

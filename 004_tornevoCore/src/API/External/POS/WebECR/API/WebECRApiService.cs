@@ -6,6 +6,7 @@ using tornevo.Core.API.Utils;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model.POS;
 using tornevo.Core.Model.Executor;
+using Task = System.Threading.Tasks.Task;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
 using Tlk.API.Licensing;
@@ -70,7 +71,7 @@ namespace tornevo.Core.API.External.POS.WebECR.API
                 $"token/",
                 HttpMethods.POST,
                 req,
-                MediaTypes.json
+                MediaTypes.ApplicationJson
             );
             // Only when the server sends no explicit expiry is the lifetime taken from the JWT
             // itself. A server-supplied ExpiresInSeconds is never overwritten.
@@ -104,7 +105,7 @@ namespace tornevo.Core.API.External.POS.WebECR.API
         {
             string flavour = WebECRPaymentsProvider.GetFromNSP(paymentsNSP);
             var endpointAccount = endpoints.GetEndpoint(
-                ServiceKindEnum.AccountAPI,
+                ServiceKindEnum.APIAuthentication,
                 Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production,
                 flavour
                 );
@@ -136,7 +137,7 @@ namespace tornevo.Core.API.External.POS.WebECR.API
                 $"transactionintent/{intentId}/",
                 HttpMethods.GET,
                 null,
-                MediaTypes.json,
+                MediaTypes.ApplicationJson,
                 retryPolicy: retryPolicy
                 );
             if (result.Check(res_getintent).Finished &&
@@ -154,7 +155,7 @@ namespace tornevo.Core.API.External.POS.WebECR.API
                 $"terminal/{saleRequest.SourceCode}/txninit/",
                 HttpMethods.POST,
                 saleRequest,
-                MediaTypes.json
+                MediaTypes.ApplicationJson
             );
             if (r.Check(result).Finished &&
                 result.Object is WebECRTransactionIntentResponse response)
@@ -175,7 +176,7 @@ namespace tornevo.Core.API.External.POS.WebECR.API
                 $"terminal/{voidRequest.SourceCode}/txnvoid/",
                 HttpMethods.POST,
                 voidRequest,
-                MediaTypes.json
+                MediaTypes.ApplicationJson
             );
             if (r.Check(result).Finished &&
                 result.Object is WebECRTransactionIntentResponse response)

@@ -419,8 +419,8 @@ public class WebECRTransactionIntentResponse : PosTransactionResponseBase, IResp
         => intentStatus switch
         {
             WebECRIntentStatus.Completed or WebECRIntentStatus.Sent => RequestStatusEnum.Completed,
-            WebECRIntentStatus.Pending => RequestStatusEnum.Pending,
-            _ => RequestStatusEnum.Error,
+            WebECRIntentStatus.Pending => RequestStatusEnum.InProgress,
+            _ => RequestStatusEnum.Failed,
         };
 }
 

@@ -33,7 +33,7 @@ namespace tornevo.Core.ORM.Model.External.AADE.DCL
         /// </summary>
         [CommonAttribute("AADE Correlation ID", "Μοναδικός Αριθμός Συσχέτισης")]
         [ModelAttributes("dcls_correlateddclid")]
-        [ModelPropertyAPIAttribute(name: "clientCorrelationID", DataProvision.Readonly, minLength: 30)]
+        [ModelPropertyAPIAttribute(field: "clientCorrelationID", DataProvision.Readonly)]
         public long? CorrelateId { get; set; }
 
         [CommonAttribute("Invoice MARK", "ΜΑΡΚ Παραστατικού")]

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 
 namespace tornevo.Core.ORM.Model.External.AADE.DCL
 {
-    [APIClassAttributes("aade_dcl_correlation", "DigitalClientCorrelation", APISchemaKind.Unknown, isTransient: true, serializationOptions: SerializationOptions.PropertyMode | SerializationOptions.DataMember | SerializationOptions.Ignore | SerializationOptions.DoNotSerializeIfDefault | SerializationOptions.SerializeBase64 | SerializationOptions.ShowInCompactTable)]
+    [APIClassAttributes("aade_dcl_correlation", "DigitalClientCorrelation", APISchemaKind.Unknown, isready: true, options: SerializationOptions.PropertyMode | SerializationOptions.DataMember | SerializationOptions.Ignore | SerializationOptions.DoNotSerializeIfDefault | SerializationOptions.SerializeBase64 | SerializationOptions.ShowInCompactTable)]
     public class DigitalClientCorrelationData
     {
         /// <summary>

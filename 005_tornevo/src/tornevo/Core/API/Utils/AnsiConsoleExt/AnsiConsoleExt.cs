@@ -6,6 +6,7 @@ using tornevo.Core.Output.Components;
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using Tlk.API.Console;
+using Rule = Spectre.Console.Rule;
 
 namespace tornevo.Core.API.Utils.AnsiConsoleExt
 {

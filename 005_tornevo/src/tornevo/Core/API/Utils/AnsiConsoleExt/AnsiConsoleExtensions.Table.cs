@@ -10,7 +10,7 @@ public static class AnsiConsoleTableExtensions
 {
     static AnsiConsoleOut Out => Configuration.ConsoleOut;
 
-    private static Style _emphasisStyle;
+    private static Style? _emphasisStyle;
     private static ThemeColors _themeColors;
     /// <summary>
     /// Cached on first use. Later theme changes are not picked up.
@@ -169,7 +169,7 @@ public static class AnsiConsoleTableExtensions
         gridHeader ??= (string.Empty, Enumerable.Repeat(string.Empty, itemCount).ToArray());
 
         if (gridHeader.Value.key != null)
-            newHeaders.Add((gridHeader.Value.key, keyAlign, mainStyles.ElementAt(0) ?? EmphasisStyle));
+            newHeaders.Add((gridHeader.Value.key, keyAlign, mainStyles.ElementAt(0)));
 
         var gridHeaders = gridHeader.Value.Items;
 
@@ -183,7 +183,7 @@ public static class AnsiConsoleTableExtensions
             // given headers take EmphasisStyle.
             if (mainStyles.Length <= i + 1) mainStyles = mainStyles.Concat(Enumerable.Repeat(EmphasisStyle, 1)).ToArray();
 
-            newHeaders.Add((currentGridHeader, valueAlign, mainStyles.ElementAt(i + 1) ?? EmphasisStyle));
+            newHeaders.Add((currentGridHeader, valueAlign, mainStyles.ElementAt(i + 1)));
         }
 
         var newValues = new List<object[]>();
@@ -328,7 +328,6 @@ public static class AnsiConsoleTableExtensions
         }
 
         var tabletext = "";
-        table = table.LeftAligned();
         tabletext = table.ExportText(null);
         return table;
 

@@ -1,6 +1,7 @@
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using System.Text;
+using Rule = Spectre.Console.Rule;
 
 namespace tornevo.Core.API.Utils.AnsiConsoleExt
 {

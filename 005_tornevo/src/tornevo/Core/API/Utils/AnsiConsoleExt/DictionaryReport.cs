@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Spectre.Console.Rendering;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.API.Utils.AnsiConsoleExt
 {

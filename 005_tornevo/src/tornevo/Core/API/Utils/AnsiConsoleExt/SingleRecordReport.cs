@@ -1,5 +1,6 @@
 using Spectre.Console;
 using System.Reflection;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.API.Utils.AnsiConsoleExt
 {

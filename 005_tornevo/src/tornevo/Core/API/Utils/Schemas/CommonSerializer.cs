@@ -105,7 +105,6 @@ public static class CommonSerializer
 		var propDesc = new PropertyAPIDescription(
 			name: property.Name,
 			description: CleanDescription(property.Description),
-			defaultValue: null,
 			type: null,
 			required: GetRequiredValue(schemaKind, property),
 			notes: null
@@ -202,8 +201,8 @@ public static class CommonSerializer
 
 	private static RequiredEnum? GetRequiredValue(APISchemaKind schemaKind, SchemaProperty property)
 	{
-		// Response models leave the required column empty; other kinds get Yes or Optional.
-		return schemaKind == APISchemaKind.ResponseModel ? null : property.IsRequired ? RequiredEnum.Yes : RequiredEnum.Optional;
+		// Response models leave the required column empty; other kinds get Required or Optional.
+		return schemaKind == APISchemaKind.ResponseModel ? null : property.IsRequired ? RequiredEnum.Required : RequiredEnum.Optional;
 	}
 	
 	private static PropertyAPITable CreateObjectTable(APISchemaKind schemaKind, SchemaProperty objectProperty)

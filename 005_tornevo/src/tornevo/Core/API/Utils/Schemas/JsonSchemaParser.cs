@@ -125,13 +125,13 @@ public static class JsonSchemaParser
 					// of the enum in their own order; a described name not in enum is still
 					// listed.
 					enumItems.AddRange(enumDescriptionsDict.Select(x =>
-						new SchemaBaseItem(Name: x.Key, Description: x.Value, ShortDescription: null)));
+						new SchemaBaseItem(name: x.Key, description: x.Value, shortDescription: null)));
 				}
 			}
 
 			var addedNames = enumItems.Select(x => x.Name).ToHashSet();
 			enumItems.AddRange(enumArray.Where(x => !addedNames.Contains(x.ToString())).Select(e =>
-				new SchemaBaseItem(Name: e.ToString(), Description: null, ShortDescription: null)).ToList());
+				new SchemaBaseItem(name: e.ToString(), description: null, shortDescription: null)).ToList());
 			property.EnumValues = enumItems;
 		}
 

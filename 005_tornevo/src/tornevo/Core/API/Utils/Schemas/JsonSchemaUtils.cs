@@ -24,7 +24,7 @@ namespace tornevo.Core.API.Utils.Schemas
 			if (acceptAdditionalFlags == null) acceptAdditionalFlags = new[] { APIProviderEnum.Other };
 
 			JsonSettings jsettings = JsonUtils.GetSettings(false,
-				new JsonResolverSettings(include_codes, include_readonly, false, resolverDateFormat: "yyyy-MM-ddTHH:mm:ssZ", acceptAdditionalFlags: acceptAdditionalFlags, fieldSource: fieldSource, visibility: visibility)); 
+				new JsonResolverSettings(include_codes, include_readonly, false, dateFormatString: "yyyy-MM-ddTHH:mm:ssZ", acceptAdditionalFlags: acceptAdditionalFlags, fieldSource: fieldSource, visibility: visibility)); 
 
 			// The cast yields null if the resolver is not a CompositeContractResolver, and the
 			// next line would then throw.

@@ -14,8 +14,14 @@ namespace tornevo.Core.API.Utils.Schemas
         /// excludeByNumOfValues is an upper bound: enums with more values than this are emitted
         /// without a value list.
         /// </summary>
-        public StringEnumWithDescriptionProvider(bool useDefaultFormatOnly, Type[]? excludeByType = null, int? excludeByNumOfValues = null)
+        /// <summary>
+        /// maxLengthBeforeAutoOpenApiUITooltip: when a value's description is longer, the default
+        /// format also writes the descriptions as x-enumDescriptions, which OpenAPI UIs show as
+        /// tooltips.
+        /// </summary>
+        public StringEnumWithDescriptionProvider(bool useDefaultFormatOnly, Type[]? excludeByType = null, int? excludeByNumOfValues = null, int? maxLengthBeforeAutoOpenApiUITooltip = null)
         {
+            MaxLengthBeforeAutoOpenApiUITooltip = maxLengthBeforeAutoOpenApiUITooltip;
             ExcludeByTypes = excludeByType ?? Array.Empty<Type>();
             ExcludeByMaxNumOfValues = excludeByNumOfValues;
             UseDefaultFormatOnly = useDefaultFormatOnly;
@@ -25,6 +31,8 @@ namespace tornevo.Core.API.Utils.Schemas
         public int? ExcludeByMaxNumOfValues { get; private set; }
 
         public bool UseDefaultFormatOnly { get; private set; }
+
+        public int? MaxLengthBeforeAutoOpenApiUITooltip { get; private set; }
 
         public override JSchema GetSchema(JSchemaTypeGenerationContext context)
         {
@@ -95,6 +103,9 @@ namespace tornevo.Core.API.Utils.Schemas
 
                             existingDescription += string.Join("\n", descriptionsDetails);
                             schema.Description = existingDescription;
+                            if (MaxLengthBeforeAutoOpenApiUITooltip.HasValue &&
+                                enumValueNameValue.Properties().Any(x => x.Value.ToString().Length > MaxLengthBeforeAutoOpenApiUITooltip.Value))
+                                schema.ExtensionData["x-enumDescriptions"] = enumValueNameValue;
                         }
                     }
                     else

@@ -75,7 +75,7 @@ namespace tornevo.Core.API.Utils.Serialization
         ///<summary>
         ///Uses custom functions for checking if a property is required. Note: This is used in addition to 'ModelAttributes'.
         ///</summary>
-        public Func< tornevo.Core.API.Utils.Reflection.PropertyInfoExt, bool, Newtonsoft.Json.Required> CustomRequiredHandling { get; private set; }
+        public Func< PropertyInfoExt, bool, Newtonsoft.Json.Required> CustomRequiredHandling { get; private set; }
 
         ///<summary>
         ///Constructor.
@@ -92,7 +92,7 @@ namespace tornevo.Core.API.Utils.Serialization
             Type attribute = null,
             DecideFieldSource? fieldSource = null,
             MessageVisibility visibility = MessageVisibility.Internal,
-            Func<tornevo.Core.API.Utils.Reflection.PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null
+            Func<PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null
         )
         {
             AllowNulls = allowNulls;
@@ -135,7 +135,7 @@ namespace tornevo.Core.API.Utils.Serialization
             Type attribute = null,
             DecideFieldSource? fieldSource = null
             , MessageVisibility? visibility = null
-            ,Func<tornevo.Core.API.Utils.Reflection.PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null)
+            ,Func<PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null)
         {
 
             // The primary settings never mask, and they receive the caller's overrides.
@@ -173,7 +173,7 @@ namespace tornevo.Core.API.Utils.Serialization
             Type attribute = null,
             DecideFieldSource? fieldSource = null
             , MessageVisibility? visibility = MessageVisibility.Internal
-            , Func<tornevo.Core.API.Utils.Reflection.PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null
+            , Func<PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null
             )
         {
             // A null argument gets a fresh default instance, so the overrides below never touch a

@@ -26,5 +26,10 @@ public class JsonSettings
 	/// </summary>
 	public bool UseForSensitive { get; set; }
 
+	/// <summary>
+	/// The settings without masking.
+	/// </summary>
+	public JsonSerializerSettings Normal => settings;
+
 	public JsonSerializerSettings Get() => UseForSensitive && settingsSensitive != null ? settingsSensitive : settings;
 }

@@ -132,7 +132,7 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
             {
                 List<System.IO.FileInfo> filesToZip = new List<System.IO.FileInfo>();
                 // 1. create desc_file
-                System.IO.FileInfo tempLogFileInfo = GetTempFinishedUTCFileInfo(DbMigrationFiles.ResultLogs, Utils.FileExt.log);
+                System.IO.FileInfo tempLogFileInfo = GetTempFinishedUTCFileInfo(DbMigrationFiles.ResultLogs, API.Utils.FileExt.log);
                 if (tempLogFileInfo != null)
                 {
                     System.IO.File.WriteAllText(tempLogFileInfo.FullName, ResultLogs);
@@ -173,15 +173,15 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
                 if (StepType == MigrationStepType.ExportFromSqlCe)
                 {
                     string record_text = this.ToDefaultString(true);
-                    if (record_text != null && (tempRecordFileInfo = GetTempFinishedUTCFileInfo(DbMigrationFiles.Record, Utils.FileExt.json)) != null)
+                    if (record_text != null && (tempRecordFileInfo = GetTempFinishedUTCFileInfo(DbMigrationFiles.Record, API.Utils.FileExt.json)) != null)
                     {
                         System.IO.File.WriteAllText(tempRecordFileInfo.FullName, record_text);
                         filesToZip.Add(tempRecordFileInfo);
                     }
                 }
                 // make zip file
-                string tempZipFilename = GetTempFinishedUTCFilename(DbMigrationFiles.ResultPackageZip, Utils.FileExt.zip);
-                Result res_zip =  Utils.Compress.CreateZipFile(filesToZip.SelectToArray(x => x.FullName), tempZipFilename);
+                string tempZipFilename = GetTempFinishedUTCFilename(DbMigrationFiles.ResultPackageZip, API.Utils.FileExt.zip);
+                Result res_zip =  API.Utils.Compress.CreateZipFile(filesToZip.SelectToArray(x => x.FullName), tempZipFilename);
                 // Zip and upload failures return at once; ResultPackageZip keeps its previous
                 // value.
                 if (res_zip.HasErrors)
@@ -203,19 +203,19 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
         /// The file name is built from the enum's short description, FinishAtUTC and the
         /// lower-cased step name, so files from different steps and finish times do not clash.
         /// </summary>
-        private System.IO.FileInfo GetTempFinishedUTCFileInfo(DbMigrationFiles file, Utils.FileExt fileext)
-        => GetTempFinishedUTCFileInfo(Utils.EnumUtils.GetEnumAttrCommon(file).ShortDescription, fileext);
-        private System.IO.FileInfo GetTempFinishedUTCFileInfo(string name, Utils.FileExt fileext)
+        private System.IO.FileInfo GetTempFinishedUTCFileInfo(DbMigrationFiles file, API.Utils.FileExt fileext)
+        => GetTempFinishedUTCFileInfo(API.Utils.EnumUtils.GetEnumAttrCommon(file).ShortDescription, fileext);
+        private System.IO.FileInfo GetTempFinishedUTCFileInfo(string name, API.Utils.FileExt fileext)
         => ConnSqlServer_Migration.GetTempTimestampedFileInfo(FinishAtUTC, "_", fileext, name, stepTypeName.ToLower());
 
-        private string GetTempFinishedUTCFilename(DbMigrationFiles file, Utils.FileExt fileext)
-        => GetTempFinishedUTCFilename(Utils.EnumUtils.GetEnumAttrCommon(file).ShortDescription, fileext);
-        private string GetTempFinishedUTCFilename(string name, Utils.FileExt fileext)
+        private string GetTempFinishedUTCFilename(DbMigrationFiles file, API.Utils.FileExt fileext)
+        => GetTempFinishedUTCFilename(API.Utils.EnumUtils.GetEnumAttrCommon(file).ShortDescription, fileext);
+        private string GetTempFinishedUTCFilename(string name, API.Utils.FileExt fileext)
         => ConnSqlServer_Migration.GetTempTimestampedFilename(FinishAtUTC, "_", fileext, name, stepTypeName.ToLower());
 
-        private string GetFinishedUTCFilename(string name, Utils.FileExt fileext)
+        private string GetFinishedUTCFilename(string name, API.Utils.FileExt fileext)
         => GetTimestampedFilename(name, fileext, FinishAtUTC);
-        private string GetTimestampedFilename(string name, Utils.FileExt fileext, DateTime? dt = null)
+        private string GetTimestampedFilename(string name, API.Utils.FileExt fileext, DateTime? dt = null)
         {
             return ConnSqlServer_Migration.GetTimestampedFilename(dt, "_", fileext, name, stepTypeName.ToLower());
         }
@@ -347,7 +347,7 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
             else
             {
                 (string, string)? urlInfo = ORM.Model.FilesInfo.ExtractUrlInfo(resultPackageZip);
-                if (urlInfo == null || Utils.TextUtils.IsEmpty(urlInfo.Value.Item2) || Utils.TextUtils.IsEmpty(urlInfo.Value.Item1))
+                if (urlInfo == null || API.Utils.TextUtils.IsEmpty(urlInfo.Value.Item2) || API.Utils.TextUtils.IsEmpty(urlInfo.Value.Item1))
                     res.AddError("Invalid result package zip file URL.");
                 else
                     res.Object = (urlInfo.Value.Item1, urlInfo.Value.Item2);
@@ -359,7 +359,7 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
         {
             // A link is built only for a positive integer issue number; otherwise the default
             // (null, null) tuple is returned.
-            if (!Utils.TextUtils.IsEmpty(ReferenceIssue) && int.TryParse(ReferenceIssue, out int issueNo) && issueNo > 0)
+            if (!API.Utils.TextUtils.IsEmpty(ReferenceIssue) && int.TryParse(ReferenceIssue, out int issueNo) && issueNo > 0)
                 return ("#" + issueNo.ToString(), ORM.Github.GithubFileDetails.Default.GetWWWGithubIssues(issueNo));
             return default;
         }
@@ -444,7 +444,7 @@ namespace tornevo.Core.DataTypes.Infrastructure.Database
         /// </summary>
         private string stepTypeName
         {
-            get => Utils.EnumUtils.GetEnumAttrCommon(this.StepType).ShortDescription;
+            get => API.Utils.EnumUtils.GetEnumAttrCommon(this.StepType).ShortDescription;
         }
         /// <summary>
         /// Gets or sets the target datasource.

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CommandType = tornevo.Core.Output.ConsoleEx.CommandType;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Model.Executor.Monitor;
 

@@ -2,6 +2,7 @@ using System.Net.WebSockets;
 using System.Text.Json;
 
 using tornevo.Core.Monitoring;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 namespace tornevo.Core.Model.Executor.Monitor;
 

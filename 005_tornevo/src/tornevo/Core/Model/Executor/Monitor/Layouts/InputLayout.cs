@@ -5,7 +5,6 @@ using RadLine;
 
 using tornevo.Core.Output.ConsoleEx;
 
-using spectreRealTimeKeyLogger.Core;
 
 namespace tornevo.Core.Model.Executor.Monitor.Layouts;
 

@@ -1,6 +1,7 @@
 using Spectre.Console;
 
 using tornevo.Core.API.TaskExecutor;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Model.Executor.Monitor.Layouts;
 

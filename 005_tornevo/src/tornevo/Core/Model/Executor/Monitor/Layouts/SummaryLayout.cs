@@ -1,5 +1,6 @@
 using tornevo.Core.API;
 using Spectre.Console;
+using Table = Spectre.Console.Table;
 namespace tornevo.Core.Model.Executor.Monitor.Layouts;
 
 public class SummaryLayout : Core.API.TaskExecutor.TaskBaseLayoutComponent
@@ -50,7 +51,7 @@ public class SummaryLayout : Core.API.TaskExecutor.TaskBaseLayoutComponent
                     int value = stateCounts.GetValueOrDefault(state, 0);
                     // A state color with no foreground falls back to the console's current
                     // foreground color.
-                    chart.AddItem($"{state.ToString()}", value, (Color)(TaskModel.GetStateColor(state, false).Foreground??Console.ForegroundColor));
+                    chart.AddItem($"{state.ToString()}", value, (Color)(TaskModel.GetStateColor(state, false)?.Foreground??Console.ForegroundColor));
                 }
                 var grid = new Grid()
                     .AddColumn(new GridColumn { Width = 100 })
