@@ -14,7 +14,7 @@ using tornevo.Core.ORM.Model;
 public class FlowProgressUIBase : XtraUserControl
 {
     #region Protected UI Elements
-    protected DialogPanelControl statusLabel;
+    protected DaltaVio.XtraOutExtra.DialogPanelControl statusLabel;
     protected ProgressBarControl progressBar;
     protected SimpleButton cancelButton;
     protected SimpleButton startButton;

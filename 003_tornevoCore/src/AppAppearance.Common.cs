@@ -14,7 +14,7 @@ using tornevo.Core.API.Utils;
 
 namespace tornevo.Core
 {
-    internal class AppAppearance : AppAppearanceCore
+    public class AppAppearance : AppAppearanceCore
     {
         public static event EventHandler StyleChanged;
 

@@ -8,7 +8,7 @@ public static class CachedData
 	public static Dictionary<ActivityEnum, List<Invoice>> Invoices = new Dictionary<ActivityEnum, List<Invoice>>();
 
 	static ActivityEnum GetActivity(bool issales) =>
-		issales ? ActivityEnum.SALES : ActivityEnum.PURCHASES;
+		issales ? ActivityEnum.Sales : ActivityEnum.Purchases;
 
 	/// <summary>
 	/// Returns null for a null voucher type, an absent activity key or a null list; otherwise a

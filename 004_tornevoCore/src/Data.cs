@@ -141,7 +141,7 @@ namespace tornevo.Core
                     Dictionary<LangEnum, Dictionary<string, string>> translations = new Dictionary<LangEnum, Dictionary<string, string>>();
                     foreach (var lang in new LangEnum[] { LangEnum.el, LangEnum.en })
                     {
-                        translations.Add(lang, TranslateUtils.TryGetTranslations("country_", LangEnum.el, MatchOp.ILike));
+                        translations.Add(lang, TranslateUtils.TryGetTranslations("country_", LangEnum.el, MatchOp.Contains));
                         foreach (var kvp in translations[lang])
                         {
                             // Translation keys are matched as "country_" followed by the

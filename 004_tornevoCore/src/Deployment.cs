@@ -468,7 +468,7 @@ namespace tornevo.Core
             {
                 // Only notifications valid for the installed version are kept, sorted by IntCode;
                 // only the last one is processed.
-                var notifications = Program.conn.ORMListObject<Notification>("noti_visible = 1 and noti_kind = " + (int)NotificationKindEnum.UpdateMasterTable, null, null, false, false).
+                var notifications = Program.conn.ORMListObject<Notification>("noti_visible = 1 and noti_kind = " + (int)NotificationKindEnum.SyncPublic_MasterTableUpdate, null, null, false, false).
                     Where(p => p.IsInVersionRange(Program.installation.inst_version)).OrderBy(p => p.IntCode).ToList();
 
                 if (onlypending)

@@ -137,4 +137,12 @@ namespace tornevo.Core
             return el.Elements().ToDictionary(key => key.Name.ToString(), val => val.Value);
         }
     }
+
+    public static class MiscExtensions
+    {
+        /// <summary>
+        /// Misc.ToUpper2 as an extension, the form its callers use ("άλφα".ToUpper2() is "ΑΛΦΑ").
+        /// </summary>
+        public static string ToUpper2(this string s) => Misc.ToUpper2(s);
+    }
 }

@@ -71,7 +71,7 @@ namespace tornevo.Core
             {
                 Console.WriteLine(e.StackTrace);
                 Log.Exc(e);
-                result.AddError(e.Message, null, null, null, 0, null, null, API.MessageVisibility.Hidden);
+                result.AddError(e.Message, null, null, null, 0, null, null, API.MessageVisibility.Internal);
             }
             return result;
         }
@@ -159,7 +159,7 @@ namespace tornevo.Core
                 // The user is asked for Ignore or Cancel; when Ignore is confirmed the existing
                 // lock is released and the loop tries again.
                 OutResult r = Configuration.Out.ShowError(API.Resource1.Application_ANOTHER_INSTANCE_IS_RUNNING,
-                    OutChoices.Ignore | OutChoices.Cancel);
+                    OutChoices.AbortRetryIgnore);
                 if (r == OutResult.Cancel)
                     break;
                 else if (r == OutResult.Ignore &&

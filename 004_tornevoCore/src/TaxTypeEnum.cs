@@ -17,7 +17,14 @@ public enum TaxTypeEnum
     None = 564,
 
     [CommonAttribute("Without VAT", "Άνεφ ΦΠΑ")]
-    Without = 260
+    Without = 260,
+    Local,
+    Prepayment,
+    TNV_T33,
+    ValueAdded_Georgia_Partner,
+    ValueAdded_Monaco,
+    VatExemption10v2,
+    VatExemptionCat4,
 }
 
 /// <summary>
@@ -27,5 +34,7 @@ public enum VatAmountKind
 {
     ItemNetAmount = 0,
     ExtraAmountCategory = 1,
-    ItemOnlyVatAmount = 2
+    ItemOnlyVatAmount = 2,
+    ExtraAmountVAT,
+    VAT,
 }

@@ -204,7 +204,7 @@ WHERE     optv_visible = 1", cs);
 
         [UpgradeGlobalData("2.03.15")]
         public static void InsertFlowSteps(string cs) {
-            // Each flow is inserted with IdentityInsert.ON, so its code equals the integer value
+            // Each flow is inserted with IdentityInsert.IncludePrimaryKey, so its code equals the integer value
             // of the enum member.
             var flows = EnumUtils.GetAllValues<FlowsEnum>()
                                       .Select(x => new[] {
@@ -215,7 +215,7 @@ WHERE     optv_visible = 1", cs);
             foreach (var flow in flows) {
                 var flow_name = flow.FirstOrDefault(x => x.ParameterName == "flow_name");
 
-                conn.InsertRecordIfNotExists(cs, "Flows", flow, db.ToSqlClause(flow_name), default(string), Connectivity.IdentityInsert.ON);
+                conn.InsertRecordIfNotExists(cs, "Flows", flow, db.ToSqlClause(flow_name), default(string), Connectivity.IdentityInsert.IncludePrimaryKey);
             }
 
             // Each step's flow_code comes from Flow.GetByFlowStepName, so Flows must be inserted
@@ -231,7 +231,7 @@ WHERE     optv_visible = 1", cs);
             foreach (var flow in steps) {
                 var flst_name = flow.FirstOrDefault(x => x.ParameterName == "flst_name");
 
-                conn.InsertRecordIfNotExists(cs, "FlowSteps", flow, db.ToSqlClause(flst_name), default(string), Connectivity.IdentityInsert.ON);
+                conn.InsertRecordIfNotExists(cs, "FlowSteps", flow, db.ToSqlClause(flst_name), default(string), Connectivity.IdentityInsert.IncludePrimaryKey);
             }
         }
 
@@ -481,7 +481,7 @@ AND		user_code = usercode;", cstring);
                 };
             // N.Ireland is inserted with the fixed code 254 only if that code is absent. The FPA
             // rows below reference it.
-            Deployment.InsertRecordIfNotExists(cstring, "Countries", paramsInsertCountry, db.ToSqlClause(cntr_code_param), Connectivity.IdentityInsert.ON, "cntr_code");
+            Deployment.InsertRecordIfNotExists(cstring, "Countries", paramsInsertCountry, db.ToSqlClause(cntr_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "cntr_code");
 
             Log.WriteAsSqlComment("Insert N.Ireland fpa 20% and 5%", false);
             var fpa_code = 417;
@@ -497,7 +497,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    254),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.ON, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
 
             fpa_code = 418;
             fpa_code_param = DbParameter("@fpa_code", fpa_code);
@@ -510,7 +510,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    254),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.ON, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
         }
 
         [UpgradeMasterSingleDb("2.02.30")]
@@ -616,7 +616,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    117),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.ON, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
 
             var paramsUpdate = new[] {
                     db.DbParameter("@fpa_enabled",  false)
@@ -1127,7 +1127,7 @@ GO", cstring);
                     if (query2 is not null && query2.Any()) {
                         var json = TextUtils.SerializeObjectToJson(query2);
                         Log.WriteLine("VoucherTypeSeries: " + json, true);
-                        var result = Notifications.UploadNotification(Configuration.Now, NotificationKindEnum.UNKNOWN, NotificationLevel.INFO, FlowsEnum.ADMIN, FlowStepsEnum.SYS_ERROR, API.Admin.SendData.SUPPORT_RECIPIENTS, [UserRegInfo.InstallationName], "VoucherTypeSeries: " + json);
+                        var result = Notifications.UploadNotification(Configuration.Now, NotificationKindEnum.SyncPrivate_Support_NotifyForError, NotificationLevel.Info, FlowsEnum.FLOW_SUPPORT_ISSUE, FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY, API.Admin.SendData.SUPPORT_RECIPIENTS, [UserRegInfo.InstallationName], "VoucherTypeSeries: " + json);
                     }
                 } else {
                     Log.WriteLine("VoucherTypeSeries: '2.00.13' - '2.00.19' exists? 0", true);

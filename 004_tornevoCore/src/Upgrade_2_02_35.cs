@@ -160,7 +160,7 @@ namespace tornevo.Core
             vtype.IsSales = true;
             vtype.TransactionToCustomer = TransactionTypeEnum.Debit;
             // A null template code maps to NotApplicable.
-            vtype.TransactionToTaxOnly = (TransactionTypeEnum)(vtype01.TransactionToTaxOnlyCode ?? (int)TransactionTypeEnum.NotApplicable);
+            vtype.TransactionToTaxOnly = (TransactionTypeEnum)(vtype01.TransactionToTaxOnlyCode ?? (int)TransactionTypeEnum.None);
             vtype.MyDataInvoiceType = ORM.Model.myDATA.InvoiceType.Item82;
             vtype.MyDataInvoiceTypeInEU = ORM.Model.myDATA.InvoiceType.Item82;
             vtype.MyDataInvoiceTypeNonEU = ORM.Model.myDATA.InvoiceType.Item82;
@@ -239,7 +239,7 @@ namespace tornevo.Core
             });
 
 
-            c.InsertOrReplaceRecord(cs, "ItemCategories", p01.ToArray(), "icat_code = " + icat_newcode, "@icat_visible", IdentityInsert.Off);
+            c.InsertOrReplaceRecord(cs, "ItemCategories", p01.ToArray(), "icat_code = " + icat_newcode, "@icat_visible", IdentityInsert.No);
 
             ret.Object = c.ORMObject<ItemCategory>(icat_newcode, cs, true);
             return ret;
@@ -304,7 +304,7 @@ namespace tornevo.Core
 
                 // Matched on item_code, so the order of the list decides which code each item
                 // gets; reordering moves items onto other codes.
-                c.InsertOrReplaceRecord(cs, "Items", parameters.ToArray(), "item_code = " + i, "@item_visible", IdentityInsert.Off2);
+                c.InsertOrReplaceRecord(cs, "Items", parameters.ToArray(), "item_code = " + i, "@item_visible", IdentityInsert.No);
 
                 // Create entry in Items Type
                 DbParameter[] item_types = new DbParameter[]{
@@ -314,7 +314,7 @@ namespace tornevo.Core
                  
                 // The link is matched on both voucher type and item, so an existing pair is
                 // replaced and not duplicated.
-                c.InsertOrReplaceRecord(cs, "InvoiceTypeItems", item_types, c.Db.ToSqlClause(item_types, " AND "), null, IdentityInsert.Off2, "itit_code");
+                c.InsertOrReplaceRecord(cs, "InvoiceTypeItems", item_types, c.Db.ToSqlClause(item_types, " AND "), null, IdentityInsert.No, "itit_code");
                 i += 1;
                 j += 1;
             }

@@ -51,7 +51,7 @@ namespace tornevo.Core
 
 			// The existence check uses only taxa_name, so a row with that name but another code
 			// blocks the insert. Running it again adds nothing.
-			c.InsertRecordIfNotExists(cs, "TaxAuthorities", new[] { _taxa_code, _taxa_name, _taxa_visible, _taxa_intcode, _taxa_changed_reason, _taxa_area, _taxa_enabled}, c.Db.ToSqlClause(_taxa_name), _taxa_visible.ParameterName, IdentityInsert.Off);
+			c.InsertRecordIfNotExists(cs, "TaxAuthorities", new[] { _taxa_code, _taxa_name, _taxa_visible, _taxa_intcode, _taxa_changed_reason, _taxa_area, _taxa_enabled}, c.Db.ToSqlClause(_taxa_name), _taxa_visible.ParameterName, IdentityInsert.No);
 
         }
 

@@ -25,7 +25,7 @@ namespace tornevo.Core
         return;
       }
 
-      // Inserted with IdentityInsert.Yes so the record keeps the explicit code 293 instead of a
+      // Inserted with IdentityInsert.IncludePrimaryKey so the record keeps the explicit code 293 instead of a
       // generated identity.
       int result = conn.InsertRecord(cs,
                                 "TaxAuthorities", 
@@ -39,7 +39,7 @@ namespace tornevo.Core
                                    DbParameter("@taxa_area", "ΑΤΤΙΚΗΣ"),
                                    DbParameter("@taxa_enabled", true),
                                 }, 
-                                IdentityInsert.Yes);
+                                IdentityInsert.IncludePrimaryKey);
     }
 
     #endregion

@@ -56,7 +56,7 @@ namespace tornevo.Core
                         db.DbParameter("spec_name", name),
                         db.DbParameter("spec_fpa", vatnumber),
                         db.DbParameter("spec_visible", visible), ],
-                        IdentityInsert.Insert_Include_Identity, true, false, "spec_code"
+                        IdentityInsert.IncludePrimaryKey, true, false, "spec_code"
                     );
                 }
             }

@@ -8,7 +8,6 @@ namespace DevExpress.Data
     public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
     public enum CustomSummaryProcess { Start, Calculate, Finalize }
     public enum SummaryMode { AllRows, Selection, Mixed }
-    public enum ColumnGroupInterval2 { }
 
     public class CustomSummaryEventArgs : EventArgs
     {

@@ -204,6 +204,7 @@ namespace DevExpress.Data.Filtering
         };
         public static string OperatorText(BinaryOperatorType t) => ops[t];
         string P(CriteriaOperator c) => c is null ? "?" : c is GroupOperator or BinaryOperator or BetweenOperator ? "(" + c.Accept(this) + ")" : c.Accept(this);
+        string G(CriteriaOperator c) => c is GroupOperator ? "(" + c.Accept(this) + ")" : c is null ? "?" : c.Accept(this);
         public string Visit(BetweenOperator o) => $"{P(o.TestExpression)} Between({o.BeginExpression?.Accept(this)}, {o.EndExpression?.Accept(this)})";
         public string Visit(BinaryOperator o) => $"{P(o.LeftOperand)} {ops[o.OperatorType]} {P(o.RightOperand)}";
         public string Visit(UnaryOperator o) => o.OperatorType switch
@@ -215,7 +216,7 @@ namespace DevExpress.Data.Filtering
             _ => $"+{P(o.Operand)}",
         };
         public string Visit(InOperator o) => $"{P(o.LeftOperand)} In ({string.Join(", ", o.Operands.Select(x => x.Accept(this)))})";
-        public string Visit(GroupOperator o) => string.Join(o.OperatorType == GroupOperatorType.And ? " And " : " Or ", o.Operands.Select(P));
+        public string Visit(GroupOperator o) => string.Join(o.OperatorType == GroupOperatorType.And ? " And " : " Or ", o.Operands.Select(G));
         public string Visit(OperandProperty o) => "[" + o.PropertyName + "]";
         public string Visit(FunctionOperator o)
         {

@@ -1,5 +1,7 @@
 // Stand-in for DevExpress (v24.2 API): DevExpress.Drawing (fonts, margins, paper kinds), DevExpress.LookAndFeel and
 // DevExpress.Skins. Skins are a plain stand-in: colours come from the system palette.
+using System;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -18,6 +20,18 @@ namespace DevExpress.Drawing
     }
 
     /// <summary>A font of reports and printing: family, size, style, unit.</summary>
+    /// <summary>Fonts added from files or bytes, kept in a PrivateFontCollection.</summary>
+    public class DXFontRepository
+    {
+        public static DXFontRepository Instance { get; } = new DXFontRepository();
+        readonly System.Drawing.Text.PrivateFontCollection fonts = new System.Drawing.Text.PrivateFontCollection();
+        public void AddFont(string fileName) { try { fonts.AddFontFile(fileName); } catch (Exception) { } }
+        public void AddFont(byte[] data) { var p = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(data.Length); System.Runtime.InteropServices.Marshal.Copy(data, 0, p, data.Length); try { fonts.AddMemoryFont(p, data.Length); } catch (Exception) { } }
+        public void AddFont(System.IO.Stream stream) { using var m = new System.IO.MemoryStream(); stream.CopyTo(m); AddFont(m.ToArray()); }
+        public bool IsFontAdded(string familyName) => fonts.Families.Any(f => f.Name == familyName);
+        public System.Collections.Generic.IList<string> GetRegisteredFontFamilies() => fonts.Families.Select(f => f.Name).ToList();
+        public void ClearFonts() { }
+    }
     public class DXFont
     {
         public DXFont(string familyName, float size) : this(familyName, size, DXFontStyle.Regular) { }
@@ -36,7 +50,7 @@ namespace DevExpress.Drawing
         public bool Italic => Style.HasFlag(DXFontStyle.Italic);
         public bool Underline => Style.HasFlag(DXFontStyle.Underline);
         public bool Strikeout => Style.HasFlag(DXFontStyle.Strikeout);
-        public Font ToFont() => new Font(Name ?? Control.DefaultFont.FontFamily.Name, Size <= 0 ? 8 : Size, (FontStyle)Style, (GraphicsUnit)(int)Unit);
+        public Font ToFont() => new Font(Name ?? SystemFonts.DefaultFont.FontFamily.Name, Size <= 0 ? 8 : Size, (FontStyle)Style, (GraphicsUnit)(int)Unit);
         public static DXFont FromFont(Font f) => f == null ? null : new DXFont(f.Name, f.Size, (DXFontStyle)f.Style, (DXGraphicsUnit)(int)f.Unit);
         public static implicit operator DXFont(Font f) => FromFont(f);
         public static implicit operator Font(DXFont f) => f?.ToFont();
@@ -100,7 +114,7 @@ namespace DevExpress.LookAndFeel
     public enum CompactUIMode { Default, True, False }
 
     /// <summary>The look of the controls; one Default instance that every control shares.</summary>
-    public class UserLookAndFeel : IDisposable
+    public class UserLookAndFeel : IDisposable, DevExpress.Skins.ISkinProvider
     {
         public UserLookAndFeel() { }
         public UserLookAndFeel(object owner) { }
@@ -240,14 +254,15 @@ namespace DevExpress.Skins
         public SkinElement(string name) { Name = name; }
         public string Name { get; }
         public SkinColors Color { get; } = new SkinColors();
-        public object Image { get; set; }
+        public SkinImage Image { get; set; }
         public Dictionary<string, object> Properties { get; } = new();
     }
+    public interface ISkinProvider { string SkinName { get; } }
+    /// <summary>A skin element's image strip: the image and its split into state images.</summary>
+    public class SkinImage { public Image Image { get; set; } public int ImageCount { get; set; } = 1; public DevExpress.Utils.ImageCollection GetImages() { var c = new DevExpress.Utils.ImageCollection(); if (Image != null) c.Images.Add(Image); return c; } }
 
     public class Skin
     {
-
-        public Color MaskColor2 { get; set; }
 
         public Color MaskColor { get; set; }
         public string Name { get; set; } = "Basic";

@@ -123,7 +123,9 @@ namespace DevExpress.Spreadsheet
     {
         internal readonly IXLRange range;
         internal readonly Worksheet sheet;
-        internal Range(Worksheet sheet, IXLRange range) { this.sheet = sheet; this.range = range; }
+        internal Func<IXLStyle> styleTarget;
+        internal Range(Worksheet sheet, IXLRange range) { this.sheet = sheet; this.range = range; styleTarget = () => range.Style; }
+        IXLStyle TargetStyle => styleTarget();
         public Worksheet Worksheet => sheet;
         public int TopRowIndex => range.RangeAddress.FirstAddress.RowNumber - 1;
         public int BottomRowIndex => range.RangeAddress.LastAddress.RowNumber - 1;
@@ -131,9 +133,9 @@ namespace DevExpress.Spreadsheet
         public int RightColumnIndex => range.RangeAddress.LastAddress.ColumnNumber - 1;
         public int RowCount => range.RowCount();
         public int ColumnCount => range.ColumnCount();
-        public Protection Protection => new Protection(() => range.Style.Protection);
-        public SpreadsheetFont Font => new SpreadsheetFont(() => range.Style.Font);
-        public Style Style { get => new Style(() => range.Style); set { if (value?.Name != null) value.ApplyTo(range.Style); } }
+        public Protection Protection => new Protection(() => TargetStyle.Protection);
+        public SpreadsheetFont Font => new SpreadsheetFont(() => TargetStyle.Font);
+        public Style Style { get => new Style(() => TargetStyle); set { if (value?.Name != null) value.ApplyTo(TargetStyle); } }
         public Cell this[int row, int column] => new Cell(sheet, range.Cell(row + 1, column + 1));
         public Cell this[int index] => this[index / ColumnCount, index % ColumnCount];
         public IEnumerable<Cell> ExistingCells => range.CellsUsed().Select(c => new Cell(sheet, c));
@@ -231,7 +233,24 @@ namespace DevExpress.Spreadsheet
         public RowCollection Rows => new RowCollection(this);
         public ColumnCollection Columns => new ColumnCollection(this);
         public CellRange Cells => new CellRange(this, ws.Range(1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber));
-        public CellRange this[string reference] => new CellRange(this, ws.Range(reference.Replace("$", "")));
+        /// <summary>A range by reference; whole rows, whole columns and the whole sheet style their rows/columns/sheet at once.</summary>
+        public CellRange this[string reference]
+        {
+            get
+            {
+                var r = reference.Replace("$", "").ToUpperInvariant();
+                var m = System.Text.RegularExpressions.Regex.Match(r, @"^([A-Z]+)(\d*):([A-Z]+)(\d*)$");
+                if (m.Success && (m.Groups[2].Value.Length == 0 || m.Groups[3].Value == "XFD" && m.Groups[1].Value == "A"))
+                {
+                    IXLRange used = ws.Range(1, 1, 1, 1);
+                    if (m.Groups[2].Value.Length == 0 && m.Groups[1].Value == "A" && m.Groups[3].Value == "XFD") return new CellRange(this, used) { styleTarget = () => ws.Style };
+                    if (m.Groups[2].Value.Length == 0) { var a = m.Groups[1].Value; var b = m.Groups[3].Value; return new CellRange(this, used) { styleTarget = () => ws.Columns(a + ":" + b).Style }; }
+                    int r1 = int.Parse(m.Groups[2].Value), r2 = int.Parse(m.Groups[4].Value);
+                    return new CellRange(this, used) { styleTarget = () => ws.Rows(r1, r2).Style };
+                }
+                return new CellRange(this, ws.Range(r));
+            }
+        }
         public Cell this[int row, int column] => new Cell(this, ws.Cell(row + 1, column + 1));
         public CellRange Range(string reference) => this[reference];
         public CellRange GetUsedRange() => new CellRange(this, ws.RangeUsed() ?? ws.Range(1, 1, 1, 1));
@@ -572,7 +591,7 @@ namespace DevExpress.XtraSpreadsheet
     }
     public class SpreadsheetBehaviorOptions { public bool CreateNew { get; set; } = true; public bool Open { get; set; } = true; public bool Save { get; set; } = true; }
     public class SpreadsheetViewOptions { public bool ShowColumnHeaders { get; set; } = true; public bool ShowRowHeaders { get; set; } = true; }
-    public class SpreadsheetFormulaBarControl : UserControl { public SpreadsheetControl SpreadsheetControl { get; set; } public int MinimumSize2 { get; set; } }
+    public class SpreadsheetFormulaBarControl : UserControl { public SpreadsheetControl SpreadsheetControl { get; set; }  }
     public class SpreadsheetNameBoxControl : ComboBox
     {
         public SpreadsheetControl SpreadsheetControl { get; set; }

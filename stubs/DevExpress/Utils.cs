@@ -1,5 +1,7 @@
 // Stand-in for DevExpress (v24.2 API): DevExpress.Utils and its sub-namespaces (appearance, formats, images,
 // tooltips, menus, design-time helpers). Plain objects that hold what the code sets.
+using System;
+using System.Linq;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
@@ -10,6 +12,7 @@ namespace DevExpress.Utils
 {
     // Delegate with the result type first, as the core's flow steps name it (FlowStepProcess<T>.Action).
     public delegate R Function2<R, T1, T2>(T1 arg1, T2 arg2);
+    public delegate R Function<R, T>(T arg);
     public enum DefaultBoolean { True, False, Default }
     public enum HorzAlignment { Default, Near, Center, Far }
     public enum VertAlignment { Default, Top, Center, Bottom }
@@ -123,7 +126,7 @@ namespace DevExpress.Utils
         public Color ForeColor { get => foreColor; set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
         public Color BorderColor { get; set; }
         public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
-        public Font Font { get => font ?? Control.DefaultFont; set { font = value; Options.UseFont = true; OnChanged(); } }
+        public Font Font { get => font ?? SystemFonts.DefaultFont; set { font = value; Options.UseFont = true; OnChanged(); } }
         public FontStyle FontStyleDelta { get; set; }
         public int FontSizeDelta { get; set; }
         public Image Image { get; set; }
@@ -174,8 +177,8 @@ namespace DevExpress.Utils
         public AppearanceObject Clone() { var a = new AppearanceObject(); a.Assign(this); return a; }
         public static AppearanceObject ControlAppearance => new AppearanceObject();
         public static AppearanceObject EmptyAppearance => new AppearanceObject();
-        public static Font DefaultFont { get; set; } = Control.DefaultFont;
-        public static Font DefaultMenuFont { get; set; } = Control.DefaultFont;
+        public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
+        public static Font DefaultMenuFont { get; set; } = SystemFonts.DefaultFont;
     }
 
     public class SerializableAppearanceObject : AppearanceObject
@@ -211,7 +214,7 @@ namespace DevExpress.Utils
     {
         public ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
-        public ImageCollectionImages Images { get; } = new ImageCollectionImages();
+        public Images Images { get; } = new Images();
         public Size ImageSize { get; set; } = new Size(16, 16);
         public ImageCollectionStreamer ImageStream { get; set; }
         public Color TransparentColor { get; set; }
@@ -226,7 +229,7 @@ namespace DevExpress.Utils
         public static bool IsImageListImageExists(object images, int index) => GetImageListImage(images, index) != null;
      public void BeginInit() { } public void EndInit() { } }
 
-    public class ImageCollectionImages : IEnumerable<Image>
+    public class Images : IEnumerable<Image>
     {
 
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
@@ -309,6 +312,7 @@ namespace DevExpress.Utils
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
         public DevExpress.Utils.Svg.SvgImage LargeSvgImage { get; set; }
         public Size SvgImageSize { get; set; }
+        public Size GetImageSize() => Image?.Size ?? (SvgImageSize.IsEmpty ? (SvgImage != null || ImageUri?.HasImage == true ? new Size(16, 16) : Size.Empty) : SvgImageSize);
         public SvgImageColorizationMode SvgImageColorizationMode { get; set; }
         public DxImageUri ImageUri { get; set; } = new DxImageUri();
         public DxImageUri LargeImageUri { get; set; } = new DxImageUri();
@@ -428,7 +432,7 @@ namespace DevExpress.Utils
         public ToolTipIconType IconType { get; set; }
         public ToolTipType ToolTipType { get; set; }
         public ToolTipLocation ToolTipLocation { get; set; }
-        public bool AllowHtmlText { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
         public bool Rounded { get; set; }
         public bool ShowBeak { get; set; }
         public int AutoHide { get; set; }
@@ -504,7 +508,6 @@ namespace DevExpress.Utils
     public class ContextItem
     {
 
-        public ContextItemAlignmentOptions AlignmentOptions2 => null;
         public string Name { get; set; }
         public string Caption { get; set; }
         public object Tag { get; set; }
@@ -515,7 +518,9 @@ namespace DevExpress.Utils
         public string ToolTip { get; set; }
     }
     public class ContextItemImageOptions : ImageCollectionImageOptions { }
-    public class ContextButton : ContextItem { }
+    public class ContextButton : ContextItem { public ContextItemAlignmentOptions AlignmentOptions { get; set; } = new ContextItemAlignmentOptions(); public ContextItemImageOptionsCollection ImageOptionsCollection { get; } = new ContextItemImageOptionsCollection(); }
+    public class SimpleContextButton : ContextButton { }
+    public class ContextItemImageOptionsCollection { public ContextItemImageOptions ItemNormal { get; } = new ContextItemImageOptions(); public ContextItemImageOptions ItemHovered { get; } = new ContextItemImageOptions(); public ContextItemImageOptions ItemPressed { get; } = new ContextItemImageOptions(); }
     public class CheckContextButton : ContextItem { public bool Checked { get; set; } public ContextItemAlignmentOptions AlignmentOptions { get; set; } = new ContextItemAlignmentOptions(); }
     public class ContextItemCollection : List<ContextItem> { public void UpdateCollection() { } }
     public class ContextItemClickEventArgs : EventArgs
@@ -554,13 +559,12 @@ namespace DevExpress.Utils
     }
     public class FlyoutPanelOptions
     {
-        public PopupToolWindowAnchor AnchorType { get; set; }
+        public DevExpress.Utils.Win.PopupToolWindowAnchor AnchorType { get; set; }
         public bool CloseOnOuterClick { get; set; }
         public int HorzIndent { get; set; }
         public int VertIndent { get; set; }
         public DevExpress.Utils.Win.PopupToolWindowAnimation AnimationType { get; set; }
     }
-    public enum PopupToolWindowAnchor { Default, Left, Top, Right, Bottom, Center, TopLeft, TopRight, Manual }
     public class FlyoutPanelButtonOptions { public bool ShowButtonPanel { get; set; } public FlyoutPanelButtonPanelLocation ButtonPanelLocation { get; set; } }
     public class FlyoutPanelControl : Panel { public FlyoutPanel FlyoutPanel { get; set; } }
 
@@ -807,13 +811,12 @@ namespace DevExpress.Utils.VisualEffects
 {
     public class AdornerElement : Component
     {
-        public Control TargetElement { get; set; }
-        public object TargetElementObject { get; set; }
+        public object TargetElement { get; set; }
+        public TargetElementRegion TargetElementRegion { get; set; }
         public bool Visible { get; set; } = true;
     }
     public class Badge : AdornerElement
     {
-        public TargetElementRegion TargetElementRegion { get; set; }
         public void EndUpdate() { }
         public void BeginUpdate() { }
         public BadgeProperties Properties { get; } = new BadgeProperties();
@@ -825,8 +828,12 @@ namespace DevExpress.Utils.VisualEffects
         public string Text { get; set; }
         public ContentAlignment Location { get; set; }
         public Point Offset { get; set; }
-        public bool PaintStyle { get; set; }
+        public BadgePaintStyle PaintStyle { get; set; }
     }
+    public enum BadgePaintStyle { Default, Critical, Information, Question, Success, Warning }
+    public enum GuideFlyoutLocation { Default, Left, Top, Right, Bottom }
+    public class GuideProperties { public DefaultBoolean AllowFlyoutPanel { get; set; } public GuideFlyoutLocation FlyoutLocation { get; set; } }
+    public class Guide : AdornerElement { public GuideProperties Properties { get; } = new GuideProperties(); }
     public class BadgeAppearance : AppearanceObject { }
     public class AdornerUIManager : Component
     {
@@ -854,7 +861,7 @@ namespace DevExpress.Utils.Behaviors
         public BehaviorManager(IContainer container) { container?.Add(this); }
         readonly Dictionary<object, List<Behavior>> map = new();
         public void Attach(object target, Behavior behavior) { if (!map.TryGetValue(target, out var l)) map[target] = l = new List<Behavior>(); l.Add(behavior); }
-        public void Attach<T>(object target, Action<T> setup = null) where T : Behavior, new() { var b = new T(); Attach(target, b); }
+        public void Attach<T>(object target, Action<T> setup = null) where T : Behavior, new() { var b = new T(); setup?.Invoke(b); Attach(target, b); }
         public void Detach(object target) => map.Remove(target);
         public void Detach<T>(object target) where T : Behavior { if (map.TryGetValue(target, out var l)) l.RemoveAll(b => b is T); }
         public T GetBehavior<T>(object target) where T : Behavior => map.TryGetValue(target, out var l) ? l.OfType<T>().FirstOrDefault() : null;
@@ -870,3 +877,70 @@ namespace DevExpress.Utils.Controls
 {
     public enum ExpandButtonMode { Normal, Inverted }
 }
+
+namespace DevExpress.Utils.Win { public enum PopupToolWindowAnchor { Default, Left, Top, Right, Bottom, Center, TopLeft, TopRight, Manual } }
+namespace DevExpress.Utils.Frames
+{
+    public static class FrameHelper
+    {
+        static readonly string[] dark = { "Dark", "Black", "Bezier", "Office 2019 Black", "Visual Studio 2013 Dark", "High Contrast", "Sharp", "Metropolis Dark", "DevExpress Dark Style", "WXI Dark", "Basic Dark", "The Bezier Dark" };
+        /// <summary>True for skins whose name says they are dark.</summary>
+        public static bool IsDarkSkin(string skinName) => !string.IsNullOrEmpty(skinName) && dark.Any(d => skinName.IndexOf(d, StringComparison.OrdinalIgnoreCase) >= 0);
+        public static bool IsDarkSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) => IsDarkSkin(lookAndFeel?.SkinName);
+    }
+}
+namespace DevExpress.Utils.Svg
+{
+    public static class SvgPaletteHelper
+    {
+        public static DevExpress.Utils.Design.ISvgPaletteProvider GetSvgPalette(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, DevExpress.Utils.Drawing.ObjectState state) => null;
+    }
+}
+namespace DevExpress.Utils.Text
+{
+    /// <summary>Supplies images for &lt;image=name&gt; tags in HTML text.</summary>
+    public interface IStringImageProvider { Image GetImage(string id); }
+    public class StringCalculateArgs
+    {
+        public StringCalculateArgs(DevExpress.Utils.Drawing.GraphicsCache cache, AppearanceObject appearance, TextOptions options, string text, Rectangle bounds, IStringImageProvider imageProvider)
+        { Cache = cache; Appearance = appearance; Text = text; Bounds = bounds; ImageProvider = imageProvider; }
+        public DevExpress.Utils.Drawing.GraphicsCache Cache { get; }
+        public AppearanceObject Appearance { get; }
+        public string Text { get; }
+        public Rectangle Bounds { get; }
+        public IStringImageProvider ImageProvider { get; }
+    }
+    public class StringInfo { public Rectangle Bounds { get; set; } public string Text { get; set; } }
+    /// <summary>Measures text (HTML tags dropped) wrapped within the given bounds.</summary>
+    public class StringPainter
+    {
+        public static StringPainter Default { get; } = new StringPainter();
+        public StringInfo Calculate(StringCalculateArgs args)
+        {
+            var text = System.Text.RegularExpressions.Regex.Replace((args.Text ?? "").Replace("<br>", "\n"), "<[^>]+>", "");
+            var font = args.Appearance?.Font ?? Control.DefaultFont;
+            var size = TextRenderer.MeasureText(text, font, new Size(Math.Max(1, args.Bounds.Width), 0), TextFormatFlags.WordBreak);
+            return new StringInfo { Text = text, Bounds = new Rectangle(args.Bounds.Location, new Size(Math.Min(size.Width, args.Bounds.Width), Math.Min(size.Height, args.Bounds.Height))) };
+        }
+    }
+}
+namespace DevExpress.Utils.Helpers
+{
+    public enum IconSizeType { Small, Medium, Large, ExtraLarge }
+    /// <summary>File icons from the shell (Icon.ExtractAssociatedIcon); null when the system gives none.</summary>
+    public static class FileSystemHelper
+    {
+        public static Image GetImage(string path, IconSizeType sizeType, Size size)
+        {
+            try { using var icon = Icon.ExtractAssociatedIcon(path); return icon == null ? null : new Bitmap(icon.ToBitmap(), size); }
+            catch (Exception) { return null; }
+        }
+    }
+}
+namespace DevExpress.Utils.DirectXPaint
+{
+    public interface IDirectXProvider { bool Enabled { get; } }
+    public interface IDirectXClient { IDirectXProvider DirectXProvider { get; } }
+    public interface IDirectXClientProvider { IDirectXClient DirectXClient { get; } }
+}
+namespace DevExpress.Utils.U2D { internal static class Namespace { } }

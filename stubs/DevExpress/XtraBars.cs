@@ -15,7 +15,7 @@ namespace DevExpress.XtraBars
     public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarItemBorderStyle { None, Single, Raised, Lowered }
-    public enum BarItemsVisibility2 { }
+
     [Flags] public enum BarLinkUserDefines { None = 0, Caption = 1, Glyph = 2, PaintStyle = 4, Width = 8 }
     public enum BarStaticItemSize { None, Content, Spring }
     public enum BarCheckStyles { Standard, Radio }
@@ -59,7 +59,7 @@ namespace DevExpress.XtraBars
         public object Tag { get; set; }
         public bool Enabled { get => enabled; set { enabled = value; Changed(); } }
         public BarItemVisibility Visibility { get => visibility; set { visibility = value; Changed(); } }
-        public bool Visible2 => visibility != BarItemVisibility.Never;
+
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
         public Image Glyph { get => ImageOptions.Image; set => ImageOptions.Image = value; }
         public Image LargeGlyph { get => ImageOptions.LargeImage; set => ImageOptions.LargeImage = value; }
@@ -74,13 +74,13 @@ namespace DevExpress.XtraBars
         public BarItemAppearance ItemAppearance { get; } = new BarItemAppearance();
         public BarItemAppearance ItemInMenuAppearance { get; } = new BarItemAppearance();
         public AppearanceObject Appearance => ItemAppearance.Normal;
-        public bool AllowHtmlText2 { get; set; }
+
         public DefaultBoolean AllowHtmlText { get; set; }
         public bool CausesValidation { get; set; }
         public bool AllowRightClickInMenu { get; set; } = true;
         public int Width { get; set; }
         public int SmallWithTextWidth { get; set; }
-        public bool ShowItemShortcut2 { get; set; }
+
         public DefaultBoolean ShowItemShortcut { get; set; }
         public string AccessibleName { get; set; }
         public string AccessibleDescription { get; set; }
@@ -228,7 +228,7 @@ namespace DevExpress.XtraBars
     public class BarButtonGroup : BarItem
     {
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
-        public LinksInfo ItemsLayout2 { get; } = new LinksInfo();
+
         public void AddItem(BarItem item) => ItemLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public override ToolStripItem CreateToolStripItem(BarItemLink link) { var dd = new ToolStripDropDownButton(Caption ?? "…"); foreach (var l in ItemLinks) dd.DropDownItems.Add(BarSubItem.MenuItemOf(l)); return dd; }
@@ -260,7 +260,7 @@ namespace DevExpress.XtraBars
         public bool BeginGroup { get; set; }
         public bool Visible { get; set; } = true;
         public string Caption { get => Item?.Caption; set { if (Item != null) Item.Caption = value; } }
-        public BarItemLinkCollection LinkCollection2 => null;
+
         public int Width { get; set; }
         public BarLinkUserDefines UserDefine { get; set; }
         public BarItemPaintStyle UserPaintStyle { get; set; }
@@ -268,16 +268,16 @@ namespace DevExpress.XtraBars
         public Rectangle Bounds => Rectangle.Empty;
         public Rectangle ScreenBounds => Rectangle.Empty;
         public DevExpress.XtraBars.Ribbon.RibbonItemStyles UserRibbonStyle { get; set; }
-        public DevExpress.XtraBars.Ribbon.RibbonPageGroup RibbonPageGroup2 => null;
+
         public object Data { get; set; }
-        public BarLinkViewInfo2 LinkViewInfo2 => null;
+
         public void Focus() { }
         public void ShowPopup() { }
         public object NavBar { get; set; }
         public virtual bool ContainsSubItemLink(BarItemLink link) => false;
         public virtual bool ContainsSubItemLink(BarItem item) => false;
     }
-    public class BarLinkViewInfo2 { }
+
     public class BarButtonItemLink : BarItemLink { public BarButtonItemLink(BarItem i) : base(i) { } }
     public class BarSubItemLink : BarItemLink { public BarSubItemLink(BarItem i) : base(i) { } public void OpenMenu() { } public new BarSubItem Item => (BarSubItem)base.Item; public override bool ContainsSubItemLink(BarItemLink link) => Item.ItemLinks.Contains(link); public override bool ContainsSubItemLink(BarItem item) => Item.ItemLinks.Contains(item); public void Refresh() { } }
     public class BarEditItemLink : BarItemLink { public BarEditItemLink(BarItem i) : base(i) { } public object EditValue { get => (Item as BarEditItem)?.EditValue; set { if (Item is BarEditItem e) e.EditValue = value; } } public void ShowEditor() { } public DevExpress.XtraEditors.BaseEdit ActiveEditor => null; }
@@ -309,7 +309,7 @@ namespace DevExpress.XtraBars
     }
     public class LinksInfo : List<LinkPersistInfo> { public void AddRange(LinkPersistInfo[] infos) => base.AddRange(infos); }
 
-    public class BarOptions { public bool DrawDragBorder { get; set; } = true; public bool UseWholeRow { get; set; } public bool MultiLine { get; set; } public bool AllowQuickCustomization { get; set; } = true; public bool DrawSizeGrip { get; set; } public bool AllowRename { get; set; } public bool DisableCustomization { get; set; } public bool DisableClose { get; set; } public bool Hidden { get; set; } public bool RotateWhenVertical { get; set; } = true; public bool AutoPopupMode2 { get; set; } public bool DrawBorder { get; set; } = true; public bool AllowDelete { get; set; } }
+    public class BarOptions { public bool DrawDragBorder { get; set; } = true; public bool UseWholeRow { get; set; } public bool MultiLine { get; set; } public bool AllowQuickCustomization { get; set; } = true; public bool DrawSizeGrip { get; set; } public bool AllowRename { get; set; } public bool DisableCustomization { get; set; } public bool DisableClose { get; set; } public bool Hidden { get; set; } public bool RotateWhenVertical { get; set; } = true;  public bool DrawBorder { get; set; } = true; public bool AllowDelete { get; set; } }
     /// <summary>A toolbar, menu bar or status bar: its links become a ToolStrip in the bar's dock control.</summary>
     public class Bar
     {
@@ -328,7 +328,7 @@ namespace DevExpress.XtraBars
         public BarOptions OptionsBar { get; } = new BarOptions();
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
-        public BarAppearance BarAppearance2 => null;
+
         public object StandaloneBarDockControl { get; set; }
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
@@ -391,7 +391,7 @@ namespace DevExpress.XtraBars
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.XtraBars.Docking.DockManager DockManager { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public Control MdiMenuMergeStyle2 { get; set; }
+
         public BarMdiMenuMergeStyle MdiMenuMergeStyle { get; set; }
         public bool IsDesignMode => false;
         public event ItemClickEventHandler ItemClick, ItemPress;
@@ -421,7 +421,7 @@ namespace DevExpress.XtraBars
         }
     }
     public enum BarMdiMenuMergeStyle { Always, Never, WhenChildActivated, OnlyWhenChildMaximized }
-    public class BarManagerController : Component { public BarManagerController() { } public BarManagerController(IContainer c) { c?.Add(this); } public object PaintStyleName { get; set; } public BarManagerAppearances AppearancesBar2 => null; }
+    public class BarManagerController : Component { public BarManagerController() { } public BarManagerController(IContainer c) { c?.Add(this); } public object PaintStyleName { get; set; }  }
     public class BarManagerAppearances { }
 
     public class BarDockControl : Panel
@@ -432,7 +432,7 @@ namespace DevExpress.XtraBars
         public new bool CausesValidation { get => base.CausesValidation; set => base.CausesValidation = value; }
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); e.Control.SizeChanged += (s, a) => Height = Controls.OfType<Control>().Where(c => c.Visible).Sum(c => c.Height); Height = Controls.OfType<Control>().Sum(c => c.Height); }
     }
-    public class StandaloneBarDockControl : BarDockControl { public bool AutoSize2 { get; set; } public bool IsVertical { get; set; } }
+    public class StandaloneBarDockControl : BarDockControl {  public bool IsVertical { get; set; } }
 
     /// <summary>A popup menu of bar items: shown through a WinForms ContextMenuStrip.</summary>
     public class PopupMenu : Component, ISupportInitialize
@@ -449,7 +449,7 @@ namespace DevExpress.XtraBars
         public MenuDrawMode MenuDrawMode { get; set; }
         public string MenuCaption { get; set; }
         public bool ShowCaption { get; set; }
-        public bool ShowNavigationHeader2 { get; set; }
+
         public DefaultBoolean ShowNavigationHeader { get; set; }
         public bool Visible { get; private set; }
         public event CancelEventHandler BeforePopup;
@@ -481,8 +481,6 @@ namespace DevExpress.XtraBars
         public void HidePopup() { }
      public void BeginInit() { } public void EndInit() { } }
 
-    public class BarLocalizer2 { }
-    public static class BarItemsExtensions2 { }
 }
 
 namespace DevExpress.XtraBars.ViewInfo { public class BarLinkViewInfo { public DevExpress.XtraBars.BarItemLink Link { get; set; } public Rectangle Bounds { get; set; } } }
@@ -567,7 +565,7 @@ namespace DevExpress.XtraBars.Alerter
 
 namespace DevExpress.XtraBars.ToastNotifications
 {
-    public class ToastNotification { public ToastNotification() { } public ToastNotification(string id, Image image, string header, string body, string body2, ToastNotificationTemplate template) { ID = id; Header = header; Body = body; } public object ID { get; set; } public string Header { get; set; } public string Body { get; set; } public string Body2 { get; set; } public Image Image { get; set; } public ToastNotificationTemplate Template { get; set; } }
+    public class ToastNotification { public ToastNotification() { } public ToastNotification(string id, Image image, string header, string body, string body2, ToastNotificationTemplate template) { ID = id; Header = header; Body = body; } public object ID { get; set; } public string Header { get; set; } public string Body { get; set; }  public Image Image { get; set; } public ToastNotificationTemplate Template { get; set; } }
     public enum ToastNotificationTemplate { Text01, Text02, Text03, Text04, ImageAndText01, ImageAndText02, ImageAndText03, ImageAndText04 }
     public class ToastNotificationsManager : Component
     {

@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors.ButtonPanel
 {
     public interface IBaseButton { string Caption { get; set; } object Tag { get; set; } bool Visible { get; set; } bool Enabled { get; set; } bool Checked { get; set; } string ToolTip { get; set; } DevExpress.XtraEditors.ButtonPanel.IButtonProperties Properties { get; } }
     public interface IButton : IBaseButton { }
-    public class BaseButton : IButton
+    public class BaseButton : IButton, DevExpress.XtraBars.Docking2010.IButton
     {
         public BaseButton() { }
         public BaseButton(string caption) { Caption = caption; }
@@ -40,6 +40,7 @@ namespace DevExpress.XtraEditors.ButtonsPanelControl
     public class BaseButtonCollection : CollectionBase, IEnumerable<IBaseButton>
     {
         public IBaseButton this[int index] => (IBaseButton)List[index];
+        public void ForEach(Action<IBaseButton> action) { foreach (IBaseButton b in List.Cast<IBaseButton>().ToList()) action(b); }
         public int Add(IBaseButton button) => List.Add(button);
         public void AddRange(IBaseButton[] buttons) { foreach (var b in buttons) List.Add(b); }
         public void Remove(IBaseButton button) => List.Remove(button);
@@ -75,7 +76,7 @@ namespace DevExpress.XtraBars.Docking2010
     {
         public WindowsUIButtonPanel() { }
         public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection Buttons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
-        public AppearanceObject AppearanceButton2 => null;
+
         public bool UseButtonBackgroundImages { get; set; }
         public event ButtonEventHandler ButtonClick, ButtonChecked, ButtonUnchecked;
         protected override void OnCreateControl()
@@ -103,12 +104,12 @@ namespace DevExpress.XtraBars.Docking2010
         public Control ClientControl { get; set; }
         public Views.BaseView View { get => view; set { view = value; if (value != null) value.Manager = this; } }
         public List<Views.BaseView> ViewCollection { get; } = new List<Views.BaseView>();
-        public DevExpress.XtraBars.BarManager BarAndDockingController2 { get; set; }
+
         public DevExpress.XtraBars.BarManager MenuManager { get; set; }
-        public bool ShowThumbnailsInTaskBar2 { get; set; }
+
         public DefaultBoolean ShowThumbnailsInTaskBar { get; set; }
-        public DefaultBoolean SnapMode2 { get; set; }
-        public bool ArrangeMdiChildOnModeChanged2 { get; set; }
+
+        public Views.BaseDocument GetDocument(Control control) => view?.Documents.FirstOrDefault(d => d.Control == control);
         public void BeginInit() { }
         public void EndInit() => view?.Attach();
         public void BeginUpdate() { }
@@ -118,6 +119,7 @@ namespace DevExpress.XtraBars.Docking2010
 
 namespace DevExpress.XtraBars.Docking2010.Views
 {
+    public class DocumentDefaultProperties { public bool AllowClose { get; set; } = true; public bool AllowFloat { get; set; } = true; public bool AllowDock { get; set; } = true; public bool AllowMaximize { get; set; } = true; public bool AllowResize { get; set; } = true; public bool AllowCollapse { get; set; } public bool ShowPinButton { get; set; } public bool AllowPin { get; set; } public bool AllowActivate { get; set; } = true; public bool UseFormIconAsDocumentImage { get; set; } public bool AllowDockFill { get; set; } = true; public bool AllowGlyphSkinning { get; set; } public bool ShowInDocumentSelector { get; set; } = true; }
     public class DocumentEventArgs : EventArgs { public DocumentEventArgs(BaseDocument document) { Document = document; } public BaseDocument Document { get; } }
     public delegate void DocumentEventHandler(object sender, DocumentEventArgs e);
     public class DocumentCancelEventArgs : DocumentEventArgs { public DocumentCancelEventArgs(BaseDocument d) : base(d) { } public bool Cancel { get; set; } }
@@ -144,7 +146,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public BaseDocumentProperties Properties { get; } = new BaseDocumentProperties();
         public string Header { get; set; }
         public SuperToolTip SuperTip { get; set; }
-        public BaseView Manager2 => null;
+
         internal BaseView View;
      public void BeginInit() { } public void EndInit() { } }
     public class BaseDocumentProperties { public DefaultBoolean AllowClose { get; set; } public DefaultBoolean AllowFloat { get; set; } public DefaultBoolean AllowDock { get; set; } public DefaultBoolean AllowMaximize { get; set; } public DefaultBoolean AllowResize { get; set; } public DefaultBoolean AllowCollapse { get; set; } public DefaultBoolean AllowActivate { get; set; } public DefaultBoolean AllowPin { get; set; } public DefaultBoolean ShowPinButton { get; set; } }
@@ -155,11 +157,11 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public BaseDocumentCollection FloatDocuments { get; } = new BaseDocumentCollection();
         public BaseDocument ActiveDocument { get; private set; }
         public bool UseLoadingIndicator { get; set; }
-        public bool UseDocumentSelector2 { get; set; }
+
         public DefaultBoolean UseDocumentSelector { get; set; }
         public DefaultBoolean AllowMdiLayout { get; set; }
-        public DocumentProperties2 DocumentProperties { get; } = new DocumentProperties2();
-        public AppearanceObject Appearance2 => null;
+        public DocumentDefaultProperties DocumentProperties { get; } = new DocumentDefaultProperties();
+
         public string Caption { get; set; }
         public event QueryControlEventHandler QueryControl;
         public event DeferredControlLoadEventHandler ControlShown2;
@@ -222,12 +224,12 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public void LayoutChanged() { }
      public void BeginInit() { } public void EndInit() { } }
     public class BaseViewController { public void Close(BaseDocument d) { d.View?.RemoveDocument(d); } public void Activate(BaseDocument d) => d.View?.ActivateDocument(d); public void Float(BaseDocument d) { } public void CloseAll() { } public void Dock(BaseDocument d) { } }
-    public class DocumentProperties2 { public bool AllowClose { get; set; } = true; public bool AllowFloat { get; set; } = true; public bool AllowDock { get; set; } = true; public bool AllowMaximize { get; set; } = true; public bool AllowResize { get; set; } = true; public bool AllowCollapse { get; set; } public bool ShowPinButton { get; set; } public bool AllowPin { get; set; } public bool AllowActivate { get; set; } = true; public bool UseFormIconAsDocumentImage { get; set; } public bool AllowDockFill { get; set; } = true; public bool AllowGlyphSkinning { get; set; } public bool ShowInDocumentSelector { get; set; } = true; }
+
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 {
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public bool Pinned { get; set; } public bool ShowPinButton2 { get; set; } }
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public bool Pinned { get; set; }  }
     public class DocumentGroup : Component { public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection(); }
     public class TabbedView : DevExpress.XtraBars.Docking2010.Views.BaseView
     {
@@ -235,31 +237,30 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
         public TabbedView(IContainer container) { container?.Add(this); }
         public List<DocumentGroup> DocumentGroups { get; } = new List<DocumentGroup>();
         public DevExpress.XtraBars.Docking2010.Views.Tabbed.IDocumentGroupProperties DocumentGroupProperties { get; } = new IDocumentGroupProperties();
-        public bool ShowDocumentSelectorButton2 { get; set; }
+
         public DefaultBoolean ShowDocumentSelectorButton { get; set; }
-        public DevExpress.XtraTab.TabOrientation Orientation2 { get; set; }
+
         public DefaultBoolean EnableFreeLayoutMode { get; set; }
-        public DefaultBoolean UseDocumentSelector2 { get; set; }
+
         protected override DevExpress.XtraBars.Docking2010.Views.BaseDocument CreateDocument(Control control) => new Document { Control = control };
     }
-    public class IDocumentGroupProperties { public bool ShowTabHeader2 { get; set; } public DefaultBoolean ShowTabHeader { get; set; } public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; } public DevExpress.XtraTab.ClosePageButtonShowMode ClosePageButtonShowMode { get; set; } public DevExpress.XtraTab.PinPageButtonShowMode PinPageButtonShowMode { get; set; } public bool ShowDocumentSelectorButton { get; set; } = true; public DevExpress.XtraTab.TabButtons CustomHeaderButtons2 { get; set; } public DefaultBoolean AllowMultiLine2 { get; set; } public int MaxDocuments { get; set; } }
+    public class IDocumentGroupProperties {  public DefaultBoolean ShowTabHeader { get; set; } public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; } public DevExpress.XtraTab.ClosePageButtonShowMode ClosePageButtonShowMode { get; set; } public DevExpress.XtraTab.PinPageButtonShowMode PinPageButtonShowMode { get; set; } public bool ShowDocumentSelectorButton { get; set; } = true; public DevExpress.XtraTab.TabButtons CustomHeaderButtons2 { get; set; }  public int MaxDocuments { get; set; } }
 }
 
 namespace DevExpress.XtraBars.Docking2010.Views.Widget
 {
-    public enum FlowDirection2 { }
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject(); public int MaximizedControl2 { get; set; } public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } }
+
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();  public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } }
     public class StackGroup : Component, ISupportInitialize
     {
         public StackGroup() { }
         public StackGroup(IContainer container) { container?.Add(this); }
         public DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection Items { get; } = new DevExpress.XtraBars.Docking2010.Views.BaseDocumentCollection();
         public float Length { get; set; }
-        public LengthUnit2 LengthUnit { get; set; }
         public string Caption { get; set; }
-        public Size Size2 { get; set; }
+
      public void BeginInit() { } public void EndInit() { } }
-    public class LengthUnit2 { public double UnitValue { get; set; } public LengthUnitType UnitType { get; set; } }
+
     public enum LengthUnitType { Star, Pixel }
     public class StackGroupCollection : List<StackGroup> { public void AddRange(StackGroup[] g) => base.AddRange(g); }
     public enum LayoutMode { StackLayout, TableLayout, FlowLayout, FreeLayout }
@@ -274,23 +275,19 @@ namespace DevExpress.XtraBars.Docking2010.Views.Widget
         public StackGroupCollection StackGroups { get; } = new StackGroupCollection();
         public LayoutMode LayoutMode { get; set; }
         public Orientation Orientation { get; set; }
-        public bool AllowDocumentStateChangeAnimation2 { get; set; }
+
         public DefaultBoolean AllowDocumentStateChangeAnimation { get; set; }
         public DefaultBoolean AllowResizeAnimation { get; set; }
         public DefaultBoolean AllowStartupAnimation { get; set; }
-        public bool AllowDragDropWobbleAnimation2 { get; set; }
-        public List<ColumnDefinition2> Columns { get; } = new List<ColumnDefinition2>();
-        public List<RowDefinition2> Rows { get; } = new List<RowDefinition2>();
-        public AppearanceObject AppearanceCaption2 => null;
+
+
         public FlowLayoutProperties FlowLayoutProperties { get; } = new FlowLayoutProperties();
-        public DocumentSpacing2 DocumentSpacing2 { get; } = new DocumentSpacing2();
+
         public int DocumentSpacing { get; set; }
-        public WidgetDocumentProperties DocumentProperties2 { get; } = new WidgetDocumentProperties();
+
         protected override DevExpress.XtraBars.Docking2010.Views.BaseDocument CreateDocument(Control control) => new Document { Control = control };
     }
-    public class ColumnDefinition2 { }
-    public class RowDefinition2 { }
-    public class DocumentSpacing2 { }
+
     public class FlowLayoutProperties { public System.Windows.Forms.FlowDirection FlowDirection { get; set; } public bool WrapContents { get; set; } = true; }
     public class WidgetDocumentProperties { public bool AllowClose { get; set; } = true; public bool AllowMaximize { get; set; } = true; }
 }
@@ -325,7 +322,7 @@ namespace DevExpress.XtraBars.Docking
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
         { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
     }
-    public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool FloatOnDblClick { get; set; } = true; public bool ResizeDirection2 { get; set; } }
+    public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool FloatOnDblClick { get; set; } = true;  }
     public class ControlContainer : Panel { }
     /// <summary>A dockable panel: a WinForms panel docked to its side of the form, with a caption.</summary>
     public class DockPanel : Panel, ISupportInitialize
@@ -334,8 +331,7 @@ namespace DevExpress.XtraBars.Docking
         public DockPanel() { Width = 200; }
         public DockManager DockManager { get; internal set; }
         public ControlContainer ControlContainer { get; } = new ControlContainer { Dock = DockStyle.Fill };
-        public DockingStyle DockedAsTabbedDocument2 { get; set; }
-        public DockingStyle Dock2 { get => dock; set => dock = value; }
+
         public new DockingStyle Dock { get => dock; set { dock = value; base.Dock = value switch { DockingStyle.Top => DockStyle.Top, DockingStyle.Bottom => DockStyle.Bottom, DockingStyle.Right => DockStyle.Right, DockingStyle.Fill => DockStyle.Fill, DockingStyle.Float => DockStyle.None, _ => DockStyle.Left }; } }
         public DockingStyle SavedDock { get; set; }
         public DockVisibility Visibility { get => Visible ? DockVisibility.Visible : DockVisibility.Hidden; set => Visible = value != DockVisibility.Hidden; }
@@ -347,14 +343,14 @@ namespace DevExpress.XtraBars.Docking
         public string TabText { get; set; }
         public string Hint { get; set; }
         public int Index { get; set; }
-        public int ID2 { get; set; }
+
         public Guid ID { get; set; } = Guid.NewGuid();
         public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
         public bool Tabbed { get; set; }
         public bool IsTab => false;
         public DockPanel ParentPanel => null;
         public DockPanel RootPanel => this;
-        public List<DockPanel> Panels2 => null;
+
         public DockPanel ActiveChild { get; set; }
         public bool FloatVertical { get; set; }
         public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick, CustomButtonChecked, CustomButtonUnchecked;
@@ -406,5 +402,5 @@ namespace DevExpress.XtraBars.Docking
         public void RestoreLayoutFromXml(string path) { }
         public void ForceInitialize() { }
     }
-    public class DockManagerOptions { public bool ShowCloseButton { get; set; } = true; public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true; public bool ShowCaptionImage2 { get; set; } public bool CloseActiveTabOnly { get; set; } = true; }
+    public class DockManagerOptions { public bool ShowCloseButton { get; set; } = true; public bool HideImmediatelyOnAutoHide { get; set; } public bool FloatOnDblClick { get; set; } = true;  public bool CloseActiveTabOnly { get; set; } = true; }
 }

@@ -16,8 +16,6 @@ namespace DevExpress.XtraBars.Ribbon
     public enum RibbonQuickAccessToolbarLocation { Default, Above, Below, Hidden }
     public enum RibbonPageGroupState { Auto, Expanded, Collapsed }
     public enum CommandLayout { Classic, Simplified }
-    public enum ShowItemCaptionsInPageHeader2 { }
-    public enum RibbonItemsSize2 { }
 
     public class RibbonPageGroupItemLinkCollection : BarItemLinkCollection { }
     public class RibbonPageGroup : Component
@@ -31,7 +29,7 @@ namespace DevExpress.XtraBars.Ribbon
         public bool Enabled { get; set; } = true;
         public bool AllowTextClipping { get; set; } = true;
         public bool ShowCaptionButton { get; set; } = true;
-        public bool CaptionButtonVisible2 { get; set; }
+
         public DefaultBoolean CaptionButtonVisible { get; set; }
         public RibbonPageGroupAlignment Alignment { get; set; }
         public RibbonPageGroupState State { get; set; }
@@ -98,7 +96,6 @@ namespace DevExpress.XtraBars.Ribbon
     public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);
     public class RibbonOptionsTouch { public bool ShowTouchUISelectorInQAT { get; set; } public bool ShowTouchUISelectorVisibilityItemInQATMenu { get; set; } public DefaultBoolean TouchUI { get; set; } }
     public class RibbonOptionsExpandCollapseMenu { public bool ShowRibbonLayoutGroup { get; set; } public bool ShowRibbonLayoutItem { get; set; } }
-    public class RibbonOptionsDataBinding2 { }
 
     /// <summary>The ribbon: page tabs and the selected page's items as ToolStrip buttons.</summary>
     public class RibbonControl : Control, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
@@ -135,27 +132,27 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonQuickAccessToolbarLocation ToolbarLocation { get; set; }
         public DefaultBoolean ShowApplicationButton { get; set; }
         public bool ShowToolbarCustomizeItem { get; set; } = true;
-        public bool ShowExpandCollapseButton2 { get; set; }
+
         public DefaultBoolean ShowExpandCollapseButton { get; set; }
         public DefaultBoolean ShowDisplayOptionsMenuButton { get; set; }
         public DefaultBoolean ShowSearchItem { get; set; }
         public DefaultBoolean ShowMoreCommandsButton { get; set; }
         public DefaultBoolean ShowQatLocationSelector { get; set; }
-        public DefaultBoolean ShowItemCaptionsInQAT2 { get; set; }
+
         public bool ShowCategoryInCaption { get; set; } = true;
-        public bool ShowPageKeyTipsMode2 { get; set; }
+
         public bool ShowToolTips { get; set; } = true;
         public bool AllowMinimizeRibbon { get; set; } = true;
         public bool AllowKeyTips { get; set; } = true;
         public bool AllowTrimPageText { get; set; } = true;
         public bool AllowCustomization { get; set; }
         public bool AutoSizeItems { get; set; }
-        public bool DrawGroupCaptions2 { get; set; }
+
         public DefaultBoolean DrawGroupCaptions { get; set; }
         public DefaultBoolean DrawGroupsBorder { get; set; }
-        public DefaultBoolean ShowZoomScrollBar2 { get; set; }
+
         public bool Minimized { get; set; }
-        public RibbonVisibility RibbonVisibility2 { get; set; }
+
         public DevExpress.XtraBars.Ribbon.CommandLayout CommandLayout { get; set; }
         public RibbonControlColorScheme ColorScheme { get; set; }
         public float VisibleRangeMaximumScaleFactor { get; set; }
@@ -292,11 +289,9 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControl Ribbon { get => ribbon; set { ribbon = value; if (value != null && value.Parent == null) Controls.Add(value); } }
         public RibbonStatusBar StatusBar { get; set; }
         public RibbonVisibility RibbonVisibility { get; set; }
-        public bool AllowDisplayRibbon2 { get; set; }
-        public bool AllowMdiBar2 { get; set; }
-        public bool AllowRibbonQATMenu2 { get; set; }
+
         public DefaultBoolean AllowRibbonFormCustomization { get; set; }
-        public bool AutoScaleDimensions2 { get; set; }
+
     }
     public class RibbonGalleryBarItemGallery : BaseGallery { public int ColumnCount { get; set; } public int RowCount { get; set; } public bool ShowItemText { get; set; } public Size ImageSize { get; set; } }
     public class BaseGallery
@@ -304,15 +299,14 @@ namespace DevExpress.XtraBars.Ribbon
         public GalleryItemGroupCollection Groups { get; } = new GalleryItemGroupCollection();
         public bool AllowHoverImages { get; set; }
         public DevExpress.XtraBars.Ribbon.Gallery.ShowScrollBar ShowScrollBar { get; set; }
-        public GalleryItemCheckMode ItemCheckMode { get; set; }
-        public AppearanceObject Appearance2 => null;
+        public DevExpress.XtraBars.Ribbon.Gallery.ItemCheckMode ItemCheckMode { get; set; }
+
         public event GalleryItemClickEventHandler ItemClick;
         public List<GalleryItem> GetCheckedItems() => Groups.SelectMany(g => g.Items).Where(i => i.Checked).ToList();
         public List<GalleryItem> GetAllItems() => Groups.SelectMany(g => g.Items).ToList();
         public void BeginUpdate() { }
         public void EndUpdate() { }
     }
-    public enum GalleryItemCheckMode { None, SingleCheck, SingleRadio, Multiple, SingleRadioInGroup, SingleCheckInGroup }
     public class GalleryItemGroupCollection : List<GalleryItemGroup> { public void AddRange(GalleryItemGroup[] g) => base.AddRange(g); }
     public class GalleryItemGroup { public GalleryItemGroup() { } public string Caption { get; set; } public GalleryItemCollection Items { get; } = new GalleryItemCollection(); public bool Visible { get; set; } = true; public object Tag { get; set; } public bool HasVisibleItems() => Items.Any(i => i.Visible); }
     public class GalleryItemCollection : List<GalleryItem> { public void AddRange(GalleryItem[] i) => base.AddRange(i); }
@@ -320,12 +314,15 @@ namespace DevExpress.XtraBars.Ribbon
     public class GalleryItemClickEventArgs : EventArgs { public GalleryItemClickEventArgs(GalleryItem item) { Item = item; } public GalleryItem Item { get; } public object Gallery { get; set; } }
     public delegate void GalleryItemClickEventHandler(object sender, GalleryItemClickEventArgs e);
     public class GalleryControl : Control, ISupportInitialize{ public GalleryControlGallery Gallery { get; } = new GalleryControlGallery();  public void BeginInit() { } public void EndInit() { } }
-    public class GalleryControlGallery : BaseGallery { public int ColumnCount { get; set; } public bool ShowGroupCaption { get; set; } public bool ShowItemText { get; set; } public Size ImageSize { get; set; } public GalleryItem GetItemByCaption(string caption) => GetAllItems().FirstOrDefault(i => i.Caption == caption); }
+    public enum CheckDrawMode { Default, OnlyImage, ImageAndText }
+    public enum GallerySizeMode { None, Vertical, Both, Default }
+    public class GalleryAppearances { public StateAppearances ItemCaptionAppearance { get; } = new StateAppearances(); public StateAppearances ItemDescriptionAppearance { get; } = new StateAppearances(); public StateAppearances ItemAppearance { get; } = new StateAppearances(); public AppearanceObject GroupCaption { get; } = new AppearanceObject(); }
+    public class GalleryControlGallery : BaseGallery { public bool FixedImageSize { get; set; } = true; public CheckDrawMode CheckDrawMode { get; set; } public GallerySizeMode AutoSize { get; set; } public GallerySizeMode SizeMode { get; set; } public GalleryAppearances Appearance { get; } = new GalleryAppearances(); public Locations ItemImageLocation { get; set; } public int ColumnCount { get; set; } public bool ShowGroupCaption { get; set; } public bool ShowItemText { get; set; } public Size ImageSize { get; set; } public GalleryItem GetItemByCaption(string caption) => GetAllItems().FirstOrDefault(i => i.Caption == caption); }
     public class BackstageViewControl : Control { public List<object> Items { get; } = new List<object>(); public RibbonControl Ribbon { get; set; } public object SelectedTab { get; set; } }
     public class BackstageViewTabItem : Component { public string Caption { get; set; } public Control ContentControl { get; set; } public bool Selected { get; set; } }
     public class BackstageViewButtonItem : Component { public string Caption { get; set; } public event EventHandler ItemClick; }
 }
 
-namespace DevExpress.XtraBars.Ribbon.Gallery { public enum ShowScrollBar { Auto, Show, Hide } }
+namespace DevExpress.XtraBars.Ribbon.Gallery { public enum ShowScrollBar { Auto, Show, Hide } public enum ItemCheckMode { None, SingleCheck, SingleRadio, Multiple, SingleRadioInGroup, SingleCheckInGroup } }
 
 namespace DevExpress.XtraBars.Ribbon.ViewInfo { public class RibbonViewInfo { } }

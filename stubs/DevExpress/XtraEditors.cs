@@ -197,13 +197,13 @@ namespace DevExpress.XtraEditors
         public string ErrorText { get => errorText; set { errorText = value; errorProvider ??= new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink }; errorProvider.SetError(this, value ?? ""); } }
         string errorText; ErrorProvider errorProvider;
         public Image ErrorImage { get; set; }
-        public DevExpress.XtraEditors.DXErrorProvider.ErrorType ErrorIconAlignment2 { get; set; }
+
         public ErrorIconAlignment ErrorIconAlignment { get; set; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
         public bool EnterMoveNextControl { get; set; }
         public bool InplaceType { get; set; }
         public bool AutoSizeInLayoutControl { get; set; }
-        public bool CausesValidation2 { get; set; }
+
         public virtual bool EditorContainsFocus => ContainsFocus;
         public virtual bool IsEditorActive => ContainsFocus;
         public virtual void SelectAll() { if (inner is TextBoxBase tb) tb.SelectAll(); }
@@ -572,10 +572,9 @@ namespace DevExpress.XtraEditors
         }
         public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
         public DateTimeOffset DateTimeOffset { get => new DateTimeOffset(DateTime); set => EditValue = value.DateTime; }
-        public DateOnly2 DateOnly3 { get; set; }
         public override string Text { get => EditValue is DateTime d ? Properties.GetDisplayText(d) : string.Empty; set { if (DateTime.TryParse(value, out var d)) EditValue = d; else EditValue = null; } }
     }
-    public struct DateOnly2 { }
+
     public class TimeEdit : BaseEdit
     {
         protected override Control CreateInnerControl()
@@ -594,7 +593,8 @@ namespace DevExpress.XtraEditors
     public class TimeSpanEdit : TimeEdit { public override string EditorTypeName => "TimeSpanEdit"; }
 
     /// <summary>A number editor over a NumericUpDown: EditValue is a decimal.</summary>
-    public class SpinEdit : BaseEdit
+    public abstract class BaseSpinEdit : BaseEdit { }
+    public class SpinEdit : BaseSpinEdit
     {
         protected override Control CreateInnerControl()
         {
@@ -708,7 +708,7 @@ namespace DevExpress.XtraEditors
     public class PopupContainerControl : PanelControl
     {
         public PopupContainerEdit OwnerEdit { get; internal set; }
-        public bool AutoScroll2 { get; set; }
+
     }
 
     /// <summary>A check box editor over a CheckBox: EditValue is ValueChecked/ValueUnchecked (true/false by default).</summary>

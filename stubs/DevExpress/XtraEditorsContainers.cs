@@ -8,6 +8,21 @@ using DevExpress.Utils;
 namespace DevExpress.XtraEditors
 {
     public delegate void TokenEditCustomDrawTokenTextEventHandler(object sender, TokenEditCustomDrawTokenTextEventArgs e);
+    public static class WindowsFormsSettings
+    {
+        public static DevExpress.LookAndFeel.TouchUIMode TouchUIMode { get; set; }
+        public static bool FormThickBorder { get; set; }
+        public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
+        public static DefaultBoolean AllowDefaultSvgImages { get; set; }
+        public static DefaultBoolean AllowHoverAnimation { get; set; }
+        public static bool AllowAutoScale { get; set; } = true;
+        public static void EnableFormSkins() { }
+        public static void SetDPIAware() { }
+        public static void SetPerMonitorDpiAware() { }
+        public static void ForceDirectXPaint() { }
+        public static void ForceGDIPlusPaint() { }
+    }
+    public enum TokenEditValueType { Default, String, List }
     public class XtraForm : Form
     {
         public XtraForm() { }
@@ -20,20 +35,101 @@ namespace DevExpress.XtraEditors
         public DefaultBoolean AllowFormSkin { get; set; }
         public bool AllowMdiBar { get; set; }
         public bool ShowMdiChildCaptionInParentTitle { get; set; }
-        public DevExpress.Utils.Svg.SvgImage IconOptions2 { get; set; }
+
         public FormIconOptions IconOptions { get; } = new FormIconOptions();
-        public bool CloseBox2 { get; set; }
+
         public object HtmlTemplate { get; set; }
+        public object HtmlImages { get; set; }
+        protected virtual FormShowMode ShowMode => FormShowMode;
         public static bool IsSkinned => true;
         public new bool IsMdiContainer { get => base.IsMdiContainer; set => base.IsMdiContainer = value; }
         public virtual bool AllowDisplayRibbon { get; set; } = true;
         public static void SuppressDeactivation(bool value) { }
     }
     public enum FormShowMode { Default, AfterInitialization }
-    public class FormIconOptions { public Image Image { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true; public Color SvgImageColorizationMode2 { get; set; } public Size SvgImageSize { get; set; } }
+    public class FormIconOptions { public Image Image { get; set; } public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; } public Icon Icon { get; set; } public bool ShowIcon { get; set; } = true;  public Size SvgImageSize { get; set; } }
     public class XtraBaseForm : XtraForm { }
     public class DirectXForm : XtraForm { }
-    public class XtraDialogForm : XtraForm { protected virtual DialogResult DoShowDialog(IWin32Window owner) => ShowDialog(owner); protected virtual DialogResult ShowMessageBoxDialog() => ShowDialog(); }
+    public enum PopupWidthMode { Default, ContentWidth, UseEditorWidth }
+    public enum PopupFilterMode { Default, StartsWith, Contains }
+
+    /// <summary>Builds a dialog window: buttons along the bottom, the message text or content above.</summary>
+    static class DialogLayout
+    {
+        internal static FlowLayoutPanel Buttons(Form f, DialogResult[] results, int defaultIndex)
+        {
+            var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Padding = new Padding(6) };
+            results = results == null || results.Length == 0 ? new[] { DialogResult.OK } : results;
+            for (int i = results.Length - 1; i >= 0; i--)
+            {
+                var b = new SimpleButton { Text = results[i].ToString(), DialogResult = results[i], Width = 90 };
+                bar.Controls.Add(b);
+                if (i == defaultIndex) f.AcceptButton = b;
+                if (results[i] == DialogResult.Cancel || results[i] == DialogResult.No || results.Length == 1) f.CancelButton = b;
+            }
+            f.Controls.Add(bar);
+            return bar;
+        }
+        internal static string Plain(string html) => System.Text.RegularExpressions.Regex.Replace((html ?? "").Replace("<br>", "\n").Replace("<br/>", "\n").Replace("<br />", "\n"), "<[^>]+>", "");
+    }
+
+    /// <summary>A dialog showing XtraDialogArgs.Content above its buttons.</summary>
+    public class XtraDialogForm : XtraForm
+    {
+        FlowLayoutPanel bar;
+        public XtraDialogArgs Message { get; set; }
+        protected Size ButtonsAreaMinimumSize => bar?.PreferredSize ?? new Size(200, 40);
+        protected Size GetBordersSizes() => new Size(Width - ClientSize.Width, Height - ClientSize.Height);
+        protected virtual DialogResult DoShowDialog(IWin32Window owner) => ShowDialog(owner);
+        protected virtual DialogResult ShowMessageBoxDialog() => DoShowDialog(Message?.Owner);
+        protected DialogResult ShowMessageBoxDialog(XtraDialogArgs args)
+        {
+            Message = args;
+            Text = args.Caption;
+            StartPosition = FormStartPosition.CenterParent;
+            if (args.Content != null)
+            {
+                ClientSize = new Size(Math.Max(args.Content.Width, 250), args.Content.Height + 48);
+                args.Content.Dock = DockStyle.Fill;
+                Controls.Add(args.Content);
+            }
+            bar = DialogLayout.Buttons(this, args.Buttons, args.DefaultButtonIndex);
+            args.RaiseShowing(this);
+            return ShowMessageBoxDialog();
+        }
+    }
+
+    /// <summary>A message box window: icon, text (HTML tags dropped) and buttons.</summary>
+    public class XtraMessageBoxForm : XtraForm
+    {
+        public XtraMessageBoxArgs Message { get; set; }
+        protected Rectangle IconRectangle { get; set; }
+        protected Padding ContentPadding { get; set; } = new Padding(12);
+        protected Padding IconPadding { get; set; } = new Padding(0, 0, 12, 0);
+        protected virtual void CalcIconBounds() => IconRectangle = Message?.Icon != null ? new Rectangle(ContentPadding.Left + IconPadding.Left, ContentPadding.Top + IconPadding.Top, 32, 32) : new Rectangle(ContentPadding.Left, ContentPadding.Top, 0, 0);
+        protected virtual void DrawIcon(DevExpress.Utils.Drawing.GraphicsCache cache) { if (Message?.Icon != null && IconRectangle.Width > 0) cache.Graphics.DrawIcon(Message.Icon, IconRectangle); }
+        protected void CalcFinalSizes() { }
+        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); DrawIcon(new DevExpress.Utils.Drawing.GraphicsCache(e)); }
+        public DialogResult ShowMessageBoxDialog(XtraMessageBoxArgs args) { Message = args; return ShowMessageBoxDialog(); }
+        public DialogResult ShowMessageBoxDialog()
+        {
+            var args = Message ?? new XtraMessageBoxArgs();
+            Text = args.Caption;
+            StartPosition = FormStartPosition.CenterParent;
+            FormBorderStyle = FormBorderStyle.FixedDialog; MaximizeBox = MinimizeBox = false;
+            CalcIconBounds();
+            var text = DialogLayout.Plain(args.Text);
+            var left = IconRectangle.Right + (IconRectangle.Width > 0 ? IconPadding.Right : 0);
+            var size = TextRenderer.MeasureText(text, Font, new Size(560, 0), TextFormatFlags.WordBreak);
+            var label = new Label { Text = text, AutoSize = false, Location = new Point(left, ContentPadding.Top), Size = new Size(size.Width + 8, size.Height + 4) };
+            Controls.Add(label);
+            var bar = DialogLayout.Buttons(this, args.Buttons, args.DefaultButtonIndex);
+            ClientSize = new Size(Math.Max(label.Right + ContentPadding.Right, bar.PreferredSize.Width + 12), Math.Max(label.Bottom, IconRectangle.Bottom) + ContentPadding.Bottom + bar.PreferredSize.Height);
+            args.RaiseShowing(this);
+            if (args.AutoCloseOptions.Delay > 0) { var t = new System.Windows.Forms.Timer { Interval = args.AutoCloseOptions.Delay }; t.Tick += (s, e) => { t.Stop(); DialogResult = args.Buttons?.ElementAtOrDefault(args.DefaultButtonIndex) ?? DialogResult.OK; }; t.Start(); }
+            return ShowDialog(args.Owner);
+        }
+    }
     public class ToolbarForm : XtraForm { }
 
     public class XtraUserControl : UserControl, ISupportInitialize
@@ -64,7 +160,7 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
         DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
-        public bool ContentImageAlignment2 { get; set; }
+
         public Image ContentImage { get; set; }
         public ContentAlignment ContentImageAlignment { get; set; }
         public ToolTipController ToolTipController { get; set; }
@@ -115,7 +211,7 @@ namespace DevExpress.XtraEditors
         DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
         public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
         public LabelLineOrientation LineOrientation { get; set; }
-        public LabelLineStyle2 LineStyle2 { get; set; }
+
         public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
         public Color LineColor { get; set; }
         public LineLocation LineLocation { get; set; }
@@ -141,7 +237,7 @@ namespace DevExpress.XtraEditors
      public void BeginInit() { } public void EndInit() { } }
     class LabelAppearance : AppearanceObject { }
     public enum LabelLineOrientation { Default, Horizontal, Vertical }
-    public enum LabelLineStyle2 { }
+
     public enum LineLocation { Default, Center, Top, Bottom, Left, Right }
     public class LabelControlImageOptions : ImageCollectionImageOptions { }
     public class HyperlinkLabelControl : LabelControl
@@ -167,10 +263,10 @@ namespace DevExpress.XtraEditors
         public DevExpress.XtraEditors.Controls.BorderStyles ButtonStyle { get; set; }
         public PaintStyles PaintStyle { get; set; }
         public bool AllowFocus { get; set; } = true;
-        public bool AllowHtmlDraw2 { get; set; }
+
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public bool AllowGlyphSkinning { get; set; }
-        public bool ShowFocusRectangle2 { get; set; }
+
         public DefaultBoolean ShowFocusRectangle { get; set; }
         public bool AutoWidthInLayoutControl { get; set; }
         public string ToolTip { get; set; }
@@ -181,14 +277,14 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public new bool AutoSize { get => base.AutoSize; set => base.AutoSize = value; }
-        public AutoSizeMode2 AutoSizeMode2 { get; set; }
+
         protected override void OnPaint(PaintEventArgs pevent)
         {
             if (ImageOptions.Image != null && base.Image != ImageOptions.Image) base.Image = ImageOptions.Image;
             base.OnPaint(pevent);
         }
      public void BeginInit() { } public void EndInit() { } }
-    public enum AutoSizeMode2 { }
+
     public enum PaintStyles { Default, Light }
     public class SimpleButtonImageOptions : ImageCollectionImageOptions { }
     public class CheckButton : SimpleButton
@@ -222,13 +318,12 @@ namespace DevExpress.XtraEditors
         public SplitContainerControl() { }
         public SplitGroupPanel Panel1Ex => null;
         public bool Horizontal { get => Orientation == Orientation.Vertical; set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
-        public SplitFixedPanel FixedPanel2 { get; set; }
+
         public new SplitFixedPanel FixedPanel { get => fixedPanel; set { fixedPanel = value; base.FixedPanel = value == SplitFixedPanel.Panel1 ? System.Windows.Forms.FixedPanel.Panel1 : value == SplitFixedPanel.Panel2 ? System.Windows.Forms.FixedPanel.Panel2 : System.Windows.Forms.FixedPanel.None; } }
         SplitFixedPanel fixedPanel;
         public int SplitterPosition { get => SplitterDistance; set { try { SplitterDistance = Math.Max(0, value); } catch (Exception) { } } }
         public SplitPanelVisibility PanelVisibility { get => Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; set { Panel1Collapsed = value == SplitPanelVisibility.Panel2; Panel2Collapsed = value == SplitPanelVisibility.Panel1; } }
-        public bool IsSplitterFixed2 { get; set; }
-        public bool ShowSplitGlyph2 { get; set; }
+
         public DefaultBoolean ShowSplitGlyph { get; set; }
         public bool AlwaysScrollActiveControlIntoView { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -248,7 +343,7 @@ namespace DevExpress.XtraEditors
         public int LineThickness { get; set; } = 1;
         public Orientation LineOrientation { get; set; }
         public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
-        public bool AutoSizeMode2 { get; set; }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             using var p = new Pen(LineColor, LineThickness);
@@ -263,11 +358,9 @@ namespace DevExpress.XtraEditors
         public new object SelectedValue { get => DataSource == null && SelectedItem is DevExpress.XtraEditors.Controls.ListBoxItem li ? li.Value : base.SelectedValue; set => base.SelectedValue = value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool HotTrackItems { get; set; }
-        public bool HighlightedItemStyle2 { get; set; }
-        public bool MultiColumn2 { get; set; }
-        public int ItemHeight2 { get; set; }
+
         public bool IncrementalSearch { get; set; }
-        public bool SortOrder2 { get; set; }
+
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public object GetItem(int index) => index >= 0 && index < Items.Count ? Items[index] : null;
         public object GetItemValue(int index) { var it = GetItem(index); return string.IsNullOrEmpty(ValueMember) ? it : DevExpress.XtraEditors.Repository.LookUpRows.Value(it, ValueMember); }
@@ -277,7 +370,8 @@ namespace DevExpress.XtraEditors
      public void BeginInit() { } public void EndInit() { } }
     public class ImageListBoxControl : ListBoxControl { public object ImageList { get; set; } }
     /// <summary>A list with check boxes over a CheckedListBox of CheckedListBoxItems.</summary>
-    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
+    public class CheckedListBoxControl : BaseCheckedListBoxControl { }
+    public class BaseCheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         public IStyleController StyleController { get; set; }
         public bool ReadOnly { get => !Enabled; set => Enabled = !value; }
@@ -285,9 +379,10 @@ namespace DevExpress.XtraEditors
         public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
         public AppearanceObject AppearanceSelected { get; } = new AppearanceObject();
         public DevExpress.Utils.DefaultBoolean AllowHtmlDraw { get; set; }
+        public ToolTipController ToolTipController { get; set; }
         readonly DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection items = new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection();
         bool filling;
-        public CheckedListBoxControl()
+        public BaseCheckedListBoxControl()
         {
             CheckOnClick = true;
             items.Changed += (s, e) => Refill();
@@ -323,13 +418,11 @@ namespace DevExpress.XtraEditors
         public string GetItemText2(int index) => null;
      public void BeginInit() { } public void EndInit() { } }
 
-    public enum DialogResult2 { }
-
     /// <summary>Message boxes: hands on to the WinForms MessageBox.</summary>
     public static class XtraMessageBox
     {
         public static bool AllowHtmlText { get; set; }
-        public static DefaultBoolean AllowCustomLookAndFeel2 { get; set; }
+
         public static bool SmartTextWrap { get; set; }
         public static DialogResult Show(string text) => MessageBox.Show(text);
         public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
@@ -346,32 +439,45 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(XtraMessageBoxArgs args) => MessageBox.Show(args.Owner, args.Text, args.Caption, ButtonsOf(args.Buttons), args.Icon == null ? MessageBoxIcon.None : MessageBoxIcon.Information);
         static MessageBoxButtons ButtonsOf(DialogResult[] b) => b == null ? MessageBoxButtons.OK : b.Contains(DialogResult.Cancel) && b.Contains(DialogResult.Yes) ? MessageBoxButtons.YesNoCancel : b.Contains(DialogResult.Yes) ? MessageBoxButtons.YesNo : b.Contains(DialogResult.Cancel) ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK;
     }
-    public class XtraMessageBoxArgs
+    /// <summary>The common settings of message, input and dialog boxes.</summary>
+    public class XtraBaseArgs : DevExpress.Utils.Text.IStringImageProvider
     {
+        public IWin32Window Owner { get; set; }
+        public string Caption { get; set; }
+        public DialogResult[] Buttons { get; set; }
+        public int DefaultButtonIndex { get; set; }
+        public DefaultBoolean AllowHtmlText { get; set; }
+        public Icon Icon { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; set; } = DevExpress.LookAndFeel.UserLookAndFeel.Default;
+        public AutoCloseOptions AutoCloseOptions { get; set; } = new AutoCloseOptions();
+        public object HtmlImages { get; set; }
+        public Image GetImage(string id) => (HtmlImages as DevExpress.Utils.ImageCollection)?.Images[id];
+        public Padding ButtonPadding { get; set; }
+        public event EventHandler<XtraMessageShowingArgs> Showing;
+        internal void RaiseShowing(Form f) => Showing?.Invoke(this, new XtraMessageShowingArgs { MessageBoxForm = f });
+    }
+    public class XtraDialogArgs : XtraBaseArgs
+    {
+        public XtraDialogArgs() { }
+        public XtraDialogArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, Control content, string caption, DialogResult[] buttons, int defaultButtonIndex, DefaultBoolean allowHtmlText) { Owner = owner; Content = content; Caption = caption; Buttons = buttons; DefaultButtonIndex = defaultButtonIndex; AllowHtmlText = allowHtmlText; }
+        public Control Content { get; set; }
+    }
+    public class XtraMessageBoxArgs : XtraBaseArgs
+    {
         public Padding TextPadding { get; set; }
         public XtraMessageBoxArgs() { }
         public XtraMessageBoxArgs(IWin32Window owner, string text, string caption, DialogResult[] buttons = null, Icon icon = null, int defaultButtonIndex = 0) { Owner = owner; Text = text; Caption = caption; Buttons = buttons; Icon = icon; DefaultButtonIndex = defaultButtonIndex; }
         public XtraMessageBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex, DefaultBoolean allowHtmlText) : this(owner, text, caption, buttons, icon, defaultButtonIndex) { AllowHtmlText = allowHtmlText; }
         public XtraMessageBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex, DefaultBoolean allowHtmlText, MessageBeepSound beep) : this(lookAndFeel, owner, text, caption, buttons, icon, defaultButtonIndex, allowHtmlText) { }
-        public IWin32Window Owner { get; set; }
         public string Text { get; set; }
-        public string Caption { get; set; }
-        public DialogResult[] Buttons { get; set; }
-        public Icon Icon { get; set; }
-        public int DefaultButtonIndex { get; set; }
-        public bool AllowHtmlText2 { get; set; }
-        public DefaultBoolean AllowHtmlText { get; set; }
-        public int AutoCloseOptions2 { get; set; }
-        public AutoCloseOptions AutoCloseOptions { get; } = new AutoCloseOptions();
         public DefaultBoolean DoNotShowAgainCheckBoxVisible { get; set; }
         public object HtmlTemplate { get; set; }
-        public event EventHandler<EventArgs> Showing;
     }
     public enum MessageBeepSound { Default, None, Information, Warning, Error, Question }
     public class AutoCloseOptions { public int Delay { get; set; } public bool ShowTimerOnDefaultButton { get; set; } }
     public static class XtraDialog
     {
+        public static DialogResult Show(XtraDialogArgs args) => Show(args.Owner, args.Content, args.Caption, args.Buttons != null && args.Buttons.Contains(DialogResult.Cancel) ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK);
         public static DialogResult Show(Control content, string caption) => Show(null, content, caption, MessageBoxButtons.OKCancel);
         public static DialogResult Show(IWin32Window owner, Control content, string caption) => Show(owner, content, caption, MessageBoxButtons.OKCancel);
         public static DialogResult Show(Control content, string caption, MessageBoxButtons buttons) => Show(null, content, caption, buttons);
@@ -413,22 +519,15 @@ namespace DevExpress.XtraEditors
             return XtraDialog.Show(args.Owner, panel, args.Caption, MessageBoxButtons.OKCancel) == DialogResult.OK ? editor.EditValue : null;
         }
     }
-    public class XtraInputBoxArgs
+    public class XtraInputBoxArgs : XtraBaseArgs
     {
+        public Padding ContentPadding { get; set; }
         public XtraInputBoxArgs() { }
         public XtraInputBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string prompt, string caption, object defaultResponse, DialogResult[] buttons, int defaultButtonIndex, DefaultBoolean allowHtmlText) { Owner = owner; Prompt = prompt; Caption = caption; DefaultResponse = defaultResponse; Buttons = buttons; DefaultButtonIndex = defaultButtonIndex; AllowHtmlText = allowHtmlText; }
-        public event EventHandler<XtraMessageShowingArgs> Showing;
         public Padding ButtonPadding { get; set; }
-        public Padding ContentPadding { get; set; }
-        public DevExpress.Utils.DefaultBoolean AllowHtmlText { get; set; }
-        public IWin32Window Owner { get; set; }
         public string Prompt { get; set; }
-        public string Caption { get; set; }
         public object DefaultResponse { get; set; }
         public BaseEdit Editor { get; set; }
-        public DialogResult[] DefaultButtonIndex2 { get; set; }
-        public int DefaultButtonIndex { get; set; }
-        public DialogResult[] Buttons { get; set; }
     }
 
     public class XtraOpenFileDialog : Component

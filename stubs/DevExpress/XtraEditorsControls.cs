@@ -21,11 +21,8 @@ namespace DevExpress.XtraEditors.Controls
     public enum FilterButtonShowMode { Default, SmartTag, Button }
     public enum CameraMenuItemVisibility { Auto, Always, Never }
     public enum SearchMode { OnlyInPopup, AutoComplete, AutoFilter, AutoSearch }
-    public enum PopupFilterMode { Default, StartsWith, Contains }
-    public enum PopupWidthMode { Default, ContentWidth, UseEditorWidth }
     public enum ShowDropDown { SingleClick, DoubleClick, Never }
     public enum NullStyle { Default, Inactive, Unchecked }
-    public enum CalendarView { Default, Classic, Fluent, Vista, TouchUI }
     public enum PopupFormSizeMode { Default }
     public enum IncrementalSearchMode { Default }
 
@@ -217,7 +214,7 @@ namespace DevExpress.XtraEditors.Controls
         public void EndUpdate() => Changed?.Invoke(this, EventArgs.Empty);
     }
 
-    public class CheckedListBoxItem
+    public class CheckedListBoxItem : ListBoxItem
     {
         public CheckedListBoxItem() { }
         public CheckedListBoxItem(object value) { Value = value; }
@@ -228,11 +225,9 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem(object value, CheckState state) : this(value) { CheckState = state; }
         public CheckedListBoxItem(object value, string description, CheckState state, bool enabled, object tag) : this(value, description, state, enabled) { Tag = tag; }
         public CheckedListBoxItem(object value, string description, bool isChecked, bool enabled, object tag) : this(value, description, isChecked ? CheckState.Checked : CheckState.Unchecked, enabled) { Tag = tag; }
-        public object Value { get; set; }
         public string Description { get; set; }
         public CheckState CheckState { get; set; }
         public bool Enabled { get; set; } = true;
-        public object Tag { get; set; }
         public override string ToString() => Description ?? Convert.ToString(Value);
     }
     public class CheckedListBoxItemCollection : List<CheckedListBoxItem>
@@ -245,6 +240,7 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem Add(object value, string description, CheckState state, bool enabled) { var i = new CheckedListBoxItem(value, description, state, enabled); base.Add(i); Changed?.Invoke(this, EventArgs.Empty); return i; }
         public void AddRange(CheckedListBoxItem[] items) { base.AddRange(items); Changed?.Invoke(this, EventArgs.Empty); }
         public CheckedListBoxItem this[object value] => this.FirstOrDefault(i => Equals(i.Value, value));
+        public int IndexOf(object item) => FindIndex(i => ReferenceEquals(i, item) || Equals(i.Value, item));
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         public void BeginUpdate() { }
         public void EndUpdate() => Changed?.Invoke(this, EventArgs.Empty);
@@ -255,6 +251,7 @@ namespace DevExpress.XtraEditors.Controls
     public class ListBoxItem
     {
         public ListBoxItem() { }
+        public ListBoxItem(object value, object tag) : this(value) { Tag = tag; }
         public ListBoxItem(object value) { Value = value; }
         public object Value { get; set; }
         public object Tag { get; set; }
@@ -426,6 +423,8 @@ namespace DevExpress.XtraEditors.Mask
         public System.Globalization.CultureInfo Culture { get; set; }
         public void Assign(MaskProperties m) { MaskType = m.MaskType; EditMask = m.EditMask; UseMaskAsDisplayFormat = m.UseMaskAsDisplayFormat; }
     }
+    /// <summary>Mask settings keyed by the mask type enum (designer code casts to it).</summary>
+    public class MaskSettings<T> : MaskSettings { }
     public class MaskSettings
     {
         readonly Dictionary<string, object> values = new();

@@ -45,7 +45,7 @@ namespace DevExpress.XtraEditors.Repository
         public FormatInfo EditFormat { get; } = new FormatInfo();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public ContextMenuStrip ContextMenuStrip { get; set; }
-        public object ContextImageOptions { get; } = new ImageOptions();
+        public ImageOptions ContextImageOptions { get; } = new ImageOptions();
         public event EventHandler EditValueChanged, Click, DoubleClick, Enter, Leave, PropertiesChanged, Modified;
         public event ChangingEventHandler EditValueChanging;
         public event CustomDisplayTextEventHandler CustomDisplayText;
@@ -118,7 +118,7 @@ namespace DevExpress.XtraEditors.Repository
         public int MaxLength { get => maxLength; set { maxLength = value; OnPropertiesChanged(); } }
         public CharacterCasing CharacterCasing { get => casing; set { casing = value; OnPropertiesChanged(); } }
         public MaskProperties Mask { get; } = new MaskProperties();
-        public MaskSettings MaskSettings { get; } = new MaskSettings();
+        public MaskSettings MaskSettings { get; } = new DevExpress.XtraEditors.Mask.MaskSettings<DevExpress.XtraEditors.Mask.MaskType>();
         public bool UseMaskAsDisplayFormat { get => Mask.UseMaskAsDisplayFormat; set => Mask.UseMaskAsDisplayFormat = value; }
         public string NullValuePrompt { get; set; }
         public bool NullValuePromptShowForEmptyValue { get; set; }
@@ -355,7 +355,9 @@ namespace DevExpress.XtraEditors.Repository
             return col != null ? Convert.ToString(LookUpRows.Value(row, col.FieldName)) : base.GetRowDisplayText(row);
         }
     }
-    public class RepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEditBase { public override string EditorTypeName => "GridLookUpEdit"; public new DevExpress.XtraGrid.Views.Grid.GridView View { get => (DevExpress.XtraGrid.Views.Grid.GridView)base.View; set => base.View = value; } }
+    public enum GridLookUpSearchMode { AutoFilter, AutoSearch, AutoSuggest, OnEachKeyPress, OnEveryKeyPress }
+    public enum CalendarView { Default, Classic, Fluent, Vista, TouchUI }
+    public class RepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEditBase { public override string EditorTypeName => "GridLookUpEdit"; public new GridLookUpSearchMode SearchMode { get; set; } public new DevExpress.XtraGrid.Views.Grid.GridView View { get => (DevExpress.XtraGrid.Views.Grid.GridView)base.View; set => base.View = value; } }
     public class RepositoryItemSearchLookUpEdit : RepositoryItemGridLookUpEdit
     {
         public override string EditorTypeName => "SearchLookUpEdit";
@@ -702,14 +704,13 @@ namespace DevExpress.XtraEditors.Repository
         public List<string> Separators { get; } = new List<string> { "," };
         public int MaxExpandLines { get; set; }
         public int MinRowCount { get; set; }
-        public TokenEditCheckMode2 CheckMode { get; set; }
         public bool ShowDropDown { get; set; } = true;
         public int DropDownRowCount { get; set; }
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
         public DefaultBoolean ShowRemoveTokenButtons { get; set; }
-        public EditValueTypeEnum EditValueType { get; set; }
+        public TokenEditValueType EditValueType { get; set; }
         public string EditValueSeparatorChar { get; set; } = ",";
         public TokenEditPopupPanelOptions PopupPanelOptions { get; } = new TokenEditPopupPanelOptions();
         public event TokenEditValidateTokenEventHandler ValidateToken;
@@ -718,8 +719,7 @@ namespace DevExpress.XtraEditors.Repository
         public event EventHandler SelectedItemsChanged;
         internal bool RaiseValidateToken(object s, TokenEditValidateTokenEventArgs e) { ValidateToken?.Invoke(s, e); return e.IsValid; }
     }
-    public enum TokenEditCheckMode2 { Default, Single, Multiple }
-    public enum EditValueTypeEnum { String, List }
+
     public class TokenEditPopupPanelOptions { public bool ShowPopupPanel { get; set; } public Point Location { get; set; } }
     public class RepositoryItemSearchControl : RepositoryItemMRUEdit
     {
@@ -729,7 +729,10 @@ namespace DevExpress.XtraEditors.Repository
         public int FindDelay { get; set; }
         public Control Client { get; set; }
     }
-    public class RepositoryItemBreadCrumbEdit : RepositoryItemPopupBase { public override string EditorTypeName => "BreadCrumbEdit"; }
+    public class RepositoryItemBreadCrumbEdit : RepositoryItemPopupBase { public override string EditorTypeName => "BreadCrumbEdit"; public event BreadCrumbValidatePathEventHandler ValidatePath; }
+    public enum BreadCrumbValidatePathResult { Valid, CreateNodes, Cancel }
+    public class BreadCrumbValidatePathEventArgs : EventArgs { public string Path { get; set; } public BreadCrumbValidatePathResult ValidationResult { get; set; } }
+    public delegate void BreadCrumbValidatePathEventHandler(object sender, BreadCrumbValidatePathEventArgs e);
 
     public class SearchButton : EditorButton { public SearchButton() : base(ButtonPredefines.Search) { } }
     public class ClearButton : EditorButton { public ClearButton() : base(ButtonPredefines.Clear) { } }

@@ -113,7 +113,7 @@ namespace DevExpress.XtraEditors
         public int IndentBetweenGroups { get; set; }
         public int IndentBetweenItems { get; set; }
         public TileItemCheckMode ItemCheckMode { get; set; }
-        public TileItemContentAlignment ItemContentAlignment2 { get; set; }
+
         public Orientation Orientation { get; set; }
         public TileItemAppearances AppearanceItem { get; } = new TileItemAppearances();
         public AppearanceObject AppearanceText { get; } = new AppearanceObject();
@@ -143,7 +143,6 @@ namespace DevExpress.XtraEditors
     public class StepProgressBarItem : Component
     {
 
-
         public StepProgressBarItemAppearance Appearance { get; } = new StepProgressBarItemAppearance();
 
         public int Progress { get; set; }
@@ -160,7 +159,7 @@ namespace DevExpress.XtraEditors
     public class StepProgressBarItemOptions { public StepProgressBarItemIndicatorOptions Indicator { get; } = new StepProgressBarItemIndicatorOptions(); }
     public class StepProgressBarItemIndicatorOptions { public Image ActiveStateImage { get; set; } public Image InactiveStateImage { get; set; } public ImageOptions ActiveStateImageOptions { get; } = new ImageOptions(); public ImageOptions InactiveStateImageOptions { get; } = new ImageOptions(); public int Width { get; set; } public DevExpress.XtraEditors.IndicatorDrawMode InactiveStateDrawMode { get; set; } public DevExpress.Utils.DefaultBoolean AutoCropImage { get; set; } public IndicatorDrawMode ActiveStateDrawMode { get; set; } }
     public enum StepProgressBarItemState { Inactive, Active }
-    public class StepProgressBarItemContentBlock { public string Caption { get; set; } public string Description { get; set; } public AppearanceObject Appearance2 => null; public StepProgressBarAppearance Appearance { get; } = new StepProgressBarAppearance(); }
+    public class StepProgressBarItemContentBlock { public string Caption { get; set; } public string Description { get; set; }  public StepProgressBarAppearance Appearance { get; } = new StepProgressBarAppearance(); }
     public class StepProgressBarAppearance { public AppearanceObject Caption { get; } = new AppearanceObject(); public AppearanceObject Description { get; } = new AppearanceObject(); public System.Drawing.Color CommonActiveColor { get; set; } public System.Drawing.Color CommonInactiveColor { get; set; } public StepProgressBarContentBlockAppearance FirstContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); public StepProgressBarContentBlockAppearance SecondContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); }
     public class StepProgressBarItemCollection : List<StepProgressBarItem> { public void AddRange(StepProgressBarItem[] i) => base.AddRange(i); }
     /// <summary>Steps shown as labels in a row; the selected step is bold.</summary>
@@ -181,14 +180,14 @@ namespace DevExpress.XtraEditors
         public DevExpress.XtraEditors.Controls.StepProgressBar.ScrollMode ScrollMode { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public Orientation Orientation { get; set; }
-        public int ItemOptions2 { get; set; }
+
         public StepProgressBarItemOptions ItemOptions { get; } = new StepProgressBarItemOptions();
         public int DistanceBetweenContentBlockElements { get; set; }
         public int IndicatorLineThickness { get; set; }
         public int ConnectorLineThickness { get; set; }
-        public AppearanceObject Appearance2 => null;
+
         public StepProgressBarAppearance Appearances { get; } = new StepProgressBarAppearance();
-        public bool AllowUserInteraction2 { get; set; }
+
         public event EventHandler SelectedItemChanged;
         void Rebuild()
         {
@@ -216,7 +215,7 @@ namespace DevExpress.XtraEditors
         public object Client { get; set; }
         public bool ShowLabels { get; set; }
         public bool ShowZoomScrollBar { get; set; }
-        public bool AllowSelection2 { get; set; }
+
         public event RangeChangedEventHandler RangeChanged;
      public void BeginInit() { } public void EndInit() { } }
 }

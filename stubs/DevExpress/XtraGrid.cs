@@ -91,7 +91,7 @@ namespace DevExpress.XtraGrid
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public ToolTipController ToolTipController { get; set; }
-        public bool UseDirectXPaint2 { get; set; }
+
         public DefaultBoolean UseDirectXPaint { get; set; }
         public event EventHandler DataSourceChanged;
         public event EventHandler<ViewOperationEventArgs> ViewRegistered2;
@@ -129,7 +129,7 @@ namespace DevExpress.XtraGrid
     }
     public class ViewOperationEventArgs : EventArgs { public ViewOperationEventArgs(BaseView view) { View = view; } public BaseView View { get; } }
     public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
-    public class ControlNavigator { public NavigatorButtons Buttons { get; } = new NavigatorButtons(); public bool TextStringFormat2 { get; set; } public string TextStringFormat { get; set; } }
+    public class ControlNavigator { public NavigatorButtons Buttons { get; } = new NavigatorButtons();  public string TextStringFormat { get; set; } }
     public class NavigatorButtons { public NavigatorButton Append { get; } = new NavigatorButton(); public NavigatorButton Remove { get; } = new NavigatorButton(); public NavigatorButton Edit { get; } = new NavigatorButton(); public NavigatorButton EndEdit { get; } = new NavigatorButton(); public NavigatorButton CancelEdit { get; } = new NavigatorButton(); }
     public class NavigatorButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; }
     public class InfoCollection : List<DevExpress.XtraGrid.Registrator.BaseInfoRegistrator> { }
@@ -208,7 +208,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool AllowFocus { get; set; } = true;
-        public bool AllowGroup2 { get; set; }
+
         public DefaultBoolean AllowGroup { get; set; }
         public DefaultBoolean AllowSort { get; set; }
         public bool AllowMove { get; set; } = true;
@@ -220,15 +220,15 @@ namespace DevExpress.XtraGrid.Columns
         public bool ShowCaption { get; set; } = true;
         public bool ShowInCustomizationForm { get; set; } = true;
         public bool ShowInExpressionEditor { get; set; } = true;
-        public bool Printable2 { get; set; }
+
         public DefaultBoolean Printable { get; set; }
         public bool TabStop { get; set; } = true;
-        public bool ImmediateUpdateRowPosition2 { get; set; }
+
         public DefaultBoolean ImmediateUpdateRowPosition { get; set; }
         public bool AllowCellMerge { get; set; }
         public DefaultBoolean AllowSummaryMenu { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
-        public bool AllowHtmlDraw2 { get; set; }
+
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public DefaultBoolean AllowFilter { get; set; }
     }
@@ -241,12 +241,12 @@ namespace DevExpress.XtraGrid.Columns
         public bool ImmediateUpdateAutoFilter { get; set; } = true;
         public DevExpress.XtraGrid.Columns.FilterPopupMode FilterPopupMode { get; set; }
         public bool ShowEmptyDateFilter { get; set; }
-        public bool AllowFilterModeChanging2 { get; set; }
+
         public DefaultBoolean AllowFilterModeChanging { get; set; }
         public DefaultBoolean ShowBlanksFilterItems { get; set; }
-        public DevExpress.XtraEditors.Controls.FilterButtonShowMode FilterBySortField2 { get; set; }
+
         public DefaultBoolean FilterBySortField { get; set; }
-        public PopupFilterMode PopupExcelFilterGrouping2 { get; set; }
+
     }
     public enum FilterPopupMode { Default, List, CheckedList, Date, DateSmart, DateAlt, Excel, Custom }
     public enum PopupFilterMode { Default }
@@ -329,7 +329,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumnSummaryItem SummaryItem { get { if (Summary.Count == 0) Summary.Add(new GridColumnSummaryItem()); return Summary[0]; } }
         public ColumnFilterInfo FilterInfo { get => filterInfo; set { filterInfo = value ?? new ColumnFilterInfo(); View?.RefreshData(); } }
         ColumnFilterInfo filterInfo = new ColumnFilterInfo();
-        public FilterPopupMode FilterMode2 { get; set; }
+
         public DevExpress.XtraGrid.ColumnFilterMode FilterMode { get; set; }
         public ShowButtonModeEnum ShowButtonMode { get; set; }
         public Image Image { get; set; }
@@ -349,9 +349,9 @@ namespace DevExpress.XtraGrid.Columns
         public override string ToString() => GetCaption();
     }
     public class GridColumnImageOptions : ImageCollectionImageOptions { }
-    public class OptionsColumnEditForm { public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public bool Visible2 { get; set; } public DefaultBoolean Visible { get; set; } public int VisibleIndex { get; set; } public bool UseEditorColRowSpan { get; set; } = true; public bool StartNewRow { get; set; } public string Caption { get; set; } public DevExpress.Utils.Locations CaptionLocation { get; set; } }
+    public class OptionsColumnEditForm { public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1;  public DefaultBoolean Visible { get; set; } public int VisibleIndex { get; set; } public bool UseEditorColRowSpan { get; set; } = true; public bool StartNewRow { get; set; } public string Caption { get; set; } public DevExpress.Utils.Locations CaptionLocation { get; set; } }
     public class LayoutViewColumn : GridColumn { public DevExpress.XtraGrid.Views.Layout.LayoutViewField LayoutViewField { get; set; } = new DevExpress.XtraGrid.Views.Layout.LayoutViewField(); public OptionsLayoutField OptionsField { get; } = new OptionsLayoutField(); }
-    public class OptionsLayoutField { public bool SortFilterButtonShowMode2 { get; set; } }
+    public class OptionsLayoutField {  }
     public class TileViewColumn : GridColumn { }
 
     public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>

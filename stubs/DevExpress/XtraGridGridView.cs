@@ -11,7 +11,7 @@ namespace DevExpress.XtraEditors
 {
     public enum FindMode { Default, Always, FindClick }
     public enum FormatCondition { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
-    public abstract class FormatConditionRuleBase { public bool AllowAnimation2 { get; set; } }
+    public abstract class FormatConditionRuleBase {  }
     public class FormatConditionRuleExpression : FormatConditionRuleBase { public string Expression { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public string PredefinedName { get; set; } }
     public class FormatConditionRuleValue : FormatConditionRuleBase { public FormatCondition Condition { get; set; } public object Value1 { get; set; } public object Value2 { get; set; } public string Expression { get; set; } public AppearanceObject Appearance { get; } = new AppearanceObject(); public string PredefinedName { get; set; } }
     public class FormatConditionRuleIconSet : FormatConditionRuleBase { public FormatConditionIconSet IconSet { get; set; } }
@@ -42,8 +42,13 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridOptionsSelection : ColumnViewOptionsSelection { }
 
     /// <summary>The grid view: a ColumnView with the grid's own events (row clicks, cell edits, menus, styles).</summary>
+    public class GridScrollAnnotationInfo { public int RowHandle { get; set; } public Color Color { get; set; } }
+    public class GridCustomScrollAnnotationsEventArgs : EventArgs { public List<GridScrollAnnotationInfo> Annotations { get; set; } }
     public class GridView : ColumnView
     {
+        public event EventHandler<GridCustomScrollAnnotationsEventArgs> CustomScrollAnnotation;
+        protected override DevExpress.XtraGrid.Views.Base.ViewInfo.ColumnViewInfo CreateViewInfo() => new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo { View = this };
+        public void CollapseAllDetails() { }
         public event MasterRowGetRelationNameEventHandler MasterRowGetRelationDisplayCaption;
         public event MasterRowCanExpandEventHandler MasterRowExpanding;
         public object SourceRow { get; set; }
@@ -69,7 +74,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public Padding UserCellPadding { get; set; }
         public int FixedLineWidth { get; set; } = 2;
         public string ChildGridLevelName { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.GridOptionsScrollAnnotations2 OptionsScrollAnnotations2 { get; } = new GridOptionsScrollAnnotations2();
+
         public event RowCellClickEventHandler RowCellClick;
         public event RowClickEventHandler RowClick;
         public event CustomRowCellEditEventHandler CustomRowCellEdit, CustomRowCellEditForEditing;
@@ -137,9 +142,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void ExpandAllGroups2() { }
         public void FocusInvalidRow() { }
         public void OptionsView_BestFit() { }
-        public GridOptionsView OptionsView2 => null;
+
     }
-    public class GridOptionsScrollAnnotations2 { }
+
     public enum ScrollVisibility { Auto, Never, Always }
 
     public class InitNewRowEventArgs : EventArgs { public InitNewRowEventArgs(int rowHandle) { RowHandle = rowHandle; } public int RowHandle { get; } }
@@ -152,7 +157,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object CellValue { get; set; }
         public bool Handled { get; set; }
         public new int Clicks { get; set; }
-        public Point Location2 => Location;
+
     }
     public delegate void RowCellClickEventHandler(object sender, RowCellClickEventArgs e);
     public class RowClickEventArgs : MouseEventArgs
@@ -214,7 +219,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void EditFormShowingEventHandler(object sender, EditFormShowingEventArgs e);
     public class EditFormHiddenEventArgs : EventArgs { public DialogResult Result { get; set; } }
     public delegate void EditFormHiddenEventHandler(object sender, EditFormHiddenEventArgs e);
-    public class ShowingPopupEditFormEventArgs : EventArgs { public Form EditForm { get; set; } public Control EditFormPanel2 { get; set; } public bool Allow { get; set; } = true; public int RowHandle { get; set; } }
+    public class ShowingPopupEditFormEventArgs : EventArgs { public Form EditForm { get; set; }  public bool Allow { get; set; } = true; public int RowHandle { get; set; } }
     public delegate void ShowingPopupEditFormEventHandler(object sender, ShowingPopupEditFormEventArgs e);
     public class RowObjectEventArgs : EventArgs { public int RowHandle { get; set; } }
     public delegate void RowObjectEventHandler(object sender, RowObjectEventArgs e);
@@ -264,7 +269,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool IsValid => true;
         public bool InFooter => false;
         public bool InGroupColumn => false;
-        public bool InRowIndicator2 => HitTest == GridHitTest.RowIndicator;
+
     }
     public enum GridHitTest { None, ColumnButton, ColumnEdge, ColumnFilterButton, ColumnPanel, Column, ColumnSummary2, RowCell, RowIndicator, RowGroupButton, Row, RowPreview, RowDetail, RowDetailIndicator, EmptyRow, GroupPanel, GroupPanelColumn, Footer, RowFooter, CustomizationForm, FilterPanel, VScrollBar, HScrollBar, MasterTabPageHeader }
 }
@@ -277,8 +282,20 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridRowInfoCollection RowsInfo { get; } = new GridRowInfoCollection();
         public List<GridColumnInfoArgs> ColumnsInfo { get; } = new List<GridColumnInfoArgs>();
         public GridRowInfo GetGridRowInfo(int rowHandle) => null;
-        public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column) => null;
-        public Rectangle ViewRects2 { get; set; }
+        /// <summary>The shown cell of a row and column: bounds, value and editor, from the DataGridView underneath.</summary>
+        public GridCellInfo GetGridCellInfo(int rowHandle, GridColumn column)
+        {
+            var view = View as DevExpress.XtraGrid.Views.Base.ColumnView;
+            var dgv = view?.GridControl?.InnerGrid;
+            if (dgv == null || column == null || rowHandle < 0 || rowHandle >= dgv.RowCount) return null;
+            var ci = -1;
+            for (int i = 0; i < dgv.Columns.Count; i++) if (dgv.Columns[i].Tag == column) ci = i;
+            if (ci < 0) return null;
+            var r = dgv.GetCellDisplayRectangle(ci, rowHandle, false);
+            return new GridCellInfo { RowHandle = rowHandle, Column = column, Bounds = r, CellValueRect = r, CellValue = view.GetRowCellValue(rowHandle, column), Editor = column.ColumnEdit };
+        }
+        public GridCellInfo GetGridCellInfo(GridHitInfo hitInfo) => hitInfo == null || !hitInfo.InRow ? null : GetGridCellInfo(hitInfo.RowHandle, hitInfo.Column);
+
     }
     public class GridRowInfoCollection : List<GridRowInfo> { }
     public class GridRowInfo { public int RowHandle { get; set; } public Rectangle Bounds { get; set; } }
@@ -296,7 +313,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo ViewInfo { get; set; } = new DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo(null);
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
-    public class GridHitInfo2 { }
+
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.Drawing
@@ -365,7 +382,7 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
         public GridBandCollection Bands { get; } = new GridBandCollection();
         public override GridColumn CreateColumn() => new BandedGridColumn();
         public int BandPanelRowHeight { get; set; } = -1;
-        public new BandedGridOptionsView OptionsView2 => null;
+
     }
     public class BandedGridOptionsView { }
     public class AdvBandedGridView : BandedGridView { public AdvBandedGridView() { } public AdvBandedGridView(GridControl grid) : base(grid) { } }
@@ -397,8 +414,8 @@ namespace DevExpress.XtraGrid.Views.Layout
         public event DevExpress.XtraGrid.Views.Grid.RowCellClickEventHandler FieldValueClick2;
     }
     public class LayoutViewOptionsCarouselMode { public int CardCount { get; set; } }
-    public class LayoutViewOptionsItemText { public int TextToControlDistance { get; set; } public bool AlignMode2 { get; set; } }
-    public class LayoutViewOptionsSingleRecordMode { public bool StretchCardToViewHeight { get; set; } public bool StretchCardToViewWidth { get; set; } public int CardAlignment2 { get; set; } }
+    public class LayoutViewOptionsItemText { public int TextToControlDistance { get; set; }  }
+    public class LayoutViewOptionsSingleRecordMode { public bool StretchCardToViewHeight { get; set; } public bool StretchCardToViewWidth { get; set; }  }
     public class LayoutViewOptionsMultiRecordMode { public bool StretchCardToViewHeight { get; set; } public bool StretchCardToViewWidth { get; set; } public int MaxCardColumns { get; set; } public int MaxCardRows { get; set; } }
     public class LayoutViewOptionsHeaderPanel { public bool ShowCarouselModeButton { get; set; } = true; public bool ShowColumnModeButton { get; set; } = true; public bool ShowCustomizeButton { get; set; } = true; public bool ShowMultiColumnModeButton { get; set; } = true; public bool ShowMultiRowModeButton { get; set; } = true; public bool ShowPanButton { get; set; } = true; public bool ShowRowModeButton { get; set; } = true; public bool ShowSingleModeButton { get; set; } = true; public bool EnableCarouselModeButton { get; set; } = true; }
 }
@@ -414,19 +431,20 @@ namespace DevExpress.XtraGrid.Views.Card
         public int CardInterval { get; set; }
         public int MaximumCardColumns { get; set; } = -1;
         public int MaximumCardRows { get; set; } = -1;
-        public bool VertScrollVisibility2 { get; set; }
+
     }
 }
 
 namespace DevExpress.XtraGrid.Views.Tile
 {
-    public enum TileViewOrientation2 { }
+
     public class TileViewItemElement
     {
         public GridColumn Column { get; set; }
         public string Text { get; set; }
         public Image Image { get; set; }
-        public ContentAlignment TextAlignment2 { get; set; }
+        public string ImageUri { get; set; }
+
         public DevExpress.XtraEditors.TileItemContentAlignment TextAlignment { get; set; }
         public DevExpress.XtraEditors.TileItemContentAlignment ImageAlignment { get; set; }
         public Point TextLocation { get; set; }
@@ -436,7 +454,7 @@ namespace DevExpress.XtraGrid.Views.Tile
         public DevExpress.XtraEditors.TileItemElementImageOptions ImageOptions { get; } = new DevExpress.XtraEditors.TileItemElementImageOptions();
         public DevExpress.XtraEditors.TileItemAppearances Appearance { get; } = new DevExpress.XtraEditors.TileItemAppearances();
         public string Name { get; set; }
-        public bool AnchorAlignment2 { get; set; }
+
         public int RowIndex { get; set; }
         public int ColumnIndex { get; set; }
         public int Width { get; set; }
@@ -445,7 +463,7 @@ namespace DevExpress.XtraGrid.Views.Tile
         public DevExpress.Utils.AnchorAlignment AnchorAlignment { get; set; }
         public Point AnchorOffset { get; set; }
         public int AnchorIndent { get; set; }
-        public int StretchHorizontal2 { get; set; }
+
         public bool StretchHorizontal { get; set; }
         public bool StretchVertical { get; set; }
         public int MaxWidth { get; set; }
@@ -465,25 +483,23 @@ namespace DevExpress.XtraGrid.Views.Tile
         public int ColumnCount { get; set; }
         public Orientation Orientation { get; set; }
         public bool ShowGroupText { get; set; } = true;
-        public DevExpress.XtraEditors.TileItemContentShowMode HighlightFocusedTileOnGridLoad2 { get; set; }
+
         public bool HighlightFocusedTileOnGridLoad { get; set; }
         public DevExpress.XtraGrid.Views.Tile.TileViewLayoutMode LayoutMode { get; set; }
         public int GroupTextPadding { get; set; }
-        public DevExpress.XtraGrid.Views.Tile.TileViewItemAutoHeight ItemSizeMode2 { get; set; }
+
         public TileItemSizeMode ItemSizeMode { get; set; }
         public DefaultBoolean AllowItemHover { get; set; }
         public DevExpress.XtraEditors.TileItemBorderVisibility ItemBorderVisibility { get; set; }
-        public int VerticalContentAlignment2 { get; set; }
-        public StretchMode2 StretchItems2 { get; set; }
+
         public bool StretchItems { get; set; }
-        public int ItemHeight2 { get; set; }
-        public int MaxItemWidth2 { get; set; }
+
     }
-    public enum StretchMode2 { }
+
     public enum TileItemSizeMode { Default, Fixed, Auto }
     public enum TileViewLayoutMode { Default, List, Kanban }
     public enum TileViewItemAutoHeight { }
-    public class TileViewOptionsKanban { public List<KanbanGroup> Groups { get; } = new List<KanbanGroup>(); public bool ShowGroupBackground2 { get; set; } public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; } public DefaultBoolean ShowGroupFooter2 { get; set; } public int GroupFooterButton2 { get; set; } public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton(); public bool ShowColumnHeader2 { get; set; } public DevExpress.Utils.ContextItemCollection GroupHeaderContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); }
+    public class TileViewOptionsKanban { public List<KanbanGroup> Groups { get; } = new List<KanbanGroup>();  public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; }   public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton();  public DevExpress.Utils.ContextItemCollection GroupHeaderContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); }
     public class KanbanGroupFooterButton { public DefaultBoolean Visible { get; set; } public string Text { get; set; } }
     public enum KanbanGroupLayout { Default, Fixed, Auto, All }
     public class KanbanGroup { public KanbanGroup() { } public KanbanGroup(object value) { GroupValue = value; } public object GroupValue { get; set; } public string Caption { get; set; } public bool Visible { get; set; } = true; public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); public object Tag { get; set; } public string Name { get; set; } }
@@ -492,8 +508,12 @@ namespace DevExpress.XtraGrid.Views.Tile
     public class TileViewItemClickEventArgs : EventArgs { public TileViewItem Item { get; set; } = new TileViewItem(); }
     public delegate void TileViewItemClickEventHandler(object sender, TileViewItemClickEventArgs e);
     public class TileViewColumns { public GridColumn GroupColumn { get; set; } public GridColumn CheckedColumn { get; set; } public GridColumn BackgroundImageColumn { get; set; } public GridColumn EnabledColumn { get; set; } }
+    public enum TileViewEditingMode { Default, Inplace, EditForm, None }
+    public class TileViewOptionsBehavior : DevExpress.XtraGrid.Views.Base.ColumnViewOptionsBehavior { public new TileViewEditingMode EditingMode { get; set; } public bool AllowSmoothScrolling { get; set; } }
     public class TileView : ColumnView
     {
+        public new TileViewOptionsBehavior OptionsBehavior => (TileViewOptionsBehavior)base.OptionsBehavior;
+        protected override DevExpress.XtraGrid.Views.Base.ColumnViewOptionsBehavior CreateOptionsBehavior() => new TileViewOptionsBehavior();
         public event DevExpress.XtraGrid.Views.Grid.ShowingPopupEditFormEventHandler ShowingPopupEditForm;
         public event DevExpress.XtraGrid.Views.Grid.EditFormPreparedEventHandler EditFormPrepared;
         public DevExpress.Utils.Html.HtmlTemplate TileHtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplate();
@@ -504,7 +524,7 @@ namespace DevExpress.XtraGrid.Views.Tile
         public TileViewOptionsKanban OptionsKanban { get; } = new TileViewOptionsKanban();
         public TileViewElementCollection TileTemplate { get; } = new TileViewElementCollection();
         public TileViewColumns ColumnSet { get; } = new TileViewColumns();
-        public TileViewTemplates2 Templates2 { get; } = new TileViewTemplates2();
+
         public event TileViewItemCustomizeEventHandler ItemCustomize;
         public new event TileViewContextButtonCustomizeEventHandler ContextButtonCustomize;
         public event TileViewItemClickEventHandler ItemClick, ItemDoubleClick, ItemRightClick;
@@ -521,7 +541,7 @@ namespace DevExpress.XtraGrid.Views.Tile
             base.OnGridCellClick(e, doubleClick);
         }
     }
-    public class TileViewTemplates2 { }
+
     public class TileViewContextButtonCustomizeEventArgs : EventArgs { public ContextItem Item { get; set; } public int RowHandle { get; set; } public object GroupValue { get; set; } }
     public delegate void TileViewContextButtonCustomizeEventHandler(object sender, TileViewContextButtonCustomizeEventArgs e);
     public class TileViewGroupFooterButtonClickEventArgs : EventArgs { public object GroupValue { get; set; } public KanbanGroup Group { get; set; } }

@@ -15,7 +15,6 @@ namespace DevExpress.XtraGrid.Views.Base
     public enum GridRowCellState { Default = 0, Dirty = 1, Focused = 2, Selected = 4, FocusedAndGridFocused = 8, GridFocused = 16, Hot = 32, Pressed = 64, FocusedCell = 128, Normal = 0 }
     public enum ShowFilterPanelMode { Default, ShowAlways, Never }
     public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
-    public enum ColumnViewOptionsSelection2 { }
 
     public class ViewAppearances
     {
@@ -35,10 +34,10 @@ namespace DevExpress.XtraGrid.Views.Base
         public AppearanceObject FieldValue => Get(nameof(FieldValue)); public AppearanceObject GroupText => Get(nameof(GroupText)); public AppearanceObject ColumnFilterButton => Get(nameof(ColumnFilterButton));
         public AppearanceObject DetailTip => Get(nameof(DetailTip)); public AppearanceObject RowSeparator => Get(nameof(RowSeparator)); public AppearanceObject SelectedCardCaption => Get(nameof(SelectedCardCaption));
         public AppearanceObject CardCaption => Get(nameof(CardCaption)); public AppearanceObject FocusedCardCaption => Get(nameof(FocusedCardCaption)); public AppearanceObject Lines => Get(nameof(Lines));
-        public AppearanceObject GroupHeader => Get(nameof(GroupHeader)); public AppearanceObject ItemDisabled => Get(nameof(ItemDisabled)); public AppearanceObject ViewBackground2 => Get(nameof(ViewBackground2));
+        public AppearanceObject GroupHeader => Get(nameof(GroupHeader)); public AppearanceObject ItemDisabled => Get(nameof(ItemDisabled));
         public AppearanceObject EmptySpace => Get(nameof(EmptySpace)); public AppearanceObject FilterCloseButton => Get(nameof(FilterCloseButton)); public AppearanceObject HeaderPanelBackground => Get(nameof(HeaderPanelBackground));
         public AppearanceObject GroupButton => Get(nameof(GroupButton)); public AppearanceObject BandPanel => Get(nameof(BandPanel)); public AppearanceObject CustomizationFormHint => Get(nameof(CustomizationFormHint));
-        public AppearanceObject FieldEditingValue => Get(nameof(FieldEditingValue)); public AppearanceObject FocusedCardCaption2 => Get(nameof(FocusedCardCaption2)); public AppearanceObject EvenRow2 => Get(nameof(EvenRow2));
+        public AppearanceObject FieldEditingValue => Get(nameof(FieldEditingValue));
     }
     public class ViewPrintAppearances : ViewAppearances { }
 
@@ -46,7 +45,7 @@ namespace DevExpress.XtraGrid.Views.Base
     {
         public bool Editable { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowFixedGroups2 { get; set; }
+
         public DefaultBoolean AllowFixedGroups { get; set; }
     }
     public class ColumnViewOptionsBehavior : ViewBaseOptions
@@ -55,46 +54,46 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowIncrementalSearch { get; set; }
         public bool AutoPopulateColumns { get; set; } = true;
         public bool AutoSelectAllInEditor { get; set; } = true;
-        public bool CacheValuesOnRowUpdating2 { get; set; }
+
         public bool FocusLeaveOnTab { get; set; }
         public bool ImmediateUpdateRowPosition { get; set; } = true;
         public EditorShowMode EditorShowMode { get; set; }
         public bool KeepFocusedRowOnUpdate { get; set; } = true;
-        public bool AllowDeleteRows2 { get; set; }
+
         public DefaultBoolean AllowDeleteRows { get; set; }
         public DefaultBoolean AllowAddRows { get; set; }
         public bool AutoFocusNewRow { get; set; }
-        public bool AllowPartialGroups2 { get; set; }
+
         public DefaultBoolean AllowPartialGroups { get; set; }
         public bool AllowValidationErrors { get; set; }
         public bool SmartVertScrollBar { get; set; } = true;
-        public bool AllowSortAnimation2 { get; set; }
+
         public DefaultBoolean AllowSortAnimation { get; set; }
         public bool CopyToClipboardWithColumnHeaders { get; set; } = true;
-        public bool AllowPixelScrolling2 { get; set; }
+
         public DefaultBoolean AllowPixelScrolling { get; set; }
         public bool AutoExpandAllGroups { get; set; }
-        public bool AllowGroupExpandAnimation2 { get; set; }
+
         public DefaultBoolean AllowGroupExpandAnimation { get; set; }
         public bool AutoUpdateTotalSummary { get; set; } = true;
-        public bool AlignGroupSummaryInGroupRow2 { get; set; }
+
         public DefaultBoolean AlignGroupSummaryInGroupRow { get; set; }
         public bool SummariesIgnoreNullValues { get; set; }
         public bool AllowHeaderItemClick { get; set; }
         public bool AllowRightClickSelection { get; set; }
         public bool AllowSwitchViewModes { get; set; }
         public bool AllowRuntimeCustomization { get; set; }
-        public bool ReadOnly2 { get; set; }
+
         public bool AllowDrag { get; set; }
         public DevExpress.XtraGrid.Views.Grid.GridEditingMode EditingMode { get; set; }
-        public bool EditorShowMode2 { get; set; }
+
     }
     public class ColumnViewOptionsView
     {
         public bool ShowViewCaption { get; set; }
-        public bool ShowFilterPanel2 { get; set; }
+
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
-        public bool ShowButtonMode2 { get; set; }
+
         public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
         public bool EnableAppearanceOddRow { get; set; }
@@ -108,7 +107,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowGroupedColumns { get; set; }
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowDetailButtons { get; set; } = true;
-        public bool ShowHorizontalLines2 { get; set; }
+
         public DefaultBoolean ShowHorizontalLines { get; set; }
         public DefaultBoolean ShowVerticalLines { get; set; }
         public bool ShowPreview { get; set; }
@@ -120,22 +119,20 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowHtmlDrawHeaders { get; set; }
         public bool AllowHtmlDrawGroups { get; set; } = true;
         public bool ShowGroupExpandCollapseButtons { get; set; } = true;
-        public bool ShowPreviewRowLines2 { get; set; }
+
         public DefaultBoolean ShowPreviewRowLines { get; set; }
-        public bool ColumnHeaderAutoHeight2 { get; set; }
+
         public DefaultBoolean ColumnHeaderAutoHeight { get; set; }
         public bool ShowEmptyPriorityImage { get; set; }
         public DevExpress.XtraGrid.Views.Grid.GroupDrawMode GroupDrawMode { get; set; }
         public DevExpress.XtraGrid.Views.Grid.GroupFooterShowMode GroupFooterShowMode { get; set; }
         public DevExpress.XtraGrid.Views.Grid.NewItemRowPosition NewItemRowPosition { get; set; }
-        public bool WaitAnimationOptions2 { get; set; }
+
         public DevExpress.XtraGrid.Views.Grid.BestFitMode BestFitMode { get; set; }
         public int BestFitMaxRowCount { get; set; } = -1;
-        public bool BestFitUseErrorInfo2 { get; set; }
-        public bool ShowErrorPanel2 { get; set; }
+
         public DefaultBoolean ShowErrorPanel { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.GridFindPanelLocation FindPanelLocation2 { get; set; }
-        public bool HeaderFilterButtonShowMode2 { get; set; }
+
         public DevExpress.XtraEditors.Controls.FilterButtonShowMode HeaderFilterButtonShowMode { get; set; }
         public bool ShowCardCaption { get; set; } = true;
         public bool ShowCardExpandButton { get; set; } = true;
@@ -147,14 +144,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowHeaderPanel { get; set; }
         public DevExpress.XtraGrid.Views.Layout.LayoutViewMode ViewMode { get; set; }
         public DevExpress.XtraGrid.Views.WinExplorer.WinExplorerViewStyle Style { get; set; }
-        public bool DrawCheckBoxes2 { get; set; }
+
         public bool ShowCheckBoxes { get; set; }
         public bool ShowExpandCollapseButtons { get; set; }
-        public bool ShowViewCaption2 { get; set; }
+
         public bool ShowFilterPanel { get => ShowFilterPanelMode != ShowFilterPanelMode.Never; set => ShowFilterPanelMode = value ? ShowFilterPanelMode.Default : ShowFilterPanelMode.Never; }
         public DevExpress.XtraGrid.Views.Layout.LayoutCardArrangeRule CardArrangeRule { get; set; }
         public bool AllowHotTrackFields { get; set; }
-        public bool AnimationType2 { get; set; }
+
         public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode3 { get; set; }
         public bool ShowCaption { get; set; } = true;
     }
@@ -169,14 +166,14 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool InvertSelection { get; set; }
         public bool UseIndicatorForSelection { get; set; } = true;
         public DevExpress.XtraGrid.Views.Grid.GridMultiSelectMode MultiSelectMode { get; set; }
-        public bool ShowCheckBoxSelectorInColumnHeader2 { get; set; }
+
         public DefaultBoolean ShowCheckBoxSelectorInColumnHeader { get; set; }
         public DefaultBoolean ShowCheckBoxSelectorInGroupRow { get; set; }
         public DefaultBoolean ShowCheckBoxSelectorInPrintExport { get; set; }
         public int CheckBoxSelectorColumnWidth { get; set; }
         public string CheckBoxSelectorField { get; set; }
         public bool ResetSelectionClickOutsideCheckboxSelector { get; set; }
-        public bool AllowCellMerge2 { get; set; }
+
     }
     public class ColumnViewOptionsFilter
     {
@@ -185,16 +182,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowMRUFilterList { get; set; } = true;
         public bool AllowFilterIncrementalSearch { get; set; } = true;
         public bool AllowMultiSelectInCheckedFilterPopup { get; set; } = true;
-        public DefaultBoolean ShowAllTableValuesInFilterPopup2 { get; set; }
+
         public bool ShowAllTableValuesInFilterPopup { get; set; }
         public bool ShowAllTableValuesInCheckedFilterPopup { get; set; }
         public DevExpress.XtraGrid.Columns.FilterPopupMode ColumnFilterPopupMode { get; set; }
-        public DefaultBoolean DefaultFilterEditorView2 { get; set; }
+
         public FilterEditorViewMode DefaultFilterEditorView { get; set; }
         public bool UseNewCustomFilterDialog { get; set; }
-        public DefaultBoolean InHeaderSearchMode2 { get; set; }
+
         public int MaxCheckedListItemCount { get; set; }
-        public int FilterEditorAggregateEditing2 { get; set; }
+
     }
     public enum FilterEditorViewMode { Visual, Text, VisualAndText, TextAndVisual }
     public class ColumnViewOptionsFind
@@ -211,11 +208,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public DevExpress.XtraEditors.FindMode FindMode { get; set; }
         public DevExpress.XtraGrid.Views.Grid.GridFindPanelLocation FindPanelLocation { get; set; }
         public DefaultBoolean ShowSearchNavButtons { get; set; }
-        public DevExpress.Data.Filtering.Helpers.ClauseType Condition2 { get; set; }
+
         public DevExpress.Data.Filtering.Helpers.ClauseType Condition { get; set; }
         public bool ClearFindOnClose { get; set; } = true;
         public bool SearchInPreview { get; set; }
-        public bool ParserKind2 { get; set; }
+
     }
     public class ColumnViewOptionsPrint
     {
@@ -233,12 +230,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool PrintSelectedRowsOnly { get; set; }
         public bool ExpandAllDetails { get; set; }
         public bool UsePrintStyles { get; set; } = true;
-        public bool PrintEvenRows2 { get; set; }
+
         public bool AllowMultilineHeaders { get; set; }
         public bool ShowPrintExportProgress { get; set; } = true;
         public bool PrintBandHeader { get; set; } = true;
         public bool PrintCardCaption { get; set; } = true;
-        public bool PrintMode2 { get; set; }
+
     }
     public class ColumnViewOptionsCustomization
     {
@@ -254,10 +251,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool AllowBandResizing { get; set; } = true;
         public bool ShowBandsInCustomizationForm { get; set; } = true;
         public DevExpress.XtraGrid.Views.Grid.CustomizationFormSearchBoxVisibility CustomizationFormSearchBoxVisibility { get; set; }
-        public bool AllowHotTrack2 { get; set; }
+
         public bool AllowRuntimeCustomization { get; set; }
-        public bool ShowGroupLayout2 { get; set; }
-        public bool AllowSortingInMenu2 { get; set; }
+
     }
     public class ColumnViewOptionsMenu
     {
@@ -269,7 +265,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool ShowGroupSortSummaryItems { get; set; } = true;
         public bool ShowConditionalFormattingItem { get; set; }
         public bool ShowDateTimeGroupIntervalItems { get; set; } = true;
-        public bool ShowAddNewSummaryItem2 { get; set; }
+
         public DefaultBoolean ShowAddNewSummaryItem { get; set; }
         public bool ShowSplitItem { get; set; } = true;
         public bool ShowGroupSummaryEditorItem { get; set; }
@@ -285,7 +281,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool SmartDetailExpand { get; set; } = true;
         public bool AutoZoomDetail { get; set; }
         public DevExpress.XtraGrid.Views.Grid.DetailMode DetailMode { get; set; }
-        public bool ShowEmbeddedDetailIndent2 { get; set; }
+
         public DefaultBoolean ShowEmbeddedDetailIndent { get; set; }
     }
     public class ColumnViewOptionsNavigation
@@ -311,16 +307,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public DefaultBoolean ShowOnDoubleClick { get; set; }
         public DefaultBoolean ShowOnEnterKey { get; set; }
         public DefaultBoolean ShowOnF2Key { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.EditFormModes EditFormColumnCount2 { get; set; }
+
         public int EditFormColumnCount { get; set; } = 3;
         public DevExpress.XtraGrid.Views.Grid.EditFormUserControl CustomEditFormLayout { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.EditFormModes ActionOnModifiedRowChange2 { get; set; }
+
         public string FormCaptionFormat { get; set; }
         public int PopupEditFormWidth { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.EditFormShowMode ShowUpdateCancelPanel2 { get; set; }
+
         public DefaultBoolean ShowUpdateCancelPanel { get; set; }
         public DevExpress.XtraGrid.Views.Grid.EditFormBindingMode BindingMode { get; set; }
-        public DevExpress.XtraGrid.Views.Grid.EditFormModes EditFormMode2 { get; set; }
+
         public DefaultBoolean AllowHtmlCaptions { get; set; }
     }
     public class ColumnViewOptionsClipboard { public DefaultBoolean CopyColumnHeaders { get; set; } public DefaultBoolean AllowCopy { get; set; } public DefaultBoolean AllowExcelFormat { get; set; } }
@@ -344,7 +340,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public BaseView ParentView => null;
         public BaseView SourceView => null;
         public virtual object DataSource => GridControl?.DataSource;
-        public AppearanceObject PaintAppearance2 => new AppearanceObject();
+
         public event EventHandler Click, DoubleClick, GotFocus, LostFocus, Layout, DataSourceChanged;
         public event KeyEventHandler KeyDown, KeyUp;
         public event KeyPressEventHandler KeyPress;
@@ -378,7 +374,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void CloseEditor() => GridControl?.InnerGrid.EndEdit();
         public virtual void ShowEditor() => GridControl?.InnerGrid.BeginEdit(true);
         public virtual void HideEditor() => GridControl?.InnerGrid.CancelEdit();
-        public object GetViewInfo() => null;
+        DevExpress.XtraGrid.Views.Base.ViewInfo.ColumnViewInfo viewInfo;
+        public DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo GetViewInfo() => viewInfo ??= CreateViewInfo();
+        protected virtual DevExpress.XtraGrid.Views.Base.ViewInfo.ColumnViewInfo CreateViewInfo() => new DevExpress.XtraGrid.Views.Base.ViewInfo.ColumnViewInfo { View = this };
         public void ShowPrintPreview() { }
         public void ShowRibbonPrintPreview() { }
         public void Print() { }
@@ -405,7 +403,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public int GroupCount => GroupedColumns.Count;
         public ViewAppearances Appearance { get; } = new ViewAppearances();
         public ViewPrintAppearances AppearancePrint { get; } = new ViewPrintAppearances();
-        public ColumnViewOptionsBehavior OptionsBehavior { get; } = new ColumnViewOptionsBehavior();
+        ColumnViewOptionsBehavior optionsBehavior;
+        public ColumnViewOptionsBehavior OptionsBehavior => optionsBehavior ??= CreateOptionsBehavior();
+        protected virtual ColumnViewOptionsBehavior CreateOptionsBehavior() => new ColumnViewOptionsBehavior();
         public ColumnViewOptionsView OptionsView { get; } = new ColumnViewOptionsView();
         public ColumnViewOptionsSelection OptionsSelection { get; } = new ColumnViewOptionsSelection();
         public ColumnViewOptionsFilter OptionsFilter { get; } = new ColumnViewOptionsFilter();
@@ -945,6 +945,6 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.Views.Base.ViewInfo
 {
     public class BaseViewInfo { }
-    public class ColumnViewInfo : BaseViewInfo { }
+    public class ColumnViewInfo : BaseViewInfo { public DevExpress.XtraGrid.Views.Base.BaseView View { get; internal set; } }
     public class BaseHitInfo { public Point HitPoint { get; set; } }
 }

@@ -42,8 +42,6 @@ namespace DevExpress.XtraLayout
     public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize, AutoSizeInLayoutControl, UseGroupOptions2 }
     public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, AutoSize, CustomSize }
     public enum TextAlignMode { AlignInLayoutControl, AlignInGroups, AlignInGroupsRecursive, AutoSize, CustomSize }
-    public enum SizeType2 { }
-    public enum ExpandButtonMode2 { }
 
     public class OptionsTableLayoutItem { public int RowIndex { get; set; } public int ColumnIndex { get; set; } public int RowSpan { get; set; } = 1; public int ColumnSpan { get; set; } = 1; }
     public class ColumnDefinition { public ColumnDefinition() { } public ColumnDefinition(double width, SizeType sizeType) { Width = width; SizeType = sizeType; } public double Width { get; set; } public SizeType SizeType { get; set; } }
@@ -51,11 +49,11 @@ namespace DevExpress.XtraLayout
     public class ColumnDefinitions : List<ColumnDefinition> { public void AddRange(ColumnDefinition[] d) => base.AddRange(d); }
     public class RowDefinitions : List<RowDefinition> { public void AddRange(RowDefinition[] d) => base.AddRange(d); }
     public class OptionsTableLayoutGroup { public ColumnDefinitions ColumnDefinitions { get; } = new ColumnDefinitions(); public RowDefinitions RowDefinitions { get; } = new RowDefinitions(); public bool AutoSizeDefaultDefinitionLength { get; set; } }
-    public class OptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } public bool EnableIconToolTip { get; set; } public string IconToolTip { get; set; } public bool AllowHtmlString2 { get; set; } public DefaultBoolean AllowHtmlString { get; set; } public SuperToolTip SuperTip { get; set; } public ToolTipIconType IconToolTipIconType { get; set; } public bool IconAllowHtmlString2 { get; set; } public DefaultBoolean IconAllowHtmlString { get; set; } public string IconToolTipTitle { get; set; } public SuperToolTip IconSuperTip { get; set; } }
+    public class OptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } public bool EnableIconToolTip { get; set; } public string IconToolTip { get; set; }  public DefaultBoolean AllowHtmlString { get; set; } public SuperToolTip SuperTip { get; set; } public ToolTipIconType IconToolTipIconType { get; set; }  public DefaultBoolean IconAllowHtmlString { get; set; } public string IconToolTipTitle { get; set; } public SuperToolTip IconSuperTip { get; set; } }
     public class LayoutItemImageOptions : ImageCollectionImageOptions { }
-    public class OptionsItemText { public int TextToControlDistance { get; set; } = 5; public TextAlignModeGroup TextAlignMode { get; set; } public bool EnableAutoSize2 { get; set; } }
+    public class OptionsItemText { public int TextToControlDistance { get; set; } = 5; public TextAlignModeGroup TextAlignMode { get; set; }  }
     public class OptionsPrintItem { public bool AllowPrint { get; set; } = true; }
-    public class OptionsCustomizationItem { public bool AllowDrag2 { get; set; } }
+    public class OptionsCustomizationItem {  }
 
     /// <summary>An item of a layout: its place and size inside its group, its caption and visibility.</summary>
     public class BaseLayoutItem : Component, ISupportInitialize
@@ -89,7 +87,7 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public AppearanceObject AppearanceItemCaptionDisabled { get; } = new AppearanceObject();
         public LayoutItemImageOptions ImageOptions { get; } = new LayoutItemImageOptions();
-        public LayoutItemImageOptions ImageOptions2 => ImageOptions;
+
         public DevExpress.XtraLayout.Utils.Padding Padding { get; set; } = new DevExpress.XtraLayout.Utils.Padding(2);
         public DevExpress.XtraLayout.Utils.Padding Spacing { get; set; }
         public Size MinSize { get; set; }
@@ -104,7 +102,7 @@ namespace DevExpress.XtraLayout
         public OptionsCustomizationItem OptionsCustomization { get; } = new OptionsCustomizationItem();
         public int BestFitWeight { get; set; } = 100;
         public bool StartNewLine { get; set; }
-        public bool EndUpdate2 { get; set; }
+
         public LayoutGroup Parent { get; internal set; }
         public LayoutControl Owner => Parent?.Owner ?? (this as LayoutGroup)?.tabOwner?.Owner ?? (this as LayoutControlGroup)?.ownerControl;
         public bool IsGroup => this is LayoutGroup;
@@ -125,8 +123,12 @@ namespace DevExpress.XtraLayout
     }
     public class LayoutItemDragController { public LayoutItemDragController(BaseLayoutItem item, BaseLayoutItem target, InsertType insertType = InsertType.Bottom) { } }
 
-    public class LayoutControlItem : BaseLayoutItem
+    public class LayoutItem : BaseLayoutItem { }
+    public class PopupMenuShowingEventArgs : EventArgs { public DevExpress.Utils.Menu.DXPopupMenu Menu { get; set; } public DevExpress.XtraLayout.HitInfo.BaseLayoutItemHitInfo HitInfo { get; set; } public Point Point { get; set; } public bool Allow { get; set; } = true; }
+    public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+    public class LayoutControlItem : LayoutItem
     {
+        public bool AllowHtmlStringsInCaption { get; set; }
 
         public event EventHandler TextChanged;
 
@@ -144,7 +146,7 @@ namespace DevExpress.XtraLayout
         public VertAlignment ContentVertAlignment { get; set; }
         public bool ContentVisible { get; set; } = true;
         public bool FillControlToClientArea { get; set; } = true;
-        public int ControlMaxSize2 { get; set; }
+
         public Size ControlMaxSize { get; set; }
         public Size ControlMinSize { get; set; }
         public bool TrimClientAreaToControl { get; set; } = true;
@@ -152,9 +154,9 @@ namespace DevExpress.XtraLayout
     }
     public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } public EmptySpaceItem(LayoutControlGroup parent) : this() { parent?.Items.Add(this); } }
     public class SimpleSeparator : BaseLayoutItem { public SimpleSeparator() { TextVisible = false; } }
-    public class SplitterItem : BaseLayoutItem { public SplitterItem() { TextVisible = false; } public bool IsCollapsed { get; set; } public bool IsCollapsible2 { get; set; } public DefaultBoolean IsCollapsible { get; set; } public SplitterItemFixedStyles FixedStyle { get; set; } }
+    public class SplitterItem : BaseLayoutItem { public SplitterItem() { TextVisible = false; } public bool IsCollapsed { get; set; }  public DefaultBoolean IsCollapsible { get; set; } public SplitterItemFixedStyles FixedStyle { get; set; } }
     public enum SplitterItemFixedStyles { None, LeftTop, RightBottom }
-    public class SimpleLabelItem : LayoutControlItem { public SimpleLabelItem() { } public AppearanceObject AppearanceItemCaption2 => AppearanceItemCaption; }
+    public class SimpleLabelItem : LayoutControlItem { public SimpleLabelItem() { }  }
 
     public class LayoutGroupItemCollection : CollectionBase, IEnumerable<BaseLayoutItem>
     {
@@ -174,25 +176,26 @@ namespace DevExpress.XtraLayout
     }
 
     /// <summary>A group of layout items: its items, caption and border.</summary>
-    public class LayoutGroup : BaseLayoutItem
+    public class LayoutItemContainer : BaseLayoutItem { }
+    public class LayoutGroup : LayoutItemContainer
     {
-        public TabbedControlGroup ParentTabbedGroup => tabOwner;
+        public TabbedGroup ParentTabbedGroup => tabOwner;
         public bool IsInTabbedGroup => tabOwner != null;
         public void RotateLayout() { }
         public void FlipLayout() { }
         bool expanded = true;
-        internal TabbedControlGroup tabOwner;
+        internal TabbedGroup tabOwner;
         public LayoutGroup() { Items = new LayoutGroupItemCollection(this); Padding = new DevExpress.XtraLayout.Utils.Padding(9); }
         public LayoutGroupItemCollection Items { get; }
         public bool GroupBordersVisible { get; set; } = true;
-        public bool EnableIndentsWithoutBorders2 { get; set; }
+
         public DefaultBoolean EnableIndentsWithoutBorders { get; set; }
         public bool ExpandButtonVisible { get; set; }
         public bool Expanded { get => expanded; set { if (expanded == value) return; expanded = value; Changed(); } }
         public bool ExpandOnDoubleClick { get; set; }
         public DevExpress.Utils.Controls.ExpandButtonMode ExpandButtonMode { get; set; }
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceTabPage2 { get; } = new AppearanceObject();
+
         public LayoutItemImageOptions CaptionImageOptions { get; } = new LayoutItemImageOptions();
         public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
         public GroupElementLocation HeaderButtonsLocation { get; set; }
@@ -230,7 +233,7 @@ namespace DevExpress.XtraLayout
             else if (insertType == InsertType.Top) { foreach (var i in Items) if (i != item && i.row >= baseItem.row) i.row++; item.row = baseItem.row - 1 < 0 ? 0 : baseItem.row - 1; if (item.row == baseItem.row) baseItem.row++; }
             else { foreach (var i in Items) if (i != item && i.row > baseItem.row) i.row++; item.row = baseItem.row + 1; }
         }
-        public IEnumerable<BaseLayoutItem> AllItems() { foreach (var i in Items) { yield return i; if (i is LayoutGroup g) foreach (var c in g.AllItems()) yield return c; if (i is TabbedControlGroup t) foreach (var p in t.TabPages) { yield return p; foreach (var c in p.AllItems()) yield return c; } } }
+        public IEnumerable<BaseLayoutItem> AllItems() { foreach (var i in Items) { yield return i; if (i is LayoutGroup g) foreach (var c in g.AllItems()) yield return c; if (i is TabbedGroup t) foreach (var p in t.TabPages) { yield return p; foreach (var c in p.AllItems()) yield return c; } } }
     }
     public class LayoutControlGroup : LayoutGroup
     {
@@ -241,19 +244,19 @@ namespace DevExpress.XtraLayout
     }
 
     /// <summary>Tabbed pages of items: only the selected page is shown.</summary>
-    public class TabbedControlGroup : BaseLayoutItem
+    public class TabbedControlGroup : TabbedGroup { }
+    public class TabbedGroup : LayoutItemContainer
     {
         int selected;
-        public TabbedControlGroup() { TabPages = new TabPagesCollection(this); }
+        public TabbedGroup() { TabPages = new TabPagesCollection(this); }
         public TabPagesCollection TabPages { get; }
         public LayoutGroup SelectedTabPage { get => selected >= 0 && selected < TabPages.Count ? TabPages[selected] : null; set { var i = TabPages.IndexOf(value); if (i >= 0) SelectedTabPageIndex = i; } }
         public int SelectedTabPageIndex { get => selected; set { if (selected == value) return; var prev = SelectedTabPage; selected = value; SelectedPageChanged?.Invoke(this, new LayoutTabPageChangedEventArgs(prev, SelectedTabPage)); Changed(); } }
-        public AppearanceObject AppearanceTabPage2 { get; } = new AppearanceObject();
-        public bool ShowTabHeader2 { get; set; }
+
         public DefaultBoolean ShowTabHeader { get; set; }
         public DevExpress.XtraTab.TabHeaderLocation HeaderLocation { get; set; }
         public DevExpress.XtraTab.TabOrientation HeaderOrientation { get; set; }
-        public bool MultiLine2 { get; set; }
+
         public event LayoutTabPageChangedEventHandler SelectedPageChanged;
         public event LayoutTabPageChangingEventHandler SelectedPageChanging;
         public LayoutControlGroup AddTabPage() { var p = new LayoutControlGroup(); TabPages.Add(p); return p; }
@@ -263,8 +266,8 @@ namespace DevExpress.XtraLayout
     }
     public class TabPagesCollection : CollectionBase, IEnumerable<LayoutGroup>
     {
-        readonly TabbedControlGroup owner;
-        internal TabPagesCollection(TabbedControlGroup owner) { this.owner = owner; }
+        readonly TabbedGroup owner;
+        internal TabPagesCollection(TabbedGroup owner) { this.owner = owner; }
         public LayoutGroup this[int index] => (LayoutGroup)List[index];
         public int Add(LayoutGroup page) { page.Parent = null; page.tabOwner = owner; var i = List.Add(page); owner.Owner?.ItemAdded(page); return i; }
         public void AddRange(BaseLayoutItem[] pages) { foreach (var p in pages.OfType<LayoutGroup>()) Add(p); }
@@ -278,12 +281,12 @@ namespace DevExpress.XtraLayout
     public class LayoutTabPageChangingEventArgs : LayoutTabPageChangedEventArgs { public LayoutTabPageChangingEventArgs(LayoutGroup prev, LayoutGroup page) : base(prev, page) { } public bool Cancel { get; set; } }
     public delegate void LayoutTabPageChangingEventHandler(object sender, LayoutTabPageChangingEventArgs e);
 
-    public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } = true; public bool ShareLookAndFeelWithChildren { get; set; } = true; public bool HighlightFocusedItem { get; set; } public bool DrawItemBorders { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } = true; public bool AllowItemSkinning { get; set; } = true; public bool EnableIndentsInGroupsWithoutBorders2 { get; set; } public DefaultBoolean EnableIndentsInGroupsWithoutBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; } public bool IsReadOnly2 { get; set; } public DefaultBoolean IsReadOnly { get; set; } public bool ItemBorderColor2 { get; set; } public bool AllowHotTrack { get; set; } public bool GroupStyle2 { get; set; } public GroupStyle GroupStyle { get; set; } public bool AllowGlyphSkinning { get; set; } public bool RightToLeftMirroringApplied { get; set; } public bool FitControlsToDisplayAreaHeight { get; set; } public bool FitControlsToDisplayAreaWidth { get; set; } public bool AutoSizeModeInLayoutControl2 { get; set; } public DevExpress.XtraLayout.AutoSizeModes AutoSizeInLayoutControl { get; set; } public bool ControlDefaultMaxSizeCalcMode2 { get; set; } public bool DrawAdornerLayer2 { get; set; } public DefaultBoolean DrawAdornerLayer { get; set; } }
+    public class OptionsView { public bool UseDefaultDragAndDropRendering { get; set; } = true; public bool ShareLookAndFeelWithChildren { get; set; } = true; public bool HighlightFocusedItem { get; set; } public bool DrawItemBorders { get; set; } public bool AlwaysScrollActiveControlIntoView { get; set; } = true; public bool AllowItemSkinning { get; set; } = true;  public DefaultBoolean EnableIndentsInGroupsWithoutBorders { get; set; } public bool UseParentAutoScaleFactor { get; set; }  public DefaultBoolean IsReadOnly { get; set; }  public bool AllowHotTrack { get; set; }  public GroupStyle GroupStyle { get; set; } public bool AllowGlyphSkinning { get; set; } public bool RightToLeftMirroringApplied { get; set; } public bool FitControlsToDisplayAreaHeight { get; set; } public bool FitControlsToDisplayAreaWidth { get; set; }  public DevExpress.XtraLayout.AutoSizeModes AutoSizeInLayoutControl { get; set; }   public DefaultBoolean DrawAdornerLayer { get; set; } }
     public enum AutoSizeModes { ResizeToMinSize, UseMinSizeAndGrow, UseMinAndMaxSize, UseMinSizeAndPreferredSize }
-    public class OptionsCustomizationForm { public bool ShowPropertyGrid { get; set; } public bool ShowLayoutTreeView { get; set; } = true; public bool ShowLoadButton { get; set; } = true; public bool ShowSaveButton { get; set; } = true; public bool ShowUndoButton { get; set; } = true; public bool ShowRedoButton { get; set; } = true; public bool EnableUndoManager { get; set; } = true; public DefaultBoolean AllowHandleDeleteKey { get; set; } public bool DesignTimeCustomizationFormPositionAndSize2 { get; set; } public bool DefaultPage2 { get; set; } public DefaultBoolean AllowUndoManager { get; set; } public System.Drawing.Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
+    public class OptionsCustomizationForm { public bool ShowPropertyGrid { get; set; } public bool ShowLayoutTreeView { get; set; } = true; public bool ShowLoadButton { get; set; } = true; public bool ShowSaveButton { get; set; } = true; public bool ShowUndoButton { get; set; } = true; public bool ShowRedoButton { get; set; } = true; public bool EnableUndoManager { get; set; } = true; public DefaultBoolean AllowHandleDeleteKey { get; set; }   public DefaultBoolean AllowUndoManager { get; set; } public System.Drawing.Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; } }
     public class OptionsFocus { public bool EnableAutoTabOrder { get; set; } = true; public bool ActivateSelectedControlOnGotFocus { get; set; } = true; public bool AllowFocusGroups { get; set; } = true; public bool AllowFocusTabbedGroups { get; set; } = true; public bool AllowFocusControlOnLabelClick { get; set; } public bool AllowFocusControlOnActivatedTabPage { get; set; } public bool AllowFocusReadonlyEditors { get; set; } = true; public MoveFocusDirection MoveFocusDirection { get; set; } public bool MoveFocusRightToLeft { get; set; } }
     public enum MoveFocusDirection { AcrossThenDown, DownThenAcross }
-    public class OptionsItemTextLC { public int TextToControlDistance { get; set; } = 5; public TextAlignMode TextAlignMode { get; set; } public bool AllowFocusControlOnLabelClick2 { get; set; } }
+    public class OptionsItemTextLC { public int TextToControlDistance { get; set; } = 5; public TextAlignMode TextAlignMode { get; set; }  }
     public class OptionsSerialization { public bool RestoreAppearanceItemCaption { get; set; } public bool RestoreGroupPadding { get; set; } public bool RestoreGroupSpacing { get; set; } public bool RestoreLayoutItemText { get; set; } public bool RestoreTextToControlDistance { get; set; } public bool RestoreLayoutItemPadding { get; set; } public bool RestoreLayoutItemSpacing { get; set; } public bool RestoreRootGroupPadding { get; set; } public bool RestoreRootGroupSpacing { get; set; } public bool RestoreTabbedGroupPadding { get; set; } public bool RestoreTabbedGroupSpacing { get; set; } public bool RestoreLayoutGroupAppearanceGroup { get; set; } public bool RestoreLayoutGroupAppearanceTab { get; set; } public bool RestoreLayoutGroupAppearanceItemCaption { get; set; } }
     public class LayoutAppearanceCollection { public AppearanceObject Control { get; } = new AppearanceObject(); public AppearanceObject ControlFocused { get; } = new AppearanceObject(); public AppearanceObject ControlDisabled { get; } = new AppearanceObject(); public AppearanceObject ControlReadOnly { get; } = new AppearanceObject(); public AppearanceObject ControlDropDown { get; } = new AppearanceObject(); public AppearanceObject DisabledLayoutGroupCaption { get; } = new AppearanceObject(); public AppearanceObject DisabledLayoutItem { get; } = new AppearanceObject(); public AppearanceObject ControlDropDownHeader { get; } = new AppearanceObject(); }
 
@@ -294,7 +297,7 @@ namespace DevExpress.XtraLayout
         LayoutControlGroup root; int lockCount; bool layoutPending;
         readonly Dictionary<BaseLayoutItem, Label> labels = new();
         readonly List<(Rectangle rect, LayoutGroup group)> captions = new();
-        readonly List<(Rectangle rect, TabbedControlGroup tabs, int index)> tabHeaders = new();
+        readonly List<(Rectangle rect, TabbedGroup tabs, int index)> tabHeaders = new();
         public LayoutControl() { Root = new LayoutControlGroup(this) { Name = "Root", GroupBordersVisible = false, TextVisible = false, Padding = new DevExpress.XtraLayout.Utils.Padding(2) }; SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); }
         public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.ownerControl = this; RequestLayout(); } }
         public IEnumerable<BaseLayoutItem> Items => root == null ? Enumerable.Empty<BaseLayoutItem>() : new[] { (BaseLayoutItem)root }.Concat(root.AllItems());
@@ -312,7 +315,8 @@ namespace DevExpress.XtraLayout
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.XtraEditors.IStyleController StyleController { get; set; }
         public bool IsUpdateLocked => lockCount > 0;
-        public event EventHandler ItemAdded2, Updated;
+        public event EventHandler Updated;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event DevExpress.XtraLayout.Utils.LayoutGroupCancelEventHandler GroupExpandChanging;
         public event DevExpress.XtraLayout.Utils.LayoutGroupEventHandler GroupExpandChanged;
         public event EventHandler ShowCustomization, HideCustomization, LayoutUpdate;
@@ -351,9 +355,16 @@ namespace DevExpress.XtraLayout
         public void SaveLayoutToStream(Stream stream) { }
         public void RestoreLayoutFromXml(string path) { }
         public void RestoreLayoutFromStream(Stream stream) { }
-        public LayoutHitInfo CalcHitInfo(Point pt) => new LayoutHitInfo { HitPoint = pt, Item = Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control != null && i.Control.Bounds.Contains(pt)) };
+        public DevExpress.XtraLayout.HitInfo.BaseLayoutItemHitInfo CalcHitInfo(Point pt)
+        {
+            var hi = new DevExpress.XtraLayout.HitInfo.BaseLayoutItemHitInfo { HitPoint = pt };
+            foreach (var kv in labels) if (kv.Value.Visible && kv.Value.Bounds.Contains(pt)) { hi.Item = kv.Key; hi.HitType = LayoutItemHitTest.TextArea; return hi; }
+            hi.Item = Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control != null && i.Control.Visible && i.Control.Bounds.Contains(pt));
+            hi.HitType = hi.Item != null ? LayoutItemHitTest.ControlsArea : LayoutItemHitTest.None;
+            return hi;
+        }
         public List<Control> GetAllControlsWithParentContainers() => Controls.Cast<Control>().ToList();
-        public DevExpress.XtraLayout.Utils.Padding Padding2 { get; set; }
+
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); if (!(e.Control is Label l && labels.ContainsValue(l))) RequestLayout(); }
         protected override void OnLayout(LayoutEventArgs levent) { base.OnLayout(levent); if (lockCount == 0) Arrange(); }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Arrange(); }
@@ -434,7 +445,7 @@ namespace DevExpress.XtraLayout
         {
             switch (k)
             {
-                case TabbedControlGroup t:
+                case TabbedGroup t:
                     {
                         int x = r.X;
                         using (var f = new Font(Font, FontStyle.Regular))
@@ -516,6 +527,7 @@ namespace DevExpress.XtraLayout
                 Controls.Add(l);
                 var li = item as LayoutControlItem;
                 l.Click += (s, e) => li?.Control?.Focus();
+                l.MouseUp += (s, e) => OnMouseUp(new MouseEventArgs(e.Button, e.Clicks, e.X + l.Left, e.Y + l.Top, e.Delta));
             }
             l.Text = System.Text.RegularExpressions.Regex.Replace(item.Text ?? "", "<[^>]+>", "");
             var a = item.AppearanceItemCaption;
@@ -557,7 +569,6 @@ namespace DevExpress.XtraLayout
                 }
         }
     }
-    public class LayoutHitInfo { public Point HitPoint { get; set; } public BaseLayoutItem Item { get; set; } public bool IsLastRow { get; set; } public LayoutItemHitTest HitType { get; set; } public bool IsGroup => Item is LayoutGroup; }
     public enum LayoutItemHitTest { None, Item, TextArea, ControlsArea }
 }
 
@@ -572,4 +583,9 @@ namespace DevExpress.XtraLayout.Converter
         public LayoutControlGroup Root { get; set; }
         public void ConvertToLayout(Control container) { }
     }
+}
+
+namespace DevExpress.XtraLayout.HitInfo
+{
+    public class BaseLayoutItemHitInfo { public Point HitPoint { get; set; } public BaseLayoutItem Item { get; set; } public bool IsLastRow { get; set; } public LayoutItemHitTest HitType { get; set; } public bool IsGroup => Item is LayoutGroup; }
 }

@@ -18,15 +18,15 @@ namespace DevExpress.Utils.Extensions
 namespace DevExpress.XtraSplashScreen
 {
     public enum SplashFormStartPosition { Default, Manual, CenterScreen }
-    public enum SplashScreenCommand2 { }
+
     public interface IOverlaySplashScreenHandle { void Close(); }
-    public class OverlayWindowOptions { public bool FadeIn { get; set; } = true; public bool FadeOut { get; set; } = true; public Color BackColor { get; set; } = Color.White; public double Opacity { get; set; } = 0.5; public bool UseDirectX2 { get; set; } }
+    public class OverlayWindowOptions { public bool FadeIn { get; set; } = true; public bool FadeOut { get; set; } = true; public Color BackColor { get; set; } = Color.White; public double Opacity { get; set; } = 0.5;  }
     /// <summary>A splash form: a borderless form shown while the program starts.</summary>
     public class SplashScreen : DevExpress.XtraEditors.XtraForm
     {
         public SplashScreen() { FormBorderStyle = FormBorderStyle.None; StartPosition = FormStartPosition.CenterScreen; ShowInTaskbar = false; }
         public virtual void ProcessCommand(Enum cmd, object arg) { }
-        public bool ShowMode2 { get; set; }
+
         public bool IsSplashFormVisible => Visible;
     }
     /// <summary>Shows and closes the splash and wait forms of a form (the form is created and shown non-modally).</summary>
@@ -41,10 +41,10 @@ namespace DevExpress.XtraSplashScreen
         public static bool FormInPendingState => false;
         public Form ParentForm { get; set; }
         public bool IsSplashFormVisible => current != null && !current.IsDisposed && current.Visible;
-        public string ActiveSplashFormTypeInfo2 => null;
+
         public SplashFormStartPosition SplashFormStartPosition { get; set; }
         public Point SplashFormLocation { get; set; }
-        public bool ClosingDelay2 { get; set; }
+
         public static void ShowForm(Type type) => ShowForm(null, type, false, false, false);
         public static void ShowForm(Type type, bool useFadeIn, bool useFadeOut) => ShowForm(null, type, useFadeIn, useFadeOut, false);
         public static void ShowForm(Form parent, Type type) => ShowForm(parent, type, false, false, false);
@@ -89,7 +89,7 @@ namespace DevExpress.XtraWaitForm
     /// <summary>A progress panel: caption, description and a marquee bar.</summary>
     public class ProgressPanel : Panel, ISupportInitialize
     {
-        readonly Label caption = new Label { Dock = DockStyle.Top, Font = new Font(Control.DefaultFont, FontStyle.Bold), Height = 18 };
+        readonly Label caption = new Label { Dock = DockStyle.Top, Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold), Height = 18 };
         readonly Label description = new Label { Dock = DockStyle.Top, Height = 18 };
         readonly ProgressBar bar = new ProgressBar { Dock = DockStyle.Bottom, Style = ProgressBarStyle.Marquee, Height = 10 };
         public ProgressPanel() { Controls.Add(bar); Controls.Add(description); Controls.Add(caption); Size = new Size(246, 66); }
@@ -108,9 +108,9 @@ namespace DevExpress.XtraWaitForm
         public bool AutoHeight { get; set; }
         public ContentAlignment ContentAlignment { get; set; }
         public bool AutoWidth { get; set; }
-        public DevExpress.XtraWaitForm.ProgressPanelAppearance2 AppearanceObject2 => null;
+
      public void BeginInit() { } public void EndInit() { } }
-    public class ProgressPanelAppearance2 { }
+
 }
 
 namespace DevExpress.XtraWizard
@@ -134,14 +134,14 @@ namespace DevExpress.XtraWizard
         public bool AllowNext { get; set; } = true;
         public bool AllowFinish { get; set; } = true;
         public bool AllowCancel { get; set; } = true;
-        public bool Visible2 { get; set; }
+
         public string DescriptionText { get; set; }
         public WizardControl Owner => Parent as WizardControl ?? Parent?.Parent as WizardControl;
         public event WizardPageChangingEventHandler PageValidating2;
         public event WizardPageValidatingEventHandler PageValidating;
         public event WizardPageCommitEventHandler PageCommit, PageRollback;
         public event EventHandler PageInit;
-        internal bool Validate2() { var e = new WizardPageValidatingEventArgs(Direction.Forward); PageValidating?.Invoke(this, e); if (!e.Valid && !string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(e.ErrorText); return e.Valid; }
+        internal bool RaiseValidating() { var e = new WizardPageValidatingEventArgs(Direction.Forward); PageValidating?.Invoke(this, e); if (!e.Valid && !string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(e.ErrorText); return e.Valid; }
         internal void RaiseInit() => PageInit?.Invoke(this, EventArgs.Empty);
         internal void RaiseCommit() => PageCommit?.Invoke(this, EventArgs.Empty);
     }
@@ -164,7 +164,7 @@ namespace DevExpress.XtraWizard
     {
         public ImageLayout ImageLayout { get; set; }
         readonly Panel host = new Panel { Dock = DockStyle.Fill };
-        readonly Label header = new Label { Dock = DockStyle.Top, Height = 40, Font = new Font(Control.DefaultFont.FontFamily, 11, FontStyle.Bold), Padding = new Padding(8, 8, 0, 0) };
+        readonly Label header = new Label { Dock = DockStyle.Top, Height = 40, Font = new Font(SystemFonts.DefaultFont.FontFamily, 11, FontStyle.Bold), Padding = new Padding(8, 8, 0, 0) };
         readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
         readonly Button back = new Button { Text = "< Back" }, next = new Button { Text = "Next >" }, cancel = new Button { Text = "Cancel" }, finish = new Button { Text = "Finish" };
         BaseWizardPage selected;
@@ -180,7 +180,7 @@ namespace DevExpress.XtraWizard
             finish.Click += (s, e) => { var c = new CancelEventArgs(); selected?.RaiseCommit(); FinishClick?.Invoke(this, c); if (!c.Cancel) FindForm()?.Close(); };
         }
         public WizardPageCollection Pages { get; }
-        public string Text2 { get; set; }
+
         public WizardStyle WizardStyle { get; set; }
         public Image Image { get; set; }
         public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
@@ -191,13 +191,13 @@ namespace DevExpress.XtraWizard
         public string HelpText { get; set; }
         public bool UseAcceptButton { get; set; } = true;
         public bool UseCancelButton { get; set; } = true;
-        public bool AllowAutoScaling2 { get; set; }
+
         public DefaultBoolean AllowAutoScaling { get; set; }
-        public int HeaderImageWidth2 { get; set; }
+
         public bool ShowHeaderImage { get; set; }
-        public int NavigationMode2 { get; set; }
+
         public DevExpress.XtraWizard.NavigationMode NavigationMode { get; set; }
-        public AppearanceObject Appearance2 => null;
+
         public WizardAppearanceCollection Appearance { get; } = new WizardAppearanceCollection();
         public event WizardPageChangingEventHandler SelectedPageChanging;
         public event WizardPageChangedEventHandler SelectedPageChanged;
@@ -230,8 +230,7 @@ namespace DevExpress.XtraWizard
         void Go(int delta)
         {
             int i = Pages.IndexOf(selected) + delta;
-            if (delta > 0 && selected != null && !selected.Validate2()) return;
-            while (i >= 0 && i < Pages.Count && !Pages[i].Visible2 && false) i += delta;
+            if (delta > 0 && selected != null && !selected.RaiseValidating()) return;
             if (i >= 0 && i < Pages.Count) SelectedPage = Pages[i];
         }
         void UpdateButtons()
@@ -259,13 +258,13 @@ namespace DevExpress.XtraRichEdit
     public enum RichEditViewType { Simple, Draft, PrintLayout }
     public enum AutoSizeMode { None, Horizontal, Vertical, Both }
     public class RulerOptions { public RichEditRulerVisibility Visibility { get; set; } }
-    public class DocumentCapabilitiesOptions { public DocumentCapability Sections { get; set; } public DocumentCapability HeadersFooters { get; set; } public DocumentCapability Bookmarks { get; set; } public DocumentCapability Tables { get; set; } public DocumentCapability InlinePictures { get; set; } public DocumentCapability FloatingObjects { get; set; } public DocumentCapability Hyperlinks { get; set; } public DocumentCapability Comments { get; set; } public DocumentCapability Numbering2 { get; set; } public DocumentCapability Fields { get; set; } public DocumentCapability TrackChanges { get; set; } }
-    public class HtmlExportOptions { public DevExpress.XtraRichEdit.Export.Html.HtmlNumberingListExportFormat HtmlNumberingListExportFormat { get; set; } public bool EmbedImages { get; set; } public string CssPropertiesExportType2 { get; set; } public DevExpress.XtraRichEdit.Export.Html.ExportRootTag ExportRootTag { get; set; } public bool UriExportType2 { get; set; } public Encoding2 Encoding2 { get; set; } public System.Text.Encoding ActualEncoding { get; set; } = System.Text.Encoding.UTF8; }
-    public class Encoding2 { }
+    public class DocumentCapabilitiesOptions { public DocumentCapability Sections { get; set; } public DocumentCapability HeadersFooters { get; set; } public DocumentCapability Bookmarks { get; set; } public DocumentCapability Tables { get; set; } public DocumentCapability InlinePictures { get; set; } public DocumentCapability FloatingObjects { get; set; } public DocumentCapability Hyperlinks { get; set; } public DocumentCapability Comments { get; set; }  public DocumentCapability Fields { get; set; } public DocumentCapability TrackChanges { get; set; } }
+    public class HtmlExportOptions { public DevExpress.XtraRichEdit.Export.Html.HtmlNumberingListExportFormat HtmlNumberingListExportFormat { get; set; } public bool EmbedImages { get; set; }  public DevExpress.XtraRichEdit.Export.Html.ExportRootTag ExportRootTag { get; set; }   public System.Text.Encoding ActualEncoding { get; set; } = System.Text.Encoding.UTF8; }
+
     public class RichEditExportOptions { public HtmlExportOptions Html { get; } = new HtmlExportOptions(); public HtmlExportOptions Mht { get; } = new HtmlExportOptions(); }
     public class DocumentSaveOptions { public DocumentFormat DefaultFormat { get; set; } public DocumentFormat CurrentFormat { get; set; } public string CurrentFileName { get; set; } public string DefaultFileName { get; set; } }
     public class MailMergeOptions { public bool KeepLastParagraph { get; set; } = true; public object DataSource { get; set; } public DevExpress.XtraRichEdit.API.Native.MergeMode MergeMode { get; set; } }
-    public class FieldOptions { public bool UseCurrentCultureDateTimeFormat { get; set; } = true; public bool HighlightMode2 { get; set; } }
+    public class FieldOptions { public bool UseCurrentCultureDateTimeFormat { get; set; } = true;  }
     public class BehaviorOptions { public DocumentCapability Printing { get; set; } public DocumentCapability Save { get; set; } public DocumentCapability SaveAs { get; set; } public DocumentCapability Open { get; set; } public DocumentCapability CreateNew { get; set; } public DocumentCapability Zooming { get; set; } public DocumentCapability ShowPopupMenu { get; set; } public bool UseFontSubstitution { get; set; } }
     public class RichEditControlOptions
     {
@@ -295,7 +294,7 @@ namespace DevExpress.XtraRichEdit
         public string Text { get => box.Text; set => box.Text = value ?? ""; }
         public string RtfText { get => box.Rtf; set { try { box.Rtf = value; } catch (Exception) { box.Text = value ?? ""; } } }
         public string HtmlText { get => "<html><body>" + System.Net.WebUtility.HtmlEncode(box.Text).Replace("\n", "<br/>") + "</body></html>"; set => box.Text = HtmlToText(value); }
-        public string OpenXmlBytes2 { get; set; }
+
         public bool Modified { get; set; }
         public event EventHandler ContentChanged, DocumentLoaded;
         internal static string HtmlToText(string html)
@@ -404,13 +403,12 @@ namespace DevExpress.XtraRichEdit.API.Native
         public int ReplaceAll(string find, string replace, SearchOptions options) { var n = FindAll(find, options).Length; owner.Text = owner.Text.Replace(find, replace); return n; }
         public void BeginUpdate() { }
         public void EndUpdate() { }
-        public DocumentUnit2 Unit { get; set; }
         public System.Drawing.Printing.PageSettings DefaultPageSettings { get; } = new System.Drawing.Printing.PageSettings();
         public List<Hyperlink> Hyperlinks { get; } = new List<Hyperlink>();
         public CharacterProperties BeginUpdateCharacters(DocumentRange range) => new CharacterProperties();
         public void EndUpdateCharacters(CharacterProperties cp) { }
     }
-    public enum DocumentUnit2 { }
+
     [Flags] public enum SearchOptions { None = 0, CaseSensitive = 1, WholeWord = 2 }
     public class CharacterProperties { public string FontName { get; set; } public float? FontSize { get; set; } public bool? Bold { get; set; } public bool? Italic { get; set; } public Color? ForeColor { get; set; } }
     public class DocumentSection { public SectionPage Page { get; } = new SectionPage(); public SectionMargins Margins { get; } = new SectionMargins(); }
@@ -501,8 +499,8 @@ namespace DevExpress.XtraNavBar
     public delegate void NavBarGroupEventHandler(object sender, NavBarGroupEventArgs e);
     public class NavBarGroupCancelEventArgs : NavBarGroupEventArgs { public NavBarGroupCancelEventArgs(NavBarGroup g) : base(g) { } public bool Cancel { get; set; } }
     public delegate void NavBarGroupCancelEventHandler(object sender, NavBarGroupCancelEventArgs e);
-    public class NavBarOptionsNavPane { public NavPaneState NavPaneState { get; set; } public bool ShowExpandButton { get; set; } = true; public bool ShowOverflowPanel { get; set; } = true; public bool ShowSplitter { get; set; } = true; public int ExpandedWidth { get; set; } public bool ShowGroupImageInHeader { get; set; } public bool AllowOptionsMenuItem { get; set; } = true; public bool ShowOverflowButton { get; set; } = true; public int CollapsedWidth { get; set; } public int MaxPopupFormWidth2 { get; set; } }
-    public class NavBarViewInfo2 { }
+    public class NavBarOptionsNavPane { public NavPaneState NavPaneState { get; set; } public bool ShowExpandButton { get; set; } = true; public bool ShowOverflowPanel { get; set; } = true; public bool ShowSplitter { get; set; } = true; public int ExpandedWidth { get; set; } public bool ShowGroupImageInHeader { get; set; } public bool AllowOptionsMenuItem { get; set; } = true; public bool ShowOverflowButton { get; set; } = true; public int CollapsedWidth { get; set; }  }
+
     /// <summary>A navigation bar over a TreeView: groups are root nodes, item links their children.</summary>
     public class NavBarControl : UserControl, ISupportInitialize
     {
@@ -515,19 +513,19 @@ namespace DevExpress.XtraNavBar
         public NavBarItemLink SelectedLink { get; set; }
         public NavBarOptionsNavPane OptionsNavPane { get; } = new NavBarOptionsNavPane();
         public object View { get; set; }
-        public object PaintStyleKind { get; set; }
+        public NavBarViewKind PaintStyleKind { get; set; }
         public object PaintStyleName { get; set; }
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public bool AllowSelectedLink { get; set; }
-        public bool LinkSelectionMode2 { get; set; }
+
         public LinkSelectionModeType LinkSelectionMode { get; set; }
         public bool StoreDefaultPaintStyleName { get; set; }
         public bool ShowGroupHint { get; set; }
         public bool ShowLinkHint { get; set; }
         public int NavigationPaneGroupClientHeight { get; set; }
         public int NavigationPaneMaxVisibleGroups { get; set; } = -1;
-        public int GroupBackgroundImage2 { get; set; }
+
         public DevExpress.XtraNavBar.ViewInfo.NavBarViewInfo ViewInfo { get; } = new DevExpress.XtraNavBar.ViewInfo.NavBarViewInfo();
         public NavBarAppearances Appearance { get; } = new NavBarAppearances();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -571,13 +569,13 @@ namespace DevExpress.XtraCharts
     public class SeriesPoint { public SeriesPoint() { } public SeriesPoint(object argument, params double[] values) { Argument = Convert.ToString(argument); Values = values; ArgumentObject = argument; } public string Argument { get; set; } public object ArgumentObject { get; set; } public double[] Values { get; set; } = new double[0]; public object Tag { get; set; } public Color Color { get; set; } }
     public class SeriesPointCollection : List<SeriesPoint> { public void AddPoint(object argument, double value) => Add(new SeriesPoint(argument, value)); public void AddRange(SeriesPoint[] p) => base.AddRange(p); }
     public class SeriesViewBase : ISupportInitialize{ public Color Color { get; set; }  public void BeginInit() { } public void EndInit() { } }
-    public class LineSeriesView : SeriesViewBase { public bool MarkerVisibility2 { get; set; } public DevExpress.Utils.DefaultBoolean MarkerVisibility { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
+    public class LineSeriesView : SeriesViewBase {  public DevExpress.Utils.DefaultBoolean MarkerVisibility { get; set; } public LineStyle LineStyle { get; } = new LineStyle(); }
     public class BarSeriesView : SeriesViewBase { public double BarWidth { get; set; } }
     public class SideBySideBarSeriesView : BarSeriesView { }
     public class PieSeriesView : SeriesViewBase { }
     public class AreaSeriesView : SeriesViewBase { }
     public class SplineSeriesView : LineSeriesView { }
-    public class LineStyle { public int Thickness { get; set; } = 1; public System.Drawing.Drawing2D.DashStyle DashStyle2 { get; set; } }
+    public class LineStyle { public int Thickness { get; set; } = 1;  }
     public class SeriesLabelBase { public bool Visible { get; set; } public string TextPattern { get; set; } }
     public class Series : Component, ISupportInitialize
     {
@@ -589,7 +587,7 @@ namespace DevExpress.XtraCharts
         public ScaleType ArgumentScaleType { get; set; }
         public ScaleType ValueScaleType { get; set; }
         public string ArgumentDataMember { get; set; }
-        public string[] ValueDataMembers2 { get; set; }
+
         public ValueDataMemberCollection ValueDataMembers { get; } = new ValueDataMemberCollection();
         public object DataSource { get; set; }
         public DevExpress.Utils.DefaultBoolean LabelsVisibility { get; set; }
@@ -603,7 +601,7 @@ namespace DevExpress.XtraCharts
     public class ValueDataMemberCollection : List<string> { public void AddRange(params string[] names) => base.AddRange(names); }
     public class SeriesCollection : List<Series> { public void AddRange(Series[] s) => base.AddRange(s); public Series this[string name] => this.FirstOrDefault(s => s.Name == name); }
     public class Diagram : ISupportInitialize{  public void BeginInit() { } public void EndInit() { } }
-    public class AxisBase { public AxisTitle Title { get; } = new AxisTitle(); public bool Visible2 { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } public AxisLabel Label { get; } = new AxisLabel(); public ScaleOptions DateTimeScaleOptions { get; } = new ScaleOptions(); public ScaleOptions NumericScaleOptions { get; } = new ScaleOptions(); public GridLines GridLines { get; } = new GridLines(); public VisualRange VisualRange { get; } = new VisualRange(); }
+    public class AxisBase { public AxisTitle Title { get; } = new AxisTitle();  public DevExpress.Utils.DefaultBoolean Visibility { get; set; } public AxisLabel Label { get; } = new AxisLabel(); public ScaleOptions DateTimeScaleOptions { get; } = new ScaleOptions(); public ScaleOptions NumericScaleOptions { get; } = new ScaleOptions(); public GridLines GridLines { get; } = new GridLines(); public VisualRange VisualRange { get; } = new VisualRange(); }
     public class AxisTitle { public string Text { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } }
     public class AxisLabel { public string TextPattern { get; set; } public int Angle { get; set; } public bool Staggered { get; set; } }
     public class ScaleOptions { public object MeasureUnit { get; set; } public object GridAlignment { get; set; } public bool AutoGrid { get; set; } = true; }
@@ -611,7 +609,7 @@ namespace DevExpress.XtraCharts
     public class AxisX : AxisBase { public string VisibleInPanesSerializable { get; set; } }
     public class AxisY : AxisBase { public string VisibleInPanesSerializable { get; set; } }
     public class XYDiagram : Diagram { public AxisX AxisX { get; } = new AxisX(); public AxisY AxisY { get; } = new AxisY(); public bool Rotated { get; set; } public bool EnableAxisXScrolling { get; set; } public bool EnableAxisXZooming { get; set; } }
-    public class Legend { public bool Visible2 { get; set; } public DevExpress.Utils.DefaultBoolean Visibility { get; set; } public LegendAlignmentHorizontal AlignmentHorizontal { get; set; } public LegendAlignmentVertical AlignmentVertical { get; set; } public LegendDirection Direction { get; set; } public string Name { get; set; } public double MaxHorizontalPercentage { get; set; } = 100; public double MaxVerticalPercentage { get; set; } = 100; }
+    public class Legend {  public DevExpress.Utils.DefaultBoolean Visibility { get; set; } public LegendAlignmentHorizontal AlignmentHorizontal { get; set; } public LegendAlignmentVertical AlignmentVertical { get; set; } public LegendDirection Direction { get; set; } public string Name { get; set; } public double MaxHorizontalPercentage { get; set; } = 100; public double MaxVerticalPercentage { get; set; } = 100; }
     public enum LegendAlignmentHorizontal { Left, LeftOutside, Center, Right, RightOutside }
     public enum LegendAlignmentVertical { Top, TopOutside, Center, Bottom, BottomOutside }
     public enum LegendDirection { TopToBottom, BottomToTop, LeftToRight, RightToLeft }
@@ -634,7 +632,7 @@ namespace DevExpress.XtraCharts
         public object DataSource { get; set; }
         public string SeriesDataMember { get; set; }
         public string PaletteName { get; set; }
-        public bool CrosshairEnabled2 { get; set; }
+
         public DevExpress.Utils.DefaultBoolean CrosshairEnabled { get; set; }
         public bool RuntimeHitTesting { get; set; }
         public DevExpress.XtraCharts.Printing.ChartOptionsPrint OptionsPrint { get; } = new DevExpress.XtraCharts.Printing.ChartOptionsPrint();
@@ -665,7 +663,7 @@ namespace DevExpress.XtraVerticalGrid
         public object GetRecordObject(int index) => SelectedObject;
         public DevExpress.XtraVerticalGrid.Rows.BaseRow FocusedRow { get; set; }
         public PropertyGridView ActiveViewType { get; set; }
-        public EditorAlignment OptionsView2 { get; set; }
+
         public PGridOptionsView OptionsView { get; } = new PGridOptionsView();
         public PGridOptionsBehavior OptionsBehavior { get; } = new PGridOptionsBehavior();
         public DevExpress.XtraEditors.Repository.RepositoryItemCollection RepositoryItems { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemCollection();
@@ -682,14 +680,14 @@ namespace DevExpress.XtraVerticalGrid
         public void BestFit() { }
         protected override void OnPropertyValueChanged(PropertyValueChangedEventArgs e) { base.OnPropertyValueChanged(e); CellValueChanged?.Invoke(this, new DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs { Value = e.ChangedItem?.Value }); }
      public void BeginInit() { } public void EndInit() { } }
-    public class PGridOptionsView { public bool ShowRootCategories { get; set; } = true; public bool ShowFocusedFrame { get; set; } = true; public bool ShowButtons { get; set; } = true; public bool AllowReadOnlyRowAppearance2 { get; set; } public DevExpress.Utils.DefaultBoolean AllowReadOnlyRowAppearance { get; set; } public DevExpress.Utils.DefaultBoolean AllowRowHeaderReadOnlyAppearance { get; set; } public DevExpress.XtraVerticalGrid.EditorAlignment EditorAlignment { get; set; } }
-    public class PGridOptionsBehavior { public bool Editable { get; set; } = true; public bool PropertySort2 { get; set; } public PropertySort PropertySort { get; set; } public bool UseDefaultEditorsCollection { get; set; } = true; public bool AllowDynamicRowLoading { get; set; } }
+    public class PGridOptionsView { public bool ShowRootCategories { get; set; } = true; public bool ShowFocusedFrame { get; set; } = true; public bool ShowButtons { get; set; } = true;  public DevExpress.Utils.DefaultBoolean AllowReadOnlyRowAppearance { get; set; } public DevExpress.Utils.DefaultBoolean AllowRowHeaderReadOnlyAppearance { get; set; } public DevExpress.XtraVerticalGrid.EditorAlignment EditorAlignment { get; set; } }
+    public class PGridOptionsBehavior { public bool Editable { get; set; } = true;  public PropertySort PropertySort { get; set; } public bool UseDefaultEditorsCollection { get; set; } = true; public bool AllowDynamicRowLoading { get; set; } }
     public class VGridControl : PropertyGridControl { }
 }
 namespace DevExpress.XtraVerticalGrid.Rows { public class BaseRow { public string Name { get; set; } public RowProperties Properties { get; } = new RowProperties(); public bool Visible { get; set; } = true; public bool Expanded { get; set; } = true; public VGridRows ChildRows { get; } = new VGridRows(); public object Tag { get; set; } } public class RowProperties { public string Caption { get; set; } public string FieldName { get; set; } public DevExpress.XtraEditors.Repository.RepositoryItem RowEdit { get; set; } public bool ReadOnly { get; set; } public object Value { get; set; } public Type RowType { get; set; } public DevExpress.Utils.FormatInfo Format { get; } = new DevExpress.Utils.FormatInfo(); } public class EditorRow : BaseRow { } public class CategoryRow : BaseRow { } public class VGridRows : List<BaseRow> { public BaseRow this[string name] => this.FirstOrDefault(r => r.Name == name || r.Properties.FieldName == name); public void AddRange(BaseRow[] r) => base.AddRange(r); } }
 namespace DevExpress.XtraVerticalGrid.Events
 {
-    public class CustomPropertyDescriptorsEventArgs : EventArgs { public PropertyDescriptorCollection Properties { get; set; } public object Source { get; set; } public PropertyDescriptor Parent2 { get; set; } public ITypeDescriptorContext Context { get; set; } }
+    public class CustomPropertyDescriptorsEventArgs : EventArgs { public PropertyDescriptorCollection Properties { get; set; } public object Source { get; set; }  public ITypeDescriptorContext Context { get; set; } }
     public delegate void CustomPropertyDescriptorsEventHandler(object sender, CustomPropertyDescriptorsEventArgs e);
     public class CellValueChangedEventArgs : EventArgs { public object Value { get; set; } public DevExpress.XtraVerticalGrid.Rows.BaseRow Row { get; set; } public int RecordIndex { get; set; } }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
@@ -699,7 +697,7 @@ namespace DevExpress.XtraPdfViewer
 {
     public enum PdfZoomMode { Custom, ActualSize, PageLevel, FitToWidth, FitToVisible }
     /// <summary>A PDF viewer: a plain stand-in that names the loaded document (no PDF renderer here).</summary>
-    public class PdfViewer : UserControl, ISupportInitialize
+    public class PdfViewer : DevExpress.XtraEditors.XtraUserControl, ISupportInitialize
     {
         readonly Label label = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
         public PdfViewer() { Controls.Add(label); }
@@ -708,7 +706,7 @@ namespace DevExpress.XtraPdfViewer
         Stream stream;
         public PdfZoomMode ZoomMode { get; set; }
         public float ZoomFactor { get; set; } = 100;
-        public bool NavigationPaneInitialVisibility2 { get; set; }
+
         public PdfNavigationPaneVisibility NavigationPaneInitialVisibility { get; set; }
         public bool ReadOnly { get; set; }
         public int PageCount => IsDocumentOpened ? 1 : 0;
@@ -729,7 +727,7 @@ namespace DevExpress.XtraPdfViewer
 
 namespace DevExpress.XtraBars.Navigation
 {
-    public class NavigationPage : Panel { public string Caption { get; set; } public string PageText { get; set; } public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions(); public object Properties2 { get; set; } public DevExpress.XtraBars.Docking.CustomHeaderButton[] CustomHeaderButtons2 { get; set; } }
+    public class NavigationPage : Panel { public string Caption { get; set; } public string PageText { get; set; } public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();  public DevExpress.XtraBars.Docking.CustomHeaderButton[] CustomHeaderButtons2 { get; set; } }
     public class NavigationPageCollection : List<NavigationPage> { public void AddRange(NavigationPage[] p) => base.AddRange(p); }
     public class NavigationFrame : Panel
     {
@@ -786,7 +784,7 @@ namespace DevExpress.Utils
     public class ContextItemAlignmentOptions { public ContextItemPanel Panel { get; set; } public ContextItemPosition Position { get; set; } }
     public enum ContextItemPanel { Center, Top, Bottom, Left, Right, Header }
     public enum ContextItemPosition { Near, Center, Far, Inner }
-    public enum TargetElementRegion2 { }
+
 }
 namespace DevExpress.Utils.VisualEffects
 {
@@ -810,14 +808,14 @@ namespace DevExpress.XtraEditors.ButtonPanel
 namespace DevExpress.XtraEditors.Drawing { public class EditorButtonObjectInfoArgs : DevExpress.Utils.Drawing.ObjectInfoArgs { public DevExpress.XtraEditors.Controls.EditorButton Button { get; set; } } }
 namespace DevExpress.XtraEditors
 {
-    public class CheckBoxOptions { public Color SvgColorChecked { get; set; } public Color SvgColorUnchecked { get; set; } public Color SvgColorGrayed { get; set; } public DevExpress.XtraEditors.Controls.CheckBoxStyle Style { get; set; } public Image SvgImageChecked2 { get; set; } public Size SvgImageSize { get; set; } }
+    public class CheckBoxOptions { public Color SvgColorChecked { get; set; } public Color SvgColorUnchecked { get; set; } public Color SvgColorGrayed { get; set; } public DevExpress.XtraEditors.Controls.CheckBoxStyle Style { get; set; }  public Size SvgImageSize { get; set; } }
     public enum StepProgressBarShadowDrawMode { Default, BeforeContent, AfterContent, None }
     public class StepProgressBarContentBlockAppearance { public AppearanceObject Caption { get; } = new AppearanceObject(); public AppearanceObject CaptionActive { get; } = new AppearanceObject(); public AppearanceObject CaptionInactive { get; } = new AppearanceObject(); public AppearanceObject Description { get; } = new AppearanceObject(); public AppearanceObject DescriptionActive { get; } = new AppearanceObject(); public AppearanceObject DescriptionInactive { get; } = new AppearanceObject(); }
     public class StepProgressBarItemAppearance { public Color InactiveIndicatorColor { get; set; } public Color ActiveIndicatorColor { get; set; } public Color ActiveColor { get; set; } public Color InactiveColor { get; set; } public StepProgressBarContentBlockAppearance FirstContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); public StepProgressBarContentBlockAppearance SecondContentBlockAppearance { get; } = new StepProgressBarContentBlockAppearance(); }
     public class XtraMessageShowingArgs : EventArgs { public Form MessageBoxForm { get; set; } public Form Form => MessageBoxForm; public List<Control> Buttons { get; } = new List<Control>(); }
-    public enum IndicatorDrawMode2 { }
+
 }
-namespace DevExpress.XtraEditors.Controls { public enum CheckBoxStyle { Default, SvgCheckBox1, SvgRadio1, SvgToggle1, SvgStar1, SvgStar, SvgHeart1, SvgThumb1, SvgLock1, SvgFlag1, SvgFlag2, Custom, SvgCheckBox2 } public enum TokenEditDropDownShowMode2 { } }
+namespace DevExpress.XtraEditors.Controls { public enum CheckBoxStyle { Default, SvgCheckBox1, SvgRadio1, SvgToggle1, SvgStar1, SvgStar, SvgHeart1, SvgThumb1, SvgLock1, SvgFlag1, SvgFlag2, Custom, SvgCheckBox2 }  }
 namespace DevExpress.XtraEditors.Popup
 {
     public class LookUpCustomDrawCellArgs : DevExpress.XtraGrid.Views.Base.CustomDrawEventArgs { public object Row { get; set; } public int RowIndex { get; set; } public DevExpress.XtraEditors.Controls.LookUpColumnInfo Column { get; set; } public string DisplayText { get; set; } public bool Selected { get; set; } }
@@ -853,10 +851,172 @@ namespace DevExpress.XtraBars.Docking2010.Views
     public class PopupMenuShowingEventArgs : EventArgs { public DevExpress.Utils.Menu.DXPopupMenu Menu { get; } = new DevExpress.Utils.Menu.DXPopupMenu(); public bool Cancel { get; set; } public object HitInfo { get; set; } }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 }
-namespace DevExpress.XtraBars.Docking2010.Views.Widget { public class WidgetRootContainer { public Orientation Orientation { get; set; } public int Length2 { get; set; } } }
+namespace DevExpress.XtraBars.Docking2010.Views.Widget { public class WidgetRootContainer { public Orientation Orientation { get; set; }  } }
 namespace DevExpress.XtraTreeList
 {
     public enum TreeListBestFitMode { Default, Fast, Full }
     public class AfterDropNodeEventArgs : NodeEventArgs { public AfterDropNodeEventArgs(DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Nodes.TreeListNode destination) : base(node) { DestinationNode = destination; } public DevExpress.XtraTreeList.Nodes.TreeListNode DestinationNode { get; } public bool IsCopy { get; set; } }
     public delegate void AfterDropNodeEventHandler(object sender, AfterDropNodeEventArgs e);
+}
+
+namespace DevExpress.XtraNavBar { public class NavBarSeparatorItem : NavBarItem { } }
+namespace DevExpress.XtraTreeList.Nodes { public class TreeListAutoFilterNode : TreeListNode { public TreeListAutoFilterNode(DevExpress.XtraTreeList.TreeList owner) : base(-1, owner) { } } }
+namespace DevExpress.XtraBars.Ribbon
+{
+    public class GalleryDropDown : DevExpress.XtraBars.PopupMenu
+    {
+        public GalleryDropDown() { }
+        public GalleryDropDown(System.ComponentModel.IContainer container) : base(container) { }
+        public GalleryControlGallery Gallery { get; } = new GalleryControlGallery();
+    }
+}
+namespace DevExpress.Utils.Taskbar
+{
+    public class TaskbarAssistant : Component
+    {
+        public TaskbarAssistant() { }
+        public TaskbarAssistant(IContainer container) { container?.Add(this); }
+        public Control ParentControl { get; set; }
+        public DevExpress.Utils.Taskbar.Core.TaskbarButtonProgressMode ProgressMode { get; set; }
+        public int ProgressCurrentValue { get; set; }
+        public int ProgressMaximumValue { get; set; } = 100;
+        public Icon OverlayIcon { get; set; }
+    }
+}
+namespace DevExpress.Utils.Taskbar.Core { public enum TaskbarButtonProgressMode { NoProgress, Indeterminate, Normal, Error, Paused } }
+namespace DevExpress.XtraSpreadsheet.UI { public class SpreadsheetBarController : Component { public DevExpress.XtraSpreadsheet.SpreadsheetControl Control { get; set; } public List<DevExpress.XtraBars.BarItem> BarItems { get; } = new List<DevExpress.XtraBars.BarItem>(); } }
+namespace DevExpress.XtraRichEdit.UI { public class RichEditBarController : Component { public DevExpress.XtraRichEdit.RichEditControl Control { get; set; } public List<DevExpress.XtraBars.BarItem> BarItems { get; } = new List<DevExpress.XtraBars.BarItem>(); } }
+namespace DevExpress.XtraPrinting.Preview { [Flags] public enum PrintDialogAllowFlags { None = 0, AllowPrintToFile = 1, AllowSomePages = 2, AllowAllPages = 4, AllowCurrentPage = 8, AllowSelection = 16 } }
+namespace DevExpress.Images
+{
+    /// <summary>The image gallery: every id gives a blank placeholder image of the asked size.</summary>
+    public class ImageResourceCache
+    {
+        public static ImageResourceCache Default { get; } = new ImageResourceCache();
+        public DevExpress.Utils.Svg.SvgImage GetSvgImageById(string id) => new DevExpress.Utils.Svg.SvgImage();
+        public DevExpress.Utils.Svg.SvgImage GetSvgImage(string uri) => new DevExpress.Utils.Svg.SvgImage();
+        public Image GetImageById(string id, DevExpress.Utils.Design.ImageSize size, DevExpress.Utils.Design.ImageType type) => new Bitmap(size == DevExpress.Utils.Design.ImageSize.Size32 || size == DevExpress.Utils.Design.ImageSize.Size32x32 ? 32 : 16, size == DevExpress.Utils.Design.ImageSize.Size32 || size == DevExpress.Utils.Design.ImageSize.Size32x32 ? 32 : 16);
+        public Image GetImage(string uri) => new Bitmap(16, 16);
+        public string[] GetAllResourceKeys() => new string[0];
+    }
+}
+namespace DevExpress.Utils.Html
+{
+    /// <summary>An element of an HTML template: tag, class, attributes and children, no rendering.</summary>
+    public class DxHtmlElementBase
+    {
+        readonly Dictionary<string, object> attributes = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        public string Id { get; set; }
+        public string TagName { get; set; }
+        public string ClassName { get; set; }
+        public DxHtmlElement ParentElement { get; set; }
+        public string InnerText { get; set; }
+        public bool Hidden { get; set; }
+        public List<DxHtmlElementBase> Children { get; } = new List<DxHtmlElementBase>();
+        public DxHtmlElement RootElement { get { var e = this as DxHtmlElement ?? ParentElement; while (e?.ParentElement != null) e = e.ParentElement; return e; } }
+        public object GetAttribute(string name) => attributes.TryGetValue(name, out var v) ? v : null;
+        public void SetAttribute(string name, object value) => attributes[name] = value;
+        public DxHtmlDocumentFragment FindTemplate(string id) => null;
+        public DxHtmlElementBase CloneNode(bool deep) => (DxHtmlElementBase)MemberwiseClone();
+        public void AppendChild(DxHtmlElementBase child) { if (child == null) return; child.ParentElement = this as DxHtmlElement; Children.Add(child); }
+    }
+    public class DxHtmlElement : DxHtmlElementBase { }
+    public class DxHtmlDocumentFragment : DxHtmlElementBase { }
+    public static class DxHtmlDocument { public static void Define<T>(string tagName) where T : DxHtmlComponent, new() { } }
+    /// <summary>A custom tag's behaviour: holds its element, attributes and event listeners.</summary>
+    public class DxHtmlComponent
+    {
+        readonly Dictionary<string, List<Action<DxHtmlElementEventArgs>>> listeners = new Dictionary<string, List<Action<DxHtmlElementEventArgs>>>();
+        public DxHtmlElement Element { get; set; } = new DxHtmlElement { ParentElement = new DxHtmlElement() };
+        public object GetAttribute(string name) => Element.GetAttribute(name);
+        public void SetAttribute(string name, object value) { Element.SetAttribute(name, value); AttributeChangedCallback(name); }
+        public virtual void AttributeChangedCallback(string attributeName) { }
+        public virtual void ConnectedCallback() { }
+        public virtual void DisconnectedCallback() { }
+        public void AddEventListener(string name, Action<DxHtmlElementEventArgs> handler) { if (!listeners.TryGetValue(name, out var l)) listeners[name] = l = new List<Action<DxHtmlElementEventArgs>>(); l.Add(handler); }
+        public void RemoveEventListener(string name, Action<DxHtmlElementEventArgs> handler) { if (listeners.TryGetValue(name, out var l)) l.Remove(handler); }
+        public void DispatchEvent(string name, DxHtmlElementEventArgs args) { if (listeners.TryGetValue(name, out var l)) foreach (var h in l.ToArray()) h(args); }
+        public void ClearChildren() => Element.Children.Clear();
+        public void AppendChild(DxHtmlElementBase child) => Element.AppendChild(child);
+    }
+    public class DxHtmlElementEventArgs : EventArgs { public DxHtmlElementBase Element { get; set; } public string ElementId => Element?.Id; public bool Handled { get; set; } public bool SuppressOwnerEvent { get; set; } public bool CancelBubble { get; set; } }
+    public class DxHtmlElementMouseEventArgs : DxHtmlElementEventArgs { public MouseButtons MouseButton { get; set; } public int X { get; set; } public int Y { get; set; } public int Clicks { get; set; } public MouseEventArgs MouseArgs { get; set; } public bool IsClick { get; set; } }
+}
+namespace DevExpress.Utils
+{
+    public class DefaultToolTipController : Component
+    {
+        public DefaultToolTipController() { }
+        public DefaultToolTipController(IContainer container) { container?.Add(this); }
+        public ToolTipController DefaultController { get; } = new ToolTipController();
+        public void SetToolTip(Control control, string text) => DefaultController.SetToolTip(control, text);
+        public void SetSuperTip(Control control, SuperToolTip tip) => DefaultController.SetSuperTip(control, tip);
+        public void SetTitle(Control control, string title) { }
+        public void SetAllowHtmlText(Control control, DefaultBoolean value) { }
+        public void SetToolTipIconType(Control control, ToolTipIconType type) { }
+    }
+}
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum StringId { None, TextEditMenuCopy, TextEditMenuPaste, TextEditMenuCut, TextEditMenuSelectAll, TextEditMenuDelete, TextEditMenuUndo, LookUpEditValueIsNull, OK, Cancel, Yes, No, CaptionError, DateEditToday, DateEditClear }
+    public class Localizer
+    {
+        public static Localizer Active { get; set; } = new Localizer();
+        public virtual string GetLocalizedString(StringId id) => id switch { StringId.LookUpEditValueIsNull => "[EditValue is null]", StringId.TextEditMenuCopy => "Copy", StringId.TextEditMenuPaste => "Paste", StringId.TextEditMenuCut => "Cut", StringId.OK => "OK", StringId.Cancel => "Cancel", StringId.Yes => "Yes", StringId.No => "No", _ => id.ToString() };
+    }
+}
+
+namespace DevExpress.XtraNavBar { public enum NavBarViewKind { Default, ExplorerBar, SideBar, NavigationPane } }
+namespace DevExpress.XtraNavBar.ViewInfo { public class NavBarHintInfo { public object HintObject { get; set; } } }
+namespace DevExpress.XtraGrid.Views.Base
+{
+    public class CellToolTipInfo { public CellToolTipInfo(int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column, object obj) { RowHandle = rowHandle; Column = column; Object = obj; } public int RowHandle { get; } public DevExpress.XtraGrid.Columns.GridColumn Column { get; } public object Object { get; } }
+    public class GridToolTipInfo { public object Object { get; set; } }
+}
+namespace DevExpress.XtraGrid.EditForm.Helpers.Controls { public class EditFormContainer : DevExpress.XtraEditors.XtraUserControl { } }
+namespace DevExpress.Utils.Behaviors.Common
+{
+    public class ProcessCellEventArgs : EventArgs { public object RecordId { get; set; } public string FieldName { get; set; } public bool Disabled { get; set; } }
+    public class DisabledCellBehaviorProperties { public AppearanceObject Appearance { get; } = new AppearanceObject(); }
+    /// <summary>Marks grid cells disabled through ProcessingCell (the stand-in asks, the grid does not grey them).</summary>
+    public class DisabledCellBehavior : DevExpress.Utils.Behaviors.Behavior
+    {
+        public DisabledCellBehaviorProperties Properties { get; } = new DisabledCellBehaviorProperties();
+        public event EventHandler<ProcessCellEventArgs> ProcessingCell;
+        public bool IsDisabled(object recordId, string fieldName) { var e = new ProcessCellEventArgs { RecordId = recordId, FieldName = fieldName }; ProcessingCell?.Invoke(this, e); return e.Disabled; }
+    }
+}
+namespace DevExpress.XtraBars.Docking2010.Views.Widget { public class WidgetContainer : DevExpress.XtraEditors.XtraUserControl { public Document Document { get; set; } } }
+namespace DevExpress.Accessibility { public interface IAccessiblePropertiesProvider { string AccessibleName { get; } string AccessibleDescription { get; } System.Windows.Forms.AccessibleRole AccessibleRole { get; } } }
+namespace DevExpress.XtraEditors.Internal
+{
+    public static class XtraMessageHelper
+    {
+        public static DialogResult[] MessageBoxButtonsToDialogResults(MessageBoxButtons buttons) => buttons switch
+        {
+            MessageBoxButtons.OKCancel => new[] { DialogResult.OK, DialogResult.Cancel },
+            MessageBoxButtons.AbortRetryIgnore => new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore },
+            MessageBoxButtons.YesNoCancel => new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel },
+            MessageBoxButtons.YesNo => new[] { DialogResult.Yes, DialogResult.No },
+            MessageBoxButtons.RetryCancel => new[] { DialogResult.Retry, DialogResult.Cancel },
+            _ => new[] { DialogResult.OK },
+        };
+        public static DialogResult[] MessageBoxButtonsToDialogResults(XtraInputBox.Buttons buttons) => MessageBoxButtonsToDialogResults(buttons switch { XtraInputBox.Buttons.OKCancel => MessageBoxButtons.OKCancel, XtraInputBox.Buttons.YesNo => MessageBoxButtons.YesNo, XtraInputBox.Buttons.YesNoCancel => MessageBoxButtons.YesNoCancel, _ => MessageBoxButtons.OK });
+    }
+}
+namespace DevExpress.Office.Utils
+{
+    /// <summary>Document units are 1/300 inch.</summary>
+    public static class Units
+    {
+        public static float DocumentsToPixelsF(float value, float dpi) => value * dpi / 300f;
+        public static int DocumentsToPixels(int value, float dpi) => (int)Math.Round(value * dpi / 300f);
+        public static float PixelsToDocumentsF(float value, float dpi) => value * 300f / dpi;
+        public static int TwipsToDocuments(int value) => value * 300 / 1440;
+    }
+}
+namespace DevExpress.XtraGrid.Controls
+{
+    /// <summary>The grid's search panel (the stand-in grid shows none; it holds the buttons the code styles).</summary>
+    public class FindControl : Control { public DevExpress.XtraEditors.SimpleButton FindButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public DevExpress.XtraEditors.SimpleButton ClearButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public void CalcButtonsBestFit() { } }
 }

@@ -393,7 +393,7 @@ namespace DevExpress.XtraReports.UI
     }
     public class XRBarCode : XRControl
     {
-        public DXImage ToImage() { var b = new Bitmap(Math.Max(1, Width), Math.Max(1, Height)); using (var g = Graphics.FromImage(b)) { g.Clear(Color.White); g.DrawString(Text ?? "", System.Windows.Forms.Control.DefaultFont, Brushes.Black, 2, 2); } return b; }
+        public DXImage ToImage() { var b = new Bitmap(Math.Max(1, Width), Math.Max(1, Height)); using (var g = Graphics.FromImage(b)) { g.Clear(Color.White); g.DrawString(Text ?? "", SystemFonts.DefaultFont, Brushes.Black, 2, 2); } return b; }
         public DevExpress.XtraPrinting.BarCode.BarCodeGeneratorBase Symbology { get; set; } = new DevExpress.XtraPrinting.BarCode.Code128Generator();
         public bool ShowText { get; set; } = true;
         public bool AutoModule { get; set; }
@@ -775,11 +775,17 @@ namespace DevExpress.XtraReports.UI
             nameof(XRControl.Location), nameof(XRControl.Size), nameof(XRControl.Width), nameof(XRControl.Height), nameof(XRControl.Left), nameof(XRControl.Top),
             nameof(XRControl.BoundsF), nameof(XRControl.Bounds), nameof(XRControl.WidthF), nameof(XRControl.HeightF), nameof(XRControl.LeftF), nameof(XRControl.TopF), "PageWidthF", "PageHeightF", "PageSize" };
         public static XDocument Save(XRControl root) => new XDocument(Element(root));
+        static PropertyInfo Prop(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType) { var p = t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly); if (p != null) return p; }
+            return null;
+        }
         static XElement Element(XRControl c)
         {
             var e = new XElement("Control", new XAttribute("Type", c.GetType().AssemblyQualifiedName));
-            foreach (var p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+            foreach (var name in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Select(x => x.Name).Distinct())
             {
+                var p = Prop(c.GetType(), name);
                 if (!p.CanRead || !p.CanWrite || p.GetIndexParameters().Length > 0 || skip.Contains(p.Name)) continue;
                 var v = p.GetValue(c);
                 var s = ToText(v);
@@ -839,7 +845,7 @@ namespace DevExpress.XtraReports.UI
                 else if (x.Name == "DataBinding") c.DataBindings.Add(new XRBinding((string)x.Attribute("Property"), null, x.Value, (string)x.Attribute("Format")));
                 else
                 {
-                    var p = c.GetType().GetProperty(x.Name.LocalName, BindingFlags.Public | BindingFlags.Instance);
+                    var p = Prop(c.GetType(), x.Name.LocalName);
                     if (p == null || !p.CanWrite) continue;
                     try { p.SetValue(c, FromText(p.PropertyType, x.Value)); } catch (Exception) { }
                 }
@@ -855,8 +861,8 @@ namespace DevExpress.XtraReports.UI
         public ReportPrintTool(IReport report, bool ownReport) : this(report) { }
         public IReport Report { get; }
         public PrintingSystemBase PrintingSystem => Report.PrintingSystem;
-        public DevExpress.XtraPrinting.Preview.PrintPreviewFormEx PreviewForm { get; } = new DevExpress.XtraPrinting.Preview.PrintPreviewFormEx();
-        public DevExpress.XtraPrinting.Preview.PrintPreviewRibbonFormEx PreviewRibbonForm { get; } = new DevExpress.XtraPrinting.Preview.PrintPreviewRibbonFormEx();
+        public DevExpress.XtraPrinting.Preview.PrintPreviewFormEx PreviewForm => (PrintingSystem as PrintingSystem)?.PreviewFormEx;
+        public DevExpress.XtraPrinting.Preview.PrintPreviewRibbonFormEx PreviewRibbonForm => (PrintingSystem as PrintingSystem)?.PreviewRibbonFormEx;
         public bool AutoShowParametersPanel { get; set; }
         public void ShowPreview() => Report.CreateDocument();
         public void ShowPreviewDialog() => Report.CreateDocument();

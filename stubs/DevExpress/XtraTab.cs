@@ -20,11 +20,11 @@ namespace DevExpress.XtraTab
         public bool PageVisible { get => pageVisible; set { pageVisible = value; (Parent as XtraTabControl)?.UpdateVisibility(this); } }
         bool pageVisible = true;
         public bool PageEnabled { get => Enabled; set => Enabled = value; }
-        public bool ShowCloseButton2 { get; set; }
+
         public DefaultBoolean ShowCloseButton { get; set; }
         public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public Image Image { get => ImageOptions.Image; set => ImageOptions.Image = value; }
-        public AppearanceObject Appearance2 => null;
+
         public XtraTabPageAppearance Appearance { get; } = new XtraTabPageAppearance();
         public SuperToolTip SuperTip { get; set; }
         public string Tooltip { get; set; }
@@ -48,9 +48,9 @@ namespace DevExpress.XtraTab
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
     public class TabPageChangingEventArgs : TabPageChangedEventArgs { public TabPageChangingEventArgs(XtraTabPage prev, XtraTabPage page) : base(prev, page) { } public bool Cancel { get; set; } }
     public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
-    public class TabPageCancelEventArgs : CancelEventArgs { public TabPageCancelEventArgs(XtraTabPage page, bool cancel) : base(cancel) { Page = page; } public XtraTabPage Page { get; } public TabPageCancelEventArgs2 Action2 { get; set; } }
-    public enum TabPageCancelEventArgs2 { }
-    public class XtraTabControlAppearance { public AppearanceObject Header2 => null; }
+    public class TabPageCancelEventArgs : CancelEventArgs { public TabPageCancelEventArgs(XtraTabPage page, bool cancel) : base(cancel) { Page = page; } public XtraTabPage Page { get; }  }
+
+    public class XtraTabControlAppearance {  }
     /// <summary>A tab control over a WinForms TabControl; PageVisible=false takes a page out of the headers.</summary>
     public class XtraTabControl : TabControl, ISupportInitialize
     {
@@ -59,7 +59,7 @@ namespace DevExpress.XtraTab
         public new XtraTabPageCollection TabPages { get; }
         public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set { if (value != null && base.TabPages.Contains(value)) SelectedTab = value; } }
         public int SelectedTabPageIndex { get => SelectedTabPage == null ? -1 : TabPages.IndexOf(SelectedTabPage); set { if (value >= 0 && value < TabPages.Count) SelectedTabPage = TabPages[value]; } }
-        public bool ShowTabHeader2 { get; set; }
+
         public DefaultBoolean ShowTabHeader { get => showHeader; set { showHeader = value; if (value == DefaultBoolean.False) { Appearance = TabAppearance.FlatButtons; ItemSize = new Size(0, 1); SizeMode = TabSizeMode.Fixed; } } }
         DefaultBoolean showHeader;
         public TabHeaderLocation HeaderLocation { get; set; }
@@ -67,13 +67,13 @@ namespace DevExpress.XtraTab
         public ClosePageButtonShowMode ClosePageButtonShowMode { get; set; }
         public TabButtonShowMode HeaderButtonsShowMode { get; set; }
         public TabButtons HeaderButtons { get; set; }
-        public DefaultBoolean MultiLine2 { get; set; }
+
         public new DefaultBoolean Multiline { get => base.Multiline ? DefaultBoolean.True : DefaultBoolean.False; set => base.Multiline = value == DefaultBoolean.True; }
-        public bool HeaderAutoFill2 { get; set; }
+
         public DefaultBoolean HeaderAutoFill { get; set; }
-        public XtraTabControlAppearance AppearancePage2 => null;
+
         public XtraTabPageAppearance AppearancePage { get; } = new XtraTabPageAppearance();
-        public new AppearanceObject Appearance2 => null;
+
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStylePage { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
@@ -81,7 +81,6 @@ namespace DevExpress.XtraTab
         public event TabPageChangedEventHandler SelectedPageChanged;
         public event TabPageChangingEventHandler SelectedPageChanging;
         public event EventHandler CloseButtonClick, CustomHeaderButtonClick2;
-        public event TabPageCancelEventHandler2 Deselecting2;
         internal void AddPage(XtraTabPage p) { if (!base.TabPages.Contains(p)) base.TabPages.Add(p); }
         internal void RemovePage(XtraTabPage p) { if (base.TabPages.Contains(p)) base.TabPages.Remove(p); }
         internal void UpdateVisibility(XtraTabPage p)
@@ -97,5 +96,5 @@ namespace DevExpress.XtraTab
         public void EndUpdate() => ResumeLayout();
         public void MakePageVisible(XtraTabPage p) { }
      public void BeginInit() { } public void EndInit() { } }
-    public delegate void TabPageCancelEventHandler2(object sender, TabPageCancelEventArgs e);
+
 }

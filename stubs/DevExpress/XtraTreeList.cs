@@ -15,7 +15,7 @@ namespace DevExpress.XtraTreeList
     public enum FilterPopupMode { Default, List, CheckedList, Excel }
     public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
     public enum NodeCheckBoxStyle { Default, Check, Radio }
-    public enum TreeListFilterMode { Default, Standard, Extended, Smart, ParentBranch, EntireBranch, Matches }
+    public enum FilterMode { Default, Standard, Extended, Smart, ParentBranch, EntireBranch, Matches }
     public enum TreeListMenuType { User, Column, Node, Summary }
     public enum ColumnFilterMode { Value, DisplayText }
 
@@ -34,38 +34,36 @@ namespace DevExpress.XtraTreeList
         public bool ShowCheckBoxes { get; set; }
         public bool ShowSummaryFooter { get; set; }
         public bool ShowAutoFilterRow { get; set; }
-        public bool ShowFilterPanelMode2 { get; set; }
+
         public DevExpress.XtraTreeList.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
         public bool ShowFocusedFrame { get; set; } = true;
         public bool ShowPreview { get; set; }
-        public bool ShowTreeLines2 { get; set; }
+
         public DefaultBoolean ShowTreeLines { get; set; }
         public bool ShowFirstLines { get; set; } = true;
-        public bool ShowBandsMode2 { get; set; }
+
         public bool AutoWidth { get; set; } = true;
         public bool EnableAppearanceEvenRow { get; set; }
         public bool EnableAppearanceOddRow { get; set; }
-        public bool FocusRectStyle2 { get; set; }
+
         public DrawFocusRectStyle FocusRectStyle { get; set; }
-        public bool BestFitNodes2 { get; set; }
+
         public TreeListBestFitNodes BestFitNodes { get; set; }
         public bool AllowHtmlDrawHeaders { get; set; }
         public NodeCheckBoxStyle CheckBoxStyle { get; set; }
-        public bool RootCheckBoxStyle2 { get; set; }
+
         public NodeCheckBoxStyle RootCheckBoxStyle { get; set; }
         public bool ShowCaption { get; set; }
         public bool ShowRowFooterSummary { get; set; }
-        public bool AnimationType2 { get; set; }
+
         public bool ShowIndentAsRowStyle { get; set; }
-        public bool ShowHierarchyIndentationLines2 { get; set; }
+
         public DefaultBoolean ShowHierarchyIndentationLines { get; set; }
         public bool AllowGlyphSkinning { get; set; }
-        public bool ShowIndentAsRowStyle2 { get; set; }
+
         public bool EnableAppearanceFocusedRow { get; set; } = true;
         public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool ShowDetailButtons2 { get; set; }
-        public TreeListGridLines GridLines2 { get; set; }
-        public bool TreeLineStyle2 { get; set; }
+
         public LineStyle TreeLineStyle { get; set; }
         public bool AutoCalcPreviewLineCount { get; set; }
     }
@@ -74,13 +72,13 @@ namespace DevExpress.XtraTreeList
     public enum TreeListBestFitNodes { Visible, All, Display }
     public enum TreeListGridLines { }
     public enum LineStyle { None, Percent50, Dark, Light, Wide, Large, Solid }
-    public class TreeListOptionsBehavior { public bool Editable { get; set; } = true; public bool ReadOnly { get; set; } public bool EnableFiltering { get; set; } public bool PopulateServiceColumns { get; set; } public bool AutoPopulateColumns { get; set; } = true; public bool ImmediateEditor { get; set; } = true; public bool AllowIncrementalSearch { get; set; } public bool AllowExpandOnDblClick { get; set; } = true; public bool AllowRecursiveNodeChecking { get; set; } public bool AutoChangeParent { get; set; } = true; public bool KeepSelectedOnClick { get; set; } = true; public bool ExpandNodesOnIncrementalSearch { get; set; } public bool ExpandNodesOnFiltering { get; set; } public bool AllowPixelScrolling2 { get; set; } public DefaultBoolean AllowPixelScrolling { get; set; } public bool AllowIndeterminateCheckState { get; set; } public bool CloseEditorOnLostFocus { get; set; } = true; public bool ShowToolTips { get; set; } = true; public bool AllowBoundCheckBoxesInVirtualMode2 { get; set; } public bool AllowCopyToClipboard { get; set; } = true; public bool SmartMouseHover { get; set; } = true; public bool AutoNodeHeight { get; set; } = true; public bool EnterMovesNextColumn { get; set; } public bool AllowQuickHideColumns { get; set; } = true; public bool AutoSelectAllInEditor { get; set; } = true; public bool EditorShowMode2 { get; set; } public DevExpress.XtraTreeList.TreeListEditorShowMode EditorShowMode { get; set; } }
+    public class TreeListOptionsBehavior { public bool Editable { get; set; } = true; public bool ReadOnly { get; set; } public bool EnableFiltering { get; set; } public bool PopulateServiceColumns { get; set; } public bool AutoPopulateColumns { get; set; } = true; public bool ImmediateEditor { get; set; } = true; public bool AllowIncrementalSearch { get; set; } public bool AllowExpandOnDblClick { get; set; } = true; public bool AllowRecursiveNodeChecking { get; set; } public bool AutoChangeParent { get; set; } = true; public bool KeepSelectedOnClick { get; set; } = true; public bool ExpandNodesOnIncrementalSearch { get; set; } public bool ExpandNodesOnFiltering { get; set; }  public DefaultBoolean AllowPixelScrolling { get; set; } public bool AllowIndeterminateCheckState { get; set; } public bool CloseEditorOnLostFocus { get; set; } = true; public bool ShowToolTips { get; set; } = true;  public bool AllowCopyToClipboard { get; set; } = true; public bool SmartMouseHover { get; set; } = true; public bool AutoNodeHeight { get; set; } = true; public bool EnterMovesNextColumn { get; set; } public bool AllowQuickHideColumns { get; set; } = true; public bool AutoSelectAllInEditor { get; set; } = true;  public DevExpress.XtraTreeList.TreeListEditorShowMode EditorShowMode { get; set; } }
     public enum TreeListEditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused, DoubleClick }
-    public class TreeListOptionsSelection { public bool MultiSelect { get; set; } public bool EnableAppearanceFocusedCell { get; set; } = true; public bool EnableAppearanceFocusedRow { get; set; } = true; public bool InvertSelection { get; set; } public bool UseIndicatorForSelection { get; set; } public TreeListMultiSelectMode MultiSelectMode { get; set; } public bool SelectNodesOnRightClick { get; set; } public bool EnableAppearanceHotTrackedRow2 { get; set; } public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; } }
+    public class TreeListOptionsSelection { public bool MultiSelect { get; set; } public bool EnableAppearanceFocusedCell { get; set; } = true; public bool EnableAppearanceFocusedRow { get; set; } = true; public bool InvertSelection { get; set; } public bool UseIndicatorForSelection { get; set; } public TreeListMultiSelectMode MultiSelectMode { get; set; } public bool SelectNodesOnRightClick { get; set; }  public DefaultBoolean EnableAppearanceHotTrackedRow { get; set; } }
     public enum TreeListMultiSelectMode { RowSelect, CellSelect }
-    public class TreeListOptionsFind { public bool AlwaysVisible { get; set; } public bool AllowFindPanel { get; set; } = true; public string FindNullPrompt { get; set; } public string FindFilterColumns { get; set; } = "*"; public bool ShowCloseButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; public int FindDelay { get; set; } = 1000; public DevExpress.XtraEditors.FindMode FindMode { get; set; } public bool ExpandNodesOnSearch2 { get; set; } public DevExpress.Data.Filtering.Helpers.ClauseType Condition { get; set; } public bool ClearFindOnClose { get; set; } = true; }
-    public class TreeListOptionsFilter { public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public FilterPopupMode ColumnFilterPopupMode { get; set; } public TreeListFilterMode FilterMode { get; set; } public bool ShowAllValuesInFilterPopup { get; set; } public bool ShowAllValuesInCheckedFilterPopup { get; set; } = true; public DefaultBoolean ExpandNodesOnFiltering { get; set; } public DevExpress.Utils.DefaultBoolean AllowAutoFilterConditionChange { get; set; } }
-    public class TreeListOptionsCustomization { public bool AllowColumnMoving { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowBandMoving { get; set; } = true; public bool AllowBandResizing { get; set; } = true; public bool AllowChangeColumnParent { get; set; } public bool AllowChangeBandParent { get; set; } public bool ShowBandsInCustomizationForm { get; set; } = true; public bool AllowRowSizing2 { get; set; } }
+    public class TreeListOptionsFind { public bool AlwaysVisible { get; set; } public bool AllowFindPanel { get; set; } = true; public string FindNullPrompt { get; set; } public string FindFilterColumns { get; set; } = "*"; public bool ShowCloseButton { get; set; } = true; public bool ShowFindButton { get; set; } = true; public bool ShowClearButton { get; set; } = true; public bool HighlightFindResults { get; set; } = true; public int FindDelay { get; set; } = 1000; public DevExpress.XtraEditors.FindMode FindMode { get; set; }  public DevExpress.Data.Filtering.Helpers.ClauseType Condition { get; set; } public bool ClearFindOnClose { get; set; } = true; }
+    public class TreeListOptionsFilter { public bool AllowFilterEditor { get; set; } = true; public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; public FilterPopupMode ColumnFilterPopupMode { get; set; } public FilterMode FilterMode { get; set; } public bool ShowAllValuesInFilterPopup { get; set; } public bool ShowAllValuesInCheckedFilterPopup { get; set; } = true; public DefaultBoolean ExpandNodesOnFiltering { get; set; } public DevExpress.Utils.DefaultBoolean AllowAutoFilterConditionChange { get; set; } }
+    public class TreeListOptionsCustomization { public bool AllowColumnMoving { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowBandMoving { get; set; } = true; public bool AllowBandResizing { get; set; } = true; public bool AllowChangeColumnParent { get; set; } public bool AllowChangeBandParent { get; set; } public bool ShowBandsInCustomizationForm { get; set; } = true;  }
     public class TreeListOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; public bool EnableNodeMenu { get; set; } = true; public bool ShowAutoFilterRowItem { get; set; } = true; public bool ShowExpandCollapseItems { get; set; } = true; public bool ShowConditionalFormattingItem { get; set; } }
     public class TreeListOptionsPrint { public bool PrintTree { get; set; } = true; public bool PrintPreview { get; set; } public bool PrintHorzLines { get; set; } = true; public bool PrintVertLines { get; set; } = true; public bool PrintFilledTreeIndent { get; set; } public bool PrintTreeButtons { get; set; } = true; public bool PrintAllNodes { get; set; } public bool AutoWidth { get; set; } = true; public bool UsePrintStyles { get; set; } = true; public bool PrintPageHeader { get; set; } = true; public bool PrintReportFooter { get; set; } = true; }
     public class TreeListOptionsLayout { public bool StoreAppearance { get; set; } public bool AddNewColumns { get; set; } = true; public bool RemoveOldColumns { get; set; } = true; public bool StoreAllOptions { get; set; } }
@@ -140,7 +138,7 @@ namespace DevExpress.XtraTreeList
         public TreeListNode FocusedNode { get => focused; set => SetFocused(value, true); }
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public event NodeEventHandler AfterCheckNode, AfterExpand, AfterCollapse, AfterFocusNode;
-        public event BeforeCheckNodeEventHandler BeforeCheckNode;
+        public event CheckNodeEventHandler BeforeCheckNode;
         public event BeforeExpandEventHandler BeforeExpand;
         public event BeforeCollapseEventHandler BeforeCollapse;
         public event CellValueChangedEventHandler CellValueChanged, CellValueChanging;
@@ -321,12 +319,12 @@ namespace DevExpress.XtraTreeList
     public class NodeEventArgs : EventArgs { public NodeEventArgs(TreeListNode node) { Node = node; } public TreeListNode Node { get; } }
     public delegate void NodeEventHandler(object sender, NodeEventArgs e);
     public class CheckNodeEventArgs : NodeEventArgs { public CheckNodeEventArgs(TreeListNode node, CheckState prev, CheckState state) : base(node) { PrevState = prev; State = state; } public CheckState PrevState { get; } public CheckState State { get; set; } public bool CanCheck { get; set; } = true; }
-    public delegate void BeforeCheckNodeEventHandler(object sender, CheckNodeEventArgs e);
+    public delegate void CheckNodeEventHandler(object sender, CheckNodeEventArgs e);
     public class BeforeExpandEventArgs : NodeEventArgs { public BeforeExpandEventArgs(TreeListNode n) : base(n) { } public bool CanExpand { get; set; } = true; }
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
     public class BeforeCollapseEventArgs : NodeEventArgs { public BeforeCollapseEventArgs(TreeListNode n) : base(n) { } public bool CanCollapse { get; set; } = true; }
     public delegate void BeforeCollapseEventHandler(object sender, BeforeCollapseEventArgs e);
-    public class CellValueChangedEventArgs : NodeEventArgs { public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; } public TreeListColumn Column { get; } public object Value { get; } public string ChangingType2 { get; set; } }
+    public class CellValueChangedEventArgs : NodeEventArgs { public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; } public TreeListColumn Column { get; } public object Value { get; }  }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
     public class ValidateNodeEventArgs : NodeEventArgs { public ValidateNodeEventArgs(TreeListNode n) : base(n) { } public bool Valid { get; set; } = true; public string ErrorText { get; set; } }
     public delegate void ValidateNodeEventHandler(object sender, ValidateNodeEventArgs e);
@@ -357,7 +355,7 @@ namespace DevExpress.XtraTreeList
     public delegate void VirtualTreeGetChildNodesEventHandler(object sender, VirtualTreeGetChildNodesInfo e);
     public class VirtualTreeGetCellValueInfo : EventArgs { public object Node { get; set; } public TreeListColumn Column { get; set; } public object CellData { get; set; } }
     public delegate void VirtualTreeGetCellValueEventHandler(object sender, VirtualTreeGetCellValueInfo e);
-    public class CompareNodeValuesEventArgs : EventArgs { public TreeListNode Node1 { get; set; } public TreeListNode Node2 { get; set; } public int Result { get; set; } public TreeListColumn Column { get; set; } }
+    public class CompareNodeValuesEventArgs : EventArgs { public TreeListNode Node1 { get; set; }  public int Result { get; set; } public TreeListColumn Column { get; set; } }
     public delegate void CompareNodeValuesEventHandler(object sender, CompareNodeValuesEventArgs e);
     public class CustomColumnSortEventArgs : CompareNodeValuesEventArgs { }
     public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
@@ -448,7 +446,7 @@ namespace DevExpress.XtraTreeList.Nodes
 namespace DevExpress.XtraTreeList.Columns
 {
     public enum AutoFilterCondition { Default, Like, Equals, Contains, BeginsWith, EndsWith }
-    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool ReadOnly { get; set; } public bool AllowFocus { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowCaption { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public DevExpress.XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; } public bool Printable2 { get; set; } public DefaultBoolean Printable { get; set; } public bool AllowIncrementalSearch { get; set; } = true; public bool TabStop { get; set; } = true; public bool AllowFilter2 { get; set; } }
+    public class TreeListOptionsColumn { public bool AllowEdit { get; set; } = true; public bool ReadOnly { get; set; } public bool AllowFocus { get; set; } = true; public bool AllowSort { get; set; } = true; public bool AllowMove { get; set; } = true; public bool AllowSize { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool FixedWidth { get; set; } public bool ShowCaption { get; set; } = true; public bool AllowMoveToCustomizationForm { get; set; } = true; public DevExpress.XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }  public DefaultBoolean Printable { get; set; } public bool AllowIncrementalSearch { get; set; } = true; public bool TabStop { get; set; } = true;  }
     public class TreeListOptionsColumnFilter { public bool AllowFilter { get; set; } = true; public bool AllowAutoFilter { get; set; } = true; public AutoFilterCondition AutoFilterCondition { get; set; } public DevExpress.XtraTreeList.FilterPopupMode FilterPopupMode { get; set; } public bool ShowEmptyDateFilter { get; set; } }
     public class TreeListColumn : Component
     {

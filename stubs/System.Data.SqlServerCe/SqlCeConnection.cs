@@ -5,6 +5,7 @@
 using System.Data.Common;
 using System.Data.SQLite;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace System.Data.SqlServerCe
 {
@@ -108,7 +109,9 @@ namespace System.Data.SqlServerCe
         /// <summary>The file a SQL Server Compact connection string names: |DataDirectory| resolved, quotes and backslashes as the OS needs.</summary>
         internal static string FilePath(string connectionString)
         {
-            var ds = new SqlCeConnectionStringBuilder(connectionString ?? "").DataSource?.Trim().Trim('\'', '"');
+            var b = new SqlCeConnectionStringBuilder(connectionString ?? "");
+            // An SQLite connection string of the core (URI=file:path) names its file this way.
+            var ds = (b.DataSource ?? (b.TryGetValue("URI", out var uri) ? Regex.Replace(uri.ToString(), "^file:(//)?", "") : null))?.Trim().Trim('\'', '"');
             if (string.IsNullOrEmpty(ds)) return ds;
             if (ds.StartsWith("|DataDirectory|", StringComparison.OrdinalIgnoreCase))
             {

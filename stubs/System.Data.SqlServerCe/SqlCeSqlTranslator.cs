@@ -278,6 +278,20 @@ namespace System.Data.SqlServerCe
                             default: return Raw($"CAST(julianday(date({y})) - julianday(date({x})) AS INTEGER)");
                         }
                     }
+                case "CAST":
+                    {
+                        // CAST(x AS nvarchar(n)) is text: one token, so that '+' next to it joins strings.
+                        int depth = 0, asAt = -1;
+                        for (int k = 0; k < a[0].Count; k++)
+                        {
+                            if (a[0][k].P("(")) depth++; else if (a[0][k].P(")")) depth--;
+                            else if (depth == 0 && a[0][k].Is("AS")) asAt = k;
+                        }
+                        if (a.Count != 1 || asAt < 0) return null;
+                        string v = Text(a[0].GetRange(0, asAt)), type = Text(a[0].GetRange(asAt + 1, a[0].Count - asAt - 1));
+                        string lower = type.Trim('[', ']').ToLowerInvariant();
+                        return Raw(lower.Contains("char") || lower.Contains("text") ? $"CAST({v} AS TEXT)" : $"CAST({v} AS {type})");
+                    }
                 case "CONVERT":
                     {
                         string type = Text(a[0]).ToLowerInvariant(), v = Text(a[1]);

@@ -22,7 +22,7 @@ namespace DaltaVio
             if (f?.FieldName != null)
                 return bs.SetDataRowValue(f.FieldName, value);
             else
-                return new ResultItem($"Field {selector} not found in {typeof(TORMObject).Name}", MessageVisibility.VISIBLE);
+                return new ResultItem($"Field {selector} not found in {typeof(TORMObject).Name}", MessageVisibility.User);
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace DaltaVio
                 // If Table is null, the comparison yields null rather than false, so the write
                 // still goes ahead.
                 if (drw.DataView.Table?.Columns.Contains(fieldName) == false)
-                    return new ResultItem("Column " + fieldName + " not found in DataTable", MessageVisibility.VISIBLE);
+                    return new ResultItem("Column " + fieldName + " not found in DataTable", MessageVisibility.User);
                 else
                 {
                     System.Data.DataRow dr = drw.Row;
@@ -50,11 +50,11 @@ namespace DaltaVio
                         return null;
                     }
                     else
-                        return new ResultItem("DataRowView.Row is not a DataRow, but " + drw.Row.GetType().Name, MessageVisibility.VISIBLE);
+                        return new ResultItem("DataRowView.Row is not a DataRow, but " + drw.Row.GetType().Name, MessageVisibility.User);
                 }
             }
             else
-                return new ResultItem("BindingSource is not a DataRowView", MessageVisibility.VISIBLE);
+                return new ResultItem("BindingSource is not a DataRowView", MessageVisibility.User);
         }
 
         /// <summary>

@@ -397,7 +397,7 @@ namespace DaltaVio
             // not validation passed.
             if (trypopulate)
             {
-                Current_ORMObject.StatusByGsis = CustomerStatusEnum.DidNotCheck;
+                Current_ORMObject.StatusByGsis = CustomerStatusEnum.Unknown;
                 Current_ORMObject.LastStatusByGsis = null;
                 SetCustomerStatus(Current_ORMObject);
             }
@@ -411,7 +411,7 @@ namespace DaltaVio
             if (cust_emailTextEdit.EditValue is string str)
             {
                 string email = ((string)cust_emailTextEdit.EditValue).Trim();
-                var r = tornevo.Core.API.EmailClient.ValidateEmailAddresses(email);
+                var r = DaltaVio.API.EmailClient.ValidateEmailAddresses(email);
                 if (r != null)
                 {
                     Metadata.SetError(sender as Control, string.Format(Resource1.EmailIsNotValid, email));

@@ -150,7 +150,7 @@ namespace DaltaVio
 
             List<PInfo> pInfos = new List<PInfo>
             {
-                new PInfo(new List<string> { "cust_isindividualRadioGroup" }, CustomerTypeEnum.COMPANY),
+                new PInfo(new List<string> { "cust_isindividualRadioGroup" }, CustomerTypeEnum.Corporate),
                 new PInfo(new List<string> { "cust_lastnameTextEdit" }, string.Empty),
                 new PInfo(new List<string> { "cust_firstnameTextEdit" }, string.Empty),
                 new PInfo(new List<string> { "cust_nameTextEdit" }, vies.TraderName),
@@ -165,7 +165,7 @@ namespace DaltaVio
                 new PInfo(new List<string> { "cust_addressTextEdit", "cust_addressEdit" }, address),
                 new PInfo(new List<string> { "cust_areaTextEdit" }, string.Empty),
                 new PInfo(new List<string> { "cust_zipTextEdit" }, string.Empty),
-                new PInfo(new List<string> { "statusbygsis" }, vies.IsValid ? CustomerStatusEnum.Active.ToString() : CustomerStatusEnum.INACTIVE.ToString())
+                new PInfo(new List<string> { "statusbygsis" }, vies.IsValid ? CustomerStatusEnum.Active.ToString() : CustomerStatusEnum.Deactivated.ToString())
             };
             // The statusbygsis entry comes from IsValid: ACTIVE when valid, otherwise INACTIVE.
             return pInfos;
@@ -180,7 +180,7 @@ namespace DaltaVio
                 new PInfo(new List<string> { "cust_lastnameTextEdit" }, cust.LastName),
                 new PInfo(new List<string> { "cust_firstnameTextEdit" }, cust.FirstName),
                 new PInfo(new List<string> { "cust_nameTextEdit" },
-                    cust.CustomerType == CustomerTypeEnum.COMPANY ? cust.Name : ""),
+                    cust.CustomerType == CustomerTypeEnum.Corporate ? cust.Name : ""),
                 new PInfo(new List<string> { "onomasia" }, cust.Name),
                 new PInfo(new List<string> { "taxa_codeLookUpEdit" }, cust.TaxAuthCode),
                 new PInfo(new List<string> { "cust_occupationTextEdit", "cust_occupationEdit" },
@@ -206,7 +206,7 @@ namespace DaltaVio
         private void SetCustomerStatus(Customer currentContact)
         {
             cust_afm.AllowHtmlStringInCaption = true;
-            string description = currentContact.StatusByGsis != CustomerStatusEnum.None
+            string description = currentContact.StatusByGsis != CustomerStatusEnum.Unknown
                 ? $"[{Translations.S(typeof(CustomerStatusEnum).Name + currentContact.StatusByGsis.ToString())}]"
                 : "";
             bool bold = true;
@@ -217,19 +217,19 @@ namespace DaltaVio
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Green, true, bold, 7);
                     break;
-                case CustomerStatusEnum.CANCEL:
+                case CustomerStatusEnum.Deactivated:
                 case CustomerStatusEnum.RC_FOR_VAT:
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Red, true, bold, 7);
                     break;
                 case CustomerStatusEnum.EDRASMENOS:
-                case CustomerStatusEnum.INACTIVE:
+                case CustomerStatusEnum.Deactivated:
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Orange, true, bold, 7);
                     break;
                 case CustomerStatusEnum.UNDER_LIQUIDARTION:
                     break;
-                case CustomerStatusEnum.None:
+                case CustomerStatusEnum.Unknown:
                     break;
             }
 
@@ -376,7 +376,7 @@ namespace DaltaVio
                 Result result = null;
                 result = Customers.Edit(
                     new Provider<Individual>(Current_ORMObject as Individual, CurrentVersion),
-                    EditOptions.NONE);
+                    EditOptions.Default);
                 // An unfinished and unhandled result is shown through validation. Returning true
                 // leaves the form open with the user's edits.
                 if (!result.Finished && !result.Handled)

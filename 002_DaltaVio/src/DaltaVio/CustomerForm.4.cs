@@ -145,7 +145,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
                     LoadUnboundFromDB(Current_ORMObject, Metadata.SelectedCode);
                     Current_ORMObject.ResetCurrentObject();
                     lue_cntr_code_dispatch.EditValue = Current_ORMObject.DispatchCountryCode;
-                    lue_cust_type.EditValue = Current_ORMObject.EntityType.HasValue ? (int)Current_ORMObject.EntityType : (int)CustomerTypeEnum.INDIVIDUAL;
+                    lue_cust_type.EditValue = Current_ORMObject.EntityType.HasValue ? (int)Current_ORMObject.EntityType : (int)CustomerTypeEnum.Individual_Private;
 
                     await UpdateAAHT(gle_aaht, Current_ORMObject);
                     // Loading the AAHT list updates editors, so the modified flag is cleared again
@@ -301,7 +301,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
             lue_sendmethod.EditValueChanged += lue_sendmethod_EditValueChanged;
         }
 
-        private tornevo.Core.ORM.Model.OptionsItemValue Provider_OptionsSendMethod => tornevo.Core.Configuration.options.GetItem(OptItems.ProviderOptionsSendMethod);
+        private tornevo.Core.ORM.Model.OptionsItemValue Provider_OptionsSendMethod => tornevo.Core.Configuration.options.GetItem(OptItems.MyDataProvider_Selected);
 
         private void LoadProvider()
         {
@@ -602,7 +602,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
         private void IncludeCancelledInvoices()
         {
             // If the option has no value, the null-coalescing default makes the result true.
-            include_cancelled = !tornevo.Core.Configuration2.options.GetItemValueBoolean(tornevo.Core.ORM.Model.OptItems.InvoicesSummariesOptIncludeCancelled) ?? true;
+            include_cancelled = !tornevo.Core.Configuration2.options.GetItemValueBoolean(tornevo.Core.ORM.Model.OptItems.Reports_IncludeCancelledInvoices) ?? true;
             gridView1.RefreshData();
         }
 

@@ -292,7 +292,7 @@ WHERE     [cust_code] = " + default(int).ToString());
 
             // setup include cancelled invoices
             ucToggleOptionItem1.Tag += " nosave ";
-            var opt = tornevo.Core.Configuration.options.GetItem(tornevo.Core.ORM.Model.OptItems.INCLUDE_CANCELLED_INVOICES);
+            var opt = tornevo.Core.Configuration.options.GetItem(tornevo.Core.ORM.Model.OptItems.Reports_IncludeCancelledInvoices);
             ucToggleOptionItem1.Init(opt);
 
             // Called once directly so the starting state follows the stored option. The
@@ -318,8 +318,8 @@ WHERE     [cust_code] = " + default(int).ToString());
 
             // Any activity other than Debit is treated as purchases for the title and the
             // empty-record caption.
-            TitlePrefix = activity == tornevo.Core.ActivityEnum.Debit ? Resource1.Customer : Resource1.Customer_Purchases;
-            EmptyTile = activity == tornevo.Core.ActivityEnum.Debit ? Resource1.NewCustomer : Resource1.NewCustomer_Purchases;
+            TitlePrefix = activity == tornevo.Core.ActivityEnum.Sales ? Resource1.Customer : Resource1.Customer_Purchases;
+            EmptyTile = activity == tornevo.Core.ActivityEnum.Sales ? Resource1.NewCustomer : Resource1.NewCustomer_Purchases;
 
             // add the additional buttons to the form
             Metadata.ApplyDefaultFormButtons("delete", "line", "save", "edit", "export");
@@ -389,7 +389,7 @@ WHERE     [cust_code] = " + default(int).ToString());
             };
 
             // not all items are mandatory
-            if (activity == tornevo.Core.ActivityEnum.Credit)
+            if (activity == tornevo.Core.ActivityEnum.Purchases)
             {
                 // Only the direct items of layoutControlGroup3 are scanned. A mandatory control
                 // inside a nested group keeps its mandatory flag even for Credit.

@@ -129,14 +129,14 @@ namespace DaltaVio
             // UsernameLabelControl
             // 
             resources.ApplyResources(this.UsernameLabelControl, "UsernameLabelControl");
-            this.UsernameLabelControl.IconState = DaltaVio.Helpers.LabelIconControl.IconStateEnum.Enabled;
+            this.UsernameLabelControl.IconState = Helpers.LabelIconControl.IconStateEnum.Enabled;
             this.UsernameLabelControl.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             this.UsernameLabelControl.Name = "UsernameLabelControl";
             // 
             // PasswordLabelControl
             // 
             resources.ApplyResources(this.PasswordLabelControl, "PasswordLabelControl");
-            this.PasswordLabelControl.IconState = DaltaVio.Helpers.LabelIconControl.IconStateEnum.Enabled;
+            this.PasswordLabelControl.IconState = Helpers.LabelIconControl.IconStateEnum.Enabled;
             this.PasswordLabelControl.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             this.PasswordLabelControl.Name = "PasswordLabelControl";
             // 
@@ -159,14 +159,14 @@ namespace DaltaVio
             // smptHostLabel
             // 
             resources.ApplyResources(this.smptHostLabel, "smptHostLabel");
-            this.smptHostLabel.IconState = DaltaVio.Helpers.LabelIconControl.IconStateEnum.Enabled;
+            this.smptHostLabel.IconState = Helpers.LabelIconControl.IconStateEnum.Enabled;
             this.smptHostLabel.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             this.smptHostLabel.Name = "smptHostLabel";
             // 
             // smtpPortLabel
             // 
             resources.ApplyResources(this.smtpPortLabel, "smtpPortLabel");
-            this.smtpPortLabel.IconState = DaltaVio.Helpers.LabelIconControl.IconStateEnum.Enabled;
+            this.smtpPortLabel.IconState = Helpers.LabelIconControl.IconStateEnum.Enabled;
             this.smtpPortLabel.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             this.smtpPortLabel.Name = "smtpPortLabel";
             // 

@@ -216,13 +216,13 @@ namespace DaltaVio
         /// </summary>
         public static bool IsDefault(this DisableEnum one)
         {
-            return (one == DisableEnum.Default || one == DisableEnum.True);
+            return (one == DisableEnum.DefaultNo || one == DisableEnum.Yes);
         }
         /// <summary>
         /// The second value only takes over when the first is Default or True and the second is
         /// neither. In that case the larger underlying enum value is used.
         /// </summary>
-        private static DisableEnum Derive(this DisableEnum priority1, DisableEnum priority2 = DisableEnum.Default)
+        private static DisableEnum Derive(this DisableEnum priority1, DisableEnum priority2 = DisableEnum.DefaultNo)
         {
             if (priority1.IsDefault() && !priority2.IsDefault()) return (DisableEnum) Math.Max((int) priority1, (int) priority2);
             else return priority1;
@@ -233,7 +233,7 @@ namespace DaltaVio
         /// </summary>
         public static bool ToBool(this DisableEnum value)
         {
-            return (value == DisableEnum.True || value == DisableEnum.Readonly);
+            return (value == DisableEnum.Yes || value == DisableEnum.Readonly);
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace DaltaVio
 
                 switch (cf.cufi_type)
                 {
-                    case tornevo.Core.API.CustomFieldsTypesEnum.Decimal:
+                    case tornevo.Core.API.CustomFieldsTypesEnum.Numeric:
                         f.FormatInfo = tornevo.Core.Field.decimalthree;
                         // Decimal and Money columns sum their values in the group footer.
                         f.GroupFooter = (SummaryItemType.Sum, null);

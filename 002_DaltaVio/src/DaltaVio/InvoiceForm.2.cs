@@ -105,7 +105,7 @@ WHERE     [invi_code] = " + 0);
         }
         tornevo.Core.API.Result<int> SetMissingVatExemptionItems(int ormcode, bool checkonly = false)
         {
-            var lov = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.VatExemptionCategory, ormcode);
+            var lov = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.VatExemption, ormcode);
             var checkedCode = lov?.ORMCode;
             var result = new tornevo.Core.API.Result<int>();
 
@@ -150,7 +150,7 @@ WHERE     [invi_code] = " + 0);
             // A non-int value, such as an empty lookup, gives null, and that clears the category
             // on every line.
             var ormValue = tle_withheldcategory.EditValue is int id ? (int?)id : null;
-            var orm = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.WithheldPercentCategory, ormValue);
+            var orm = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.Withheld, ormValue);
             for (int i = 0; i < invoiceItemsBindingSource.List.Count; i++)
             {
                 var item = invoiceItemsBindingSource.List[i];
@@ -454,7 +454,7 @@ WHERE     [invi_code] = " + 0);
             System.Data.DataRowView rv = invoicePaymentsBindingSource.Current as System.Data.DataRowView;
             // A non-decimal value, such as DBNull, counts as empty just like zero. It is rejected
             // only when the voucher type forbids empty items.
-            if ((!(rv["ipay_amount"] is decimal) || (decimal)rv["ipay_amount"] == decimal.Zero) && VoucherType.AllowEmptyItems == AllowEmptyValuesEnum.Doesnt)
+            if ((!(rv["ipay_amount"] is decimal) || (decimal)rv["ipay_amount"] == decimal.Zero) && VoucherType.AllowEmptyItems == AllowEmptyValuesEnum.NotPermitted)
             {
                 e.Valid = false;
             }
@@ -520,7 +520,7 @@ WHERE     [invi_code] = " + 0);
                 }
                 // Zero or a non-decimal unit value is rejected only when the voucher type forbids
                 // empty items.
-                if ((!(rv["invt_uvalue"] is decimal) || (decimal)rv["invt_uvalue"] == decimal.Zero) && VoucherType.AllowEmptyItems == AllowEmptyValuesEnum.Doesnt)
+                if ((!(rv["invt_uvalue"] is decimal) || (decimal)rv["invt_uvalue"] == decimal.Zero) && VoucherType.AllowEmptyItems == AllowEmptyValuesEnum.NotPermitted)
                 {
                     e.Valid = false;
                     gridView.SetColumnError(gridView.Columns["invt_uvalue"], Resource1.EMPTY_PRICES_NOT_ALLOWD_ITEMS);

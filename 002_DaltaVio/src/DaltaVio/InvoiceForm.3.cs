@@ -33,7 +33,7 @@ namespace DaltaVio
             // Small (true here) is passed as the last argument to MetaData.Visible for the
             // tax-total checkbox, both when showing and when hiding it, so that the layout treats
             // it the same way in both cases.
-            bool LowerHasSeries = ObjectLists.GetVoucherDetail(invoice_type).MainGrid == VoucherGrids.GRID_ITEMS;
+            bool LowerHasSeries = ObjectLists.GetVoucherDetail(invoice_type).MainGrid == VoucherGrids.Items;
 
             // Do not allow MANUAL total edit if this is a myDATA invoice 
             if (Current_ORMObject?.IsmyDATA() == true) enable = false;
@@ -94,7 +94,7 @@ namespace DaltaVio
                 if (flst_code != STEP_INVOICES_FINAL)
                 {
                     var gsis = row.StatusByGsis;
-                    if (gsis == CustomerStatusEnum.Inactive || gsis == CustomerStatusEnum.Suspended)
+                    if (gsis == CustomerStatusEnum.Deactivated || gsis == CustomerStatusEnum.Suspended)
                         list.Add($" [{Translations.S(nameof(CustomerStatusEnum) + gsis)}]");
                 }
 
@@ -128,13 +128,13 @@ namespace DaltaVio
             {
                 switch (row.CustomerType)
                 {
-                    case CustomerTypeEnum.IsCompany:
+                    case CustomerTypeEnum.Corporate:
                         e.DisplayText = tornevo.Core.API.Resource1.Customer_iscompany;
                         break;
-                    case CustomerTypeEnum.IsIndividualCorporate:
+                    case CustomerTypeEnum.Individual_Corporate:
                         e.DisplayText = tornevo.Core.API.Resource1.Customer_isindividual_corporate;
                         break;
-                    case CustomerTypeEnum.IsIndividualPrivate:
+                    case CustomerTypeEnum.Individual_Private:
                         e.DisplayText = tornevo.Core.API.Resource1.Customer_isindividual_private;
                         break;
                 }
@@ -252,7 +252,7 @@ namespace DaltaVio
             Validate();
 
             var voucherType = VoucherType.MainGrid;
-            if (voucherType == VoucherGrids.GRID_PAYMENTMETHODS)
+            if (voucherType == VoucherGrids.PaymentMethods)
             {
                 Metadata.SetError(pmethodsGridControl, pmethods_gridView.HasColumnErrors ? "Error" : null);
             }
@@ -501,9 +501,9 @@ namespace DaltaVio
         /// Asks the user for the VAT exemption category to set on the items that miss one.
         private int? PromptUserForVatExemptionValue()
         {
-            var control = DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.vatExemptionCategory);
+            var control = DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.VatExemption);
             control.MaximumSize = new System.Drawing.Size(350, 0);
-            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YesNoCancel, DialogType.CONFIRMATION, true, controlOnButtons: new[] { (Control)control }); ;
+            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YesNoCancel, DialogType.Question, true, controlOnButtons: new[] { (Control)control }); ;
             // A category is returned only on Yes with an int chosen; No, Cancel or an empty editor
             // all give null.
             if (result == OutResult.Yes)

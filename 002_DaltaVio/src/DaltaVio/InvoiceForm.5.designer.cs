@@ -1,4 +1,3 @@
-using DevExpress.Pdf.Native;
 using DevExpress.XtraBars.Docking2010;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;

@@ -81,7 +81,7 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
                     this.ReloadData();
                     Configuration.Out.RestoreApp();
                 } else {
-                    if (myDataProvider.GetValueOrDefault() == MyDATAProviders.Parochos) {
+                    if (myDataProvider.GetValueOrDefault() == MyDATAProviders.Provider_ParochosGR) {
                         if (Configuration.APIClient is ParochosInvoicingClient apiClient) {
                             string externalSystemId = invoiceProvider.Object.GetExternalSystemId();
                             // Before sending, the record that already exists at Parochos is

@@ -26,12 +26,12 @@ namespace DaltaVio
             var item = GetORMItem(item_code);
             // find fpa by rate
             // check if this invoice is sell or purchase to find correct taxtype
-            TaxTypeEnum taxtype = invoice_taxtype > 0 ? (TaxTypeEnum)invoice_taxtype : TaxTypeEnum.Normal;
+            TaxTypeEnum taxtype = invoice_taxtype > 0 ? (TaxTypeEnum)invoice_taxtype : TaxTypeEnum.Basic;
             var r_fpa = CheckFpaForCountry(item_code, taxtype, rate);
             SetMisssingVATRateError(r_fpa, row);
             var fpa = r_fpa.Object;
             // check if normal or reduced
-            if (taxtype == TaxTypeEnum.Normal)
+            if (taxtype == TaxTypeEnum.Basic)
             {
                 // normal
                 fpavalue = fpa.RateValue;
@@ -50,8 +50,8 @@ namespace DaltaVio
             if (fpa.CountryCode != null && fpa.CountryCode != OwnerCountry)
             {
                 // vat exempt
-                var vatexemptcat = ((alneria.ORM.Model.OptionsBase)_Configuration.options).GetItemValue(OptItems.DefaultVatExemptionCategoryExtraEU);
-                LOVValue_MyData vatExemptCat195 = PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.Reason_195_Exempt_VAT, vatexemptcat);
+                var vatexemptcat = ((alneria.ORM.Model.OptionsBase)_Configuration.options).GetItemValue(OptItems.InvoiceItemsVATCountry_VatExemption_default);
+                LOVValue_MyData vatExemptCat195 = PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.VatExemption, vatexemptcat);
                 if (vatExemptCat195 != null)
                     row["invt_vatexemptioncategory"] = vatExemptCat195?.ORMCode;
                 row["invt_novat195"] = 1;
@@ -67,7 +67,7 @@ namespace DaltaVio
                 // default vat exemption when fpavalue = 0
                 int? defvatexemptcat = item.VatExemptionCode;
                 if (!defvatexemptcat.HasValue)
-                    defvatexemptcat = Configuration.options.GetItemValueInt(OptItems.DefaultVatExemptionCategory);
+                    defvatexemptcat = Configuration.options.GetItemValueInt(OptItems.InvoiceItemsVatExemptionCategory);
                 if (defvatexemptcat.HasValue)
                     row["invt_vatexemptioncategory"] = defvatexemptcat.Value;
             }

@@ -143,9 +143,9 @@ namespace DaltaVio
 
                 UnitMeasurementsUI.SetupLookupEdit(this.lue_unitmeas.Properties, false, this.lue_unitmeas.Text, true);
 
-                DaltaVio.DX.Controls.DXLookup.CreateMyDataListEditor(tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.VAT_exemption_category, this.tle_vatexemption, true);
+                DaltaVio.DX.Controls.DXLookup.CreateMyDataListEditor(tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.VatExemption, this.tle_vatexemption, true);
 
-                var classPairListType = this.ItemType == tornevo.Core.ActivityEnum.Sales ? tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.IncomeClassification_category : tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.ExpensesClassification_category;
+                var classPairListType = this.ItemType == tornevo.Core.ActivityEnum.Sales ? tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.IncomeClassCategory : tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.ExpensesClassCategory;
                 // The classification list depends on activity: income classifications for sales,
                 // expense classifications for purchases.
                 RepositoryItemTreeListLookUpEdit repoClassPair = DaltaVio.DX.Controls.DXLookup.CreateMyDataRepositoryItem(false, false);
@@ -566,7 +566,7 @@ namespace DaltaVio
                     var lovmydata = tornevo.Core.PersistentData.ObjectLists_MyData.LOVs_MyData.FirstOrDefault(x => x.LOVValue?.Code == taxcateg.Code);
                     if (lovmydata != null)
                     {
-                        if (lovmydata.ListType == tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.Other_taxes_category) 
+                        if (lovmydata.ListType == tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.OtherTaxes) 
                             this.tle_otherTaxesPercentCategory.EditValue = lovmydata.ORMCode;
                     }
                 }
@@ -680,7 +680,7 @@ namespace DaltaVio
                                 .Select(x => x.MyDataInvoiceType).Distinct();
 
             tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum classPairListType = this.ItemType == tornevo.Core.ActivityEnum.Sales ?
-                tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.IncomeClassification_category : tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.ExpensesClassification_category;
+                tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.IncomeClassCategory : tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.ExpensesClassCategory;
 
             var lovs_InvoiceTypesGroup = new Dictionary<tornevo.Core.ORM.Model.myDATA.InvoiceType, List<tornevo.Core.ORM.Model.LOVValue>>();
             foreach (var vtypemydata in vtypes_checked)

@@ -238,7 +238,7 @@ namespace DaltaVio
     {
         public static void SetupLookupEdit(RepositoryItemLookUpEdit lookUpEdit, bool deliveryNoteOnly, string title, bool editable = false)
         {
-            const MyDataListTypesEnum listType = MyDataListTypesEnum.TYPE12_SHIPPING_PURPOSE;
+            const MyDataListTypesEnum listType = MyDataListTypesEnum.ShippingPurpose;
             // Delivery-note lookups are not nullable and show only entries valid for delivery
             // notes; otherwise null is allowed and the other selection filter applies.
             LOVValuesCommonUI<LOVValueShippingPurpose>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType,isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? MyDataListSelectionPerType.Ιστολόγιο_Δελτίο_Αποστολής : MyDataListSelectionPerType.Ιστολόγιο_Εντός), title: title, editable: editable);
@@ -250,7 +250,7 @@ namespace DaltaVio
     {
         public static void SetupLookupEdit(RepositoryItemLookUpEdit lookUpEdit, bool deliveryNoteOnly, string title, bool editable = false)
         {
-            const MyDataListTypesEnum listType = MyDataListTypesEnum.TYPE1_MONADES_METRISIS;
+            const MyDataListTypesEnum listType = MyDataListTypesEnum.MeasurementUnit;
             // Same rule as shipping purposes: delivery-note mode forbids an empty value and
             // narrows the list.
             LOVValuesCommonUI<LOVValueUnitMeasurement>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType, isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? MyDataListSelectionPerType.Ιστολόγιο_Δελτίο_Αποστολής : MyDataListSelectionPerType.Ιστολόγιο_Εντός), title: title, editable: editable);

@@ -279,7 +279,7 @@ public class Main : MyRibbonForm
 			}
 			// Login is required only for authorized or expired licences, and a failed login ends
 			// the process.
-			if (UserRegInfo.Status == StatusEnum.Authorized || UserRegInfo.Status == StatusEnum.EXPIRED)
+			if (UserRegInfo.Status == StatusEnum.Authorized || UserRegInfo.Status == StatusEnum.Expired)
 			{
 				bool flag = AsyncHelperUI.BlockingWithUIUpdate(() => SplashScreen1.HandleLogin(), false);
 				if (!flag)
@@ -298,7 +298,7 @@ public class Main : MyRibbonForm
 	{
 		// An expired licence may not create an owner, so the program exits before any wizard UI is
 		// built.
-		if (UserRegInfo.Status == StatusEnum.EXPIRED)
+		if (UserRegInfo.Status == StatusEnum.Expired)
 		{
 			Configuration.Out.ShowError(Resource1.CannotCreateOwnerWhenExpired);
 			Environment.Exit(0);
@@ -715,7 +715,7 @@ public class Main : MyRibbonForm
 		}
 		else
 		{
-			await Backup_UI.DoBackup(null, withOpenDir: false);
+			await Backup_UI.DoBackup(null);
 			// RestoreApp runs once the backup has finished, bringing the application back to the
 			// front.
 			Configuration.Out.RestoreApp();
@@ -728,7 +728,7 @@ public class Main : MyRibbonForm
 		// result it stays open.
 		if (MetaData.InternetAction(this, delegate
 		{
-			Configuration.AuthKeys.Deactivate();
+			Configuration.AuthKeys.Deactivate(true);
 			return true;
 		}, null, null, true).InternetResult == InternetResultEnum.Finished)
 		{

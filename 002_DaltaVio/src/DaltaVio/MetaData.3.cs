@@ -7,7 +7,6 @@ using System.Security.Principal;
 using System.Windows.Forms;
 
 using DevExpress.Data;
-using DevExpress.Docs;
 using DevExpress.Utils;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraEditors;
@@ -22,12 +21,9 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.HitInfo;
 using DevExpress.XtraLayout.Utils;
-using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.Data.Extensions;
 using tornevo.Core.API.Utils;
 using System.Reflection.Emit;
 using tornevo.Core;
@@ -444,7 +440,7 @@ namespace DaltaVio
             MetaData.Visible(lc, c, false, preserve_empty_size);
 
         }
-        public static void Visible(LayoutControl lc, Control c, bool isvisible, bool preserve_empty_size = true)
+        public static void Visible(LayoutControl lc, Control c, bool isvisible = true, bool preserve_empty_size = true)
         {
             // With no layout control the control itself is shown or hidden.
             if (lc == null)
@@ -536,7 +532,7 @@ namespace DaltaVio
             get;
             set;
         }
-        public void SetBestColFitForGrid(GridView gv, int totalwidth)
+        public void SetBestColFitForGrid(GridView gv, int totalwidth = -1)
         {
             // A width of -1 means use the grid control's current width.
             if (totalwidth == -1) totalwidth = gv.GridControl.Width;

@@ -604,7 +604,7 @@ namespace DaltaVio
           OutResult or = OutResult.Retry;
           // With no parent form, no prompt is shown and the rejected result is returned at once.
           // Answers other than OPEN_SETTINGS also end here.
-          while (parent != null && (or = AskForInternet(parent, text)) == OutResult.OPEN_SETTINGS)
+          while (parent != null && (or = AskForInternet(parent, text)) == OutResult.TryAgain)
           {
             MetaData.OpenProxyForm();
             // Choosing connection settings retries the whole action once through a recursive call

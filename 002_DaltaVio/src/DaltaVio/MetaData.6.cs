@@ -46,7 +46,7 @@ namespace DaltaVio
         /// </summary>
         public static OutResult AskForInternet(Form parent, string text)
         {
-            var out_result = parent?.Invoke(() => Out.ShowWarning(text, OutChoices.CANCEL_TRYAGAIN, Resource1.Internet_Connection, true));
+            var out_result = parent?.Invoke(() => Out.ShowWarning(text, OutChoices.CancelTryContinue, Resource1.Internet_Connection, true));
             return out_result.Value;
         }
 
@@ -230,7 +230,7 @@ namespace DaltaVio
         /// <param name="enabled"></param>
 
         public FormButton BindRibbonButton(string tagname,
-               Action<BarButtonItem> itemClicked, Function<bool, BarButtonItem> enabled, bool disableIfInReadOnly, bool unsubscribeevents = false) {
+               Action<BarButtonItem> itemClicked, Function<bool, BarButtonItem> enabled, bool disableIfInReadOnly = false, bool unsubscribeevents = false) {
 
             FormButton fmb = null;
             // Clicks from items that are not BarButtonItem are ignored, and such items always
@@ -579,7 +579,7 @@ namespace DaltaVio
                             // On failure the shared connection state is reset and the delete is
                             // reported as not done.
                             ConnContext.ResetStatic();
-                            ex.HandleDBExceptions();
+                            Translations.HandleDBExceptions(ex);
                             DeletedRecorder = false;
                             return;
                         }
@@ -688,7 +688,7 @@ namespace DaltaVio
 
         ConnBase conn => Configuration.conn;
 
-        public bool CheckForRelativeRecords(string primary_key, object primary_key_code, GridView gv, string table)
+        public bool CheckForRelativeRecords(string primary_key, object primary_key_code, GridView gv, string table = null)
         {
             string tablerow;
 

@@ -380,7 +380,7 @@ namespace DaltaVio
 
 
 
-        public static void OpenUserControlInTab(Type uc, Dictionary<string, object> prefilled, params object[] args)
+        public static void OpenUserControlInTab(Type uc, Dictionary<string, object> prefilled = null, params object[] args)
         {
             // Nothing is opened until Out.Loaded is true.
             if (Out.Loaded)
@@ -493,8 +493,6 @@ namespace DaltaVio
             public int Bottom;
         }
 
-        public delegate void BaseEditHandler(BaseEdit sender);
-
         public delegate void DataChangedHandler(object sender, DataChangedArgs dc);
 
         public delegate void IsModifiedHandler(ModifiedEnum new_status, ModifiedEnum previous_status);
@@ -527,7 +525,7 @@ namespace DaltaVio
                 // "a#b" draws the small icon b over icon a. The result is cached under the
                 // combined path.
                 var imagenames = imagename.Split('#');
-                var img = _Utils.AddIconOnImage(CreateStaticIcon(imagenames[0], size, iconset), CreateStaticIcon(imagenames[1], ImageSizeEnum.SMALL2, iconset));
+                var img = Utils.AddIconOnImage(CreateStaticIcon(imagenames[0], size, iconset), CreateStaticIcon(imagenames[1], ImageSizeEnum.SMALL2, iconset));
                 img.Tag = filename;
                 _Program.Repository.Images.Add(filename, img);
                 return _Program.Repository.Images[filename];

@@ -338,6 +338,9 @@ namespace DaltaVio
         #region buttons and grids
         public FormButton GetFormButtonFromName(string name) => GetButtonByName(name);
 
+        /// <summary>The print preview of the screen (the same document the export preview builds).</summary>
+        public void tool_preview(object sender, EventArgs e) => tool_export(sender, e);
+
         /// <summary>Enables the named button as its enabled callback says, or disables it.</summary>
         public void ApplyEnabledMethodOnItem(string name, bool enable)
         {

@@ -47,7 +47,7 @@ namespace DaltaVio
 		BindingList<Associate> resourceslist = null;
 
 		List<Dict> VoucherCopies = new List<Dict>();
-		CultureNamesEnum culturename = CultureNamesEnum.EN_GB;
+		CultureNamesEnum culturename = CultureNamesEnum.en;
 
 		/// <summary>
 		/// Δημιουργία του αντικειμένου.
@@ -240,7 +240,7 @@ namespace DaltaVio
 				//	If a number is in
 				if (e.Value is int)
 				{
-					LOVValue_MyData lov_item = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.LovWithheldVasis, (int)e.Value);
+					LOVValue_MyData lov_item = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.Withheld, (int)e.Value);
 
 					// The format shows the rate as a percentage with up to two decimals, for
 					// example 0.2 becomes "20%" and 0.15 becomes "15%", followed by the category
@@ -264,14 +264,14 @@ namespace DaltaVio
 
 
 
-			var optInventoryPeriodResolution = options.GetORMItem(OptItems.InventoryPeriodResolution);
+			var optInventoryPeriodResolution = options.GetORMItem(OptItems.InventoryItemsPeriodResolution);
 			var lueinvtype_values = new OptionsItemValue[]
 			{
 				new OptionsItemValue(this.opt_code, optInventoryPeriodResolution, InventoryPeriodResolution.ByTransformation),
 				new OptionsItemValue(this.opt_code, optInventoryPeriodResolution, InventoryPeriodResolution.ByAcceptance),
 				new OptionsItemValue(this.opt_code, optInventoryPeriodResolution, InventoryPeriodResolution.ByFinancial),
 			}
-			.Select(x => new ac<string, string>(x.Value, x.S<OptItems>()))
+			.Select(x => new { value = x.Value, caption = x.S<OptItems>() })
 			.ToList();
 
 			lue_invperiodresolution.Properties.BindLookupEdit(lueinvtype_values, "value", "caption");
@@ -301,7 +301,7 @@ namespace DaltaVio
 
 
 			//	Τύπος εξαίρεσης από φΠα
-			DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.LovTaxationExemption, this.tle_vatexemption, true);
+			DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.VatExemption, this.tle_vatexemption, true);
 
 			this.taxa_codeLookUpEdit.CustomDisplayText += this.taxa_codeLookUpEdit_CustomDisplayText;
 
@@ -404,8 +404,8 @@ namespace DaltaVio
 		}
 
 
-		private OptionsItemValue GetOptItem_Inventory_SalesPrefix => options.GetItem(OptItems.Inventory_SalesPrefix);
-		private OptionsItemValue GetOptItem_Inventory_PurchasesPrefix => options.GetItem(OptItems.Inventory_PurchasesPrefix);
+		private OptionsItemValue GetOptItem_Inventory_SalesPrefix => options.GetItem(OptItems.InventoryItemsCodeName_SalesPrefix);
+		private OptionsItemValue GetOptItem_Inventory_PurchasesPrefix => options.GetItem(OptItems.InventoryItemsCodeName_PurchasesPrefix);
 
 
 		#region Resources - Associates Grid
@@ -487,7 +487,7 @@ namespace DaltaVio
 			{
 				// Any change type passes this test, since a value cannot equal both Deleted and
 				// Undeleted, so the datasource is reset after every successful delete result.
-				if (_dc.ExecutionType != TypeOfChange.Deleted || _dc.ExecutionType != TypeOfChange.Undeleted)
+				if (_dc.ExecutionType != TypeOfChange.Delete || _dc.ExecutionType != TypeOfChange.Undeleted)
 				{
 					ResetAssociatesDatasource();
 
@@ -660,6 +660,16 @@ namespace DaltaVio
 		}
 
 		#endregion
+
+		/// <summary>
+		/// Called by the first-run wizard once its page shows the options (the host form was shown
+		/// already, so SetEndInitOnFormShown never fires there): changes count from now on.
+		/// </summary>
+		public void ContentIsLoaded()
+		{
+			EndInit();
+			Metadata?.CheckAllToolStripIfEnabled();
+		}
 
 	}
 }

@@ -83,7 +83,7 @@ namespace DaltaVio
             {
                 if (store != null)
                 {
-                    var mode = Configuration.APIClientTestingEndpoint ? StageEnum.Test : StageEnum.Production;
+                    var mode = Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production;
                     var creds = store.GetAll(x => x.Stage == mode && x.ServiceKind == ServiceKindEnum.Payment && x is PaymentsProviderCredentials).Cast<PaymentsProviderCredentials>()
                         .Where(x => x.Provider == providerNSP).ToList();
                     foreach (var cred in creds)
@@ -141,7 +141,7 @@ namespace DaltaVio
                 {
                     // Settings are stored per provider, under the same key that
                     // SavePOSTerminalValues writes, as a JSON array of POSTerminalBase.
-                    var userSettings = Configuration.options.GetItemValue(g.Key, OptCommonItems.POSPaymentsUserSettings);
+                    var userSettings = Configuration.options.GetItemValue(g.Key, OptCommonItems.POSTerminal_UserSettings);
 
                     if (userSettings != null && (posTerminals = JsonUtils.Deserialize<POSTerminalBase[]>(userSettings)?.Object) != null)
                     {
@@ -338,7 +338,7 @@ namespace DaltaVio
                     {
                         var currentId = item.Line2;
                         var cashRegisterId = await Configuration.Out.ShowInputBox("Δώστε τη φιλική ονομασία του τερματικού POS", "Επεξεργασία τερματικού POS", currentId
-                            , OutChoices.O_OK_or_Cancel
+                            , OutChoices.OKCancel
                             , new InputRequirement(true));
                         // A null result means the input box was cancelled. Any confirmed value
                         // replaces Line2 and marks the form modified.
@@ -505,7 +505,7 @@ namespace DaltaVio
                     .ToList().ForEach(x =>
                     {
                         var str = x.ToList().ToJsonString();
-                        var item = Configuration.options.GetItem(x.Key, OptCommonItems.POSPaymentsUserSettings);
+                        var item = Configuration.options.GetItem(x.Key, OptCommonItems.POSTerminal_UserSettings);
                         // A provider without a settings item is skipped silently.
                         if (item != null)
                         {

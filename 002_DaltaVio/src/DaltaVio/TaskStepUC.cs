@@ -16,7 +16,7 @@ namespace DaltaVio
         public TaskStepUC()
         {
             InitializeComponent();
-            TaskPictureEdit.Image = Images[tornevo.Core.API.Utils.TaskStatusEnum.Pending];
+            TaskPictureEdit.Image = Images[tornevo.Core.API.Utils.TaskStatusEnum.NotStarted];
 
         }
 
@@ -26,10 +26,10 @@ namespace DaltaVio
         /// </summary>
         private static Dictionary<tornevo.Core.API.Utils.TaskStatusEnum, Image> Images { get; set; } = new Dictionary<TaskStatusEnum, Image>()
         {
-            { TaskStatusEnum.Pending, new Bitmap(16, 16) },
-            { TaskStatusEnum.Processing, MetaData.GetStaticImage("loading", "loading", ImageSizeEnum.SMALL, null, "gif") }, 
-            { TaskStatusEnum.Done, MetaData.CreateStaticIcon("active", ImageSizeEnum.SMALL) }, 
-            { TaskStatusEnum.Error, MetaData.CreateStaticIcon("delete", ImageSizeEnum.SMALL) }, 
+            { TaskStatusEnum.NotStarted, new Bitmap(16, 16) },
+            { TaskStatusEnum.Running, MetaData.GetStaticImage("loading", "loading", ImageSizeEnum.SMALL, null, "gif") }, 
+            { TaskStatusEnum.FinishedOK, MetaData.CreateStaticIcon("active", ImageSizeEnum.SMALL) }, 
+            { TaskStatusEnum.Stopped, MetaData.CreateStaticIcon("delete", ImageSizeEnum.SMALL) }, 
         };
 
         public void ChangeStatus(TaskStatusEnum status)

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 
 namespace DaltaVio
@@ -21,10 +22,14 @@ namespace DaltaVio
             TopBar = new PanelControl { Name = "TopBar", Dock = DockStyle.Top, Height = 24, Visible = false, BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder };
             Controls.Add(main);
             Controls.Add(TopBar);
+            BarManager = new BarManager { Form = this };
             Visible = true;
         }
 
         public PanelControl TopBar { get; }
+
+        /// <summary>The bar manager of the grid context menus shown on this container.</summary>
+        public BarManager BarManager { get; }
 
         public MyUserControl GetMyUserControl => Controls["MainPanelControl"].Controls.OfType<MyUserControl>().FirstOrDefault();
 

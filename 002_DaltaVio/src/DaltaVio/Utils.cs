@@ -56,7 +56,7 @@ namespace DaltaVio
         /// </summary>
         public static string GetFullLogFilename()
         {
-            return Program.app_dir + @"\" + "tornevo_" + MetaData.Now.ToString("yyyy-MM") + ".log";
+            return tornevo.Core.Configuration.app_dir + @"\" + "tornevo_" + tornevo.Core.Configuration.Now.ToString("yyyy-MM") + ".log";
         }
         /// <summary>
         /// Appends to the file and echoes to the console; any I/O failure is swallowed and only its
@@ -100,7 +100,7 @@ namespace DaltaVio
         {
             // The string cast picks the filename overload, so a null filename means the monthly
             // log file rather than recursing into this overload.
-            Utils.WriteLine((usetimestamp ? MetaData.Now.ToString("s") + ": " : "") + text, (string)null);
+            Utils.WriteLine((usetimestamp ? tornevo.Core.Configuration.Now.ToString("s") + ": " : "") + text, (string)null);
         }
         /// <summary>
         /// Calls Write with an afterline.
@@ -135,7 +135,7 @@ namespace DaltaVio
             object[] attributes = memberInfo[0].GetCustomAttributes(typeof(DescriptionAttribute), false);
             string key = ((DescriptionAttribute)attributes[0]).Description;
 
-            return MetaData.S(key);
+            return tornevo.Core.Translations.S(key);
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace DaltaVio
         /// Upper-cases and also strips the Greek tonos from the capital vowels, so "άλφα" becomes
         /// "ΑΛΦΑ" rather than "ΆΛΦΑ".
         /// </summary>
-        public static string ToUpper2(string s)
+        public static string ToUpper2(this string s)
         {
             return s.ToUpper().Replace("Ά", "Α"). //alpha
             Replace("Ό", "Ο"). //omicron

@@ -368,7 +368,7 @@ public class XtraOut : OutBase
                         OutResult.OK);
                     break;
 
-                case LookupViewType.Buttons:
+                case LookupViewType.Button:
                     dialogResult = (XtraOutExtra.ShowButtonLookup(bodytext, datasource, title: title, parentform: parent), OutResult.OK);
                     break;
                 default:
@@ -421,13 +421,13 @@ public class XtraOut : OutBase
 
 
             TextEdit editor = null;
-            if (inputKind == InputKindEnum.SingleLine || inputKind == InputKindEnum.SingleLinePassword)
+            if (inputKind == InputKindEnum.SingleLine || inputKind == InputKindEnum.Secret)
             {
                 editor = new DevExpress.XtraEditors.TextEdit();
-                editor.Properties.UseSystemPasswordChar = inputKind == InputKindEnum.SingleLinePassword;
+                editor.Properties.UseSystemPasswordChar = inputKind == InputKindEnum.Secret;
 
             }
-            else if (inputKind == InputKindEnum.MultiLines)
+            else if (inputKind == InputKindEnum.MultiLine)
             {
                 editor = new DevExpress.XtraEditors.MemoEdit();
             }

@@ -52,7 +52,7 @@ namespace DaltaVio
             Configuration.startup_filename = typeof(_Program).Assembly.Location;
             Configuration.startup_dir = Path.GetDirectoryName(Configuration.startup_filename);
             Configuration.Out = new XtraOut();
-            Configuration.Setup(DatabaseKindEnum.SQLServerCE, tornevo.Core.Properties.Settings.Default,
+            Configuration.Setup(DatabaseKindEnum.SqlCe, tornevo.Core.Properties.Settings.Default,
                 new[] { typeof(Configuration).Assembly.GetName().Name, typeof(_Program).Assembly.GetName().Name });
 
             var admin = tornevo.Program.CommandLineHandler.PreHandleArguments(args);

@@ -7,7 +7,6 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Mask;
-using DevExpress.Data.Mask.Internal;
 using DevExpress.XtraPivotGrid;
 
 namespace DaltaVio

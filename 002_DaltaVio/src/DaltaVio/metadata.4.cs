@@ -29,9 +29,9 @@ using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraReports.UI;
 using tornevo.Core;
 using Color = System.Drawing.Color;
+using CellValueChangedEventArgs = DevExpress.XtraGrid.Views.Base.CellValueChangedEventArgs;
+using PopupMenuShowingEventArgs = DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs;
 using DevExpress.XtraPrinting;
-using DevExpress.Office;
-using DevExpress.DataProcessing.OptimizedForTelemetry;
 
 namespace DaltaVio
 {
@@ -261,7 +261,7 @@ namespace DaltaVio
             if (sender is Form)
             {
                 Form form = sender as Form;
-                Screen s = Screen.FromControl(form);
+                Screen s = System.Windows.Forms.Screen.FromControl(form);
                 // Screen here is a member of this class, compared with the bounds of the screen
                 // that holds the form. The handler detaches itself before resizing so the resize
                 // cannot raise it again.

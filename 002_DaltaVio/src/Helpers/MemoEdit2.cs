@@ -7,7 +7,6 @@ using System.ComponentModel;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraScheduler;
 using DevExpress.XtraRichEdit.API.Native;
 
 namespace Helpers

@@ -159,7 +159,7 @@ public class Customers : API.APIClass
 
             // Reload happens only after the commit has succeeded, so the reloaded object reflects
             // the stored state.
-            if (res_editmain.Finished && options == EditOptions.Reload)
+            if (res_editmain.Finished && options == EditOptions.ReturnUpdated)
             {
                 Result<T> res_load = Load(provider, true);
                 res_editmain.Merge(res_load);

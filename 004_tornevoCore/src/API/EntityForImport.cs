@@ -13,6 +13,7 @@ namespace tornevo.Core.API
 
         Items = 2,
 
-        Customers = 3
+        Customers = 3,
+        normal,
     }
 }

@@ -11,7 +11,7 @@ namespace tornevo.Core.API
         /// <summary>
         /// An empty prefix is used when the option is not set.
         /// </summary>
-        public static string GetCodeNamePrefix(bool issales) => Configuration.options.GetItemValue(issales ? OptItems.InventoryPairsPrefix_Sales : OptItems.InventoryPairsPrefix_Purchases) ?? "";
+        public static string GetCodeNamePrefix(bool issales) => Configuration.options.GetItemValue(issales ? OptItems.InventoryItemsCodeName_SalesPrefix : OptItems.InventoryItemsCodeName_PurchasesPrefix) ?? "";
 
         /// <summary>
         /// The first entry of each array is the default category for a newly created pair item.
@@ -197,7 +197,7 @@ namespace tornevo.Core.API
                 || (!item_one.IsSales && !item_one.IsPurchasesProductsGoods))
             {
                 var ritem = new ResultItem("The item category is not allowed for inventory.")
-                    .WithLogStrategy(LogStrategies.NO_LOGGING);
+                    .WithLogStrategy(LogStrategies.Ignore);
                 return ritem;
             }
 

@@ -4,6 +4,7 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using tornevo.Core.SignBox;
 using tornevo.Core.API.Utils;
+using myDATA = tornevo.Core.ORM.Model.myDATA;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -223,7 +224,7 @@ namespace tornevo.Core.API
 			provider.Result = new Result();
 			InvoiceItem invitem = provider.Object;
 
-			invitem.LoadForeignKeyObjects();
+			invitem.LoadForeignKeyObjects(true);
 			if (invitem.ItemFK == null)
 			{
 				provider.Result.Items.Add(new ResultItem()
@@ -276,7 +277,7 @@ namespace tornevo.Core.API
 		{
 			InvoiceItem invitem = provider.Object;
 			var res = provider.Result;
-			VoucherDetail vtype = inv.GetVoucherType();
+			VoucherType vtype = inv.GetVoucherType();
 			if (vtype.MainGrid == VoucherGrids.Items)
 			{
 				if (!res.Check(CommonAPI.CheckStringNonEmpty(provider, nameof(InvoiceItem.Description)))) return res;
@@ -288,7 +289,7 @@ namespace tornevo.Core.API
 			// only by its gross amount passes.
 			UpdateOtherAmounts(provider.Object);
 			AllowEmptyValuesEnum allowempty = vtype.AllowEmptyItems;
-			if (allowempty == AllowEmptyValuesEnum.Disallow && !invitem.AllowEmptyUnitValue)
+			if (allowempty == AllowEmptyValuesEnum.NotPermitted && !invitem.AllowEmptyUnitValue)
 				if (!res.Check(CommonAPI.CheckAboveZero(provider, nameof(InvoiceItem.UnitValue)))) return res;
 
 			// Amounts are recalculated before the extra-amount checks, which compare against Net.
@@ -428,7 +429,7 @@ namespace tornevo.Core.API
             {
                 // The net and unit checks run only at pre-submit, and only for documents of type
                 // Invoices.
-                if (provider.Phase == ProviderPhase.PreSubmit && inv.DocumentType == DocumentTypeEnum.Invoices)
+                if (provider.Phase == ProviderPhase.Validations && inv.DocumentType == DocumentTypeEnum.Invoices)
                 {
                     var rule_netval = ObjectLists_MyData.GetEntityRule(inv.InvoiceTypeMyData.Value, myDATA.EntityEnum.InvoiceRowNetValue);
                     if (rule_netval != null && rule_netval.Condition == myDATA.RuleEnum.Required)
@@ -479,7 +480,7 @@ namespace tornevo.Core.API
                 invitem.CalculateVatExemptionCategory();
                 if (provider.Phase >= 0 && CheckIfVatExemptionIsRequired(invitem, inv) && (invitem.VatExemptionCategoryCode == null || invitem.VatExemptionCategoryMyData == null))
                 {
-                    res.AddError(Resource1.InvoiceEdit_VatExemptionCategoryRequired, field: nameof(InvoiceItem.VatExemptionCategory));
+                    res.AddError(Resource1.InvoiceEdit_VatExemptionCategoryRequired, field: nameof(InvoiceItem.VatExemptionCategoryCode));
                     return res;
                 }
 

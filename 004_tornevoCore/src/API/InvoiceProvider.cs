@@ -21,9 +21,9 @@ namespace tornevo.Core.API
 			Invoice obj = Configuration.conn.ORMObject<Invoice>(
 				new Conds(
 					CondOp.And,
-					new Cond<Invoice>("InternalCode", MatchOp.Equal, internalcode),
-					new Cond<Invoice>("VoucherType", MatchOp.Equal, vouchertype),
-					new Cond<Invoice>("Manual", MatchOp.Equal, manual)
+					new Cond<Invoice>("InternalCode", MatchOp.Equals, internalcode),
+					new Cond<Invoice>("VoucherType", MatchOp.Equals, vouchertype),
+					new Cond<Invoice>("Manual", MatchOp.Equals, manual)
 				));
 			if (obj != null)
 				return new Provider<Invoice>(obj, checkversion);
@@ -37,14 +37,14 @@ namespace tornevo.Core.API
 			// Final means the flow step equals the configured final step; otherwise every invoice
 			// not yet at that step is returned.
 			if (isfinal)
-				flownStepCondition = new Cond<Invoice>("FlowStep", MatchOp.Equal, Configuration2.data.FinalStep);
+				flownStepCondition = new Cond<Invoice>("FlowStep", MatchOp.Equals, Configuration2.data.FinalStep);
 			else
-				flownStepCondition = new Cond<Invoice>("FlowStep", MatchOp.NotEqual, Configuration2.data.FinalStep);
+				flownStepCondition = new Cond<Invoice>("FlowStep", MatchOp.DoesNotEqual, Configuration2.data.FinalStep);
 			var r = Configuration.conn.ORMListObject<Invoice>(
 				new Conds(
 					CondOp.And,
-					new Cond<Invoice>("CustomerAFM", MatchOp.Equal, customer_afm),
-					new Cond<Invoice>("VoucherType", MatchOp.Equal, vouchertype),
+					new Cond<Invoice>("CustomerAFM", MatchOp.Equals, customer_afm),
+					new Cond<Invoice>("VoucherType", MatchOp.Equals, vouchertype),
 					flownStepCondition)
 				);
 			// Null is returned, not an empty array, when the list lookup gives nothing.
@@ -63,8 +63,8 @@ namespace tornevo.Core.API
 			Individual obj = Configuration.conn.ORMObject<Individual>(
 				new Conds(
 					CondOp.And,
-					new Cond<Individual>("AFM", MatchOp.Equal, afm),
-					new Cond<Individual>("IsSales", MatchOp.Equal, issales)
+					new Cond<Individual>("AFM", MatchOp.Equals, afm),
+					new Cond<Individual>("IsSales", MatchOp.Equals, issales)
 				));
 			if (obj != null)
 				return new Provider<Individual>(obj, checkversion);
@@ -81,8 +81,8 @@ namespace tornevo.Core.API
 			Item obj = Configuration.conn.ORMObject<Item>(
 				new Conds(
 					CondOp.And,
-					new Cond<Item>("CodeName", MatchOp.Equal, codename),
-					new Cond<Item>("IsSales", MatchOp.Equal, issales)
+					new Cond<Item>("CodeName", MatchOp.Equals, codename),
+					new Cond<Item>("IsSales", MatchOp.Equals, issales)
 				));
 			if (obj != null)
 				return new Provider<Item>(obj, checkversion);

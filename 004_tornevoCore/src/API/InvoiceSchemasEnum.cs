@@ -10,6 +10,7 @@ namespace tornevo.Core.API
     {
         Init = 1,
         myDATA_BasicSupport = 10,
-        myDATA_TaxCategoryWithour_Zero = 20
+        myDATA_TaxCategoryWithour_Zero = 20,
+        Clear20,
     }
 }

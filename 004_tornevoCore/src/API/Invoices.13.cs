@@ -381,7 +381,7 @@ namespace tornevo.Core.API
 
             aadeBookInvoiceType = inv_type.Object;
 
-            var res = new InvoicesDocDataObject(inv_type, incomeClassification: null, expensesClassification: null, inv.SigningMyDataMark, inv.SigningMyDataCancel, inv.SigningMyDataLatest, inv, inv.CancelRelative, GetmyDATACorrelatedInfo(inv, false, useMydataProvider), inv.ClassificationMarkmyData);
+            var res = new InvoicesDocDataObject(inv_type, invoiceIncomeClassificationType: null, invoiceExpensesClassificationType: null, inv.SigningMyDataMark, inv.SigningMyDataCancel, inv.SigningMyDataLatest, inv, inv.CancelRelative, GetmyDATACorrelatedInfo(inv, false, useMydataProvider), inv.ClassificationMarkmyData);
             result.Object = res;
 
             return result;

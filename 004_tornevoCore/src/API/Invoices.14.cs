@@ -119,7 +119,7 @@ namespace tornevo.Core.API
 			{
 				var customer = inv.GetCustomerFK();
 				if (customer == null)
-					return new ResultItem("Δεν βρέθηκαν τα στοιχεία συναλλασσόμενου.", MessageVisibility.InAll);
+					return new ResultItem("Δεν βρέθηκαν τα στοιχεία συναλλασσόμενου.", MessageVisibility.User);
 
 				// Retail customers skip every address check.
 				if (customer.IsRetailCustomer)
@@ -134,16 +134,16 @@ namespace tornevo.Core.API
 					adr = customer.GetBillingAddressType();
 
 				if (adr == null)
-					return new ResultItem("Δεν βρέθηκαν τα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.InAll);
+					return new ResultItem("Δεν βρέθηκαν τα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.User);
 
 				if (string.IsNullOrWhiteSpace(adr.city))
-					return new ResultItem("Το πεδίο `πόλη` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.InAll);
+					return new ResultItem("Το πεδίο `πόλη` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.User);
 			
 				if (string.IsNullOrWhiteSpace(adr.postalCode))
-					return new ResultItem("Το πεδίο `T.K.` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.InAll);
+					return new ResultItem("Το πεδίο `T.K.` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.User);
 
 				if (string.IsNullOrWhiteSpace(adr.street))
-					return new ResultItem("Το πεδίο `διεύθυνση` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.InAll);
+					return new ResultItem("Το πεδίο `διεύθυνση` πρέπει να είναι συμπληρωμένο, στα στοιχεία αποστολής συναλλασσόμενου.", MessageVisibility.User);
 			}
 
 			return null;
@@ -216,7 +216,7 @@ namespace tornevo.Core.API
 				// Either of the two initial links satisfies the rule; only both being null fails.
 				if (rule_x == RuleEnum.Required && inv.InitialOfThis == null && inv.InitialOfThis_2 == null)
 				{
-					return new ResultItem(Resource1.InvoiceEdit_CorrelatedInvoiceIsRequiredForThisType, MessageVisibility.InAll);
+					return new ResultItem(Resource1.InvoiceEdit_CorrelatedInvoiceIsRequiredForThisType, MessageVisibility.User);
 				}
 			}
 
@@ -280,7 +280,7 @@ namespace tornevo.Core.API
 			// Any positive mark means the invoice was already registered, so it must not be sent
 			// again.
 			if (inv.MarkmyDataLong > 0)
-				return new ResultItem(Resource1.Provider_Ecos_MarkAlreadyExists, MessageVisibility.InAll);
+				return new ResultItem(Resource1.Provider_Ecos_MarkAlreadyExists, MessageVisibility.User);
 			return null;
 		}
 
@@ -307,7 +307,7 @@ namespace tornevo.Core.API
 			// where the link is correlatedInvoiceInfo.
 			if (rule_x == RuleEnum.Required && inv.correlatedInvoiceInfo == null)
 			{
-				return new ResultItem(Resource1.InvoiceEdit_CorrelatedInvoiceIsRequiredForThisType, MessageVisibility.InAll);
+				return new ResultItem(Resource1.InvoiceEdit_CorrelatedInvoiceIsRequiredForThisType, MessageVisibility.User);
 			}
 
 			return null;
@@ -323,7 +323,7 @@ namespace tornevo.Core.API
 			// customer, with a send method that requires e-mail.
 			bool send_email = !isretail && inv.GetVoucherType().ShowCustomer && sendmethod.RequiresEmail();
 			if ((send_email && TextUtils.IsEmpty(inv.GetCustomerFK()!.Email)))
-				return new ResultItem(Resource1.Provider_Any_SendMethodEmail_Missing, MessageVisibility.InAll);
+				return new ResultItem(Resource1.Provider_Any_SendMethodEmail_Missing, MessageVisibility.User);
 
 			return null;
 		}
@@ -332,7 +332,7 @@ namespace tornevo.Core.API
 		static ResultItem? CheckProviderSignature(string? providerSignature, int i)
 		{
 			if (String.IsNullOrWhiteSpace(providerSignature))
-				return new ResultItem($"Required `Provider's Signature` is missing (line: {i})", MessageVisibility.InAll);
+				return new ResultItem($"Required `Provider's Signature` is missing (line: {i})", MessageVisibility.User);
 
 			return null;
 		}
@@ -340,7 +340,7 @@ namespace tornevo.Core.API
 		static ResultItem? CheckTransactionId(string? transactionId, int i)
 		{
 			if (String.IsNullOrWhiteSpace(transactionId))
-				return new ResultItem($"Required `Transaction Id` is missing (line: {i})", MessageVisibility.InAll);
+				return new ResultItem($"Required `Transaction Id` is missing (line: {i})", MessageVisibility.User);
 
 			return null;
 		}
@@ -348,7 +348,7 @@ namespace tornevo.Core.API
 		static ResultItem? CheckTermninalId(string? terminalId, int i)
 		{
 			if (String.IsNullOrWhiteSpace(terminalId))
-				return new ResultItem($"Required `TerminalId` is missing (line: {i})", MessageVisibility.InAll);
+				return new ResultItem($"Required `TerminalId` is missing (line: {i})", MessageVisibility.User);
 
 			return null;
 		}
@@ -356,7 +356,7 @@ namespace tornevo.Core.API
 		static ResultItem? CheckInvoiceMark(string? invoiceMark, int i)
 		{
 			if (String.IsNullOrWhiteSpace(invoiceMark))
-				return new ResultItem($"Required `invoiceMark` is missing (line: {i})", MessageVisibility.InAll);
+				return new ResultItem($"Required `invoiceMark` is missing (line: {i})", MessageVisibility.User);
 
 			return null;
 		}
@@ -374,7 +374,7 @@ namespace tornevo.Core.API
 					// issuing an invoice.
 					if (!ConsoleOut.RunOne(() => GetPOSPaymentLines(pospayments.ToList()).Any(), nameof(GetPOSPaymentLines), true))
 					{
-						return new ResultItem("No POS Payments provided", MessageVisibility.InAll, null, null, "10200");
+						return new ResultItem("No POS Payments provided", MessageVisibility.User, null, null, "10200");
 					}
 				}
 

@@ -131,7 +131,7 @@ namespace tornevo.Core.API
                 newinvoice.VoucherType = invi_type.Value;
                 newinvoice.VoucherTypeSeriesCode = newinvoice.GetVoucherType().DefaultSeriesCode;
                 newinvoice.rel_inv_init_2 = invoice_source.Code;
-                newinvoice.TaxType = (int)TaxTypeEnum.NotVAT;
+                newinvoice.TaxType = (int)TaxTypeEnum.Without;
                 newinvoice.DtaxPerc = 0;
                 newinvoice.DispatchCountryCode = invoice_source.DispatchCountryCode;
                 var vvt = newinvoice.GetVoucherType();
@@ -170,7 +170,7 @@ namespace tornevo.Core.API
                 newinvoice.VoucherType = invi_type.Value;
                 newinvoice.VoucherTypeSeriesCode = newinvoice.GetVoucherType().DefaultSeriesCode;
                 newinvoice.rel_inv_init_2 = invoice_source.Code;
-                newinvoice.TaxType = (int)TaxTypeEnum.Exempted;
+                newinvoice.TaxType = (int)TaxTypeEnum.None;
                 newinvoice.DtaxPerc = 0;
                 newinvoice.DispatchCountryCode = invoice_source.DispatchCountryCode;
                 var vvt = newinvoice.GetVoucherType();

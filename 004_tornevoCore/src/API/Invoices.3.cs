@@ -162,9 +162,9 @@ namespace tornevo.Core.API
       if (invoice is not null && invoice.MainGrid == MainGridEnum.None && invoice.DtaxPerc != 0 && !invoice.SupportsmyDATA_1)
       {
         if (relativekind.HasValue) 
-          return new ResultItem(Resource1.InvoiceEdit_TransformationDTaxVersion, MessageVisibility.Medium);
+          return new ResultItem(Resource1.InvoiceEdit_TransformationDTaxVersion, MessageVisibility.User);
         else
-          return new ResultItem(Resource1.InvoiceEdit_InvoiceNotFinalDTaxVersion, MessageVisibility.Medium);
+          return new ResultItem(Resource1.InvoiceEdit_InvoiceNotFinalDTaxVersion, MessageVisibility.User);
       }
       return null;
     }
@@ -281,7 +281,7 @@ namespace tornevo.Core.API
 			{
 				// An Info result from the date check does not stop recording; it forces a save
 				// first.
-				if (val_date.Kind == ResultItemKindEnum.Info)
+				if (val_date.Kind == ResultItemKindEnum.Information)
 				{
 					savebefore = true;
 				}
@@ -462,13 +462,13 @@ namespace tornevo.Core.API
 		public static ResultItem CheckInvoiceForProvider(Invoice inv)
 		{
 			MyDataSupported can_sign = inv.MyDataInvoiceStatus();
-			if (can_sign != MyDataSupported.Ready) return new ResultItem(can_sign.ToString(), MessageVisibility.Medium);
+			if (can_sign != MyDataSupported.Ready) return new ResultItem(can_sign.ToString(), MessageVisibility.User);
 			if (inv.MarkmyDataLong > 0)
 			{
 				var paymentsinfo = inv.PaymentsPOSInfo(false);
 				// An invoice that already has a mark is accepted again only while a POS amount is
 				// still pending.
-				if ((paymentsinfo == null) || (paymentsinfo.amount_pending == 0)) return new ResultItem("Invoice already sent and no pending payment amount", MessageVisibility.Medium);
+				if ((paymentsinfo == null) || (paymentsinfo.amount_pending == 0)) return new ResultItem("Invoice already sent and no pending payment amount", MessageVisibility.User);
 			}
 			return null;//success
 		}
@@ -482,7 +482,7 @@ namespace tornevo.Core.API
 			var optvalprov = default(MyDATAProviders);
 			// IAPR is always first. The provider from the option is added only when it is set and
 			// is not Local.
-			if ((optprov != null) && ((optvalprov = optprov.ValueEnum<MyDATAProviders>()) != MyDATAProviders.Local)) allprovs.Add((optvalprov));
+			if ((optprov != null) && ((optvalprov = optprov.ValueEnum<MyDATAProviders>()) != MyDATAProviders.Provider_None)) allprovs.Add((optvalprov));
 			return allprovs.ToArray();
 		}
 
@@ -505,7 +505,7 @@ namespace tornevo.Core.API
 				var myda_prov_name = mydata_prov_attr.GetFullNameCode();
 
 				if(!AllowedToCancel.Contains(invreskind_prov)) 
-					return new ResultItem(TextUtils.F(tornevo.Core.Translations.S("The Invoicing Provider {0} not allowed for this operation."),myda_prov_name),MessageVisibility.Medium);
+					return new ResultItem(TextUtils.F(tornevo.Core.Translations.S("The Invoicing Provider {0} not allowed for this operation."),myda_prov_name),MessageVisibility.User);
 			}
 			return null;
 		}

@@ -31,19 +31,19 @@ public partial class Invoices : APIClass {
             return
                 new ResultItem(
                     S("The selected mydata provider is not Provider YPAHES"),
-                    MessageVisibility.Visible, null, null, null, ResultItemKindEnum.Info
+                    MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         } else if (opt.IsEnabled != null) {
             return
                 new ResultItem(
                     S("The Invoicing Provider is not enabled."),
-                    MessageVisibility.Visible, null, null, null, ResultItemKindEnum.Info
+                    MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         } else if (vt != null && !vt.AllowMyDATAProviderForVoucher(myDATAProvider)) {
             return
                 new ResultItem(
                     S("The Invoicing Provider not allowed for this invoice type."),
-                    MessageVisibility.Visible, null, null, null, ResultItemKindEnum.Info
+                    MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         }
         // null means the provider can be used for this voucher type.

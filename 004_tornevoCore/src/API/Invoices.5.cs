@@ -73,11 +73,11 @@ namespace tornevo.Core.API
             decimal obj_TotalStampDutyForCustomer = 0;
             decimal obj_TotalDeductions = 0;
             decimal obj_TotalDeductionsForCustomer = 0;
-            // When the voucher allows empty values except tax values, the VAT rows are created as
-            // NotAvailable rather than Normal.
+            // When the voucher allows empty values except tax values, the VAT rows carry only the
+            // VAT amount rather than the net amount.
             var atKind = obj.VDetail.AllowEmptyValues == AllowEmptyValuesEnum.NotAvailableExceptTaxValues
-                ? VatAmountKind.NotAvailable
-                : VatAmountKind.Normal;
+                ? VatAmountKind.ItemOnlyVatAmount
+                : VatAmountKind.ItemNetAmount;
 
             // Only visible items count. A null item list is treated as empty.
             var items = obj.Items?.Where(p => p.Visible) ?? Enumerable.Empty<InvoiceItem>();

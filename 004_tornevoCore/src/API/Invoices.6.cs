@@ -358,7 +358,7 @@ namespace tornevo.Core.API
 
         public static Result<tornevo.Core.ORM.Model.myDATA.ProviderAttribute[]> GetValidMyDATAProviders(tornevo.Core.ORM.Model.VoucherType voucherType, bool checkUserSettings, tornevo.Core.ORM.Model.OrderByEnum? orderbydesc = ORM.Model.OrderByEnum.None)
         {
-            var r = new Result<ORM.Model.myDATA.ProviderAttribute[]>(LogStrategies.NoStrategyDependent);
+            var r = new Result<ORM.Model.myDATA.ProviderAttribute[]>(LogStrategies.LogByDebugLevel);
             var providers = Utils.EnumUtils.GetAllValues<ORM.Model.MyDATAProviders>();
 
             var settingsvalues = checkUserSettings ? GetUserSettingsMyDATAProviders() : null;

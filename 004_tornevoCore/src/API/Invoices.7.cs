@@ -27,7 +27,7 @@ namespace tornevo.Core.API
             // result's items are appended as disabled entries, each keeping its item for display.
             var list = all.Object?.Select(p => new CaptionValuePair<MyDATAProviders>(p.Name, p.Provider) { Description = p.CommonTransmittionDescription }).Union(all.Items.Select(r => { var p = r.Object as ProviderAttribute; return new CaptionValuePair<MyDATAProviders>(p.Name, p.Provider, r) { Description = p.CommonTransmittionDescription, Disabled = true }; })).ToList();
             var look_res = Out.ShowLookup(new string[] { "Επιλέξτε το κανάλι για τη διαβίβαση ", "του παραστατικού" }.ToTextLines(), list, "Επιλογή Καναλιού Διαβίβασης", null);
-            if (look_res.Item1 != null && look_res.Item2 == tornevo.Core.OutResult.ActionYes)
+            if (look_res.Item1 != null && look_res.Item2 == tornevo.Core.OutResult.Yes)
             {
                 res.Object = look_res.Item1.Value;
             }
@@ -39,7 +39,7 @@ namespace tornevo.Core.API
         public static Result<ActionStatusDetails> IsMyDataActionAllowed(InvRequestKind requestkind, InvoicesDocDataObject inv, bool askuserifnotrequired, bool allowifnotrequired, bool paymentPOSPending = false)
         {
             Result<ActionStatusDetails> res = new Result<ActionStatusDetails>();
-            res.LogStrategy = LogStrategies.DontAddToErrorLog;
+            res.LogStrategy = LogStrategies.Ignore;
             if (!res.Check(tornevo.Core.Registration.UserRegInfo.ValidateIfTrial())) return res;
             var status = inv.GetMyDataStatus(paymentPOSPending);
             bool isb2g = inv.IsB2G;
@@ -159,7 +159,7 @@ namespace tornevo.Core.API
                 text_ar.Add(string.Format(Translations.S("MyData_CancelInvoices_SelectedInvoices", count: total_eligible_tocancel), total_invoices));
             }
             text_ar.Add(Resource1.MyData_Common_UserConfirmation);
-            if (Invoices.ShowConfirmation(MyDATAProviders.Provider_IAPR, string.Join(CommonAPI.NEWLINE + CommonAPI.NEWLINE, text_ar)) == OutResult.ActionNo)
+            if (Invoices.ShowConfirmation(MyDATAProviders.Provider_IAPR, string.Join(CommonAPI.NEWLINE + CommonAPI.NEWLINE, text_ar)) == OutResult.No)
             {
                 res.UserCancelled = true;
                 return res;
@@ -259,7 +259,7 @@ namespace tornevo.Core.API
             // Invoices that already have a classification mark need explicit confirmation;
             // answering No aborts the whole submission, not just those invoices.
             var already = allinv.Where(x => x.ClassificationMarkmyData is not null);
-            if (already.Any() && Invoices.ShowConfirmation(MyDATAProviders.Provider_IAPR, string.Format(Resource1.MyData_SendIncomeClass_AlreadyWithMark, already.Count())) == OutResult.ActionNo)
+            if (already.Any() && Invoices.ShowConfirmation(MyDATAProviders.Provider_IAPR, string.Format(Resource1.MyData_SendIncomeClass_AlreadyWithMark, already.Count())) == OutResult.No)
             {
                 return;
             }

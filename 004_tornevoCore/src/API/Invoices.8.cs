@@ -66,7 +66,7 @@ namespace tornevo.Core.API
                  text,
                  items,
                  caption: "Επιλογή Συσκευής POS",
-                 choices: OutChoices.YesNo_Focus_No,
+                 choices: choices,
                  list_visible_fields: new[] { "CashRegisterId", "TerminalId", "ProviderName", "SelectedCaption" }
             );
 

@@ -20,6 +20,7 @@ using tornevo.Core.API.External.POS;
 using tornevo.Core.WebRequests.Provider;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.PersistentData;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API
 {
@@ -164,7 +165,7 @@ namespace tornevo.Core.API
                 }
                 else if (res.HasErrors)
                 {
-                    Out.ShowDialog(res.GetFirst(ResultItemKindEnum.Errors), choices: OutChoices.OK);
+                    Out.ShowDialog(res.GetFirst(ResultItemKindEnum.Error), choices: OutChoices.OK);
                     res.Handled = true;
                 }
             }
@@ -195,10 +196,10 @@ namespace tornevo.Core.API
                 return res;
             }
             string externalSystemId = invorm.GetExternalSystemId();
-            Providers.PublishTypeEnum publishType = Providers.PublishTypeEnum.B2B;
+            mydata.Providers.PublishTypeEnum publishType = mydata.Providers.PublishTypeEnum.B2B;
             // Any invoice that passes the B2G check is published as B2G; everything else defaults
             // to B2B.
-            if (invorm.IsValidForB2G().Finished) publishType = Providers.PublishTypeEnum.B2G;
+            if (invorm.IsValidForB2G().Finished) publishType = mydata.Providers.PublishTypeEnum.B2G;
             res.Object = orchestration;
             var res_step_1 = await orchestration.PreparePaymentRequest(invorm, invdoc, publishType, requestType, pOSTerminal);
             res.Check(res_step_1);
@@ -296,7 +297,7 @@ namespace tornevo.Core.API
                         : possummary.PaymentMethodType == PaymentMethodTypesEnum.PAYMENT_TYPE_IRIS ? "IRIS_" : "") + "SelectedInvoices"), 1) };
                     // When the session is not interactive, the request counts as a user
                     // cancellation and nothing is sent.
-                    if (Out.IsInteractive && ShowConfirmation(useMydataProvider, string.Join(NEWLINE + NEWLINE, text_ar), OutChoices.OKCancel) == OutResult.OK)
+                    if (Out.IsInteractive && ShowConfirmation(useMydataProvider, string.Join(CommonAPI.NEWLINE + CommonAPI.NEWLINE, text_ar), OutChoices.OKCancel) == OutResult.OK)
                     {
                         requestType = TransmissionTypes.SubmitPayments;
                     }
@@ -444,8 +445,8 @@ namespace tornevo.Core.API
             // parent. The first failing item's result is returned in place of res.
             foreach (var item in orm.Items)
             {
-                var itemsProvider = new Provider<InvoiceItem>(item, 0) { Phase = ProviderPhase.Save };
-                var resItems = InvoiceItems.ValidateEdit(itemsProvider, parentObject: orm);
+                var itemsProvider = new Provider<InvoiceItem>(item, 0) { Phase = ProviderPhase.Validations };
+                var resItems = InvoiceItems.ValidateEdit(itemsProvider, orm);
                 if (!resItems.Finished) return resItems;
             }
 
@@ -453,7 +454,7 @@ namespace tornevo.Core.API
         }
 
         static private Result<PartyType> CreateIssuerType((Individual Company, Individual Branch) party, MyDATAProviders mydataProvider)
-        => CreatePartyTypeBase(party, mydataProvider: mydataProvider);
+        => CreatePartyTypeBase(party, true, mydataProvider);
 
         static private Result<PartyType> CreateIssuerType((Individual Company, Individual Branch) party, Invoice orminv)
         => CreatePartyTypeBase(party, orminv, true, mydataProvider: MyDATAProviders.Provider_IAPR);
@@ -470,7 +471,7 @@ namespace tornevo.Core.API
             {
                 address = individual.GetBillingAddressType(),
                 branch = individual.BranchId,
-                country = individual.CountryFK?.GetCountryType().GetValueOrDefault() ?? 0,
+                country = individual.CountryFK?.GetCountryType(true).GetValueOrDefault() ?? 0,
                 name = individual.FullName,
                 vatNumber = individual.AFM,
                 countryDocumentIdSpecified = false,

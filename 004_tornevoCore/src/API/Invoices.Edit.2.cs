@@ -56,11 +56,11 @@ namespace tornevo.Core.API
                 // of 124.00 with hasPositiveAmounts false is stored as -124.00.
                 bool hasPositiveAmounts = Invoice.HasPositiveAmountsAny(voucherDetail);
 
-                bool isCreditVoucher = voucherDetail.TransactionToCustomer == TransactionTypeEnum.Auto || voucherDetail.TransactionToCustomer == TransactionTypeEnum.NegativeDebit;
+                bool isCreditVoucher = voucherDetail.TransactionToCustomer == TransactionTypeEnum.Credit || voucherDetail.TransactionToCustomer == TransactionTypeEnum.NegativeDebit;
                 // When no customer tax transaction applies but a tax-only transaction does, the
                 // direction comes from TransactionTaxOnly. Otherwise it follows the customer
                 // direction, and Auto counts as a credit in both cases.
-                bool isCreditVoucherTax = !updateCustomerTaxTransaction && updateTaxTransaction ? voucherDetail.TransactionTaxOnly == TransactionTypeEnum.Auto || voucherDetail.TransactionTaxOnly == TransactionTypeEnum.NegativeDebit : isCreditVoucher;
+                bool isCreditVoucherTax = !updateCustomerTaxTransaction && updateTaxTransaction ? voucherDetail.TransactionTaxOnly == TransactionTypeEnum.Credit || voucherDetail.TransactionTaxOnly == TransactionTypeEnum.NegativeDebit : isCreditVoucher;
 
                 //ktYposxeon
                 if (needsCustomerForCustomerTransaction && (updateCustomerTransaction || updateTaxTransaction))
@@ -81,7 +81,7 @@ namespace tornevo.Core.API
                     // The filter on invi_code alone means any earlier visible debit row for this
                     // invoice is replaced, so saving the invoice again leaves a single current
                     // total row instead of accumulating totals.
-                    var codeWithVisi = conn.InsertAndReplaceLocalRecord("T_CustomersDebit", lstParams.ToArray(), sqlWhereFilter: " invi_code = " + id, visiProp: "@tcud_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
+                    var codeWithVisi = conn.InsertAndReplaceLocalRecord("T_CustomersDebit", lstParams.ToArray(), where_replace: " invi_code = " + id, visible_key: "@tcud_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
                 }
 
                 //ktYposxeon payment methodss
@@ -108,12 +108,12 @@ namespace tornevo.Core.API
                         // earlier payment rows and leaves the total row from line 77 in place.
                         // Changing the column or the comparison here would make the two rows
                         // overwrite each other.
-                        var codeWithVisiPayment = conn.InsertAndReplaceLocalRecord("T_CustomersDebit", lstParamsPayment.ToArray(), sqlWhereFilter: (isCreditVoucherTax ? "tcud_credit" : "tcud_debit") + (hasPositiveAmounts ? " > " : " < ") + " 0 AND invi_code = " + id, visiProp: "@tcud_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
+                        var codeWithVisiPayment = conn.InsertAndReplaceLocalRecord("T_CustomersDebit", lstParamsPayment.ToArray(), where_replace: (isCreditVoucherTax ? "tcud_credit" : "tcud_debit") + (hasPositiveAmounts ? " > " : " < ") + " 0 AND invi_code = " + id, visible_key: "@tcud_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
                     }
                 }
 
                 //ktYposxeon itemsinventory
-                if (voucherDetail.MainGrid == VoucherGrids.None)
+                if (voucherDetail.MainGrid == VoucherGrids.Items)
                 {
                     // Inventory is edited only when validation returns no messages. A failed edit
                     // stops the method before the net, VAT and deduction rows are written, but the
@@ -144,7 +144,7 @@ namespace tornevo.Core.API
 
                         lstParamsNet.Add(conn.Db.DbParameter("@invi_code", id));
 
-                        var codeWithVisiNET = conn.InsertAndReplaceLocalRecord("T_CustomersNet", lstParamsNet.ToArray(), sqlWhereFilter: "invi_code = " + id, visiProp: "@tcun_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
+                        var codeWithVisiNET = conn.InsertAndReplaceLocalRecord("T_CustomersNet", lstParamsNet.ToArray(), where_replace: "invi_code = " + id, visible_key: "@tcun_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
                     }
 
 
@@ -208,7 +208,7 @@ namespace tornevo.Core.API
                             lstParamsDTax.Add(conn.Db.DbParameter("@cust_code", obj.CustomerCode));
                             lstParamsDTax.Add(conn.Db.DbParameter("@tcdt_amount", (hasPositiveAmounts ? (1) : (-1)) * obj.TotalDeductionsAmountForCustomer));
 
-                            var codeWithVisiDTAX = conn.InsertAndReplaceLocalRecord("T_CustomersDTax", lstParamsDTax.ToArray(), sqlWhereFilter: "invi_code = " + id, visiProp: "@tcdt_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
+                            var codeWithVisiDTAX = conn.InsertAndReplaceLocalRecord("T_CustomersDTax", lstParamsDTax.ToArray(), where_replace: "invi_code = " + id, visible_key: "@tcdt_visible"); //Εισαγωγή νέας εγγραφής σαν ορατή.
                         }
                     }
                 }
@@ -424,7 +424,7 @@ namespace tornevo.Core.API
             var tokenid = res_tokenid.Object.Token;
 
             // A null invdoc or header counts as no VAT payment suspension.
-            var inv_prov = invorm.CreateProviderDocument(null, notifysendmethod, transmissionTypes, requestKind, invdoc?.invoiceHeader?.vatPaymentSuspension == true );
+            var inv_prov = IO.Swagger.Model.Utils.CreateProviderDocument(invorm, null, notifysendmethod, transmissionTypes, requestKind, invdoc?.invoiceHeader?.vatPaymentSuspension == true );
 
             inv_prov.InvoiceTemplateLanguage = Configuration2.Language;
 
@@ -446,87 +446,6 @@ namespace tornevo.Core.API
             res_send.Object.SetPaymentSignaturesFK();
             r.MergeItems(res_send);
             r.Object = res_send.Object;
-
-            return r;
-        }
-
-        public static async Task<Result<ProviderInvoicingClient>> LoginToAnyAPI()
-        {
-            var r = new Result<ProviderInvoicingClient>();
-
-            var ids = Configuration2.data.GetExtAppIdClients(APPForms.AF_SQUAREAPI);
-
-            // Only the first configured client is used. With none, the check fails and the method
-            // returns at once.
-            var login_id = ids.FirstOrDefault();
-
-            if (!r.Check(login_id))
-                return r;
-
-            var auth = CreateAuthCredentials.GetSquareSecretAccessTokenBy(login_id);
-            // These headers are built but never used, because both requests pass null headers.
-            var headers = new SortedDictionary<string, string>
-            {
-                {"Content-Type", "application/json"},
-                {"Square-Version", "2020-09-20"}
-            };
-
-            var squareUrl = Water.ApiUrlBuilder.GetSquareApiUrl(login_id.UserId, login_id.Baseurl);
-
-            var request_login = new RequestDetailsAPI(squareUrl + @"/merchants/me", HttpMethods.POST, auth, headers: null);
-            var request_squaretat = new RequestDetailsAPI(squareUrl + @"/merchants/tat", HttpMethods.POST, auth, headers: null);
-
-
-            var rules_ts_squaretat = new ProviderValidatorRules();
-            rules_ts_squaretat.AddRequiredFieldsEnd<V1SquareMerchant>(nameof(V1SquareMerchant.id), nameof(V1SquareMerchant.name), nameof(V1SquareMerchant.country), nameof(V1SquareMerchant.currency));
-
-            var rules_ts_login = new ProviderValidatorRules();
-            rules_ts_login.AddRequiredFieldsEnd<LoginSquareMerchant>(nameof(LoginSquareMerchant.legal_name), nameof(LoginSquareMerchant.country), nameof(LoginSquareMerchant.currency));
-
-            var res_squaretat = await ProviderWebRequest.ExecuteProviderResultResponse(InvRequestKind.SquareGetSquaremerchantAsSquare, request_squaretat);
-            // This reads res_squaretat.Object before checking Finished, so it relies on the
-            // request result always carrying an object.
-            var validity_squaretat = res_squaretat.Object.ValidateResponse<V1SquareMerchant>(rules_ts_squaretat);
-            var validity_login = ValidResponse(request_login, typeof(LoginSquareMerchant), rules_ts_login, 0);
-
-            // The merchant response is used first. If it finished but is invalid, only its message
-            // is reported and the login response is not tried. The login response is a fallback
-            // only when the merchant request did not finish.
-            if (res_squaretat.Finished && validity_squaretat.Valid)
-            {
-                r.Object = new ProviderInvoicingClient(validity_squaretat.ValueObject);
-                var res_sq = r.CheckAndMerge(res_squaretat);
-                if (!res_sq.Finished)
-                {
-                    r.Finished = false;
-                }
-            }
-            else if (res_squaretat.Finished && res_squaretat.Object.Content != null)
-            {
-                r.Finished = false;
-                try
-                {
-                    var res_squaretat_obj = JsonConvert.DeserializeObject<JObject>(res_squaretat.Object.Content);
-                    if (res_squaretat_obj != null)
-                        if (res_squaretat_obj.ContainsKey("message"))
-                            r.messages.Add((res_squaretat_obj.Value<string>("message")));
-                }
-                catch (Exception exc) { }
-            }
-            else if (validity_login.Valid && validity_login.ValueObject != null)
-            {
-                r.Object = new ProviderInvoicingClient(validity_login.ValueObject);
-                var res_sq = r.CheckAndMerge(res_squaretat);
-                if (!res_sq.Finished)
-                {
-                    r.Finished = false;
-                }
-            }
-            else//merge messages (again)
-            {
-                r.Finished = false;
-                r.CheckAndMerge(res_squaretat);
-            }
 
             return r;
         }

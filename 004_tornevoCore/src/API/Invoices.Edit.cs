@@ -50,7 +50,7 @@ namespace tornevo.Core.API
             if (!res.Check(CheckAFMStatus(provider))) return res;
             if (!res.Check(CheckBillingAddress(provider))) return res;
             if (!res.Check(CheckShippingPurpose(provider))) return res;
-            if (!provider.Check(CheckDispatchCountry(provider))) return res;
+            if (!res.Check(CheckDispatchCountry(provider))) return res;
             if (!res.Check(CheckCounterPartCountryExtra(provider))) return res;
             if (!res.Check(CheckCounterPartCountry(provider))) return res;
             // Ship-to, extra amounts and tax type checks apply to sales invoices only.
@@ -122,7 +122,7 @@ namespace tornevo.Core.API
 
             // Foreign key objects are loaded before the totals are calculated and validated, since
             // the checks read them.
-            provider.Object.LoadForeignKeyObjects(treatempty: true);       // ensure loaded objects
+            provider.Object.LoadForeignKeyObjects(true);       // ensure loaded objects
             UpdateTotalAmount(provider.Object);
             var res = ValidateEdit(provider);
             if (!res.Finished || checkonly)
@@ -165,7 +165,7 @@ namespace tornevo.Core.API
                     FillSalesPersonsDetails(provider.Object);
 
                     // save invoice itself
-                    datachange = new DataChange("Invoices", invoicecode > 0 ? TypeOfChange.Edit : TypeOfChange.Add, invoicecode);
+                    datachange = new DataChange("Invoices", invoicecode > 0 ? TypeOfChange.Update : TypeOfChange.Insert, invoicecode);
                     datachange = provider.Object.SaveChanges();
                     if (invoicecode <= 0)
                     {
@@ -200,7 +200,7 @@ namespace tornevo.Core.API
                                     // row.
                                     return res2;
                                 }
-                                datachange = new DataChange("InvoiceItem", o.Code <= 0 ? TypeOfChange.Add : TypeOfChange.Edit, o.Code);
+                                datachange = new DataChange("InvoiceItem", o.Code <= 0 ? TypeOfChange.Insert : TypeOfChange.Update, o.Code);
                                 datachange = o.Save();
                                 // Counts only the lines that are saved, matching the indexes used
                                 // when reporting line errors.
@@ -224,7 +224,7 @@ namespace tornevo.Core.API
                             }
                             else
                             {
-                                datachange = new DataChange("InvoicePayments", o.Code <= 0 ? TypeOfChange.Add : TypeOfChange.Edit, o.Code);
+                                datachange = new DataChange("InvoicePayments", o.Code <= 0 ? TypeOfChange.Insert : TypeOfChange.Update, o.Code);
                                 datachange = o.Save();
                             }
                         }
@@ -246,7 +246,7 @@ namespace tornevo.Core.API
                             }
                             else
                             {
-                                datachange = new DataChange("FilesInfo", o.Code <= 0 ? TypeOfChange.Add : TypeOfChange.Edit, o.Code);
+                                datachange = new DataChange("FilesInfo", o.Code <= 0 ? TypeOfChange.Insert : TypeOfChange.Update, o.Code);
                                 datachange = o.Save();
                             }
                         }

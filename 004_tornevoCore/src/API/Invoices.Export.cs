@@ -238,7 +238,7 @@ namespace tornevo.Core.API
                     fullpath = FileSystem.CombineAndNormalize(Configuration.app_temp_dir,
                        filename ?? exportfilenameprefix);
                 fullpath = fullpath.WithFileExt(FileExt.pdf);
-                Configuration.ConsoleOut.LogInfo(fullpath, "Export PDF", DialogType.Choice);
+                Configuration.ConsoleOut.LogInfo(fullpath, "Export PDF", DialogType.Information);
 
                 FileSystem.EnsureCreateDirPath(fullpath);
                 // The PDF producer field carries the configured company name.
@@ -265,7 +265,7 @@ namespace tornevo.Core.API
                     fullpath = FileSystem.CombineAndNormalize(Configuration.app_temp_dir,
                        filename ?? exportfilenameprefix);
                 fullpath = fullpath.WithFileExt(FileExt.png);
-                Configuration.ConsoleOut.LogInfo(fullpath, "Export PNG", DialogType.Choice);
+                Configuration.ConsoleOut.LogInfo(fullpath, "Export PNG", DialogType.Information);
                 FileSystem.EnsureCreateDirPath(fullpath);
                 var exportimageoptions = new ImageExportOptions()
                 {

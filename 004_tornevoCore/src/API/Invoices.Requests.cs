@@ -27,7 +27,7 @@ public partial class Invoices : APIClass
 
         for (int i = 0; i < invdoc.Count; i++)
         {
-            if (invorm[i].DocumentType == DocumentTypeEnum.Invoice ||
+            if (invorm[i].DocumentType == DocumentTypeEnum.Invoices ||
                 invorm[i].DocumentType == DocumentTypeEnum.Payments)
                 mydata.Invoices.CalculateInvSumClassification(invdoc[i].AadeBookInvoiceType,
                     null);
@@ -160,17 +160,17 @@ public partial class Invoices : APIClass
                         string.Join($"{CommonAPI.NEWLINE}{CommonAPI.NEWLINE}",
                             posConfirmTextLines.Select(x =>
                                 Utils.SimplifiedHTML.SimplifiedHTML.Size(x, 3, true))),
-                        OutChoices.Select_SendPayment_PrintDocument_Cancel);
+                        OutChoices.YesNoCancel);
 
                     if (res.Check(dProvider).HasErrors) return res;
                     (POSTerminal? pos, OutResult outResult) = dProvider.Object;
                     overridePOSTerminal = pos;
 
-                    // Select2 sends payments and Select3 issues the invoice for printing; any
+                    // Yes sends payments and No issues the invoice for printing; any
                     // other answer cancels the whole send.
-                    if (outResult == OutResult.Select2)
+                    if (outResult == OutResult.Yes)
                         requestType = TransmissionTypes.SubmitPayments;
-                    else if (outResult == OutResult.Select3)
+                    else if (outResult == OutResult.No)
                         requestType = TransmissionTypes.IssueInvoice;
                     else
                     {

@@ -30,7 +30,7 @@ public partial class Invoices
 
         var header = new InvoiceHeaderType();
         
-        if (orminv.DeviationType!=TransmittedByRecipient.Nothing)
+        if (orminv.DeviationType!=TransmittedByRecipient.None)
         {
             if (orminv.DeviationType == TransmittedByRecipient.Omission_SelfPricing_TransmissionByRecipient ||
                 orminv.DeviationType == TransmittedByRecipient.Omission_TransmissionByRecipient)
@@ -427,7 +427,7 @@ public partial class Invoices
             if (inv.TotalPaymentsAmount!=0 && !Misc.CompareCurrencyValues(inv.TotalPaymentsAmount, provider.Object.TotalAmountForPayment))
                 return new ResultItem
                 {
-                    Kind = ResultItemKindEnum.Question,
+                    Kind = ResultItemKindEnum.Warning,
                     Tag="Payments",
                     Message = 
                         string.Format(Resource1.InvoiceEdit_ConfirmForDifferentPaymentAmount,
@@ -465,7 +465,7 @@ public partial class Invoices
                                            " flst_code = " + Configuration2.data.FlowSteps.GetKeyFromValue("STEP_INVOICES_DRAFT")).Item1))
         {
             if (!provider.ForceConfirmations &&
-                Configuration.Out.ShowWarning(Resource1.InvoiceEdit_CONFIRM_EXISTED_MANUAL_INTCODE, OutChoices.YesNo_No) == OutResult.No)
+                Configuration.Out.ShowWarning(Resource1.InvoiceEdit_CONFIRM_EXISTED_MANUAL_INTCODE, OutChoices.YesNo) == OutResult.No)
                 return new ResultItem
                 {
                     Tag = nameof(Invoice.InternalCode),

@@ -194,7 +194,7 @@ namespace tornevo.Core.API {
 
             #region Show messages and decide what to send
             var res = new Result<InvoiceSigning[]>();
-            var res_common = ProcessCommon(invorm, invdoc, InvRequestKind.myDATAProvider_SendInvoice, useMydataProvider);
+            var res_common = ProcessCommon(invorm, invdoc, InvRequestKind.myDATAProvider_SendInvoices, useMydataProvider);
             // An unfinished check or a cancellation returns before anything is sent. The messages
             // from the check are carried back to the caller.
             if (!res_common.Finished || res_common.UserCancelled) {
@@ -259,7 +259,7 @@ namespace tornevo.Core.API {
                         rdoc.ShortDescription, rdoc.MarkmyData, rdoc.SignDate.ToString("dd/MM/yyyy") ?? "");
                     var confirm_send = ShowConfirmation(useMydataProvider, AlreadySubmitted_PaymentPending, OutChoices.OKCancel);
                     // Only Cancel aborts the batch. OK keeps the invoice in the batch unchanged.
-                    if (confirm_send == OutResult.Canceled) {
+                    if (confirm_send == OutResult.Cancel) {
                         res.UserCancelled = true;
                         return res;
                     }
@@ -286,15 +286,15 @@ namespace tornevo.Core.API {
                         var req_retdelay = CheckInvoiceMyDataDelayedSend(invorm[i]);
                         if (req_retdelay is { }) {
                             var confirm = ShowConfirmation(useMydataProvider, req_retdelay.Message, OutChoices.YesNoCancel);
-                            if (confirm == OutResult.Canceled) {
+                            if (confirm == OutResult.Cancel) {
                                 res.UserCancelled = true;
                                 return res;
                             }
-                            if (confirm == OutResult.YES) {
+                            if (confirm == OutResult.Yes) {
                                 docinvoices.transmissionFailure = 3;
                                 docinvoices.transmissionFailureSpecified = true;
 
-                            } else if (confirm == OutResult.NO) {
+                            } else if (confirm == OutResult.No) {
                                 //--- Continue with none failure
                             }
 

@@ -93,7 +93,7 @@ namespace tornevo.Core.API
             #region Validation
 			// The merged document is validated and transformed in the Test phase, with the last
 			// flag set to true to mark the multi-invoice case.
-			resultProv.Phase = ProviderPhase.Test;
+			resultProv.Phase = ProviderPhase.InitialPhase;
 			result.MergeItems(ValidateTransform(resultProv, relativekind, invi_type, null, null , true));
             if (!result.Finished)
 				return result;
@@ -114,7 +114,7 @@ namespace tornevo.Core.API
                 mlResult.rel_inv_init_2 = invoice.Code;
                 mlResult.HasMultipleRelation = true;
                 Provider<Invoice> resultProvider = new Provider<Invoice>(mlResult);
-                resultProvider.Phase = ProviderPhase.Test;
+                resultProvider.Phase = ProviderPhase.InitialPhase;
                 result.MergeItems(Edit(resultProvider));
                 if (!result.Finished)
                 {
@@ -175,7 +175,7 @@ namespace tornevo.Core.API
 			result = TransformInner(provider, relativekind, invi_type, new_cust_code, new_invi_date);
             Invoice invoice = result.Object;
 			Provider<Invoice> resultProv = new Provider<Invoice>(invoice);
-			resultProv.Phase = ProviderPhase.Test;
+			resultProv.Phase = ProviderPhase.InitialPhase;
             // The transformed invoice is saved at once in the Test phase. On failure the first
             // error is shown and the result is flagged as handled.
             result.Check(Edit(resultProv));

@@ -93,7 +93,7 @@ AND         I.invi_visible = 1
                                 VoucherDetail.GetInvoicePreview(d[0]),
                                 "",
                                 Resource1.InvoiceEdit_ConfirmUseCurrentDate }))
-                            == OutChoices.No) return new ResultItem() {
+                            == OutResult.No) return new ResultItem() {
                                 Message = Resource1.InvoiceEdit_ThereIsALaterInvoiceDate,
                                 Field = "invi_date"
                             };
@@ -105,7 +105,7 @@ AND         I.invi_visible = 1
                     provider.Object.Date = Configuration.Now;
                     provider.Object.SignDate = Configuration.Now.Date;
                     return new ResultItem() { 
-                        Kind = ResultItemKindEnum.FieldChanged,
+                        Kind = ResultItemKindEnum.DataChanged,
                         Field = "invi_date"
                     };
                 }
@@ -377,7 +377,7 @@ AND         I.invi_visible = 1
 
             // Whether the deviation type may be sent on behalf of the other party depends on the
             // first initial's voucher type and on the invoice date.
-            if (o.DeviationType != TransmittedByRecipient.NA && !vt.AllowedToBeTransmittedOnBehalfOfTheOtherPart(o.DeviationType, o.Date)) {
+            if (o.DeviationType != TransmittedByRecipient.None && !vt.AllowedToBeTransmittedOnBehalfOfTheOtherPart(o.DeviationType, o.Date)) {
                 var desc = Utils.TranslateUtils.TranslateEnum(MyDataListTypesEnum.DocumentDeviationType.ToString(), o.DeviationType);
                 var vn = o.GetVoucherTypeOfFirstInitial()?.NameWithoutBrackets ?? "";
                 var msg = string.Format(Resource1.InvoiceEdit_DeviationTypeVoucherYear_NotAllowed, desc, vn, o.Date.Year);

@@ -78,7 +78,7 @@ namespace tornevo.Core.API
             // Open issues from all requested versions, counted per milestone and assignee. For
             // example, three open issues for one assignee in milestone "5.2" give the row "5.2 |
             // name | 3".
-            foreach (var byuser in version_issues.Where(p => p.State == issue_state.OPEN).GroupBy(x =>
+            foreach (var byuser in version_issues.Where(p => p.State == issue_state.open).GroupBy(x =>
             new { Version = x.Milestone.Title, Assignee = x.Assignee.Name })
                 .OrderBy(p => p.Key.Version).ThenBy(p => p.Key.Assignee).ToList())
             {

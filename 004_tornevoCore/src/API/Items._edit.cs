@@ -39,7 +39,7 @@ public class Items : APIClass
 
 		// Validate Record 
 		var validationresult = ValidateEdit( provider );
-		if( !validationresult.Finished || options == EditOptions.ValidationOnly )
+		if( !validationresult.Finished || options == EditOptions.CheckOnly )
 		{
 			d.MergeItems( validationresult );
 			return d;
@@ -278,7 +278,7 @@ public class Items : APIClass
 			// code, so at most one error is reported.
 			if( item.IsUnique( nameof( item.CodeName ) , "" ).Item1  == false )
 			{
-				r.Items.Add( new ResultItem(){ Tag = nameof( item.CodeName ) , Message = Resource1.Common_Unique_Field , Field = ormfield_codename.FieldAttributes.Field , Kind = ResultItemKindEnum.NotSpecified } );
+				r.Items.Add( new ResultItem(){ Tag = nameof( item.CodeName ) , Message = Resource1.Common_Unique_Field , Field = ormfield_codename.FieldAttributes.Field , Kind = ResultItemKindEnum.Error } );
 			}
 			else 
 			{

@@ -56,7 +56,7 @@ namespace tornevo.Core.API
 				r.Check(AllowedForInventory(inv));
 			//strategic choice : do not raise e exception, just wite it to output, because this is called from jobs
 			if (!return_error)
-				r.UpdateItems(kind: ResultItemKindEnum.E);
+				r.UpdateItems(kind: ResultItemKindEnum.Error);
 			return r;
 		}
 
@@ -73,7 +73,7 @@ namespace tornevo.Core.API
 			if ((vtinstant.IsSales &&
 				!Items.DefaultVoucherTypesForSales_ProductsGoods.Contains(vtinstant.Code)) ||                        // check for products/goods types
 				(!vtinstant.IsSales && !Items.DefaultVoucherTypesForPurchases_ProductsGoods.Contains(vtinstant.Code))) // check for raw materials types
-				return new ResultItem("Voucher type not supported for inventory.", MessageVisibility.mvVisible);
+				return new ResultItem("Voucher type not supported for inventory.", MessageVisibility.User);
 			return null;
 		}
 
@@ -137,7 +137,7 @@ namespace tornevo.Core.API
 						// add nothing to stock valuation.
 						ii.ItemUnitValue = noTransactionToCustomer ? 0 : item.UnitValue;
 						ii.PeriodResolution = null;
-						ii.QuantityChangeReason = obj.IsSales ? InventoryChangeReasonEnum.SalesInvoice : InventoryChangeReasonEnum.PurchaseInvoice;
+						ii.QuantityChangeReason = obj.IsSales ? InventoryChangeReasonEnum.Sale : InventoryChangeReasonEnum.Purchase;
 						// Existing rows for this invoice line are removed first, so saving the
 						// same invoice again replaces its movement instead of doubling it.
 						Configuration.conn.DeleteAll("T_ItemsInventory", $"invi_code = {invi_code} and invt_code = {item.Code}", "@itin_visible");

@@ -148,13 +148,13 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
     /// kind gives ParochosParochos_RequestDocs. For other providers, myDATA_RequestTrasmittedDocs
     /// gives myDATA_SendInvoices and anything else, null included, gives myDATA_RequestDocs.
     /// </summary>
-    private InvRequestKind GetInvoiceKind(MyDATAProviders myDATAProviders, InvRequestKind? requestKind) => myDATAProviders == MyDATAProviders.Provider_ParochosGR ? requestKind == InvRequestKind.myDATAParochos_RequestTrasmittedDocs ? InvRequestKind.ParochosParochos_SendInvoices : InvRequestKind.ParochosParochos_RequestDocs : requestKind == InvRequestKind.myDATA_RequestTrasmittedDocs ? InvRequestKind.myDATA_SendInvoices : InvRequestKind.myDATA_RequestDocs;
+    private InvRequestKind GetInvoiceKind(MyDATAProviders myDATAProviders, InvRequestKind? requestKind) => myDATAProviders == MyDATAProviders.Provider_ParochosGR ? requestKind == InvRequestKind.myDATAParochos_RequestTrasmittedDocs ? InvRequestKind.myDATAParochos_SendInvoices : InvRequestKind.myDATAParochos_RequestTrasmittedDocs : requestKind == InvRequestKind.myDATA_RequestTrasmittedDocs ? InvRequestKind.myDATA_SendInvoices : InvRequestKind.myDATA_RequestDocsFormOthers;
     /// <summary>
     /// The provider is not considered here. myDATA_RequestTrasmittedDocs gives
     /// myDATA_SendCancellationsForUID, and every other value, null included, gives
     /// myDATA_RequestCancellationsMarkForMARK.
     /// </summary>
-    private static InvRequestKind GetCancellationKind(InvRequestKind? requestKind) => requestKind == InvRequestKind.myDATA_RequestTrasmittedDocs ? InvRequestKind.myDATA_SendCancellationsForUID : InvRequestKind.myDATA_RequestCancellationsMarkForMARK;
+    private static InvRequestKind GetCancellationKind(InvRequestKind? requestKind) => requestKind == InvRequestKind.myDATA_RequestTrasmittedDocs ? InvRequestKind.myDATA_CancelInvoice : InvRequestKind.myDATA_ReceivedCancelInvoice;
 
     private Invoice MatchInvoiceExternalSystemId(InvRequestKind kind, string externalSystemId)
     {
@@ -237,7 +237,7 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
     {
         // HasFlag is used, so IfExist_Update combined with other flags still allows updates.
         if(!allowedChanges.HasFlag(AllowedChanges.IfExist_Update))
-            return new ResultItem($"Updating of existing records are not permitted (allowed only: {allowedChanges.ToString()}).", MessageVisibility.ReturnPerApp, kind: itemKind);
+            return new ResultItem($"Updating of existing records are not permitted (allowed only: {allowedChanges.ToString()}).", MessageVisibility.User, kind: itemKind);
         return null;
     }
 

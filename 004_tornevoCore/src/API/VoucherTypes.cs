@@ -223,16 +223,16 @@ public class VoucherTypes:APIClass
 					connserver.Db.DbParameter("@lval_code",code),
 					connserver.Db.DbParameter("@lval_name",(vtyp.IsSales?1:0)+"_..."),
 					connserver.Db.DbParameter("@lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
-				],IdentityInsert.On);
+				],IdentityInsert.IncludePrimaryKey);
 
-			// The identity returned by the insert is dropped; with IdentityInsert.On the row takes
+			// The identity returned by the insert is dropped; with IdentityInsert.IncludePrimaryKey the row takes
 			// the explicit code, and later lookups rely on that.
 			lval_code=code;
 
 			connserver.InsertRecord(cstring,"VoucherTypes",[
 					connserver.Db.DbParameter("@vtyp_code",code),
 					connserver.Db.DbParameter("@lval_code",lval_code)
-				],IdentityInsert.On);
+				],IdentityInsert.IncludePrimaryKey);
 
 			vtyp.Code=code;
 			vtyp.lval_code=code;
@@ -280,7 +280,7 @@ public class VoucherTypes:APIClass
 					]
 					,"vtyp_code ="+code_.ToString()+" and lval_code ="+Data.VoucherCopies[cc].ToString()
 					,"@vcop_visible"
-					,IdentityInsert.Auto);
+					,IdentityInsert.No);
 			}
 
 			var group_res=UpdateVoucherTypesGroup(cstring,provider.Group,vtyp.IsSales);
@@ -326,7 +326,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",name),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name),
-				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
 
 		}
 
@@ -335,7 +335,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",namegen),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Gen"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
 		}
 
 		if(shortname!=null)
@@ -343,7 +343,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",shortname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Short"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Short")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Short")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
 		}
 
 		if(cancelname!=null)
@@ -351,7 +351,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",cancelname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Cancel"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Cancel")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Cancel")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
 		}
 
 		if(creditname!=null)
@@ -359,7 +359,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",creditname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Credit"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Credit")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Credit")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
 		}		
 
 		// The English text is written under both the main key and the "Gen" key, for language "en"
@@ -370,14 +370,14 @@ public class VoucherTypes:APIClass
 					APIClass.Connection.Db.DbParameter("@mess_descr",nameenglish),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name),
 					APIClass.Connection.Db.DbParameter("@mess_lang","en"),
-				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.No);
 
 
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",nameenglish),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Gen"),
 					APIClass.Connection.Db.DbParameter("@mess_lang","en"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.Auto);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.No);
 		}
 	}
 
@@ -414,7 +414,7 @@ public class VoucherTypes:APIClass
 						APIClass.Connection.Db.DbParameter("@mess_name",group_name),
 					],
 					"mess_name = '"+ConnSql.Safe(group_name)+"'",
-					IdentityInsert: IdentityInsert.Auto);
+					IdentityInsert: IdentityInsert.No);
 			}
 			
 			var lovs=conn.SelectLocalRecords("listofvalues"
@@ -430,7 +430,7 @@ public class VoucherTypes:APIClass
 					APIClass.Connection.Db.DbParameter("@lval_code",new_com),
 					APIClass.Connection.Db.DbParameter("@lval_name",group_name),
 					APIClass.Connection.Db.DbParameter("@lval_typename",(issales ? "invoicetype" : "invoicetype_expenses"))
-				],IdentityInsert.On);
+				],IdentityInsert.IncludePrimaryKey);
 
 				lvalCom=new_com;
 
@@ -440,7 +440,7 @@ public class VoucherTypes:APIClass
 					APIClass.Connection.Db.DbParameter("@vtyp_isleaf",false),
 					APIClass.Connection.Db.DbParameter("@vtyp_issales",issales),
 					APIClass.Connection.Db.DbParameter("@vtyp_lval_code_parent",parent>0 ? parent.ToString() : DBNull.Value)
-				],IdentityInsert.On);
+				],IdentityInsert.IncludePrimaryKey);
 
 				parent=new_com;
 			}
@@ -1094,7 +1094,7 @@ public class VoucherTypes:APIClass
 		// rows for the same type stay as they are.
 		conn.InsertOrReplaceLocalRecord("VoucherTypeExtra",pars,"vtyp_code = "+vtyp_code.ToString()+" and invn_code is not null",
 				"@vtxt_visible",
-				IdentityInsert.Off);
+				IdentityInsert.No);
 
 		PersistentData.ObjectLists.ResetVoucherTypes();
 		res.Object=true;

@@ -60,7 +60,7 @@ public class SignMessageProviderPaymentData : ProviderSignMessage<Schema_Provide
     public SignMessageProviderPaymentData(IProviderData providerData, IProviderSignatureConfig signconf) : this(providerData.SignatureData){
         PrepareForSigning();
         var signeddData = CreateSignature(signconf);
-        if(signeddData.Finished) providerData.SetSignature(new PaymentToken(providerData.InvoicingProvider, signeddData.Object, providerData.SignatureData, providerData.ProviderSignatureData.SignatureDateTime.DateTime));
+        if(signeddData.Finished) providerData.SetSignature(new PaymentToken(providerData.InvoicingProvider, signeddData.Object, providerData.SignatureData, providerData.ProviderSignatureData.SignatureDateTime.DateTime, (providerData.ProviderSignatureData as ORM.Model.ProviderSignatureData)?.PaymentAmount ?? 0));
     }
 
     public SignMessageProviderPaymentData(string paymentposdata){

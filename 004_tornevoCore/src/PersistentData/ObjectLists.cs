@@ -79,7 +79,7 @@ namespace tornevo.Core.PersistentData
                       and Sincl.spde_visible = 1
             WHERE     item_visible = 1 
             AND       ({(!item_code.HasValue ? "1=1 OR" : "")} I.item_code = {item_code ?? 0})
-                      and (item_specialityspecific = 0 or Sincl.spde_code is not null)", c.DbParameter("@spec_code", Configuration.options?.spec_code ?? -1))
+                      and (item_specialityspecific = 0 or Sincl.spde_code is not null)", new[] { c.Db.DbParameter("@spec_code", Configuration.options?.spec_code ?? -1) })
             .Select(x => new Item(x, !ItemSupportCustomFields ? null : ORMObject.JoinCustomFields(customvalues, (int)x["item_code"]), false)
             {
                 CurrentVersion = current_version
@@ -307,10 +307,10 @@ namespace tornevo.Core.PersistentData
         {
             long current_version = c.AskForCurrentVersion();
             List<Individual> list = new List<Individual>();
-            var ctx = new Connectivity.LogCommandContext();
-            ctx.SetCommandBehavior(Connectivity.ConnSqlCommandBehavior.ExpectLargeData);
+            var ctx = new alneria.Connectivity.LogCommandContext();
+            ctx.SetCommandBehavior(alneria.Connectivity.ConnSqlCommandBehavior.ExpectLargeData);
             var drs = c.QueryScriptToDataRows(string.Format(Customer.Queries.CustomersList,
-                "-- ", "-- ", "-- ", "", "", "-- ", ""), ctx: ctx);
+                "-- ", "-- ", "-- ", "", "", "-- ", ""), logCommandContext: ctx);
             ctx.BeforeORMLoad();
             var customvalues = ORMObject.GetCustomFieldValuesDict("Customers");
             foreach (DataRow dr in drs)
@@ -533,7 +533,7 @@ namespace tornevo.Core.PersistentData
                 // invi_code_init.
                 var loadrange = (invoiceIDs.Min(), invoiceIDs.Max());
                 taskmeas?.LogBatchLoadBegin("InvoiceRelations");
-                var result = c.QueryScriptList(Invoice.Queries.AllRelativesOfInit(idrange: loadrange)).GroupBy(x => Convert.ToInt32(x["invi_code_init"])).ToOptimizedDictionary(x => x.Key, x => x.ToList());
+                var result = c.QueryScriptList(Invoice.Queries.AllRelativesOfInit(null, invoiceCodeRange: loadrange)).GroupBy(x => Convert.ToInt32(x["invi_code_init"])).ToOptimizedDictionary(x => x.Key, x => x.ToList());
                 taskmeas?.LogBatchLoadFinish("InvoiceRelations", loadrange, result);
                 return result;
             }
@@ -624,7 +624,7 @@ namespace tornevo.Core.PersistentData
 
         static List<Note> GetTemplateNotes()
         {
-            List<Note> list = c.ORMListObject<Note>("invn_type = " + (int)NoteTypeEnum.Template).OrderBy(x => x.Code).ToList();
+            List<Note> list = c.ORMListObject<Note>("invn_type = " + (int)NotesTypeEnum.Template).OrderBy(x => x.Code).ToList();
             return list;
         }
 
@@ -639,11 +639,10 @@ namespace tornevo.Core.PersistentData
         {
             get
             {
-                // Takes the Empty-type note, ordered by code, with the sort direction given by
-                // of(true). A null result is not cached, so every read queries again until a row
-                // exists.
+                // Takes the Empty-type note with the lowest code. A null result is not cached, so
+                // every read queries again until a row exists.
                 if (emptynote == null)
-                    emptynote = c.ORMObject<Note>("invn_type = " + (int)NoteTypeEnum.Empty, orderby: new[] { Note.Fields.Code.of(true) });
+                    emptynote = c.ORMObject<Note>("invn_type = " + (int)NotesTypeEnum.Empty, orderby: new[] { "invn_code" });
                 return emptynote;
             }
         }
@@ -899,7 +898,7 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
             foreach (var vt in vouchertypes)
             {
                 vt.CaptionFormat = VoucherType_CaptionFormat;
-                vt.LoadForeignKeyObjects(loadvalidationObjects: true);
+                vt.LoadForeignKeyObjects(true);
             }
             // Runs as a second pass because the cancel and credit links point at other voucher
             // types, whose VoucherDetail must already be loaded by the first pass.
@@ -1004,7 +1003,7 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
         static List<LOVValue> listofvalues;
         static List<LOVValue> GetListOfValues()
         {
-            return c.ORMListObject<LOVValue>(loadvalidationObjects: true).ToList();
+            return c.ORMListObject<LOVValue>().ToList();
         }
 
         public static LOVValue[] GetListOfValues(string typename, string name = null, bool casesensible = false)
@@ -1067,7 +1066,7 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
 
         static List<FPA> GetCurrentVATRates()
         {
-            return c.ORMListObject<FPA>("fpa_enabled = 1", loadvalidationObjects: true).ToList();
+            return c.ORMListObject<FPA>("fpa_enabled = 1").ToList();
         }
 
         static FPA zeroRate = null;
@@ -1130,7 +1129,7 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
 
         static async Task<List<CPVRecord>> GetCPVCodes()
         {
-            return await CPVHelper.GetCsvData(filePathAndFilters: (string filePath) => CsvUtils.ImportCsvAsync<CPVRecord, CPVRecordMap>(filePath, fromheader: true));
+            return await CPVHelper.GetCsvData(importCsvFunc: (string filePath) => CsvUtils.ImportCsvAsync<CPVRecord, CPVRecordMap>(filePath, hasHeaderRecord: true));
         }
 
         public static async Task<CPVRecord> GetCPVCode(string cpvcode)
@@ -1165,7 +1164,7 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
 
         static async Task<List<AAHTRecord>> GetAAHTList()
         {
-            return await AAHTHelper.GetCsvData(filePathAndFilters: (string filePath) => CsvUtils.ImportCsvAsync<AAHTRecord, AAHTRecordMap>(filePath, fromheader: true));
+            return await AAHTHelper.GetCsvData(importCsvFunc: (string filePath) => CsvUtils.ImportCsvAsync<AAHTRecord, AAHTRecordMap>(filePath, hasHeaderRecord: true));
         }
 
         #endregion

@@ -49,13 +49,8 @@ namespace tornevo.Core.PersistentData
                     Transform_E3_All<myDATA.MyDataListTypesEnum, myDATA.MyDataListTypesEnum>(EntityEnum.MyDataCategory, myDATA.MyDataListTypesEnum.None);
                     Transform_E3_All<myDATA.IncomeClassificationCategoryType, myDATA.IncomeClassificationCategoryType>(EntityEnum.IncomeClassificationCategory, myDATA.IncomeClassificationCategoryType.category1_95);
                     Transform_E3_All<myDATA.IncomeClassificationValueType, myDATA.IncomeClassificationValueType>(EntityEnum.IncomeClassificationType, myDATA.IncomeClassificationValueType.E3_561_007);
-                    Transform_E3_All<myDATA.VatTypeClassification, myDATA.VatTypeClassification>(EntityEnum.VatType, myDATA.VatTypeClassification.N6);
-                    Transform_E3_All<myDATA.IncomeClassificationSummaryType, myDATA.IncomeClassificationSummaryType>(EntityEnum.IncomeClassificationSummary, myDATA.IncomeClassificationSummaryType.category_other_income);
-                    Transform_E3_All<myDATA.IncomeClassificationExtraType, myDATA.IncomeClassificationExtraType>(EntityEnum.IncomeClassificationExtra, myDATA.IncomeClassificationExtraType.category1_31);
                     Transform_E3_All<myDATA.IncomeClassificationCategoryType, myDATA.IncomeClassificationCategoryType>(EntityEnum.IncomeClassificationPair, myDATA.IncomeClassificationCategoryType.category1_95);
                     Transform_E3_All<myDATA.ExpensesClassificationCategoryType, myDATA.ExpensesClassificationCategoryType>(EntityEnum.ExpensesClassificationCategory, myDATA.ExpensesClassificationCategoryType.category2_95);
-                    Transform_E3_All<myDATA.ExpensesClassificationTypeClassificationType, myDATA.ExpensesClassificationTypeClassificationType>(EntityEnum.ExpensesClassificationType, myDATA.ExpensesClassificationTypeClassificationType.E3_595_100);
-                    Transform_E3_All<myDATA.VatTypeClassification, myDATA.VatTypeClassification>(EntityEnum.VatTypeExpenses, myDATA.VatTypeClassification.N6);
                     Transform_E3_All<myDATA.ExpensesClassificationCategoryType, myDATA.ExpensesClassificationCategoryType>(EntityEnum.ExpensesClassificationPair, myDATA.ExpensesClassificationCategoryType.category2_95);
                 }
                 return entityrules;
@@ -170,7 +165,7 @@ namespace tornevo.Core.PersistentData
             }
         }
 
-        public static (MyDataListTypesEnum type, string extravalue, ExtraAmountBehaviour extraamountbehav)[] MyDataCategoryKindList
+        public static (MyDataListTypesEnum listtype, string myDATA_Tag, ExtraAmountBehaviour extraAmountBehaviour)[] MyDataCategoryKindList
         {
             get => myDataCategoryKindList;
             set => myDataCategoryKindList = value;
@@ -326,11 +321,11 @@ namespace tornevo.Core.PersistentData
         {
             string txt = null;
             if (lov != null)
-                txt = Utils.CodeCaption(lov.MyDataCode, null, "({0})");
+                txt = myDATA.Utils.CodeCaption(lov.MyDataCode, null, "({0})");
             else if (mylov != null)
-                txt = Utils.CodeCaption(mylov.MyDataCode, null, "({0})");
+                txt = myDATA.Utils.CodeCaption(mylov.MyDataCode, null, "({0})");
             else
-                txt = Utils.CodeCaption(lov.MyDataCode, null, "({0})");
+                txt = myDATA.Utils.CodeCaption(lov.MyDataCode, null, "({0})");
 
             return txt;
         }
@@ -339,11 +334,11 @@ namespace tornevo.Core.PersistentData
         {
             string txt = null;
             if (lov != null)
-                txt = Utils.CaptionCode(null, lov.Name, "({0})");
+                txt = myDATA.Utils.CaptionCode(null, lov.Name, "({0})");
             else if (mylov != null)
-                txt = Utils.CaptionCode(null, mylov.Name, "({0})");
+                txt = myDATA.Utils.CaptionCode(null, mylov.Name, "({0})");
             else
-                txt = Utils.CaptionCode(null, lov.Name, "({0})");
+                txt = myDATA.Utils.CaptionCode(null, lov.Name, "({0})");
 
             return txt;
         }
@@ -352,11 +347,11 @@ namespace tornevo.Core.PersistentData
         {
             string txt = null;
             if (lov != null)
-                txt = Utils.CaptionCode(lov);
+                txt = myDATA.Utils.CaptionCode(lov);
             else if (mylov != null)
-                txt = Utils.CaptionCode(mylov);
+                txt = myDATA.Utils.CaptionCode(mylov);
             else
-                txt = Utils.CaptionCode(lov);
+                txt = myDATA.Utils.CaptionCode(lov);
 
             return txt;
         } 

@@ -53,7 +53,7 @@ public partial class ObjectLists_MyData
     /// <summary>
     /// A Withheld entry with code 8, 9 or 10 is attributed to a third party.
     /// </summary>
-    static (MyDataListTypesEnum,string,ExtraAmountEntity)[] myDataCategoryForEntityList = [
+    static (MyDataListTypesEnum listtype, string myDATA_Tag, ExtraAmountEntity extraAmounEntity)[] myDataCategoryForEntityList = [
         (MyDataListTypesEnum.Withheld,"8",ExtraAmountEntity.ForThirdParty),
         (MyDataListTypesEnum.Withheld,"9",ExtraAmountEntity.ForThirdParty),
         (MyDataListTypesEnum.Withheld,"10",ExtraAmountEntity.ForThirdParty)
@@ -62,7 +62,7 @@ public partial class ObjectLists_MyData
     /// Entries are keyed by list type and code together, so the same code such as onlyamount1 can
     /// appear under both OtherTaxes and Fees with its own behaviour.
     /// </summary>
-    public static (MyDataListTypesEnum,string,ExtraAmountBehaviour)[] myDataCategoryKindList = [
+    public static (MyDataListTypesEnum listtype, string myDATA_Tag, ExtraAmountBehaviour extraAmountBehaviour)[] myDataCategoryKindList = [
         (MyDataListTypesEnum.OtherTaxes,"12", ExtraAmountBehaviour.IncludesVAT),
         (MyDataListTypesEnum.OtherTaxes,"13",ExtraAmountBehaviour.IncludesVAT),
         (MyDataListTypesEnum.Fees,"1",   ExtraAmountBehaviour.IncludesVAT),

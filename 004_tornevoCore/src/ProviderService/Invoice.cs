@@ -467,7 +467,7 @@ public class Invoice : ORM.Model.Invoice, DataTypes.Entities.Interfaces.IAPI_Req
     {
         // Caches the result of IsDeliveryNote(true) being null on first call, so later changes to
         // the voucher type are not reflected until a new instance is created.
-        return (isDeliveryNote ??= IsDeliveryNote(true) is null).Value;
+        return isDeliveryNote ??= IsDeliveryNote(true) is null;
     }
 
     public override string Shipto

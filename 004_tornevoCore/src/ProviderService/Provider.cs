@@ -433,7 +433,7 @@ namespace tornevo.Core.ProviderService
             // exported after. Errors from the export end preparation.
             var calculator = inv.GetCalculatorService(invCalcUse, true);
             Invoices.UpdateTotalAmount(inv, invCalcUse);
-            var exportResult = calculator.ExportResults(true);
+            var exportResult = calculator.ExportResults(true, false);
             if (result.Check(exportResult).HasErrors)
                 return result;
 

@@ -15,7 +15,7 @@ namespace tornevo.Core.SignBox
             // Falls back to default settings, without masking, when none are passed.
             Jsonsettings = jsonSetttings ?? JsonUtils.GetSettings(false);
             // Every request to the box carries the X-Version header.
-            base.Add("X-Version", "3.0");
+            base.AddHeaderKeyValue("X-Version", "3.0");
         }
     }
 }

@@ -141,7 +141,7 @@ namespace tornevo.Core.SignBox
             List<string> requestpar = new List<string>();
             if (RequestCode != null) requestpar.AddRange(RequestCode);
             if (ParameterType != null) requestpar.Add(ParameterType.ToString());
-            if (Reserved != null && Reserved.Any()) requestpar.AddItemsUntilTotalNumberIsX(100, 11);
+            if (Reserved != null && Reserved.Any()) Utils.AddItemsUntilTotalNumberIsX(requestpar, 100, 11, "");
             // A trailing slash is always added. Code "a" alone gives "a/", and code "a" with
             // ParameterType 3 gives "a/3/".
             return requestpar.ToText("/") + "/";
@@ -315,8 +315,8 @@ namespace tornevo.Core.SignBox
         {
             var resolvers = new Newtonsoft.Json.Serialization.IContractResolver[] { new JsonIgnoreSerializationResolver(), new JsonIgnoreDeserializationResolver() };
             var settings = tornevo.Core.API.Utils.Serialization.JsonUtils.GetSettings(enableMaskForSensitive,
-                new API.Utils.Serialization.JsonResolverSettings(false, false, true, ResolveTimes: "yyyy-MM-ddTHH:mm:ssZ", false, false, null, resolvers),
-                preserveReferences: Newtonsoft.Json.PreserveReferencesHandling.None,
+                new API.Utils.Serialization.JsonResolverSettings(false, false, true, dateFormatString: "yyyy-MM-ddTHH:mm:ssZ", false, false, null, resolvers),
+                preserveReferencesHandling: Newtonsoft.Json.PreserveReferencesHandling.None,
                 Newtonsoft.Json.NullValueHandling.Ignore);
             settings.Get().Formatting = Newtonsoft.Json.Formatting.Indented;
             return settings;

@@ -77,6 +77,11 @@ namespace System
                 new Dictionary<object, object>(new ReferenceEqualityComparer()), full);
         }
 
+        /// <summary>
+        /// Passes the object to the function and returns its result, e.g. "a:b".Split(':').Let(x => (x[0], x[1])).
+        /// </summary>
+        public static TResult Let<T, TResult>(this T obj, Func<T, TResult> func) => func(obj);
+
         public static T Copy<T>(this T original, bool full)
         {
             // The cast throws InvalidCastException when T is a value type and the source type

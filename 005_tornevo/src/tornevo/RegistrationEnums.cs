@@ -11,6 +11,15 @@ namespace tornevo.Core.Registration
         TRIAL_EXPIRED,
         EXPIRED,
         BLOCKED,
+        OnlyUpdateAvailable,
+
+        // The names the desktop program's start, backup and splash screens use.
+        Active = ACTIVE,
+        Authorized = ACTIVE,
+        Expired = EXPIRED,
+        Trial = TRIAL_ACTIVE,
+        Unregistered = NOT_ACTIVATED,
+        Invalid = BLOCKED,
     }
 
     /// <summary>

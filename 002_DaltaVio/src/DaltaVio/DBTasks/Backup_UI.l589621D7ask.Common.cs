@@ -21,7 +21,7 @@ internal static class Backup_UI
 
         // Only one backup may run at a time; a second request returns error number -10 without
         // starting anything.
-        if (Common.BackupInProgress != BackupProgressEnum.NotStarted)
+        if (Common.BackupInProgress != BackupProgressEnum.None)
         {
             res.AddError(tornevo.Core.API.Resource1.Backup_BackupIsInProgress);
             res.Number = -10;
@@ -99,7 +99,7 @@ internal static class Backup_UI
 
                 // The in-progress state is cleared later by the OnAwsResponse handler, not when
                 // this method returns.
-                Common.BackupInProgress = BackupProgressEnum.UploadingToCloud;
+                Common.BackupInProgress = BackupProgressEnum.Uploading;
 
                 var s3path = AwsS3.GetS3Path(uploadS3_reason.Sync);
                 // Transfer file to cloud
@@ -119,7 +119,7 @@ internal static class Backup_UI
                     if (File.Exists(jsonfilename))
                         File.Delete(jsonfilename);
                     
-                    Common.BackupInProgress = BackupProgressEnum.NotStarted;
+                    Common.BackupInProgress = BackupProgressEnum.None;
                     _Program.mainFormNew.StopBackup();
                     // A nonzero status means the upload failed, and its first error is added to
                     // the result before the result event is raised.
@@ -143,7 +143,7 @@ internal static class Backup_UI
                 // When no cloud client can be created, the state is reset here because no response
                 // handler will ever run to do it.
                 dbresult.AddError(tornevo.Core.API.Resource1.DBTasks_CannotAccessCloud);
-                Common.BackupInProgress = BackupProgressEnum.NotStarted;
+                Common.BackupInProgress = BackupProgressEnum.None;
                 _Program.mainFormNew.StopBackup();
             }
         }
@@ -152,7 +152,7 @@ internal static class Backup_UI
         // in the handlers above.
         if(oncloud == false)
         {
-            Common.BackupInProgress = BackupProgressEnum.NotStarted;
+            Common.BackupInProgress = BackupProgressEnum.None;
             _Program.mainFormNew.StopBackup();
         }
         return dbresult;

@@ -29,8 +29,8 @@ namespace DaltaVio.Flow
             steps.Controls.Clear();
             foreach (var fs in flow.FlowSteps)
                 AddTask(new TaskStepUC<T> { FlowStep = fs, Text = fs.Name, Width = steps.ClientSize.Width - 8 });
-            flow.StepBegin += (o, a) => ChangeStatus(a.Step, TaskStatusEnum.Processing);
-            flow.StepFinish += (o, a) => ChangeStatus(a.Step, a.Result == null || a.Result.Finished ? TaskStatusEnum.Done : TaskStatusEnum.Error);
+            flow.StepBegin += (o, a) => ChangeStatus(a.Step, TaskStatusEnum.Running);
+            flow.StepFinish += (o, a) => ChangeStatus(a.Step, a.Result == null || a.Result.Finished ? TaskStatusEnum.FinishedOK : TaskStatusEnum.Stopped);
         }
 
         public void AddTask(TaskStepUC<T> step)

@@ -63,7 +63,7 @@ namespace DaltaVio.ORM
         /// Binds the helper to the group that receives the generated items and the object whose
         /// values they show. The field type set here is the default for CreateLayoutItems.
         /// </summary>
-        internal ORMObject_UI(LayoutControlGroup lcg, T ormobject, FieldTypesEnum fieldstype = FieldTypesEnum.Default)
+        internal ORMObject_UI(LayoutControlGroup lcg, T ormobject, FieldTypesEnum fieldstype = FieldTypesEnum.Both)
         {
             this.LCGroup = lcg;
             this.OrmObject = ormobject;
@@ -131,14 +131,14 @@ namespace DaltaVio.ORM
 
         #region BindLOVCaption (CodeCaptionType)
         public static void BindPaymentMethdodsLOVCaption(RepositoryItemLookUpEditBase lookupedit,
-                                                         CultureNamesEnum language = CultureNamesEnum.none,
+                                                         CultureNamesEnum language = CultureNamesEnum._default,
                                                          bool isnullable = false, string nulltext = null)
         {
             List<CodeCaptionPair> codes = new List<CodeCaptionPair>();
 
             // Entries with ORMCode 5 are left out, and the rest are listed in ascending code
             // order.
-            var items = ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.PaymentMethods).Where(x => x.ORMCode != 5)
+            var items = ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.PaymentMethod).Where(x => x.ORMCode != 5)
                                                            .OrderBy(x => x.ORMCode)
                                                            .ToList();
 

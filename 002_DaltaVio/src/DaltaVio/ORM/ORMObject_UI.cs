@@ -5,11 +5,9 @@ using System.Linq;
 using System.Web;
 using System.Windows.Forms;
 
-using DaltaVio.ORM.Model;
 using DaltaVio.DX;
 using DaltaVio.DX.Modules;
 using System.ComponentModel;
-using DaltaVio.Model;
 
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;

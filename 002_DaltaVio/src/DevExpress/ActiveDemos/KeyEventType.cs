@@ -1,7 +1,6 @@
 namespace DevExpress.ActiveDemos {
     using System.Windows.Forms;
     using System.ServiceModel;
-    using DevExpress.Compression;
 
     /// <summary>
     /// Explicit values keep the two event kinds stable for any numeric use.

@@ -353,9 +353,9 @@ namespace DigitalClientRegistry.WinForms
                 _serviceTypeCombo.Properties.Items.Clear();
                 _serviceTypeCombo.Properties.Items.AddRange(new[]
                 {
-                    new ServiceTypeItem { Value = ClientServiceType.ΣΥΝΕΡΓΕΙΟ, Display = "Συνεργεία" },
-                    new ServiceTypeItem { Value = ClientServiceType.ΕΝΟΙΚΙΑΣΗ_ΟΧΗΜΑΤΩΝ, Display = "Ενοικίαση Οχημάτων" },
-                    new ServiceTypeItem { Value = ClientServiceType.ΠΑΡΚΙΝΓΚ_ΠΛΥΝΤΗΡΙΑ, Display = "Πάρκινγκ/Πλυντήρια" }
+                    new ServiceTypeItem { Value = ClientServiceType.Garage, Display = "Συνεργεία" },
+                    new ServiceTypeItem { Value = ClientServiceType.Rental, Display = "Ενοικίαση Οχημάτων" },
+                    new ServiceTypeItem { Value = ClientServiceType.ParkingCarWash, Display = "Πάρκινγκ/Πλυντήρια" }
                 });
             }
             finally
@@ -370,16 +370,16 @@ namespace DigitalClientRegistry.WinForms
                 _customerCountryCombo.Properties.Items.Clear();
                 var countries = new[]
                 {
-                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.Greece, Display = "Ελλάδα" },
-                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.Cyprus, Display = "Κύπρος" },
-                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.Germany, Display = "Γερμανία" },
-                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.France, Display = "Γαλλία" },
-                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.Italy, Display = "Ιταλία" }
+                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.GR, Display = "Ελλάδα" },
+                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.CY, Display = "Κύπρος" },
+                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.DE, Display = "Γερμανία" },
+                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.FR, Display = "Γαλλία" },
+                    new CountryItem { Value = tornevo.Core.ORM.Model.myDATA.CountryType.IT, Display = "Ιταλία" }
                 };
                 _customerCountryCombo.Properties.Items.AddRange(countries);
                 // First throws if Greece is not in the array; it is listed above, so this line
                 // always finds it. ResetForm selects it again later.
-                _customerCountryCombo.SelectedItem = countries.First(c => c.Value == tornevo.Core.ORM.Model.myDATA.CountryType.Greece);
+                _customerCountryCombo.SelectedItem = countries.First(c => c.Value == tornevo.Core.ORM.Model.myDATA.CountryType.GR);
             }
             finally
             {
@@ -545,7 +545,7 @@ namespace DigitalClientRegistry.WinForms
             // text; any parse failure is caught in the click handler.
             return new DigitalClientCreateData
             {
-                ClientServiceType = serviceType?.Value ?? ClientServiceType.ΣΥΝΕΡΓΕΙΟ,
+                ClientServiceType = serviceType?.Value ?? ClientServiceType.Garage,
                 VehicleRegistrationNumber = _vehicleRegNumberEdit.Text?.Trim(),
                 Branch = int.Parse(_branchEdit.Text.Trim()),
                 CustomerInfo = _customerInfoEdit.Text?.Trim(),
@@ -586,7 +586,7 @@ namespace DigitalClientRegistry.WinForms
             _commentsEdit.Text = "";
 
             var defaultCountry = _customerCountryCombo.Properties.Items.Cast<CountryItem>()
-                .FirstOrDefault(c => c.Value == tornevo.Core.ORM.Model.myDATA.CountryType.Greece);
+                .FirstOrDefault(c => c.Value == tornevo.Core.ORM.Model.myDATA.CountryType.GR);
             if (defaultCountry != null)
                 _customerCountryCombo.SelectedItem = defaultCountry;
         }

@@ -1,7 +1,5 @@
 using DaltaVio;
 using ConsoleUI.Utils;
-using DevExpress.Data.Linq.Helpers;
-using DevExpress.XtraScheduler;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.API.Admin;
@@ -130,7 +128,7 @@ namespace tornevo.Program
 							Log.WriteLine("Starting offline request procedure...");
 
 							var result = Core.Program.InitApi();
-							var client = Tlk.WebRequests.HttpClientWrapperFactory.Get();
+							var client = Alneria.WebRequests.HttpClientWrapperFactory.Get();
 
 							if (key != null)
 							{
@@ -144,7 +142,7 @@ namespace tornevo.Program
 								}
 								catch (Exception ex)
 								{
-									IO.ShowDialog(ex.Message, "CheckAndSavePKey error", OutChoices.OK, ex:ex);
+									IO.ShowDialog(ex.Message, "CheckAndSavePKey error", OutChoices.OK, exc: ex);
 								}
 							}
 
@@ -324,7 +322,7 @@ namespace tornevo.Program
 				// The message goes to the log as well, so it is recorded even when only logging is
 				// active.
 				Log.WriteLine(message); // ensure log appears even if only logging info is requested
-				Configuration.ConsoleOut.Set(OutWriterEnum.Console);
+				Configuration.ConsoleOut.Set(OutWriterEnum.DefaultConsole);
 				Configuration.ConsoleOut.ShowInfo(message);
 			}
 			catch (Exception ex) { 
@@ -340,7 +338,7 @@ namespace tornevo.Program
 		static void AttachNewConsole(bool forcenewconsole)
 		{
 			ConsoleOut.AttachParentConsole(forcenewconsole);
-			var title = new FigletText("i-spirit cli").Centered().Color(Color.LightSkyBlue1);
+			var title = new FigletText("i-spirit cli").Centered().Color(Spectre.Console.Color.LightSkyBlue1);
 			AnsiConsole.Write(title);
 			new Spectre.Console.Rule().RuleStyle("grey").Write();
 		}

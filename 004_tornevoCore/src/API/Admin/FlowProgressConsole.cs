@@ -320,7 +320,7 @@ namespace tornevo.Core.API.Admin
         private async Task StartFlowWithProgress()
         {
             await PromptParameters(false);
-            var i = @out.ShowQuestion($"Continue", OutChoices.OkCancel);
+            var i = @out.ShowQuestion($"Continue", OutChoices.OKCancel);
             // Cancelling here returns before InitFlow, so _isFlowRunning stays false and Show
             // stops waiting.
             if (i == OutResult.Cancel)
@@ -330,9 +330,9 @@ namespace tornevo.Core.API.Admin
         }
         private async Task RunOneProgress(StepArgs<T> args)
         {
-            // Only DoWork steps get a live progress display; other steps are still tracked through
+            // Only the export step gets a live progress display; other steps are still tracked through
             // the reporter.
-            if (args.Step.FlowStepEnum != FlowStepsEnum.DoWork) return;
+            if (args.Step.FlowStepEnum != FlowStepsEnum.STEP_FLOWMICRO_DATAMIGRATE_EXPORTSQL) return;
 
             var stepDetail = GetStepDisplayCaptions(args.Step);
 

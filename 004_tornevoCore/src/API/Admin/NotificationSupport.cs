@@ -28,10 +28,10 @@ namespace tornevo.Core.API.Admin
 
             var r = tornevo.Core.API.Notifications.UploadNotification(
                     Configuration.Now,
-                    NotificationKindEnum.Support_UploadProblem,
-                    NotificationLevel.Critical,
-                    FlowsEnum.XALikosNotifySupport,
-                    FlowStepsEnum.Notify_UploadReport,
+                    NotificationKindEnum.SyncPrivate_Support_SendDBLogs,
+                    NotificationLevel.Error,
+                    FlowsEnum.FLOW_SUPPORT_ISSUE,
+                    FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY,
                     SendData.SUPPORT_RECIPIENTS,
                     [Registration.UserRegInfo.InstallationName], text, attachements);
                     return r;

@@ -139,7 +139,7 @@ public class SimpleConsoleFlowProgressReporter<T> : IFlowProgressReporter<T> whe
             tornevo.Core.DialogType.Success => "✓",
             tornevo.Core.DialogType.Warning => "⚠",
             tornevo.Core.DialogType.Error => "✗",
-            tornevo.Core.DialogType.Custom => "?",
+            tornevo.Core.DialogType.Question => "?",
             _ => "•"
         };
     }

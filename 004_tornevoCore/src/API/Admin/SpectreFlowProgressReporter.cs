@@ -193,7 +193,7 @@ public class SpectreFlowProgressReporter<T> : IFlowProgressReporter<T> where T :
             tornevo.Core.DialogType.Success => "[green]✓[/]",
             tornevo.Core.DialogType.Warning => "[yellow]⚠[/]",
             tornevo.Core.DialogType.Error => "[red]✗[/]",
-            tornevo.Core.DialogType.Custom => "[cyan]?[/]",
+            tornevo.Core.DialogType.Question => "[cyan]?[/]",
             _ => "[grey]•[/]"
         };
     }

@@ -13,9 +13,9 @@ namespace tornevo.Core.API.Admin
     {
 
         public static FlowNotifStep[] FlowSteps = new FlowNotifStep[]{
-             new FlowNotifStep(FlowStepsEnum.FLOW_SELF_DEACTIVATEMOVE_PREPAREFILES, WrapPrepareFilesForUpload),
-             new FlowNotifStep(FlowStepsEnum.FLOW_SELF_DEACTIVATEMOVE_UPLOAD, WrapUploadFiles),
-             new FlowNotifStep(FlowStepsEnum.FLOW_SELF_DEACTIVATEMOVE_DEACTIVATE, Flow_PrepareMove_Deactivate)
+             new FlowNotifStep(FlowStepsEnum.STEP_SELF_DEACTIVATEMOVE_PREPAREFILES, WrapPrepareFilesForUpload),
+             new FlowNotifStep(FlowStepsEnum.STEP_SELF_DEACTIVATEMOVE_UPLOADFILES, WrapUploadFiles),
+             new FlowNotifStep(FlowStepsEnum.STEP_SELF_DEACTIVATEMOVE_DEACTIVATE, Flow_PrepareMove_Deactivate)
         };
 
         static FlowResult<IFilesToUpload> WrapPrepareFilesForUpload(FlowStepProcess<IFilesToUpload> step, IFilesToUpload args)=> UploadFiles.Flow_UploadFiles_PrepareFilesForUpload(step, (IFilesToUpload)args).ConfigureAwait(false).GetAwaiter().GetResult();
@@ -28,13 +28,13 @@ namespace tornevo.Core.API.Admin
             // a. check for user confirmation
             var confirmation_lines = Resource1.Support_FLOW_SELF_DEACTIVATEMOVE_DEACTIVATE_Confirm.SplitLines();
             confirmation_lines[confirmation_lines.Length - 1] = confirmation_lines[confirmation_lines.Length - 1].Bold();
-            res.UserCancelled = Out.ShowSuccess(confirmation_lines.ToTextLines(), OutChoices.YES_NO, long_removeTrialAsterisks: true) == OutResult.No;
+            res.UserCancelled = Out.ShowSuccess(confirmation_lines.ToTextLines(), OutChoices.YesNo, long_removeTrialAsterisks: true) == OutResult.No;
             if (res.UserCancelled) return res;
 
             // b. upload notification & files
             var notification = args as Notification;
-            res.MergeItems(Notifications.UploadNotification(notification.TimeStamp, NotificationKindEnum.NOTIF_SELF_DEACTIVATEMOVE, NotificationLevel.Informational,
-                    FlowsEnum.FLOW_SELF_DEACTIVATEMOVE, FlowStepsEnum.FLOW_SELF_DEACTIVATEMOVE_NOTIFY, notification.RecipientsOwners, notification.ReferenceOwners, notification.Notes, notification.Attachments));
+            res.MergeItems(Notifications.UploadNotification(notification.TimeStamp, NotificationKindEnum.SyncPrivate_Owner_DeactivateSendBackup, NotificationLevel.Info,
+                    FlowsEnum.FLOW_SELF_DEACTIVATEMOVE, FlowStepsEnum.STEP_SELF_DEACTIVATEMOVE_DEACTIVATED, notification.RecipientsOwners, notification.ReferenceOwners, notification.Notes, notification.Attachments));
             // c. deactivate
             try
             {

@@ -18,10 +18,10 @@ namespace tornevo.Core.API.Admin
         public static string[] SUPPORT_RECIPIENTS = new string[] { "support" };
 
         public static FlowNotifStep[] FlowSteps = new FlowNotifStep[] {
-            new FlowNotifStep(FlowStepsEnum.FLOW_ACCOUNTANT_SENDDATA_INITIALCHECK, Flow_IntialCheck),
-            new FlowNotifStep(FlowStepsEnum.FLOW_ACCOUNTANT_SENDDATA_PREPAREFILES, WrapPrepareFilesForUpload),
-            new FlowNotifStep(FlowStepsEnum.FLOW_ACCOUNTANT_SENDDATA_UPLOAD, WrapSendDataUpload),
-            new FlowNotifStep(FlowStepsEnum.FLOW_ACCOUNTANT_SENDDATA_NOTIFY, Flow_SendData_Notify)
+            new FlowNotifStep(FlowStepsEnum.STEP_ACCOUNTANT_SENDDATA_INITIALCHECK, Flow_IntialCheck),
+            new FlowNotifStep(FlowStepsEnum.STEP_ACCOUNTANT_SENDDATA_PREPAREFILES, WrapPrepareFilesForUpload),
+            new FlowNotifStep(FlowStepsEnum.STEP_ACCOUNTANT_SENDDATA_UPLOADFILES, WrapSendDataUpload),
+            new FlowNotifStep(FlowStepsEnum.STEP_ACCOUNTANT_SENDDATA_NOTIFY, Flow_SendData_Notify)
                    };
         public static FlowResult<IFilesToUpload> WrapPrepareFilesForUpload(FlowStepProcess<IFilesToUpload> step, IFilesToUpload args) => UploadFiles.Flow_UploadFiles_PrepareFilesForUpload(step, args).ConfigureAwait(false).GetAwaiter().GetResult();
         public static FlowResult<IFilesToUpload> WrapSendDataUpload(FlowStepProcess<IFilesToUpload> step, IFilesToUpload args) => Flow_SendData_Upload(step, args).ConfigureAwait(false).GetAwaiter().GetResult();
@@ -31,7 +31,7 @@ namespace tornevo.Core.API.Admin
             var res = new FlowNotifResult();
             if (!res.Check(UserRegInfo.ValidateIfTrial())) return res;
         
-            if (UserRegInfo.IsReadOnlyMode == ReadOnlyModeEnum.Yes)
+            if (UserRegInfo.IsReadOnlyMode != ReadOnlyModeEnum.NoRestriction)
             {
                 res.AddError(Resource1.Common_NotSupportedInReadonOnlyMode);
                 return res;
@@ -87,7 +87,7 @@ namespace tornevo.Core.API.Admin
 
             // upload notification
             var notification = args as Notification;
-            r.MergeItems(Notifications.UploadNotification(notification.TimeStamp, NotificationKindEnum.NOTIF_FINANCIALENVIRONMENT_ACCOUNTANTSENDDATARESULT, NotificationLevel.Informational, FlowsEnum.FLOW_SERVICE_ACCOUNTANTSENDDATA, FlowStepsEnum.FLOW_ACCOUNTANT_SENDDATA_NOTIFY,
+            r.MergeItems(Notifications.UploadNotification(notification.TimeStamp, NotificationKindEnum.SyncPrivate_Accountant_SendBackup, NotificationLevel.Info, FlowsEnum.FLOW_ACCOUNTANT_SENDDATA, FlowStepsEnum.STEP_ACCOUNTANT_SENDDATA_NOTIFY,
                    notification.RecipientsOwners, notification.ReferenceOwners, notification.Notes, notification.Attachments));
 
             if (r.Finished)

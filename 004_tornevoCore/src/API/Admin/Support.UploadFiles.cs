@@ -17,8 +17,8 @@ namespace tornevo.Core.API.Admin
     public class UploadFiles : APIFlow<IFilesToUpload>
     {
         public static FlowUploadFilesStep[] FlowSteps = new FlowUploadFilesStep[]{
-             new FlowUploadFilesStep(FlowStepsEnum.FLOW_UploadFiles_PrepareFilesForUpload, (step, args) => Flow_UploadFiles_PrepareFilesForUpload(step, args).GetAsyncResult<FlowResult<IFilesToUpload>>()),
-             new FlowUploadFilesStep(FlowStepsEnum.FLOW_UploadFiles_Upload, (step, args)=> Flow_UploadFiles_Upload(step, args).GetAsyncResult<FlowResult<IFilesToUpload>>())
+             new FlowUploadFilesStep(FlowStepsEnum.STEP_FLOWMICRO_UPLOADFILES_PREPAREFILES, (step, args) => Flow_UploadFiles_PrepareFilesForUpload(step, args).GetAsyncResult<FlowResult<IFilesToUpload>>()),
+             new FlowUploadFilesStep(FlowStepsEnum.STEP_FLOWMICRO_UPLOADFILES_UPLOAD, (step, args)=> Flow_UploadFiles_Upload(step, args).GetAsyncResult<FlowResult<IFilesToUpload>>())
         };
 
         public static async Task<FlowResult<IFilesToUpload>> Flow_UploadFiles_PrepareFilesForUpload(FlowStepProcess<IFilesToUpload> step, IFilesToUpload args)
@@ -51,7 +51,7 @@ namespace tornevo.Core.API.Admin
             // a. check for user confirmation
             if (args.NeedsUserConfirmToUpload)
             {
-                r.UserCancelled = Out.ShowQuestion("Resource1.SupportTasks_" + step.FlowStepEnum.ToString() + "_Confirm", OutChoices.YES_NO) == OutResult.No;
+                r.UserCancelled = Out.ShowQuestion("Resource1.SupportTasks_" + step.FlowStepEnum.ToString() + "_Confirm", OutChoices.YesNo) == OutResult.No;
                 if (r.UserCancelled) return r;
             }
 

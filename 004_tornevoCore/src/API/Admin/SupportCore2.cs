@@ -1113,7 +1113,7 @@ NULL, NULL,
             bool ret = true;
 
             // The same file path is upgraded for each database kind in turn.
-            DatabaseKindEnum[] ar = new DatabaseKindEnum[] { DatabaseKindEnum.MsSql, DatabaseKindEnum.SQLite };
+            DatabaseKindEnum[] ar = new DatabaseKindEnum[] { DatabaseKindEnum.SqlServer, DatabaseKindEnum.Sqlite };
 
             bool update_db_version = true;
             foreach (var dbtype in ar)

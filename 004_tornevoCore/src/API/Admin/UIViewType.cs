@@ -14,5 +14,7 @@ public enum UIViewType
 
     HorizontalThin,
 
-    Console
+    Console,
+    DLG,
+    Normal,
 }

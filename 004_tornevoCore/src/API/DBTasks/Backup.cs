@@ -206,7 +206,7 @@ namespace tornevo.Core.API.DBTasks
                 // Blocks on the listing task with .Result instead of awaiting it.
                 var r = aws.ListingObjects(s3path, "DB").Result;
 
-                if (r.Status != ResultStatus.OK)
+                if (r.Status != ResultStatus.Success)
                 {
                     result.Items.Add(r.GetFirstError);
                     return result;
@@ -459,7 +459,7 @@ namespace tornevo.Core.API.DBTasks
                         File.Delete(userinfozip);
 
                     Common.BackupInProgress = BackupProgressEnum.DoNothing;
-                    if (e.Status != ResultStatus.OK)
+                    if (e.Status != ResultStatus.Success)
                         backupresult.Items.Add(e.GetFirstError);
 
                     backupresult.TriggerResultEvent();

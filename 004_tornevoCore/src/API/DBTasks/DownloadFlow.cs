@@ -19,15 +19,15 @@ namespace tornevo.Core.API.DBTasks
 		/// </summary>
 		public static FlowStepProcess<FilesInfo>[] FlowSteps = new FlowStepProcess<FilesInfo>[]
 		{
-		new FlowStepProcess<FilesInfo>(FlowStepsEnum.LoadMainDatasource | FlowStepsEnum.LoadSecondaryDatasource, (fsp,bi) => DownloadRemote(fsp,bi).GetAsyncResult()),
-		new FlowStepProcess<FilesInfo>(FlowStepsEnum.LoadOrExecuteReports | FlowStepsEnum.ReportsExportPreBackup, (fsp,bi) => ExtractToTemp(fsp,bi)),
+		new FlowStepProcess<FilesInfo>(FlowStepsEnum.STEP_FLOWMICRO_DOWNLOADFILES_DOWNLOAD, (fsp,bi) => DownloadRemote(fsp,bi).GetAsyncResult()),
+		new FlowStepProcess<FilesInfo>(FlowStepsEnum.STEP_FLOWMICRO_DOWNLOADFILES_EXTRACTTOTEMP, (fsp,bi) => ExtractToTemp(fsp,bi)),
 		};
 
 		public static FlowStepProcess<FilesInfo>[] FlowStepsMoveData = new FlowStepProcess<FilesInfo>[]
 		{
-		new FlowStepProcess<FilesInfo>(FlowStepsEnum.LoadMainDatasource | FlowStepsEnum.LoadSecondaryDatasource, (fsp,bi) => DownloadRemote(fsp,bi).GetAsyncResult()),
-		new FlowStepProcess<FilesInfo>(FlowStepsEnum.LoadOrExecuteReports | FlowStepsEnum.ReportsExportPreBackup, (fsp,bi) => ExtractToTemp(fsp,bi)),
-		new FlowStepProcess<FilesInfo>(FlowStepsEnum.CopyFilesPreBackup | FlowStepsEnum.MeasureSizeReferences, (fsp,bi) => CopyToAppFolder(fsp,bi)),
+		new FlowStepProcess<FilesInfo>(FlowStepsEnum.STEP_FLOWMICRO_DOWNLOADFILES_DOWNLOAD, (fsp,bi) => DownloadRemote(fsp,bi).GetAsyncResult()),
+		new FlowStepProcess<FilesInfo>(FlowStepsEnum.STEP_FLOWMICRO_DOWNLOADFILES_EXTRACTTOTEMP, (fsp,bi) => ExtractToTemp(fsp,bi)),
+		new FlowStepProcess<FilesInfo>(FlowStepsEnum.STEP_FLOWMICRO_DOWNLOADFILES_COPYTOAPPDIR, (fsp,bi) => CopyToAppFolder(fsp,bi)),
 		};
 
 		/// <summary>

@@ -30,28 +30,28 @@ public class RestoreFlow : APIFlow<BackupInstance>
     public static FlowStepProcess<BackupInstance>[] FlowSteps =
             new FlowDBStep[]
             {
-                new (FlowStepsEnum.Initializing, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_DownloadRemote, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                                                  {
                                                      return DownloadRemote(fsp, bi).GetAsyncResult();
                                                  }),
-                new (FlowStepsEnum.ValidatingDB, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_ValidateBackup, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                                                  {
                                                      return ValidateBackup(fsp, bi).GetAsyncResult();
                                                  }),
-                new (FlowStepsEnum.BackupForRestorePoint, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_TempBackupForRestorePoint, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                                                           {
                                                               return TempBackupForRestorePoint(fsp, bi).GetAsyncResult();
                                                           }),
-                new (FlowStepsEnum.ApplyDBScripts, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_ApplyVersionScriptsOnTempDB, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                                                    {
                                                        return ApplyVersionScriptsOnTempDB(fsp, bi).GetAsyncResult();
                                                    }),
-                new (FlowStepsEnum.CopyUpdatedDB, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_CopyUpdatedDB, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                                                   {
                                                       return CopyUpdatedDB(fsp, bi).GetAsyncResult();
                                                   }),
-                new (FlowStepsEnum.UpdCompleted, RestoreTempBackup),
-                new (FlowStepsEnum.Closing, Restart)
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_RestoreTempBackup, RestoreTempBackup),
+                new (FlowStepsEnum.STEP_FLOWMICRO_RESTORE_Restart, Restart)
             };
 
     /// <summary>
@@ -60,10 +60,10 @@ public class RestoreFlow : APIFlow<BackupInstance>
     /// </summary>
     public static FlowStepProcess<BackupInstance>[] FlowStepsFirstTime =
             new FlowDBStep[] { 
-                new(FlowStepsEnum.Initializing, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
+                new(FlowStepsEnum.STEP_FLOWMICRO_RESTORE_DownloadRemote, delegate(FlowStepProcess<BackupInstance> fsp, BackupInstance bi)
                 {
                     return DownloadRemote(fsp, bi).GetAsyncResult();
-                }), new(FlowStepsEnum.CopyUpdatedDB, CopyDB), new(FlowStepsEnum.Closing, Restart) };
+                }), new(FlowStepsEnum.STEP_FLOWMICRO_RESTORE_CopyUpdatedDB, CopyDB), new(FlowStepsEnum.STEP_FLOWMICRO_RESTORE_Restart, Restart) };
 
     public static string DBFilename => Configuration.conn_singlefile.DBFilename;
     public static string SourcePath { get; set; }
@@ -126,7 +126,7 @@ public class RestoreFlow : APIFlow<BackupInstance>
             if (asyncResponse is
                 not null
                 and {
-                    Status: not AwsResponseEnum.ERROR,
+                    Status: not AwsResponseEnum.Error,
                     GetFirstError: not null
                 })
             {
@@ -403,7 +403,7 @@ public class RestoreFlow : APIFlow<BackupInstance>
     /// Collapses every result except None into Copied, so the listing has at most two groups.
     /// </summary>
     private static FileMoveResult AnyCopied(FileMoveResult o) =>
-            o != FileMoveResult.None ? FileMoveResult.Copied : o;
+            o != FileMoveResult.Skipped ? FileMoveResult.Copied : o;
 
     /// <summary>
     /// Builds text listing the moved files grouped as copied or not, each group headed by its
@@ -413,7 +413,7 @@ public class RestoreFlow : APIFlow<BackupInstance>
     {
         var format_saved = Configuration.Out.TextFormat;
 
-        var moveresults = Enum.GetValues<FileMoveResult>().ToDictionary(x => x, y => y.TranslateEnum());
+        var moveresults = Enum.GetValues<FileMoveResult>().ToDictionary(x => x, y => tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(y));
         
         string logfilenams = 
                            OrderBy(logfiles.SelectMany(x => x.IncludedFiles))

@@ -178,7 +178,7 @@ public class Upload
         else if (fsp is FlowUploadFilesStep uploadstep && uploadstep.UploadReason is not null) uploadreason = uploadstep.UploadReason.Value;
         else uploadreason = uploadS3_reason.Journal_Attach;
         string AmazonUserObjectFolder = AwsS3.GetS3Path(uploadreason, fileinfo.Owner, false);
-        if (fsp != null && fsp.FlowStepEnum == FlowStepsEnum.UploadBackup && fileinfo.IsDBFileExtension)
+        if (fsp != null && fsp.FlowStepEnum == FlowStepsEnum.STEP_FLOWMICRO_UPLOADFILES_UPLOAD && fileinfo.IsDBFileExtension)
             AmazonUserObjectFolder += "-temp";
         string fullfilename = fileinfo.FullFilename;
         if (uniquenamewithprefix != null)

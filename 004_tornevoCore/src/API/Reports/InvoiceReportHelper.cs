@@ -393,7 +393,7 @@ namespace tornevo.Core.API.Reports
         private bool IsVisibleMainGrid(XRTable xrtable)
         {
             // This reads the invoice's own MainGrid, while ToggleFooter reads VDetail.MainGrid.
-            if (Invoice.GetInternalInvoice().MainGrid == VoucherGrids.Goods && (TagContains(xrtable.Tag, "xrtable_payments") || TagContains(xrtable.Tag, "xrtable_header_payments")))
+            if (Invoice.GetInternalInvoice().MainGrid == VoucherGrids.Items && (TagContains(xrtable.Tag, "xrtable_payments") || TagContains(xrtable.Tag, "xrtable_header_payments")))
                 return false;
             else if (Invoice.GetInternalInvoice().MainGrid == VoucherGrids.PaymentMethods && (TagContains(xrtable.Tag, "xrtable_items") || TagContains(xrtable.Tag, "xrtable_header_items")))
                 return false;

@@ -496,7 +496,7 @@ namespace tornevo.Core.API.UBL
             if (invoiceurl != null)
                 mydataadditionalDocumentReferences.Add(GetInvoiceURLReference(invoiceurl));
 
-            mydataadditionalDocumentReferences.Add(GetProviderURLReference(ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.aws_eventservice_lambdaexecution).Url));
+            mydataadditionalDocumentReferences.Add(GetProviderURLReference(ProviderDeploymentInfo.GetEndpoint(ServiceKindEnum.Lambda).Url));
 
             if (mydataadditionalDocumentReferences.Any())
                 ublinv.AdditionalDocumentReference = Assign.Set(BT.BG_24, mydataadditionalDocumentReferences.ToArray());
@@ -534,9 +534,9 @@ namespace tornevo.Core.API.UBL
             {
                 if (iszerorate.Value)
                     return VATCategoryCode.Z;
-                if (region == CountryRegionKind.Overseas)
+                if (region == CountryRegionKind.NotInEuropeanUnion)
                     return VATCategoryCode.K;
-                else if (region == CountryRegionKind.European)
+                else if (region == CountryRegionKind.InEuropeanUnionExceptGreece)
                     return VATCategoryCode.G;
                 else
                     return VATCategoryCode.E;

@@ -176,7 +176,7 @@ public class CrossAppWorkflowService : ITimerService {
         if ( latestResult?.Object == null ) {
             finalResult.AddError(
                 $"Unexpected Error. Unable to retrieve Result. User {sessionId}"
-              , MessageVisibility.Administrative) ;
+              , MessageVisibility.Internal) ;
             return finalResult ;
         }
 

@@ -58,7 +58,7 @@ namespace tornevo.Core.API.Utils
 			// class, so the endpoint is always looked up for the current Stage.
 			if (APIEndpoint == null)
 			{
-				info = ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.Provider, Stage);
+				info = ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.API, Stage);
 			}
 
 			_apiClient = new ParochosInvoicingClient(info.Url, TokenId, false);
@@ -115,7 +115,7 @@ namespace tornevo.Core.API.Utils
 				credsStore.Add(creds, true, true);
 
 				string baseurl = loginResponse.Url1;
-				Tlk.API.Licensing.EndpointInfo endpoint = ParochosDeploymentInfo.SetEndpoint(baseurl, ServiceKindEnum.Provider);
+				Tlk.API.Licensing.EndpointInfo endpoint = ParochosDeploymentInfo.SetEndpoint(baseurl, ServiceKindEnum.API);
 				_apiClient.SetEndPointInfo(endpoint);
 
 				// Recreate the integration api client with the proper token

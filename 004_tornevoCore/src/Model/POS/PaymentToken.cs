@@ -28,7 +28,7 @@ namespace tornevo.Core.Model.POS
         {
             // DateTimeOffset built from a DateTime takes its offset from the DateTime's Kind.
             this.Timestamp = new(timestamp);
-            provider = ProvidersInvoicingEnum.FHMAS;
+            this.Provider = provider;
             this.Signature = signature;
             this.SignatureClearText = signatureClearText;
             this.Amount = amount;

@@ -14,7 +14,7 @@ namespace tornevo.Core.Model.POS
         public EndpointInfo[] Endpoints { get; set; }
         public StageEnum DeploymentStage = Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production;
 
-        public PosProviderDeploymentInfo(EndpointInfo[] endpoints)
+        public PosProviderDeploymentInfo(params EndpointInfo[] endpoints)
         {
             Endpoints = endpoints;
         }

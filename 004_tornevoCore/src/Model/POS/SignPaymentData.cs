@@ -1,7 +1,6 @@
 using tornevo.Core.ORM.Model;
 using tornevo.Core.API.External;
 using tornevo.Core.API.External.POS.WebECR.Model;
-using tornevo.Core.API.Networking.Messaging.POS.WebECR.WebSocketServerSession;
 using tornevo.Core.API.External.POS;
 
 namespace tornevo.Core.Model.POS

@@ -7,5 +7,9 @@ public enum CommonGridStyle
   /// </summary>
   Default = 0,
   List_1 = 1,
-  List_2 = 2
+  List_2 = 2,
+  Minimal,
+  Regular,
+  StandardPaint,
+  Summarized,
 }

@@ -26,5 +26,30 @@ public enum DataEntityEnum
   /// Fixed at 16, one past DigitalClientsReport (15). A new member added above it would also get
   /// 16.
   /// </summary>
-  Non_Report = 16
+  Non_Report = 16,
+  BackupInstance,
+  FPA,
+  FilesInfo,
+  FlatReport,
+  InventoryItemLifetimeReport,
+  Notification,
+  ProjectActualsMonthlyGroup,
+  ProjectActualsWeeklyGroup,
+  ProjectForecastsMonthlyGroup,
+  ProjectForecastsWeeklyGroup,
+  ProjectPlannedMonthlyGroup,
+  ProjectPlannedWeeklyGroup,
+  Purchases,
+  PurchasesByDay,
+  Reports,
+  Sales,
+  SalesByAnalysis,
+  SalesByAnalysis2,
+  SalesByDay,
+  SalesByMonth,
+  Template,
+  TimesheetlineDailyGroup,
+  TimesheetlineMonthlyGroup,
+  TimesheetlineWeeklyGroup,
+  invoicerowtype,
 }

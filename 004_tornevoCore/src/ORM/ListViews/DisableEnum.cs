@@ -8,5 +8,10 @@ public enum DisableEnum
   DefaultNo = 0,
   DefaultYes = 1,
   No = 2,
-  Yes = 3
+  Yes = 3,
+  AllRows,
+  Always,
+  ByParameterAndCodedValues,
+  Readonly,
+  Unused,
 }

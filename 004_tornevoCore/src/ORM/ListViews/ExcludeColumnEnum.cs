@@ -7,5 +7,7 @@ public enum ExcludeColumnEnum
   /// </summary>
   None = 0,
   NoDataValues = 1,
-  NoTotals = 2
+  NoTotals = 2,
+  All,
+  CellsOnly,
 }

@@ -10,5 +10,8 @@ public enum GridTypeEnum
   /// </summary>
   Grid = 0,
   Pivot = 1,
-  Tiles = 2
+  Tiles = 2,
+  BandedView,
+  Dynamic,
+  ListView,
 }

@@ -203,7 +203,7 @@ public class InventoryItemsView : ListView<ItemsInventoryDataObject>
               {0} as FullDatetimePivot, " +
               $@"
               {c.DatePartSQLText(DatePartEnum.Month, "{0}")} as month,
-              {c.DatePartSQLText(DatePartEnum.WeekDay, "{0}")} as weekday,
+              {c.DatePartSQLText(DatePartEnum.Weekday, "{0}")} as weekday,
               {c.DatePartSQLText(DatePartEnum.Year, "{0}")} as year,
               {c.DatePartSQLText(DatePartEnum.Quarter, "{0}")} as quarter";
 
@@ -775,7 +775,7 @@ GROUP BY
               {0} as FullDatetimePivot, " +
                 $@"
               {c.DatePartSQLText(DatePartEnum.Month, "{0}")} as month,
-              {c.DatePartSQLText(DatePartEnum.WeekDay, "{0}")} as weekday,
+              {c.DatePartSQLText(DatePartEnum.Weekday, "{0}")} as weekday,
               {c.DatePartSQLText(DatePartEnum.Year, "{0}")} as year,
               {c.DatePartSQLText(DatePartEnum.Quarter, "{0}")} as quarter";
 

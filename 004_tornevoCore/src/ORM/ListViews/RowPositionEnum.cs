@@ -6,5 +6,7 @@ public enum RowPositionEnum
   /// FirstRow is zero and therefore the value of an unset field.
   /// </summary>
   FirstRow = 0,
-  AnyRow = 1
+  AnyRow = 1,
+  ALL_EXCEEDING_FIRST,
+  FieldFocusedRow,
 }

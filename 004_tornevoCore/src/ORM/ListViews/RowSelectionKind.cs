@@ -10,5 +10,6 @@ public enum RowSelectionKind
   /// </summary>
   None = 0,
   SingleRow = 1,
-  MultiRow = 2
+  MultiRow = 2,
+  RowsAndGroupRows,
 }

@@ -7,5 +7,7 @@ public enum RunningTotalCalc
   /// </summary>
   AddValue = 0,
   SetValue = 1,
-  SkipValue = 2
+  SkipValue = 2,
+  Reset,
+  Restart,
 }

@@ -7,5 +7,13 @@ public enum UserConfirmEnum
   /// </summary>
   Default = 0,
   Always = 1,
-  Never = 2
+  Never = 2,
+  None,
+  NotNeeded,
+  OK,
+  Once,
+  Statistics,
+  UpdateFooter,
+  UserConfirmDataBeforeSave,
+  Yes,
 }

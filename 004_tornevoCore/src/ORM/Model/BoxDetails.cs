@@ -110,7 +110,7 @@ namespace tornevo.Core.ORM.Model
 		/// No field mapping, so this is not loaded from or saved to the table and is never derived
 		/// from port_ip here.
 		/// </summary>
-		public ConnectionTypeEnum box_connectiontype { get; set; } = ConnectionTypeEnum.None;
+		public ConnectionTypeEnum box_connectiontype { get; set; } = ConnectionTypeEnum.Serial;
 		
 		public bool IsEthernetIP
 		{

@@ -10,5 +10,6 @@ public enum ConnectionTypeEnum
   /// </summary>
   Serial = 0,
   Ethernet = 1,
-  Proxy = 2
+  Proxy = 2,
+  USB,
 }

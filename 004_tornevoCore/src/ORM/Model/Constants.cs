@@ -73,7 +73,9 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// Transformation to Copy with changing voucher type
         /// </summary>
-        CopyChangeType = 5
+        CopyChangeType = 5,
+        Correction,
+        Transform,
     }
 
     /// <summary>
@@ -85,13 +87,17 @@ namespace tornevo.Core.ORM.Model
         None = 0,
         OriginalCopy = 19,
         StubCopy = 20,
-        AccountingCopy = 21
+        AccountingCopy = 21,
+        JustForInfo,
     }
 
     public enum VoucherGrids
     {
         Items = 0,
-        PaymentMethods = 1
+        PaymentMethods = 1,
+        BasicFormMainGrid,
+        CustomerGrid,
+        MyCompanyGrid,
     }
 
     public enum TransactionTypeEnum
@@ -127,7 +133,29 @@ namespace tornevo.Core.ORM.Model
         ClearanceOfThirdPartySales = 666, // External loa "Απόδειξη περαίωσης πωλήσεων τρίτων". "fyi fs_commission_invoice_clearance"
         CommissionOfThirdPartSales = 700, // External loa "Απόδειξη περαίωσης πωλήσεων τρίτων" But for fs_postype 2 (Buy)
         PistotikoMhSysxetizomeno = 596, // EOT - External loa "Πιστωτικό μη συσχετιζόμενο"
-        ApodEispraxisPOS = 501 //App Fullness POS Customer professional.
+        ApodEispraxisPOS = 501, //App Fullness POS Customer professional.
+        // Named by callers; their stored codes are not known here, so they match no stored voucher
+        // type (502-505 would fall on TIM = 505).
+        ClearingProvisional = -1,
+        DeliveryNote = -2,
+        ExportationWithBreakDown = -3,
+        ExportationWithoutBreakDown = -4,
+    }
+
+    /// <summary>
+    /// Voucher type codes that the relation rules (Invoice.SetTransformRelations) compare with; each is the
+    /// code of its VoucherTypeCommon.
+    /// </summary>
+    public enum VoucherTypeEnum
+    {
+        SalesInvoice = VoucherTypeCommon.TIM,
+        ReceiptSales = VoucherTypeCommon.ALS,
+        SalesDispatch = VoucherTypeCommon.DA,
+        SalesDispatchMove = VoucherTypeCommon.DeliveryNote,
+        ESD_Sales = VoucherTypeCommon.ForosDiamonis,
+        ESD_Purchases = VoucherTypeCommon.ESAETA,
+        ESD_WithoutAccountingEffect = VoucherTypeCommon.APY,
+        TZF_WithoutAccountingEffect = VoucherTypeCommon.TPY,
     }
 
     /// <summary>
@@ -267,7 +295,9 @@ namespace tornevo.Core.ORM.Model
 
         [Common("Archive without sending", "Αρχειοθέτηση χωρίς αποστολή")]
         [ShortDescription("A")]
-        Archive = 4
+        Archive = 4,
+        No,
+        Yes,
     }
 
     /// <summary>
@@ -305,7 +335,8 @@ namespace tornevo.Core.ORM.Model
         [EnumMember(Value = "Failure_Unknown")]
         Failure_Unknown = 20,
         [EnumMember(Value = "Force_Failure")]
-        Force_Failure = 30
+        Force_Failure = 30,
+        DidntExistInMyDataAndDenied,
     };
 
     /// <summary>
@@ -402,7 +433,10 @@ namespace tornevo.Core.ORM.Model
 
         MyDataProvider_Parochos_Creds_Url = 222,
         #endregion
-        #endregion
+        #endregion,
+        DoNotUsePayers,
+        HideCancelledInvoices,
+        PrintingGeneralAccounts,
     }
 
     /// <summary>
@@ -425,7 +459,11 @@ namespace tornevo.Core.ORM.Model
         [ProviderService]
         Provider_Service = 100,
 
-        Provider_SignBox = 200
+        Provider_SignBox = 200,
+        Application,
+        Comet,
+        Jeeves,
+        my_expenses_dev_aade_gr,
     }
 
     /// <summary>
@@ -548,6 +586,7 @@ namespace tornevo.Core.ORM.Model
         None = 0,
         Completed = 10, //ολοκληρώθηκε
         Failed = 20,    //απέτυχε
+        ExistedInMyDataSearchRqtInvalid,
     }
 
     public enum Priority
@@ -594,7 +633,13 @@ namespace tornevo.Core.ORM.Model
         TIMALS_Aplopoiimeno = 55,
         APYTPY_ESAETA = 56,
         SUPP_SALE = 57,
-        SUPP_SERV = 58
+        SUPP_SERV = 58,
+        Contract = 59,
+        GoodsDispatchNotice_WithholdStatement,
+        InvoicePreparationDocument_GoodsDispatchNotice,
+        Invoice_DeliveryAcceptanceDeclaration,
+        Invoice_Payment,
+        Invoice_PlainInvoice,
     }
 
     public enum PageInfoLocationEnum
@@ -630,14 +675,18 @@ namespace tornevo.Core.ORM.Model
         Sale = 0,
         Purchase = 1,
         Adjustment = 2,
-        Periodic = 3
+        Periodic = 3,
+        OpeningBalance,
     }
 
     public enum InventoryPeriodResolution
     {
         Annually = 0,
         Quarterly = 1,
-        Semiannually = 2
+        Semiannually = 2,
+        ByAcceptance,
+        ByFinancial,
+        ByTransformation,
     }
 
     public enum ItemActivitiesEnum
@@ -645,7 +694,8 @@ namespace tornevo.Core.ORM.Model
         None = 0,
         SalesOnly = 1,
         PurchasesOnly = 2,
-        Both = 3
+        Both = 3,
+        Inventory,
     }
 
     public enum ItemInventoryReasonEnum
@@ -673,6 +723,7 @@ namespace tornevo.Core.ORM.Model
 
     public enum NotesTypeEnum
     {
+        Empty = 0,
         Invoice = 1,
         Template = 2
     }
@@ -709,7 +760,8 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         PAYMENT_TYPE_POS = 3,
         PAYMENT_TYPE_ACCOUNT_DOMESTIC = 11,
-        PAYMENT_TYPE_ACCOUNT_FOREIGN = 12
+        PAYMENT_TYPE_ACCOUNT_FOREIGN = 12,
+        Other,
     }
 
     public enum PercentageType

@@ -979,7 +979,7 @@ cust_aahtcode";
     /// explicitly after construction. int.Parse throws if cust_isindividual is missing, null or not
     /// numeric.
     /// </summary>
-    public static Customer DecideCustomer(Dict customerCurrent, Dict[] custom)
+    public static Customer DecideCustomer(Dict customerCurrent, Dict[] custom = null)
     {
         Customer customerCurrentVarCastTo = null;
         var customerType = (CustomerTypeEnum)int.Parse(customerCurrent["cust_isindividual"].ToString());

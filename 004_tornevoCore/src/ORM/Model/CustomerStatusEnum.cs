@@ -41,4 +41,8 @@ public enum CustomerStatusEnum
   /// VIES values sit at 11-12, leaving 6-10 free after the company states 0-5.
   /// </summary>
   VIESInvalid = 12,
+  EDRASMENOS,
+  RC_FOR_VAT,
+  RELIABLE,
+  UNDER_LIQUIDARTION,
 }

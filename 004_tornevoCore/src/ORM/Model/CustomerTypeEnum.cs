@@ -30,5 +30,6 @@ public enum CustomerTypeEnum
   /// Individual, private customer (non bookable) - Φυσικό πρόσωπο, ιδιώτης 
   /// </summary>
   [Common("Individual - Private", "Φυσικό πρόσωπο - Ιδιώτης")]
-  Individual_Private = 2
+  Individual_Private = 2,
+  External,
 }

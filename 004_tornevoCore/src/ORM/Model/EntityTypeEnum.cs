@@ -48,5 +48,6 @@ public enum EntityTypeEnum
   /// Λοιπές Συσχετιζόμενες Οντότητες
   /// </summary>
   [Common("Other Related Entities", "Λοιπές Συσχετιζόμενες Οντότητες")]
-  OtherRelatedEntities = 60
+  OtherRelatedEntities = 60,
+  B2B,
 }

@@ -22,7 +22,7 @@ namespace tornevo.Core.ORM.Model
         {
             // Kartelles and AgoresEks are reported as plain Exoda in the final figures; every
             // other category passes through unchanged.
-            get { return (vtyp_myfcategory == (int)MYFCategoryEnum.Kartelles || vtyp_myfcategory == (int)MYFCategoryEnum.AgoresEks) ? MYFCategoryEnum.Exoda : (MYFCategoryEnum)vtyp_myfcategory; }
+            get { return (vtyp_myfcategory == (int)MYFCategoryEnum.ExodaYpoxreos || vtyp_myfcategory == (int)MYFCategoryEnum.ExodaMhYpoxreos) ? MYFCategoryEnum.Exoda : (MYFCategoryEnum)vtyp_myfcategory; }
         }
 
         [ModelAttributes(Field = "myfcategoryname")]
@@ -30,7 +30,7 @@ namespace tornevo.Core.ORM.Model
         public string GroupedInvoiceCategoryFull
         {
             // Only AgoresX gets the not-obliged suffix appended to its category name.
-            get { return GroupedInvoiceCategory + (vtyp_myfcategory == (int)MYFCategoryEnum.AgoresX ? " - " + Resource1.Customer_CustomerNotObliged : ""); }
+            get { return GroupedInvoiceCategory + (vtyp_myfcategory == (int)MYFCategoryEnum.ExodaMhYpoxreos ? " - " + Resource1.Customer_CustomerNotObliged : ""); }
         }
 
 
@@ -38,7 +38,7 @@ namespace tornevo.Core.ORM.Model
         {
             // These categories are reported without a counterparty, so customer AFM, name and
             // phone come back empty.
-            get { return vtyp_myfcategory == (int)MYFCategoryEnum.Lianikes || vtyp_myfcategory == (int)MYFCategoryEnum.DapanesKoinon; }
+            get { return vtyp_myfcategory == (int)MYFCategoryEnum.Lianikes || vtyp_myfcategory == (int)MYFCategoryEnum.Dapanes; }
             
         }
 

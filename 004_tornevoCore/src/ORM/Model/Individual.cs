@@ -31,7 +31,7 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public Individual(DataRow row, tornevo.Core.Dict[] custom) : this(row, custom, true) { }
         public Individual(tornevo.Core.Dict row, tornevo.Core.Dict[] custom, bool keepinternalcopy) : base(row, custom, keepinternalcopy) { }
-        public Individual(tornevo.Core.Dict row, tornevo.Core.Dict[] custom) : this(row, custom, true) { }
+        public Individual(tornevo.Core.Dict row, tornevo.Core.Dict[] custom = null) : this(row, custom, true) { }
 
         public bool IsPrivateIndividual => CustomerType == CustomerTypeEnum.Individual_Private;
 

@@ -59,7 +59,7 @@ namespace tornevo.Core.ORM.Model
 
         public string ShortDescriptionWithouDate
         {
-            get => GetInvoiceShortName(delimeterDate: false);
+            get => GetInvoiceShortName(includedate: false);
         }
 
         [Common("Internal category", "Εσωτερική κατηγορία")]
@@ -326,7 +326,7 @@ namespace tornevo.Core.ORM.Model
             // Prefers the invoice's resolved customer country and falls back to the clone's own
             // country.
             customerVersion.CountryCode = this.CustomerCountry?.Code ?? customerVersion.CountryFK?.Code;
-            customerVersion.LoadForeignKeyObjects(loadchildren: true);
+            customerVersion.LoadForeignKeyObjects(true);
 
             customerVersion.BranchId = this.CustomerBranchId;
             customerVersion.Name = this.customername;
@@ -523,7 +523,7 @@ namespace tornevo.Core.ORM.Model
                 {
                     dispatchCountryType = value;
                     dispatchcountry = null;
-                    DispatchCountryCode = Data.Countries.FirstOrDefault(x => x.GetCountryType() == dispatchCountryType).Code;
+                    DispatchCountryCode = Data.Countries.FirstOrDefault(x => x.GetCountryType(true) == dispatchCountryType).Code;
                 }
             }
         }
@@ -555,7 +555,7 @@ namespace tornevo.Core.ORM.Model
             // No dispatch country counts as domestic, as does Greece.
             if (dispatchcountry == null || dispatchcountry.IsGreek)
             {
-                return CountryRegionKind.Domestic;
+                return CountryRegionKind.Greece;
             }
 
             // A per-voucher-type setting for the country overrides the plain EU or third-country
@@ -566,7 +566,7 @@ namespace tornevo.Core.ORM.Model
                 return details.Region;
             }
 
-            return dispatchcountry.InEuropeanUnion ? CountryRegionKind.EuropeanUnion : CountryRegionKind.ThirdCountry;
+            return dispatchcountry.InEuropeanUnion ? CountryRegionKind.InEuropeanUnionExceptGreece : CountryRegionKind.NotInEuropeanUnion;
         }
 
         public InvoiceType? InvoiceTypeMyData

@@ -349,6 +349,11 @@ namespace tornevo.Core.ORM.Model
             return false;
         }
 
+        /// <summary>
+        /// A text by its full resource key, in the invoice's language.
+        /// </summary>
+        public string S_noprefix(string name) => Translations.S(name, Language, API.Resource1.ResourceManager);
+
         public (string caption1, string caption2) GetProviderNameCaption()
         {
             var caption1 = S_noprefix("InvoiceReport_ProviderName");
@@ -420,7 +425,7 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public string AuthenticationCode => SigningMyDataLatest?.AuthenticationCode;
 
-        public (string caption1, string caption2) GetProviderSignatureCaption()
+        public (string caption, string value) GetProviderSignatureCaption()
         {
             var caption1 = S_noprefix("InvoiceReport_ProviderSignature");
             string caption2 = null;

@@ -37,7 +37,7 @@ namespace tornevo.Core.ORM.Model
         {
             get 
             {
-                if(this.VDetail.MainGrid == VoucherMainGridEnum.Gen_Acc_Docs && this.VDetail.IncludesPayments == IncludesPaymentEnum.Yes)
+                if(this.VDetail.MainGrid == VoucherGrids.Items && this.VDetail.IncludesPayments == IncludesPaymentEnum.Yes)
                     return this.TotalAmountForPayment == 0 ? 1 : (this.TotalPaymentsAmount+this.PaymentForRelative) / this.TotalAmountForPayment;
                 
                 // Document types other than general accounting documents that include payments
@@ -156,7 +156,7 @@ namespace tornevo.Core.ORM.Model
                 Invoice finit2 = null;
                 List<Invoice> finits = null;
 
-                ActivityEnum sales_or_purchase = this.IsSales ? ActivityEnum.Sales : ActivityEnum.Purchase ;
+                ActivityEnum sales_or_purchase = this.IsSales ? ActivityEnum.Sales : ActivityEnum.Purchases ;
 
 
 
@@ -200,7 +200,7 @@ namespace tornevo.Core.ORM.Model
                     // A final document whose type can start a transformation with several initials
                     // always needs the full search, because the cached single link cannot
                     // represent that case.
-                    if(!forcesearch && this.IsFinal && VoucherTypes.Transformations.Where(x => x.SupportsMultipleInit).Any(x=>x.InitVT == this.VoucherType))
+                    if(!forcesearch && this.IsFinal && API.VoucherTypes.Transformations.Where(x => x.SupportsMultipleInit).Any(x=>x.InitVT == this.VoucherType))
                         forcesearch = true;
                 }
 
@@ -209,7 +209,7 @@ namespace tornevo.Core.ORM.Model
                 if (forcesearch && Code > 0 && (rel_inv_init == null || finit1 == null || rel_inv == null || rel_inv_other == null || fcc == null || fother == null || allrelatives == null))
                 {
                   string cancelorcredittypes = string.Join(",", new int[] { (int)TransformInvoiceEnum.Cancel, (int)TransformInvoiceEnum.Credit, (int)TransformInvoiceEnum.CopyChangeType });
-                  string othertype = string.Join(",", new int[] { (int)TransformInvoiceEnum.Other });
+                  string othertype = string.Join(",", new int[] { (int)TransformInvoiceEnum.Copy });
 
                   Dict[] relatives = this.GetAllRelativeOfInit();
                   // The type codes are matched as substrings of a comma-joined list, so a relation
@@ -520,7 +520,7 @@ namespace tornevo.Core.ORM.Model
             // A passed nextintcode takes the place of the stored internal code, so a name can be
             // built ahead for the next number.
             string intcode = nextintcode ?? this.InternalCode;
-            return GetVoucherType().GetInvoiceShortPreview(includedate ? this.Date : null, this.Series, trimintcode ? this.TrimIntCode(intcode) : intcode ,useforfilename, includeMyDataCode, includeMyDataCode ? this.DispatchCountry : null,includeTime);
+            return GetVoucherType().GetInvoiceShortPreview(includedate ? this.Date : null, this.Series, trimintcode ? TrimIntCode(intcode) : intcode ,useforfilename, includeMyDataCode, includeMyDataCode ? this.DispatchCountry : null,includeTime);
         }
 
         #endregion
@@ -532,7 +532,7 @@ namespace tornevo.Core.ORM.Model
             // Items missing on the invoice are loaded here, and any missing item reference is
             // loaded before the GGPS filter reads ItemFK.
             if (this.Items == null)
-                LoadChildren(forcereload: true);
+                LoadChildren(true);
 
             this.Items.ForEach(x =>
             {

@@ -148,7 +148,7 @@ namespace tornevo.Core.ORM.Model
 			// The code mixes the UID inputs with the MARK, rounded totals and the customer's
 			// country/AFM code. A change to any of these changes the code.
 			return InvoicesDocDataObject.CalculateAuthenticationCode(d!.Value.Item1, d!.Value.Item2, d!.Value.Item3, d!.Value.Item4, d!.Value.Item5, d!.Value.Item6,
-				MarkmyData, TotalNet.InvDocRounding(), TotalAfterDTax.InvDocRounding(), CustomerFK.CountryCode_AFM, compute_sha1);
+				MarkmyData, API.Invoices.InvDocRounding(TotalNet), API.Invoices.InvDocRounding(TotalAfterDTax), CustomerFK.CountryCode_AFM, compute_sha1);
 		}
 
 		// This does not save a record to DB
@@ -160,7 +160,9 @@ namespace tornevo.Core.ORM.Model
 				SigningMyDataCancel,
 				SigningMyDataLatest,
 				this,
-				CancelRelative
+				CancelRelative,
+				null,
+				ClassificationMarkmyData
 			);
 
 		/// <summary>
@@ -363,7 +365,7 @@ namespace tornevo.Core.ORM.Model
 			return PaymentsSummary;
 		}
 
-		public PaymentPOSSummary PaymentsPOSInfo(bool reload)
+		public PaymentPOSSummary PaymentsPOSInfo(bool reload = false)
 		{
 			if (Payments == null | reload) LoadPayments();
 			if (Payments != null && Payments.Any())
@@ -371,7 +373,7 @@ namespace tornevo.Core.ORM.Model
 				var posType = PaymentMethodTypesEnum.PAYMENT_TYPE_POS;
 				if (reload || POSSummary == null)
 				{
-					var posPayments = Payments.GetPaymentsByType(posType, true);
+					var posPayments = API.Invoices.GetPaymentsByType(Payments, posType, true);
 					// POSSummary is replaced only when POS payments exist, so a stale summary
 					// survives a reload that finds none.
 					if (posPayments != null && posPayments.Any())
@@ -638,7 +640,7 @@ AND             I.invi_code <= {invoiceCodeRange.Value.max} " : null,
 @"
 ORDER BY      I.invi_code"
 },
-					ignoreifnull: true, checkisnotblank: 1);
+					removempty: true);
 			}
 
 			internal static string NextInternalCode(ConnBase c, int finalstepcode, int vouchertypeCode, int? vtse_code, int invi_code_exclude)

@@ -342,11 +342,6 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// The language the texts of the payment are shown in.
-        /// </summary>
-        public CultureNamesEnum CultureName { get; set; } = CultureNamesEnum.el;
-
-        /// <summary>
         /// The name of the payment method in the given language (a CultureNamesEnum), from the translations.
         /// </summary>
         public string GetCaption<T>(T context)
@@ -368,7 +363,7 @@ namespace tornevo.Core.ORM.Model
             // formatting helpers rather than the current culture.
             var amount = Amount.ToDefaultMoney();
             string status = "";
-            if (IsCardPOSMethod) status = Bold("[ ΑΝΑΜΟΝΗ ΠΛΗΡΩΜΗΣ ]");
+            if (IsCardPOSMethod) status = "[ ΑΝΑΜΟΝΗ ΠΛΗΡΩΜΗΣ ]".Bold();
             return new string[] { status, descr, amount }.ToText(" ", true);
         }
 

@@ -51,7 +51,7 @@ namespace tornevo.Core.ORM.Model
         {
         }
 
-        public Invoice(tornevo.Core.Dict row, tornevo.Core.Dict[] custom) : this(row, custom, true)
+        public Invoice(tornevo.Core.Dict row, tornevo.Core.Dict[] custom = null) : this(row, custom, true)
         {
         }
 
@@ -99,8 +99,8 @@ namespace tornevo.Core.ORM.Model
         {
             IEnumerable<InvoiceCardPayment> payments = API.Invoices.GetPaymentsByType(this.Payments,
                                                                                       posPaymentType == POSPaymentType.IRIS ?
-                                                                                          PaymentMethodTypesEnum.IRIS :
-                                                                                          PaymentMethodTypesEnum.POS,
+                                                                                          PaymentMethodTypesEnum.PAYMENT_TYPE_IRIS :
+                                                                                          PaymentMethodTypesEnum.PAYMENT_TYPE_POS,
                                                                                       true);
             // Accepted-only keeps the payments that the terminal accepted and that carry a
             // transaction id.
@@ -299,7 +299,7 @@ namespace tornevo.Core.ORM.Model
             {
                 // The first signing record decides the copy type. With no records the copy is
                 // Original.
-                return this.Signing != null && this.Signing.Count > 0 ? this.Signing.First().Copy : VoucherCopiesEnum.Original;
+                return this.Signing != null && this.Signing.Count > 0 ? this.Signing.First().Copy : VoucherCopiesEnum.OriginalCopy;
             }
         }
         protected Country customercountry = null;
@@ -414,18 +414,18 @@ namespace tornevo.Core.ORM.Model
                 this.LoadItems(ondemand);
                 this.LoadPayments();
                 this.Signing = tornevo.Core.Configuration.conn
-                    .ORMListObject<InvoiceSigning>($"insi_visible = 1 and insi_kind = {(int)InvoiceSigningKind.InvoiceDocument} and invi_code = {this.Code}")
+                    .ORMListObject<InvoiceSigning>($"insi_visible = 1 and insi_kind = {(int)InvRequestKind.SignBox} and invi_code = {this.Code}")
                     .ToList();
-                // The main VAT analysis combines the Normal and Fine amount kinds. Extra amounts
+                // The main VAT analysis combines the net-amount and VAT-only kinds. Extra amounts
                 // are kept apart in FPAAnalysisExtra.
-                IEnumerable<string> values = new int[] { (int)VATAmountKindEnum.Normal,
-                                                                             (int)VATAmountKindEnum.Fine }
+                IEnumerable<string> values = new int[] { (int)VatAmountKind.ItemNetAmount,
+                                                                             (int)VatAmountKind.ItemOnlyVatAmount }
                                                                                 .Select(x => x.ToString());
                 this.FPAAnalysis = tornevo.Core.Configuration.conn
                     .ORMListObject<T_TaxCredit>($"ttac_vatamountkind in ({string.Join(",", values)}) and invi_code = {this.Code}")
                 .ToList();
                 this.FPAAnalysisExtra = tornevo.Core.Configuration.conn
-                    .ORMListObject<T_TaxCredit>($"ttac_vatamountkind = {(int)VATAmountKindEnum.Extra} and invi_code = {this.Code}")
+                    .ORMListObject<T_TaxCredit>($"ttac_vatamountkind = {(int)VatAmountKind.ExtraAmountCategory} and invi_code = {this.Code}")
                 .ToList();
             }
         }
@@ -465,7 +465,7 @@ namespace tornevo.Core.ORM.Model
             // returned stay in the list.
             if (this.signPaymentMyData == null || force_reload)
             {
-                IEnumerable<InvoiceSigning> list = InvoiceSigning.GetForInvoice(Code, InvSigningType: API.Invoices.GetAllOfCommon(InvRequestKind.myDATAProvider_SendPayments));
+                IEnumerable<InvoiceSigning> list = InvoiceSigning.GetForInvoice(Code, kind: API.Invoices.GetAllOfCommon(InvRequestKind.myDATAProvider_SendPayments));
                 // Creates the list before reading SigningPayments below. This stops that getter
                 // from calling back into this method.
                 if (this.signPaymentMyData == null)
@@ -713,7 +713,7 @@ namespace tornevo.Core.ORM.Model
 
         protected List<TransformInvoiceRelation> transformrelations = new List<TransformInvoiceRelation>();
 
-        private (string FPA, string Fyi) mydatastatus = default;
+        private (string wax_symbol, string informative) mydatastatus = default;
     }
 
     #endregion INVOICE

@@ -237,7 +237,7 @@ namespace tornevo.Core.ORM.Model
                     )
                     t = Translations.S("InvoiceReport_EMPTY_SHIPTO", Language.ToString());
 
-                return TextUtils.ToTextLines((new[] { dt, t }).AsIEnumerable());
+                return TextUtils.ToTextLines((new[] { dt, t }).AsEnumerable());
             }
         }
         public string Billto_OneLine => BilltoNoLineBreak.Replace(Environment.NewLine, " ");
@@ -350,7 +350,7 @@ namespace tornevo.Core.ORM.Model
                 if (!string.IsNullOrWhiteSpace(invoice.Notes))
                 {
                     n.Add(invoice.Notes);
-                    n.Add(SimplifiedHTML.Break());
+                    n.Add(SimplifiedHTML.Break(""));
                 }
 
                 // Only paid payments that have a transaction id are listed. The footnote numbers
@@ -362,11 +362,11 @@ namespace tornevo.Core.ORM.Model
                 if (pos.Count() > 0)
                 {
                     var lp = TextUtils.ToTextLines(pos.Select(x => FixMissingChar(x)));
-                    n.Add(SimplifiedHTML.Break());
+                    n.Add(SimplifiedHTML.Break(""));
                     n.Add(lp);
 
                 }
-                var notestext = TextUtils.ToTextLines(n.Select(x => FixMissingChar(x)), endswithline: true, tag:false, insertcausenin:false);
+                var notestext = TextUtils.ToTextLines(n.Select(x => FixMissingChar(x))).BreakLineAtEnd();
                 return notestext;
             } }
 
@@ -456,7 +456,7 @@ namespace tornevo.Core.ORM.Model
             {
                 // Footer entries are separated by HTML-style breaks. An invoice with no signing
                 // data gives an empty string.
-                return TextUtils.ToText(signatures.Select(x => FixMissingChar(x)), SimplifiedHTML.Break(), false);
+                return TextUtils.ToText(signatures.Select(x => FixMissingChar(x)), SimplifiedHTML.Break(""), false);
             }
             else return "";
         }

@@ -47,7 +47,7 @@ namespace tornevo.Core.ORM.Model
         {
             this.Code = -1;
         }
-        public InvoiceItem(Dict row, Dict[] custom) : base(row, custom, true) { }
+        public InvoiceItem(Dict row, Dict[] custom = null) : base(row, custom, true) { }
         public InvoiceItem(System.Data.DataRow row, Dict[] custom) : base(row, custom, true) { }
 
         public bool IsAllowedCustomField(CustomField customfield)
@@ -209,7 +209,7 @@ namespace tornevo.Core.ORM.Model
 
             // Messages from the lookup are merged into res. Object is set only when the lookup
             // finished, otherwise it stays null.
-            var result = res.MergeAndReturnOther(Utils.TaxToVatCategoryMyData(cntr_code, Tax));
+            var result = res.MergeAndReturnOther(myDATA.Utils.TaxToVatCategoryMyData(cntr_code, Tax));
 
             if (result.Finished)
                 res.Object = result.Object;
@@ -571,16 +571,16 @@ namespace tornevo.Core.ORM.Model
             // first load, the old object stays in use until the property is cleared.
             if (WithheldPercentCategoryCode > 0 && WithheldPercentCategoryMyData == null)
             {
-                WithheldPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.WithheldPercentage, WithheldPercentCategoryCode.Value);
+                WithheldPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.Withheld, WithheldPercentCategoryCode.Value);
             }
             if (FeesPercentCategoryCode > 0 && FeesPercentCategoryMyData == null)
             {
-                FeesPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.FeesPercentage, FeesPercentCategoryCode.Value);
+                FeesPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.Fees, FeesPercentCategoryCode.Value);
                 FeesCategoryKind = FeesPercentCategoryMyData.CategoryKind;
             }
             if (OtherTaxesPercentCategoryCode > 0 && OtherTaxesPercentCategoryMyData == null)
             {
-                OtherTaxesPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.OtherTaxesPercentage, OtherTaxesPercentCategoryCode.Value);
+                OtherTaxesPercentCategoryMyData = Item.CodeToPercentCategoryMyData(MyDataListTypesEnum.OtherTaxes, OtherTaxesPercentCategoryCode.Value);
                 if (OtherTaxesPercentCategoryMyData != null)
                     OtherTaxesCategoryKind = OtherTaxesPercentCategoryMyData.CategoryKind;
             }

@@ -132,7 +132,7 @@ namespace tornevo.Core.ORM.Model
         {
             // Errors are collected without logging, so callers can treat a failed check as a
             // normal answer.
-            var r = new Result(LogStrategies.SkipErrorLogging | LogStrategies.SkipExceptionLogging);
+            var r = new Result(LogStrategies.Ignore | LogStrategies.Ignore);
 
             var c = GetCustomerFK();
             if (c == null || !c.IsEOPYYCustomer())
@@ -145,9 +145,9 @@ namespace tornevo.Core.ORM.Model
             return r;
         }
 
-        public Result IsValidForB2G(MyDATAProviders? prov)
+        public Result IsValidForB2G(MyDATAProviders? prov = null)
         {
-            var r = new Result(LogStrategies.SkipErrorLogging | LogStrategies.SkipExceptionLogging);
+            var r = new Result(LogStrategies.Ignore | LogStrategies.Ignore);
 
             var c = GetCustomerFK();
             if (c == null || !c.IsValidForB2G())
@@ -171,7 +171,7 @@ namespace tornevo.Core.ORM.Model
                 return null;
         }
 
-        public void SetB2GFields(string contractIdentifier, BudgetType? budgetType, string budgetIdentifier, string buyerReference)
+        public void SetB2GFields(string contractIdentifier = null, BudgetType? budgetType = null, string budgetIdentifier = null, string buyerReference = null)
         {
             B2G_ContractIdentifier = contractIdentifier;
             B2G_BudgetType = budgetType;
@@ -228,7 +228,7 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// Only the NoXyesGrid grid makes a data document; every other grid makes an item document.
         /// </summary>
-        public DocumentTypeEnum DocumentType => MainGrid == VoucherGrids.NoXyesGrid ? DocumentTypeEnum.Data : DocumentTypeEnum.Item;
+        public DocumentTypeEnum DocumentType => MainGrid == VoucherGrids.PaymentMethods ? DocumentTypeEnum.Payments : DocumentTypeEnum.Invoices;
 
         public VoucherGrids MainGrid
         {
@@ -348,7 +348,7 @@ namespace tornevo.Core.ORM.Model
             if (fromtype != null)
                 return fromtype;
 
-            var isBasedOnQty = Invoices.QuantityTransaction(this) != TransactionTypeEnum.None;
+            var isBasedOnQty = Invoices.QuantityTransaction(this) != QuantityTransaction.None;
             if (!isBasedOnQty)
                 return new ResultItem("Not a delivery note, based on quantity change");
 
@@ -377,7 +377,7 @@ namespace tornevo.Core.ORM.Model
                 return new ResultItem("Not a delivery note, based on voucher type");
 
             var invt = GetInvTypeMyDataOfFirstInitial();
-            var invtranbasedondelnote = invt != null && VoucherTypes.InvoiceTypesWithDeliveryNote.Contains(invt.Value);
+            var invtranbasedondelnote = invt != null && API.VoucherTypes.InvoiceTypesWithDeliveryNote.Contains(invt.Value);
             if (!invtranbasedondelnote)
                 return new ResultItem("Not a delivery note, based on invoice type");
 
@@ -389,7 +389,7 @@ namespace tornevo.Core.ORM.Model
         public static string GetDeviationTypeForName(TransmittedByRecipient deviationType, string language = null) =>
             deviationType == TransmittedByRecipient.None || deviationType == TransmittedByRecipient.SelfPricing ?
                 "" :
-                " (" + deviationType.TranslateEnum(language) + ")";
+                " (" + tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(deviationType, language) + ")";
 
         public string VoucherTypeNameWithoutSuffix
         {
@@ -447,7 +447,7 @@ namespace tornevo.Core.ORM.Model
                 // then first name.
                 var custname = IsRetailCustomer ?
                                 tornevo.Core.Data.InternalCustomer.FullName :
-                                (CustomerIsIndividual == CustomerTypeEnum.Individual ? customername : customerfullname);
+                                (CustomerIsIndividual == CustomerTypeEnum.Individual_Private ? customername : customerfullname);
 
                 return custname;
             }
@@ -476,17 +476,17 @@ namespace tornevo.Core.ORM.Model
                     return ContactType.Internal;
 
                 else if (CustomerIsIndividual == CustomerTypeEnum.Corporate)
-                    return ContactType.Corporate;
+                    return ContactType.Company;
 
                 else
                 {
                     // Code 1 is checked only after corporate customers have been handled, so a
                     // corporate customer with code 1 is still Corporate.
                     if (CustomerCode == 1) // InternalCustomer
-                        return ContactType.CorporateAndRetail;
+                        return ContactType.Private;
 
                     return CustomerIsIndividual == CustomerTypeEnum.Individual_Corporate ?
-                                ContactType.IndividualOrCorporate : ContactType.Individual;
+                                ContactType.Company : ContactType.Private;
                 }
             }
         }
@@ -499,7 +499,7 @@ namespace tornevo.Core.ORM.Model
             return Owner;
         }
 
-        public void LoadOwner(int owner_cust_code, bool useauditversion, bool forcereload = false)
+        public void LoadOwner(int owner_cust_code, bool useauditversion = false, bool forcereload = false)
         {
             // The owner is reloaded when none is loaded, when the loaded owner has a different
             // code, or when an audit version or a reload is asked for; otherwise the loaded owner
@@ -568,9 +568,9 @@ namespace tornevo.Core.ORM.Model
                 else
                 {
                     if (r.Initial != null)
-                        list.Add(r.Initial.GetInvoiceShortName(includeproducts: false, withtypename: true));
+                        list.Add(r.Initial.GetInvoiceShortName());
                     else if (r.Relative != null)
-                        list.Add(r.Relative.GetInvoiceShortName(includeproducts: false, withtypename: true));
+                        list.Add(r.Relative.GetInvoiceShortName());
                 }
             }
 
@@ -589,7 +589,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 return initialOfThis;
             }
@@ -600,7 +600,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 // When the direct initial is a credit document, its relatives are recomputed so
                 // the result is the document that the credit itself came from, one step further
@@ -608,7 +608,7 @@ namespace tornevo.Core.ORM.Model
                 if (initialOfThis?.IsCredit == true)
                 {
                     initialOfThis.ResetRelatives();
-                    initialOfThis.GetRelatives(computeonlyinitialofthis: true);
+                    initialOfThis.GetRelatives(false, false, false);
                 }
 
                 // This is the initial of the initial, so it is null when either link is missing.
@@ -621,7 +621,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 return initialOfThis_2;
             }
@@ -655,7 +655,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 return creditRelative;
             }
@@ -666,7 +666,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 return allrelatives;
             }
@@ -714,7 +714,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (!checkedforrelatives)
-                    GetRelatives(computeonlyinitialofthis: false);
+                    GetRelatives();
 
                 // A new array is built on every access.
                 return transformrelations.ToArray();

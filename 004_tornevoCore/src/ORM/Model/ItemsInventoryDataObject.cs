@@ -204,7 +204,7 @@ public class ItemsInventoryDataObject : BaseDataObject
     [AmountWithCurrency(Field = "period_prev_quant_adjustment_all")]
     public decimal? QuantityPreviousAllAdjustments { get; set; }
 
-    public string InventoryChangeReasonCaption => InventoryChangeReason == null ? "" : InventoryChangeReason.Value.TranslateEnum();
+    public string InventoryChangeReasonCaption => InventoryChangeReason == null ? "" : tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(InventoryChangeReason.Value);
 
     public bool IsAdjustment => InventoryChangeReason == InventoryChangeReasonEnum.Adjustment;
 

@@ -64,12 +64,12 @@ public class MYFList : ORMObject, ITimeValue
 
     public decimal Value => 1;
 
-    public override DataChange Delete(bool cascadedelete, bool onlyifsafe = false, bool harddelete = false, bool donttouch = false)
+    public override DataChange Delete(bool cascadedelete, bool harddelete = false, bool donttouch = false)
     {
         // Children are loaded first so a cascading delete has them to remove.
         if (cascadedelete)
             LoadChildren(true);
-        return base.Delete(cascadedelete, onlyifsafe, harddelete, donttouch);
+        return base.Delete(cascadedelete, harddelete, donttouch);
     }
 
 }

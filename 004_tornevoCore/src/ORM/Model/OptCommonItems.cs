@@ -32,6 +32,10 @@ namespace tornevo.Core.ORM.Model
         [CommonAttribute("POSTerminal_UserSettings", "usersettings")]
         POSTerminal_UserSettings = 16,
 
-        #endregion
+        #endregion,
+        PaymentsNSPActualAPIURL,
+        PaymentsNSPPassword,
+        PaymentsNSPShopperReference,
+        PaymentsNSPUsername,
     }
 }

@@ -70,7 +70,7 @@ namespace tornevo.Core.ORM.Model
         {
             // With no stage given, the testing flag picks the local test stage; otherwise the
             // next-production stage is used.
-            return ProviderDeploymentInfo.GetEndpoint(kind, null, stage ?? (Configuration.APIClientTestingEndpoint ? StageEnum.LocalTest : StageEnum.NextProd));
+            return ProviderDeploymentInfo.GetEndpoint(kind, null, stage ?? (Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production));
         }
        
         public override async Task<TResult> Login<TResult, TRes>()
@@ -88,7 +88,7 @@ namespace tornevo.Core.ORM.Model
             // token came back; otherwise the shared state keeps its previous values.
             if (res_cred.Finished && (creds = res_cred.Object) != null && res_tokenid.Finished && res_tokenid.Object != null)
             {
-                this.EndpointInfo = GetEndpointInfo(ServiceKindEnum.VersionProvider);
+                this.EndpointInfo = GetEndpointInfo(ServiceKindEnum.API);
                 Configuration.AppCredentialsStore.Set(creds);
                 Configuration.APIClient.SetCredentials(creds);
                 Configuration.APIClient.SetEndPointInfo(this.EndpointInfo);
@@ -141,7 +141,7 @@ namespace tornevo.Core.ORM.Model
             
             foreach (var tablename in tablenames)
             {
-                var conditions = new CondsList(new Conds(new Cond("MyDataUid", Enums.MatchOp.StrictComparison, myDataUid)));
+                var conditions = new CondsList(new Conds(new Cond("MyDataUid", Enums.MatchOp.Equals, myDataUid)));
                 var req_data = new InvoiceSearchRequest(conditions, tablename.Item1, tablename.Item2);
                 var request = new RequestDetailsAPI<InvoiceSearchRequest>(baseurl + "search-invoices", HttpMethods.POST, auth, req_data, null);
 
@@ -306,6 +306,24 @@ namespace tornevo.Core.ORM.Model
 
             // Any T other than this response type receives null.
             return r as T;
+        }
+
+        /// <summary>
+        /// One provider invoice is sent as SendInvoiceInner sends it; any other request gives null.
+        /// </summary>
+        public override async Task<TResult> SendInvoice<TResult, TRes, TRequest>(TRequest request)
+        {
+            if (request is not InvoiceExternalBase inv_source) return null;
+            return await SendInvoiceInner<TResult>(inv_source, null, null);
+        }
+
+        /// <summary>
+        /// Every call of this client takes its own token (GetUserTokenId), so the common hook has
+        /// nothing to add: it hands back the given result, or an empty one before the request.
+        /// </summary>
+        public override Task<Result> Common<TRequest>(RequestDetailsAPI<TRequest> req, Result result)
+        {
+            return Task.FromResult(result ?? new Result());
         }
     }
 }

@@ -1063,12 +1063,12 @@ namespace tornevo.Core.ORM.Model
 
         public (InvoiceType Type, string CodeName)? GetInvoiceTypeMyDataCode(Country dispatchcountry)
         {
-            var region = CountryRegionKind.GreekOrNotApplicable;
+            var region = CountryRegionKind.Greece;
             // A null country counts as Greek. A non-Greek country uses its per-voucher-type region
             // if one is set, and otherwise uses EU membership.
             if (dispatchcountry == null || dispatchcountry.IsGreek)
             {
-                region = CountryRegionKind.GreekOrNotApplicable;
+                region = CountryRegionKind.Greece;
             }
             else
             {
@@ -1079,15 +1079,15 @@ namespace tornevo.Core.ORM.Model
                 }
                 else
                 {
-                    region = dispatchcountry.InEuropeanUnion ? CountryRegionKind.EU : CountryRegionKind.NonEU;
+                    region = dispatchcountry.InEuropeanUnion ? CountryRegionKind.InEuropeanUnionExceptGreece : CountryRegionKind.NotInEuropeanUnion;
                 }
             }
 
             // A regional invoice type applies only when it is set and the region matches. Any
             // other case falls back to the general type, which may itself be null.
-            if (MyDataInvoiceTypeInEU != null && region == CountryRegionKind.EU)
+            if (MyDataInvoiceTypeInEU != null && region == CountryRegionKind.InEuropeanUnionExceptGreece)
                 return (MyDataInvoiceTypeInEU.Value, GetInvoiceTypeCodeName(MyDataInvoiceTypeInEU));
-            else if (MyDataInvoiceTypeNonEU != null && region == CountryRegionKind.NonEU)
+            else if (MyDataInvoiceTypeNonEU != null && region == CountryRegionKind.NotInEuropeanUnion)
                 return (MyDataInvoiceTypeNonEU.Value, GetInvoiceTypeCodeName(MyDataInvoiceTypeNonEU));
 
             return GetMyDataInvoiceType();
@@ -1306,20 +1306,20 @@ namespace tornevo.Core.ORM.Model
         public static CountryRegionKind? GetInvoiceRegionDetails(InvoiceType invtype)
         {
             if (invtype == InvoiceType.Item12)
-                return CountryRegionKind.EU;
+                return CountryRegionKind.InEuropeanUnionExceptGreece;
             else if (invtype == InvoiceType.Item13)
-                return CountryRegionKind.NonEU;
+                return CountryRegionKind.NotInEuropeanUnion;
             else if (invtype == InvoiceType.Item22)
-                return CountryRegionKind.EU;
+                return CountryRegionKind.InEuropeanUnionExceptGreece;
             else if (invtype == InvoiceType.Item23)
-                return CountryRegionKind.NonEU;
+                return CountryRegionKind.NotInEuropeanUnion;
 
             return null;
         }
 
         public static VoucherType GetFromInvoiceType(AadeBookInvoiceType invdoc, CountryRegionKind? region = null)
         {
-            region = region ?? CountryRegionKind.GreekOrNotApplicable;
+            region = region ?? CountryRegionKind.Greece;
             var header = invdoc.invoiceHeader;
             if (header != null)
                 return GetFromInvoiceType(header.invoiceType, region);
@@ -1328,19 +1328,19 @@ namespace tornevo.Core.ORM.Model
 
         public static VoucherType GetFromInvoiceType(InvoiceType invtype, CountryRegionKind? region = null)
         {
-            region = region ?? CountryRegionKind.GreekOrNotApplicable;
+            region = region ?? CountryRegionKind.Greece;
 
             // The first match in list order wins, and each region checks only its own invoice-type
             // column. There is no fallback from EU or non-EU to the general type.
             var vt = vouchertypes.FirstOrDefault(x =>
             {
-                if (region == CountryRegionKind.GreekOrNotApplicable && x.MyDataInvoiceType == invtype)
+                if (region == CountryRegionKind.Greece && x.MyDataInvoiceType == invtype)
                     return true;
 
-                if (region == CountryRegionKind.EU && x.MyDataInvoiceTypeInEU == invtype)
+                if (region == CountryRegionKind.InEuropeanUnionExceptGreece && x.MyDataInvoiceTypeInEU == invtype)
                     return true;
 
-                if (region == CountryRegionKind.NonEU && x.MyDataInvoiceTypeNonEU == invtype)
+                if (region == CountryRegionKind.NotInEuropeanUnion && x.MyDataInvoiceTypeNonEU == invtype)
                     return true;
 
                 return false;
@@ -1424,7 +1424,7 @@ namespace tornevo.Core.ORM.Model
                     // against Sales. The result is cached for the object's lifetime.
                     ModulesEnum? module = ModulesEnum.Sales;
                     if (IsSales == false)
-                        module = ModulesEnum.Purchase;
+                        module = ModulesEnum.Purchases;
 
                     availableinmodule.Check(ModulesAccess.CheckModuleAccess(module.Value));
                 }                    

@@ -1,7 +1,9 @@
 using tornevo.Core.Aws;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;
-using tornevo.Core.ORM.Model.Parochos;
+using InvoiceDoc = tornevo.Core.ORM.Model.ProviderSave;
+using PaymentData = tornevo.Core.ORM.Model.ProviderPaymentSave;
+using RecipientReceivedInvoice = tornevo.Core.ORM.Model.ProviderSaveRecipient;
 
 namespace tornevo.Core.ProviderService.DynamoDB;
 

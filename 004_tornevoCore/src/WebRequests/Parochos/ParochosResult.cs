@@ -59,7 +59,7 @@ namespace tornevo.Core.WebRequests.Parochos {
         /// Adds the provider's own error, if any, then marks every error as coming from the
         /// invoicing provider.
         /// </summary>
-        internal void Proccess(PublishTypeEnum? publishType) {
+        internal void Proccess(PublishTypeEnum? publishType = null) {
             PublishType = publishType;
             if(Object is CommonResponse resGDIS) {
                 var error = GetError(resGDIS);

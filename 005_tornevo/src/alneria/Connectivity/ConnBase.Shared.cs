@@ -226,13 +226,13 @@ namespace alneria.Connectivity
 
         public abstract (Type Type, Object Value) ConvertColumnValue(System.Data.Common.DbDataReader reader, int ordinal, bool typeonly = false);
 
-        public abstract Dict[] QueryScriptList(string query, DbParameter[] param, string cstring = null, bool nocache = false, LogCommandContext logCommandContext = null);
+        public abstract Dict[] QueryScriptList(string query, DbParameter[] param = null, string cstring = null, bool nocache = false, LogCommandContext logCommandContext = null);
 
         public abstract T QueryScript<T>(string query, DbParameter[] param, string cstring = null, bool nocache = false);
 
         public abstract IEnumerable<T> QueryScriptORMList<T>(string query, DbParameter[] param, string cstring = null, bool nocache = false) where T : ORMObject, new();
 
-        public abstract DataRow[] QueryScriptToDataRows(string query, DbParameter[] param, string cstring = null, bool nocache = false, LogCommandContext logCommandContext = null);
+        public abstract DataRow[] QueryScriptToDataRows(string query, DbParameter[] param = null, string cstring = null, bool nocache = false, LogCommandContext logCommandContext = null);
 
         public abstract API.Result DeleteLocalRecord(string table, string primary_key_field, int primary_key, bool cascade, bool harddelete = false, bool checkchildrenecords = false, string cstring = null);
 
@@ -271,7 +271,7 @@ namespace alneria.Connectivity
 
         public abstract Dict SelectLocalRecord(string table, string where, DbParameter[] param, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null);
 
-        public abstract Dict[] SelectLocalRecords(string table, string where, Dict param, string[] orderby = null, string cstring = null, bool onlyone = false, bool nocache = false, string prefix = null, bool onlyvisible = false, int auditversion_id = -1, LogCommandContext logCommandContext = null);
+        public abstract Dict[] SelectLocalRecords(string table, string where, Dict param = null, string[] orderby = null, string cstring = null, bool onlyone = false, bool nocache = false, string prefix = null, bool onlyvisible = false, int auditversion_id = -1, LogCommandContext logCommandContext = null);
 
         public abstract Dict SelectInitRecord(string table, string where, DbParameter[] param, string[] orderby = null, bool nocache = false);
 

@@ -130,7 +130,7 @@ namespace alneria.Connectivity
             return SelectRecord(GetCS_INIT(), table, where, param, ref refAlwaysNull, orderby, nocache);
         }
 
-        public override Dict[] SelectLocalRecords(string table, string where, Dict param, string[] orderby = null, string cstring = null, bool onlyone = false, bool nocache = false, string prefix = null, bool onlyvisible = false, int auditversion_id = -1, LogCommandContext logCommandContext = null)
+        public override Dict[] SelectLocalRecords(string table, string where, Dict param = null, string[] orderby = null, string cstring = null, bool onlyone = false, bool nocache = false, string prefix = null, bool onlyvisible = false, int auditversion_id = -1, LogCommandContext logCommandContext = null)
         {
             var param_array = Db.GetDbParameters(param);
             if (cstring == null)
@@ -302,7 +302,7 @@ namespace alneria.Connectivity
             return DictToORMObject<T>(m.Table, ar);
         }
 
-        public override DataRow[] QueryScriptToDataRows(string query, DbParameter[] param, string cstring = null, bool nocache = false,
+        public override DataRow[] QueryScriptToDataRows(string query, DbParameter[] param = null, string cstring = null, bool nocache = false,
             LogCommandContext logCommandContext = null)
         {
             TransformIdentifiers(ref query);
@@ -459,7 +459,7 @@ namespace alneria.Connectivity
             }
         }
 
-        public override Dict[] QueryScriptList(string query, DbParameter[] param, string cstring = null, bool nocache = false,
+        public override Dict[] QueryScriptList(string query, DbParameter[] param = null, string cstring = null, bool nocache = false,
             LogCommandContext logCommandContext = null)
         {
             var sum = query.Substring(0, Math.Min(25, query.Length));

@@ -25,7 +25,8 @@ namespace tornevo.Core.API
 	{
 		Internal,
 		User,
-		UserNotReady
+		UserNotReady,
+		ShowAllButtons,
 	}
 	/// <summary>
 	/// Mirrors OutResult up to No, with the same order and values 0 through 7.

@@ -68,7 +68,8 @@ public enum LookupViewType
 {
 	List,
 	Tile,
-	Button
+	Button,
+	Dropdown,
 }
 
 /// <summary>
@@ -80,6 +81,15 @@ public enum InternetResultEnum
 	OK,
 	NO_NotRequired,
 	NO_Cancel,
+	Abandoned,
+	Message,
+
+	// The names the desktop program's connection checks use.
+	Good = OK,
+	Finished = OK,
+	CANCEL = NO_NotRequired,
+	Bad = NO_NotRequired,
+	REJECT = NO_Cancel,
 }
 
 /// <summary>
@@ -98,7 +108,8 @@ public enum TypeOfChange
 	[Common("No changes", "Χωρίς αλλαγές")]
 	DBNoChange,
 	[Common("Unknown change type", "Άγνωστος τύπος αλλαγής")]
-	Unknown
+	Unknown,
+	Undeleted,
 }
 
 public enum Overflow

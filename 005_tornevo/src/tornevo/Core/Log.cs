@@ -464,7 +464,7 @@ public static class Log
         return x.ToDefaultString();
     }
 
-    public static string LogWebRequest(bool logrequest, IRequestDetails request, RetryPolicy? retry)
+    public static string LogWebRequest(bool logrequest, IRequestDetails request, RetryPolicy? retry = null)
     {
         if (logrequest)
         {

@@ -17,6 +17,7 @@ public enum OutChoices
 	CancelTryContinue,
 	OKCancelAsync = 11,
 	YesAllNoCancel = 12,
+	NoYes,
 }
 /// <summary>
 /// None (0) is what a dialog returns when the user closes it without choosing.
@@ -45,4 +46,5 @@ public enum OutResult
 	Continue,
 	[Common("All Yes", "Ναι σε όλα")]
 	AllYes,
+	CancelAbort,
 }

@@ -27,6 +27,10 @@ public enum ModulesEnum
     Purchases = 32,
     PurchasesMYF = 64,
     EsodaEksoda = 128,
+    FPAReports = 0x100,
+    Fees = 0x200,
+    ServiceDesk = 0x400,
+    TimeSheets = 0x800,
 }
 
 /// <summary>

@@ -30,5 +30,8 @@ public enum ContactType
     Company = 2,
     Internal = 3,
     None = 4,
-    Private = 5
+    Private = 5,
+    Individual = 0x8,
+    IndividualCorporate = 0x10,
+    Retail = 0x20,
 }

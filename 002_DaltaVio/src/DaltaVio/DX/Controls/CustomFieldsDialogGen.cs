@@ -1,6 +1,5 @@
 using DevExpress.Utils;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Customization;
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
 

@@ -83,7 +83,7 @@ namespace DaltaVio.DX.Controls
             DXEditorButton.SetupCustomHeaderOptions(lcgheader, new[]
                                                                    {
                                                                        new ButtonOptions(
-                                                                           tornevo.Core.DataTypes.Utilities.IconType.Plus,
+                                                                           tornevo.Core.DataTypes.Utilities.IconType.add,
                                                                            DevExpress.Utils.Design.ImageType.Office2013,
                                                                            null)
                                                                            {

@@ -34,15 +34,15 @@ namespace DaltaVio.DX.Controls
 			Point p;
 			switch (cornerPosition)
 			{
-				case CornerPosition.Left_Top:
+				case CornerPosition.TopLeft:
 					p = corners.Item4;
 					return new Point(p.X - desiredWidth - paddingX, p.Y - desiredHeight - paddingY); //inverter
 
-				case CornerPosition.Left_Bottom:
+				case CornerPosition.BottomLeft:
 					p = corners.Item2;
 					return new Point(p.X - desiredWidth - paddingX, p.Y + paddingY); //inverter
 
-				case CornerPosition.Right_Bottom:
+				case CornerPosition.BottomRight:
 					p = corners.Item3;
 					return new Point(p.X + paddingX, p.Y - desiredHeight - paddingY);
 
@@ -58,9 +58,9 @@ namespace DaltaVio.DX.Controls
 		/// </summary>
 		private static AlertFormLocation ToAlertPosition(CornerPosition position)
 		{
-			if (position == CornerPosition.Left_Top) return AlertFormLocation.BottomRight;
-			else if (position == CornerPosition.Right_Bottom) return AlertFormLocation.BottomLeft;
-			else if (position == CornerPosition.Left_Bottom) return AlertFormLocation.TopRight;
+			if (position == CornerPosition.TopLeft) return AlertFormLocation.BottomRight;
+			else if (position == CornerPosition.BottomRight) return AlertFormLocation.BottomLeft;
+			else if (position == CornerPosition.BottomLeft) return AlertFormLocation.TopRight;
 			else return AlertFormLocation.TopLeft;
 		}
 	}

@@ -34,7 +34,7 @@ namespace DaltaVio.DX.Controls
         {
             List<CodeCaptionPair> customcodes = new List<CodeCaptionPair>();
             // Only built-in records are copied here, ordered by code, with Other excluded.
-            var list = ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.PaymentMethods).Where(p => p.ORMCode != (int)PaymentTypesEnum.Other).OrderBy(x => x.ORMCode).ToList();
+            var list = ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.PaymentMethod).Where(p => p.ORMCode != (int)PaymentTypesEnum.Other).OrderBy(x => x.ORMCode).ToList();
             foreach (var item in list.Where(p => !p.IsUserRecord()))
             {
                 CodeCaptionPair pair = new CodeCaptionPair();
@@ -44,7 +44,7 @@ namespace DaltaVio.DX.Controls
             }
             // The bound list is built separately from the same list type, again excluding Other,
             // with captions in the requested language.
-            var result = LOVValue_UI<LOVValue>.CreateListFromLOVs<LOVValue_MyData, PaymentTypesEnum>(MyDataListTypesEnum.PaymentMethods, new PaymentTypesEnum[] { PaymentTypesEnum.Other }, language);
+            var result = LOVValue_UI<LOVValue>.CreateListFromLOVs<LOVValue_MyData, PaymentTypesEnum>(MyDataListTypesEnum.PaymentMethod, new PaymentTypesEnum[] { PaymentTypesEnum.Other }, language);
             // Code is the value member and Caption the display member; the nullable flag and null
             // text go to the binding.
             LOVValue_UI<LOVValue>.BindLOV(lookupedit, result, "Code", "Caption", isnullable, nulltext);

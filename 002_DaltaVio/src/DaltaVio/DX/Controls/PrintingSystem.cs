@@ -2,7 +2,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraPdfViewer;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.HitTest;
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraReports.UI;
 

@@ -1,16 +1,10 @@
 using DaltaVio.DX.Controls;
-using DevExpress.Mvvm.Native;
-using DevExpress.Printing.Native;
 using DevExpress.Utils.Controls;
-using DevExpress.XtraCharts.Native;
-using DevExpress.XtraCharts.Wizard.Pro;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraSpreadsheet.Commands;
-using DevExpress.XtraVerticalGrid.ViewInfo;
 using System;
 using System.Diagnostics;
 using System.Drawing;

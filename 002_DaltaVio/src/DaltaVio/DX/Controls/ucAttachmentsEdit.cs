@@ -1,4 +1,3 @@
-using DevExpress.Spreadsheet.Implementation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Drawing;
 using DevExpress.XtraEditors.Registrator;

@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraRichEdit.API.Native;
-using DevExpress.XtraRichEdit.Commands;
 using tornevo.Core.API.Utils;
 using DaltaVio.DX.Modules.Reports;
 

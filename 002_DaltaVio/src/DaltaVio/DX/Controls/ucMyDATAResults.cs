@@ -68,7 +68,7 @@ namespace DaltaVio.DX.Controls {
                 string s = "";
                 // The message text depends on the provider. Any provider other than the two
                 // handled here leaves the header with an empty message.
-                if (kind == MyDATAProviders.AADE) {
+                if (kind == MyDATAProviders.Provider_IAPR) {
                     // StatusCode.Value throws if a technical error arrives without a status code.
                     s = TechnicalError.StatusCode.Value == System.Net.HttpStatusCode.Unauthorized
                         ? tornevo.Core.API.Resource1.MyData_TechnicalError_401

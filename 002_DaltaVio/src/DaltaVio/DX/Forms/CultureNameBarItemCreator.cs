@@ -76,7 +76,7 @@ namespace DaltaVio.DX.Forms
 				// unchecked item.
 				if(newlang != Configuration2.Language)
 				{
-					var opt = Configuration.options.GetItem(OptItems.Language);
+					var opt = Configuration.options.GetItem(OptItems.InvoiceLanguage);
 					opt.SetValue(((int)newlang).ToString());
 					opt.SaveChanges();
 				}

@@ -249,11 +249,19 @@ namespace DaltaVio.DX.Forms
             return (location, topRight, bottomLeft, bottomRight);
         }
 
+        /// <summary>The nearest parent of the given type, or null.</summary>
+        public static TParent GetParent<TParent>(this Control child) where TParent : Control
+        {
+            for (var p = child?.Parent; p != null; p = p.Parent)
+                if (p is TParent t) return t;
+            return null;
+        }
+
         public static bool HasParentType<TParent>(this Control child) where TParent : Control => GetParent<TParent>(child) != null;
         /// <summary>
         /// Depth-first search through all descendants, not only direct children.
         /// </summary>
-        public static bool IsChildOf(Control parent, Control child)
+        public static bool IsChildOf(this Control parent, Control child)
         {
             if (parent.Controls.Count > 0)
             {

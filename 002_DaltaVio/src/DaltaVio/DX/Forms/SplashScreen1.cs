@@ -19,6 +19,7 @@ using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.Registration;
 using alneria.Connectivity;
 using Tlk.API.Licensing;
+using alneria.API.DBTasks.Encryption;
 
 namespace DaltaVio.DX.Forms
 {
@@ -268,7 +269,7 @@ namespace DaltaVio.DX.Forms
                 {
                     ConnSqlCe.ResetRemoteServerConnectionString();
                 }
-                tornevo.Core.Configuration.Setup(alneria.Connectivity.DatabaseKindEnum.SQLServerCE);  //setup again after DB has been selected
+                tornevo.Core.Configuration.Setup(alneria.Connectivity.DatabaseKindEnum.SqlCe);  //setup again after DB has been selected
                 ConnBase.RemoteDB = false;
                 Configuration._AppCredentials = null;
 
@@ -402,7 +403,7 @@ namespace DaltaVio.DX.Forms
                 // Dont' show registration window, if key is
                 //   (1) active and
                 //   (2) more than 30 days to expire
-                if ((UserRegInfo.Status == StatusEnum.ACTIVE) && (DaltaVio.RegistrationPanel.Expires.Subtract(Configuration.Now).TotalDays > 30))
+                if ((UserRegInfo.Status == StatusEnum.Active) && (DaltaVio.RegistrationPanel.Expires.Subtract(Configuration.Now).TotalDays > 30))
                     closeOnFinish = true;
                 else
                 {
@@ -415,7 +416,7 @@ namespace DaltaVio.DX.Forms
                         ucConnection1.UpdateStatus();
                     }
 
-                    if (UserRegInfo.Status == StatusEnum.EXPIRED)
+                    if (UserRegInfo.Status == StatusEnum.Expired)
                     {
                         continueButton.Enabled = false;
                         EnsureHideMarqueeProgressBar();
@@ -478,7 +479,7 @@ namespace DaltaVio.DX.Forms
 
         public void UpdateRegistration(object sender, EventArgs e)
         {
-            if ((UserRegInfo.Status == StatusEnum.ACTIVE) || (UserRegInfo.Status == StatusEnum.Trial))
+            if ((UserRegInfo.Status == StatusEnum.Active) || (UserRegInfo.Status == StatusEnum.Trial))
                 continueButton.Enabled = true;
             else continueButton.Enabled = false;
 
@@ -501,7 +502,7 @@ namespace DaltaVio.DX.Forms
             return null;
         }
 
-        public static async Task<bool> HandleLogin(object o)
+        public static async Task<bool> HandleLogin(object o = null)
         {
             if (!ConnBase.RemoteDB && !File.Exists(Path.Combine(tornevo.Core.Configuration.app_data_dir, tornevo.Core.Configuration.conn_singlefile.DBFilename)))
             {
@@ -746,7 +747,7 @@ namespace DaltaVio.DX.Forms
                     Configuration.Out.RestoreCursor();
                     MetaData.SafeControlInvoke(this, () =>
                     {
-                        var fe = r.GetFirst(tornevo.Core.API.ResultItemKindEnum.ErrorKind, false, tornevo.Core.API.MessageVisibility.External);
+                        var fe = r.GetFirst(tornevo.Core.API.ResultItemKindEnum.Error, false, tornevo.Core.API.MessageVisibility.External);
                         var error = fe?.ErrorMessage ?? "Η έναρξη της εφαρμογής απέτυχε.";
                         error += "\n\nΠαρακαλώ επικοινωνήστε με την υποστήριξη της i-spirit.";
                         Configuration.Out.ShowError(error);

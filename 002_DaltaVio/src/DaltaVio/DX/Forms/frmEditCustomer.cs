@@ -40,7 +40,7 @@ namespace DaltaVio.DX.Forms
             {
                 // Counts only non-owner, non-internal customers. With a maximum of 50, creation is
                 // refused once 50 already exist, since "> max - 1" equals ">= max".
-                if (ModulesAccess.Product == tornevo.Core.Registration.ProductEnum.FREE && alneria.Connectivity.ConnSql.CountRecordsCreated("Customers", false, null, "cust_isowner = 0 and cust_internal = 0") > ModulesAccess.FreeProduct_MaxNumberCustomers - 1)
+                if (ModulesAccess.Product == ProductsEnum.Free && alneria.Connectivity.ConnSql.CountRecordsCreated("Customers", false, null, "cust_isowner = 0 and cust_internal = 0") > ModulesAccess.FreeProduct_MaxNumberCustomers - 1)
                 {
                     Out.ShowWarning(tornevo.Core.API.Resource1.TotalNumberOfRecordsEverReached, OutChoices.OK, null);
                     // Abort tells the caller not to show the form; the control is never opened.

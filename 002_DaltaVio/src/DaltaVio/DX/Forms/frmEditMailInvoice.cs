@@ -32,7 +32,7 @@ namespace DaltaVio.DX.Forms
         private static string TemplateFileName
         {
             get => Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Mod.Invoices",
-                Configuration2.Language == CultureNamesEnum.en_GB ? "emailtemplate-en.rtf" : "emailtemplate.rtf");
+                Configuration2.Language == CultureNamesEnum.en ? "emailtemplate-en.rtf" : "emailtemplate.rtf");
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace DaltaVio.DX.Forms
             // Deletes every PDF in the app temp folder before exporting, not only ones this form
             // created.
             FileSystem.DeleteAllWithExtension(Configuration.app_temp_dir, "pdf");
-            if (SignBox.ActiveSignBox != null)
+            if (tornevo.Core.SignBox.SignBox.ActiveSignBox != null)
             {
-                var box = SignBox.ActiveSignBox;
+                var box = tornevo.Core.SignBox.SignBox.ActiveSignBox;
                 // "$" in BoxFiles stands for the box serial. For example, "D:\box\$" with serial
                 // "S1" gives "D:\box\S1". With no serial, the "$" is simply removed.
                 if(!string.IsNullOrWhiteSpace(box.BoxFiles))

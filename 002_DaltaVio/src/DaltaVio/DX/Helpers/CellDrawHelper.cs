@@ -1,7 +1,4 @@
 using DevExpress.Utils;
-using DevExpress.XtraEditors.Container;
-using DevExpress.XtraGrid.Drawing;
-using DevExpress.XtraGrid.Helpers;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.Drawing;

@@ -335,13 +335,13 @@ namespace DaltaVio.DX.Helpers
                 ContactType.IndividualCorporate, 1));
 
             edit.Items.Add(new ImageComboBoxItem(tornevo.Core.API.Resource1.Customer_iscompany.ToUpper2(),
-                ContactType.Corporate, 2));
+                ContactType.Company, 2));
 
 
             edit.Items.Add(new ImageComboBoxItem(Resource1.ProfSports, ContactType.Company, 3));
 
             edit.Items.Add(new ImageComboBoxItem(tornevo.Core.API.Resource1.Customer_isindividual_private.ToUpper2(),
-                ContactType.IndividualPrivate, 4));
+                ContactType.Private, 4));
         }
 
 

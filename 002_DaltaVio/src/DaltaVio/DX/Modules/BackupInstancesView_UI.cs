@@ -18,10 +18,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid;
 using tornevo.Core.API.Utils;
-using DevExpress.XtraGrid.Views.Layout.ViewInfo;
-using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Drawing;
-using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraPrinting;
@@ -30,10 +26,6 @@ using DevExpress.XtraGrid.Views.Layout;
 using System.Drawing;
 using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Views.Tile;
-using DevExpress.Analytics.Functions;
-using DevExpress.Office.History;
-using DevExpress.Services.Implementation;
-using DevExpress.XtraEditors.Filtering.Templates;
 
 namespace DaltaVio.DX.Modules {
 	public class BackupInstancesView_UI : CollectionView_UI<BackupInstance> {

@@ -60,7 +60,7 @@ namespace DaltaVio.DX.Modules
 			get
 			{
 				if (Listview.DefaultGridType == GridTypeEnum.Grid) return gridView1.DataSource as IList<T>;
-				else if (Listview.DefaultGridType == GridTypeEnum.Tile) return tileView1.DataSource as IList<T>;
+				else if (Listview.DefaultGridType == GridTypeEnum.Tiles) return tileView1.DataSource as IList<T>;
 				else return null;
 			}
 		}
@@ -75,7 +75,7 @@ namespace DaltaVio.DX.Modules
 				if (Listview == null) return null;
 				
 				if (Listview.DefaultGridType == GridTypeEnum.Grid) return GridView;
-				else if (Listview.DefaultGridType == GridTypeEnum.Tile) return TileView;
+				else if (Listview.DefaultGridType == GridTypeEnum.Tiles) return TileView;
 				else return null;
 			}
 		}
@@ -165,7 +165,7 @@ namespace DaltaVio.DX.Modules
 				this.gridcolumns = this.Listview.Columns;
 				this.DataType = this.Listview.DataEntity;
 
-				if (GridType == GridTypeEnum.Tile)
+				if (GridType == GridTypeEnum.Tiles)
 				{
 					TileView_Base tileview = null;
 					var tvr = listview as DaltaVio.DX.Modules.Reports.TileView<T>;
@@ -513,7 +513,7 @@ namespace DaltaVio.DX.Modules
 		{
 			// Grid and Tile share the grid control. Any other type shows the pivot control
 			// instead.
-			if ((GridType == GridTypeEnum.Grid) || (GridType == GridTypeEnum.Tile))
+			if ((GridType == GridTypeEnum.Grid) || (GridType == GridTypeEnum.Tiles))
 			{
 				// The state is saved before SetupTableGrid clears and rebuilds the columns, and
 				// restored after the rebuild.
@@ -966,7 +966,7 @@ namespace DaltaVio.DX.Modules
 			{
 				this.GridView.OptionsView.AllowHtmlDrawGroups = true;
 
-				if (style == CommonGridStyle.Standard)
+				if (style == CommonGridStyle.Default)
 				{
 					this.GridView.OptionsBehavior.AllowSortAnimation = DevExpress.Utils.DefaultBoolean.Default;
 					this.GridView.OptionsView.ShowIndicator = true;
@@ -1371,7 +1371,7 @@ namespace DaltaVio.DX.Modules
                 // Only rows that share the target row's parent group count. Each group therefore
                 // gets its own running total.
                 if (rowparenthande != parenthandle) continue; // Cumulative sums must be calculated only for rows belonging to the same subgroup.
-                var st = RunningTotalCalc.Add;
+                var st = RunningTotalCalc.AddValue;
                 if (reset != null)
                 {
                     var comparewith = view.GetRow(y);
@@ -1380,12 +1380,12 @@ namespace DaltaVio.DX.Modules
                 // A Restart from the reset delegate counts as Add when no row has been counted
                 // yet. Otherwise the row is skipped. Note that counter is never incremented here,
                 // so as written a Restart always turns into Add.
-                if (st == RunningTotalCalc.Restart) if (counter == 0) st = RunningTotalCalc.Add; else continue;
+                if (st == RunningTotalCalc.Restart) if (counter == 0) st = RunningTotalCalc.AddValue; else continue;
                 // A null cell counts as 0. The cast assumes the cell holds a decimal, or null.
                 var rowvalue = (decimal?)view.GetRowCellValue(y, fieldname);
                 var value = rowvalue ?? 0;
 
-                if (st == RunningTotalCalc.Add)
+                if (st == RunningTotalCalc.AddValue)
                 {
                     result += value;
                 }
@@ -1406,15 +1406,15 @@ namespace DaltaVio.DX.Modules
 		{
 			switch (editabilityState)
 			{
-				case EditabilityState.NotEditable:
+				case EditabilityState.Immutable:
 					return null;
-				case EditabilityState.Inplace:
+				case EditabilityState.EditableInplace:
 					return null;
-				case EditabilityState.EditFormInplaceHideCurrentRow:
+				case EditabilityState.EditableEditFormInplaceHideCurrentRow:
 					return GridEditingMode.EditFormInplaceHideCurrentRow;
-				case EditabilityState.EditFormInplace:
+				case EditabilityState.EditableEditFormInplace:
 					return GridEditingMode.EditFormInplace;
-				case EditabilityState.EditForm:
+				case EditabilityState.EditableEditFormModal:
 					return GridEditingMode.EditForm;
 				default:
 					return null;
@@ -1785,7 +1785,7 @@ namespace DaltaVio.DX.Modules
 					var columnview = sender as ColumnView;
 					if (columnview.RowCount > 1)
 					{
-						if ((fieldview.ApplyValueAllRows == RowPositionEnum.All) ||
+						if ((fieldview.ApplyValueAllRows == RowPositionEnum.AnyRow) ||
 							((fieldview.ApplyValueAllRows == RowPositionEnum.ALL_EXCEEDING_FIRST) && (columnview.GetVisibleIndex(e.RowHandle) == 0)))
 						{
 							if (Configuration.Out.ShowWarning(Resource1.Common_ApplyColumnValueOnAllRows, OutChoices.YesNo) == OutResult.Yes)
@@ -1836,7 +1836,7 @@ namespace DaltaVio.DX.Modules
 		private DevExpress.XtraGrid.Views.Base.ColumnView GetColumnView()
 		{
 			DevExpress.XtraGrid.Views.Base.ColumnView view = null;
-			if ((this.Listview != null) && (Listview.DefaultGridType == GridTypeEnum.Tile)) view = tileView1;
+			if ((this.Listview != null) && (Listview.DefaultGridType == GridTypeEnum.Tiles)) view = tileView1;
 			else view = gridView1;
 			return view;
 		}

@@ -374,7 +374,7 @@ namespace DaltaVio.DX.Modules
         {
             RepositoryItemLookUpEdit rp = new RepositoryItemLookUpEdit();
 
-            var rates = (new int[] { 1, 2, 3 }).Select(x => new w<int, string>(x, FPA.FPATypeName(x))).ToList();
+            var rates = (new int[] { 1, 2, 3 }).Select(x => new { Code = x, Name = FPA.FPATypeName(x) }).ToList();
             DXLookup.BindLookupEdit(rp, rates, "Code", "Name", nullable: false, blank: false, blanktext: null);
             DXLookup.PrepareColumns(rp);
             return rp;

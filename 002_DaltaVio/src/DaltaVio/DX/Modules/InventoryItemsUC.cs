@@ -68,7 +68,7 @@ namespace DaltaVio.DX.Modules
       Dates.UpdateData(new List<ITimeValue>());
       Dates.Start = Dates.GetDateTimeValueStart;
       // An end later than now is replaced by the last second of tomorrow.
-      Dates.End = Dates.GetDateTimeValueEnd <= Configuration.Now ? Dates.GetDateTimeValueEnd : Utils.Time.LastSecOfDate(Configuration.Now.Date.AddDays(1));
+      Dates.End = Dates.GetDateTimeValueEnd <= Configuration.Now ? Dates.GetDateTimeValueEnd : tornevo.Core.API.Utils.Time.LastSecOfDate(Configuration.Now.Date.AddDays(1));
       if (Dates.Start != null)
         Dates.DateEditStart = Dates.Start.Value;
       if (Dates.End != null)
@@ -89,8 +89,8 @@ namespace DaltaVio.DX.Modules
 
       // The range is widened to whole days, from the start of the first day to the last second of
       // the end day; a null bound stays null.
-      uc_invitem.DateFrom = arg.Start == null ? (DateTime?)null : Utils.Time.StartOfDate(arg.Start.Value);
-      uc_invitem.DateTo = arg.End == null ? (DateTime?)null : Utils.Time.LastSecOfDate(arg.End.Value);
+      uc_invitem.DateFrom = arg.Start == null ? (DateTime?)null : tornevo.Core.API.Utils.Time.StartOfDate(arg.Start.Value);
+      uc_invitem.DateTo = arg.End == null ? (DateTime?)null : tornevo.Core.API.Utils.Time.LastSecOfDate(arg.End.Value);
       ReloadData();
     }
 

@@ -446,7 +446,7 @@ namespace DaltaVio.DX.Modules
 
             var cancel = metadata.BindRibbonButton("includecancelled", (item) =>
             {
-                ToggleOptionsItemBoolean(item, OptItems.nsorm_options_obj_includecancelledobjects);
+                ToggleOptionsItemBoolean(item, OptItems.Reports_IncludeCancelledInvoices);
                 Module.ReloadViewAndRefocus();
             }, metadata.AlwaysTrue);
 

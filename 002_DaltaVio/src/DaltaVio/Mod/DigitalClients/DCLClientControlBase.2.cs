@@ -38,7 +38,7 @@ namespace DaltaVio.Mod.DigitalClients
 				.Where(x => !_propertyControlsCommon.ContainsKey(x.Key.Name))
 				.ToDictionary(x => x.Key, x => x.Value);
 
-			this.CreateLayoutItemsStatic<T>(group, useCaseData, null, new FieldTypesEnum?(FieldTypesEnum.Normal), ORMObjectUtils.PrepareModelPropertyLists(properties), null, false, null, null, 0, NumberOfColumns, new bool?(true), null, true);
+			this.CreateLayoutItemsStatic<T>(group, useCaseData, null, new FieldTypesEnum?(FieldTypesEnum.NormalOnly), ORMObjectUtils.PrepareModelPropertyLists(properties), null, false, null, null, 0, NumberOfColumns, new bool?(true), null, true);
 			// The list is created on first use, so later groups for the same service type add to
 			// it.
 			this._propertyControlsUseCases[serviceType] ??= [];

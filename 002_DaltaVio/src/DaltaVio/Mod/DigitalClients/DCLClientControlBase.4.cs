@@ -52,7 +52,7 @@ public partial class DCLClientControlBase : MyUserControl, IUIControlChanges
         _relatedPropsPhase3 = new Dictionary<ClientServiceType, string[]>
         {
             { ClientServiceType.IndividualCar, new string[]{ nameof(_nameOfData.OffSiteProvidedService), nameof(_nameOfData.CooperatingVatNumber), nameof(_nameOfData.OtherBranch) } },
-            { ClientServiceType.RentaCar, new string[]{ nameof(_nameOfData.VehicleReturnLocation), nameof(_nameOfData.IsDiffVehReturnLocation) } },
+            { ClientServiceType.Rental, new string[]{ nameof(_nameOfData.VehicleReturnLocation), nameof(_nameOfData.IsDiffVehReturnLocation) } },
             { ClientServiceType.Other, [] },
         };
     }

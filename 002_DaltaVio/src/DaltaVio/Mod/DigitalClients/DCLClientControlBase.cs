@@ -78,7 +78,7 @@ public partial class DCLClientControlBase
             lcg_completeContinuousRightsAcquisition.Visibility = LayoutVisibility.Never;
             switch (servicShipmentType)
             {
-                case ServiceInvoicingType.ContinuousLease:
+                case ServiceInvoicingType.ContinuousLeaseService:
                     visGroups = [lcg_ContinuousLeaseService, lcg_completeContinuousLeaseService];
                     break;
                 case ServiceInvoicingType.ContinuousRightsAcquisition:
@@ -269,14 +269,14 @@ public partial class DCLClientControlBase
         invoicingProps.Merge(new Dictionary<ServiceInvoicingType, string[]>(), x => x.ToArray());
 
         _ = _relatedPropsPhase1[ServiceInvoicingType.Recurring];
-        _ = _relatedPropsPhase1[ServiceInvoicingType.ContinuousLease];
+        _ = _relatedPropsPhase1[ServiceInvoicingType.ContinuousLeaseService];
         _ = _relatedPropsPhase1[ServiceInvoicingType.ContinuousRightsAcquisition];
 
 
         _propertyControlsServInv.Clear();
         _propertyControlsServInv.Add(ServiceInvoicingType.Common, []);
         _propertyControlsServInv.Add(ServiceInvoicingType.Recurring, []);
-        _propertyControlsServInv.Add(ServiceInvoicingType.ContinuousLease, []);
+        _propertyControlsServInv.Add(ServiceInvoicingType.ContinuousLeaseService, []);
         _propertyControlsServInv.Add(ServiceInvoicingType.ContinuousRightsAcquisition, []);
 
         // The common use-case properties are copied into each invoicing group.
@@ -286,8 +286,8 @@ public partial class DCLClientControlBase
             SetupPropertiesInGroup(lcg_Recurring, instance, _relatedPropsPhase1[ServiceInvoicingType.Recurring],
                 copyToGroup: invoicingCommons));
 
-        _propertyControlsServInv[ServiceInvoicingType.ContinuousLease].AddRange(
-            SetupPropertiesInGroup(lcg_ContinuousLeaseService, instance, _relatedPropsPhase1[ServiceInvoicingType.ContinuousLease],
+        _propertyControlsServInv[ServiceInvoicingType.ContinuousLeaseService].AddRange(
+            SetupPropertiesInGroup(lcg_ContinuousLeaseService, instance, _relatedPropsPhase1[ServiceInvoicingType.ContinuousLeaseService],
                 copyToGroup: invoicingCommons));
 
         _propertyControlsServInv[ServiceInvoicingType.ContinuousRightsAcquisition].AddRange(
@@ -298,7 +298,7 @@ public partial class DCLClientControlBase
     private void SetupUpdateOtherDataPhase3(LayoutControlGroup group, DigitalClientUpdateData instance)
     {
         var relatedPartner = _relatedPropsPhase2[ServiceInvoicingType.Recurring];
-        var relatedLease = _relatedPropsPhase2[ServiceInvoicingType.ContinuousLease];
+        var relatedLease = _relatedPropsPhase2[ServiceInvoicingType.ContinuousLeaseService];
         var relatedRightsAcquisition = _relatedPropsPhase2[ServiceInvoicingType.ContinuousRightsAcquisition];
 
         // Full

@@ -418,9 +418,9 @@ namespace DaltaVio.Mod.DigitalClients
         {
             // Records whose type is none of the three named ones are left out of all three counts.
             var records = _clientsDataSource.ToList();
-            var garageCount = records.Count(c => c.ClientServiceType == ClientServiceType.AutoCare);
-            var rentalCount = records.Count(c => c.ClientServiceType == ClientServiceType.CarRental);
-            var parkingCount = records.Count(c => c.ClientServiceType == ClientServiceType.Parking);
+            var garageCount = records.Count(c => c.ClientServiceType == ClientServiceType.Garage);
+            var rentalCount = records.Count(c => c.ClientServiceType == ClientServiceType.Rental);
+            var parkingCount = records.Count(c => c.ClientServiceType == ClientServiceType.ParkingCarWash);
 
             _garageStatsLabel.Text = $"Συνεργεία: {garageCount}";
             _rentalStatsLabel.Text = $"Ενοικιάσεις: {rentalCount}";
@@ -463,9 +463,9 @@ namespace DaltaVio.Mod.DigitalClients
         {
             return serviceType switch
             {
-                ClientServiceType.AutoCare => "Συνεργεία",
-                ClientServiceType.CarRental => "Ενοικίαση Οχημάτων",
-                ClientServiceType.Parking => "Πάρκινγκ/Πλυντήρια",
+                ClientServiceType.Garage => "Συνεργεία",
+                ClientServiceType.Rental => "Ενοικίαση Οχημάτων",
+                ClientServiceType.ParkingCarWash => "Πάρκινγκ/Πλυντήρια",
                 _ => "Άγνωστο"
             };
         }
@@ -474,9 +474,9 @@ namespace DaltaVio.Mod.DigitalClients
         {
             return serviceType switch
             {
-                ClientServiceType.AutoCare => Color.Orange,
-                ClientServiceType.CarRental => Color.Blue,
-                ClientServiceType.Parking => Color.Green,
+                ClientServiceType.Garage => Color.Orange,
+                ClientServiceType.Rental => Color.Blue,
+                ClientServiceType.ParkingCarWash => Color.Green,
                 _ => Color.Gray
             };
         }
@@ -490,7 +490,7 @@ namespace DaltaVio.Mod.DigitalClients
             {
                 WorkflowPhase.Created => "Δημιουργήθηκε",
                 WorkflowPhase.InProgress => "Σε Εξέλιξη",
-                WorkflowPhase.Completed => "Ολοκληρώθηκε",
+                WorkflowPhase.Finished => "Ολοκληρώθηκε",
                 WorkflowPhase.Associated => "Συσχετίστηκε",
                 _ => "Άγνωστη"
             };
@@ -502,7 +502,7 @@ namespace DaltaVio.Mod.DigitalClients
             {
                 WorkflowPhase.Created => Color.Blue,
                 WorkflowPhase.InProgress => Color.Orange,
-                WorkflowPhase.Completed => Color.Green,
+                WorkflowPhase.Finished => Color.Green,
                 WorkflowPhase.Associated => Color.Purple,
                 _ => Color.Gray
             };

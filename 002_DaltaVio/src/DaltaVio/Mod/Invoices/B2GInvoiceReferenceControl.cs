@@ -676,36 +676,36 @@ namespace DaltaVio.Mod.Invoices
         {
             switch (invoiceType)
             {
-                case B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο:
+                case B2GInvoiceTypeEnum.None:
                     // No groups to show for simple invoice
                     break;
                     
-                case B2GInvoiceTypeEnum.B_1_Φαρμακεία:
+                case B2GInvoiceTypeEnum.EOPYYPharmacies:
                     groupPHARM.Visibility = LayoutVisibility.Always;
                     txtPharmacyCode.Focus();
                     break; 
                                         
-                case B2GInvoiceTypeEnum.B_2_Υποβολές_e_ΔΑΠΥ:
+                case B2GInvoiceTypeEnum.EDAPY:
                     groupEDAPY.Visibility = LayoutVisibility.Always;
                     txtSubmissionNumber.Focus();
                     break;
                     
-                case B2GInvoiceTypeEnum.B_3_Υποβολές_Δομής_Εξετάσεων:
+                case B2GInvoiceTypeEnum.KMESMonthly:
                     groupTEESMonthly.Visibility = LayoutVisibility.Always;
                     txtPharmacyContractNumber.Focus();
                     break;
                     
-                case B2GInvoiceTypeEnum.B_4_Άλλα_Τιμολόγια_ΔΕΕΣ:
+                case B2GInvoiceTypeEnum.KMESOther:
                     groupTEESOther.Visibility = LayoutVisibility.Always;
                     cmbTEESOtherType.Focus();
                     break;
                     
-                case B2GInvoiceTypeEnum.B_5_Imposition_of_amounts:
+                case B2GInvoiceTypeEnum.RebateClawback:
                     groupClawback.Visibility = LayoutVisibility.Always;
                     txtProtocolNumber.Focus();
                     break;
                     
-                case B2GInvoiceTypeEnum.B_6_Μη_υγειονομικές_Δαπάνες:
+                case B2GInvoiceTypeEnum.OtherExpenses:
                     groupOtherExp.Visibility = LayoutVisibility.Always;
                     txtPEDICode.Focus();
                     break;
@@ -730,31 +730,31 @@ namespace DaltaVio.Mod.Invoices
         {
             // With nothing selected the simple invoice type is assumed, so the factory always gets
             // a type and the reference data is never null here.
-            var invoiceType = (cmbInvoiceType.EditValue as ComboBoxItem)?.Value as B2GInvoiceTypeEnum? ?? B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο;
+            var invoiceType = (cmbInvoiceType.EditValue as ComboBoxItem)?.Value as B2GInvoiceTypeEnum? ?? B2GInvoiceTypeEnum.None;
             var data = InvoiceReferenceDataFactory.Create(invoiceType);
             
             switch (invoiceType)
             {
-                case B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο:
+                case B2GInvoiceTypeEnum.None:
                     // Each cast relies on the factory returning the data class that matches the
                     // type; a mismatch throws InvalidCastException.
                     var cusData = (CustomInvoiceData)data;
                     cusData.BuyerReference = memoBuyerRef.Text; 
                     break;
                     
-                case B2GInvoiceTypeEnum.B_1_Φαρμακεία:
+                case B2GInvoiceTypeEnum.EOPYYPharmacies:
                     var pharmData = (PharmacyInvoiceData)data;
                     pharmData.PharmacyCode = txtPharmacyCode.Text;
                     pharmData.OrderNumber = txtOrderNumber.Text;
                     break;
                     
-                case B2GInvoiceTypeEnum.B_2_Υποβολές_e_ΔΑΠΥ:
+                case B2GInvoiceTypeEnum.EDAPY:
                     var edapayData = (EDAPayInvoiceData)data;
                     edapayData.SubmissionNumber = txtSubmissionNumber.Text;
                     edapayData.ContractNumber = txtContractNumber.Text;
                     break;
                     
-                case B2GInvoiceTypeEnum.B_3_Υποβολές_Δομής_Εξετάσεων:
+                case B2GInvoiceTypeEnum.KMESMonthly:
                     var monthlyData = (TEESMonthlyInvoiceData)data;
                     monthlyData.PharmacyContractNumber = txtPharmacyContractNumber.Text;
                     monthlyData.ReferenceMonth = dateReferenceMonth.EditValue as DateTime?;
@@ -768,7 +768,7 @@ namespace DaltaVio.Mod.Invoices
                     }
                     break;
                     
-                case B2GInvoiceTypeEnum.B_4_Άλλα_Τιμολόγια_ΔΕΕΣ:
+                case B2GInvoiceTypeEnum.KMESOther:
                     var otherData = (TEESOtherInvoiceData)data;
 
                     if (cmbTEESOtherType.EditValue is ComboBoxItem selectedItemTEESType && selectedItemTEESType.Value is TEESOtherInvoiceTypeEnum otherType)
@@ -782,13 +782,13 @@ namespace DaltaVio.Mod.Invoices
                     otherData.Year = Convert.ToInt32(spnYear.EditValue);
                     break;
                     
-                case B2GInvoiceTypeEnum.B_5_Imposition_of_amounts:
+                case B2GInvoiceTypeEnum.RebateClawback:
                     var clawbackData = (ClawbackInvoiceData)data;
                     clawbackData.ProtocolNumber = txtProtocolNumber.Text;
                     clawbackData.NotificationDate = dateNotification.EditValue as DateTime?;
                     break;
                     
-                case B2GInvoiceTypeEnum.B_6_Μη_υγειονομικές_Δαπάνες:
+                case B2GInvoiceTypeEnum.OtherExpenses:
                     var otherExpData = (OtherExpensesInvoiceData)data;
                     otherExpData.PEDICode = txtPEDICode.Text;
                     break;
@@ -877,7 +877,7 @@ namespace DaltaVio.Mod.Invoices
 
         private void ShowValidationErrors(Result result, bool isFinal)
         {
-            var currentInvoiceType = currentReferenceData?.InvoiceSystemType ?? B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο;
+            var currentInvoiceType = currentReferenceData?.InvoiceSystemType ?? B2GInvoiceTypeEnum.None;
 
             // Errors tagged with another invoice type are skipped, so a fault in a hidden group
             // never marks a field the user cannot see.
@@ -885,7 +885,7 @@ namespace DaltaVio.Mod.Invoices
             {
                 // For the simple invoice type errors are shown only on the final check, so an
                 // empty buyer reference is not flagged while the user is still typing.
-                if (currentInvoiceType == B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο && !isFinal)
+                if (currentInvoiceType == B2GInvoiceTypeEnum.None && !isFinal)
                     continue; // no mandatory validation at first, user has the control
                 
                 var control = GetControlForError(error, currentInvoiceType);
@@ -908,7 +908,7 @@ namespace DaltaVio.Mod.Invoices
                 case string m when m.Contains("φαρμακείου"):
                     // The same word appears in the pharmacy code and the monthly contract number
                     // messages; the invoice type decides which editor gets the mark.
-                    return invoiceType == B2GInvoiceTypeEnum.B_1_Φαρμακεία ? txtPharmacyCode : txtPharmacyContractNumber;
+                    return invoiceType == B2GInvoiceTypeEnum.EOPYYPharmacies ? txtPharmacyCode : txtPharmacyContractNumber;
                     
                 case string m when m.Contains("υποβολής") && !m.Contains("Τύπος"):
                     return txtSubmissionNumber;
@@ -916,7 +916,7 @@ namespace DaltaVio.Mod.Invoices
                 case string m when m.Contains("σύμβασης"):
                     // Contract number messages are shared by the e-ΔΑΠΥ and the ΚΜΕΣ Άλλα groups;
                     // any type other than e-ΔΑΠΥ maps to the ΚΜΕΣ Άλλα contract field.
-                    return invoiceType == B2GInvoiceTypeEnum.B_2_Υποβολές_e_ΔΑΠΥ ? txtContractNumber : txtTEESOtherContract;
+                    return invoiceType == B2GInvoiceTypeEnum.EDAPY ? txtContractNumber : txtTEESOtherContract;
                                         
                 case string m when m.Contains("αναφοράς"):
                     return dateReferenceMonth;
@@ -945,7 +945,7 @@ namespace DaltaVio.Mod.Invoices
                 default:
                     // Unmatched messages go to the buyer reference box only for the simple type,
                     // where that box is the only input; otherwise they are shown on no control.
-                    return invoiceType == B2GInvoiceTypeEnum.A_1_Απλό_τιμολόγιο ? memoBuyerRef : null;
+                    return invoiceType == B2GInvoiceTypeEnum.None ? memoBuyerRef : null;
             }
         }
         

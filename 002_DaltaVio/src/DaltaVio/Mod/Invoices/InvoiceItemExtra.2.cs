@@ -519,7 +519,7 @@ namespace DaltaVio.Mod.Invoices
                 {
                     if (sender == tle_vatexemptioncategory)
                     {
-                        e.DisplayText = ucItemExtraAmounts.MyDataListTypesEnum_CustomDisplayText(tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.InvoiceItemVatExemptionCategory, (int)e.Value);
+                        e.DisplayText = ucItemExtraAmounts.MyDataListTypesEnum_CustomDisplayText(tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.VatExemption, (int)e.Value);
                     }
                     else
                     {

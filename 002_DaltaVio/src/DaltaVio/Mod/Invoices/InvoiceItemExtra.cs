@@ -185,7 +185,7 @@ namespace DaltaVio.Mod.Invoices {
             // "ORMCode", so the bound field must hold the matching kind of key.
             DaltaVio.ORM.LOVValue_UI<LOVValue>.BindLOV(
                 tle_vatexemptioncategory.Properties,
-                tornevo.Core.PersistentData.ObjectLists_MyData.GetLOValues(MyDataListTypesEnum.VatCategoryExtraAmount),
+                tornevo.Core.PersistentData.ObjectLists_MyData.GetLOValues(MyDataListTypesEnum.TaxCategory),
                 null, "Code", true, Resource1.CategoryExtraAmounts_NullText);
 
             BindEditor(te_withheldAmount, "invt_withheldamount", copyrepitem: false);
@@ -194,23 +194,23 @@ namespace DaltaVio.Mod.Invoices {
             // shows the percentage and entity markers. Stamp duty gets no suffix, so its names
             // show without those markers.
             PrepareCategorySuffix(tle_withheldPercentCategory);
-            DXLookup.BindLOV(tle_withheldPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.WithheldCodes).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
+            DXLookup.BindLOV(tle_withheldPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.Withheld).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
             BindEditor(se_invt_withheldamountfinal, "WithheldAmountFinal", copyrepitem: true);
 
             // Fees
             BindEditor(te_feesAmount, "invt_feesamount", copyrepitem: false);
             BindEditor(tle_feesPercentCategory, "invt_feespercentcategory", copyrepitem: false);
-            DXLookup.BindLOV(tle_feesPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.FeesCodes).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
+            DXLookup.BindLOV(tle_feesPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.Fees).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
 
             // OtherTaxes
             BindEditor(te_otherTaxesAmount, "invt_othertaxesamount", copyrepitem: false);
             BindEditor(tle_otherTaxesPercentCategory, "invt_othertaxespercentcategory", copyrepitem: false);
-            DXLookup.BindLOV(tle_otherTaxesPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.OtherTaxesCodes).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
+            DXLookup.BindLOV(tle_otherTaxesPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.OtherTaxes).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
 
             // StampDuty
             BindEditor(te_stampDutyAmount, "invt_stampdutyamount", copyrepitem: false);
             BindEditor(tle_stampDutyPercentCategory, "invt_stampdutypercentcategory", copyrepitem: false);
-            DXLookup.BindLOV(tle_stampDutyPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.StampDutyCodes).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
+            DXLookup.BindLOV(tle_stampDutyPercentCategory.Properties, tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(MyDataListTypesEnum.StampDuty).ToList(), null, "ORMCode", "Caption", true, Resource1.CategoryExtraAmounts_NullText);
 
             // Extra Amount
             BindEditor(se_invt_extraamountfinal, "ExtraAmountFinal", copyrepitem: true);
@@ -273,7 +273,7 @@ namespace DaltaVio.Mod.Invoices {
             string htmlimage_forcustomer = deduction ? remove : add;
 
             var imagevalues = new (string htmlimage, object value, EditorHelper.ColorEnum color)[] {
-                (htmlimage_forcustomer, (int)ExtraAmountEntity.CustomerAmount, EditorHelper.ColorEnum.Green) ,
+                (htmlimage_forcustomer, (int)ExtraAmountEntity.ForCustomer, EditorHelper.ColorEnum.Green) ,
                 (htmlimage_forbusiness, (int)ExtraAmountEntity.BusinessAmount, EditorHelper.ColorEnum.Blue) ,
                 (htmlimage_none, (int)ExtraAmountEntity.WithheldAmount, EditorHelper.ColorEnum.Orange)  };
 

@@ -135,7 +135,7 @@ namespace DevExpress.ApplicationUI.Demos
 
             return
                         this.AllowAutoBackupByStatus() &&
-                        (Configuration.options.GetItem(OptItems.AutoBackup).ValueInt == 0) &&
+                        (Configuration.options.GetItem(OptItems.AUTOBACKUP_FREQ).ValueInt == 0) &&
                         (GetTargetOnCloud() ||
                         (!string.IsNullOrWhiteSpace(hleDB.Text) && Directory.Exists(hleDB.Text)));
 
@@ -146,7 +146,7 @@ namespace DevExpress.ApplicationUI.Demos
             // BackupNow blocks the same states.
             return UserRegInfo.Status != StatusEnum.Unregistered &&
                                 UserRegInfo.Status != StatusEnum.Trial &&
-                                UserRegInfo.IsReadOnlyMode != ReadOnlyModeEnum.ReadOnly;
+                                UserRegInfo.IsReadOnlyMode == ReadOnlyModeEnum.NO;
         }
 
 
@@ -241,7 +241,7 @@ namespace DevExpress.ApplicationUI.Demos
             }
         }
 
-        public bool GetTargetOnCloud() => Configuration.options.GetItem(OptItems.BackupTargetOnCloud).ValueBoolean ?? false;
+        public bool GetTargetOnCloud() => Configuration.options.GetItem(OptItems.BACKUP_CLOUD).ValueBoolean ?? false;
 
         private void tsAutoBackup_EditValueChanged(object sender, EventArgs e)
         {
@@ -252,7 +252,7 @@ namespace DevExpress.ApplicationUI.Demos
 
         private void SetAutoBackupControl(ToggleSwitch ts, bool initValue = false)
         {
-            var autobackup = Configuration.options.GetItem(OptItems.AutoBackup);
+            var autobackup = Configuration.options.GetItem(OptItems.AUTOBACKUP_FREQ);
             // initValue reloads the switch from the stored option before it is applied.
             if (initValue) ts.IsOn = autobackup.ValueInt == (int)AutoBackupFreqEnum.AutoBackup;
 
@@ -286,7 +286,7 @@ namespace DevExpress.ApplicationUI.Demos
         {
             var ts = sender as ToggleSwitch;
 
-            var target = Configuration.options.GetItem(OptItems.BackupTargetOnCloud);
+            var target = Configuration.options.GetItem(OptItems.BACKUP_CLOUD);
             if (ts.IsOn)
             {
                 // A cloud target clears and locks the folder field, so BackupNow passes an empty
@@ -584,7 +584,7 @@ namespace DevExpress.ApplicationUI.Demos
                 Configuration.Out.ShowError(Resource1.BackupRestoreInTrialMode);
                 return;
             }
-            else if (UserRegInfo.IsReadOnlyMode == ReadOnlyModeEnum.ReadOnly)
+            else if (UserRegInfo.IsReadOnlyMode != ReadOnlyModeEnum.NO)
             {
                 Configuration.Out.ShowError(Resource1.BackupInReadOnlyMode);
                 return;
@@ -595,7 +595,7 @@ namespace DevExpress.ApplicationUI.Demos
 
             tornevo.Core.API.DBTasks.FlowDBResult r;
             Log.WriteLine($"\nBackup: Request for {(oncloud == true ? "cloud" : "local")} backup ({(isautobackup ? "AUTOBACKUP" : "USERBACKUP")})");
-            r = await DaltaVio.DBTasks.Backup_UI.DoBackup(hleDB.Text, true, oncloud, isAutoBackup: isautobackup);
+            r = await DaltaVio.DBTasks.Backup_UI.DoBackup(hleDB.Text, true, oncloud, isautobackup: isautobackup);
 
             // Number -10 with Finished false means another backup is already running. The request
             // is dropped and the previous ResponseFromBackupAttempt is kept.

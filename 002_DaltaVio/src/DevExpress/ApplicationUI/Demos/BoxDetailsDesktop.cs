@@ -199,7 +199,7 @@ namespace DevExpress.ApplicationUI.Demos
 
                 // Error number -998 on a disconnected box with error text is brought to the user's
                 // attention: the app window is restored and the error is shown as a warning.
-                if (SignBox.ActiveSignBox != null && SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.NOT_CONNECTED && SignBox.ActiveSignBox.BoxErrorWarningNumber == -998 && !string.IsNullOrWhiteSpace(SignBox.ActiveSignBox.BoxError))
+                if (SignBox.ActiveSignBox != null && SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.DISCONNECTED && SignBox.ActiveSignBox.BoxErrorWarningNumber == -998 && !string.IsNullOrWhiteSpace(SignBox.ActiveSignBox.BoxError))
                 {
                     Configuration.Out.RestoreApp();
                     Configuration.Out.ShowWarning(SignBox.ActiveSignBox.BoxError);
@@ -229,7 +229,7 @@ namespace DevExpress.ApplicationUI.Demos
                 if (boxdetailswarning != null)
                 {
                     this.lci_details.Visibility = LayoutVisibility.Always;
-                    this.lcg_details.CaptionImageOptions.ImageUri = ImageUriUtils.ImageUri_16[DialogType.FAILURE];
+                    this.lcg_details.CaptionImageOptions.ImageUri = ImageUriUtils.ImageUri_16[DialogType.Error];
                     BoxDetailsMemoEdit.Text = boxdetailswarning;
                 }
             }
@@ -254,7 +254,7 @@ namespace DevExpress.ApplicationUI.Demos
 
             // Unless a connection attempt is in progress, a disconnected box shows only the status
             // word, with no model or host.
-            if (!attemptingtoconnect && SignBox.Status == BoxStatusEnum.NOT_CONNECTED)
+            if (!attemptingtoconnect && SignBox.Status == BoxStatusEnum.DISCONNECTED)
                 token0 = tornevo.Core.API.Resource1.SignBox_Status_NotConnected;
             else
             {
@@ -271,7 +271,7 @@ namespace DevExpress.ApplicationUI.Demos
                     if (warning == null)
                         imageuri = "Apply;Size16x16;Office2013";
                     else
-                        imageuri = ImageUriUtils.ImageUri_16[DialogType.FAILURE];
+                        imageuri = ImageUriUtils.ImageUri_16[DialogType.Error];
                 }
 
                 // While connecting, the search icon overrides any icon chosen above, and the
@@ -733,7 +733,7 @@ namespace DevExpress.ApplicationUI.Demos
                 this.BoxDetailsButton.Enabled = false;
                 this.te_serialno.Text = "";
                 this.te_folderbackup.Text = "";
-                if (SignBox.ActiveSignBox == null || SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.NOT_CONNECTED)
+                if (SignBox.ActiveSignBox == null || SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.DISCONNECTED)
                 {
                     this.lcg_details.Enabled = false;
                     this.lcg_details.Expanded = false;
@@ -800,7 +800,7 @@ namespace DevExpress.ApplicationUI.Demos
 
         bool CheckConnection()
         {
-            if (SignBox.ActiveSignBox == null || SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.NOT_CONNECTED)
+            if (SignBox.ActiveSignBox == null || SignBox.ActiveSignBox.BoxStatus == BoxStatusEnum.DISCONNECTED)
                 return false;
             return true;
         }

@@ -40,7 +40,7 @@ namespace DevExpress.MailClient.Win {
         /// Transformations whose source or target is a dispatch notice. This list feeds the
         /// transform menu and the multi-invoice rule in CopyMultipleVouchers.
         /// </summary>
-        tornevo.Core.API.TransformationDetails[] TransFromDA = tornevo.Core.API.VoucherTypes.Transformations.Where(x => x.Kind == RelationInvoiceEnum.InvoicePreparationDocument_GoodsDispatchNotice || x.Kind == RelationInvoiceEnum.GoodsDispatchNotice_Invoice).ToArray();
+        tornevo.Core.API.TransformationDetails[] TransFromDA = tornevo.Core.API.VoucherTypes.Transformations.Where(x => x.Kind == RelationInvoiceEnum.InvoicePreparationDocument_GoodsDispatchNotice || x.Kind == RelationInvoiceEnum.DeltioApostolis_Timologio).ToArray();
         tornevo.Core.API.TransformationDetails[] TransToForosDiamonis = tornevo.Core.API.VoucherTypes.Transformations.Where(x => x.Kind == RelationInvoiceEnum.GoodsDispatchNotice_WithholdStatement).ToArray();
         tornevo.Core.API.TransformationDetails[] TransToESAETA = tornevo.Core.API.VoucherTypes.Transformations.Where(x => x.Kind == RelationInvoiceEnum.Invoice_DeliveryAcceptanceDeclaration).ToArray();
         tornevo.Core.API.TransformationDetails[] TransToAplopoiimeno = tornevo.Core.API.VoucherTypes.Transformations.Where(x => x.Kind == RelationInvoiceEnum.Invoice_PlainInvoice).ToArray();
@@ -366,7 +366,7 @@ namespace DevExpress.MailClient.Win {
         public async Task PrintCopy() {
             tornevo.Core.ORM.Model.Invoice[] invoices = GetSelectedInvoices();
             if (invoices == null || invoices.Length == 0) return;
-            var resmerged = await InvoiceForm.ExportAllInvoices(invoices, CombinationMethod.Merge);
+            var resmerged = await InvoiceForm.ExportAllInvoices(invoices, CombinationMethod.MergeContents);
             var final = resmerged?.Object;
             // The merge export returns one combined file. Only the first entry is opened, and only
             // if it exists on disk.
@@ -441,7 +441,7 @@ namespace DevExpress.MailClient.Win {
                 tornevo.Core.ORM.Model.Invoice cached = ObjectLists.GetFromTempInvoices(code);
                 // A cached invoice is reused only if it was fetched in full. A partial one is
                 // loaded again and put back in the cache.
-                if (cached != null && cached.DataFetchKind == DataFetchKind.Full) {
+                if (cached != null && cached.DataFetchKind == DataFetchKind.FullRecordFetch) {
                     invoices.Add(cached);
                 } else {
                     tornevo.Core.ORM.Model.Invoice loaded = conn.ORMObject<tornevo.Core.ORM.Model.Invoice>(code, null, false);
@@ -604,7 +604,7 @@ namespace DevExpress.MailClient.Win {
             // The payment menu is built in SetTransformMenuPayment. Before that, the button stays
             // disabled.
             if (invoiceTransformMenuPayment == null) return false;
-            bool allowed = AllowCopy_All(o) && CurrentInvoice != null && CurrentInvoice.VDetail.IncludesPayments == IncludesPaymentEnum.Included;
+            bool allowed = AllowCopy_All(o) && CurrentInvoice != null && CurrentInvoice.VDetail.IncludesPayments == IncludesPaymentEnum.Yes;
             if (!allowed) return false;
             bool anyvisible = false;
             // Besides deciding enablement, this loop sets each menu item's visibility as a side
@@ -717,7 +717,7 @@ namespace DevExpress.MailClient.Win {
             // where it is the initial.
             foreach (TransformInvoiceRelation rel in inv.TransformRelations.OrderByDescending(x => x.Initial != null)) {
                 string note = rel.Relative != null && rel.Relative.CancelRelative != null ? cancelled : null;
-                bool dispatch = rel.Type2 == RelationInvoiceEnum.GoodsDispatchNotice_Invoice || rel.Type2 == RelationInvoiceEnum.InvoicePreparationDocument_GoodsDispatchNotice;
+                bool dispatch = rel.Type2 == RelationInvoiceEnum.DeltioApostolis_Timologio || rel.Type2 == RelationInvoiceEnum.InvoicePreparationDocument_GoodsDispatchNotice;
                 string caption = null;
                 tornevo.Core.ORM.Model.Invoice other = null;
                 // The first matching rule wins, so cancel and credit checks must stay ahead of the
@@ -769,7 +769,7 @@ namespace DevExpress.MailClient.Win {
                 if (invoice == null) return;
                 // The paid percentage is blank unless the voucher includes payments on an items
                 // grid, and always blank for cancel vouchers.
-                if (!(invoice.VDetail.IncludesPayments == IncludesPaymentEnum.Included && invoice.VDetail.MainGrid == VoucherGrids.Items) || invoice.VDetail.IsCancelVoucherOf != null) e.DisplayText = string.Empty;
+                if (!(invoice.VDetail.IncludesPayments == IncludesPaymentEnum.Yes && invoice.VDetail.MainGrid == VoucherGrids.Items) || invoice.VDetail.IsCancelVoucherOf != null) e.DisplayText = string.Empty;
             }
         }
         void gridView1_CustomUnboundColumnData(object sender, CustomColumnDataEventArgs e) {
@@ -1028,7 +1028,7 @@ namespace DevExpress.MailClient.Win {
         MyNotDirectXForm GetPreferredDialog() {
             // Option value 1 selects the flat type list. Any other value, or unset, selects the
             // tree.
-            if (tornevo.Core.Configuration2.options.GetItemValueInt(OptItems.VoucherSelectionDialog).GetValueOrDefault() == 1) return new frmVoucherTypesSelect();
+            if (tornevo.Core.Configuration2.options.GetItemValueInt(OptItems.UI_Dialogs_VoucherTypes).GetValueOrDefault() == 1) return new frmVoucherTypesSelect();
             return new frmInvoiceTreeSelect();
         }
         protected override void ManualReload() {

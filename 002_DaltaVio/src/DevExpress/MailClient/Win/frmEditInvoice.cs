@@ -155,7 +155,7 @@ namespace DevExpress.MailClient.Win {
                         return;
                     }
                 }
-                if(invoice.DocumentType == tornevo.Core.ORM.Model.DocumentTypeEnum.Invoice) {
+                if(invoice.DocumentType == tornevo.Core.ORM.Model.DocumentTypeEnum.Invoices) {
                     Invoices.SetRequiredTaxType(invoice);
                 }
                 // Voucher types with no MyDataInvoiceType skip this rule check. Rule M aborts with

@@ -18,6 +18,7 @@ namespace DevExpress.MailClient.Win {
     using DevExpress.XtraNavBar;
     using DevExpress.XtraRichEdit.UI;
     using DevExpress.XtraSpreadsheet.UI;
+    using DaltaVio.DX.Forms;
     using tornevo.Core;
     using tornevo.Core.API;
     using tornevo.Core.SignBox;
@@ -164,7 +165,7 @@ namespace DevExpress.MailClient.Win {
             var rpgFilterData = AddGroup(homePage, "rpgFilterData", "Περίοδος");
             AddDateItem(rpgFilterData, "datefrom", "Από");
             AddDateItem(rpgFilterData, "dateto", "Έως");
-            foreach (var tag in new[] { "includecancelled", "includedispatch" })
+            foreach (var tag in new[] { "includecancelled", "includedispatch", BarButtonItem_tag.bbiEkMetaforas, BarButtonItem_tag.bbiCustomerBalancesEkMetaforas, BarButtonItem_tag.bbiZeroBalances })
                 AddItem(rpgFilterData, tag, Translations.S("BarItem_" + tag), null).ButtonStyle = BarButtonStyle.Check;
             bbiDateFilter = AddItem(rpgFilterData, "DateFilter", "Περίοδος", null);
             bbiPriority = AddItem(rpgFilterData, "Priority", "Priority", null);

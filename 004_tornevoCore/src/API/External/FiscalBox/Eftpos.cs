@@ -75,9 +75,9 @@ namespace tornevo.Core.API.External.FiscalBox
         /// Header, row and collection are all built from this type's properties, so adding a
         /// property changes the table layout.
         /// </summary>
-        public string[] GetHeader(bool inherit = false) => tornevo.Core.DataTypes.Entities.ITableCollection.CreateHeader<EftposInfo>(inherit, false);
-        public tornevo.Core.DataTypes.Entities.TableCollectionRow GetDataRow(bool inherit = false) => tornevo.Core.DataTypes.Entities.ITableCollection.CreateDataRow(this, inherit, false);
-        public tornevo.Core.Dict GetCollection(bool inherit = false) => tornevo.Core.DataTypes.Entities.ITableCollection.CreateCollection<EftposInfo>(this, inherit, false);
+        public string[] GetHeader(bool inherit = false) => tornevo.Core.DataTypes.Entities.TableCollection.CreateHeader<EftposInfo>(inherit, false);
+        public tornevo.Core.DataTypes.Entities.TableCollectionRow GetDataRow(bool inherit = false) => tornevo.Core.DataTypes.Entities.TableCollection.CreateDataRow(this, inherit, false);
+        public tornevo.Core.Dict GetCollection(bool inherit = false) => tornevo.Core.DataTypes.Entities.TableCollection.CreateCollection<EftposInfo>(this, inherit, false);
         #endregion
     }
     /// <summary>

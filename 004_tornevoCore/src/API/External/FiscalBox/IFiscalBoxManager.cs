@@ -28,7 +28,7 @@ public interface IFiscalBoxManager
     /// <summary>
     /// forceget skips any stored id; a null boxIp uses the default device.
     /// </summary>
-    Result<string> GetEcrId(bool forceget, string boxIp = null);
+    Result<string> GetEcrId(bool forceget = false, string boxIp = null);
 
     Task<Result<FiscalBoxToken>> IssueToken(TokenRequest tokenRequest);
 
@@ -39,7 +39,7 @@ public interface IFiscalBoxManager
     /// <summary>
     /// Clears the token left on the terminal for the given ECR token.
     /// </summary>
-    Task<Result<bool>> CleanUpToken(string terminalId, EcrToken eCRToken);
+    Task<Result<bool>> CleanUpToken(string terminalId, EcrToken ecrToken);
 
     /// <summary>
     /// A null documentGuid lists all tokens of the terminal instead of one document's tokens.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Formatting = Newtonsoft.Json.Formatting;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime;
 namespace IO.Swagger.Model

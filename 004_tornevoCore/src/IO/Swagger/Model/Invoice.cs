@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Formatting = Newtonsoft.Json.Formatting;
 using System.ComponentModel.DataAnnotations;
 using tornevo.Core.API;
 using tornevo.Core.API.External.POS.Services;

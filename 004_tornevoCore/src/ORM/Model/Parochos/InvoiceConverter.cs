@@ -74,7 +74,7 @@ namespace tornevo.Core.ORM.Model.Parochos {
 			InvoiceHeaderConfig invheader_conf = new(false);
 			InvoiceRowConfig invrow_conf = new(true, 300);
 
-			if (Configuration.DebugLevel == DebugLevel.Messages) {
+			if (Configuration.DebugLevel == DebugLevel.Debug) {
 				string invdoc_xml = XML.SerializeObject(invdoc);
 				Configuration.ConsoleOut.ShowInfo(invdoc_xml, label: null, writetofile: true);
 			}
@@ -228,7 +228,7 @@ namespace tornevo.Core.ORM.Model.Parochos {
 
 			AadeBookInvoiceType invdoc = res_invdoc.Object;
 
-			if (Configuration.DebugLevel == DebugLevel.Messages) {
+			if (Configuration.DebugLevel == DebugLevel.Debug) {
 				string invdoc_xml = XML.SerializeObject(invdoc);
 				Configuration.ConsoleOut.ShowInfo(invdoc_xml, label: null, writetofile: true);
 			}

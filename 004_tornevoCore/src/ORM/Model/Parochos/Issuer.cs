@@ -44,7 +44,7 @@ namespace tornevo.Core.ORM.Model.Parochos
 			this.postalCode = postalCode;
 			// On the integration test stage the issuer TIN is always replaced by a fixed test
 			// number, ignoring the given one.
-			if (Configuration.APIClient.EndpointInfo?.Stage == tornevo.Core.API.StageEnum.IntegrationTest)
+			if (Configuration.APIClient.EndpointInfo?.Stage == tornevo.Core.API.StageEnum.Testing)
 			{
 				this.vatNumber = "000000050";
 			}

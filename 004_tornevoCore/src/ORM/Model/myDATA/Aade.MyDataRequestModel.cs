@@ -85,7 +85,7 @@ namespace tornevo.Core.ORM.Model.myDATA
                 // A status code takes priority over an obstruction cause; with neither the result
                 // is an empty string, not "-".
                 if (invsign.Status != null) return ((ResponseTypeStatusCodeEnum)invsign.Status.Value).ToString();
-                else if (invsign._ObstructionCause != ObstructionCauseEnum.empty)
+                else if (invsign._ObstructionCause != ObstructionCauseEnum.None)
                     return PersistentData.ObjectLists_MyData.GetObstructionCauseText(invsign._ObstructionCause);
                 else return "";
             }

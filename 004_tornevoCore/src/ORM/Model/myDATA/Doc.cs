@@ -46,7 +46,7 @@ namespace tornevo.Core.ORM.Model.myDATA
 		/// </summary>
 		public Doc()
 		{
-			InputFilename = TextUtils.GetTempFile("algobox_doc", null, FileExt.defjson, false);
+			InputFilename = TextUtils.GetTempFile("algobox_doc", null, FileExt.json, false);
 			
 			publishType = PublishTypeEnum.B2B;
 		}

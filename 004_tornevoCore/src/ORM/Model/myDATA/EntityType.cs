@@ -18,7 +18,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.typeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "type", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "type", false);
             }
         }
         
@@ -28,7 +28,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.entityDataField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "entityData", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "entityData", false);
             }
         }
 

@@ -18,7 +18,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.expensesInvoiceClassificationField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "expensesInvoiceClassification", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "expensesInvoiceClassification", false);
             }
         }
         

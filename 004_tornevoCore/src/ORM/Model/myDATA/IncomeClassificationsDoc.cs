@@ -18,7 +18,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.incomeInvoiceClassificationField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "incomeInvoiceClassification", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "incomeInvoiceClassification", false);
             }
         }
         

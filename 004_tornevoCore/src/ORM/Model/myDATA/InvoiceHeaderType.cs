@@ -97,7 +97,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.seriesField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "series", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "series", false);
             }
         }
         
@@ -108,7 +108,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.aaField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "aa", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "aa", false);
             }
         }
         
@@ -120,7 +120,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.issueDateField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "issueDate", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "issueDate", false);
             }
         }
         
@@ -131,7 +131,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.invoiceTypeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "invoiceType", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "invoiceType", false);
             }
         }
         
@@ -142,7 +142,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.vatPaymentSuspensionField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "vatPaymentSuspension", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "vatPaymentSuspension", false);
             }
         }
         
@@ -153,7 +153,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.vatPaymentSuspensionFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "vatPaymentSuspensionSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "vatPaymentSuspensionSpecified", false);
             }
         }
         
@@ -164,7 +164,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.currencyField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "currency", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "currency", false);
             }
         }
         
@@ -175,7 +175,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.currencyFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "currencySpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "currencySpecified", false);
             }
         }
         
@@ -186,7 +186,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.exchangeRateField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "exchangeRate", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "exchangeRate", false);
             }
         }
         
@@ -197,7 +197,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.exchangeRateFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "exchangeRateSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "exchangeRateSpecified", false);
             }
         }
         
@@ -209,7 +209,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.correlatedInvoicesField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "correlatedInvoices", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "correlatedInvoices", false);
             }
         }
         
@@ -220,7 +220,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.selfPricingField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "selfPricing", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "selfPricing", false);
             }
         }
         
@@ -231,7 +231,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.selfPricingFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "selfPricingSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "selfPricingSpecified", false);
             }
         }
         
@@ -243,7 +243,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.dispatchDateField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "dispatchDate", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "dispatchDate", false);
             }
         }
         
@@ -254,7 +254,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.dispatchDateFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "dispatchDateSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "dispatchDateSpecified", false);
             }
         }
         
@@ -266,7 +266,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.dispatchTimeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "dispatchTime", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "dispatchTime", false);
             }
         }
         
@@ -277,7 +277,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.dispatchTimeFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "dispatchTimeSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "dispatchTimeSpecified", false);
             }
         }
         
@@ -288,7 +288,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.vehicleNumberField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "vehicleNumber", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "vehicleNumber", false);
             }
         }
         
@@ -299,7 +299,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.movePurposeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "movePurpose", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "movePurpose", false);
             }
         }
         
@@ -310,7 +310,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.movePurposeFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "movePurposeSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "movePurposeSpecified", false);
             }
         }
         
@@ -321,7 +321,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.fuelInvoiceField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "fuelInvoice", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "fuelInvoice", false);
             }
         }
         
@@ -332,7 +332,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.fuelInvoiceFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "fuelInvoiceSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "fuelInvoiceSpecified", false);
             }
         }
         
@@ -343,7 +343,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.specialInvoiceCategoryField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "specialInvoiceCategory", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "specialInvoiceCategory", false);
             }
         }
         
@@ -354,7 +354,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.specialInvoiceCategoryFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "specialInvoiceCategorySpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "specialInvoiceCategorySpecified", false);
             }
         }
         
@@ -365,7 +365,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.invoiceVariationTypeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "invoiceVariationType", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "invoiceVariationType", false);
             }
         }
         
@@ -376,7 +376,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.invoiceVariationTypeFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "invoiceVariationTypeSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "invoiceVariationTypeSpecified", false);
             }
         }
         
@@ -388,7 +388,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.otherCorrelatedEntitiesField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "otherCorrelatedEntities", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "otherCorrelatedEntities", false);
             }
         }
         
@@ -399,7 +399,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.otherDeliveryNoteHeaderField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "otherDeliveryNoteHeader", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "otherDeliveryNoteHeader", false);
             }
         }
         
@@ -410,7 +410,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.isDeliveryNoteField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "isDeliveryNote", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "isDeliveryNote", false);
             }
         }
         
@@ -421,7 +421,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.isDeliveryNoteFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "isDeliveryNoteSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "isDeliveryNoteSpecified", false);
             }
         }
         
@@ -432,7 +432,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.otherMovePurposeTitleField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "otherMovePurposeTitle", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "otherMovePurposeTitle", false);
             }
         }
         
@@ -443,7 +443,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.thirdPartyCollectionField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "thirdPartyCollection", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "thirdPartyCollection", false);
             }
         }
         
@@ -454,7 +454,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.thirdPartyCollectionFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "thirdPartyCollectionSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "thirdPartyCollectionSpecified", false);
             }
         }
         
@@ -466,7 +466,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.multipleConnectedMarksField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "multipleConnectedMarks", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "multipleConnectedMarks", false);
             }
         }
         
@@ -477,7 +477,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.tableAAField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "tableAA", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "tableAA", false);
             }
         }
         
@@ -488,7 +488,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.totalCancelDeliveryOrdersField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "totalCancelDeliveryOrders", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "totalCancelDeliveryOrders", false);
             }
         }
         
@@ -499,7 +499,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.totalCancelDeliveryOrdersFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "totalCancelDeliveryOrdersSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "totalCancelDeliveryOrdersSpecified", false);
             }
         }
         
@@ -510,7 +510,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.reverseDeliveryNoteField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "reverseDeliveryNote", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "reverseDeliveryNote", false);
             }
         }
         
@@ -521,7 +521,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.reverseDeliveryNoteFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "reverseDeliveryNoteSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "reverseDeliveryNoteSpecified", false);
             }
         }
         
@@ -532,7 +532,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.reverseDeliveryNotePurposeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "reverseDeliveryNotePurpose", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "reverseDeliveryNotePurpose", false);
             }
         }
         
@@ -543,7 +543,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.reverseDeliveryNotePurposeFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "reverseDeliveryNotePurposeSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "reverseDeliveryNotePurposeSpecified", false);
             }
         }
         

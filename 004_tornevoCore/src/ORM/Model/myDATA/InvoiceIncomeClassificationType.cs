@@ -29,7 +29,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.invoiceMarkField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "invoiceMark", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "invoiceMark", false);
             }
         }
         
@@ -39,7 +39,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.classificationMarkField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "classificationMark", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "classificationMark", false);
             }
         }
         
@@ -50,7 +50,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.classificationMarkFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "classificationMarkSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "classificationMarkSpecified", false);
             }
         }
         
@@ -60,7 +60,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.entityVatNumberField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "entityVatNumber", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "entityVatNumber", false);
             }
         }
         
@@ -71,7 +71,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.invoicesIncomeClassificationDetailsField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "invoicesIncomeClassificationDetails", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "invoicesIncomeClassificationDetails", false);
             }
         }
         
@@ -83,7 +83,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.itemsField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "Items", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "Items", false);
             }
         }
         

@@ -99,7 +99,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
 
         private string otherMeasurementUnitTitleField;
 
-        private bool notVAT195Field;
+        private bool? notVAT195Field;
 
         private bool notVAT195FieldSpecified;
 
@@ -590,7 +590,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
         }
 
         /// <remarks/>
-        public bool notVAT195 {
+        public bool? notVAT195 {
             get {
                 return this.notVAT195Field;
             }
@@ -706,7 +706,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
 
         private bool classificationTypeFieldSpecified;
 
-        private System.Nullable<ExpensesClassificationCategoryType> classificationCategoryField;
+        private ExpensesClassificationCategoryType classificationCategoryField;
 
         private bool classificationCategoryFieldSpecified;
 
@@ -751,7 +751,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
         }
 
         /// <remarks/>
-        public System.Nullable<ExpensesClassificationCategoryType> classificationCategory {
+        public ExpensesClassificationCategoryType classificationCategory {
             get {
                 return this.classificationCategoryField;
             }

@@ -17,7 +17,7 @@ namespace tornevo.Core.ORM.Model.myDATA
         /// </summary>
         public DateTime TimeStamp { get => AadeBookInvoiceType.invoiceHeader.issueDate; }
         public decimal Value { get => 0.0M; }
-        private tornevo.Core.ORM.Model.DocumentTypeEnum DocumentType { get; set; } = tornevo.Core.API.mydata.DocumentTypeEnum.Invoices;
+        private tornevo.Core.ORM.Model.DocumentTypeEnum DocumentType { get; set; } = tornevo.Core.ORM.Model.DocumentTypeEnum.Invoices;
 
         public string ORMShortDesc { get; set; }
         public string ClassificationMark { get; set; }
@@ -193,7 +193,7 @@ namespace tornevo.Core.ORM.Model.myDATA
 
             // Rows, tax totals and summary are only built for the Invoices document type. For
             // other types these lists stay null.
-            if (this.DocumentType == tornevo.Core.API.mydata.DocumentTypeEnum.Invoices)
+            if (this.DocumentType == tornevo.Core.ORM.Model.DocumentTypeEnum.Invoices)
             {
                 this.InvoiceRowTypeList = new List<InvoiceRowTypeObject>(aadeBookInvoiceType.invoiceDetails.Select(x => {
                     InvoiceRowTypeObject invoiceRowTypeObject = new InvoiceRowTypeObject(x);
@@ -761,9 +761,9 @@ namespace tornevo.Core.ORM.Model.myDATA
             else
             if ((invoicemark is not null) && paymentStatus is not null)
             {
-                if (paymentStatus == SignatureStatus.Payment_Pending)
+                if (paymentStatus == SignatureStatus.Pending)
                     return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_PaymentsPending;
-                else if (paymentStatus == SignatureStatus.Payment_SetAndVerified)
+                else if (paymentStatus == SignatureStatus.Verified)
                     return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.PaymentSet_PaymentsVerified;
                 else return tornevo.Core.ORM.Model.myDATA.MyDataActionRequired.InvoiceSent_OK;
             }

@@ -18,7 +18,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.lineNumberField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "lineNumber", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "lineNumber", false);
             }
         }
         
@@ -29,7 +29,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.incomeClassificationDetailDataField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "incomeClassificationDetailData", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "incomeClassificationDetailData", false);
             }
         }
         

@@ -26,7 +26,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.loadingAddressField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "loadingAddress", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "loadingAddress", false);
             }
         }
         
@@ -36,7 +36,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.deliveryAddressField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "deliveryAddress", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "deliveryAddress", false);
             }
         }
         
@@ -46,7 +46,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.startShippingBranchField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "startShippingBranch", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "startShippingBranch", false);
             }
         }
         
@@ -57,7 +57,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.startShippingBranchFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "startShippingBranchSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "startShippingBranchSpecified", false);
             }
         }
         
@@ -67,7 +67,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.completeShippingBranchField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "completeShippingBranch", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "completeShippingBranch", false);
             }
         }
         
@@ -78,7 +78,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.completeShippingBranchFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "completeShippingBranchSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "completeShippingBranchSpecified", false);
             }
         }
         

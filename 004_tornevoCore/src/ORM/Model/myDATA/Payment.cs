@@ -25,6 +25,7 @@ public class Payment : CommonAlgoDoc<Payment>
         : this(pay.PaymentMethod, invoice.VType.InvoiceTypeExternal?.Change(pay.Amount) ?? pay.Amount, null, invoice.IsCredit, invoice.IsCancel, requestType)
     {
         LineNo = lineno + 1;
+        ValueWithoutChange = pay.Amount;
         TerminalId = pay.TerminalId;
         TransactionId = pay.TransactionId;
     }
@@ -35,7 +36,7 @@ public class Payment : CommonAlgoDoc<Payment>
     public Payment(PaymentTypesEnum payType, decimal value, POSTerminal posTerminal, bool isCredit, bool isCancel, TransmissionTypes requestType)
     {
         PayType = payType;
-        Value = value;
+        Value = ValueWithoutChange = value;
         Type = IsCardPayment ? 1 : 0;
         // A credit document refunds the card, a cancellation voids it; anything else is a sale.
         TransactionType = isCancel ? EftPosTransactionType_JSON.Cancel : isCredit ? EftPosTransactionType_JSON.Refund : EftPosTransactionType_JSON.Sale;
@@ -55,6 +56,12 @@ public class Payment : CommonAlgoDoc<Payment>
 
     [Common(nameof(Value), "Ποσό")]
     public decimal Value { get; set; }
+
+    /// <summary>
+    /// The amount as paid, before the document type changes its sign (Value).
+    /// </summary>
+    [JsonIgnore]
+    public decimal ValueWithoutChange { get; set; }
 
     [Common(nameof(TerminalId), "Τερματικό")]
     public string TerminalId { get; set; }

@@ -32,7 +32,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.typeField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "type", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "type", false);
             }
         }
         
@@ -42,7 +42,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.amountField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "amount", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "amount", false);
             }
         }
         
@@ -52,7 +52,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.paymentMethodInfoField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "paymentMethodInfo", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "paymentMethodInfo", false);
             }
         }
         
@@ -62,7 +62,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.tipAmountField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "tipAmount", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "tipAmount", false);
             }
         }
         
@@ -73,7 +73,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.tipAmountFieldSpecified = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "tipAmountSpecified", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "tipAmountSpecified", false);
             }
         }
         
@@ -83,7 +83,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.transactionIdField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "transactionId", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "transactionId", false);
             }
         }
         
@@ -93,7 +93,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.tidField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "tid", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "tid", false);
             }
         }
         
@@ -103,7 +103,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.providersSignatureField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "ProvidersSignature", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "ProvidersSignature", false);
             }
         }
         
@@ -113,7 +113,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
             set {
                 this.eCRTokenField = value;
-                tornevo.Core.Common.SetFieldSpecified(this, "ECRToken", false);
+                tornevo.Core.ORM.Model.myDATA.Common.SetFieldSpecified(this, "ECRToken", false);
             }
         }
 

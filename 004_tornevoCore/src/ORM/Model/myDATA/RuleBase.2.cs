@@ -41,7 +41,7 @@ public abstract class RuleBase<T, TData> : RuleBase<T> where TData : Describable
         var result = new string[] {
             this.GetLocalizedText(CommonPhraseVerbs.HAS, lang),
             DescribeEntity(style, onlyWithValue, lang) + "" ,
-            this.GetLocalizedText(CommonPhraseVerbs.TO_BE, lang),
+            this.GetLocalizedText(CommonPhraseVerbs.Is, lang),
             (DescribeRule(style, onlyWithValue, lang) + "") ,
             Data.Describe(lang, style, onlyWithValue)
             }.ToText();

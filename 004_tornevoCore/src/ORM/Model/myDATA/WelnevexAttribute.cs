@@ -24,7 +24,7 @@ public class WelnevexAttribute : OtherProviderAttribute
 	/// key is negated.
 	/// </summary>
 	public WelnevexAttribute()
-		: base(MyDATAProviders.Provider_Welnevex, "app.mydataprovider.tornevo", "welneVex : Πάροχος ηλ. τιμολόγησης", "welnevex.gr", "021", "https://www.welnevex.gr", "121", 100, new ECDSAKeyHandler(tornevo.Core.API.StageEnum.TESTING, "MFkwEwYHKoZIzj0CAQYIKoZIzj0DAQcDQgAEWkPa64w/RFkSkZ7vmElmkVvCSHz+BsIqONYRzELX+aYEH5I4XSLM5HpoWEibLuYF06CIsQwXM4JVaAkB5s5wqg=="), new ECDSAKeyHandler(tornevo.Core.API.StageEnum.PRODUCTION, "MFkwEwYHKoZIzj0CAQYIKoZIzj0DAQcDQgAE0aPNiwqoOfcDvyTyrTxAF/T5NhSZa3VfwtqPJo43z8tYJonVbrMplPfPd8JFGO6ZmnUgGse5ybB5+lw4zZU7bw=="))
+		: base(MyDATAProviders.Provider_Welnevex, "app.mydataprovider.tornevo", "welneVex : Πάροχος ηλ. τιμολόγησης", "welnevex.gr", "021", "https://www.welnevex.gr", "121", 100, new ECDSAKeyHandler(tornevo.Core.API.StageEnum.Testing, "MFkwEwYHKoZIzj0CAQYIKoZIzj0DAQcDQgAEWkPa64w/RFkSkZ7vmElmkVvCSHz+BsIqONYRzELX+aYEH5I4XSLM5HpoWEibLuYF06CIsQwXM4JVaAkB5s5wqg=="), new ECDSAKeyHandler(tornevo.Core.API.StageEnum.Production, "MFkwEwYHKoZIzj0CAQYIKoZIzj0DAQcDQgAE0aPNiwqoOfcDvyTyrTxAF/T5NhSZa3VfwtqPJo43z8tYJonVbrMplPfPd8JFGO6ZmnUgGse5ybB5+lw4zZU7bw=="))
 	{
 		base.Enabled = ProviderReasonEnum.None;
 		base.B2GEnabled = false;

@@ -4,7 +4,9 @@ using System.ComponentModel.DataAnnotations;
 
 namespace tornevo.Core.ORM.Model.myDATA
 {
-    public enum MyDataSupported { NotSupportedVoucherType, NotReady, Ready }
+    public enum MyDataSupported { NotSupportedVoucherType, NotReady, Ready,
+ Supported,
+}
 
     [System.Xml.Serialization.XmlType(Namespace = "https://www.aade.gr/myDATA/incomeClassificaton/v1.0")]
     [System.Serializable()]
@@ -29,13 +31,17 @@ namespace tornevo.Core.ORM.Model.myDATA
     {
         None = 0,
         IncludesVAT = 1,
-        AsInvoiceItem = 2
+        AsInvoiceItem = 2,
+        Increment,
+        Percentage,
     }
 
     public enum ExtraAmountEntity
     {
         ForCustomer = 0,
-        ForThirdParty = 1
+        ForThirdParty = 1,
+        BusinessAmount,
+        WithheldAmount,
     }
 
     public enum DeductionEntity
@@ -79,10 +85,10 @@ namespace tornevo.Core.ORM.Model.myDATA
         [Common("Classification", "Χαρακτηρισμός")] Classification = 29,
         [Common("Invoice Variation Type", "Τύπος Απόκλισης Παραστατικού")] InvoiceVariationType = 30,
         [Common("myDATA Category", "Κατηγορία myDATA")] MyDataCategory = 31,
-        [Common("VAT Type", "Κατηγορία ΦΠΑ")] VatType = 32,
-        [Common("Income Classification Summary", "Σύνοψη Χαρακτηρισμού Εσόδων")] IncomeClassificationSummary = 33,
-        [Common("Income Classification Extra", "Επιπλέον Χαρακτηρισμός Εσόδων")] IncomeClassificationExtra = 34,
-        [Common("VAT Type (Expenses)", "Κατηγορία ΦΠΑ (Έξοδα)")] VatTypeExpenses = 35,
+        Invoice,
+        InvoiceItemStampDutyAmount,
+        InvoiceItemWithheldAmount,
+        InvoicesDoc,
     }
 
     [System.Flags]
@@ -105,6 +111,8 @@ namespace tornevo.Core.ORM.Model.myDATA
 
         [Common("Provider is not valid for the current operation.", "Ο πάροχος δεν είναι έγκυρος για την τρέχουσα λειτουργία.")]
         InvalidProvider = 16,
+        Blocked = 0x20,
+        ComingSoon = 0x40,
     }
 
     public enum MyDataListTypesEnum
@@ -159,7 +167,8 @@ namespace tornevo.Core.ORM.Model.myDATA
         PaymentMethod,
 
         Deductions,
-
+        InvoiceDocReport,
+        transmittedByAlt,
     }
 
     public enum TotalsTaxType
@@ -199,6 +208,9 @@ namespace tornevo.Core.ORM.Model.myDATA
         [Common("Optional", "Προαιρετικό")] None = 0,
         [Common("Required", "Υποχρεωτικό")] Required = 1,
         [Common("Empty", "Κενό")] Empty = 2,
+    Exclude,
+    M,
+    RuleHidden,
     }
 
     public enum PaymentType
@@ -256,7 +268,12 @@ namespace tornevo.Core.ORM.Model.myDATA
         /// <summary>
         /// Deposit Payment is Complete
         /// </summary>
-        PaymentSet_PaymentsVerified = 8
+        PaymentSet_PaymentsVerified = 8,
+        None,
+        Resend,
+        Sending,
+        SignAndSend,
+        undefined,
     }
 
     public interface IRuleData

@@ -4,6 +4,7 @@ using tornevo.Core.API;
 using tornevo.Core.ORM.Model.External.AADE.DDN;
 using tornevo.Core.Services.AADE.DigitalClient.Validation;
 using tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration;
+using TransportDetailType = tornevo.Core.ORM.Model.External.AADE.DDN.TransportDetailType;
 
 namespace tornevo.Core.Services.AADE.DigitalDeliveryNote {
     /// <summary>

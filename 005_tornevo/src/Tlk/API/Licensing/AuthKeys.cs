@@ -1,4 +1,5 @@
 using tornevo.Core.API;
+using alneria.API.DBTasks.Encryption;
 using tornevo.Core.API.Utils;
 using tornevo.Core.Licensing;
 using Newtonsoft.Json;

@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.Net.Mail;
 using alneria.Connectivity;
+using alneria.API.DBTasks.Encryption;
 
 namespace alneria.ORM.Model
 {

@@ -5,5 +5,4 @@ namespace tornevo.Core.API
     using System.Dynamic;
     using System.Net.Http;
     using System.Text.Json;
-    using ISerializable = Model.ISerializable;
 }

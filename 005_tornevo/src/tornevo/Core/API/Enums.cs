@@ -45,7 +45,8 @@ public enum CombinationMethod
 {
 	None,
 	ZipFiles,
-	MergeContents
+	MergeContents,
+	Pdf,
 }
 
 /// <summary>

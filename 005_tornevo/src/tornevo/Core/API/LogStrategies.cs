@@ -12,5 +12,6 @@ public enum LogStrategies
 	Ignore = 0B0000_0100,
 
 	IgnoreLoggedFlag = 0B0001_0000, //log no matter if IsLogged flag has been set
-	IgnoreForNormalErrors = 0B0010_0000 // log even if DebugLevel is low, but not for Debug Items
+	IgnoreForNormalErrors = 0B0010_0000, // log even if DebugLevel is low, but not for Debug Items
+	IgnoreSameMessage = 0x1,
 }

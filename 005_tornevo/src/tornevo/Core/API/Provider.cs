@@ -60,6 +60,31 @@ namespace tornevo.Core.API
                 checkVersion = value;
             }
         }
+
+        /// <summary>
+        /// The stage of the operation the checks run in.
+        /// </summary>
+        public ProviderPhase Phase { get; set; }
+
+        /// <summary>
+        /// Set when the user has already confirmed, so the checks ask no questions.
+        /// </summary>
+        public bool ForceConfirmations { get; set; }
+
+        /// <summary>
+        /// A provider for another entity, in the same phase and with the same confirmations.
+        /// </summary>
+        internal Provider<K> CreateSame<K>(K ormobject) where K : ORMObject, new()
+            => new Provider<K>(ormobject, null) { Phase = Phase, ForceConfirmations = ForceConfirmations };
+
+        /// <summary>
+        /// Marks the items of the result as belonging to the row at index (a line of a grid).
+        /// </summary>
+        internal void UpdateResult(Result result, int index)
+        {
+            foreach (var item in result.Items)
+                item.Index = index;
+        }
         #endregion
         #region General
         /// <summary>
@@ -91,7 +116,7 @@ namespace tornevo.Core.API
         /// </summary>
         /// <param name="ormobject">The ORMObject instance for the entity</param>
         /// <param name="checkversion">The version of the entity</param>
-        public Provider(T ormobject, long? checkversion)
+        public Provider(T ormobject, long? checkversion = null)
         {
 
             // A null entity is replaced with a fresh instance, so Object is never null after

@@ -11,7 +11,8 @@ public enum ServiceKindEnum
 	Website = 2,
 	UserPortal = 3,
 	Documentation = 4,
-	Lambda = 5
+	Lambda = 5,
+	Payment,
 }
 
 /// <summary>

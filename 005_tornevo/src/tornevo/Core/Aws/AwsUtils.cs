@@ -10,6 +10,7 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.Utils.Markdown;
 using Spectre.Console;
 using Spectre.Console.Rendering;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.Aws
 {

@@ -36,7 +36,7 @@ public abstract class DynamoDBTable
         var r = value.ToString(TimestampFormat);
         return r;
     }
-    public static string EnsureTableName(string[] parts) => parts
+    public static string EnsureTableName(params string[] parts) => parts
         .Where(x => !string.IsNullOrEmpty(x))
         .Select(x => EnsureQuotedName(x))
         .ToText(".");

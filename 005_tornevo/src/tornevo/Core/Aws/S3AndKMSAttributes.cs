@@ -102,6 +102,7 @@ namespace tornevo.Core.Aws
         /// Places the file in `provider-userobjects` s3 bucket with key name `files/` as file sub folder. Values used for POST requests from requestauth.aspx file: `prov_s3uo`
         /// </summary>
         [Common("`provider-userobjects` s3 bucket", "prov_s3uo", url: "https://provider-objects.storage.example")]
-        provider_userfiles = 6
+        provider_userfiles = 6,
+        Sync,
     }
 }

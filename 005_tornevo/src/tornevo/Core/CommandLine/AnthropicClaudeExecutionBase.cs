@@ -206,7 +206,7 @@ public class AnthropicClaudeExecutionBase : CommandExecutionBase<IClaudePromptIn
     private static string ToAllowedToolArg(ClaudePermission permission) =>
         permission switch
         {
-            ClaudePermission.DevToolsMcp => "mcp__chrome-devtools__*",
+            ClaudePermission.ChromeDevtools => "mcp__chrome-devtools__*",
             _ => throw new ArgumentOutOfRangeException(nameof(permission), permission, null)
         };
 }

@@ -6,5 +6,7 @@ namespace tornevo.Core.FileLock;
 public enum FileLockTypeEnum
 {
     Global = 0,
-    Owner = 1
+    Owner = 1,
+    CheckSqlServer,
+    Login,
 }

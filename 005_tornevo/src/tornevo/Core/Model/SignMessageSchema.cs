@@ -18,7 +18,7 @@ namespace tornevo.Core.Model
         /// Name and Version together form the header key, for example "InvoiceData:1", so changing
         /// either one stops older details from matching.
         /// </summary>
-        [JsonIgnore]
+        [System.Text.Json.Serialization.JsonIgnore]
         public string FullName => $"{Name}:{Version}";
 
         /// <summary>

@@ -28,6 +28,23 @@ public class MetricsCollection
     public void AddValue(string key, DateTime value) => _dateTimeMetrics[key] = value;
     public void AddValue(string key, KeyValuePair<int, int> value) => _pairMetrics[key] = value;
 
+    /// <summary>
+    /// A value of any type goes to the list of its kind; any other type is kept as its text.
+    /// </summary>
+    public void AddValue<T>(string key, T value)
+    {
+        switch (value)
+        {
+            case int i: AddValue(key, i); break;
+            case long l: AddValue(key, l); break;
+            case double d: AddValue(key, d); break;
+            case bool b: AddValue(key, b); break;
+            case DateTime dt: AddValue(key, dt); break;
+            case KeyValuePair<int, int> p: AddValue(key, p); break;
+            default: AddValue(key, value?.ToString()); break;
+        }
+    }
+
     // Increment methods
     public void IncrementValue(string key, int increment = 1) => 
         _intMetrics[key] = _intMetrics.GetValueOrDefault(key, 0) + increment;

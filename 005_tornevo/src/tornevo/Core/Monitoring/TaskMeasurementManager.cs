@@ -244,7 +244,7 @@ public class TaskMeasurementManager
             
             var panel = CreateSummaryPanel(stats, completed);
             
-            Log.WriteRenderable(panel, clearLast: false);
+            Log.WriteRenderable(panel);
         }
         catch (Exception ex)
         {
@@ -282,7 +282,7 @@ public class TaskMeasurementManager
         
             var panel = CreateComparisonPanel(taskName, measurements);
         
-            Log.WriteRenderable(panel, clearLast: false);
+            Log.WriteRenderable(panel);
         }
         catch (Exception ex)
         {

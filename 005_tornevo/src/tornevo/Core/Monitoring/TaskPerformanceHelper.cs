@@ -506,6 +506,21 @@ public partial class TaskMeasurement
         return result;
     }
 
+    /// <summary>
+    /// The number of records a task result holds: the items of a collection (or of a result's
+    /// object), 1 for any other value, 0 for none.
+    /// </summary>
+    private static long GetRecordCount(object? taskResult) => taskResult switch
+    {
+        null => 0,
+        string => 1,
+        System.Collections.ICollection c => c.Count,
+        System.Collections.IEnumerable e => e.Cast<object>().LongCount(),
+        Result r when r.GetType().GetProperty("Object")?.GetValue(r) is object o => GetRecordCount(o),
+        Result => 0,
+        _ => 1,
+    };
+
     public Result<TaskMetrics> Complete<T>(T taskResult, TaskStateEnum status = TaskStateEnum.Completed)
     {
         var recordCount = GetRecordCount(taskResult);

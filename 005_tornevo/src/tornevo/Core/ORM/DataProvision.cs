@@ -30,4 +30,5 @@ public enum DataProvision
     Hidden = 0x1000,
     Generated = 0x2000,
     ReadMulti = 0x4000,
+    Mandatory = 0x8000,
 }

@@ -7,5 +7,6 @@ public enum FieldTypesEnum
 {
     NormalOnly,
     CustomFieldsOnly,
-    Both
+    Both,
+    None,
 }

@@ -12,6 +12,7 @@ namespace tornevo.Core.ORM
         {
         }
         public PartiQLConds(params PartiQLCond[] cond_list) : this(ORM.Enums.CondOp.And, cond_list) { }
+        public PartiQLConds(ORM.Enums.CondOp cond_oper, params PartiQLCond[] cond_list) : base(cond_oper, cond_list) { }
         /// <summary>
         /// The language argument is not passed on, so the base class always formats with its own
         /// default.

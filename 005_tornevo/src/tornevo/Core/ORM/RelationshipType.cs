@@ -13,5 +13,6 @@ public enum RelationshipType
     OneToMany   = 5,
     OneToOne    = 6,
     FK          = 7,
-    belongsTo   = 8
+    belongsTo   = 8,
+    IndividualFK,
 }

@@ -32,7 +32,7 @@ namespace tornevo.Core.Sql
 
         public string ConnectionString { get; }
 
-        public ConnContext(long currentversion, string cstring = null)
+        public ConnContext(long currentversion = 0, string cstring = null)
         {
             // With no connection string, the one from the shared connection configuration is used.
             if (cstring == null) cstring = this.conn.GetCS();
@@ -282,7 +282,7 @@ namespace tornevo.Core.Sql
             ConnBase.LogForConnection(text, lockname, this.ConnectionId);
         }
 
-        public void Complete(bool? commit, bool? enableForeignKeysChecks, string cs)
+        public void Complete(bool? commit, bool? enableForeignKeysChecks = null, string cs = null)
         {
             // Foreign key checks are switched only on MySQL; other providers ignore the flag.
             if (enableForeignKeysChecks != null && conn is alneria.Connectivity.MySql.ConnMySqlServer mysql)

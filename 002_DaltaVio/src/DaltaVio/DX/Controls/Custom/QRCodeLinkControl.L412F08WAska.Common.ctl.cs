@@ -1,4 +1,3 @@
-using DevExpress.Utils.ThemeTools;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using System;
@@ -110,7 +109,7 @@ public class QRCodeLinkControl : MyUserControl
         imageControl.ToolTip = description;
         // Each call replaces the group's header buttons with a single info button that carries the
         // description text.
-        var option = new ButtonOptions(IconType.info, (ImageType)5, description);
+        var option = new ButtonOptions(IconType.information, (ImageType)5, description);
         option.Owner = lcg_image;
         option.Enabled = _ => true;
         DXEditorButton.SetupCustomHeaderOptions(lcg_image, new[] { option });

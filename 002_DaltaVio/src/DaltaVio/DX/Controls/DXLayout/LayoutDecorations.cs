@@ -4,11 +4,9 @@ using System.Windows.Forms;
 
 using DaltaVio.DX;
 
-using DevExpress.Services.Implementation;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
-using DevExpress.XtraLayout.Customization;
 
 
 namespace DaltaVio.DX.Controls.DXLayout

@@ -9,7 +9,6 @@ using DevExpress.XtraRichEdit;
 using tornevo.Core;
 using tornevo.Core.API;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraTabControl;
 
 namespace DaltaVio.DX.Modules.Office
 {

@@ -3,7 +3,6 @@ using System.Dynamic;
 
 using DevExpress.XtraGrid;
 using DevExpress.XtraPivotGrid;
-using DevExpress.XtraScheduler;
 using DevExpress.XtraCharts;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraEditors;

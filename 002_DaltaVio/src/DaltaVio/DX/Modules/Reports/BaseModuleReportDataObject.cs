@@ -1,5 +1,4 @@
 using DevExpress.MailClient.Win;
-using DaltaVio.Model;
 using tornevo.Core.ORM.Model;
 
 namespace DaltaVio.DX.Modules.Reports

@@ -22,7 +22,7 @@ namespace DaltaVio.DX.Modules.Reports
     internal CashierReport()
     {
       DefaultGridType = GridTypeEnum.Grid;
-      DataEntity = DataEntityEnum.CashierReport;
+      DataEntity = DataEntityEnum.Cashier;
       GridEnabled = true;
       PivotEnabled = false;
       Name = "CashierReport";

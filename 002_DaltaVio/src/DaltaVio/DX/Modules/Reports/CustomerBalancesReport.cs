@@ -21,7 +21,7 @@ namespace DaltaVio.DX.Modules.Reports
     internal CustomerBalancesReport()
     {
       DefaultGridType = GridTypeEnum.Grid;
-      DataEntity = DataEntityEnum.CustomerBalancesReport;
+      DataEntity = DataEntityEnum.CustomerBalances;
       GridEnabled = true;
       PivotEnabled = false;
       Name = "CustomerBalancesReport";
@@ -142,8 +142,8 @@ namespace DaltaVio.DX.Modules.Reports
       to = to ?? System.Data.SqlTypes.SqlDateTime.MaxValue.Value.AddDays(-1);
 
       return Configuration.conn.QueryScriptToDataRows(string.Format(query,
-        activity == ActivityEnum.Suppliers ? "" : "-- ",// 0
-        activity == ActivityEnum.Customers ? "" : "-- ",// 1
+        activity == ActivityEnum.Purchases ? "" : "-- ",// 0
+        activity == ActivityEnum.Sales ? "" : "-- ",// 1
         "",
         from.Value.ToString("yyyy-MM-dd 00:00:00"),// 3
         to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"),// 4

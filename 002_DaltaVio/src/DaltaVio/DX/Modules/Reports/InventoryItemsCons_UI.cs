@@ -15,7 +15,7 @@ namespace DaltaVio.DX.Modules.Reports;
 /// Consolidated inventory grid with sorting, grouping and pivot off and a ribbon button that
 /// exports all items.
 /// </summary>
-public class InventoryItemsCons_UI : InventoryItemsConsView, tornevo.Core.ORM.ListViews.IListView_UI
+public class InventoryItemsCons_UI : InventoryItemsConsView, IListView_UI
 {
     private DevExpress.XtraGrid.GridControl GridControl = null;
 

@@ -35,7 +35,7 @@ namespace DaltaVio.DX.Modules.Reports
 			// Sorting, grouping and filtering are turned off because the running totals depend on
 			// the row order as loaded.
 			DisableGridSorting = true;
-			DisableGridFilteringDefault = DisableEnum.Disable;
+			DisableGridFilteringDefault = DisableEnum.Yes;
 			DisableGridGrouping = true;
 			GridStyle = CommonGridStyle.StandardPaint;
 			RibbonGroups = new [] { "report_rpgInventory" };
@@ -52,8 +52,8 @@ namespace DaltaVio.DX.Modules.Reports
 			foreach (KeyValuePair< string, FieldView> f in new Dictionary<string, FieldView> {
 	            {  nameof( ItemsInventory.InvoiceItemSalesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five, PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
 	            {  nameof( ItemsInventory.InvoiceItemPurchasesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five,PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
-	            {  nameof( ItemsInventory.InventoryItemSummary), new FieldView  {GridGroupIndex=0, DisableFilter = DisableEnum.Enable } },
-	            {  nameof( ItemsInventory.ItemSalesTagsCaption), new FieldView{GridGroupIndex=1, HAligh = HAlign.Right, DisableFilter = DisableEnum.Enable,
+	            {  nameof( ItemsInventory.InventoryItemSummary), new FieldView  {GridGroupIndex=0, DisableFilter = DisableEnum.No } },
+	            {  nameof( ItemsInventory.ItemSalesTagsCaption), new FieldView{GridGroupIndex=1, HAligh = HAlign.Right, DisableFilter = DisableEnum.No,
 		            SetupColumn = (object view, string fieldname, FieldView fieldview) =>
 		            {
 			            FieldView_UI.SetupTagColumn(view, fieldname, fieldview, ObjectLists.ItemTags);
@@ -251,7 +251,7 @@ namespace DaltaVio.DX.Modules.Reports
 			row.InvoiceIsSales = true;
 			row.Date = Configuration.Now;
 			row.FullDatetime = Configuration.Now;
-			row.InventoryChangeReason = InventoryChangeReasonEnum.ManualAdjustment;
+			row.InventoryChangeReason = InventoryChangeReasonEnum.Adjustment;
 		}
 		void View_EditFormPrepared (object sender, EditFormPreparedEventArgs e)
 		{
@@ -272,7 +272,7 @@ namespace DaltaVio.DX.Modules.Reports
 				as ItemsInventoryDataObject;
 			if (currec == null)
 				return null;
-			if(currec.InventoryChangeReason != InventoryChangeReasonEnum.ManualAdjustment)
+			if(currec.InventoryChangeReason != InventoryChangeReasonEnum.Adjustment)
 				return null;
 			return currec;
 		}

@@ -162,7 +162,7 @@ namespace DaltaVio.DX.Modules.Reports
             // When the user cancels, nothing is loaded and no reload is raised.
             if (res.UserCancelled) return;
             res.ShowDialog();
-            var r = new RequestedInvoices<RequestedDoc, ResponseType>(res, myDATAProviders, AllowedChanges.None);
+            var r = new RequestedInvoices<RequestedDoc, ResponseType>(res, myDATAProviders, AllowedChanges.CheckOnly);
             r.LoadRequestedInvoices(res.RequestKind.Value, new Tagged<AadeBookInvoiceType>(res.Object.invoicesDoc.invoice), new Tagged<CancelledInvoiceType>(res.Object.cancelledInvoicesDoc.cancelledInvoice), AllowedChanges.None);
             InvokeOnReload();
         }

@@ -88,9 +88,9 @@ namespace DaltaVio.DX.Modules.Reports
 		}
 
 		public static Tuple<string, string> GetMyDATACredentialsFromDb(Form parent) => GetCredentialsFromDb(parent, Resource1.myDATA_CredentialsDescription, "https://player.vimeo.com/video/487858242",
-			Configuration.options.GetItem(OptItems.myDATAUSERNAME, false).Item,
-			Configuration.options.GetItem(OptItems.myDATAATHE, false).Item,
-			Configuration.options.GetItem(OptItems.myDATAWebServiceURL, false).Item);
+			Configuration.options.GetItem(OptItems.MyData_Creds_UserId, false).Item,
+			Configuration.options.GetItem(OptItems.MyData_Creds_ApiKey, false).Item,
+			Configuration.options.GetItem(OptItems.MyData_Creds_Url, false).Item);
 
 		public static (PaymentsNSPsAttribute attr, string desc, OptionsItemValue uname, OptionsItemValue pass, OptionsItemValue url, OptionsItemValue sellerinfo) GetOptoinsItemsForPaymentsNSPs(PaymentsNSPsEnum nspProvider)
 		{
@@ -132,7 +132,7 @@ namespace DaltaVio.DX.Modules.Reports
 
 		protected string CaptionNoticeForTitle(bool force = false)
 		{
-			bool show_credentials_notice = force || Configuration.APIClient?.EndpointInfo?.Stage == StageEnum.Staging;
+			bool show_credentials_notice = force || Configuration.APIClient?.EndpointInfo?.Stage == StageEnum.Testing;
 			const string error = "@Warning";
 			string txt = "";
 			var provider = Invoices._UseMyDATAProvider;
@@ -141,8 +141,8 @@ namespace DaltaVio.DX.Modules.Reports
 				return txt;
 			}
 			if (provider == MyDATAProviders.Comet) txt = $"[{ProviderRequestDoc.NonProductionLabel()}]";
-			else if (provider == MyDATAProviders.Parochos) txt = $"[{ParochosRequestDoc.CaptionStagingLabel()}]";
-			else if (provider == MyDATAProviders.MyData && MyDataIsNonProduction()) txt = $"[{MyDataRequest.NonProductionLabel}]";
+			else if (provider == MyDATAProviders.Provider_ParochosGR) txt = $"[{ParochosRequestDoc.CaptionStagingLabel()}]";
+			else if (provider == MyDATAProviders.Provider_IAPR && MyDataIsNonProduction()) txt = $"[{MyDataRequest.NonProductionLabel}]";
 			else return "";
 			return $" {txt.EmphasizeText(error)}";
 		}
@@ -447,7 +447,7 @@ namespace DaltaVio.DX.Modules.Reports
 				"mydatarequest_batchId",
 				// Hide detail -> aadebook_response columns ends
 			};
-			EnableRowSelection = RowSelectionKind.Multi;
+			EnableRowSelection = RowSelectionKind.MultiRow;
 			EnableMasterDetail = true;
 
 			DisableGridFiltering = true;
@@ -535,8 +535,8 @@ namespace DaltaVio.DX.Modules.Reports
 
 			// The classification pair editor starts unbound; its list is filled per invoice type
 			// when the row details open.
-			var ri = SetupEditorForClassificationPair(null, MyDataListTypesEnum.IncomeClassificationPair, false, null);
-			Fields.Add("invoicerowtype_incomeClassificationPair", new FieldView { RepositoryItem = ri, ApplyValueAllRows = RowPositionEnum.All, Editable = true });
+			var ri = SetupEditorForClassificationPair(null, MyDataListTypesEnum.IncomeClassPair, false, null);
+			Fields.Add("invoicerowtype_incomeClassificationPair", new FieldView { RepositoryItem = ri, ApplyValueAllRows = RowPositionEnum.AnyRow, Editable = true });
 
 			//Setup the tax category
 			var ri_itemtaxcategory = ri_mydatalov.Clone() as RepositoryItemTreeListLookUpEdit;
@@ -552,11 +552,11 @@ namespace DaltaVio.DX.Modules.Reports
 
 			//Setup the tax exemption category
 			var ri_taxexemptioncategory = ri_mydatalov.Clone() as RepositoryItemTreeListLookUpEdit;
-			BindMyDataEntityToTreeList("invoicerowtype_vatExemptionCategory", ri_taxexemptioncategory, MyDataListTypesEnum.Taxexemptioncategory, true, RowPositionEnum.All);
+			BindMyDataEntityToTreeList("invoicerowtype_vatExemptionCategory", ri_taxexemptioncategory, MyDataListTypesEnum.VatExemption, true, RowPositionEnum.AnyRow);
 
 			//Setup the payment method
 			var ri_paymentmethod = ri_mydatalov.Clone() as RepositoryItemTreeListLookUpEdit;
-			BindMyDataEntityToTreeList("paymentmethoddetail_type", ri_paymentmethod, MyDataListTypesEnum.Payementmethod, false, RowPositionEnum.All);
+			BindMyDataEntityToTreeList("paymentmethoddetail_type", ri_paymentmethod, MyDataListTypesEnum.PaymentMethod, false, RowPositionEnum.AnyRow);
 
 			DefaultProperties = new Tuple<string, bool>[]
 			{
@@ -570,7 +570,7 @@ namespace DaltaVio.DX.Modules.Reports
 			UserConfirm = UserConfirmEnum.Once;
 			ShowGroupedColumns = true;
 
-			EditabilityState = tornevo.Core.ORM.ListViews.EditabilityState.Edit;
+			EditabilityState = tornevo.Core.ORM.ListViews.EditabilityState.EditableInplace;
 			AddDeleteState = false;
 
 			InitProvider();
@@ -711,12 +711,12 @@ namespace DaltaVio.DX.Modules.Reports
 			ri.TreeList.OptionsView.ShowAutoFilterRow = true;
 
 			TreeListColumn tlCategory = ri.TreeList.Columns["CustomField01"];
-			tlCategory.Caption = mydatatype == MyDataListTypesEnum.IncomeClassificationPair ? tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_incomeClassificationCategory : tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_expensesClassificationCategory;
+			tlCategory.Caption = mydatatype == MyDataListTypesEnum.IncomeClassPair ? tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_incomeClassificationCategory : tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_expensesClassificationCategory;
 			tlCategory.OptionsFilter.AutoFilterCondition = DevExpress.XtraTreeList.Columns.AutoFilterCondition.Contains;
 			tlCategory.Visible = true;
 
 			TreeListColumn tlDescription = ri.TreeList.Columns["CustomField02"];
-			tlDescription.Caption = mydatatype == MyDataListTypesEnum.IncomeClassificationPair ? tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_incomeClassification : tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_expensesClassification;
+			tlDescription.Caption = mydatatype == MyDataListTypesEnum.IncomeClassPair ? tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_incomeClassification : tornevo.Core.API.Resource1.InvoiceDocReportSalesinvoicerowtype_expensesClassification;
 			tlDescription.OptionsFilter.AutoFilterCondition = DevExpress.XtraTreeList.Columns.AutoFilterCondition.Contains;
 			tlDescription.Visible = true;
 
@@ -742,13 +742,13 @@ namespace DaltaVio.DX.Modules.Reports
 					var rows = ri.DataSource as List<LOVValue>;
 
 					EntityEnum entity = EntityEnum.Invoice;
-					if (mydatatype == MyDataListTypesEnum.IncomeClassificationCategoryType)
+					if (mydatatype == MyDataListTypesEnum.IncomeClassCategory)
 						entity = EntityEnum.Invoice;
-					else if (mydatatype == MyDataListTypesEnum.incomeClassificationValueType)
+					else if (mydatatype == MyDataListTypesEnum.IncomeClassType)
 						entity = EntityEnum.IncomeClassificationType;
-					else if (mydatatype == MyDataListTypesEnum.ExpensesClassificationCategory)
+					else if (mydatatype == MyDataListTypesEnum.ExpensesClassCategory)
 						entity = EntityEnum.ExpensesClassificationCategory;
-					else if (mydatatype == MyDataListTypesEnum.expensesClassificationType)
+					else if (mydatatype == MyDataListTypesEnum.ExpensesClassType)
 						entity = EntityEnum.ExpensesClassificationType;
 
 					var rules = tornevo.Core.PersistentData.ObjectLists_MyData.EntityRules.Where(x => x.Entity == entity).ToArray();
@@ -770,26 +770,26 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			var datasource = new List<LOVValue>();
 
-			if (classpair == MyDataListTypesEnum.IncomeClassificationPair)
+			if (classpair == MyDataListTypesEnum.IncomeClassPair)
 			{
 				var classpairs = tornevo.Core.PersistentData.ObjectLists_MyData.GetAllowedIncomeClassificationPairs(invoicetype);
 
 				foreach (var catg in classpairs)
 				{
-					var LOVValueCategory = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.IncomeClassificationCategoryType, catg.Item1.ToString());
-					var LOVValueClassification = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.incomeClassificationValueType, catg.Item2?.ToString());
+					var LOVValueCategory = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.IncomeClassCategory, catg.Item1.ToString());
+					var LOVValueClassification = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.IncomeClassType, catg.Item2?.ToString());
 
 					var LOVValue = tornevo.Core.PersistentData.ObjectLists_MyData.GetClassificationLOV(LOVValueCategory, LOVValueClassification, tornevo.Core.PersistentData.ObjectLists_MyData.IncomeClassificationPairToCode(catg), catg.Item1.ToString());
 					datasource.Add(LOVValue);
 				}
 			}
-			else if (classpair == MyDataListTypesEnum.ExpensesClassificationPair)
+			else if (classpair == MyDataListTypesEnum.ExpensesClassPair)
 			{
 				var classpairs = tornevo.Core.PersistentData.ObjectLists_MyData.GetAllowedExpensesClassificationPairs(invoicetype);
 				foreach (var catg in classpairs)
 				{
-					var LOVValueCategory = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.ExpensesClassificationCategory, catg.Item1.ToString());
-					var LOVValueClassification = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.expensesClassificationType, catg.Item2?.ToString());
+					var LOVValueCategory = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.ExpensesClassCategory, catg.Item1.ToString());
+					var LOVValueClassification = tornevo.Core.PersistentData.ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.ExpensesClassType, catg.Item2?.ToString());
 
 					var LOVValue = tornevo.Core.PersistentData.ObjectLists_MyData.GetClassificationLOV(LOVValueCategory, LOVValueClassification, tornevo.Core.PersistentData.ObjectLists_MyData.ExpensesClassificationPairToCode(catg), catg.Item1.ToString());
 					datasource.Add(LOVValue);
@@ -1135,7 +1135,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			if (SelectedObjectCodes != null && SelectedObjectCodes.Any())
 			{
-				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_send, x, showAlert: false, allowIfFetching: true).Finished);
+				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, x, showAlert: false, allowIfFetching: true).Finished);
 			}
 			return false;
 		}
@@ -1144,7 +1144,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			if (SelectedObjectCodes != null && SelectedObjectCodes.Any())
 			{
-				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_incomeClassification_send, x, showAlert: false, allowIfFetching: true).Finished);
+				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendIncomeClassification, x, showAlert: false, allowIfFetching: true).Finished);
 			}
 			return false;
 		}
@@ -1170,7 +1170,7 @@ namespace DaltaVio.DX.Modules.Reports
 				{
 					Invoice invorm = orminvoices.FirstOrDefault(i => i.Code == x.Code);
 					VoucherType vt = invorm?.VType;
-					bool myDataState = Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_cancel, x, showAlert: false, allowIfFetching: true).Finished;
+					bool myDataState = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, x, showAlert: false, allowIfFetching: true).Finished;
 					if (!myDataState)
 						return false;
 					// invorm is null when no loaded invoice has this code; that case is not
@@ -1227,7 +1227,7 @@ namespace DaltaVio.DX.Modules.Reports
 				invoicetype = inv.AadeBookInvoiceType.invoiceHeader.invoiceType;
 
 			var ri = Fields["invoicerowtype_incomeClassificationPair"].RepositoryItem as RepositoryItemTreeListLookUpEdit;
-			SetupEditorForClassificationPair(ri, MyDataListTypesEnum.IncomeClassificationPair, true, invoicetype);
+			SetupEditorForClassificationPair(ri, MyDataListTypesEnum.IncomeClassPair, true, invoicetype);
 		}
 
 		private void EnableSameCategoryEditing(ValueTuple<MyDataListTypesEnum, string, RepositoryItemTreeListLookUpEdit> cat)
@@ -1284,7 +1284,7 @@ namespace DaltaVio.DX.Modules.Reports
 			var allowed = new List<ActionStatusDetails>();
 			foreach (var selectedrow in selectedrows)
 			{
-				var check = Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_send, selectedrow.Item2 as InvoicesDocDataObject, showAlert: false, allowIfFetching: true);
+				var check = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, selectedrow.Item2 as InvoicesDocDataObject, showAlert: false, allowIfFetching: true);
 				allowed.Add(check.Object);
 			}
 			// Rows that can still be signed and sent are counted; if the user answers No, those
@@ -1311,7 +1311,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			var le = (obj as InvoicesDocDataObject);
 			if (le == null)
-				return new Result("Error", LogStrategies.Log);
+				return new Result("Error", LogStrategies.LogDefault);
 			var status = le.GetMyDataStatus();
 			var b2g = le.IsB2G;
 
@@ -1332,14 +1332,14 @@ namespace DaltaVio.DX.Modules.Reports
 					else return check;
 				}
 			}
-			var res = Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_send, le, showAlert: askifnotrequired, allowIfFetching: allowifnotrequired);
+			var res = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, le, showAlert: askifnotrequired, allowIfFetching: allowifnotrequired);
 			check.Check(res);
 			var send = res.Finished && !res.UserCancelled;
 			if (issingeselection)
 			{
 				// For a single selection, being allowed to cancel is also enough to enable the
 				// row.
-				var checkclass = Invoices.IsMyDataActionAllowed(InvRequestKind.Invoice_cancel, le, showAlert: issingeselection, allowIfFetching: false);
+				var checkclass = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, le, showAlert: issingeselection, allowIfFetching: false);
 				send = send || checkclass.Finished && !checkclass.UserCancelled;
 			}
 			if (!send)
@@ -1523,7 +1523,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			// When payment status is ignored the lambda passes null; otherwise an invoice without
 			// POS payment info counts as Unsigned.
-			Func<Invoice, SignatureStatus?> statusByPayment = x => ignorePaymentStatus ? null : x.PaymentsPOSInfo(false)?.GetPaymentStatus() ?? SignatureStatus.Unsigned;
+			Func<Invoice, SignatureStatus?> statusByPayment = x => ignorePaymentStatus ? null : x.PaymentsPOSInfo(false)?.GetPaymentStatus() ?? SignatureStatus.None;
 			return invoices.Where(x => InvoicesDocDataObject.AnyPendingAction(InvoicesDocDataObject.GetMyDataStatus(x.MarkmyData, x.CancellationMark, x.CancelRelativeCode, x.IsValidForB2G().Finished, statusByPayment(x)))).ToOptimizedList();
 		}
 

@@ -66,7 +66,7 @@ namespace DaltaVio.DX.Modules.Reports
             {
                 State state = modifycondition.Object;
                 if (state != State.Disabled
-                    && state != State.Hide)
+                    && state != State.Hidden)
                     return true;
             }
             return false;
@@ -230,7 +230,7 @@ namespace DaltaVio.DX.Modules.Reports
                         if (modifycondition?.Finished == true)
                         {
                             State state = modifycondition.Object;
-                            if (state != State.Disabled && state != State.Hide)
+                            if (state != State.Disabled && state != State.Hidden)
                                 editable = false;
                         }
                         else
@@ -284,7 +284,7 @@ namespace DaltaVio.DX.Modules.Reports
                 return null;
 
             var record = GetCurrentRecord(gridview, rowhandle.Value);
-            RenderRowType type = RenderRowType.None;
+            RenderRowType type = RenderRowType.Unknown;
             type = GetRowType(gridview, record, rowhandle.Value);
 
             var context = new RenderContext(record, rowhandle.Value, type);
@@ -294,8 +294,8 @@ namespace DaltaVio.DX.Modules.Reports
         internal static object GetCurrentRecord(DevExpress.XtraGrid.Views.Base.ColumnView view, int rowhandler, GridTypeEnum? gridtype = default)
         {
             // A null grid type is treated as GridView. Any other type gives no record.
-            gridtype ??= GridTypeEnum.GridView;
-            if (gridtype == GridTypeEnum.GridView || gridtype == GridTypeEnum.BandedView)
+            gridtype ??= GridTypeEnum.Grid;
+            if (gridtype == GridTypeEnum.Grid || gridtype == GridTypeEnum.BandedView)
             {
                 return view.GetRow(rowhandler);
             }
@@ -305,20 +305,20 @@ namespace DaltaVio.DX.Modules.Reports
 
         public static RenderRowType GetRowType(GridView gridview, object record, int rowhandle)
         {
-            RenderRowType type = RenderRowType.None;
+            RenderRowType type = RenderRowType.Unknown;
             if (gridview.IsDataRow(rowhandle))
             {
                 // ORM records with a negative Code are unsaved, so they count as TempNew even on a
                 // normal data row.
                 if (record != null && record is tornevo.Core.ORM.Model.ORMObject recordorm && recordorm.Code < 0)
-                    type = RenderRowType.TempNew;
+                    type = RenderRowType.NewRow;
                 else if (gridview.IsDataRow(rowhandle))
-                    type = RenderRowType.Data;
+                    type = RenderRowType.DataRow;
             }
             else if (gridview.IsNewItemRow(rowhandle))
-                type = RenderRowType.TempNew;
+                type = RenderRowType.NewRow;
             else if (gridview.IsGroupRow(rowhandle))
-                type = RenderRowType.Group;
+                type = RenderRowType.GroupHead;
 
             return type;
         }

@@ -24,7 +24,7 @@ namespace DaltaVio.DX.Modules.Reports
             limelmmapper = null;
             foreachsecondaryowner = false;
 
-            DefaultGridType = GridTypeEnum.GridView;
+            DefaultGridType = GridTypeEnum.Grid;
             DataEntity = DataEntityEnum.Reports;
             GridEnabled = true;
             PivotEnabled = true;
@@ -137,8 +137,8 @@ namespace DaltaVio.DX.Modules.Reports
             to ??= DateTime.MaxValue;
             // Asks for the key on every load, and it is not stored between loads.
             string apikey = await tornevo.Core.Configuration.Out.ShowInputBox("Enter web api key:", "Warning"
-                            , inputkind: InputKindEnum.Input
-                            , outchoices: OutChoices.InputButtonOkCancel);
+                            , inputkind: InputKindEnum.SingleLine
+                            , outchoices: OutChoices.OKCancel);
 
             // A blank or cancelled entry gives an empty array instead of calling the service.
             if (!string.IsNullOrWhiteSpace(apikey))

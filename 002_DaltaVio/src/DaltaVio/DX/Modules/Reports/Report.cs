@@ -11,7 +11,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPivotGrid;
-using DaltaVio.Model;
 using tornevo.Core;
 using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model;

@@ -201,10 +201,10 @@ namespace DaltaVio.DX.Modules.Reports
                 new AppointmentsReport_UI(),
                 new InvoiceDocReport(DataEntityEnum.InventoryItemLifetimeReport),
                 new InvoiceDocFromOtherReport(),
-                new ListView_UI<ReportDataObject>(){DataEntity = DataEntityEnum.FlatReport, GridEnabled = true, PivotEnabled = true, HiddenCollumns = gridcolumns_items_hidden, OptionItemsFilters = new OptItems[]{OptItems.IncludeCancelled}},
+                new ListView_UI<ReportDataObject>(){DataEntity = DataEntityEnum.FlatReport, GridEnabled = true, PivotEnabled = true, HiddenCollumns = gridcolumns_items_hidden, OptionItemsFilters = new OptItems[]{OptItems.Reports_IncludeCancelledInvoices}},
                 new InvoicesReport_UI(),
                 new InvoiceVATReport_UI(),
-                new ListView_UI<ReportDataObject>(){DataEntity = DataEntityEnum.BookReport, GridEnabled = false, PivotEnabled = true, OptionItemsFilters = new OptItems[]{OptItems.IncludeCancelled}},
+                new ListView_UI<ReportDataObject>(){DataEntity = DataEntityEnum.Book, GridEnabled = false, PivotEnabled = true, OptionItemsFilters = new OptItems[]{OptItems.Reports_IncludeCancelledInvoices}},
                 new InventoryItems_UI(),
                 new InventoryItemsCons_UI(),
             };
@@ -544,7 +544,7 @@ namespace DaltaVio.DX.Modules.Reports
 
                 ListPresenter.SetEvents(metadata);
                 metadata.PrepareBarItems();
-                ListPresenter.SetBarButtonState(metadata, "includecancelled", OptItems.IncludeCancelled);
+                ListPresenter.SetBarButtonState(metadata, "includecancelled", OptItems.Reports_IncludeCancelledInvoices);
 
                 ((metadata.GetFormButton("pivotbooka") as BarButtonItem)).Down = true;
 
@@ -766,7 +766,7 @@ namespace DaltaVio.DX.Modules.Reports
                     // Book reports start with column set A; GetSelectedBookView then replaces it
                     // with the set matching whichever book view button is pressed.
                     gridcolumns = Activity==ActivityEnum.Sales?gridcolumns_books_A_Sales:gridcolumns_books_A_Purchases;
-                    DataType = DataEntityEnum.BookReport;
+                    DataType = DataEntityEnum.Book;
                     GridType = GridTypeEnum.Pivot;
                     grouppivotbookview.Visible = true;
                     this.Listview = null;
@@ -1074,7 +1074,7 @@ namespace DaltaVio.DX.Modules.Reports
                 }
                 // This overrides the AllowExpand value set above from HideExpandButton. Book
                 // reports never expand and collapse, and every other report always can.
-                ff.Options.AllowExpand = DataType == DataEntityEnum.BookReport ? DefaultBoolean.False : DefaultBoolean.True;
+                ff.Options.AllowExpand = DataType == DataEntityEnum.Book ? DefaultBoolean.False : DefaultBoolean.True;
 
                 pivotGridControl1.Fields.Add(ff);
             }
@@ -1100,7 +1100,7 @@ namespace DaltaVio.DX.Modules.Reports
                 pivotGridControl1.Fields.Add(ff);
             }
 
-            if (DataType != DataEntityEnum.BookReport)
+            if (DataType != DataEntityEnum.Book)
             {
                 // Row widths are divided up once here for non-book data; the book layout sets its
                 // own widths further down.
@@ -1121,7 +1121,7 @@ namespace DaltaVio.DX.Modules.Reports
             pivotGridControl1.CustomDrawFieldValue += pivotGridControl1_CustomDrawFieldValue;
             pivotGridControl1.CustomFieldSort -= pivotGridControl1_CustomFieldSort;
             pivotGridControl1.CustomFieldSort += pivotGridControl1_CustomFieldSort;
-            if (DataType == DataEntityEnum.BookReport)
+            if (DataType == DataEntityEnum.Book)
             {
                 this.layoutControlItem3.Visibility = LayoutVisibility.Always;
                 GridType = GridTypeEnum.Pivot;
@@ -1280,7 +1280,7 @@ namespace DaltaVio.DX.Modules.Reports
         /// </summary>
         private void pivotGridControl1_CustomFieldValueCells(object sender, PivotCustomFieldValueCellsEventArgs e)
         {
-            if (DataType == DataEntityEnum.BookReport)
+            if (DataType == DataEntityEnum.Book)
                 {
                 HideEmptyValuesInColumn(e);
                 for (int i = e.GetCellCount(false) - 1; i >= 0; i--)
@@ -1364,7 +1364,7 @@ namespace DaltaVio.DX.Modules.Reports
             if (e.IsColumn && e.ValueType == PivotGridValueType.GrandTotal && e.Field == null)
             {
                 
-                if (DataType==DataEntityEnum.BookReport)
+                if (DataType==DataEntityEnum.Book)
                 {
                     if (e.DataField != null && e.DataField.FieldName == "TaxTotalBookPivot")
                     {
@@ -1535,8 +1535,8 @@ namespace DaltaVio.DX.Modules.Reports
                     // of the script. The To bound is exclusive, To plus one day at midnight, so
                     // the whole last day is included; for example, To of 31/03 becomes 2024-04-01
                     // 00:00:00. Only voucher types marked IncludedInBook are counted.
-                    if (datatype == DataEntityEnum.BookReport)
-                        res = conn.QueryScriptToDataRows(String.Format((from.HasValue ? InvoiceItem.Queries.DataForPivotPreviousTotal(conn) : "") + InvoiceItem.Queries.DataForPivot(conn), datatype == DataEntityEnum.BookReport ? "-- " : "", datatype == DataEntityEnum.Purchases ? "-- " : "", Activity == ActivityEnum.Sales ? "1" : "0", Activity == ActivityEnum.Sales ? "1" : "0", ((tornevo.Core.ORM.Model.Customer)tornevo.Core.Data.InternalCustomer).FullName, !from.HasValue ? "-- " : "", !from.HasValue ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"), !to.HasValue ? "-- " : "", !to.HasValue ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"), tornevo.Core.Configuration2.data.FlowSteps.GetKeyFromValue("STEP_INVOICES_FINAL"), String.Join(",", tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludedInBook).Select(p => p.Code).ToArray()), "-- ", "-- "));
+                    if (datatype == DataEntityEnum.Book)
+                        res = conn.QueryScriptToDataRows(String.Format((from.HasValue ? InvoiceItem.Queries.DataForPivotPreviousTotal(conn) : "") + InvoiceItem.Queries.DataForPivot(conn), datatype == DataEntityEnum.Book ? "-- " : "", datatype == DataEntityEnum.Purchases ? "-- " : "", Activity == ActivityEnum.Sales ? "1" : "0", Activity == ActivityEnum.Sales ? "1" : "0", ((tornevo.Core.ORM.Model.Customer)tornevo.Core.Data.InternalCustomer).FullName, !from.HasValue ? "-- " : "", !from.HasValue ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"), !to.HasValue ? "-- " : "", !to.HasValue ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"), tornevo.Core.Configuration2.data.FlowSteps.GetKeyFromValue("STEP_INVOICES_FINAL"), String.Join(",", tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludedInBook).Select(p => p.Code).ToArray()), "-- ", "-- "));
                     else res = conn.QueryScriptToDataRows(String.Format(InvoiceItem.Queries.DataForPivot(Configuration.conn), datatype == DataEntityEnum.FlatReport ? "-- " : "", datatype == DataEntityEnum.Purchases ? "-- " : "", Activity == ActivityEnum.Sales ? "1" : "0", Activity == ActivityEnum.Sales ? "1" : "0", ((tornevo.Core.ORM.Model.Customer)tornevo.Core.Data.InternalCustomer).FullName, !from.HasValue ? "-- " : "", !from.HasValue ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"), !to.HasValue ? "-- " : "", !to.HasValue ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"), tornevo.Core.Configuration2.data.FlowSteps.GetKeyFromValue("STEP_INVOICES_FINAL"), datatype == DataEntityEnum.FlatReport && ee ? String.Join(",", tornevo.Core.Configuration2.data.AllVouchersWithItems.Select(p => p.Code).ToArray()) : String.Join(",", tornevo.Core.Configuration2.data.AllVouchersWithItems.Select(p => p.Code).Intersect(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Where(p => p.MakesCustomerTransaction).Select(p => p.Code)).ToArray()), "-- ", ""));
                 }
             }
@@ -1635,7 +1635,7 @@ namespace DaltaVio.DX.Modules.Reports
         private void SetupOptionFilters(ListView report)
         {
             BarButtonItem includecancelled = GetBarItem(OwnerForm, "includecancelled") as BarButtonItem;
-            if (includecancelled != null) includecancelled.Visibility = report.OptionItemsFilters != null && report.OptionItemsFilters.Contains(OptItems.IncludeCancelled) ? BarItemVisibility.Always : BarItemVisibility.Never;
+            if (includecancelled != null) includecancelled.Visibility = report.OptionItemsFilters != null && report.OptionItemsFilters.Contains(OptItems.Reports_IncludeCancelledInvoices) ? BarItemVisibility.Always : BarItemVisibility.Never;
             BarButtonItem includedispatch = GetBarItem(OwnerForm, "includedispatch") as BarButtonItem;
             if (includedispatch != null) includedispatch.Visibility = report.DataEntity == DataEntityEnum.FlatReport ? BarItemVisibility.Always : BarItemVisibility.Never;
             
@@ -1682,7 +1682,7 @@ namespace DaltaVio.DX.Modules.Reports
             // decides where focus ends up.
             gridView1.FocusedRowHandle = LastRowHandle[DataType];
             View_FocusedRowChanged(null, null);
-            Configuration.Out.CompleteMeasurement(TaskStateEnum.Success);
+            Configuration.Out.CompleteMeasurement(TaskStateEnum.Completed);
 
             Configuration.Out.RestoreApp();
         }
@@ -1733,7 +1733,7 @@ namespace DaltaVio.DX.Modules.Reports
             // always off for books and always on for other reports.
             pivotGridControl1.OptionsView.ShowColumnHeaders = setvalue??!pivotGridControl1.OptionsView.ShowColumnHeaders;
             
-            if (DataType == DataEntityEnum.BookReport) pivotGridControl1.OptionsView.ShowFilterHeaders = false;
+            if (DataType == DataEntityEnum.Book) pivotGridControl1.OptionsView.ShowFilterHeaders = false;
             else pivotGridControl1.OptionsView.ShowFilterHeaders = true;
             
             pivotGridControl1.OptionsView.ShowDataHeaders = setvalue ?? !pivotGridControl1.OptionsView.ShowDataHeaders;

@@ -1,7 +1,6 @@
 using DaltaVio.DX;
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Forms;
-using DevExpress.Charts.Native;
 using DevExpress.Utils.CommonDialogs.Internal;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils;

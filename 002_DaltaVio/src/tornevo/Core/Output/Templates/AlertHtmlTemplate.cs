@@ -3,7 +3,6 @@ using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Svg;
 using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Locations;
 using tornevo.Core.API;
 using System;
 

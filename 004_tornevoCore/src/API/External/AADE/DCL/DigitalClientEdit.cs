@@ -115,7 +115,7 @@ namespace tornevo.Core.API.External.AADE.DCL
                     var orderBy = new List<string> { "dcls_created DESC" };
 
                     // Newest first, capped by MaxRecords.
-                    result.Object = conn.ORMListObject<T>(sql, null, orderBy: orderBy.ToArray(), maxRecords: criteria.MaxRecords).ToArray();
+                    result.Object = conn.ORMListObject<T>(sql, null, orderby: orderBy.ToArray(), maxlimit: criteria.MaxRecords).ToArray();
                 }
             }
             catch (Exception ex)
@@ -139,7 +139,7 @@ namespace tornevo.Core.API.External.AADE.DCL
             {
                 // Oldest first, so unsent records are sent in creation order. Visibility is not
                 // checked here.
-                result.Object = conn.ORMListObject<T>("dcls_is_synced = 0",orderBy: ["dcls_created ASC"]).ToArray();
+                result.Object = conn.ORMListObject<T>("dcls_is_synced = 0",orderby: ["dcls_created ASC"]).ToArray();
             }
             catch (Exception ex)
             {

@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using tornevo.Core.API.POS;
 using tornevo.Core.ProviderService.NSPs.Raiffeisen.Box;
 using tornevo.Core.WebRequests.MyData;
+using tornevo.Core.External.POS;
 
 namespace tornevo.Core.API.External.POS.Services
 {
@@ -46,7 +47,7 @@ namespace tornevo.Core.API.External.POS.Services
         /// <param name="paymentProviderManager">An INSTANCE of IPaymentProviderManager to be used</param>
         /// <param name="requestId">The unique identifier of the payment request. If no identifier is specified the orchestrator's constructor will create one</param>
         public FiscalBoxPaymentOrchestrator(string cashRegisterId, string invoiceRef, IPosTransactionManager paymentProviderManager, POSTerminal posTerminal, IFiscalBoxManager fiscalBoxManager, string requestId = null)
-            : base(cashRegisterId, invoiceRef, null, paymentProviderManager, posTerminal, usesInvoiceAadeKeySignature: true, requestId, TransmissionTypes.SubmitPayments)
+            : base(cashRegisterId, invoiceRef, null, paymentProviderManager, posTerminal, saveData: true, requestId, TransmissionTypes.SubmitPayments)
         {
             // This instance always routes invoicing through the FHMAS provider, whatever the
             // manager held before.
@@ -257,7 +258,7 @@ namespace tornevo.Core.API.External.POS.Services
             var list = invoice.paymentMethods.Where(x => x.amount > 0 && x.type == 7).ToList();
             list.ForEach(x =>
             {
-                x.transactionId = paymentResult.TransactionId;
+                x.transactionId = paymentResult.TransactionId();
                 x.tipAmount = (decimal?)paymentResult.TipAmount;
                 x.signature = paymentResult.AadeECRTokenTransactionId;
                 x.nspCode = this.POSTerminal?.ProviderParochosCode;
@@ -305,8 +306,8 @@ namespace tornevo.Core.API.External.POS.Services
             Out.LogInfo("Synchronous Payment Step 1 - Request Payment Signature: Done");
             Out.LogInfo(orcherstration.Describe());
             var res_step_2 = await Out.RunOne(
-                actionTask: async () => await Invoices.step2_ProcessPOSPayment(invorm, orcherstration, posTerminal as POSTerminal),
-                actionDescription: "Synchronous Payment Step 2 - Process POS Payment");
+                value: async () => await Invoices.step2_ProcessPOSPayment(invorm, orcherstration, posTerminal as POSTerminal),
+                subject: "Synchronous Payment Step 2 - Process POS Payment");
             if (resultResponse.Check(res_step_2).HasErrors) return res;
             Out.LogInfo("Synchronous Payment Step 3 - Finalize Transaction: Starting");
             var res_step_3 = await Invoices.step3_FinalizeTransaction(orcherstration);
@@ -325,8 +326,8 @@ namespace tornevo.Core.API.External.POS.Services
             // A new master key always implies a new session key.
             if (initMasterKey) initSessionKey = true;
             var res_val = await Out.RunOne(
-                actionTask: async () => await Invoices.step0_ValidatePOSManager(posTerminal, resendEndpoint: false, fiscalBoxEcrId),
-                actionDescription: "Synchronous Payment Step 0 - Validate Payment Manager");
+                value: async () => await Invoices.step0_ValidatePOSManager(posTerminal, validateIp: false, fiscalBoxEcrId),
+                subject: "Synchronous Payment Step 0 - Validate Payment Manager");
             // This returns only when the validation has no value and also has errors.
             if (res_val.HasValue().HasErrors && res.Check(res_val).HasErrors) return res;
             IPosTransactionManager posManager = res_val.Object as IPosTransactionManager;
@@ -358,8 +359,8 @@ namespace tornevo.Core.API.External.POS.Services
             // Step 0
             if (initMasterKey) initSessionKey = true;
             var res_val = await Out.RunOne(
-                actionTask: async () => await Invoices.step0_ValidatePOSManager(posTerminal, resendEndpoint: false, fiscalBoxEcrId),
-                actionDescription: "Synchronous Payment Step 0 - Validate Payment Manager");
+                value: async () => await Invoices.step0_ValidatePOSManager(posTerminal, validateIp: false, fiscalBoxEcrId),
+                subject: "Synchronous Payment Step 0 - Validate Payment Manager");
             // This returns only when the validation has no value and also has errors.
             if (res_val.HasValue().HasErrors  && res.Check(res_val).HasErrors) return res;
             IPosTransactionManager posManager = res_val.Object as IPosTransactionManager;
@@ -388,8 +389,8 @@ namespace tornevo.Core.API.External.POS.Services
             Out.LogInfo("Synchronous Payment Step 1 - Request Payment Signature: Done");
             Out.LogInfo(orcherstration.Describe());
             var res_step_2 = await Out.RunOne(
-                actionTask: async () => await Invoices.step2_ProcessPOSPayment(invorm, orcherstration, posTerminal as POSTerminal),
-                actionDescription: "Synchronous Payment Step 2 - Process POS Payment");
+                value: async () => await Invoices.step2_ProcessPOSPayment(invorm, orcherstration, posTerminal as POSTerminal),
+                subject: "Synchronous Payment Step 2 - Process POS Payment");
             if (res.Check(res_step_2).HasErrors) return res;
             // Warnings from the POS payment stop the flow before the invoice is finalized and sent
             // to the box.

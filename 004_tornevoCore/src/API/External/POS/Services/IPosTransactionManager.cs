@@ -253,7 +253,7 @@ public static class PosTransactionManagers
             var creds = store.GetAll(x => x.Stage == stage && x.ServiceKind == ServiceKindEnum.APIAuthentication && x is PaymentsProviderCredentials)
                 .OfType<PaymentsProviderCredentials>().ToList();
 
-            var currentManagers = Configuration.PaymentsContext?.GetManagersOfNsp<IPosTransactionManager>() ?? new();
+            var currentManagers = Configuration.PaymentsContext?.GetManagersOfNsp<IPosTransactionManager>() ?? Enumerable.Empty<IPosTransactionManager>();
             List<IPosTransactionManager> managers = new(currentManagers);
             foreach (var c in creds)
             {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.API.External.POS.Services {
     public class POSPaymentsWebRequest
@@ -9,5 +10,13 @@ namespace tornevo.Core.API.External.POS.Services {
             // header set.
             headers.Add("Content-Encoding", "gzip");
         }
+
+        /// <summary>
+        /// The JSON settings of the payment providers' requests and responses: field names come from
+        /// the models' API attributes, null values are left out.
+        /// </summary>
+        public static JsonSettings GetJsonSettings(bool enableMaskForSensitive = true)
+            => JsonUtils.GetSettings(enableMaskForSensitive, new JsonResolverSettings(),
+                nullValueHandling: Newtonsoft.Json.NullValueHandling.Ignore);
     }
 }

@@ -11,6 +11,7 @@ using Task = System.Threading.Tasks.Task;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
+using tornevo.Core.API.Utils.URI;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
 using tornevo.Core.API.Utils.Serialization;
@@ -151,10 +152,10 @@ public  abstract  class
         var req = new RequestDetailsAPI<TRequest>(url, method ?? HttpMethods.POST, credentials,
                             requestBody, POSPaymentsWebRequest.GetJsonSettings(),
                 requestHeader: new RequestHeader(requestMediaType),
-                queryParameters: queryParameters);
+                parameters: queryParameters);
 
         // The Common pre-request hook can stop the call before anything is sent.
-        if (res.Check(await this.Common(req)).HasErrors) return res;
+        if (res.Check(await this.Common(req, null)).HasErrors) return res;
 
         try
         {

@@ -76,7 +76,7 @@ namespace tornevo.Core.API.External.POS.Services {
             Out.LogInfo(
                 resultstatusstr,
                 requestCaption ? nameof(IPaymentsAPIClient.SaleRequest) : nameof(IPaymentsAPIClient.VoidRequest),
-                messageCategory: isError ? DialogType.Error : DialogType.Success);
+                dialogtype: isError ? DialogType.Error : DialogType.Success);
 
             if (isError)
             {

@@ -13,7 +13,7 @@ namespace tornevo.Core.API.External.POS.Services {
 
             if (Object is Model.POS.PosTransactionResponseBase posTransactionResponse)
             {
-                Out.LogInfo(message: $"Sale response: {posTransactionResponse}", messageCategory: DialogType.Information);
+                Out.LogInfo(message: $"Sale response: {posTransactionResponse}", subject: null, dialogtype: DialogType.Information);
             }
 
             return hasErrors;
@@ -59,7 +59,7 @@ namespace tornevo.Core.API.External.POS.Services {
             // errors.
             if (GetObject() is Model.POS.PosTransactionResponseBase posTransactionResponse)
             {
-                Out.LogInfo(message: $"Sale response: {posTransactionResponse}", messageCategory: DialogType.Information);
+                Out.LogInfo(message: $"Sale response: {posTransactionResponse}", subject: null, dialogtype: DialogType.Information);
             }
 
             return hasErrors;

@@ -1,6 +1,7 @@
 using tornevo.Core.API;
 using tornevo.Core.API.POS;
 using tornevo.Core.API.Storage;
+using tornevo.Core.API.Utils;
 using tornevo.Core.External.POS;
 using tornevo.Core.Model;
 using tornevo.Core.Model.Executor;
@@ -9,6 +10,7 @@ using tornevo.Core.ORM.Enums;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Logging;
 using tornevo.Core.ORM.Model.POS;
+using tornevo.Core.ProviderService.NSPs;
 using Newtonsoft.Json;
 using Tlk.API.Licensing;
 using System;
@@ -381,8 +383,8 @@ namespace tornevo.Core.API.External.POS.Services
             if (r.Check(res_session) is { } val_res_session && val_res_session.Finished && res_session.GetObject() is ISessionResponse session && (error = session.GetError<T>()) != null)
             {
                 // The message takes the form "message (code)", and the code is repeated as the
-                // description.
-                r.Object = new ResultItem($"{error?.Message} ({error?.Code})", description: error?.Code.ToString());
+                // item's code.
+                r.Object = new ResultItem($"{error?.Message} ({error?.Code})", code: error?.Code.ToString());
             }
             return r;
         }
@@ -541,10 +543,10 @@ namespace tornevo.Core.API.External.POS.Services
         public StoreSessions() : base(StoreDatasource.InMemory, "PaymentsSessions", false)
         {
         }
-        public IEnumerable<ISessionResponse> GetAll(string? name, OrderExpression? sort, Func<ISessionResponse, bool>? value)
+        public IEnumerable<ISessionResponse> GetAll(string? name, OrderExpression? sort = null, Func<ISessionResponse, bool>? value = null)
         {
             // Reorders the arguments to match the base store's GetAll signature.
-            return base.GetAll(value, name, sort);
+            return base.GetAll(value, name, sort ?? OrderExpression.None);
         }
     }
 

@@ -10,6 +10,7 @@ namespace tornevo.Core.API.External.POS.Services
     using System.Text.Json;
     using System.Threading.Tasks;
     using tornevo.Core.API.Utils;
+    using tornevo.Core.External.POS;
 
     /// <summary>
     /// Drives one card payment or void for one invoice: sign, send to the terminal, wait for the
@@ -241,7 +242,7 @@ namespace tornevo.Core.API.External.POS.Services
 
             posPayments.ForEach(x =>
             {
-                x.transactionId = paymentResult.TransactionId;
+                x.transactionId = paymentResult.TransactionId();
                 x.tipAmount = paymentResult.TipAmount;
                 x.signature = paymentToken.Signature;
                 x.nspCodeHack = POSTerminal?.ProviderParochosCode;
@@ -270,7 +271,7 @@ namespace tornevo.Core.API.External.POS.Services
         /// </summary>
         private async Task<Result<tornevo.Core.External.POS.ISessionResponse>> WaitForPaymentCompletion(PosResult<Model.POS.PosTransactionResponseBase> request)
         {
-            Model.Executor.RetryPolicy retryShort = new Model.Executor.RetryPolicy(24);
+            Model.Executor.RetryPolicy retryShort = new Model.Executor.RetryPolicy(24, Model.Executor.RetryFrequency.FewSeconds);
             var isPreloadTransaction = (request.Object as Model.POS.PosTransactionResponseBase)?.IsPreloadTransaction ?? false;
 
             var res_session = await this.PaymentProviderManager.GetSessionId(this.RequestId, retryShort, !isPreloadTransaction);

@@ -253,14 +253,14 @@ namespace tornevo.Core.API.External.POS.WebECR
                 ProviderCredentials cred = new(
                     credsAuth.Name,
                     credsAuth.UserId,
-                    tokenResponse.As<WebECRTokenResponse>().ToCredentialsToken(),
+                    tokenResponse.As().ToCredentialsToken(),
                     credsAuth.Stage,
                     ServiceKindEnum.API);
 
 
 
 
-                Log.WriteLine();
+                Log.WriteLine("");
                 // Both the provider and the returned result carry the new token credentials.
                 SetCredentials(cred);
 

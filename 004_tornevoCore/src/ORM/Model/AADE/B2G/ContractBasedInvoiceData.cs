@@ -29,7 +29,7 @@ namespace tornevo.Core.ORM.Model.AADE.B2G
             // Returns null when the contract number is present, and an error item with public
             // visibility when it is blank. fieldName is only used to build the message text.
             return string.IsNullOrWhiteSpace(ContractNumber)
-                ? new ResultItem<B2GInvoiceTypeEnum>($"{fieldName} είναι υποχρεωτικός", InvoiceSystemType, MessageVisibility.Public, null, nameof(ContractNumber))
+                ? new ResultItem<B2GInvoiceTypeEnum>($"{fieldName} είναι υποχρεωτικός", InvoiceSystemType, MessageVisibility.User, null, nameof(ContractNumber))
                 : null;
         }
     }

@@ -214,7 +214,7 @@ namespace tornevo.Core.ORM.Model.myDATA.UBL
             // returned tuple is kept.
             var p = StartProcess(executable
                , args: cmd_ar.ToArray()
-               , window: WindowBehavior.Hidden
+               , window: WindowBehavior.NewWindowHidden
                , redirect_output: redirect_out
                , redirect_error: redirect_error
                , readasync: false

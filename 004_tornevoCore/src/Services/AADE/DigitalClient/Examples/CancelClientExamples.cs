@@ -91,7 +91,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
                 var cancelRequest = new AADECancelClientRequest(dclIdToCancel);
                 
                 // Execute cancellation
-                var result = await digitalClientService.CancelClient(cancelRequest, userInfo, respectFeatureFlag: true);
+                var result = await digitalClientService.CancelClient(cancelRequest, userInfo, tryToSync: true);
                 
                 if (result.HasErrors)
                 {
@@ -303,7 +303,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
                 {
                     ClientServiceType = ClientServiceType.Garage,
                     Branch = userInfo.AccessibleBranches?.FirstOrDefault() ?? 1,
-                    VehicleRegistrationNumber = GenerateRandomPlateNumber(isPhase3: true),
+                    VehicleRegistrationNumber = GenerateRandomPlateNumber(domestic: true),
                     VehicleFactory = GetRandomVehicleBrand(),
                     Comments = $"Sample client for cancellation - {DateTime.Now:yyyy-MM-dd HH:mm}"
                 };

@@ -72,7 +72,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
 
                 // Perform correlation
                 var result = await digitalClientService.CorrelateWithInvoice(
-                    correlationData, invoice, userInfo, runInBackground: true);
+                    correlationData, invoice, userInfo, tryToSync: true);
 
                 if (result.HasErrors)
                 {
@@ -182,7 +182,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
 
                 // Perform consolidated correlation
                 var result = await digitalClientService.CorrelateWithInvoice(
-                    correlationData, invoice, userInfo, runInBackground: true);
+                    correlationData, invoice, userInfo, tryToSync: true);
 
                 if (result.HasErrors)
                 {
@@ -263,7 +263,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
 
                 // Perform third-party correlation
                 var result = await digitalClientService.CorrelateWithInvoice(
-                    correlationData, invoice, userInfo, runInBackground: true);
+                    correlationData, invoice, userInfo, tryToSync: true);
 
                 if (result.HasErrors)
                 {
@@ -394,7 +394,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Examples
                     _CorrelatedDCLIds = new[] { 100000000152366L }
                 };
 
-                // No runInBackground argument is passed in these tests. Each test only reports
+                // No tryToSync argument is passed in these tests. Each test only reports
                 // when errors come back, and a call that succeeds is passed over without a
                 // message.
                 var result1 = await digitalClientService.CorrelateWithInvoice(invalidData1, invoice, userInfo);

@@ -1,3 +1,4 @@
+using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.ORM.Model.External.AADE.DCL;

@@ -206,7 +206,7 @@ public class GarageServiceHandler : ServiceTypeHandlerBase
         {
             nameof(DigitalClientCreateData.ClientServiceType),
             nameof(DigitalClientCreateData.Branch),
-            nameof(DigitalClientCreateData.VehicleRegistration)
+            nameof(DigitalClientCreateData.VehicleRegistrationNumber)
         };
     }
 
@@ -299,8 +299,8 @@ public class GarageServiceHandler : ServiceTypeHandlerBase
             {
                 return new ResultItem(
                     message: "Cooperating VAT number is required when off-site service is to a cooperating entity",
-                    messageGr: "Ο ΑΦΜ συνεργαζόμενης οντότητας είναι υποχρεωτικός όταν η υπηρεσία εκτός εγκατάστασης παρέχεται σε συνεργαζόμενη οντότητα",
-                    propName: nameof(DigitalClientUpdateData.CooperatingVatNumber));
+                    message2: "Ο ΑΦΜ συνεργαζόμενης οντότητας είναι υποχρεωτικός όταν η υπηρεσία εκτός εγκατάστασης παρέχεται σε συνεργαζόμενη οντότητα",
+                    field: nameof(DigitalClientUpdateData.CooperatingVatNumber));
             }
 
             // EntryCompletion must be exactly true. Null or false both fail whenever any off-site
@@ -310,8 +310,8 @@ public class GarageServiceHandler : ServiceTypeHandlerBase
             {
                 return new ResultItem(
                     message: "Entry completion is required when off-site service type is defined",
-                    messageGr: "Η ολοκλήρωση εισόδου είναι υποχρεωτική όταν ο τύπος υπηρεσίας εκτός εγκατάστασης έχει οριστεί",
-                    propName: nameof(DigitalClientUpdateData.EntryCompletion));
+                    message2: "Η ολοκλήρωση εισόδου είναι υποχρεωτική όταν ο τύπος υπηρεσίας εκτός εγκατάστασης έχει οριστεί",
+                    field: nameof(DigitalClientUpdateData.EntryCompletion));
             }
         }
 

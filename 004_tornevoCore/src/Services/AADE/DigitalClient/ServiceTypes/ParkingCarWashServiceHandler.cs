@@ -99,8 +99,8 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 return new ResultItem(
                     $"Invalid off-site service type for parking/car wash: {data.OffSiteProvidedService.Value}",
                     MessageVisibility.User,
-                    propertyName: "OffSiteProvidedService",
-                    messageGr: $"Μη έγκυρος τύπος εκτός εγκατάστασης υπηρεσίας για πάρκινγκ/πλυντήριο: {data.OffSiteProvidedService.Value}"
+                    field: "OffSiteProvidedService",
+                    message2: $"Μη έγκυρος τύπος εκτός εγκατάστασης υπηρεσίας για πάρκινγκ/πλυντήριο: {data.OffSiteProvidedService.Value}"
                 );
             }
 
@@ -130,7 +130,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 $"Valid categories are: {string.Join(", ", ParkingCarWashValidValues)}",
                 $"Μη έγκυρη κατηγορία υπηρεσίας για ολοκλήρωση πάρκινγκ/πλυντήριο: {data.ProvidedServiceCategory}. " +
                 $"Έγκυρες κατηγορίες είναι: {string.Join(", ", ParkingCarWashValidValues)}",
-                propertyName: "ProvidedServiceCategory"
+                field: "ProvidedServiceCategory"
             );
         }
 
@@ -140,7 +140,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Exit date/time cannot be before completion date/time for parking/car wash services",
                 "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι πριν την ημερομηνία/ώρα ολοκλήρωσης για υπηρεσίες πάρκινγκ/πλυντήριο",
-                propertyName: "ExitDateTime"
+                field: "ExitDateTime"
             );
         }
 
@@ -151,7 +151,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Amount should be zero for free parking/car wash services",
                 "Το ποσό πρέπει να είναι μηδέν για δωρεάν υπηρεσίες πάρκινγκ/πλυντήριο",
-                propertyName: "Amount"
+                field: "Amount"
             );
         }
 
@@ -202,7 +202,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Customer VAT number is required for recurring services",
                     "Ο ΑΦΜ πελάτη είναι υποχρεωτικός για επαναλαμβανόμενες υπηρεσίες",
-                    propertyName: "CustomerVatNumber"
+                    field: "CustomerVatNumber"
                 );
             }
 
@@ -211,7 +211,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Customer country is required for recurring services",
                     "Η χώρα πελάτη είναι υποχρεωτική για επαναλαμβανόμενες υπηρεσίες",
-                    propertyName: "CustomerCountry"
+                    field: "CustomerCountry"
                 );
             }
         }
@@ -224,7 +224,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Service start date is required for continuous services",
                     "Η ημερομηνία έναρξης υπηρεσίας είναι υποχρεωτική για διαρκείς υπηρεσίες",
-                    propertyName: "FromAgreedPeriodDate"
+                    field: "FromAgreedPeriodDate"
                 );
             }
 
@@ -233,7 +233,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Service end date is required for continuous services",
                     "Η ημερομηνία λήξης υπηρεσίας είναι υποχρεωτική για διαρκείς υπηρεσίες",
-                    propertyName: "ToAgreedPeriodDate"
+                    field: "ToAgreedPeriodDate"
                 );
             }
 
@@ -245,7 +245,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Service start date must be before end date",
                     "Η ημερομηνία έναρξης υπηρεσίας δεν πρέπει να είναι μεταγενέστερη της ημερομηνίας λήξης",
-                    propertyName: "FromAgreedPeriodDate"
+                    field: "FromAgreedPeriodDate"
                 );
             }
         }
@@ -258,7 +258,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Service start date is required for continuous lease services",
                     "Η ημερομηνία έναρξης υπηρεσίας είναι υποχρεωτική για διαρκείς υπηρεσίες μίσθωσης",
-                    propertyName: "FromAgreedPeriodDate"
+                    field: "FromAgreedPeriodDate"
                 );
             }
 
@@ -267,7 +267,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Service end date is required for continuous lease services",
                     "Η ημερομηνία λήξης υπηρεσίας είναι υποχρεωτική για διαρκείς υπηρεσίες μίσθωσης",
-                    propertyName: "ToAgreedPeriodDate"
+                    field: "ToAgreedPeriodDate"
                 );
             }
 
@@ -277,7 +277,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Periodicity is required for continuous lease services",
                     "Η περιοδικότητα είναι υποχρεωτική για διαρκείς υπηρεσίες μίσθωσης",
-                    propertyName: "Periodicity"
+                    field: "Periodicity"
                 );
             }
         }
@@ -289,7 +289,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Vehicle movement purpose is not applicable for parking/car wash services",
                 "Ο σκοπός κίνησης οχήματος δεν εφαρμόζεται για υπηρεσίες πάρκινγκ/πλυντήριο",
-                propertyName: "VehicleMovementPurpose"
+                field: "VehicleMovementPurpose"
             );
         }
 
@@ -300,7 +300,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Vehicle pickup location is not applicable for parking/car wash services",
                 "Ο τόπος παραλαβής οχήματος δεν εφαρμόζεται για υπηρεσίες πάρκινγκ/πλυντήριο",
-                propertyName: "VehiclePickupLocation"
+                field: "VehiclePickupLocation"
             );
         }
 
@@ -342,7 +342,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Either domestic or foreign vehicle registration number is required",
                 "Είτε ο εγχώριος είτε ο αλλοδαπός αριθμός κυκλοφορίας οχήματος είναι υποχρεωτικός",
-                propertyName: "VehicleRegistrationNumber"
+                field: "VehicleRegistrationNumber"
             );
             return result;
         }
@@ -354,7 +354,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Cannot specify both domestic and foreign vehicle registration numbers",
                 "Δεν μπορούν να καθοριστούν και εγχώριος και αλλοδαπός Αρ. Κυκλ. Οχήματος",
-                propertyName: "VehicleRegistrationNumber"
+                field: "VehicleRegistrationNumber"
             );
             return result;
         }
@@ -368,7 +368,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
                 result.AddError(
                     "Vehicle category is required for foreign vehicles",
                     "Η κατηγορία οχήματος είναι υποχρεωτική για αλλοδαπά οχήματα",
-                    propertyName: "VehicleCategory"
+                    field: "VehicleCategory"
                 );
             }
         }
@@ -391,7 +391,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Invalid client service type for parking/car wash handler",
                 "Μη έγκυρος τύπος πελατολογίου για χειριστή πάρκινγκ/πλυντήριο",
-                propertyName: "ClientServiceType"
+                field: "ClientServiceType"
             );
         }
 
@@ -401,7 +401,7 @@ public class ParkingCarWashServiceHandler : ServiceTypeHandlerBase
             result.AddError(
                 "Branch number must be zero or any positive integer",
                 "Ο αριθμός εγκατάστασης πρέπει να είναι μηδέν ή θετικός ακέραιος",
-                propertyName: "Branch"
+                field: "Branch"
             );
         }
         return result;

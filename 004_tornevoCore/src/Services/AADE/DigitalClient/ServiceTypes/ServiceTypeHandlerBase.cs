@@ -57,7 +57,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Different vehicle return location flag is not applicable for {ServiceTypeAttr.Description}",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.IsDiffVehReturnLocation),
-                    messageLocal: $"Η ένδειξη διαφορετικού τόπου επιστροφής οχήματος δεν εφαρμόζεται για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
+                    message2: $"Η ένδειξη διαφορετικού τόπου επιστροφής οχήματος δεν εφαρμόζεται για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
                 );
             }
 
@@ -68,7 +68,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Vehicle return location is not applicable for {ServiceTypeAttr.Description}",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.VehicleReturnLocation),
-                    messageLocal: $"Ο τόπος επιστροφής οχήματος δεν εφαρμόζεται για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
+                    message2: $"Ο τόπος επιστροφής οχήματος δεν εφαρμόζεται για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
                 );
             }
 
@@ -91,7 +91,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                         message: $"Service category {category} is not valid for {ServiceTypeAttr.Description}",
                         visibility: MessageVisibility.User,
                         field: nameof(DigitalClientUpdateData.ProvidedServiceCategory),
-                        messageLocal: $"Η κατηγορία υπηρεσίας {category} δεν είναι έγκυρη για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
+                        message2: $"Η κατηγορία υπηρεσίας {category} δεν είναι έγκυρη για υπηρεσίες {ServiceTypeAttr.ShortDescription}"
                     );
                 }
             }
@@ -247,7 +247,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Invoice type can only be specified for service categories that support invoicing ({descr}) or vehicle movement purpose is {descrv}.",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.InvoiceKind),
-                    messageLocal: $"Ο τύπος τιμολογίου μπορεί να καθοριστεί μόνο αν η κατηγορία υπηρεσιών υποστηρίζει τιμολόγηση ({descr}) ή ο σκοπός κίνησης είναι {descrv}."
+                    message2: $"Ο τύπος τιμολογίου μπορεί να καθοριστεί μόνο αν η κατηγορία υπηρεσιών υποστηρίζει τιμολόγηση ({descr}) ή ο σκοπός κίνησης είναι {descrv}."
                 );
             }
             else if (vehicleMovementPurpose != null && InvoiceKind_VehMovPurposeType.Contains(vehicleMovementPurpose.Value) && invoiceKind == null)
@@ -258,7 +258,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Invoice type is mandatory if vehicle movement purpose is {descrv}.",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.InvoiceKind),
-                    messageLocal: $"Ο τύπος τιμολογίου είναι υποχρεωτικός αν ο σκοπός κίνησης είναι {descrv}."
+                    message2: $"Ο τύπος τιμολογίου είναι υποχρεωτικός αν ο σκοπός κίνησης είναι {descrv}."
                 );
             }
             else if (serviceCategory != null && 
@@ -271,7 +271,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Invoice type is mandatory for service categories that support invoicing ({descr})",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.InvoiceKind),
-                    messageLocal: $"Ο τύπος τιμολογίου είναι υποχρεωτικός για τις κατηγορίες υπηρεσιών που υποστηρίζουν τιμολόγηση ({descr})"
+                    message2: $"Ο τύπος τιμολογίου είναι υποχρεωτικός για τις κατηγορίες υπηρεσιών που υποστηρίζουν τιμολόγηση ({descr})"
                 );
             }
             
@@ -338,7 +338,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                         message: "Service category description is required when category is 'Other'",
                         visibility: MessageVisibility.User,
                         field: nameof(DigitalClientUpdateData.ProvidedServiceCategoryOther),
-                        messageLocal: $"Η περιγραφή κατηγορίας υπηρεσίας είναι υποχρεωτική όταν η κατηγορία είναι 'Άλλη'"
+                        message2: $"Η περιγραφή κατηγορίας υπηρεσίας είναι υποχρεωτική όταν η κατηγορία είναι 'Άλλη'"
                     );
                 }
                 
@@ -348,7 +348,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                         message: "Service category description should only be provided when category is 'Other'",
                         visibility: MessageVisibility.User,
                         field: nameof(DigitalClientUpdateData.ProvidedServiceCategoryOther),
-                        messageLocal: $"Η περιγραφή κατηγορίας υπηρεσίας θα πρέπει να παρέχεται μόνο όταν η κατηγορία είναι 'Άλλη'"
+                        message2: $"Η περιγραφή κατηγορίας υπηρεσίας θα πρέπει να παρέχεται μόνο όταν η κατηγορία είναι 'Άλλη'"
                     );
                 }
             }
@@ -360,7 +360,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: "Cannot have both service amount and non-issue invoice flag set",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.Amount),
-                    messageLocal: "Δεν είναι δυνατή η ύπαρξη και των δύο πεδίων ποσού υπηρεσίας και ένδειξης μη έκδοσης τιμολογίου"
+                    message2: "Δεν είναι δυνατή η ύπαρξη και των δύο πεδίων ποσού υπηρεσίας και ένδειξης μη έκδοσης τιμολογίου"
                 );
             }
             
@@ -372,7 +372,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: $"Service agreed amount is required for service category `{data.ProvidedServiceCategory?.CommonShortDescr()}` and service invoicing type `{record.ServicingType.CommonShortDescr()}`",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.Amount),
-                    messageLocal: $"Το Συμφωνηθέν Ποσό είναι υποχρεωτικό σε παρεχόμενη υπηρεσία `{data.ProvidedServiceCategory?.CommonShortDescr()}` και τύπο υπηρεσίας `{record.ServicingType.CommonShortDescr()}`"
+                    message2: $"Το Συμφωνηθέν Ποσό είναι υποχρεωτικό σε παρεχόμενη υπηρεσία `{data.ProvidedServiceCategory?.CommonShortDescr()}` και τύπο υπηρεσίας `{record.ServicingType.CommonShortDescr()}`"
                 );
             }
 
@@ -383,7 +383,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: "Vehicle return location is required when different return location flag is set",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.VehicleReturnLocation),
-                    messageLocal: "Ο τόπος επιστροφής οχήματος είναι υποχρεωτικός όταν η ένδειξη διαφορετικού τόπου επιστροφής οχήματος είναι ενεργοποιημένη"
+                    message2: "Ο τόπος επιστροφής οχήματος είναι υποχρεωτικός όταν η ένδειξη διαφορετικού τόπου επιστροφής οχήματος είναι ενεργοποιημένη"
                 );
             }
             
@@ -395,7 +395,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.ServiceTypes
                     message: "Different vehicle return location flag should be set when a specific return location is provided",
                     visibility: MessageVisibility.User,
                     field: nameof(DigitalClientUpdateData.IsDiffVehReturnLocation),
-                    messageLocal: "Η ένδειξη επιστροφής οχήματος σε διαφορετική Τοποθεσία θα πρέπει να είναι ενεργοποιημένη όταν παρέχεται συγκεκριμένη τοποθεσία επιστροφής"
+                    message2: "Η ένδειξη επιστροφής οχήματος σε διαφορετική Τοποθεσία θα πρέπει να είναι ενεργοποιημένη όταν παρέχεται συγκεκριμένη τοποθεσία επιστροφής"
                 );
             }
             

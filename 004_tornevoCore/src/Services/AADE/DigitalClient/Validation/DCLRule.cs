@@ -28,18 +28,18 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         private DigitalClientUpdate @record => EntityValue as DigitalClientUpdate;
 
 
-        public DCLRule(string entity, DCLRuleData data, RuleEnum rule, object value = null)
-            : this(entity, (data, rule).ToTuple(), value)
+        public DCLRule(string propertyName, DCLRuleData ruleData, RuleEnum ruleType, object entity = null)
+            : this(propertyName, (ruleData, ruleType).ToTuple(), entity)
         { }
 
 
         public DCLRule(
-            string entity
+            string propertyName
             , ClientServiceType? clientServiceType
-            , WorkflowPhase? activePhase
-            , RuleEnum rule
-            , object value = null)
-            : this(entity, new DCLRuleData(clientServiceType, activePhase), rule, value)
+            , WorkflowPhase? workflowPhase
+            , RuleEnum ruleType
+            , object entity = null)
+            : this(propertyName, new DCLRuleData(clientServiceType, workflowPhase), ruleType, entity)
         { }
 
 
@@ -131,7 +131,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 }
 
 
-                result.AddError("Property '" + mtp.Key + "' is missing or does not match", propertyName: mtp.Key);
+                result.AddError("Property '" + mtp.Key + "' is missing or does not match", field: mtp.Key);
                 break;
             }
 
@@ -190,7 +190,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         }
 
 
-        private string Describe() => base.Describe(style: DescriptionStyles.VerboseValues
+        private string Describe() => base.Describe(ORM.Model.LangEnum._default, style: DescriptionStyles.VerboseValues
             | DescriptionStyles.SHOW_SPECIFIC_CONDITIONS
             | DescriptionStyles.CONDITIONS);
     }

@@ -17,10 +17,10 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
     {
         public DigitalClientUpdateData UpdateData { get; set; }
 
-        public DCLRuleData(ClientServiceType? clientServiceType, WorkflowPhase? activePhase) : base()
+        public DCLRuleData(ClientServiceType? clientServiceType, WorkflowPhase? workflowPhase) : base()
         {
             this.ClientServiceType = clientServiceType;
-            this.ActivePhase = activePhase;
+            this.ActivePhase = workflowPhase;
             // An empty UpdateData is created so that rules never hold a null reference to it.
             this.UpdateData = new DigitalClientUpdateData();
         }
@@ -81,10 +81,10 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
         {
             if (!String.IsNullOrWhiteSpace(text))
             {
-                if (EqNoCase(propName, nameof(ActivePhase)))
+                if (propName.EqNoCase(nameof(ActivePhase)))
                     return $"κατά τη {text}";
 
-                if (EqNoCase(propName, nameof(ClientServiceType)))
+                if (propName.EqNoCase(nameof(ClientServiceType)))
                     return $"για {text}";
             }
 

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using myDATA = tornevo.Core.ORM.Model.myDATA;
 
 namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 {
@@ -34,7 +35,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
 
 
         // Validation patterns and constants
-        private static string allowedGreekPlateChars = TextUtils.IncludedBothInGreekAndLatin.ToText(separator: "", quoted: false);
+        private static string allowedGreekPlateChars = TextUtils.IncludedBothInGreekAndLatin.ToText(separator: "");
 
         /// <summary>
         /// Three letters from the Greek/Latin shared set, an optional hyphen, then four digits.
@@ -188,7 +189,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                     entity: entityUpdate
                 ),
                 new DCLRule(
-                    propertyName: nameof(DigitalClientUpdateParking.ProvidedServiceCategory),
+                    propertyName: nameof(DigitalClientUpdate.ProvidedServiceCategory),
                                         // Use null for ClientServiceType to make the rule applicable for all service types,
                     // and use null for WorkflowPhase to make it applicable for both Phase1 and Phase2
                     clientServiceType: ClientServiceType.ParkingCarWash,
@@ -223,7 +224,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 foreach (var eStyle in styles)
                 {
                     Log.WriteLineDebug("Testing style: " + eStyle.ToString(), true);
-                    Log.WriteLineDebug(rule.Describe(descriptionStyle: eStyle), true);
+                    Log.WriteLineDebug(rule.Describe(LangEnum._default, eStyle), true);
                 }
             }
         }
@@ -237,7 +238,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data == null)
             {
                 result.AddError("Update data cannot be null",
-                    Greek: "Τα δεδομένα ενημέρωσης δεν μπορούν να είναι κενά");
+                    message2: "Τα δεδομένα ενημέρωσης δεν μπορούν να είναι κενά");
                 return result;
             }
 
@@ -245,7 +246,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.InitialDclId <= 0)
             {
                 result.AddError("Valid DCL ID is required for update operations",
-                    Greek: "Απαιτείται έγκυρο DCL ID για λειτουργίες ενημέρωσης",
+                    message2: "Απαιτείται έγκυρο DCL ID για λειτουργίες ενημέρωσης",
                     field: nameof(data.InitialDclId));
             }
 
@@ -284,7 +285,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (string.IsNullOrEmpty(data.VehicleReturnLocation))
                 {
                     result.AddError("Vehicle return location is required when different return location is specified",
-                        Greek: "Ο τόπος επιστροφής οχήματος απαιτείται όταν καθορίζεται διαφορετικός τόπος επιστροφής",
+                        message2: "Ο τόπος επιστροφής οχήματος απαιτείται όταν καθορίζεται διαφορετικός τόπος επιστροφής",
                         field: nameof(data.VehicleReturnLocation));
                 }
                 else
@@ -315,7 +316,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data == null)
             {
                 result.AddError("Completion data cannot be null",
-                    Greek: "Τα δεδομένα ολοκλήρωσης δεν μπορούν να είναι κενά");
+                    message2: "Τα δεδομένα ολοκλήρωσης δεν μπορούν να είναι κενά");
                 return result;
             }
 
@@ -323,7 +324,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.DclId <= 0)
             {
                 result.AddError("Valid DCL ID is required for completion",
-                    Greek: "Απαιτείται έγκυρο DCL ID για ολοκλήρωση",
+                    message2: "Απαιτείται έγκυρο DCL ID για ολοκλήρωση",
                     field: nameof(data.DclId));
             }
 
@@ -331,7 +332,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.CompletionDateTime == default(DateTime))
             {
                 result.AddError("Completion date/time is required",
-                    Greek: "Απαιτείται ημερομηνία/ώρα ολοκλήρωσης",
+                    message2: "Απαιτείται ημερομηνία/ώρα ολοκλήρωσης",
                     field: nameof(data.CompletionDateTime));
             }
             else
@@ -342,7 +343,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (!data.ProvidedServiceCategory.HasValue)
             {
                 result.AddError("Service category is required for completion",
-                    Greek: "Η κατηγορία υπηρεσιών απαιτείται για ολοκλήρωση",
+                    message2: "Η κατηγορία υπηρεσιών απαιτείται για ολοκλήρωση",
                     field: nameof(data.ProvidedServiceCategory));
             }
             else
@@ -355,7 +356,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.Amount <= 0)
             {
                 result.AddError("Service amount must be greater than zero",
-                    Greek: "Το ποσό υπηρεσίας πρέπει να είναι μεγαλύτερο από μηδέν",
+                    message2: "Το ποσό υπηρεσίας πρέπει να είναι μεγαλύτερο από μηδέν",
                     field: nameof(data.Amount));
             }
             else
@@ -373,7 +374,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.IsDiffVehReturnLocation && string.IsNullOrEmpty(data.VehicleReturnLocation))
             {
                 result.AddError("Vehicle return location is required when different return location is specified",
-                    Greek: "Ο τόπος επιστροφής οχήματος απαιτείται όταν καθορίζεται διαφορετικός τόπος επιστροφής",
+                    message2: "Ο τόπος επιστροφής οχήματος απαιτείται όταν καθορίζεται διαφορετικός τόπος επιστροφής",
                     field: nameof(data.VehicleReturnLocation));
             }
 
@@ -393,7 +394,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (category == ProvidedCategoryServiceType.Other && string.IsNullOrEmpty(categoryOther))
             {
                 result.AddError("Service category description is required when category is 'Other'",
-                    Greek: "Η περιγραφή κατηγορίας υπηρεσιών απαιτείται όταν η κατηγορία είναι 'Λοιπά'",
+                    message2: "Η περιγραφή κατηγορίας υπηρεσιών απαιτείται όταν η κατηγορία είναι 'Λοιπά'",
                     field: "ProvidedServiceCategoryOther");
             }
 
@@ -401,7 +402,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (category != ProvidedCategoryServiceType.Other && !string.IsNullOrEmpty(categoryOther))
             {
                 result.AddError("Service category description should only be provided when category is 'Other'",
-                    Greek: "Η περιγραφή κατηγορίας υπηρεσιών πρέπει να παρέχεται μόνο όταν η κατηγορία είναι 'Λοιπά'",
+                    message2: "Η περιγραφή κατηγορίας υπηρεσιών πρέπει να παρέχεται μόνο όταν η κατηγορία είναι 'Λοιπά'",
                     field: "ProvidedServiceCategoryOther");
             }
 
@@ -419,7 +420,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (amount < 0)
             {
                 result.AddError("Service amount cannot be negative",
-                    Greek: "Το ποσό υπηρεσίας δεν μπορεί να είναι αρνητικό",
+                    message2: "Το ποσό υπηρεσίας δεν μπορεί να είναι αρνητικό",
                     field: "Amount");
             }
 
@@ -428,7 +429,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (amount > maxAmount)
             {
                 result.AddError("Service amount exceeds maximum allowed value",
-                    Greek: "Το ποσό υπηρεσίας υπερβαίνει τη μέγιστη επιτρεπόμενη αξία",
+                    message2: "Το ποσό υπηρεσίας υπερβαίνει τη μέγιστη επιτρεπόμενη αξία",
                     field: "Amount");
             }
 
@@ -447,7 +448,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (completionDateTime == default(DateTime))
             {
                 result.AddError("Completion date/time cannot be empty",
-                    Greek: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι κενή",
+                    message2: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι κενή",
                     field: "CompletionDateTime");
             }
 
@@ -455,7 +456,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (completionDateTime > DateTime.Now.AddHours(1))
             {
                 result.AddError("Completion date/time cannot be in the future",
-                    Greek: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι στο μέλλον",
+                    message2: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι στο μέλλον",
                     field: "CompletionDateTime");
             }
 
@@ -463,7 +464,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (completionDateTime < DateTime.Now.AddYears(-1))
             {
                 result.AddError("Completion date/time cannot be more than 1 year ago",
-                    Greek: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι περισσότερο από 1 έτος πριν",
+                    message2: "Η ημερομηνία/ώρα ολοκλήρωσης δεν μπορεί να είναι περισσότερο από 1 έτος πριν",
                     field: "CompletionDateTime");
             }
 
@@ -482,7 +483,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (exitDateTime == default(DateTime))
             {
                 result.AddError("Exit date/time cannot be empty",
-                    Greek: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι κενή",
+                    message2: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι κενή",
                     field: "ExitDateTime");
             }
 
@@ -490,7 +491,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (exitDateTime > DateTime.Now.AddHours(1))
             {
                 result.AddError("Exit date/time cannot be in the future",
-                    Greek: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι στο μέλλον",
+                    message2: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι στο μέλλον",
                     field: "ExitDateTime");
             }
 
@@ -498,7 +499,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (completionDateTime.HasValue && exitDateTime < completionDateTime.Value)
             {
                 result.AddError("Exit date/time cannot be before completion date/time",
-                    Greek: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι πριν την ημερομηνία/ώρα ολοκλήρωσης",
+                    message2: "Η ημερομηνία/ώρα εξόδου δεν μπορεί να είναι πριν την ημερομηνία/ώρα ολοκλήρωσης",
                     field: "ExitDateTime");
             }
 
@@ -515,13 +516,13 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (string.IsNullOrWhiteSpace(location))
             {
                 result.AddError("Vehicle return location cannot be empty",
-                    Greek: "Ο τόπος επιστροφής οχήματος δεν μπορεί να είναι κενός",
+                    message2: "Ο τόπος επιστροφής οχήματος δεν μπορεί να είναι κενός",
                     field: "VehicleReturnLocation");
             }
             else if (location.Length > 200)
             {
                 result.AddError("Vehicle return location exceeds maximum length of 200 characters",
-                    Greek: "Ο τόπος επιστροφής οχήματος υπερβαίνει το μέγιστο μήκος των 200 χαρακτήρων",
+                    message2: "Ο τόπος επιστροφής οχήματος υπερβαίνει το μέγιστο μήκος των 200 χαρακτήρων",
                     field: "VehicleReturnLocation");
             }
 
@@ -541,21 +542,21 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (!data.ProvidedServiceCategory.HasValue)
                 {
                     result.AddError("Service category is required when completion date is provided",
-                        Greek: "Η κατηγορία υπηρεσιών απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
+                        message2: "Η κατηγορία υπηρεσιών απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
                         field: nameof(data.ProvidedServiceCategory));
                 }
 
                 if (!data.InvoiceKind.HasValue)
                 {
                     result.AddError("Invoice type is required when completion date is provided",
-                        Greek: "Το είδος παραστατικού απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
+                        message2: "Το είδος παραστατικού απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
                         field: nameof(data.InvoiceKind));
                 }
 
                 if (!data.Amount.HasValue)
                 {
                     result.AddError("Service amount is required when completion date is provided",
-                        Greek: "Το ποσό υπηρεσίας απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
+                        message2: "Το ποσό υπηρεσίας απαιτείται όταν παρέχεται ημερομηνία ολοκλήρωσης",
                         field: nameof(data.Amount));
                 }
             }
@@ -564,7 +565,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.NonIssueInvoice.HasValue && data.NonIssueInvoice.Value && data.Amount.HasValue && data.Amount.Value > 0)
             {
                 result.AddError("Service amount should be zero when non-issue invoice is specified",
-                    Greek: "Το ποσό υπηρεσίας πρέπει να είναι μηδέν όταν καθορίζεται μη έκδοση παραστατικού",
+                    message2: "Το ποσό υπηρεσίας πρέπει να είναι μηδέν όταν καθορίζεται μη έκδοση παραστατικού",
                     field: nameof(data.Amount));
             }
 
@@ -593,7 +594,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data == null)
             {
                 result.AddError("Client data cannot be null",
-                    Greek: "Τα δεδομένα πελάτη δεν μπορούν να είναι κενά");
+                    message2: "Τα δεδομένα πελάτη δεν μπορούν να είναι κενά");
                 return result;
             }
 
@@ -642,7 +643,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (string.IsNullOrWhiteSpace(vatNumber))
             {
                 result.AddError("VAT number cannot be empty",
-                    Greek: "Το ΑΦΜ δεν μπορεί να είναι κενό",
+                    message2: "Το ΑΦΜ δεν μπορεί να είναι κενό",
                     field: "CustomerVatNumber");
                 return result;
             }
@@ -654,14 +655,14 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (!country.HasValue || country.Value == CountryType.GR)
             {
                 // Greek VAT validation
-                if (result.Check(CustomersCore.ValidateGreekAFM(cleanVat, throwExceptions: false)))
+                if (result.Check(CustomersCore.ValidateGreekAFM(cleanVat, false)))
                     return result;
 
                 // Additional Greek VAT checksum validation
                 if (!IsValidGreekVat(cleanVat))
                 {
                     result.AddError("Invalid Greek VAT number checksum",
-                        Greek: "Μη έγκυρο άθροισμα ελέγχου ελληνικού ΑΦΜ",
+                        message2: "Μη έγκυρο άθροισμα ελέγχου ελληνικού ΑΦΜ",
                         field: "CustomerVatNumber");
                 }
             }
@@ -671,7 +672,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (cleanVat.Length < 8 || cleanVat.Length > 12)
                 {
                     result.AddError("VAT number length must be between 8 and 12 characters",
-                        Greek: "Το μήκος του ΑΦΜ πρέπει να είναι μεταξύ 8 και 12 χαρακτήρων",
+                        message2: "Το μήκος του ΑΦΜ πρέπει να είναι μεταξύ 8 και 12 χαρακτήρων",
                         field: "CustomerVatNumber");
                 }
             }
@@ -688,8 +689,8 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (string.IsNullOrWhiteSpace(registrationNumber))
             {
                 return new ResultItem(
-                    progText: "Vehicle registration number cannot be empty",
-                    Greek: "Ο Αρ. Κυκλ. Οχήματος δεν μπορεί να είναι κενός");
+                    message: "Vehicle registration number cannot be empty",
+                    message2: "Ο Αρ. Κυκλ. Οχήματος δεν μπορεί να είναι κενός");
             }
 
             // The input was already checked for whitespace above, so cleanReg is never empty here.
@@ -705,7 +706,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                     {
                         string progReason = $"Invalid domestic vehicle registration format: {cleanReg}. Expected format: ABE-1234 or AB-12345";
                         string greekReason = $"Μη έγκυρη μορφή αριθμού κυκλοφορίας εσωτερικού οχήματος: {cleanReg}. Αναμενόμενη μορφή: ΑΒΕ-1234 ή ΑΒ-12345";
-                        return new ResultItem(progText: progReason, Greek: greekReason);
+                        return new ResultItem(message: progReason, message2: greekReason);
                     }
                 }
                 else
@@ -714,8 +715,8 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                     if (cleanReg.Length < 3 || cleanReg.Length > 20)
                     {
                         return new ResultItem(
-                            progText: "Foreign vehicle registration number length must be between 3 and 20 characters",
-                            Greek: "Το μήκος του αριθμού κυκλοφορίας αλλοδαπού οχήματος πρέπει να είναι μεταξύ 3 και 20 χαρακτήρων");
+                            message: "Foreign vehicle registration number length must be between 3 and 20 characters",
+                            message2: "Το μήκος του αριθμού κυκλοφορίας αλλοδαπού οχήματος πρέπει να είναι μεταξύ 3 και 20 χαρακτήρων");
                     }
                 }
             }
@@ -738,7 +739,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (branch < 0)
             {
                 result.AddError("Branch number must be zero or any positive integer",
-                    Greek: "Ο αριθμός εγκατάστασης πρέπει να είναι μηδέν ή θετικός ακέραιος",
+                    message2: "Ο αριθμός εγκατάστασης πρέπει να είναι μηδέν ή θετικός ακέραιος",
                     field: "Branch");
             }
 
@@ -759,7 +760,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (fromDate.Value > toDate.Value)
                 {
                     result.AddError("Service start date must be before end date",
-                        Greek: "Η ημερομηνία έναρξης υπηρεσίας δεν πρέπει να είναι μεταγενέστερη της ημερομηνίας λήξης",
+                        message2: "Η ημερομηνία έναρξης υπηρεσίας δεν πρέπει να είναι μεταγενέστερη της ημερομηνίας λήξης",
                         field: "FromAgreedPeriodDate");
                 }
 
@@ -771,7 +772,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (fromDate.Value < DateTime.Now.AddDays(-minimumDaysInPeriods))
                 {
                     result.AddError($"Start date cannot be more than {minimumDaysInPeriods} days in the past",
-                        Greek: $"Η ημερομηνία έναρξης δεν μπορεί να είναι περισσότερο από {minimumDaysInPeriods} ημέρες στο παρελθόν",
+                        message2: $"Η ημερομηνία έναρξης δεν μπορεί να είναι περισσότερο από {minimumDaysInPeriods} ημέρες στο παρελθόν",
                         field: "FromAgreedPeriodDate");
                 }
 
@@ -782,7 +783,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (toDate.Value > DateTime.Now.AddDays(maximumYearsAllowedInPeriods * 365))
                 {
                     result.AddError($"End date cannot be more than {maximumYearsAllowedInPeriods * 365} days in the future",
-                        Greek: $"Η ημερομηνία λήξης δεν μπορεί να είναι περισσότερο από {maximumYearsAllowedInPeriods * 365} ημέρες στο μέλλον",
+                        message2: $"Η ημερομηνία λήξης δεν μπορεί να είναι περισσότερο από {maximumYearsAllowedInPeriods * 365} ημέρες στο μέλλον",
                         field: "ToAgreedPeriodDate");
                 }
             }
@@ -804,7 +805,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (comments.Length > 150)
                 {
                     result.AddError("Comments cannot exceed 150 characters",
-                        Greek: "Τα σχόλια δεν μπορούν να υπερβαίνουν τους 150 χαρακτήρες",
+                        message2: "Τα σχόλια δεν μπορούν να υπερβαίνουν τους 150 χαρακτήρες",
                         field: "Comments");
                 }
 
@@ -812,7 +813,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 if (comments.Contains("<") || comments.Contains(">"))
                 {
                     result.AddError("Comments cannot contain HTML tags",
-                        Greek: "Τα σχόλια δεν μπορούν να περιέχουν HTML ετικέτες",
+                        message2: "Τα σχόλια δεν μπορούν να περιέχουν HTML ετικέτες",
                         field: "Comments");
                 }
             }
@@ -830,7 +831,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (!data.ClientServiceType.HasValue)
             {
                 result.AddError("Client service type is required",
-                    Greek: "Ο τύπος υπηρεσίας πελάτη απαιτείται",
+                    message2: "Ο τύπος υπηρεσίας πελάτη απαιτείται",
                     field: nameof(data.ClientServiceType));
             }
 
@@ -839,7 +840,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (data.Branch < 0)
             {
                 result.AddError("Branch number must be zero or any positive integer",
-                    Greek: "Ο αριθμός εγκατάστασης πρέπει να είναι μηδέν ή θετικός ακέραιος",
+                    message2: "Ο αριθμός εγκατάστασης πρέπει να είναι μηδέν ή θετικός ακέραιος",
                     field: nameof(data.Branch));
             }
 
@@ -867,7 +868,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 {
                     result.AddError($"Service type {data.ClientServiceType} " +
                                   $"is not currently supported",
-                                  Greek: $"Ο τύπος υπηρεσίας {data.ClientServiceType} " +
+                                  message2: $"Ο τύπος υπηρεσίας {data.ClientServiceType} " +
                                          $"δεν υποστηρίζεται προς το παρόν",
                                   field: nameof(data.ClientServiceType));
                 }
@@ -877,7 +878,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
                 // Any exception from the factory or handler becomes a field error carrying its
                 // message, so create validation never throws from here.
                 result.AddError("Service type validation failed: " + ex.Message,
-                               Greek: "Η επικύρωση τύπου υπηρεσίας απέτυχε: " + ex.Message,
+                               message2: "Η επικύρωση τύπου υπηρεσίας απέτυχε: " + ex.Message,
                                field: nameof(data.ClientServiceType));
             }
 
@@ -895,7 +896,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (!hasDomestic && !hasForeign)
             {
                 result.AddError("Either domestic or foreign vehicle registration number is required",
-                    Greek: "Απαιτείται είτε ελληνικός είτε αλλοδαπός αριθμός κυκλοφορίας οχήματος",
+                    message2: "Απαιτείται είτε ελληνικός είτε αλλοδαπός αριθμός κυκλοφορίας οχήματος",
                     field: nameof(data.VehicleRegistrationNumber));
                 return result;
             }
@@ -903,7 +904,7 @@ namespace tornevo.Core.Services.AADE.DigitalClient.Validation
             if (hasDomestic && hasForeign)
             {
                 result.AddError("Cannot specify both domestic and foreign vehicle registration numbers",
-                    Greek: "Δεν μπορούν να καθοριστούν και ελληνικός και αλλοδαπός Αρ. Κυκλ. Οχήματος",
+                    message2: "Δεν μπορούν να καθοριστούν και ελληνικός και αλλοδαπός Αρ. Κυκλ. Οχήματος",
                     field: nameof(data.VehicleRegistrationNumber));
                 return result;
             }

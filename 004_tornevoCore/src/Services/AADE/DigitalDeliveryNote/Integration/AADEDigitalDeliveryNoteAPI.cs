@@ -337,7 +337,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 			var r = new Result<RequestGroupQRDetailsAadeResponse>();
 			try
 			{
-				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(RequestGroupQRDetailsAadeResponse), throwOnMissing: true);
+				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(RequestGroupQRDetailsAadeResponse));
 				r = _xmlSerializer.Deserialize<RequestGroupQRDetailsAadeResponse>(xml, classAttributes.Options);
 
 				var statusCode = r.Object?.StatusCode;
@@ -405,7 +405,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 			var r = new Result<GenerateGroupQRCodeAadeResponse>();
 			try
 			{
-				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(GenerateGroupQRCodeAadeResponse), throwOnMissing: true);
+				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(GenerateGroupQRCodeAadeResponse));
 				r = _xmlSerializer.Deserialize<GenerateGroupQRCodeAadeResponse>(xml, classAttributes.Options);
 
 				var statusCode = r.Object?.StatusCode;
@@ -461,7 +461,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 			var r = new Result<DeliveryNoteStatusResponse>();
 			try
 			{
-				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(DeliveryNoteStatusResponse), throwOnMissing: true);
+				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(DeliveryNoteStatusResponse));
 				// No status-code check here, unlike the other parsers, so only HTTP and
 				// deserialization failures reach the caller.
 				r = _xmlSerializer.Deserialize<DeliveryNoteStatusResponse>(xml, classAttributes.Options);
@@ -542,7 +542,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 				// The serializer options are always taken from RegisterTransferRequest's
 				// attributes, whatever T is, so all three DDN response shapes are read with those
 				// same options.
-				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(RegisterTransferRequest), throwOnMissing: true);
+				var classAttributes = _xmlSerializer.GetClassAttributes(typeof(RegisterTransferRequest));
 				r = _xmlSerializer.Deserialize<DDNResponseDoc<T>>(xml, classAttributes.Options);
 
 				// Only a present, non-Success status code adds errors; a missing Response or
@@ -555,7 +555,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 					if (errors != null)
 					{
 						foreach (var e in errors)
-							r.AddItem(new ResultItem(e.Message, MessageVisibility.User, code: e.Code.ToString(), severity: ResultItemKindEnum.Error));
+							r.AddItem(new ResultItem(e.Message, MessageVisibility.User, code: e.Code.ToString(), kind: ResultItemKindEnum.Error));
 					}
 					else
 					{
@@ -576,7 +576,7 @@ namespace tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration
 
 			try
 			{
-				var classAttrs = _xmlSerializer.GetClassAttributes(request.GetType(), throwOnMissing: true);
+				var classAttrs = _xmlSerializer.GetClassAttributes(request.GetType());
 				// Kept for the case where the lookup returns null instead of throwing.
 				if (classAttrs == null)
 				{

@@ -16,11 +16,14 @@ namespace tornevo.Core.API.POS
 
 
 		public string Describe();
+	}
 
-
+	public static class POSTerminalExtensions
+	{
 		/// <summary>
-		/// A terminal counts as discovered once it has a TerminalId.
+		/// A terminal counts as discovered once it has a TerminalId. (An extension: .NET Framework
+		/// runs no default interface members.)
 		/// </summary>
-		public bool Discovered => this.TerminalId is not null;
+		public static bool Discovered(this IPOSTerminal terminal) => terminal.TerminalId is not null;
 	}
 }

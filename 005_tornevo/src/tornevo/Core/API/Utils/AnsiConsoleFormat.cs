@@ -122,7 +122,7 @@ public static class AnsiConsoleFormat
     public static void AnsiJSON(this string text, string? header = null, bool wrapinpanel = false) => AnsiConsoleExt.AnsiConsoleExt.AnsiJSON(text, header, wrapinpanel);
 
 
-    public static void LogHttpRequest(IRequestDetails req)
+    public static void LogHttpRequest(this IRequestDetails req)
     {
         // Request logging always goes to the console, whatever the current output target is.
         Out.SetOutToConsole();
@@ -137,7 +137,7 @@ public static class AnsiConsoleFormat
         Configuration.DebugLevel = save;
 
     }
-    public static void LogHttpRequest(IRequestDetails req, HttpRequestMessage reqmsg, bool usepanel)
+    public static void LogHttpRequest(this IRequestDetails req, HttpRequestMessage reqmsg, bool usepanel = false)
     {
 
         var text = req.GetHttpRequestDetails(reqmsg);

@@ -2,6 +2,11 @@ namespace tornevo.Core.API.Utils
 {
     public static class DateTimeExtensions
     {
+        /// <summary>
+        /// The date as an SQL date literal text, e.g. 2024-01-31.
+        /// </summary>
+        public static string GetSqlDate(this DateTime date) => date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+
         public static DateTime StartOfCurrentWeek()
         {
             var dt = DateTime.Today;

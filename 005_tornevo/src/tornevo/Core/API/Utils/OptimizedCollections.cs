@@ -138,6 +138,17 @@ namespace tornevo.Core.API.Utils
         /// Creates a small dictionary with optimized capacity (16)
         /// </summary>
         public static OptimizedDictionary<TKey, TValue> Small() => new OptimizedDictionary<TKey, TValue>(SizeCategory.Small);
+
+        /// <summary>
+        /// Removes the entries that satisfy the predicate; returns how many were removed.
+        /// </summary>
+        public int RemoveWhere(Predicate<KeyValuePair<TKey, TValue>> match)
+        {
+            var keys = this.Where(x => match(x)).Select(x => x.Key).ToList();
+            foreach (var key in keys)
+                Remove(key);
+            return keys.Count;
+        }
         
         /// <summary>
         /// Creates a medium dictionary with optimized capacity (64)

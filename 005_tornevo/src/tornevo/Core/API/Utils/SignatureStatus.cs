@@ -10,8 +10,19 @@ namespace tornevo.Core.API.Utils
         Pending = 10,
         Verified = 20,
         Accepted = 30,
+        // States of a payment signature and of its transaction (payment providers, POS).
+        NotSigned = 5,
+        NotPublished = 40,
+        SignedOk = 50,
+        Preloaded = 60,
+        PaymentRequest = 70,
+        AwaitingTransaction = 80,
+        InsuficientPayment = 90,
+        PaymentSucceded = 100,
+        PaymentSuccededFinishedConfirmed = 105,
         Cancelled = 110,
-        Rejected = 120
+        Rejected = 120,
+        SignatureExpired = 130,
     }
 
 }

@@ -1763,7 +1763,7 @@ namespace tornevo.Core.API.Utils
         /// <param name="result"></param>
         /// <param name="logexc"></param>
         /// <returns></returns>
-        public static bool TryParseJson<T>(string? text, out T? result, bool logexc = true)
+        public static bool TryParseJson<T>(this string? text, out T? result, bool logexc = true)
         {
 
             // success is cleared from inside the error handler. Errors are marked handled, so
@@ -1999,7 +1999,7 @@ namespace tornevo.Core.API.Utils
         /// Returns null for empty text or text whose first non-blank characters start a comment in
         /// C, XML, shell or SQL style. Otherwise it returns the original, untrimmed text.
         /// </summary>
-        public static string? StartsWithComments(string? text)
+        public static string? StartsWithComments(this string? text)
         {
             var trimmedText = text?.TrimStart();
             if (trimmedText == null || string.IsNullOrWhiteSpace(trimmedText) || trimmedText.StartsWith("//") || trimmedText.StartsWith("/*")

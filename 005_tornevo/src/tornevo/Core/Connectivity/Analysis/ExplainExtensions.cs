@@ -235,17 +235,17 @@ public class QueryPerformanceAnalysis : ITableCollection
 
     public string[] GetHeader(bool inherit = false)
     {
-        return ITableCollection.GetHeader<QueryPerformanceAnalysis>(inherit);
+        return TableCollection.GetHeader<QueryPerformanceAnalysis>(inherit);
     }
 
     public TableCollectionRow GetDataRow(bool inherit = false)
     {
-        return ITableCollection.CreateDataRow(this, inherit);
+        return TableCollection.CreateDataRow(this, inherit);
     }
 
     public Dict GetCollection(bool inherit = false)
     {
-        return ITableCollection.CreateCollection<QueryPerformanceAnalysis>(this, inherit);
+        return TableCollection.CreateCollection<QueryPerformanceAnalysis>(this, inherit);
     }
 }
 

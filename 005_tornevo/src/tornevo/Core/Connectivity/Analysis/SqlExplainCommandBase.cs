@@ -127,4 +127,11 @@ public class SqlExplainCommandBase
             $"IsFullTableScan: {IsFullTableScan}",
         }.ToText(", ");
     }
+
+    // ITableCollection: the row's columns are its properties with a Common attribute.
+    public string[] GetHeader(bool inherit = false) => TableCollection.GetHeader(GetType(), inherit);
+
+    public TableCollectionRow GetDataRow(bool inherit = false) => TableCollection.CreateDataRow(this, inherit);
+
+    public Dict GetCollection(bool inherit = false) => TableCollection.CreateCollection(this, inherit);
 }

@@ -105,8 +105,13 @@ public interface ITableCollection
     Dict GetCollection(bool inherit = false);
     /// <param name="inherit">If true, includes inherited table객체</param>
     TableCollectionRow GetDataRow(bool inherit = false);
+}
 
-
+/// <summary>
+/// The helpers of ITableCollection (.NET Framework runs no static interface members).
+/// </summary>
+public static class TableCollection
+{
     /// <param name="inherit">If true, includes inherited table객체</param>
     public static string[] GetHeader<T>(bool inherit = false, BindingFlags? flags = null, bool useDescription = false) => GetHeader(typeof(T), inherit: inherit, flags: flags, useDescription: useDescription);
     public static string[] GetHeader(Type type, bool inherit = false, BindingFlags? flags = null, bool useDescription = false) => CreateHeader(type, inherit, flags, useDescription);

@@ -19,7 +19,7 @@ public class TableCollectionAdapter<T> : ITableCollection where T : class
     }
 
     public string[] GetHeader(bool inherit = false) =>
-        ITableCollection.CreateHeader(typeof(T), inherit, null, _useDescription);
+        TableCollection.CreateHeader(typeof(T), inherit, null, _useDescription);
 
     /// <summary>
     /// The binding flags include static properties, so static values appear beside instance values.
@@ -30,5 +30,5 @@ public class TableCollectionAdapter<T> : ITableCollection where T : class
             inherit: inherit));
 
     public TableCollectionRow GetDataRow(bool inherit = false) =>
-        ITableCollection.CreateDataRow(this, inherit);
+        TableCollection.CreateDataRow(this, inherit);
 }

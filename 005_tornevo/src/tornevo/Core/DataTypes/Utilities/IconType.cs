@@ -25,5 +25,10 @@ public enum IconType
     Hidden = 15,
     mobile = 16,
     [Enum(@"edit", @"pencil", false)] edit = 17,
-    [Enum(@"delete", @"remove", false)] trash = 18
+    [Enum(@"delete", @"remove", false)] trash = 18,
+    Add_32x32,
+    CheckBoxChecked,
+    Remove_32x32,
+    Save,
+    Spread,
 }

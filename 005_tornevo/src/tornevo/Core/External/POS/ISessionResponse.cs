@@ -28,11 +28,6 @@ namespace tornevo.Core.External.POS
         string EventDescription { get; }
         int EventId { get; set; }
         int? Installments { get; set; }
-        /// <summary>
-        /// The ECR token id takes precedence; the provider id is used only when the token id is
-        /// null, and the result is null when both are.
-        /// </summary>
-        public string TransactionId => AadeECRTokenTransactionId??AadeProviderTransactionId;
         bool IsSuccessful { get; set; }
         string MaskedPan { get; set; }
         string MerchantReference { get; set; }
@@ -55,5 +50,15 @@ namespace tornevo.Core.External.POS
         string VerificationMethod { get; set; }
 
         (int Code, T resp, string descr)? GetError<T>() where T : class;
+    }
+
+    public static class SessionResponseExtensions
+    {
+        /// <summary>
+        /// The ECR token id takes precedence; the provider id is used only when the token id is
+        /// null, and the result is null when both are. (An extension: .NET Framework runs no
+        /// default interface members.)
+        /// </summary>
+        public static string TransactionId(this ISessionResponse response) => response.AadeECRTokenTransactionId ?? response.AadeProviderTransactionId;
     }
 }

@@ -93,12 +93,12 @@ public class ScheduleConfig
 					if (currentTime < StartTime!.Value)
 					{
 						string message = "Run time is " + StartTime.Value + " and current time is " + currentTime;
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 					else if (lastRunTime != null)
 					{
 						string message = $"Expected empty last run time but found {lastRunTime.Value}";
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 				}
 				else if (Interval != null) // One Time because it relies on dependencies exceeding intervals, real time
@@ -106,12 +106,12 @@ public class ScheduleConfig
 					if (!CanStartTime.HasValue)
 					{
 						string message = $"Other dependencies are not met";
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 					else if ((CanStartTime!.Value.Add(Interval.Value) > currentTime))
 					{
 						string message = $"Delay has been set to {Interval.Value}; Can't start before {CanStartTime!.Value.Add(Interval.Value)}";
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 				}
 				else // One time, nothing restricts the task from running
@@ -128,7 +128,7 @@ public class ScheduleConfig
 					{
 						var nextRun = GetNextCronRunTime(lastRunTime ?? currentTime);
 						string message = $"Cron expression [{CronExpression}] not met. " + $"Next run scheduled for: {nextRun:yyyy-MM-dd HH:mm:ss}";
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 					else if (lastRunTime != null)
 					{
@@ -136,7 +136,7 @@ public class ScheduleConfig
 						if (nextRun > currentTime)
 						{
 							string message = $"Already executed for current cron interval. " + $"Next run scheduled for: {nextRun:yyyy-MM-dd HH:mm:ss}";
-							result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+							result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 						}
 					}
 				}
@@ -147,12 +147,12 @@ public class ScheduleConfig
 						string message = $"Last run time is {lastRunTime.Value}; " +
 							$"Interval is {Interval}; " +
 							$"Next run time is {lastRunTime.Value.Add(Interval!.Value)}";
-						result = new ResultItem(message, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+						result = new ResultItem(message, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 					}
 				}
 				else if (currentTime < StartTime)
 				{
-					result = new ResultItem("Task is not due to run: " + StartTime, MessageVisibility.External, severity: ResultItemKindEnum.Error);
+					result = new ResultItem("Task is not due to run: " + StartTime, MessageVisibility.User, kind: ResultItemKindEnum.Error);
 				}
 
 				break;

@@ -33,7 +33,7 @@ public class SchedulerEngine : IEngine
     private Thread _schedulerThread;
 
     public SchedulerEngine(TransitionsStoreEngine storeEngine, ExecutorEngine executorEngine,
-        TaskLogStorageEngine taskLogStorageEngine, ResultItemKindEnum severyLevel)
+        TaskLogStorageEngine taskLogStorageEngine, ResultItemKindEnum severyLevel = ResultItemKindEnum.Debug)
     {
         LogService = taskLogStorageEngine;
         _severityLevel = severyLevel;
@@ -134,7 +134,7 @@ public class SchedulerEngine : IEngine
 
     private void LoadTasks()
     {
-        ConsoleOut.RunOne(() =>
+        Configuration.ConsoleOut.RunOne(() =>
         {
             // lastRunning and lastNotStarted act as high-water marks: each query passes the
             // largest UniqueId seen so far, so ids already loaded are not added to _tasks again.

@@ -92,12 +92,12 @@ public class TaskManager
         // dropped.
         if (severity == ResultItemKindEnum.Error)
         {
-            TaskLogsEngine.AddLog(task, new ResultItem(message: message, severity: severity), logSource);
+            TaskLogsEngine.AddLog(task, new ResultItem(message: message, kind: severity), logSource);
 
             // Errors go either to the console or to LogEvent subscribers, never both. The
             // Log.WriteLine call below still runs in both cases.
             if (!ForwardLogs)
-                Out.LogInfo(message: message, type: TaskLogsResultItem.ToDialogType(severity), debugLevel: DebugLevel.Information, debugArea: DebugAreas.LOG_TASKMANAGER);
+                Out.LogInfo(message: message, subject: null, dialogtype: TaskLogsResultItem.ToDialogType(severity), debug: DebugLevel.Information, debugarea: DebugAreas.LOG_TASKMANAGER);
             else
             {
                 if (LogEvent is not null)

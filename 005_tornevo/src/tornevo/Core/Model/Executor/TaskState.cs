@@ -108,7 +108,7 @@ public class Task : StoreItemBase, IDescription
 
     public RetryPolicy DefaultRetryPolicy = new RetryPolicy(
         maxRetries: 3,
-        retryInterval: TimeSpan.FromSeconds(15)
+        interval: TimeSpan.FromSeconds(15)
     );
 
 
@@ -316,7 +316,7 @@ public class DependenciesCompletedResult : Result
         // Uses the same rule as IfDependencyCanRun: Killed counts as finished just like Completed.
         if (dependency.State != TaskStateEnum.Completed && dependency.State != TaskStateEnum.Killed)
         {
-            ri = new ResultItem("Dependency " + dependency.Name + " not completed", severity: ResultItemKindEnum.Warning);
+            ri = new ResultItem("Dependency " + dependency.Name + " not completed", kind: ResultItemKindEnum.Warning);
             this.AddItem(ri);
         }
 

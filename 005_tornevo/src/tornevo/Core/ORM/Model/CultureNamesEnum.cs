@@ -7,5 +7,7 @@ public enum CultureNamesEnum
 {
     _default = -1,
     el = 0,
-    en = 1
+    en = 1,
+    En_GR_CODE,
+    GreekUILanguage,
 }

@@ -16,5 +16,9 @@ public enum FlowsEnum
     FLOW_FLOWMICRO_DOWNLOADFILES  = 152,
 
     [Common("Μετάβαση εγκατάστασης στο cloud", "Μετάβαση στο cloud")]
-    FLOW_FLOWMICRO_DATAMIGRATE    = 153
+    FLOW_FLOWMICRO_DATAMIGRATE    = 153,
+    BackupOnLineAccountant,
+    BackupOnLineNewPC,
+    CachedBugReport,
+    MyTaxAccountant_Email_Request,
 }

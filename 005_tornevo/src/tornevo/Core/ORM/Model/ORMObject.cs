@@ -21,7 +21,7 @@ namespace tornevo.Core.ORM.Model
     public abstract class ORMObject : IComparable
     {
         public IEnumerable<ORMObject> Children = null;
-        public virtual void LoadChildren(bool ondemand)
+        public virtual void LoadChildren(bool ondemand = true)
         {
         }
 
@@ -490,7 +490,7 @@ namespace tornevo.Core.ORM.Model
         /// The snapshot is the baseline Save compares with when updateonlychanged is set, and the
         /// one Assign copies between.
         /// </summary>
-        void ResetCurrentObject()
+        public void ResetCurrentObject()
         {
             this.current = null;
             current = this.Copy(false);
@@ -509,6 +509,71 @@ namespace tornevo.Core.ORM.Model
         public virtual string HashId { get; set; }
 
         /// <summary>
+        /// Version of the record; 0 marks a copy that is still to be saved as a new record.
+        /// </summary>
+        public virtual int VersionId { get; set; }
+
+        /// <summary>
+        /// Raised by NotifyPropertyChanged (data objects that recompute on a change of their rows).
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void NotifyPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = "")
+            => PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
+        /// <summary>
+        /// The culture a language name (e.g. "el", "en") stands for; null when it names none.
+        /// </summary>
+        public static CultureNamesEnum? GetCultureName(string culturename)
+            => Enum.TryParse(culturename, true, out CultureNamesEnum c) ? c : (CultureNamesEnum?)null;
+
+        /// <summary>
+        /// The record's Language as a culture (el when none is set).
+        /// </summary>
+        public virtual CultureNamesEnum CultureName
+        {
+            get => GetCultureName(Language) ?? CultureNamesEnum.el;
+            set => Language = value.ToString();
+        }
+
+        /// <summary>
+        /// Clears the creation and update times, so a copy is stamped anew when it is saved.
+        /// </summary>
+        public virtual void ResetAuditProperties()
+        {
+            CreatedAt = null;
+            UpdatedAt = null;
+        }
+
+        /// <summary>
+        /// The connection the record reads its related records through.
+        /// </summary>
+        public virtual ConnBase Conn => Configuration.conn;
+
+        /// <summary>
+        /// Rounds an amount by the rule of the version that made the record (appversion, else
+        /// AppVersion); a null amount stays null.
+        /// </summary>
+        public decimal AmountRounding(decimal amount, string appversion = null, int? decimals = null, MidpointRounding? mode = null)
+            => tornevo.Core.API.Utils.MathUtils.AmountRounding(amount, appversion ?? AppVersion, decimals, mode);
+        public decimal? AmountRounding(decimal? amount, string appversion = null, int? decimals = null, MidpointRounding? mode = null)
+            => tornevo.Core.API.Utils.MathUtils.AmountRounding(amount, appversion ?? AppVersion, decimals, mode);
+
+        /// <summary>
+        /// The value of this record for the custom field named cufi_name (null when the entity has
+        /// no such field).
+        /// </summary>
+        public object GetCustomFieldValue(string cufi_name)
+        {
+            var defs = DBMetaData.Table == null ? null : GetSortedcustomfields_ForEntity(DBMetaData.Table);
+            int ind = defs == null ? -1 : Array.FindIndex(defs, d => d.cufi_name == cufi_name);
+            if (ind < 0) return null;
+            var prop = GetOrderedProps().FirstOrDefault(p => p.Name.StartsWith("_custom")
+                        && int.TryParse(ModelAttributes[GetType()][p].Field, out int i) && i == ind);
+            return prop?.GetValue(this, null);
+        }
+
+        /// <summary>
         /// How the record is named in short texts (messages, logs); by default its type and code.
         /// </summary>
         public virtual string ShortDescription => GetType().Name + " " + Code;
@@ -521,8 +586,11 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// With copy_current_object_only, mo's snapshot is copied into this one's snapshot instead
         /// of copying the live values.
+        /// overwriteWithDefaultTypeValue false leaves a property with no match as it was;
+        /// shouldEvaluateReferences also copies the properties without a field (children lists,
+        /// loaded foreign objects) that both types have by name.
         /// </summary>
-        public void Assign(ORMObject mo, bool copy_current_object_only = false)
+        public void Assign(ORMObject mo, bool copy_current_object_only = false, bool overwriteWithDefaultTypeValue = true, bool shouldEvaluateReferences = false)
         {
             if (copy_current_object_only)
             {
@@ -530,19 +598,19 @@ namespace tornevo.Core.ORM.Model
                 x1 = mo.current;
                 x2 = this.current;
 
-                Assign(x1, x2);
+                Assign(x1, x2, overwriteWithDefaultTypeValue, shouldEvaluateReferences);
             }
             else
             {
-                Assign(mo, this);
+                Assign(mo, this, overwriteWithDefaultTypeValue, shouldEvaluateReferences);
             }
         }
 
         /// <summary>
         /// Properties are paired by name and Field. A target property with no match is cleared
-        /// rather than left as it was.
+        /// rather than left as it was, unless overwrite is false.
         /// </summary>
-        private static void Assign(ORMObject from, ORMObject to)
+        private static void Assign(ORMObject from, ORMObject to, bool overwrite = true, bool references = false)
         {
             Dictionary<PropertyInfo, ModelAttributes> fromprops = ModelAttributes[from.GetType()];
 
@@ -558,7 +626,13 @@ namespace tornevo.Core.ORM.Model
                 {
                     this_prop.Key.SetValue(to, from_prop.Key.GetValue(@from, null), null);
                 }
-                else
+                else if (references && this_prop.Value.Field == null && this_prop.Key.CanWrite
+                         && from.GetType().GetProperties().FirstOrDefault(p => p.Name == this_prop.Key.Name) is PropertyInfo from_ref
+                         && from_ref.CanRead && this_prop.Key.PropertyType.IsAssignableFrom(from_ref.PropertyType))
+                {
+                    this_prop.Key.SetValue(to, from_ref.GetValue(@from, null), null);
+                }
+                else if (overwrite)
                 {
                     if (this_prop.Key.DeclaringType.IsValueType)
                         this_prop.Key.SetValue(to, Activator.CreateInstance(this_prop.Key.DeclaringType), null);
@@ -620,6 +694,14 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
+        /// The values of one record out of a batch load (CustomFields.BatchLoad); null stays null.
+        /// </summary>
+        public static CustomFieldValues[] JoinCustomFields(CustomFieldValues[] customvalues, int code)
+        {
+            return customvalues?.Where(p => p.cufv_code_entity == code).ToArray();
+        }
+
+        /// <summary>
         /// Replaces the custom-field slots with the given values (of this record). Without
         /// forcereload slots that already hold a value keep it.
         /// </summary>
@@ -678,7 +760,7 @@ namespace tornevo.Core.ORM.Model
             GetOrderedProps().FirstOrDefault(p => p.Name == name).SetValue(this, value);
         }
 
-        public virtual void LoadForeignKeyObjects(bool ondemand)
+        public virtual void LoadForeignKeyObjects(bool ondemand = true)
         {
 
         }
@@ -772,18 +854,22 @@ namespace tornevo.Core.ORM.Model
             return (r.Length <= 0, fd.Value, r.Length > 0 ? Convert.ToInt32(r[0][dbm.PrimaryKeyField]) : (int?)null);
         }
         
-        public virtual DataChange Save(bool updateonlychanged = false, bool customfieldsonly = false)
+        /// <summary>
+        /// conn saves through another connection (Configuration.conn when null).
+        /// </summary>
+        public virtual DataChange Save(bool customfieldsonly = false, bool donttouch = false, bool forceinsert = false, string cstring = null, ConnBase conn = null)
         {
-            return SaveInner(updateonlychanged, customfieldsonly);
+            return SaveInner(false, customfieldsonly, donttouch, forceinsert, cstring, conn);
         }
 
         /// <summary>
         /// donttouch leaves the updated timestamp as it is; forceInsert inserts even a record that
         /// has a Code (keeping that Code); cstring saves into another database.
         /// </summary>
-        protected DataChange SaveInner(bool updateonlychanged, bool customfieldsonly, bool donttouch = false, bool forceInsert = false, string cstring = null)
+        protected DataChange SaveInner(bool updateonlychanged, bool customfieldsonly, bool donttouch = false, bool forceInsert = false, string cstring = null, ConnBase conn = null)
         {
-            var Db = Configuration.conn.Db;
+            conn = conn ?? Configuration.conn;
+            var Db = conn.Db;
             if (!ModelAttributes.ContainsKey(GetType()))
                 this.GetOrderedProps();
                 
@@ -879,7 +965,7 @@ namespace tornevo.Core.ORM.Model
                                 // parameter.
                                 foreach (var c in this_prop_value as List<CustomFieldValues>)
                                 {
-                                    c.Save(true);
+                                    c.SaveInner(true, false, conn: conn);
                                 }
                                 return null;
                             }
@@ -926,7 +1012,7 @@ namespace tornevo.Core.ORM.Model
                 }
                 change.ExecutionType = TypeOfChange.Insert;
                 change.NumberOfAffected = 1;
-                change.AffectedCode = pcode = Configuration.conn.InsertLocalRecord(table, pparameters_propsvalues, identityinsert, cstring, DBMetaData.PrimaryKeyField);
+                change.AffectedCode = pcode = conn.InsertLocalRecord(table, pparameters_propsvalues, identityinsert, cstring, DBMetaData.PrimaryKeyField);
                 ResetCurrentObject();
             }
             else
@@ -936,7 +1022,7 @@ namespace tornevo.Core.ORM.Model
                 // snapshot is kept.
                 if (pparameters_propsvalues.Any())
                 {
-                    change.NumberOfAffected = Configuration.conn.UpdateLocalRecords(DBMetaData.Table, DBMetaData.PrimaryKeyField + " = " + pcode,
+                    change.NumberOfAffected = conn.UpdateLocalRecords(DBMetaData.Table, DBMetaData.PrimaryKeyField + " = " + pcode,
                                               pparameters_propsvalues.ToArray(), true, cstring, donttouch,
                                               DBMetaData.PrimaryKeyField, null);
                     ResetCurrentObject();
@@ -953,7 +1039,7 @@ namespace tornevo.Core.ORM.Model
                     cf.ParameterName = "@cufv_value";
                     // The row is keyed on field code and entity code, so an entity holds at most
                     // one row per custom field.
-                    Configuration.conn.InsertOrReplaceLocalRecord("CustomFieldValues",
+                    conn.InsertOrReplaceLocalRecord("CustomFieldValues",
                                                              new DbParameter[] { cf, Db.DbParameter("@cufv_code_entity", pcode), Db.DbParameter("@cufi_code", code_name) },
                                                              "cufi_code = " + code_name + " and cufv_code_entity = " + pcode,
                                                              "cufv_visible", IdentityInsert.No, null);

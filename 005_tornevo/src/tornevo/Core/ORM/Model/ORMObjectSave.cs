@@ -14,12 +14,12 @@ namespace tornevo.Core.ORM.Model
             Code = -1;
         }
 
-        public ORMObjectSave(Dict row, Dict[] customfields, bool keepinternalcopy = true)
+        public ORMObjectSave(Dict row, Dict[] customfields = null, bool keepinternalcopy = true)
             : base(row, customfields, keepinternalcopy)
         {
         }
 
-        public ORMObjectSave(DataRow row, Dict[] customfields, bool keepinternalcopy = true)
+        public ORMObjectSave(DataRow row, Dict[] customfields = null, bool keepinternalcopy = true)
             : base(row, customfields, keepinternalcopy)
         {
         }

@@ -12,6 +12,7 @@ namespace tornevo.Core.ORM.Model
     using tornevo.Core.API.Utils.AnsiConsoleExt;
     using tornevo.Core.Licensing;
     using tornevo.Core.Utils.Markdown;
+    using MdTable = tornevo.Core.Utils.Markdown.MdTable;
 
     /// <summary>
     /// Maps one licence key record from the hosted licensing service; most display values are read

@@ -488,7 +488,7 @@ namespace tornevo.Core.Output.Components
             prompt.ChoicesStyle = styles.ChoicesStyle;
 
             prompt.ValidationErrorMessage =
-                PromptStyles.AnsiStyle("Input is required", x => x.ErrorStyle, markupMode: true);
+                PromptStyles.AnsiStyle("Input is required", x => x.ErrorStyle, ensureEscape: true);
 
             T defaultValue = default;
        

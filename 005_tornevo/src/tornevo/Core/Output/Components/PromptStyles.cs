@@ -360,7 +360,7 @@ namespace tornevo.Core.Output.Components
 				// The first enum value is skipped, so only the later StyleTheme values are listed
 				// as themes. Each listed value must have an entry in AllThemes, or the lookup
 				// throws.
-				foreach (var onetheme in EnumUtils.EnumGetValues<StyleTheme>(skipFirstIndex: true))
+				foreach (var onetheme in EnumUtils.EnumGetValues<StyleTheme>().Skip(1))
 				{
 
 					var themeStyleObj = AnsiComponentsUtils.AllThemes[onetheme];
@@ -428,7 +428,7 @@ namespace tornevo.Core.Output.Components
 
 				combinedTable2.Write();
 
-				foreach (var onetheme in EnumUtils.EnumGetValues<StyleTheme>(skipFirstIndex: true))
+				foreach (var onetheme in EnumUtils.EnumGetValues<StyleTheme>().Skip(1))
 				{
 					// With a theme given, only that theme's demo runs. With null, every theme's
 					// demo runs. The comparison tables above are always built for all themes.

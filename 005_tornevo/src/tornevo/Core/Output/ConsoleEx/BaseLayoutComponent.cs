@@ -9,8 +9,10 @@ using tornevo.Core.Model.Executor.Monitor;
 namespace tornevo.Core.Output.ConsoleEx;
 
 /// <summary>
-/// One part of a live console view: it builds a panel and, while the view runs, redraws it into the
-/// view's layout of the same name (Name) on every tick, unless the view is paused.
+/// One part of a live console view: it builds a panel and, while the view runs, puts it into the
+/// view's layout of the same name (Name) on every tick. While the view is paused the panel is not
+/// built again (unless AlwaysForceUpdate), but the display is still refreshed, so changes made in
+/// place (a moved page or line) show.
 /// </summary>
 public abstract class BaseLayoutComponent
 {
@@ -75,10 +77,10 @@ public abstract class BaseLayoutComponent
                         panel.Header ??= new PanelHeader(header ?? Description);
                         panel.Expand = expand;
                         (view.RootLayout ?? view.LiveLayout)[Name].Update(panel);
-                        ctx.Refresh();
                     }
                     first = false;
                 }
+                ctx.Refresh();
                 await Task.Delay(delay, _cancellationSource.Token);
             }
         }

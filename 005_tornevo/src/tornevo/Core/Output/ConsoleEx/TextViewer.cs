@@ -30,8 +30,7 @@ namespace tornevo.Core.Output.ConsoleEx
             // must run before Start.
             var boundingBox = GetLayoutBoundingBox();
 
-            // The factory gets the token source that exists now. Start replaces
-            // _cancellationSource, and Stop cancels whichever source Start set last.
+            // Start makes the factory again with its own token source, which Stop cancels.
             _factory = new LayoutComponentFactory(_cancellationSource, _filePath, boundingBox);
 
             InitializeLayout();
@@ -86,6 +85,7 @@ namespace tornevo.Core.Output.ConsoleEx
                 _contentLayout.Size(_boundingBox.Width().Value);
                 _promptLayout.Size(3);
                 _cancellationSource = new CancellationTokenSource();
+                _factory = new LayoutComponentFactory(_cancellationSource, _filePath, _boundingBox);
                 // The viewer starts paused, so auto-refresh is off and the navigation commands act
                 // at once.
                 _isPaused = true;

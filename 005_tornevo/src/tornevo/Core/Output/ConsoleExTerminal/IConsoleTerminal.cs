@@ -10,10 +10,6 @@ namespace tornevo.Core.Output.ConsoleExTerminal
 {
     public interface IConsoleTerminal : ITerminal
     {
-        /// <summary>
-        /// This is one static instance shared by every implementation of the interface.
-        /// </summary>
-        public static TerminalConsoleUtils _Console { get; } = new TerminalConsoleUtils();
         Layout layout { get; set; }
         InputComponent InputComponent { get; set; }
         StringBuilder CurrentLine { get; }
@@ -50,16 +46,27 @@ namespace tornevo.Core.Output.ConsoleExTerminal
     }
 
     /// <summary>
-    /// .NET Framework runs no default interface members: the shared console is an extension.
+    /// .NET Framework runs no default or static interface members: the shared console is an
+    /// extension of the interface.
     /// </summary>
     public static class ConsoleTerminalExtensions
     {
+        private static readonly TerminalConsoleUtils console = new TerminalConsoleUtils();
+
+        extension(IConsoleTerminal)
+        {
+            /// <summary>
+            /// This is one static instance shared by every implementation of the interface.
+            /// </summary>
+            public static TerminalConsoleUtils _Console => console;
+        }
+
         extension(IConsoleTerminal terminal)
         {
             /// <summary>
             /// All terminals return the same shared _Console.
             /// </summary>
-            public TerminalConsoleUtils Console => IConsoleTerminal._Console;
+            public TerminalConsoleUtils Console => console;
         }
     }
 }

@@ -26,8 +26,7 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         {
             this.Terminal = terminal;
             this.OrderStratetgy = orderStratetgy;
-            // Runs after OrderStratetgy is set, but the order list it returns does not depend on
-            // the strategy.
+            // The order list is the strategy's Order attribute.
             this.OrderList = GetOrderList(OrderStratetgy);
            
             
@@ -121,8 +120,6 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         /// <returns>The available bounding box for the specified component.</returns>
         public BoundingBox CalcAvailableBoundingBox(IComponent component, OrderStratetgy? orderstratergy = null)
         {
-            // GetOrderList ignores its argument, so the orderstratergy parameter has no effect on
-            // the order used.
             var orderList = GetOrderList(orderstratergy ?? this.OrderStratetgy);
             var terminalView = GetConsoleViewport();
             var dockStyle = component.ViewInfo().Dock;
@@ -355,8 +352,8 @@ namespace tornevo.Core.Output.ConsoleExTerminal
         /// <returns>An array of MyDockStyle representing the order list.</returns>
         public MyDockStyle[] GetOrderList(OrderStratetgy orderStratetgy)
         {
-            // Returns the list stored by the constructor whatever strategy is passed.
-            return OrderList;
+            return EnumUtils.GetAllEnumAttrs<OrderStratetgy, OrderAttribute>()
+                .FirstOrDefault(x => x.value == orderStratetgy).attribute?.Ordering ?? OrderList;
         }
 
 

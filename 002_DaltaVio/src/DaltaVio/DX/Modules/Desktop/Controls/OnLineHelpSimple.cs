@@ -132,7 +132,7 @@ namespace DaltaVio.DX.Modules.Desktop.Controls
             else if (tag == "accountant")
                 flowsEnum = FlowsEnum.BackupOnLineAccountant;
             else if (tag == "supportissue")
-                flowsEnum = FlowsEnum.SupportIssue;
+                flowsEnum = FlowsEnum.FLOW_SUPPORT_ISSUE;
             else
                 return;
 

@@ -22,7 +22,7 @@ namespace DaltaVio.DX.Modules.Desktop.Controls
     /// Settings widget for the card-payment terminal. It assumes its Parent is a WidgetContainer,
     /// because ToggleDocumentSize reads the hosting document from it.
     /// </summary>
-    public class ucPOSBoxDetails : tornevo.Core.MyUserControl
+    public class ucPOSBoxDetails : MyUserControl
     {
         private DevExpress.XtraLayout.LayoutControl layoutControl1;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;

@@ -3,6 +3,7 @@ using tornevo.Core.API.External.POS.Services;
 using tornevo.Core.API.Storage;
 using static tornevo.Core.Configuration;
 using tornevo.Core.External.POS;
+using IECRPOSCommand = tornevo.Core.API.POS.IECRPOSCommand;
 using tornevo.Core.Model.Executor;
 using Task = System.Threading.Tasks.Task;
 using tornevo.Core.Model.POS;
@@ -70,6 +71,34 @@ namespace tornevo.Core.API.External.POS.Demo.API
             };
 
             return await Task.FromResult(result);
+        }
+
+        public override async Task<PosResult<IPosTransactionResponse>> VoidRequest(POSVoidRequestBase voidRequest)
+        {
+            // Simulated void of the original transaction: always accepted
+            var voidResponse = new DemoPosTransactionResponse
+            {
+                Status = RequestStatusEnum.Completed,
+                RequestId = voidRequest.RequestId,
+                TransactionId = voidRequest.OriginalTransactionId ?? "DEMO_" + Guid.NewGuid().ToString("N"),
+                TransactionDateTime = DateTime.UtcNow,
+                Message = "Transaction voided"
+            };
+
+            var result = new PosResult<IPosTransactionResponse>
+            {
+                Object = voidResponse
+            };
+
+            return await Task.FromResult(result);
+        }
+
+        /// <summary>
+        /// The simulated terminal accepts every command and answers with the command itself.
+        /// </summary>
+        public override Task<PosResult<IECRPOSCommand>> ExecuteCommand(IECRPOSCommand request)
+        {
+            return Task.FromResult(new PosResult<IECRPOSCommand> { Object = request });
         }
 
         public override async Task<PosResult<ISessionResponse>> GetSessionById(

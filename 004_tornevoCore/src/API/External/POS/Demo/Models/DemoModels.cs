@@ -75,6 +75,8 @@ namespace tornevo.Core.API.External.POS.Demo.Models
         /// Not mapped to any JSON field, so it is set in code and never read from the payload.
         /// </summary>
         public RequestStatusEnum Status { get; internal set; }
+
+        public override RequestStatusEnum GetStatus() => Status;
     }
 
     /// <summary>
@@ -111,6 +113,8 @@ namespace tornevo.Core.API.External.POS.Demo.Models
         public string PanEntryMode { get; set; }
         public bool Preauth { get; set; }
         public string ProviderTransactionId { get; set; }
+        public string AadeECRTokenTransactionId { get; set; }
+        public string AadeProviderTransactionId { get; set; }
         public int? ReferenceNumber { get; set; }
         public long? RetrievalReferenceNumber { get; set; }
         public string ShortOrderCode { get; set; }

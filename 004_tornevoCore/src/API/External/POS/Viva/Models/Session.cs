@@ -128,8 +128,8 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         /// <summary>
         /// Convenience method to get the error id defined as the specified enum type. If failed, returns null.
         /// </summary>
-        public (int eventId, T errorEnum, string description)? GetError<T>() where T : class => VivaAPIErrorId is T errEnm
-                ? (EventId, errEnm, EventDescription) : ((int eventId, T errorEnum, string description)?)null;
+        public (int Code, T resp, string descr)? GetError<T>() where T : class => VivaAPIErrorId is T errEnm
+                ? (EventId, errEnm, EventDescription) : ((int Code, T resp, string descr)?)null;
 
         ///// <summary>
         ///// Returns the aadeTransactionId for the transaction (if invoicing providers are enabled on your account).
@@ -324,10 +324,6 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         /// id is null, that part is just empty.
         /// </summary>
         public override string ItemSignatureId => TerminalId + "-" + RequestId;
-        /// <summary>
-        /// Explicit interface member that exposes the store item's UniqueId.
-        /// </summary>
-        string ISessionResponse.UniqueId => UniqueId;
     }
 
     /// <summary>

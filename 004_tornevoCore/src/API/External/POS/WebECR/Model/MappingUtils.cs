@@ -10,7 +10,7 @@ namespace tornevo.Core.API.External.POS.WebECR.Model
         /// Converts a transaction-intent response into the generic session shape. The raw response
         /// is kept in Details.
         /// </summary>
-        public static WebECRSessionResponse MapFromTransactionResponse(WebECRTransactionIntentResponse transResp)
+        public static WebECRSessionResponse MapFromTransactionResponse(this WebECRTransactionIntentResponse transResp)
         {
             if (transResp == null)
             {
@@ -35,7 +35,7 @@ namespace tornevo.Core.API.External.POS.WebECR.Model
                 Message = transResp.Message,
                 TransactionTypeId = (int)transResp.TransactionType,
                 TipAmount = (int)(transResp.TipAmount ?? 0),
-                Details = (object)transResp
+                Details = transResp
             };
         }
     }

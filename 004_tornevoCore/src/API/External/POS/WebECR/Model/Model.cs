@@ -339,7 +339,7 @@ public class WebECRSessionResponse : StoreItemBase, IResponseStatus, ISessionRes
     /// <summary>
     /// This type never reports a structured error; it always returns null.
     /// </summary>
-    public (int Status, T Details, string? errorMessage)? GetError<T>() where T : class
+    public (int Code, T resp, string descr)? GetError<T>() where T : class
     {
         return null;
     }

@@ -29,6 +29,8 @@ namespace tornevo.Core.ORM.Model.External.AADE.DCL
         ParkingCarWash = 2,
         [Common("Garage services", "Συνεργεία οχημάτων")]
         Garage = 3,
+        IndividualCar,
+        Other,
     }
 
     /// <summary>

@@ -18,9 +18,9 @@ namespace tornevo.Core.ORM.Model.External.AADE.DCL
             AADESubscriptionKey = subscriptionKey;
             // Only SyncServiceProduction selects production. Beta and any other stage go to the
             // development service.
-            if(apiStage == StageEnum.SyncServiceProduction)
+            if(apiStage == StageEnum.Production)
                 UseDevelopmentEnvironment = false;
-            else if(apiStage == StageEnum.SyncServiceBeta)
+            else if(apiStage == StageEnum.Testing)
                 UseDevelopmentEnvironment = true;
             else
                 UseDevelopmentEnvironment = true;

@@ -15,5 +15,10 @@ namespace tornevo.Core.ORM.Model.External.AADE.DCL
         ContinuousRightsAcquisition = 3,
         [CommonAttribute("Continuous lease/service", "Διαρκής μίσθωση/υπηρεσία")]
         ContinuousLeaseService = 4,
+        Common,
+        IndividualImmediateClientService,
+        MandateOfOthers,
+        OngoingProvisionOfContracts,
+        ScheduleOfOccasionalServices,
     }
 }

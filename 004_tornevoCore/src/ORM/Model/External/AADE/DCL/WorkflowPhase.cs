@@ -23,6 +23,12 @@ namespace tornevo.Core.ORM.Model.External.AADE.DCL
         /// on its own.
         /// </summary>
         [CommonAttribute("Ακυρωμένη", "Ακυρωμένη", "Ακυρωμένη")]
-        Cancelled = 99
+        Cancelled = 99,
+        Associated,
+        Created,
+        InProgress,
+        PreparationOfProcessing,
+        Registration,
+        WithHuman,
     }
 }

@@ -10,7 +10,7 @@ namespace tornevo.Core.ORM.Model.External.AADE.DDN
             AADEUsername = username;
             AADESubscriptionKey = subscriptionKey;
             // Every stage other than LIVE uses the development endpoint.
-            UseDevelopmentEnvironment = (apiStage != StageEnum.LIVE);
+            UseDevelopmentEnvironment = (apiStage != StageEnum.Production);
         }
         public string AADEUsername { get; set; }
         public string AADESubscriptionKey { get; set; }

@@ -152,7 +152,7 @@ namespace tornevo.Core.API.Utils.AnsiConsoleExt
                 var recorder = AnsiConsole.Console as Recorder;
                 // When the current console is a Recorder, the static recorder is cleared so Record
                 // starts fresh and the result holds only this renderable.
-                if (recorder != null) typeof(AnsiConsole).SetPrivateStatic("_recorder", null);
+                if (recorder != null) tornevo.Core.API.Utils.Reflection.ReflectionUtils.SetPrivateStatic(typeof(AnsiConsole), "_recorder", null);
                 AnsiConsole.Record();
                 // Write also calls ExportText, which redirects output into the text buffer for the
                 // duration of that call.

@@ -88,7 +88,7 @@ namespace tornevo.Core.API.Utils.URI
                 result.AddError("Not a valid uri " + url);
             return result;
         }
-        public static Result<string> NormalizeURL(string url) 
+        public static Result<string> NormalizeURL(this string url) 
         {
             var r = new Result<string>();
             r.Execute(() => {

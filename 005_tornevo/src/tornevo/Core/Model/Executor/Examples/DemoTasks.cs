@@ -188,8 +188,8 @@ namespace tornevo.Core.Model.Executor.Examples
                 },
                 () => new Result(),
                 new ScheduleConfig(
-                    firstRunStart: DateTime.Now,
-                    runInterval: TimeSpan.FromSeconds(10)),
+                    startTime: DateTime.Now,
+                    interval: TimeSpan.FromSeconds(10)),
                 [],
                 RetryPolicy.NeverRetry);
         }

@@ -82,6 +82,8 @@ public class ConsoleTaskMonitor : TaskMonitorBase, IPanelLayout
         IsMonitoring = true;
         StartedAt = Configuration.Now;
         _cancellationSource = new CancellationTokenSource();
+        // The parts are made with this run's token source, so Stop ends their display loops too.
+        _factory = new LayoutComponentFactory(_cancellationSource, TaskManager);
         _isPaused = false;
 
         try

@@ -110,6 +110,8 @@ namespace tornevo.Core.ORM.Model.Logging
 
             public LogLinePosition LinePosition = LogLinePosition.Middle;
 
+            public bool MatchCondition(string[] p) => MatchesCondition(p);
+
             public DebugLevel ToDebugLevel(string logLevel) =>
                 logLevel switch
                 {

@@ -1,0 +1,56 @@
+// Stand-in for DevExpress (v24.2 API): namespaces the code imports without using any of their types.
+// Each holds only an internal marker so that `using DevExpress.X;` resolves; the types the code does use live
+// in the files grouped by namespace.
+
+namespace DevExpress.Charts.Model { internal static class NamespaceMarker { } }
+namespace DevExpress.DataProcessing.InMemoryDataProcessor { internal static class NamespaceMarker { } }
+namespace DevExpress.Docs.Model { internal static class NamespaceMarker { } }
+namespace DevExpress.Office.History { internal static class NamespaceMarker { } }
+namespace DevExpress.Office.Model { internal static class NamespaceMarker { } }
+namespace DevExpress.Pdf { internal static class NamespaceMarker { } }
+namespace DevExpress.Printing.Native { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.DirectXPaint.Svg { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.DragDrop { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Internal { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Layout { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Localization { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.Printing { internal static class NamespaceMarker { } }
+namespace DevExpress.Utils.SvgImages { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraBars.Internal { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraCharts.Designer { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.CalendarControl { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.Container { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.Filtering { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.Helpers { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.Repository.Native { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.TextEditController.FilterControlSupport { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraExport { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Blending { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Localization { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Printing { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Utils { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Views.Layout.Customization { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraGrid.Views.Layout.ViewInfo { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraLayout.Adapters { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraLayout.Custom { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraLayout.Customization { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraLayout.Helpers { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraPrinting.Native { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraPrintingLinks { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraReports.Design { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraReports.Serialization { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraReports.Templates { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Commands { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Import.Doc { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Internal { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Layout { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Model { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraRichEdit.Services { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraScheduler.UI { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraSpreadsheet.Layout { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraSpreadsheet.Model { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraSpreadsheet.Tables.Native { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraVerticalGrid.Controls { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraScheduler { internal static class NamespaceMarker { } }
+namespace DevExpress.Docs { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraEditors.TextEditController { internal static class NamespaceMarker { } }
