@@ -277,7 +277,7 @@ namespace tornevo.Core
         /// Same upgrade-and-retry-once pattern as SelectInitRecords. The retry call does not pass
         /// selected_fields, so it returns the default columns.
         /// </summary>
-        public override Dict SelectLocalRecord(string table, string where, DbParameter[] param, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null)
+        public override Dict SelectLocalRecord(string table, string where, DbParameter[] param = null, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null)
         {
             if (cstring == null) cstring = GetCS();
             try
@@ -317,7 +317,7 @@ namespace tornevo.Core
         /// throws. When verify fails and silent is off, the user may set a new owner password.
         /// After a successful change the method calls itself again with temp validation off.
         /// </summary>
-        public async virtual Task<(bool, VerifyResult?)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false)
+        public async virtual Task<(bool isDB, VerifyResult? result)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false)
         {
             try
             {

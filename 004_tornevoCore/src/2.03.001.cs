@@ -17,6 +17,7 @@ using static tornevo.Core.Configuration;
 using static tornevo.Core.ORM.Model.VoucherType;
 using static tornevo.Core.API.Admin.SupportCore2;
 using static alneria.API.Admin.SupportCore;
+using VoucherTypes = tornevo.Core.API.VoucherTypes;
 
 namespace tornevo.Core
 {
@@ -353,7 +354,7 @@ GO", cs);
 			var conn = Configuration.conn;
 
 			var vt_from = PersistentData.ObjectLists.GetVoucherType(vtyp_code_from);
-			var new_ = vt_from.Copy(deep: true);
+			var new_ = vt_from.Copy(true);
 			// -1 marks the copy as not yet saved. The real code comes from Create, either newcode
 			// or an assigned one.
 			new_.Code = -1;

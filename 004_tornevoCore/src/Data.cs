@@ -22,6 +22,15 @@ using System.Data;
 
 namespace tornevo.Core
 {
+    /// <summary>
+    /// VAT rate categories (FPA.RateCategory). The normal category (0) holds the rates that apply
+    /// to every country, among them the zero rate.
+    /// </summary>
+    public static class FPAcat
+    {
+        public const int FPA_NORMAL = 0;
+    }
+
     public class Data {
         public List<Bank>?                  Banks;
         public async Task                   RemoveAllData()
@@ -107,7 +116,7 @@ namespace tornevo.Core
         /// This static initializer runs on first use of the class and reads from the INIT database.
         /// Init later replaces the list with one read from the main connection.
         /// </summary>
-        public static List<TaxAuthority>        TaxAuthorities  = Configuration.conn.ORMListObject<TaxAuthority>("taxa_visible = 1", from: Configuration.conn.GetCS_INIT()).ToList();
+        public static List<TaxAuthority>        TaxAuthorities  = Configuration.conn.ORMListObject<TaxAuthority>("taxa_visible = 1", cstring: Configuration.conn.GetCS_INIT()).ToList();
 
         public static Dictionary<string, string>ImageNames = new Dictionary<string, string>();
 
@@ -168,14 +177,14 @@ namespace tornevo.Core
                     VoucherCopies.Add((VoucherCopiesEnum)Enum.Parse(typeof(VoucherCopiesEnum), c["lval_name"].ToString()!, ignoreCase: true), (c["lval_code"])!.EnsureCast<int>());
                 // This maps lval_code to vtyp_code. It must be filled before the relative vouchers
                 // below, which look up codes in it in reverse.
-                foreach (var kvp in (Dictionary<int, object>)Connection.GetLookUp(tableName: "VoucherTypes", keyFieldName: "vtyp_code", valueFieldName: "lval_code", filter: "vtyp_visible <> -1"))
+                foreach (var kvp in (Dictionary<int, object>)Connection.GetLookUp("VoucherTypes", "vtyp_code", "lval_code", "vtyp_visible <> -1", null, null))
                     LvalToVtyp.Add((int)kvp.Value, kvp.Key);
 
                 AllRelativeVouchers = new List<Dict>(GetAllRelativeVouchers());
                 foreach (var voucher in AllRelativeVouchers)
                     RelativeVouchers.Add((int)voucher["lval_code"], LvalToVtyp.GetKeyFromValue((int)voucher["vtyp_relative"]));
 
-                foreach (var steps in (Dictionary<int, object>)Connection.GetLookUp("Flowsteps", "flst_code", "flst_name", "flst_visible = 1"))
+                foreach (var steps in (Dictionary<int, object>)Connection.GetLookUp("Flowsteps", "flst_code", "flst_name", "flst_visible = 1", null, null))
                     FlowSteps.Add(steps.Key, steps.Value!.ToString()!);
 
                 // This depends on FlowSteps having been loaded, and the step name must be present

@@ -14,6 +14,7 @@ using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using alneria.API.DBTasks.Upgrade;
 using tornevo.Core.API.Utils;
+using VoucherTypeExtras = tornevo.Core.API.VoucherTypeExtras;
 
 namespace tornevo.Core
 {
@@ -144,6 +145,15 @@ namespace tornevo.Core
         public static void Upgrade_VoucherTypeExtra(string cstring)
         {
             VoucherTypeExtras.InsertVoucherTypeExtraRecords(cstring);
+        }
+
+        /// <summary>
+        /// The menus list the voucher types from the cached lists, so a new type shows in them once
+        /// those lists are read again.
+        /// </summary>
+        public static void AddMenus(string cstring, bool issales, bool reloadnow)
+        {
+            ResetVoucherTypesItems();
         }
 
         public static void ResetVoucherTypesItems()

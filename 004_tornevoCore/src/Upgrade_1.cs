@@ -10,6 +10,7 @@ using tornevo.Core.ORM.Model;
 using alneria.API.DBTasks;
 using alneria.Connectivity;
 using alneria.API.DBTasks.Upgrade;
+using VoucherTypeSeries = tornevo.Core.ORM.Model.VoucherTypeSeries;
 
 namespace tornevo.Core
 {

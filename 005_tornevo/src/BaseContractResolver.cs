@@ -54,7 +54,7 @@ public abstract class BaseContractResolver : DefaultContractResolver
     
     protected void Log(string member, string text){
     	if(Logging && LogProperties.Contains(member))
-    		ConsoleOut.LogInfo(text);
+    		Configuration.ConsoleOut.LogInfo(text);
     }
     
     /// <summary>

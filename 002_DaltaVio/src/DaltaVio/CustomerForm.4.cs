@@ -287,7 +287,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
         private void InitProvider()
         {
             MyDATAProviders provider = (MyDATAProviders)tornevo.Core.API.Invoices._UseMyDATAProvider;
-            bool isAppPro = provider == MyDATAProviders.Application;
+            bool isAppPro = provider == MyDATAProviders.Provider_Service;
             NotifySendMethod defsendmet = (NotifySendMethod)Provider_OptionsSendMethod.ValueInt.Value;
             string caption_fordefault = tornevo.Core.API.Utils.TranslateUtils.TranslateEnum((string)null, NotifySendMethod.Default, (string)null, !isAppPro ? "Application" : null);
             if (isAppPro) caption_fordefault += " (" + tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(defsendmet, (string)null) + ")";

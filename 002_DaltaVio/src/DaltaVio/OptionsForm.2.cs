@@ -102,7 +102,7 @@ namespace DaltaVio
 
 			this.AllowDrop = true;
 
-			tlResources.Tag = tlResources.Tag.AppendString(GridRowButtonsEnum.deletebutton.ToString(), null);
+			tlResources.Tag = MetaData.AppendString(tlResources.Tag, GridRowButtonsEnum.deletebutton.ToString(), null);
 			SetResourcesButtonActions(this.lcg_resources);
 
 			treeListVoucherTypes.PrepareTreeList(GridOptions.HeaderAlign);
@@ -139,7 +139,7 @@ namespace DaltaVio
 			{
 				UserRegInfo.SetReadOnlyMode();
 
-				if (UserRegInfo.IsTrial() || conn.RemoteDB)
+				if (UserRegInfo.IsTrial() || alneria.Connectivity.ConnBase.RemoteDB)
 				{
 					DisableRestore();
 				}
@@ -199,7 +199,7 @@ namespace DaltaVio
 			this.opt_fpalookUpEdit.Properties.DisplayMember = "Descr";
 			this.opt_fpalookUpEdit.Properties.ValueMember = "Code";
 
-			this.repositoryItemLookUpEdit2.DataSource = Configuration2.data.GetFPAForCountry();
+			this.repositoryItemLookUpEdit2.DataSource = Configuration2.data.GetFPAForCountry(null);
 
 			var max_gencommreg = conn.GetMaxFieldLength("Customers", "cust_gencommregistry");
 			// The field's length limit follows the database column for cust_gencommregistry, so
@@ -421,7 +421,7 @@ namespace DaltaVio
 				// addtolist: false validates and edits the associate without adding it to the
 				// shared list. An unfinished result marks the node invalid and keeps focus on the
 				// row.
-				var result = Associates.Edit(new Provider<Associate>(ass, addtolist: false));
+				var result = Associates.Edit(new Provider<Associate>(ass));
 
 				if (!result.Finished)
 				{
@@ -448,7 +448,7 @@ namespace DaltaVio
 				// the result passed in, so the caller sees them before deleting.
 				if (result is DataChange<ORMObject> _dc && _dc.Finished)
 				{
-					var provider = new Provider<Associate>(_dc.Object as Associate, addtolist: false);
+					var provider = new Provider<Associate>(_dc.Object as Associate);
 
 					var valdelete = Associates.ValidateDelete(provider);
 					//	Εμφάνιση μηνυμάτων σφάλματος
@@ -597,7 +597,7 @@ namespace DaltaVio
 		{
 			var dr = CustomersDataRow;
 
-			var copy_temp_orm = new Individual(dr);
+			var copy_temp_orm = new Individual(dr, null);
 
 			// The registry number comes from the editor, not the data row, so an unsaved edit is
 			// copied too. A value that is not a string becomes null.

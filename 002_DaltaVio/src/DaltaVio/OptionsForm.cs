@@ -309,7 +309,7 @@ namespace DaltaVio
             source = new BindingSource(this.components);
             // BeginInit/EndInit brackets all the binding setup for this source. The editors are
             // wired up together instead of refreshing one at a time.
-            source.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)source).BeginInit();
             // The company's own record is the Customers row whose cust_code equals
             // Configuration.opt_cust_code. The value is turned into text and joined straight into
             // the SQL. If no row matches, the query returns nothing and the editors below have no
@@ -357,13 +357,13 @@ WHERE     [cust_code] = " + tornevo.Core.Configuration.opt_cust_code.ToString())
             this.cust_taxtypeSpinEdit.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", source, "cust_taxtype", true));
             // Closes the customers init block. From here on, the customer editors bound to source
             // show whatever row it is positioned on.
-            source.EndInit();
+            ((System.ComponentModel.ISupportInitialize)source).EndInit();
 
             //Options
             optionsBindingSource = new BindingSource(this.components);
             // The options record gets its own BindingSource, created fresh on each call. The same
             // BeginInit/EndInit bracket keeps its three bindings grouped.
-            optionsBindingSource.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)optionsBindingSource).BeginInit();
             // Loads the Options row whose opt_code equals this form's opt_code, joined into the
             // SQL as text. Only spec_code, opt_dtax and opt_fpa from that row are bound on this
             // screen.
@@ -380,7 +380,7 @@ WHERE     [opt_code] = " + this.opt_code);
             this.opt_fpalookUpEdit.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", optionsBindingSource, "opt_fpa", true));
             // EndInit must come before the default values are applied. That way the defaults land
             // in a source whose bindings are already live.
-            optionsBindingSource.EndInit();
+            ((System.ComponentModel.ISupportInitialize)optionsBindingSource).EndInit();
             // Fills default values into the options source after binding. Editors bound to columns
             // that came back empty then show those defaults instead of blanks.
             MetaData.SetDefaultEmptyValues(optionsBindingSource);

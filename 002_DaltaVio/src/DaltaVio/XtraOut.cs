@@ -122,6 +122,7 @@ public class XtraOut : OutBase
         // choices is matched to MessageBoxButtons by name. If the name has no match, TryParse sets
         // buttons to the enum's zero value, OK, not the OKCancel set above.
         System.Enum.TryParse(choices.ToString(), out buttons);
+        if (choices == OutChoices.CancelTryContinue) buttons = XtraOutExtra.MessageBoxButtonsCancelTryContinue;
 
         // A text box shows the text as is, so only label text is sanitized.
         if (sanitize && !istextbox)
@@ -241,7 +242,7 @@ public class XtraOut : OutBase
             // The dialog result is matched to OutResult by name, so OutResult members must keep
             // the DialogResult names. A name with no match leaves o at OutResult's zero value, not
             // at None.
-            System.Enum.TryParse(ee.ToString(), out o);
+            System.Enum.TryParse(ee == XtraOutExtra.DialogResultTryAgain ? nameof(OutResult.TryAgain) : ee == XtraOutExtra.DialogResultContinue ? nameof(OutResult.Continue) : ee.ToString(), out o);
 
             return o;
 
@@ -314,12 +315,12 @@ public class XtraOut : OutBase
               x.Controls.OfType<SimpleButton>().ToList().ForEach(x =>
               {
                   if (x == null) return;
-                  if (x.DialogResult == DialogResult.Continue)
+                  if (x.DialogResult == XtraOutExtra.DialogResultContinue)
                     {
                       x.Text = "Συνέχεια";
 
                   }
-                  else if (x.DialogResult == DialogResult.TryAgain)
+                  else if (x.DialogResult == XtraOutExtra.DialogResultTryAgain)
                     {
                       x.Text = "Δοκίμασε ξανά";
                   }
@@ -346,7 +347,7 @@ public class XtraOut : OutBase
     /// Only Dropdown returns the user's choice. List and Buttons always report OK, whatever was
     /// picked. Any other view type throws ArgumentException.
     /// </summary>
-    public override (T value, OutResult choice) ShowLookup<T>(string bodytext, List<T> datasource, string title = null,
+    public override (T, OutResult) ShowLookup<T>(string bodytext, List<T> datasource, string title = null,
         string defaultvalue = null, LookupViewType viewType = LookupViewType.Dropdown, OutChoices choices = OutChoices.OKCancel, string[] columns = null, string emptyListText = null)
     {
 
@@ -383,12 +384,12 @@ public class XtraOut : OutBase
     /// outResults is the accepting choice and the last is the refusing one. With OK alone, both are
     /// OK.
     /// </summary>
-    public async override Task<(T value, OutResult choice)> ShowInputBox<T>(string bodytext,
+    public async override Task<(T, OutResult)> ShowInputBox<T>(string bodytext,
         string title = null, string initialValue = null, OutChoices choices = OutChoices.YesNo,
         InputRequirement? requirement = null, InputKindEnum inputKind = InputKindEnum.SingleLine)
     {
 
-        requirement = requirement ?? new InputRequirement();
+        requirement = requirement ?? new InputRequirement(false);
         var outresult = _Program.SafeInvoke((a) =>
         {
             RestoreApp();

@@ -28,6 +28,30 @@ namespace DaltaVio
             }
         }
 
+        /// <summary>
+        /// The TryAgain and Continue results of newer WinForms (10 and 11); .NET Framework has no
+        /// names for them, the Cancel/Try again/Continue dialog (OutChoices.CancelTryContinue) uses them.
+        /// </summary>
+        public const DialogResult DialogResultTryAgain = (DialogResult)10, DialogResultContinue = (DialogResult)11;
+
+        /// <summary>The CancelTryContinue buttons of newer WinForms (6).</summary>
+        public const MessageBoxButtons MessageBoxButtonsCancelTryContinue = (MessageBoxButtons)6;
+
+        /// <summary>The buttons of a MessageBoxButtons choice, in order, as the dialog arguments take them.</summary>
+        public static DialogResult[] ToDialogResult(this MessageBoxButtons buttons)
+        {
+            switch (buttons)
+            {
+                case MessageBoxButtons.OKCancel: return new[] { DialogResult.OK, DialogResult.Cancel };
+                case MessageBoxButtons.AbortRetryIgnore: return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
+                case MessageBoxButtons.YesNoCancel: return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
+                case MessageBoxButtons.YesNo: return new[] { DialogResult.Yes, DialogResult.No };
+                case MessageBoxButtons.RetryCancel: return new[] { DialogResult.Retry, DialogResult.Cancel };
+                case MessageBoxButtonsCancelTryContinue: return new[] { DialogResult.Cancel, DialogResultTryAgain, DialogResultContinue };
+                default: return new[] { DialogResult.OK };
+            }
+        }
+
         public static Color DialogResultToColor(DialogResult result)
         {
             switch (result)

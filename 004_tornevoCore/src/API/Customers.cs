@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
 using System.Resources;
 using static tornevo.Core.API.Utils.TextUtils;
+using System.Data.Common;
 
 namespace tornevo.Core.API;
 
@@ -20,7 +21,7 @@ public class Customers : API.APIClass
     {
         Result<object> res = new();
 
-        Individual customer = Provider<Individual>.Get(code);
+        Individual customer = Configuration.conn.ORMObject<Individual>(code);
         // An unknown code returns an empty result, not an error.
         if (customer == null)
         {
@@ -123,7 +124,7 @@ public class Customers : API.APIClass
 
                 // Customer initial debit
 
-                Dict dbupdate_debit = conn.SelectLocalRecord("T_CustomersDebit", "cust_code = " + code + " and invi_code is NULL");
+                Dict dbupdate_debit = conn.SelectLocalRecord("T_CustomersDebit", "cust_code = " + code + " and invi_code is NULL", null);
 
                 // The opening balance goes to the debit column for sales customers and to the
                 // credit column for everything else, including IsSales null.
@@ -219,7 +220,7 @@ public class Customers : API.APIClass
     {
         Result res = provider.Result;
 
-        if (!res.Check(CommonAPI.CheckForReadonlyMode(provider.Object)))
+        if (!res.Check(CommonAPI_core.CheckForReadonlyMode(provider.Object)))
             return res;
 
         if (!res.Check(ProductCheck(provider)))
@@ -279,7 +280,7 @@ public class Customers : API.APIClass
         if (!string.IsNullOrWhiteSpace(provider.Object.Email) && !res.Check(EmailClient.ValidateEmailAddresses(provider, "Email")))
             return res;
 
-        if (provider.Object.CountryCode == 1 && !res.Check(CustomersCore.ValidateGreekAFM(provider, "AFM", checkTaxAuthority: true)))
+        if (provider.Object.CountryCode == 1 && !res.Check(CustomersCore.ValidateGreekAFM(provider, "AFM", false)))
             return res;
 
 
@@ -304,7 +305,7 @@ public class Customers : API.APIClass
         // The free POS product limits how many non-owner, non-internal customers are ever created,
         // and this applies only to new records. For example, with a maximum of 50, a count of 50
         // is greater than 49, so the 51st customer is blocked.
-        if (provider.Object.Code <= 0 && ModulesAccess.Product == ModulesAccess.Products.TamePOS && alneria.Connectivity.ConnSql.CountRecordsCreated("Customers", false, null, $"cust_isowner = 0 and cust_internal = 0") > (ModulesAccess.FreeProduct_MaxNumberCustomers - 1))
+        if (provider.Object.Code <= 0 && ModulesAccess.Product == ProductsEnum.Free && alneria.Connectivity.ConnSql.CountRecordsCreated("Customers", false, null, $"cust_isowner = 0 and cust_internal = 0") > (ModulesAccess.FreeProduct_MaxNumberCustomers - 1))
         {
             return new ResultItem() { Message = Resource1.TotalNumberOfRecordsEverReached };
         }
@@ -355,7 +356,7 @@ public class Customers : API.APIClass
 
         Dict dict_dbfinalinvoice = new();
         dict_dbfinalinvoice.Add("cust_code", custcode);
-        dict_dbfinalinvoice.Add("flst_code", Configuration2.data.FlowSteps.GetKeyFromValue(FlowStepsCls.Enum.STEP_INVOICES_FINAL.ToString()));
+        dict_dbfinalinvoice.Add("flst_code", Configuration2.data.FlowSteps.GetKeyFromValue("STEP_INVOICES_FINAL"));
 
         dict_dbfinalinvoice.Add("invi_cust_afm", afm);
         dict_dbfinalinvoice.Add("custtype", (int)custtype);
@@ -370,7 +371,7 @@ and     cust_code = @cust_code
 and     flst_code = @flst_code
 and     invi_cust_afm is not null
 and     invi_cust_afm <> ''
-and     invi_cust_afm <> @invi_cust_afm", dict_dbfinalinvoice, fillItems: true);
+and     invi_cust_afm <> @invi_cust_afm", dict_dbfinalinvoice);
 
             if (finalinvoice != null)
             {
@@ -389,7 +390,7 @@ and     invi_cust_afm <> @invi_cust_afm", dict_dbfinalinvoice, fillItems: true);
             Invoice finalinvoice = conn.ORMObject<Invoice>(@"
         invi_visible = 1
 and     cust_code = @cust_code
-and     invi_cust_isindividual <> @custtype", dict_dbfinalinvoice, fillItems: true);
+and     invi_cust_isindividual <> @custtype", dict_dbfinalinvoice);
 
             if (finalinvoice != null)
             {

@@ -81,7 +81,7 @@ namespace tornevo.Core.API
             item_other.SetIncludeinInvoices( pair_is_sales ? Items.DefaultVoucherTypesForSales_ProductsGoods : Items.DefaultVoucherTypesForPurchases_ProductsGoods);
 
             var prv_item_other = new Provider<Item>(item_other);
-            var editres = Items.Edit(prv_item_other);
+            var editres = Items.Edit(prv_item_other, false);
 
             if (editres.Finished)
             {

@@ -38,7 +38,7 @@ namespace tornevo.Core.API
 				(ormitem.RecordType == RecordTypeEnum.NegativeValues || rectype == RecordTypeEnum.NegativeValues) &&
 				ormitem.RecordType != rectype) return null;
 
-			if (common.In(VoucherTypeCommon.ClearanceOfThirdPartySales, VoucherTypeCommon.CommissionOfThirdPartSales) &&
+			if (new[] { VoucherTypeCommon.ClearanceOfThirdPartySales, VoucherTypeCommon.CommissionOfThirdPartSales }.Contains(common) &&
 				rectype == RecordTypeEnum.Normal) return null;
 
 			// When the flag is on, fees and other taxes that carry VAT go into their own FeesVat

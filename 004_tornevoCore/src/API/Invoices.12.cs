@@ -141,7 +141,7 @@ namespace tornevo.Core.API
 
         public static async Task<Result<InvoiceSigning[]>> SendInvoiceInner<T>(Provider<T> provider, Result<InvoicesDocDataObject> res_mydata_invdoc, TransmissionTypes? requestType, MyDATAProviders useMydataProvider) where T : ORM.Model.Invoice, new()
         {
-            MyDataResultCommon<InvoiceSigning[]> res_mydata_send = new MyDataResultCommon<InvoiceSigning[]>();
+            MyDataResultCommon<InvoiceSigning[]> res_mydata_send = new MyDataResultCommon<InvoiceSigning[]>(null);
             // An unfinished document build stops here: its errors are merged into the returned
             // result and the first one is shown, and nothing is sent.
             if (!res_mydata_invdoc.Finished)

@@ -74,7 +74,7 @@ namespace tornevo.Core.API
                     // When no terminal is passed in, the first registered POS device is used, if
                     // it is a POSTerminal.
                     if (posTerminal == null)
-                        posTerminal = PaymentsContext.POSDevices?.FirstOrDefault() as POSTerminal;
+                        posTerminal = Configuration.PaymentsContext?.POSDevices?.FirstOrDefault() as POSTerminal;
 
                     var res_val = await ConsoleOut.RunOne(async () => await step0_ValidatePOSManager(posTerminal, false), $"Synchronous Payment Step 0 - Validate Payment Manager", true);
                     // The validation result is only checked when it has errors. In that case the
@@ -144,7 +144,7 @@ namespace tornevo.Core.API
                     {
                         // create the object from the params received 
                         // we can use the existing ProviderInvoicingClient, since we will stop and proceed to the payment step only
-                        var res_input = await APIClient.CreateInvoiceInput(invorm, invdoc.AadeBookInvoiceType, PublishTypeEnum.B2B);
+                        var res_input = await APIClient.CreateInvoiceInput<InvoiceExternalBase>(invorm, invdoc.AadeBookInvoiceType, PublishTypeEnum.B2B);
                         InvoiceExternalBase invoice = res_input.Object;
 
                         if (invoice == null)
@@ -326,7 +326,7 @@ namespace tornevo.Core.API
             // touched.
             if (!inv.InvoiceTypeMyData.HasValue)
             {
-                result.AddError(myDATA.Resource1.myDATA_InvoiceTypeNotSupported);
+                result.AddError(Resource1.myDATA_InvoiceTypeNotSupported);
                 return result;
             }
 
@@ -365,7 +365,7 @@ namespace tornevo.Core.API
             // Rows are configured with the value 300; the header configuration uses its default.
             InvoiceRowConfig rowConfig = new InvoiceRowConfig(false, 300);
 
-            var inv_type = CreateAadeBookInvoiceType(inv, headerConfig: invHeadConfig, rowConfig: rowConfig, useMydataProvider);
+            var inv_type = CreateAadeBookInvoiceType(inv, invHeadConfig, rowConfig, useMydataProvider);
 
             // When returnonerror is false, the method continues even if building the invoice type
             // failed. In that case inv_type.Object may be null when it is dereferenced below.

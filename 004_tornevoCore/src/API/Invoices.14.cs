@@ -40,6 +40,17 @@ namespace tornevo.Core.API
 
 		public class POSTerminalCaptionValuePair : CaptionValuePair<string>
 		{
+			/// <summary>
+			/// A POS terminal as a lookup row: captioned by its provider and terminal id.
+			/// </summary>
+			public POSTerminalCaptionValuePair(string? cashRegisterId, string terminalId, string providerName, string value)
+				: base(providerName + " " + terminalId, value)
+			{
+				CashRegisterId = cashRegisterId;
+				TerminalId = terminalId;
+				ProviderName = providerName;
+			}
+
 			public string? CashRegisterId { get; set; }
 			public string TerminalId { get; }
 			public string ProviderName { get; }
@@ -259,17 +270,17 @@ namespace tornevo.Core.API
 			if (deliveryAddress == null)
 				return new ResultItem(
 					Str.El("Η διεύθυνση παράδοσης πρέπει να είναι συμπληρωμένη."),
-					Str.En("The delivery address must be provided.")
+					message2: Str.En("The delivery address must be provided.")
 				);
 			if (TextUtils.IsEmpty(deliveryAddress.city))
 				return new ResultItem(
 					Str.El("Η πόλη της διεύθυνσης παράδοσης πρέπει να είναι συμπληρωμένη."),
-					Str.En("The city of the delivery address must be provided.")
+					message2: Str.En("The city of the delivery address must be provided.")
 				);
 			if (TextUtils.IsEmpty(deliveryAddress.postalCode))
 				return new ResultItem(
 					Str.El("Ο ταχυδρομικός κώδικας της διεύθυνσης παράδοσης πρέπει να είναι συμπληρωμένος."),
-					Str.En("The postal code of the delivery address must be provided.")
+					message2: Str.En("The postal code of the delivery address must be provided.")
 				);
 
 			return null;

@@ -159,7 +159,7 @@ namespace tornevo.Core.API
                     UnitValue = item2use.Unitvalue,
                     B2G_CpvCode = item2use.B2G_CpvCode,
                 };
-                invoiceitem.CalculateExtraAmounts();
+                invoiceitem.CalculateExtraAmounts(invoiceitem.InvoiceAppVersion);
                 newinvoice.Items = new List<InvoiceItem> { invoiceitem };
 
                 newinvoice.NotesFK = null;
@@ -174,7 +174,7 @@ namespace tornevo.Core.API
                 newinvoice.DtaxPerc = 0;
                 newinvoice.DispatchCountryCode = invoice_source.DispatchCountryCode;
                 var vvt = newinvoice.GetVoucherType();
-                var viiitems = tornevo.Core.API.Items.GetAllAllowedInvoiceTypeItems(vvt.IsSales, vvt.Code);
+                var viiitems = tornevo.Core.API.Items.GetAllAllowedInvoiceTypeItems(vvt.IsSales, vvt.Code, true);
                 // Both lines depend on items "1000-09-01" and "1000-09-02" being allowed for the
                 // new type; FirstOrDefault returns null when they are absent.
                 var item = viiitems.FirstOrDefault(x => x.CodeName == "1000-09-01");
@@ -190,7 +190,7 @@ namespace tornevo.Core.API
                     UnitValue = invoice_source.TotalAfterDTax,
                     Tax = 0
                 };
-                InvoiceItems.CalculateTotalAmount(invoiceitem);
+                InvoiceItems.CalculateTotalAmount(invoiceitem, invoiceitem.InvoiceAppVersion);
 
                 var item2 = viiitems.FirstOrDefault(x => x.CodeName == "1000-09-02");
                 int itemcode2 = item2.Code;
@@ -206,7 +206,7 @@ namespace tornevo.Core.API
                 invoiceitem2.Tax = fpa_2.RateValue;
 
                 
-                InvoiceItems.CalculateTotalAmount(invoiceitem2);
+                InvoiceItems.CalculateTotalAmount(invoiceitem2, invoiceitem2.InvoiceAppVersion);
                 newinvoice.Items = new List<InvoiceItem> { invoiceitem, invoiceitem2 };
                 newinvoice.NotesFK = null;
                 newinvoice.invi_notes = tornevo.Core.ORM.Model.VoucherType.GetDefaultTemplateNote(newinvoice.VoucherType)?.Text ?? ObjectLists.EmptyNote.Text;

@@ -159,7 +159,7 @@ namespace tornevo.Core.API
     /// </summary>
     public static ResultItem CheckDtaxVersionCompatibility(Invoice? invoice, TransformInvoiceEnum? relativekind)
     {
-      if (invoice is not null && invoice.MainGrid == MainGridEnum.None && invoice.DtaxPerc != 0 && !invoice.SupportsmyDATA_1)
+      if (invoice is not null && invoice.MainGrid == VoucherGrids.Items && invoice.DtaxPerc != 0 && !invoice.SupportsmyDATA_1)
       {
         if (relativekind.HasValue) 
           return new ResultItem(Resource1.InvoiceEdit_TransformationDTaxVersion, MessageVisibility.User);
@@ -304,7 +304,7 @@ namespace tornevo.Core.API
 
 			// The XML is built here only to surface errors before recording. The result is
 			// discarded unless it fails.
-			if (provider.Object.IsmyDATA() && provider.Object.VDetail.MainGrid == MainGridEnum.None && CheckSignBoxForMyDATA(provider.Object) is null)
+			if (provider.Object.IsmyDATA() && provider.Object.VDetail.MainGrid == VoucherGrids.Items && CheckSignBoxForMyDATA(provider.Object) is null)
 			{
 				r = ValidateFinalMyData(provider, useMydataProvider);
 				if (!r.Finished) return r;
@@ -364,7 +364,7 @@ namespace tornevo.Core.API
 				if (checkggps != null) return new Result(checkggps);
 
 				TransmissionType requestType = TransmissionType.IssueInvoice;
-				InvoicePayment[] pos_payments = provider.Object?.GetPOSPaymentsByPOSType()?.ToValuesArray() as InvoicePayment[];
+				InvoicePayment[] pos_payments = provider.Object?.GetPOSPaymentsByPOSType(false)?.ToValuesArray() as InvoicePayment[];
 				// The card terminal prompt appears only when the invoice has POS payments;
 				// otherwise a plain IssueInvoice is sent with no terminal.
 				if (pos_payments?.Any() == true)
@@ -409,7 +409,7 @@ namespace tornevo.Core.API
 				string message = "";
 				// The confirmation text depends on why signing is not used: a foreign VAT country,
 				// a voucher type that names a sign user, or the generic case.
-				if (signbox_required && provider.Object.VATCountry_OtherThanOwners) message = Resource1.InvoiceEdit_ConfirmRecordWithoutSigningCountryVAT; else if (provider.Object.VType.MachineSignUser != SignUserEnum.None) message = Resource1.InvoiceEdit_ConfirmRecordWithoutSigning; else message = Resource1.InvoiceEdit_ConfirmRecordGeneric;
+				if (signbox_required && provider.Object.VATCountry_OtherThanOwners) message = Resource1.InvoiceEdit_ConfirmRecordWithoutSigningCountryVAT; else if (provider.Object.VType.MachineSignUser != MachineSignOptionEnum.NotApplicable) message = Resource1.InvoiceEdit_ConfirmRecordWithoutSigning; else message = Resource1.InvoiceEdit_ConfirmRecordGeneric;
 				var confirm = Out.ShowWarning(message, tornevo.Core.OutChoices.OKCancel);
 				if (confirm == OutResult.Cancel)
 				{
@@ -422,7 +422,7 @@ namespace tornevo.Core.API
 			// An immediate send happens only outside the API, when the grace-period option equals
 			// 1 and the voucher needs no signing. A MyDataResult from the send replaces the record
 			// result.
-			if (r.Finished && provider.Object.IsmyDATA() && provider.Object.VDetail.MainGrid == MainGridEnum.None && CheckSignBoxForMyDATA(provider.Object) is null)
+			if (r.Finished && provider.Object.IsmyDATA() && provider.Object.VDetail.MainGrid == VoucherGrids.Items && CheckSignBoxForMyDATA(provider.Object) is null)
 			{
 				var mydata_send_graceperiod = Configuration.options.GetItem(OptItems.InvoicemyDATASendGracePeriod)?.ValueInt;
 				if (!forApi && mydata_send_graceperiod == 1 && !provider.Object.VType.VoucherRequiresSigning()) //Send the invoice immediately to myDATA if the invoice does not require signing

@@ -30,19 +30,19 @@ public partial class Invoices : APIClass {
         if (opt == null) {
             return
                 new ResultItem(
-                    S("The selected mydata provider is not Provider YPAHES"),
+                    Translations.S("The selected mydata provider is not Provider YPAHES"),
                     MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         } else if (opt.IsEnabled != null) {
             return
                 new ResultItem(
-                    S("The Invoicing Provider is not enabled."),
+                    Translations.S("The Invoicing Provider is not enabled."),
                     MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         } else if (vt != null && !vt.AllowMyDATAProviderForVoucher(myDATAProvider)) {
             return
                 new ResultItem(
-                    S("The Invoicing Provider not allowed for this invoice type."),
+                    Translations.S("The Invoicing Provider not allowed for this invoice type."),
                     MessageVisibility.User, null, null, null, ResultItemKindEnum.Information
                 );
         }
@@ -85,7 +85,7 @@ public partial class Invoices : APIClass {
         string.Format("{0}-{1}-{2}{3}{4}"
                 , Configuration.Now.ToString("yyyy-MM-dd")
                 , invoices.Length
-                , ActivityUtils.S("Invoices", ActivityEnum.Sales)
+                , Translations.S("Invoices")
                 , prefix != null ? "-" + prefix : ""
                 , ext.HasValue ? ext.Value.GetEnumAttrCommon().ShortDescription : ""
             );
@@ -104,7 +104,7 @@ public partial class Invoices : APIClass {
             lineAllowanceCharges.GroupBy(x => new {
                 taxType = x.Kind,
                 taxCategory = x.AllowanceCharges.MyDataCodeInt,
-                taxPercentage = x.GetEffectivePerc()
+                taxPercentage = x.GetEffectivePerc(PercentageType.Percentage)
             })
             .Select(x =>
                 new ORM.Model.Parochos.TaxTotal(
@@ -198,7 +198,8 @@ public partial class Invoices : APIClass {
                                                             provider,
                                                             false,
                                                             true,
-                                                            permanentfilenamedialog: filename
+                                                            provider.Object.CultureName,
+                                                            filename
                                                         ));
         });
         await export_task;
@@ -280,7 +281,7 @@ public partial class Invoices : APIClass {
                 {Resource1.SignBox_PLEASE_TRY_AGAIN_OR_DISABLE_SIGNING}
 
                 {Resource1.SignBox_THE_ERROR_MESSAGE_IS}: {Configuration2.ActiveSignBox.BoxError}
-                """, addlog: true);
+                """);
     }
 
     /// <summary>

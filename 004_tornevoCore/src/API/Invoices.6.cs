@@ -35,6 +35,7 @@ using TimeZoneConverter;
 using static System.Runtime.CompilerServices.RuntimeHelpers;
 using static System.Text.Json.JsonSerializer;
 using tornevo.Core.API.Utils;
+using static tornevo.Core.API.Utils.Crypto;
 
 
 namespace tornevo.Core.API
@@ -61,7 +62,7 @@ namespace tornevo.Core.API
         private static ResultItem CheckTransmissionType(ProviderService.Invoice inv)
         {
             // Delayed provider signing is rejected for every document type except Normal.
-            if (inv.TransmissionType == TransmissionTypes.CreateDelayedProviderSign && inv.DocumentType != ProviderService.DocumentType.Normal)
+            if (inv.TransmissionType == TransmissionTypes.CreateDelayedProviderSign && inv.DocumentType != tornevo.Core.ORM.Model.DocumentTypeEnum.Invoices)
             {
                 return new ResultItem(string.Format(Resource1.InvoiceEdit_SendingCreateDelayedProviderSign_NotAllowed, TransmissionTypes.CreateDelayedProviderSign, inv.GetVoucherType().Name));
             }

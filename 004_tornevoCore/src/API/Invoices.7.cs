@@ -156,7 +156,7 @@ namespace tornevo.Core.API
             var text_ar = new List<string>();
             if (total_eligible_tocancel > 0)
             {
-                text_ar.Add(string.Format(Translations.S("MyData_CancelInvoices_SelectedInvoices", count: total_eligible_tocancel), total_invoices));
+                text_ar.Add(string.Format(Translations.S("MyData_CancelInvoices_SelectedInvoices", numbersuffix: total_eligible_tocancel), total_invoices));
             }
             text_ar.Add(Resource1.MyData_Common_UserConfirmation);
             if (Invoices.ShowConfirmation(MyDATAProviders.Provider_IAPR, string.Join(CommonAPI.NEWLINE + CommonAPI.NEWLINE, text_ar)) == OutResult.No)

@@ -65,9 +65,9 @@ namespace tornevo.Core.API
             var confirmation = Configuration.Out.ShowLookup(
                  text,
                  items,
-                 caption: "Επιλογή Συσκευής POS",
+                 title: "Επιλογή Συσκευής POS",
                  choices: choices,
-                 list_visible_fields: new[] { "CashRegisterId", "TerminalId", "ProviderName", "SelectedCaption" }
+                 columns: new[] { "CashRegisterId", "TerminalId", "ProviderName", "SelectedCaption" }
             );
 
             // If the chosen value matches no terminal, the returned terminal is null and the
@@ -84,7 +84,7 @@ namespace tornevo.Core.API
             // always get one, and unlisted providers get none.
             if (useprovider == MyDATAProviders.Provider_Welnevex)
             {
-                xx = Resource1.MyData_UseProvider_Title + " " + ProviderRequestDoc.NonProductionLabel(hastitle: true);
+                xx = Resource1.MyData_UseProvider_Title + " " + ProviderRequestDoc.NonProductionLabel(true, true);
             }
             else if (useprovider == MyDATAProviders.Provider_IAPR && MyDataRequest.IsNonProduction(useprovider))
             {
@@ -92,7 +92,7 @@ namespace tornevo.Core.API
             }
             else if (useprovider == MyDATAProviders.Provider_ParochosGR)
             {
-                xx = ParochosRequestDoc.CaptionStagingLabel(hastitle: true);
+                xx = ParochosRequestDoc.CaptionStagingLabel(true, true);
             }
             else if (useprovider == MyDATAProviders.Provider_Service)
             {
@@ -111,10 +111,10 @@ namespace tornevo.Core.API
             return bodyText;
         }
 
-        static OutResult ShowConfirmation(MyDATAProviders useprovider, string bodytext, OutChoices choices, string[] message_extra = null)
+        static OutResult ShowConfirmation(MyDATAProviders useprovider, string bodytext, OutChoices choices = OutChoices.YesNo, string[] message_extra = null)
         {
             string bodytext2 = CommonConfirmation(useprovider, bodytext);
-            return Configuration.Out.ShowDialog(message: bodytext2, kind: DialogType.Question, choices: choices, message_extra: message_extra);
+            return Configuration.Out.ShowDialog(bodytext2, null, choices, DialogType.Question, message_extra: message_extra);
         }
         #endregion
 
@@ -125,7 +125,7 @@ namespace tornevo.Core.API
         /// Item1 is the uid, Item2 the invoice mark, Item3 the cancellation mark, Item4 the
         /// cancelled mark, Item5 the payment mark and Item6 the latest flag.
         /// </summary>
-        public static Result<InvoiceSigning> SaveRequest<K, T>(InvRequestKind invsignkind, Invoice invorm, ISigningResult<K> mydatares, T resptype, AadeBookInvoiceType aadeBookInvoiceType, (string, long, string, string, long?, bool)? details, MyDATAProviders useMydataProvider, bool saveData) where T : ResponseType
+        public static Result<InvoiceSigning> SaveRequest<K, T>(InvRequestKind invsignkind, Invoice invorm, ISigningResult<K> mydatares, T resptype, AadeBookInvoiceType aadeBookInvoiceType, (string, long, string, string, long?, bool)? details, MyDATAProviders useMydataProvider, bool saveData = true) where T : ResponseType
         {
             Result<InvoiceSigning> result = new Result<InvoiceSigning>();
             result.DataChanges = new List<DataChange>();
@@ -165,7 +165,7 @@ namespace tornevo.Core.API
             Result<string> queryres;
             if (resptype?.qrUrl != null)
             {
-                queryres = resptype.qrUrl.GetUrlQuery();
+                queryres = tornevo.Core.API.Utils.URI.URIUtils.GetUrlQuery(resptype.qrUrl);
                 // A QR url whose query cannot be read ends the call before anything is stored or
                 // attached to the invoice.
                 if (queryres != null && !queryres.Finished)

@@ -257,7 +257,7 @@ namespace tornevo.Core.API
                     CalculateDefaultCustomFields(provider.Object);
                     // Saved a second time, with a version update, because relative invoices and
                     // the default custom fields are only known after the lines and the first save.
-                    provider.Object.SaveChanges(updateversion: true);
+                    provider.Object.SaveChanges();
 
                     // Update the internal accounting transactions
                     if (provider.Object.Manual && !provider.Object.IsFinalManual)
@@ -337,10 +337,10 @@ namespace tornevo.Core.API
         private static Dict[] GetAllRelativesOfInit(int init_invoicecode, TransformInvoiceEnum[] reltypes)
         {
             return Configuration.conn.QueryScriptList(
-                    Invoice.Queries.AllRelativesOfInit(init_invoicecode: init_invoicecode,
-                        yearsearch: null,
-                        includenotfinal: false,
-                        types: reltypes.SelectToArray(x => (int)x))
+                    Invoice.Queries.AllRelativesOfInit(init_invoicecode,
+                        null,
+                        true,
+                        reltypes.SelectToArray(x => (int)x))
                     ).Where(x => x["invr_code"] is int).ToArray();
         }
 
@@ -498,12 +498,12 @@ namespace tornevo.Core.API
 
         private static void upload_StepProgress(StepProgressArgs<IFilesToUpload> args)
         {
-            if (args.Step.FlowStepEnum == FlowStepEnum.Upload)
+            if (args.Step.FlowStepEnum == FlowStepsEnum.STEP_FLOWMICRO_UPLOADFILES_UPLOAD)
             {
                 // A percentage of 0 or less shows an empty text instead of "0%".
                 string percentDone = args.PercentDone > 0 ? args.PercentDone.ToString() + "%" : "";
                 Out.LoadingApp(percentDone);
-                Out.ShowDialog(percentDone, wait: false);
+                Out.ShowDialog(percentDone, null, OutChoices.None);
 
             }
 

@@ -58,7 +58,7 @@ public partial class Invoices : APIClass
             if (initialMyDATAProvider == null)
             {
                 Result<ProviderAttribute> preCheckRes =
-                    res.Check(ChooseMyDATAProvider(invorm, interactive: true));
+                    res.Check(ChooseMyDATAProvider(invorm, true));
 
                 if (!preCheckRes.Finished)
                 {
@@ -106,14 +106,14 @@ public partial class Invoices : APIClass
                 if (total > existing_total)
                 {
                     pretendOut.Add(string.Format(
-                        Translations.S("MyData_SendInvoices_SelectedInvoices", total),
+                        Translations.S("MyData_SendInvoices_SelectedInvoices", numbersuffix: total),
                         total));
                 }
 
                 if (existing_total > 0)
                 {
                     pretendOut.Add(string.Format(
-                        Translations.S("MyData_SendInvoices_AlreadySubmittedTotal", existing_total),
+                        Translations.S("MyData_SendInvoices_AlreadySubmittedTotal", numbersuffix: existing_total),
                         existing_total));
                 }
 
@@ -149,10 +149,10 @@ public partial class Invoices : APIClass
                 // two counts, while the number shown is selectedpaymentrows.
                 posConfirmTextLines.Add(string.Format(
                     Translations.S("MyData_SendPayments_" + createProviderDelayedSignText + "SelectedInvoices",
-                        Math.Max(paymentrowsCount, selectedpaymentrows)),
+                        numbersuffix: Math.Max(paymentrowsCount, selectedpaymentrows)),
                     selectedpaymentrows));
 
-                if ((Configuration.Out.IsInteractive || ConsoleOut.AutoResult != null) &&
+                if ((Configuration.Out.IsInteractive || tornevo.Core.ConsoleOut.AutoResult != null) &&
                     useMydataProvider != MyDATAProviders.Provider_Service &&
                     posConfirmTextLines != null)
                 {
@@ -359,4 +359,14 @@ public partial class Invoices : APIClass
 
         return res;
     }
+}
+
+/// <summary>
+/// The invoices of one send request, by code (SendInvoices keeps the action statuses of these).
+/// </summary>
+public class SendInvoicesData<T> where T : Invoice
+{
+    public IEnumerable<int> invoicecodes { get; set; }
+
+    public bool filterByInvCode(ActionStatusDetails x) => invoicecodes?.Contains(x.code) == true;
 }

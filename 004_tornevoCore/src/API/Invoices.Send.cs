@@ -9,6 +9,7 @@ using System.Linq;
 
 using Newtonsoft.Json;
 
+using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.MyData;
@@ -404,7 +405,7 @@ public partial class Invoices
 
         //setup database or invoice xml info
         var credsInfoForDatabse = 
-            creds?.Token?.ToCredsDetailsText(withExpDate: false);
+            creds?.Token?.ToCredsDetailsText(false);
 
         return (caption, credsInfoForDatabse!, user);
     }
@@ -413,7 +414,7 @@ public partial class Invoices
 
     private static ResultItem CheckNewRecordReadonlyMode(Provider<Invoice> provider)
     {
-        if (provider.Object.Code == -1 && Registration.UserRegInfo.IsReadOnlyMode)
+        if (provider.Object.Code == -1 && Registration.UserRegInfo.IsReadOnlyMode != Registration.ReadOnlyModeEnum.NoRestriction)
             return new ResultItem { Message = Resource1.New_Record_while_in_Readonly_mode };
 
         return null;
@@ -431,8 +432,8 @@ public partial class Invoices
                     Tag="Payments",
                     Message = 
                         string.Format(Resource1.InvoiceEdit_ConfirmForDifferentPaymentAmount,
-                            fimoney.GetDisplayText(inv.TotalPaymentsAmount),
-                            fimoney.GetDisplayText(provider.Object.TotalAmountForPayment))
+                            Field.fimoney.GetDisplayText(inv.TotalPaymentsAmount),
+                            Field.fimoney.GetDisplayText(provider.Object.TotalAmountForPayment))
                 };
         }
         return null;

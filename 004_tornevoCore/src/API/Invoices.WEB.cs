@@ -185,31 +185,6 @@ namespace tornevo.Core.API {
 
 
 
-        private static async Task<Result<InvoiceSigning[]>> GetInvoiceSigningList<T>(
-                ISigningResult? signres,
-                List<T> invorm,
-                List<InvoicesDocDataObject> invdoc,
-                MyDATAProviders useMydataProvider,
-                bool saveData) where T : Invoice, new() {
-
-            #region Show messages and decide what to send
-            var res = new Result<InvoiceSigning[]>();
-            var res_common = ProcessCommon(invorm, invdoc, InvRequestKind.myDATAProvider_SendInvoices, useMydataProvider);
-            // An unfinished check or a cancellation returns before anything is sent. The messages
-            // from the check are carried back to the caller.
-            if (!res_common.Finished || res_common.UserCancelled) {
-                res.MergeItems(res_common);
-                res.UserCancelled = res_common.UserCancelled;
-                return res;
-            }
-            #endregion
-
-            #region Send invoices to remote and save data
-            // signres is assumed non-null once the common checks pass.
-            res = await signres!.RequestInvoiceToSigning(invdoc, saveData: saveData);
-            return res;
-            #endregion
-        }
 
         private static Result<ActionStatusDetails[]> ProcessCommon<T>(
                 List<T> invorm,
@@ -235,7 +210,7 @@ namespace tornevo.Core.API {
                         foundPayments = status == SignatureStatus.InsuficientPayment;
                     }
                 }
-                var myRes = IsMyDataActionAllowed(invRequest, value, showMessageIfNot: true, status_only: foundPayments);
+                var myRes = IsMyDataActionAllowed(invRequest, value, true, false, foundPayments);
                 // The first invoice that is not allowed, or that the user cancels, stops the whole
                 // batch. Nothing is configured for the invoices after it.
                 if (!myRes.Finished || myRes.UserCancelled) {

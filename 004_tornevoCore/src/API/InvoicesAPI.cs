@@ -183,7 +183,7 @@ AND         I.invi_visible = 1
 
             // The dispatch-country check runs first so that a missing country is reported before
             // the ship-to address.
-            if (provider.Phase >= ActionPhaseType.PreValidate) {
+            if (provider.Phase >= ProviderPhase.Validations) {
                 // Warning : CheckShipTo(.) gets called also on preValidate
                 //  although CheckDispatchChountry(.) failures stop the save at PreValidate
                 ResultItem d = CheckDispatchCountry(provider);
@@ -222,7 +222,7 @@ AND         I.invi_visible = 1
             // The invoice being edited is excluded, so a purpose used only by that invoice can
             // still be deleted.
             bool b = Configuration.conn.SelectLocalRecord("Invoices", "invi_visible = 1 and invi_shippingpurpose = "
-                + lval_code.ToString() + " and invi_code <> " + invi_code.ToString()).Any();
+                + lval_code.ToString() + " and invi_code <> " + invi_code.ToString(), null).Any();
            
 
             if (b) return new ResultItem {

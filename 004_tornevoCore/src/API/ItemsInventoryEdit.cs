@@ -56,7 +56,7 @@ namespace tornevo.Core.API
 				r.Check(AllowedForInventory(inv));
 			//strategic choice : do not raise e exception, just wite it to output, because this is called from jobs
 			if (!return_error)
-				r.UpdateItems(kind: ResultItemKindEnum.Error);
+				r.UpdateItems(itemkind: ResultItemKindEnum.Error);
 			return r;
 		}
 
@@ -194,7 +194,7 @@ namespace tornevo.Core.API
 			if(
 				!Configuration.conn.Db.IsValidDBDateTime(iido.Date.Value))
 			{
-				dcs.AddError("Wrong Datetime value", Field: "Date");
+				dcs.AddError("Wrong Datetime value", field: "Date");
 				return dcs;
 			}
 

@@ -164,7 +164,7 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
             // the time of the first call. Later calls reuse this list, so invoices created
             // afterwards are not seen.
             if (LatestInvoices == null)
-                LatestInvoices = ObjectLists.GetInvoices(onlyActivity: ActivityEnum.Sales, fromDateTime: Configuration.Now.AddMonths(-1));
+                LatestInvoices = ObjectLists.GetInvoices(ActivityEnum.Sales, date_min: Configuration.Now.AddMonths(-1));
             var inv = LatestInvoices.FirstOrDefault(x => x?.GetExternalSystemId() == externalSystemId);
             if (inv != null)
             {
@@ -334,8 +334,7 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
 
                  -- Retrieve invoices based on internal code (aa)
                 AND       invi_intcode = '{EscapeSql(invdoc.invoiceHeader.aa != "0" ? invdoc.invoiceHeader.aa : "*")}' ))
-                """,
-            top: -1
+                """
         ).ToList();
         return matchesInvoices;
     }
@@ -471,7 +470,7 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
         
         // The matched invoice is saved before its signing request is written. If that save fails,
         // the method returns and no request is stored.
-        if (matchedInv is not null && !resultOverall.Check(matchedInv.EnsureSaveChanges()))
+        if (matchedInv is not null && !resultOverall.Check(matchedInv.SaveChanges()))
             return resultOverall; // save not succesfull, exit.
         
         var savedresult = Invoices.SaveRequest(requestKind, matchedInv, Result, resptype, invdoc, requestParams.ToTuple(), UseMydataProvider);

@@ -8,8 +8,9 @@ namespace tornevo.Core.API
     /// </summary>
     internal class VoucherTypeProvider : Provider<VoucherType>
     {
-        internal VoucherTypeProvider(VoucherType ormobject, string name, string namegen, string shortname, string group, string cancelname, string creditname, string nameenglish, bool hascancel, bool hascredit, bool hascancelofcredit) : base(ormobject)
+        internal VoucherTypeProvider(VoucherType ormobject, string name, string namegen, string shortname, string group, string cancelname, string creditname, string nameenglish, bool hasCancelVoucher = true, bool hasCreditVoucher = true, bool deleteCancelVoucherTypeIfExists = false) : base(ormobject)
         {
+            bool hascancel = hasCancelVoucher, hascredit = hasCreditVoucher, hascancelofcredit = deleteCancelVoucherTypeIfExists;
             Name = name;
             NameGen = namegen;
             ShortName = shortname;
@@ -38,6 +39,15 @@ namespace tornevo.Core.API
             }
         }
 
+        /// <summary>
+        /// The form the support upgrades (SupportCore2) use: names and menu group only, so the type
+        /// is created without cancel and credit companions.
+        /// </summary>
+        internal VoucherTypeProvider(VoucherType vtyp_org, string name_app, string name_web, string name_short, string treename_app, string treename_web, string description, string name_eng)
+            : this(vtyp_org, name_app, name_web, name_short, treename_app, null, null, name_eng, false, false, false)
+        {
+        }
+
         internal string Name { get; set; }
         internal string NameGen { get; set; }
         internal string ShortName { get; set; }
@@ -49,5 +59,11 @@ namespace tornevo.Core.API
         internal bool HasCancel { get; set; }
         internal bool HasCredit { get; set; }
         internal bool HasCancelOfCredit { get; set; }
+        /// <summary>
+        /// Set while data is migrated: the type is created as it comes, without copies, menu group
+        /// and names.
+        /// </summary>
+        internal bool Migration { get; set; }
+        internal int VoucherTypeGroup { get; set; }
     }
 }

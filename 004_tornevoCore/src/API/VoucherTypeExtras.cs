@@ -62,26 +62,26 @@ namespace tornevo.Core.API
         /// Copies per-user voucher type columns from shared VoucherTypes rows into
         /// VoucherTypeExtra, once for each Options row in scope.
         /// </summary>
-        public static void InsertVoucherTypeExtraRecords(string cstring, string userid)
+        public static void InsertVoucherTypeExtraRecords(string cstring, string userid = null)
         {
-            conn.AddUserIdVersionIdColumns(null, "VoucherTypes", cstring);
+            conn.AddUserIdVersionIdColumns(null, "VoucherTypes", cstring, null);
             // Only shared rows (no user_id) act as the source, and they are read once for all
             // users.
             Dict[] qjourn = conn.SelectLocalRecords("VoucherTypes", "user_id IS NULL", null, null, cstring);
 
             //data migration for transmissionchannel
-            conn.AddUserIdVersionIdColumns(null, "Options", cstring);
+            conn.AddUserIdVersionIdColumns(null, "Options", cstring, null);
             IEnumerable<Options> options;
             // On the server, a null userid selects every user's options; otherwise only that
             // user's. A local connection uses the single row with no user.
             if (conn.IsConnServer)
                 options = conn.ORMListObject<Options>($"user_id{(userid != null ? " = @user_id" : " IS NOT NULL")}",
-                    userid != null ? conn.Db.PrepareParams(new Dictionary<string, object> { { "user_id", userid } }) : null,
+                    userid != null ? new tornevo.Core.Dict { { "user_id", userid } } : null,
                     null, cstring);
             else
                 options = conn.ORMListObject<Options>("user_id IS NULL", null, null, cstring);
 
-            conn.AddUserIdVersionIdColumns(null, "VoucherTypeExtra", cstring);
+            conn.AddUserIdVersionIdColumns(null, "VoucherTypeExtra", cstring, null);
 
             foreach (Options option in options)
             {
@@ -91,7 +91,7 @@ namespace tornevo.Core.API
                 Log.WriteAsSqlComment($"Populating VoucherTypeExtra for user_id: {option.UserId}");
 
                 IEnumerable<VoucherTypeExtra> existing = conn.ORMListObject<VoucherTypeExtra>($"user_id {(userid != null ? "= @user_id" : " IS NULL")}",
-                    userid != null ? conn.Db.PrepareParams(new Dictionary<string, object> { { "user_id", userid } }) : null,
+                    userid != null ? new tornevo.Core.Dict { { "user_id", userid } } : null,
                     null, cstring);
 
                 foreach (Dict line in qjourn)

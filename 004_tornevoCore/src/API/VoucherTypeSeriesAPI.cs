@@ -2,6 +2,7 @@ using tornevo.Core.ORM.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VoucherTypeSeries = tornevo.Core.ORM.Model.VoucherTypeSeries;
 namespace tornevo.Core.API
 {
     public class VoucherTypeSeriesAPI : APIClass
@@ -103,7 +104,7 @@ namespace tornevo.Core.API
         }
         private static ResultItem CheckSeriesName(Provider<VoucherTypeSeries> provider)
         {
-            (SeriesSourceTypeEnum, int, bool)[] checkers =
+            (SeriesSourceTypeEnum type, int length, bool validate_chars)[] checkers =
             {
                 (SeriesSourceTypeEnum.Owners, 5, true),
                 (SeriesSourceTypeEnum.ThirdParty, 10, false)
@@ -130,7 +131,7 @@ namespace tornevo.Core.API
             ORM.ORMField startnumber_field = provider.GetField(startnumber_propname);
 
             // Accepts up to 10 unsigned digits, so at most 9999999999.
-            if (startnumber_field.Value.Length > 10 || !(CommonAPI.IsUnsignedInteger(startnumber_field.Value)))
+            if (((string)startnumber_field.Value).Length > 10 || !(CommonAPI.IsUnsignedInteger((string)startnumber_field.Value)))
             {
                 ResultItem broken_rule = new ResultItem(Resource1.VoucherTypes_SeriesStartNumberFormat)
                 {

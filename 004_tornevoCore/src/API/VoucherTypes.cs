@@ -8,6 +8,7 @@ using alneria.Connectivity;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.API;
+using VoucherTypeSeries = tornevo.Core.ORM.Model.VoucherTypeSeries;
 
 namespace tornevo.Core.API;
 
@@ -103,7 +104,7 @@ public class VoucherTypes:APIClass
 					InvoiceType? has_mydata=null;
 					// provider.Object is still the primary or the cancel companion here. It is
 					// only swapped to the credit note further down.
-					if (provider.Object.MyDataSupported() != MyDataSupportedEnum.None)
+					if (provider.Object.MyDataSupported() != tornevo.Core.ORM.Model.myDATA.MyDataSupported.NotSupportedVoucherType)
 						has_mydata=InvoiceType.Item51;
 
 					vtyp_credit.MyDataInvoiceType=vtyp_credit.MyDataInvoiceTypeInEU=vtyp_credit.MyDataInvoiceTypeNonEU=has_mydata;
@@ -249,7 +250,7 @@ public class VoucherTypes:APIClass
 				connserver.Db.DbParameter("lval_name",name),
 				connserver.Db.DbParameter("lval_visible",vtyp.Visible),
 				connserver.Db.DbParameter("lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
-			],ref updcode,false);
+			],out updcode,false);
 		
 		// Copies, menu group and names are set up only for a primary type outside migration.
 		// Companions are left with no group, which is why the callers clear vtyp_lval_code_parent
@@ -326,7 +327,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",name),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name),
-				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang is NULL",useidentityinsert: IdentityInsert.No);
 
 		}
 
@@ -335,7 +336,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",namegen),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Gen"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang is NULL",useidentityinsert: IdentityInsert.No);
 		}
 
 		if(shortname!=null)
@@ -343,7 +344,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",shortname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Short"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Short")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Short")+"' and mess_lang is NULL",useidentityinsert: IdentityInsert.No);
 		}
 
 		if(cancelname!=null)
@@ -351,7 +352,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",cancelname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Cancel"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Cancel")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Cancel")+"' and mess_lang is NULL",useidentityinsert: IdentityInsert.No);
 		}
 
 		if(creditname!=null)
@@ -359,7 +360,7 @@ public class VoucherTypes:APIClass
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",creditname),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Credit"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Credit")+"' and mess_lang is NULL",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Credit")+"' and mess_lang is NULL",useidentityinsert: IdentityInsert.No);
 		}		
 
 		// The English text is written under both the main key and the "Gen" key, for language "en"
@@ -370,14 +371,14 @@ public class VoucherTypes:APIClass
 					APIClass.Connection.Db.DbParameter("@mess_descr",nameenglish),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name),
 					APIClass.Connection.Db.DbParameter("@mess_lang","en"),
-				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name)+"' and mess_lang = 'en'",useidentityinsert: IdentityInsert.No);
 
 
 			APIClass.Connection.InsertOrReplaceRecord(cstring,"Messages",[
 					APIClass.Connection.Db.DbParameter("@mess_descr",nameenglish),
 					APIClass.Connection.Db.DbParameter("@mess_name",msg_name+"Gen"),
 					APIClass.Connection.Db.DbParameter("@mess_lang","en"),
-				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang = 'en'",IdentityInsert: IdentityInsert.No);
+				],"mess_name = '"+ConnSql.Safe(msg_name+"Gen")+"' and mess_lang = 'en'",useidentityinsert: IdentityInsert.No);
 		}
 	}
 
@@ -414,7 +415,7 @@ public class VoucherTypes:APIClass
 						APIClass.Connection.Db.DbParameter("@mess_name",group_name),
 					],
 					"mess_name = '"+ConnSql.Safe(group_name)+"'",
-					IdentityInsert: IdentityInsert.No);
+					useidentityinsert: IdentityInsert.No);
 			}
 			
 			var lovs=conn.SelectLocalRecords("listofvalues"

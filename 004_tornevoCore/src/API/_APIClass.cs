@@ -244,7 +244,7 @@ namespace tornevo.Core.API
 
                             // "Yes" here means committing the successful rows despite the errors.
                             // Any other answer marks the import as cancelled.
-                            confirmcommit = APIClass.Out.ShowError(text_issues, showwebservicechoices: true) == OutResult.Yes;
+                            confirmcommit = APIClass.Out.ShowError(text_issues, OutChoices.YesNo) == OutResult.Yes;
                             if (!confirmcommit)
                             {
                                 result.UserCancelled = true;
@@ -254,7 +254,7 @@ namespace tornevo.Core.API
                         {
                             if (checkonly)
                             {
-                                Configuration.ConsoleOut.ShowInfo(String.Format(Resource1.Import_NoErrorsFound, result.Items.Count), showobjdetail: true);
+                                Configuration.ConsoleOut.ShowInfo(String.Format(Resource1.Import_NoErrorsFound, result.Items.Count));
                                 confirmcommit = false;
                             }
                             else
@@ -277,7 +277,7 @@ namespace tornevo.Core.API
 
                                     // Changes are grouped by source row, producing one log line
                                     // per row, e.g. "#5 - A12:\tUpdate: [Price] = 12 (10)".
-                                    foreach (var row in result.AllFlat.GroupBy(x => new z<int, string>(x.StagingInfo.RowIdx, x.StagingInfo.UniqueId)))
+                                    foreach (var row in result.AllFlat.GroupBy(x => (x.StagingInfo.RowIdx, x.StagingInfo.UniqueId)))
                                     {
                                         var rowtext = $"#{row.Key.RowIdx + 1} - {row.Key.UniqueId}:";
                                         sb_details.Append(rowtext);
@@ -317,7 +317,7 @@ namespace tornevo.Core.API
 
                                     string text_changes = sb_summary.ToString() + CommonAPI.NEWLINE + CommonAPI.NEWLINE + AppendLogLink(logfile);
 
-                                    confirmcommit = APIClass.Out.ShowWarning(text_changes, showwebservicechoices:true) == OutResult.Yes;
+                                    confirmcommit = APIClass.Out.ShowWarning(text_changes, OutChoices.YesNo) == OutResult.Yes;
 								}
 							}
 						}
@@ -524,7 +524,7 @@ namespace tornevo.Core.API
 										(!checkonly ? Resource1.Import_CommitChangesDespiteErrors + CommonAPI.NEWLINE + CommonAPI.NEWLINE : "") +
 										AppendLogLink(logfile);
 
-                    confirmcommit = APIClass.Out.ShowError(text, showwebservicechoices: true) == OutResult.Yes;
+                    confirmcommit = APIClass.Out.ShowError(text, OutChoices.YesNo) == OutResult.Yes;
                     if (!confirmcommit)
                     {
                         result.UserCancelled = true;
@@ -534,7 +534,7 @@ namespace tornevo.Core.API
 				{
 					if (checkonly)
 					{
-						Configuration.Out.ShowInfo(String.Format(Resource1.Import_NoErrorsFound, result.Items.Count), showobjdetail: true);
+						Configuration.Out.ShowInfo(String.Format(Resource1.Import_NoErrorsFound, result.Items.Count));
 					}
 					else
 					{
@@ -554,7 +554,7 @@ namespace tornevo.Core.API
                         {
                             sbdetails.AppendLine(timestamp);
 
-                            foreach (var row in result.AllFlat.GroupBy(x => new z<int, string>(x.StagingInfo.RowIdx, x.StagingInfo.UniqueId)))
+                            foreach (var row in result.AllFlat.GroupBy(x => (x.StagingInfo.RowIdx, x.StagingInfo.UniqueId)))
                             {
                                 var rowtext = $"#{row.Key.RowIdx + 1} - {row.Key.UniqueId}:";
                                 sbdetails.Append(rowtext);
@@ -591,7 +591,7 @@ namespace tornevo.Core.API
 
                             string text = sb.ToString() + CommonAPI.NEWLINE + CommonAPI.NEWLINE + AppendLogLink(logfile);
 
-                            confirmcommit = APIClass.Out.ShowWarning(text, showwebservicechoices:true) == OutResult.Yes;
+                            confirmcommit = APIClass.Out.ShowWarning(text, OutChoices.YesNo) == OutResult.Yes;
                         }
 					}
 

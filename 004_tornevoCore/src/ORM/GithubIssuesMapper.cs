@@ -65,7 +65,7 @@ namespace tornevo.Core.ORM
 
             // base_url must end with a slash, since paths are appended directly.
             var url = $"{base_url}labels";
-            var _req = common_req.GetNew(url, $"GET", null);
+            var _req = common_req.GetNew(url, HttpMethods.GET, null);
             var reqJ = _req.ORMListObject<Label, GithubIssuesMapper>(this);
 
             ret.MergeItems(reqJ);
@@ -84,7 +84,7 @@ namespace tornevo.Core.ORM
                 { "per_page", "100" },
                 { "state", "open" }
             };
-            var _req = common_req.GetNew(url, $"GET", p);
+            var _req = common_req.GetNew(url, HttpMethods.GET, p);
             var reqJ = _req.ORMListObject<Milestone, GithubIssuesMapper>(this);
 
             ret.MergeItems(reqJ);
@@ -115,7 +115,7 @@ namespace tornevo.Core.ORM
                 { "state", "all" },
                 { "per_page", "50" },
             };
-            var _req = common_req.GetNew(url, $"GET", p);
+            var _req = common_req.GetNew(url, HttpMethods.GET, p);
             var reqJ = _req.ORMListObject<Issue, GithubIssuesMapper>(this);
 
             ret.MergeItems(reqJ);
@@ -127,7 +127,7 @@ namespace tornevo.Core.ORM
         {
             var ret = new Result<Issue>();
             var url = $"{base_url}issues/{number}";
-            var _req = common_req.GetNew(url, $"GET", null);
+            var _req = common_req.GetNew(url, HttpMethods.GET, null);
             var reqJ = _req.ORMObject<Issue, GithubIssuesMapper>(this);
 
             ret.MergeItems(reqJ);

@@ -108,14 +108,14 @@ public partial class ObjectLists_MyData
             RelatedCountryType = CountryType.GB,
             VoucherTypeCommon = VoucherTypeCommon.ALS,
             Allow = RuleEnum.Required,
-            Region = CountryRegionKind.UnitedKingdomOfGreatBritainAndNorthernIreland
+            Region = CountryRegionKind.NotInEuropeanUnion
         },
         new CountryVoucherTypeDetails(){
             CountryTypeExtra = CountryTypeExtra.XI,  //  Northern Ireland, as UK
             RelatedCountryType = CountryType.GB,
             VoucherTypeCommon = default,
             Allow = RuleEnum.Empty,
-            Region = CountryRegionKind.NorthernIreland
+            Region = CountryRegionKind.InEuropeanUnionExceptGreece
         },
     ];
 

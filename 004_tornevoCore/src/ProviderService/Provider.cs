@@ -367,7 +367,7 @@ namespace tornevo.Core.ProviderService
             if (inv.DispatchCountryISO3166_2 == null && inv.DispatchCountryCode == null)
             {
                 var regiontype = inv.InvoiceType.HasValue ? VoucherType.GetInvoiceRegionDetails(inv.InvoiceType.Value) : null;
-                if (regiontype is CountryRegionKind.EU or CountryRegionKind.International)
+                if (regiontype is CountryRegionKind.InEuropeanUnionExceptGreece or CountryRegionKind.NotInEuropeanUnion)
                 {
                     var country = inv.CustomerCountry;
                     if (country != null)

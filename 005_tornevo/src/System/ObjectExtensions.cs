@@ -14,6 +14,7 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Amazon.DynamoDBv2.DocumentModel;
 using tornevo.Core.API.Utils.Serialization;
+using Tlk.API.Utils;
 
 namespace System
 {
@@ -39,6 +40,11 @@ namespace System
 
     public static class ObjectExtensions
     {
+        /// <summary>
+        /// Applies the step only when the condition holds (e.g. an optional filter or sort in a query chain).
+        /// </summary>
+        public static T ApplyIf<T>(this T source, bool condition, Func<T, T> apply) => condition ? apply(source) : source;
+
         private static readonly MethodInfo CloneMethod = typeof (object).GetMethod("MemberwiseClone",
             BindingFlags.NonPublic | BindingFlags.Instance);
 
@@ -71,7 +77,7 @@ namespace System
         /// With full false only the top object (and array elements) is cloned; nested reference
         /// fields keep pointing at the original objects.
         /// </summary>
-        public static object Copy(this object originalObject, bool full)
+        public static object Copy(this object originalObject, bool full = true)
         {
             return InternalCopy(originalObject,
                 new Dictionary<object, object>(new ReferenceEqualityComparer()), full);
@@ -82,7 +88,7 @@ namespace System
         /// </summary>
         public static TResult Let<T, TResult>(this T obj, Func<T, TResult> func) => func(obj);
 
-        public static T Copy<T>(this T original, bool full)
+        public static T Copy<T>(this T original, bool full = true)
         {
             // The cast throws InvalidCastException when T is a value type and the source type
             // carries DontClone, since the copy is then null.

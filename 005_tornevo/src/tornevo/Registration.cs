@@ -17,6 +17,7 @@ namespace tornevo
     using Tlk.API;
     using Tlk.API.Licensing;
     using Tlk.API.Utils;
+    using tornevo.Core.API.Utils;
 
 #if MOFR
 #endif
@@ -39,19 +40,19 @@ namespace tornevo
 
             public static void PreHandleActivation()
             {
-                if (alneria.Connectivity.Configuration.AuthKeys == null)
+                if (Configuration.AuthKeys == null)
                 {
                     string turboActivateDatFile = Tlk.API.Licensing.AuthKeys.TurboActivateDatFile;
 
                     // We place this here so that we are sure that Defaults.TurboActivateDatFile has finished initalizing.
-                    try { alneria.Connectivity.Configuration.AuthKeys = new AuthKeys(turboActivateDatFile); }
+                    try { Configuration.AuthKeys = new AuthKeys(turboActivateDatFile); }
                     catch (Exception e)
                     {
                         Log.WriteLine("turboactivate filename: " + turboActivateDatFile);
                         Log.Exc(e);
-                        if (alneria.Connectivity.Configuration.Out != null)
+                        if (Configuration.Out != null)
                         {
-                            alneria.Connectivity.Configuration.Out.ShowError(API.Resource1.Support_CannotLoadRegistrationData, OutChoices.OK, null, true, false, false, e);
+                            Configuration.Out.ShowError(API.Resource1.Support_CannotLoadRegistrationData, OutChoices.OK, null, true, false, false, e);
                         }
                         Environment.Exit(0);
                     }
@@ -75,14 +76,14 @@ namespace tornevo
                     settings["LWOI"] = Configuration.Now;
 
                 var dwp = Configuration.Now.Subtract(settings.Cast<DateTime>("LWOI")).TotalDays;
-                var confirmedpayment = alneria.Connectivity.Configuration.AuthKeys.GetFeatureValue("payment", "0");
+                var confirmedpayment = Configuration.AuthKeys.GetFeatureValue("payment", "0");
                 DateTime expires = DateTime.MinValue;
-                DateTime.TryParse(alneria.Connectivity.Configuration.AuthKeys.GetFeatureValue("expires"), out expires);
+                DateTime.TryParse(Configuration.AuthKeys.GetFeatureValue("expires"), out expires);
                 var daystoexpire = expires.Subtract(Configuration.Now).TotalDays;
 
-                tlk.Log.Log.WriteLine("dwp: " + dwp.ToString("0.00"));
-                tlk.Log.Log.WriteLine("daystoexpire: " + daystoexpire.ToString("0.00"));
-                tlk.Log.Log.WriteLine("confirmedpayment: " + confirmedpayment);
+                Log.WriteLine("dwp: " + dwp.ToString("0.00"));
+                Log.WriteLine("daystoexpire: " + daystoexpire.ToString("0.00"));
+                Log.WriteLine("confirmedpayment: " + confirmedpayment);
 
                 if (yesNoRequest.GetValueOrDefault()==false && confirmedpayment == "1" && (CheckInternetDaysRegularly <= 0 || dwp < CheckInternetDaysRegularly) && daystoexpire > 30)
                 {
@@ -93,7 +94,7 @@ namespace tornevo
                 else
                 {
                     Log.WriteLine("Internet connection is required.");
-                    InternetActionResult internetcheck = alneria.Connectivity.Configuration.Out.CheckInternet(yesNoRequest);
+                    InternetActionResult internetcheck = Configuration.Out.CheckInternet(yesNoRequest);
                     if (internetcheck.InternetResult == InternetResultEnum.OK)
                     {
                         Log.WriteLine("Internet connection is ok.");
@@ -135,13 +136,13 @@ namespace tornevo
 
                 if (checkifnull == null)
                 {
-                    alneria.Connectivity.Configuration.Out.RestoreApp();
-                    var internetcheck = alneria.Connectivity.Configuration.Out.CheckInternet(false);
+                    Configuration.Out.RestoreApp();
+                    var internetcheck = Configuration.Out.CheckInternet(false);
                     if (internetcheck.InternetResult == InternetResultEnum.NO_NotRequired)
                     {
                         if (whatisthetask != null)
                         {
-                            alneria.Connectivity.Configuration.Out.ShowError(string.Format(API.Resource1.Support_Internet_is_required_for_task, whatisthetask), OutChoices.OK, null, true, false, false, null);
+                            Configuration.Out.ShowError(string.Format(API.Resource1.Support_Internet_is_required_for_task, whatisthetask), OutChoices.OK, null, true, false, false, null);
                         }
                     }
                     return false;
@@ -161,7 +162,7 @@ namespace tornevo
             {
                 try
                 {
-                    var settings = alneria.Connectivity.Configuration.ApplicationSettings;
+                    var settings = Configuration.ApplicationSettings;
                     if (settings != null && settings.Cast<int>("PROXY_ENABLED") == 1)
                     {
                         AuthKeys.SetCustomProxy(GetProxyString(settings.Cast<string>("PROXY_USERNAME"), settings.Cast<string>("PROXY_PASSWORD"), settings.Cast<string>("PROXY_SERVER"), settings.Cast<int>("PROXY_PORT")));
@@ -189,7 +190,7 @@ namespace tornevo
             {
                 get
                 {
-                    return alneria.Connectivity.Configuration.AuthKeys;
+                    return Configuration.AuthKeys;
                 }
             }
 
@@ -260,7 +261,7 @@ namespace tornevo
                     if (ValidKeyInstalledCached == null || (alneria.Connectivity.ConnBase.RemoteDB && ValidKeyInstalledCached == ValidKeyInstalledEnum.No) || ValidKeyInstalledCached == ValidKeyInstalledEnum.InternetError)
                     {
                         if (authkeys == null) Internet.PreHandleActivation();
-                        var internetcheck = alneria.Connectivity.Configuration.Out.CheckInternet(alneria.Connectivity.ConnBase.RemoteDB);
+                        var internetcheck = Configuration.Out.CheckInternet(alneria.Connectivity.ConnBase.RemoteDB);
                         ValidKeyInstalledCached = authkeys.IsActivated() && (internetcheck.InternetResult == InternetResultEnum.OK || internetcheck.InternetResult == InternetResultEnum.NO_NotRequired)
                             ? ValidKeyInstalledEnum.Yes
                             : ValidKeyInstalledEnum.No;

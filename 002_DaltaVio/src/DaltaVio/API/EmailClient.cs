@@ -118,8 +118,8 @@ namespace DaltaVio.API
 				return (result);
 			}
 
-			string userLicenceInfo = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(UserRegistrationInfo.AWSIAM);
-			string userLicenceFsm = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(UserRegistrationInfo.AFM);
+			string userLicenceInfo = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(tornevo.Core.Registration.UserRegInfo.AWSIAM);
+			string userLicenceFsm = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(tornevo.Core.Registration.UserRegInfo.PrimaryAFM);
 			// Each list is passed to the function as one JSON string, exactly as the user entered
 			// it.
 			string fromText = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(string.Join(", ", new[] { from }));

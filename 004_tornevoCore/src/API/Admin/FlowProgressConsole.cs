@@ -137,7 +137,7 @@ namespace tornevo.Core.API.Admin
         {
             // Generic property editing runs first, so the name prompts below ask only for values
             // it left null.
-            AnsiComponentsUtils.EditPropertyWithConsole<T>(_initialFlowObject);
+            AnsiComponentsUtils.EditPropertyWithConsole<T>(_initialFlowObject, tornevo.Core.API.Utils.AnsiConsoleExt.AnsiConsoleTableExtensions.Theme);
 
 
             var m = _initialFlowObject as TLK_DataMigration;

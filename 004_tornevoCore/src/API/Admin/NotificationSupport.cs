@@ -3,6 +3,7 @@ using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
 using System.Collections.Generic;
 using System.Linq;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API.Admin
 {

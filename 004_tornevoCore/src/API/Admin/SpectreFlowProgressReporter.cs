@@ -1,6 +1,8 @@
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using Task = System.Threading.Tasks.Task;
+using Rule = Spectre.Console.Rule;
+using Table = Spectre.Console.Table;
 
 namespace tornevo.Core.API.Admin;
 

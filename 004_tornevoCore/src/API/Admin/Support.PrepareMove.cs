@@ -28,7 +28,7 @@ namespace tornevo.Core.API.Admin
             // a. check for user confirmation
             var confirmation_lines = Resource1.Support_FLOW_SELF_DEACTIVATEMOVE_DEACTIVATE_Confirm.SplitLines();
             confirmation_lines[confirmation_lines.Length - 1] = confirmation_lines[confirmation_lines.Length - 1].Bold();
-            res.UserCancelled = Out.ShowSuccess(confirmation_lines.ToTextLines(), OutChoices.YesNo, long_removeTrialAsterisks: true) == OutResult.No;
+            res.UserCancelled = Out.ShowSuccess(confirmation_lines.ToTextLines(), OutChoices.YesNo) == OutResult.No;
             if (res.UserCancelled) return res;
 
             // b. upload notification & files

@@ -64,7 +64,7 @@ namespace tornevo.Core.API.Admin
                 {
                     var new_password = GetPasswordForAccountant(args as Notification);
                     Log.WriteLine("new password for accountant generated", true);
-                    var r_db = SupportCore.ChangeDBOwnerOnOtherFile(dbfile.FullFilename, password: new_password, makedefault: true);
+                    var r_db = SupportCore.ChangeDBOwnerOnOtherFile(dbfile.FullFilename, null, new_password, false);
                     if (!r_db.Finished)
                     {
                         Log.WriteResult(r_db);

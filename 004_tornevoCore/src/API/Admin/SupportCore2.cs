@@ -40,7 +40,7 @@ namespace tornevo.Core.API.Admin
                 Configuration.conn = Configuration.ConnCreate();
                 Configuration.conn.OtherDatasource = dbfilename;
                 Configuration.conn.Password = regkey;
-                Configuration2.data = new tornevo.Core.Data(Configuration.conn, includeForeignInverseTables: false, readOnly: true);
+                Configuration2.data = new tornevo.Core.Data(Configuration.conn, downloadFiles: false);
 
                 using (ConnContext cntxt = new(ConnBase.CurrentVersion))
                 {
@@ -811,10 +811,10 @@ namespace tornevo.Core.API.Admin
                     Configuration._AppCredentials = new AppCredentials(userid_int, null, conn.DbServer);
                 }
                 var vtcode_from_items = vtyp_codes_from
-                    .SelectMany(x => API.Items.GetAllAllowedInvoiceTypeItems(vtyp.IsSales, x, onlyvisible: true)).
+                    .SelectMany(x => API.Items.GetAllAllowedInvoiceTypeItems(vtyp.IsSales, x, true)).
                     Distinct(new ORMObjectComparer<Item>());
 
-                var alreadyalloweditems_codes = API.Items.GetAllAllowedInvoiceTypeItems(vtyp.IsSales, vtyp.Code, onlyvisible: true).Select(x => x.Code);
+                var alreadyalloweditems_codes = API.Items.GetAllAllowedInvoiceTypeItems(vtyp.IsSales, vtyp.Code, true).Select(x => x.Code);
 
 
                 // This is a lazy query. It is first run inside AssignAllowedItems, after the
@@ -1079,23 +1079,21 @@ NULL, NULL,
                         $"Upgrade db server '{server.Name}' " +
                         $"to {kstr} (update db version: {update_db_version})?",
                         "::UpgradeDBSource::",
-                        OutChoices.YesNo,
-                        continebtngra: true) != tornevo.Core.OutResult.Yes)
+                        OutChoices.YesNo) != tornevo.Core.OutResult.Yes)
                         continue;
                     // Once a step fails, later steps are skipped because of the short-circuit and
                     // the loop breaks.
                     ret = ret && Upgrades.UpgradeDbServerSource<tornevo.Core.Upgrade>(kstr, server, addlog, update_db_version);
 
 
-                    Out.ShowDialog(ret ? "Completed" : "Failed",
-                        continebtngra: true);
+                    Out.ShowDialog(ret ? "Completed" : "Failed");
 
                     //check if last version 
                     if (!ret) break;
                     // The recorded db version is changed only on the last version of the range and
                     // only after a successful step.
                     if (VersionUtils.FormatVersion(end) == kstr)
-                        if (Configuration.Out.ShowWarning("Change db version to " + kstr + "?", OutChoices.OKCancel, continebtngra: true) == OutResult.OK)
+                        if (Configuration.Out.ShowWarning("Change db version to " + kstr + "?", OutChoices.OKCancel) == OutResult.OK)
                         {
                             var connserver = Upgrades.GetConnServer(server.Name, server.DbKind);
                             if (Upgrades.UpdateDbVersion(kstr, connserver.GetCS()).HasErrors)
@@ -1130,8 +1128,7 @@ NULL, NULL,
                         $"Upgrade single-file db '{dbtype}' " +
                         $"to {kstr} (filename: {singlefile_datapath}? ",
                         "::UpgradeDBSource::",
-                        OutChoices.YesNo,
-                        continebtngra: true) != tornevo.Core.OutResult.Yes)
+                        OutChoices.YesNo) != tornevo.Core.OutResult.Yes)
                         continue;
                     bool gotoNextVersion = false;
                     // Repeats the same version while the user picks Try Again; each retry resets
@@ -1141,14 +1138,13 @@ NULL, NULL,
                         ret = ret && Upgrades.UpgradeSingleFileDbSource<tornevo.Core.Upgrade>(kstr, dbtype, singlefile_datapath, upgradeKind);
 
 
-                        Out.ShowDialog(ret ? "Completed" : "Failed",
-                            continebtngra: true);
+                        Out.ShowDialog(ret ? "Completed" : "Failed");
                         OutResult outResult;
                         // The retry prompt appears only after a failure; a success moves on as No.
                         if (ret==false && update_db_version){
                             outResult = Out.ShowDialog(
                                 "Try again to upgrade to " + kstr + "?", "::UpgradeDBSource::",
-                                OutChoices.CancelTryContinue, continebtngra: true);
+                                OutChoices.CancelTryContinue);
                         }
                         else
                             outResult = OutResult.No;

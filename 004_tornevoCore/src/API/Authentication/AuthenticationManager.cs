@@ -43,7 +43,7 @@ public class AuthenticationManager
 
             // The token is set on the credentials before Set, so the store saves it together with
             // its expiry.
-            provcred.SetToken(logincred.Token, logincred.ExpiredAt);
+            provcred.SetToken(logincred.Token, logincred.ExpiredAt, AuthorizationTypes.AmxCredentialsToken);
 
             credstore.Set(provcred, true, true);
             r.Object = provcred.Token;

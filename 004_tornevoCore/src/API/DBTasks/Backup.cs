@@ -20,6 +20,7 @@ using alneria.Connectivity;
 using tornevo.Core.SignBox;
 using tornevo.Core.Registration;
 using tornevo.Core.API.Utils;
+using Common = alneria.API.DBTasks.Common;
 
 namespace tornevo.Core.API.DBTasks
 {
@@ -78,12 +79,12 @@ namespace tornevo.Core.API.DBTasks
                         
                         // The backup metadata below is written into the copied file itself, so the
                         // backup records its own date and reason.
-                        var cs = Configuration.conn.GetCS(filename: this.TargetPath + filename);
+                        var cs = Configuration.conn.GetCS(false, this.TargetPath + filename);
                         var msg = "";
                         Configuration.conn.UpdateRecords(cs, "Options", "opt_visible = 1"
                             , new List<DbParameter>() { Configuration.conn.Db.DbParameter("@opt_backup_date", datetime, SqlDbType.DateTime)
                                                     , Configuration.conn.Db.DbParameter("@opt_backup_reason", (int)reason) }.ToArray()
-                            , ref msg);
+                            , out msg, false);
 
                         var insparams = new List<DbParameter>() { Configuration.conn.Db.DbParameter("@back_date", datetime, SqlDbType.DateTime)
                                                 , Configuration.conn.Db.DbParameter("@back_filename", (iscloud ? filename : this.TargetPath + filename) )
@@ -206,7 +207,7 @@ namespace tornevo.Core.API.DBTasks
                 // Blocks on the listing task with .Result instead of awaiting it.
                 var r = aws.ListingObjects(s3path, "DB").Result;
 
-                if (r.Status != ResultStatus.Success)
+                if (r.Status != AwsResponseEnum.OK)
                 {
                     result.Items.Add(r.GetFirstError);
                     return result;
@@ -233,13 +234,13 @@ namespace tornevo.Core.API.DBTasks
                         var attributes = alneria.API.DBTasks.Common.GetBackupInstanceAtrributes(filename);
                         // The time parsed from the filename is used when the name has one.
                         // Otherwise the object's S3 modification time is used.
-                        var backuptime = !attributes.HasTime ? r1.LastModified : attributes.datetime;
+                        var backuptime = !attributes.HasTime ? r1.LastModified.GetValueOrDefault() : attributes.datetime;
 
                         result.Object.Add(new BackupInstance()
                         {
                             IsCloud = true,
                             BackupTime = backuptime,
-                            ModifiedTime = r1.LastModified,
+                            ModifiedTime = r1.LastModified.GetValueOrDefault(),
                             HashId = attributes.hashid,
                             DBFilename = filename,
                             Code = ++code,
@@ -266,7 +267,7 @@ namespace tornevo.Core.API.DBTasks
                 hashid = tornevo.Core.API.Utils.Crypto.GetRandomHexNumber(10);
             var filename = GetDBFilename(fullowner, iscloud, reason, date, hashid);
 
-            return new FilesInfo(filename, fullowner, hashid: hashid);
+            return new FilesInfo(filename, fullowner, null, true, hashid);
         }
 
         public async Task<FlowDBResult> CreateBackup(DateTime date, BackupReason reason, bool iscloud = false)
@@ -459,7 +460,7 @@ namespace tornevo.Core.API.DBTasks
                         File.Delete(userinfozip);
 
                     Common.BackupInProgress = BackupProgressEnum.DoNothing;
-                    if (e.Status != ResultStatus.Success)
+                    if (e.Status != AwsResponseEnum.OK)
                         backupresult.Items.Add(e.GetFirstError);
 
                     backupresult.TriggerResultEvent();

@@ -14,6 +14,7 @@ using alneria.API.Admin;
 using alneria.API.DBTasks;
 using alneria.API.DBTasks.Upgrade;
 using tornevo.Core.PersistentData;
+using Common = alneria.API.DBTasks.Common;
 
 namespace tornevo.Core.API.DBTasks;
 

@@ -10,6 +10,7 @@ using tornevo.Core.Aws;
 using tornevo.Core.API.Admin;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Extensions;
+using Common = alneria.API.DBTasks.Common;
 
 namespace tornevo.Core.API.DBTasks;
 
@@ -58,7 +59,7 @@ public class Upload
             {
                 var result = await Backup.CreateUserBackup(
                     targetpath_prepare, 
-                    backupreason: BackupReason.Encrypt);
+                    backupReason: BackupReason.Encrypt);
                 if (result.Finished)
                 {
                     FilesInfo newfile = file.NewFromSource(result.Filename, owner, file.Description, file.Visible);
@@ -208,7 +209,9 @@ public class Upload
         // one is created for the owner. The chosen client is kept for later calls.
         UploadToS3.awss3 = awss3 ?? UploadToS3.awss3 ?? await AwsHelper.CreateS3ForOwner();
         // The local file is passed for deletion only when running inside a flow step.
-        var res = await UploadToS3.UploadObject(AmazonUserObjectFolder, fullfilename, fileinfo.HashId, UploadToS3.awss3, deleteFile: fsp != null, generateurls);
+        var res = await UploadToS3.UploadObject(AmazonUserObjectFolder, fullfilename, fileinfo.HashId, UploadToS3.awss3, false, generateurls);
+        if (fsp != null && res.Finished && File.Exists(fullfilename))
+            File.Delete(fullfilename);
         result.MergeItems(res);
         if (!result.Finished)
         {

@@ -136,10 +136,10 @@ namespace tornevo.Core.API.InvoiceCalculations
 
            
 
-            // The rebuilt line takes net and gross from the input line, not from the exact figures
-            // just computed.
+            // Net and gross are not inputs of this case (they may be unset); the final rounding sets
+            // them from the exact figures just computed.
             result.FinalLineItem = new InvoiceLineItem(input.Description, input.Quantity.Value, input.VATRate,
-                input.UnitValue.Value, input.NetAmount.Value, input.GrossAmount.Value, input.DiscountPercent.Value,
+                input.UnitValue.Value, 0m, 0m, input.DiscountPercent.Value,
                 true);
 
             res.Object = result;

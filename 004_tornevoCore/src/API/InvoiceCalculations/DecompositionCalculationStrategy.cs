@@ -48,14 +48,15 @@ namespace tornevo.Core.API.InvoiceCalculations
             calcResult.ExactVATAmount = input.GrossAmount.Value - roundedNet;
             calcResult.ExactGrossAmount = input.GrossAmount.Value;
 
+            // Unit price and net are set from the exact figures by the final rounding.
             calcResult.FinalLineItem = new InvoiceLineItem(
                 input.Description,
                 input.Quantity.Value,
-                null,
-                input.VATRate.Value,
+                input.VATRate,
+                0m,
+                0m,
                 input.GrossAmount.Value,
                 input.DiscountPercent.Value,
-                0m,
                 true);
 
             result.Object = calcResult;

@@ -49,12 +49,14 @@ namespace tornevo.Core.API.InvoiceCalculations
             calcResult.ExactVATAmount = input.GrossAmount.Value - calculatedNetRounded;
             decimal roundedDiscountPercentClose = RoundValue(discountPercentClose, InvoicingValuesEnum.DiscountPercent);
 
+            // Net is not an input of this case (it may be unset); the final rounding sets it from
+            // the exact figure.
             calcResult.FinalLineItem = new InvoiceLineItem(
                 input.Description,
                 input.Quantity.Value,
                 input.VATRate,
                 input.UnitValue.Value,
-                input.NetAmount.Value,
+                0m,
                 input.GrossAmount.Value,
                 roundedDiscountPercentClose,
                 true);

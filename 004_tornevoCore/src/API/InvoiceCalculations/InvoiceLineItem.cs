@@ -43,8 +43,7 @@ namespace tornevo.Core.API.InvoiceCalculations
             if (!ignoreIfNullValue || unitValue.HasValue) UnitValue = InvoicingAmount.GetNew_UnitValue(unitValue ?? default);
             if (!ignoreIfNullValue || grossAmount.HasValue) GrossAmount = InvoicingAmount.GetNew_GrossAmount(grossAmount ?? default);
             if (!ignoreIfNullValue || discountPercent.HasValue) DiscountPercent = InvoicingAmount.GetNew_DiscountPercent(discountPercent ?? 0);
-            // The net amount is created with the unit-value factory.
-            if (!ignoreIfNullValue || netAmount.HasValue) NetAmount = InvoicingAmount.GetNew_UnitValue(netAmount ?? default);
+            if (!ignoreIfNullValue || netAmount.HasValue) NetAmount = InvoicingAmount.GetNew_NetAmount(netAmount ?? default);
             if (!ignoreIfNullValue || vatAmount.HasValue) VATAmount = InvoicingAmount.GetNew_VATAmount(vatAmount ?? default);
 
             return result;

@@ -25,8 +25,8 @@ namespace tornevo.Core.API.Users
             // The stored procedure gets the plain-text password, so an empty result can mean
             // either no installations or credentials that matched nothing.
             var res_installas_enum = connserver.QueryScriptORMList<UserInstallation>("CALL Proc_GetUserInstallations(" + connserver.DbServer.ProcProxy_ParamName_UserKey + ", @userplaintextpass)"
-                , connserver.Db.DbParameter(connserver.DbServer.ProcProxy_ParamName_UserKey, usercred)
-                , connserver.Db.DbParameter("@userplaintextpass", loginUserPass)
+                , new[] { connserver.Db.DbParameter(connserver.DbServer.ProcProxy_ParamName_UserKey, usercred)
+                , connserver.Db.DbParameter("@userplaintextpass", loginUserPass) }
             );
 
             if (!res_installas_enum.Any())
@@ -37,7 +37,7 @@ namespace tornevo.Core.API.Users
 
             // Captions include the branch id, so installations that share an AFM can still be told
             // apart.
-            var installations = res_installas_enum.Select(x => new InstallationInfo(false, x.UserId, GetInstallationCaption(x, true), userAccount: x)).ToArray();
+            var installations = res_installas_enum.Select(x => new InstallationInfo(false, x.UserId, GetInstallationCaption(x, true), true, null, x)).ToArray();
 
             // With validation on, accounts that have a secret are kept only when a password was
             // given. Accounts without a secret always pass.

@@ -95,7 +95,7 @@ public class DevIssuesService {
             _lastFetch = DateTime.Now;
 
             result.Object = devIssues;
-            Log.WriteLine($"DevIssuesService: Fetched {devIssues.Count} development issues", doDebug: true);
+            Log.WriteLineDebug($"DevIssuesService: Fetched {devIssues.Count} development issues");
 
         } catch (Exception ex) {
             result.AddException(ex);
@@ -121,7 +121,7 @@ public class DevIssuesService {
             }
             else {
                 result.Object = new List<Issue>();
-                Log.WriteLine("DevIssuesService: No milestones found, cannot fetch issues", doDebug: true);
+                Log.WriteLineDebug("DevIssuesService: No milestones found, cannot fetch issues");
             }
         }
         catch (Exception ex) {

@@ -92,7 +92,7 @@ namespace tornevo.Core.ORM.ListViews
 			// Because from and to are never null after the lines above, the "-- " comment-out
 			// branches never apply. The end bound becomes midnight of the day after to, so the
 			// whole last day is included.
-			return Configuration.conn.QueryScriptToDataRows(string.Format(appointments, InternalCustomer.FullName, from == null? "-- " : "", from == null ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"), to == null ? "-- " : "", to == null ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00")));
+			return Configuration.conn.QueryScriptToDataRows(string.Format(appointments, Data.InternalCustomer.FullName, from == null? "-- " : "", from == null ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"), to == null ? "-- " : "", to == null ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00")));
 		}
 
 		#region Queries

@@ -5,6 +5,7 @@ using System.Linq;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
+using VoucherTypeSeries = tornevo.Core.ORM.Model.VoucherTypeSeries;
 
 namespace tornevo.Core.ORM.ListViews {
     /// <summary>

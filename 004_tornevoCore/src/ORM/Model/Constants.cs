@@ -459,11 +459,7 @@ namespace tornevo.Core.ORM.Model
         [ProviderService]
         Provider_Service = 100,
 
-        Provider_SignBox = 200,
-        Application,
-        Comet,
-        Jeeves,
-        my_expenses_dev_aade_gr,
+        Provider_SignBox = 200
     }
 
     /// <summary>

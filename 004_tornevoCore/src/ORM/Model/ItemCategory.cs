@@ -20,6 +20,7 @@ global using tornevo.Core;
 global using tornevo.Core.ORM.Model;
 global using tornevo.Core.ORM.Model.myDATA;
 global using tornevo.Core.API;
+using Items = tornevo.Core.API.Items;
 
 
 namespace tornevo.Core.ORM.Model;

@@ -110,7 +110,7 @@ public class ItemsInventoryDataObject : BaseDataObject
 
     }
 
-    public ItemsInventoryDataObject(DataRow row, Dict[]? custom) : base(row, custom)
+    public ItemsInventoryDataObject(DataRow row, Dict[]? custom = null) : base(row, custom)
     {
 
     }

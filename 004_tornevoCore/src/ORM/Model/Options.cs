@@ -83,7 +83,7 @@ namespace tornevo.Core.ORM.Model
         public override void UpdateOptionsObjects()
         {
             // Update minimal, less objects in memory and less time
-            Core.Configuration2.data = new Data(fillappsettings: false);
+            Core.Configuration2.data = new Data(downloadFiles: false);
             Core.Configuration.options = Core.Configuration.conn.ORMObject<Options>($"cust_code is not null");
         }
 
@@ -206,6 +206,20 @@ namespace tornevo.Core.ORM.Model
             var (code, codename) = GetCommonItem(entity, commonItem);
             var value = GetItem(oi as OptionsItem, reloadvalue: true);
             return value;
+        }
+
+        /// <summary>
+        /// Code and full name of the item generated for an entity (e.g. a payments NSP) and a
+        /// common item: code 2000 + 100 x entity value + item value (VivaPaymentServices 116 with
+        /// Credentials_UserId 12 gives 13612), name "app.[entity].[item key]" in lower case
+        /// ("app.vivapaymentservices.credentials.userid"); the key is the item's Common short text,
+        /// else its name.
+        /// </summary>
+        public static (int code, string codename) GetCommonItem<T>(T entity, OptCommonItems item) where T : System.Enum
+        {
+            int code = 2000 + Convert.ToInt32(entity) * 100 + (int)item;
+            var key = tornevo.Core.API.Utils.EnumUtils.GetEnumAttr<tornevo.Core.ORM.Model.Attributes.CommonAttribute, OptCommonItems>(item, false)?.ShortDescription ?? item.ToString();
+            return (code, ("app." + entity.ToString() + "." + key).ToLower());
         }
 
         /// <summary>

@@ -11,8 +11,8 @@ namespace tornevo.Core.ORM.Model
         #region SUPPORT CUSTOM FIELDS
 
         public ReportDataObject() : base() { }
-        public ReportDataObject(System.Data.DataRow row, tornevo.Core.Dict[] custom) : base(row, custom) { }
-        public ReportDataObject(tornevo.Core.Dict row, tornevo.Core.Dict[] custom) : base(row, custom) { }
+        public ReportDataObject(System.Data.DataRow row, tornevo.Core.Dict[] custom = null) : base(row, custom) { }
+        public ReportDataObject(tornevo.Core.Dict row, tornevo.Core.Dict[] custom = null) : base(row, custom) { }
         /// <summary>
         /// Every custom field is accepted for report rows.
         /// </summary>

@@ -12,7 +12,7 @@ namespace tornevo.Core.WebRequests.Ecos
         /// <summary>
         /// The first technical (HTTP) error of an unfinished result; a finished one gives null.
         /// </summary>
-        public static HttpResponseResultItem GetTechnicalError<T>(EcosResult<T> ecosResult) where T : class
+        public static HttpResponseResultItem GetTechnicalError<T>(EcosResult<T> ecosResult)
         {
             return !ecosResult.Finished
                 ? MyDataRequest.GetTechnicalErrors(ecosResult.Items).FirstOrDefault()

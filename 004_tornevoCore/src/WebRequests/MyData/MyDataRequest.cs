@@ -20,7 +20,7 @@ public static class MyDataRequest
 	/// Using myDATA version
 	/// </summary>
 	public static string ApiVersion = AadeBookInvoiceType._SchemaVersion;
-	public static SerializationType SerializationType = SerializationType.PureXmlSerializer;
+	public static SerializationType SerializationType = SerializationType.XML;
 	private static string mydataxsd = Path.Combine(Configuration.startup_dir, "xsd");
 	public static readonly string Key_UserId = "userid";
 	public static readonly string Key_SecretKey = "secretkey";
@@ -103,8 +103,8 @@ public static class MyDataRequest
 			versionString = ResponseType._SchemaVersion;
 		else if (t == typeof(AadeBookInvoiceType))
 			versionString = AadeBookInvoiceType._SchemaVersion;
-		// The key joins schema version and serializer, e.g. version "1.0.9" with PureXmlSerializer
-		// gives "1.0.9:PureXmlSerializer".
+		// The key joins schema version and serializer, e.g. version "1.0.9" with XML
+		// gives "1.0.9:XML".
 		return versionString + ":" + SerializationType;
 	}
 

@@ -118,7 +118,7 @@ namespace tornevo.Core.WebRequests.Parochos {
             Result<string> r = new Result<string>();
             // Downloads to a temp file first, then reads it back as text.
             var tempfilename = TextUtils.GetTempFile(null, null, ext);
-            Result res_download = await WebUtils.DownloadFile(DownloadUrl,tempfilename);
+            Result res_download = await WebUtils.DownloadFile(DownloadUrl,tempfilename, null);
             r.Merge(res_download);
             if(res_download.Finished) {
                 try {

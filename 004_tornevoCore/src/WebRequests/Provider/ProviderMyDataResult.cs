@@ -5,6 +5,7 @@ using tornevo.Core.API;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.WebRequests.MyData;
+using ErrorResponse = tornevo.Core.API.Result;
 
 namespace tornevo.Core.WebRequests.Provider {
     /// <summary>

@@ -82,21 +82,18 @@ namespace tornevo.Core.WebRequests.Provider
         }
 
         /// <summary>
-        /// Ignores nulls and default values but keeps empty values; dates are written as
+        /// Ignores nulls; dates are written as
         /// "yyyy-MM-ddTHH:mm:ssZ", e.g. "2024-01-31T10:00:00Z".
         /// </summary>
         protected JsonSettings GetDefaultSettings(Type attribute, DecideFieldSource fieldSource, Core.API.Utils.Serialization.UpdateRequirement? update = null)
         {
             return
             Core.API.Utils.Serialization.JsonUtils.GetSettings(false, new Core.API.Utils.Serialization.JsonResolverSettings(
-                        ignoreNull: true,
-                        ignoreDefaultValues: true,
-                        ignoreEmpty: false,
-                        datetimeFormat: "yyyy-MM-ddTHH:mm:ssZ",
-                        includeableField: false,
-                        includeableProperty: false,
-                        taxprov: new APIProviderEnum[] { APIProviderEnum.APIParochosShared }, null,
-                        attribute, fieldSource, MessageVisibility.User, Core.API.Utils.Serialization.APIContractResolverUtils.GetFromUpdateRequirement(update)
+                        dateFormatString: "yyyy-MM-ddTHH:mm:ssZ",
+                        allowNulls: false,
+                        acceptAdditionalFlags: new APIProviderEnum[] { APIProviderEnum.APIParochosShared }, jsonConverters: null,
+                        attribute: attribute, fieldSource: fieldSource, visibility: MessageVisibility.User,
+                        customRequiredHandling: Core.API.Utils.Serialization.APIContractResolverUtils.GetFromUpdateRequirement(update)
                     ),
                     Newtonsoft.Json.PreserveReferencesHandling.None,
                      Newtonsoft.Json.NullValueHandling.Ignore

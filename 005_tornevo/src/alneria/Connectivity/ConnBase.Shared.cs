@@ -269,7 +269,7 @@ namespace alneria.Connectivity
 
         public abstract String DeleteStatement(string table, string where);
 
-        public abstract Dict SelectLocalRecord(string table, string where, DbParameter[] param, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null);
+        public abstract Dict SelectLocalRecord(string table, string where, DbParameter[] param = null, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null);
 
         public abstract Dict[] SelectLocalRecords(string table, string where, Dict param = null, string[] orderby = null, string cstring = null, bool onlyone = false, bool nocache = false, string prefix = null, bool onlyvisible = false, int auditversion_id = -1, LogCommandContext logCommandContext = null);
 
@@ -732,12 +732,12 @@ namespace alneria.Connectivity
         }
 
         public string TypeDecl_Text(bool nullable, int maxlen, string defaultVal = null) => Db.GetTypeDecl(SqlDbType.NVarChar, nullable, maxlen, defaultVal);
-        public string TypeDecl_DateTime(bool nullable, DateTime? defaultValue = null) => Db.GetTypeDecl(SqlDbType.DateTime, nullable, defaultVal: defaultValue.HasValue ? defaultValue.Value.ToDefaultString(null) : null);
-        public string TypeDecl_Int(bool nullable, int? defaultValue = null) => Db.GetTypeDecl(SqlDbType.Int, nullable, defaultVal: defaultValue.HasValue ? defaultValue.Value.ToDefaultString() : null);
-        public string TypeDecl_Timespan(bool nullable, int? defaultvalue = 0) => Db.GetTypeDecl(SqlDbType.Int, nullable, defaultVal: defaultvalue.HasValue ? defaultvalue.Value.ToDefaultString() : null);
+        public string TypeDecl_DateTime(bool nullable, DateTime? defaultValue = null) => Db.GetTypeDecl(SqlDbType.DateTime, nullable, defaultval: defaultValue.HasValue ? defaultValue.Value.ToDefaultString(null) : null);
+        public string TypeDecl_Int(bool nullable, int? defaultValue = null) => Db.GetTypeDecl(SqlDbType.Int, nullable, defaultval: defaultValue.HasValue ? defaultValue.Value.ToDefaultString() : null);
+        public string TypeDecl_Timespan(bool nullable, int? defaultvalue = 0) => Db.GetTypeDecl(SqlDbType.Int, nullable, defaultval: defaultvalue.HasValue ? defaultvalue.Value.ToDefaultString() : null);
 
-        public virtual string TypeDecl_Visible => Db.GetTypeDecl(SqlDbType.Bit, false, defaultVal: "1");
-        public virtual string TypeDecl_Bool(bool nullable, bool defaultvalue) => Db.GetTypeDecl(SqlDbType.Bit, nullable, defaultVal: defaultvalue ? "1" : "0");
+        public virtual string TypeDecl_Visible => Db.GetTypeDecl(SqlDbType.Bit, false, defaultval: "1");
+        public virtual string TypeDecl_Bool(bool nullable, bool defaultvalue) => Db.GetTypeDecl(SqlDbType.Bit, nullable, defaultval: defaultvalue ? "1" : "0");
 
         public virtual string TypeDecl_Enum(bool nullable) => Db.GetEnumDecl(nullable);
         public virtual string TypeDecl_Enum<T>(T defaultVal) where T : struct, System.Enum => Db.GetEnumDecl<T>(nullable: false, defaultVal);
@@ -1064,7 +1064,7 @@ namespace alneria.Connectivity
                 // All the drops for one table run as a single script, with statements separated by
                 // ';'.
                 if (constraint_names.Any())
-                    conn.ExecuteScript(constraint_names.ToTextLines(false, indent: 1, textseparator: ";"), cstring);
+                    conn.ExecuteScript(constraint_names.ToTextLines(false, 1, ";"), cstring);
             }
 
         }
@@ -1270,8 +1270,8 @@ namespace alneria.Connectivity
             // run without statistics.
             DbStats = null;
             DbStatsManager.Initialize(
-                aggregationPeriod: TimeSpan.FromMinutes(30),
-                reportHandler: report => Log.WriteLine(report));
+                reportingInterval: TimeSpan.FromMinutes(30),
+                reportAction: report => Log.WriteLine(report));
 
             DbStats = DbStatsManager.Instance;
         }

@@ -20,6 +20,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using alneria.API;
+using DBTasks = alneria.API.DBTasks;
+using PersistentData = tornevo.Core.PersistentData;
 
 namespace alneria.Connectivity
 {
@@ -140,7 +142,7 @@ namespace alneria.Connectivity
         }
 
 
-        public override Dict SelectLocalRecord(string table, string where, DbParameter[] param, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null)
+        public override Dict SelectLocalRecord(string table, string where, DbParameter[] param = null, string[] orderby = null, string cstring = null, bool nocache = false, int auditversion_id = -1, string prefix = null, string[] selected_fields = null)
         {
             if (cstring == null)
                 cstring = GetCS(false);
@@ -516,9 +518,9 @@ namespace alneria.Connectivity
                 var conn = Db.DbConnection(cstring);
 
                 ConsoleWriteLine($"TEST: var conn = Db.DbConnection(cstring); `{sum}` - end");
-                ConsoleWriteLine($"TEST: OpenConn(conn, true); `{sum}` - start", forceWrite: false);
+                ConsoleWriteLine($"TEST: OpenConn(conn, true); `{sum}` - start");
                 OpenConn(conn, true);
-                ConsoleWriteLine($"TEST: OpenConn(conn, true); `{sum}` - end", forceWrite: false);
+                ConsoleWriteLine($"TEST: OpenConn(conn, true); `{sum}` - end");
 
                 ConsoleWriteLine($"TEST: conn.CreateCommand(); `{sum}` - start");
 
@@ -715,13 +717,13 @@ namespace alneria.Connectivity
                         DbServerDetails dbServerDetails = connSqlServer.DbServer;
                         if (skip_cache && dbServerDetails.IncludeInstallationId) // mark query if needed - [_*]
                         {
-                            var a = conn.PrepareUserIdWhereClause(new SQLPartTable(table), param);
+                            var a = conn.PrepareUserIdWhereClause(new SQLPartTable(table), param, false);
                             if (a.HasErrors) throw a.ToException();
 
                             var w = a.Object;
                             if (w.HasValue)
                             {
-                                where = $"{where} AND {w.Value.sql}";
+                                where = $"{where} AND {w.Value.where_sql}";
 
                                 if (w.Value.param != null)
                                     param = w.Value.param.ToArray();
@@ -729,7 +731,7 @@ namespace alneria.Connectivity
                         }
 
                         if (dbServerDetails.TablesToViews)
-                            (table, s) = dbServerDetails.ReplaceTableWithView(table);
+                            (table, _) = dbServerDetails.ReplaceTableWithView(table);
                     }
                     if (TextUtils.IsEmpty(where) && param != null && param.Any()) where = conn.Db.ToSqlWhereClause(param);
 
@@ -743,7 +745,7 @@ namespace alneria.Connectivity
                         w_where,
                         w_orderby,
                         limit.Item2
-                    }.ToTextLines(skipEmpty: true);
+                    }.ToTextLines(removempty: true);
                 }
 
                 if (cache_results != null && !statement_return)
@@ -787,7 +789,7 @@ namespace alneria.Connectivity
                             for (int i = 0; i < reader.FieldCount; i++)
                             {
                                 string temp_fieldname = reader.GetName(i);
-                                dict.Add(temp_fieldname, conn.ConvertColumnValue(reader, i).value);
+                                dict.Add(temp_fieldname, conn.ConvertColumnValue(reader, i).Value);
                             }
 
                             result.Add(dict);
@@ -1420,7 +1422,7 @@ WHERE       1 = 1 " +
                 conn_target = conn_target ?? Configuration.conn;
                 conn_source = conn_source ?? Configuration.conn;
 
-                var source = conn_source.Db.DbConnection(cs_source, readonly_hint: true);
+                var source = conn_source.Db.DbConnection(cs_source);
                 var dest = conn_target.Db.DbConnection(cs_target);
 
                 if (dest.State != ConnectionState.Open)
@@ -1429,7 +1431,7 @@ WHERE       1 = 1 " +
                 if (source.State != ConnectionState.Open)
                     source.Open();
 
-                var columns = conn_target.GetTableFields(table, cs_target, skip_primary: true).Select(x => x["COLUMN_NAME"].ToString()).ToArray();
+                var columns = conn_target.GetTableFields(table, cs_target).Select(x => x["COLUMN_NAME"].ToString()).ToArray();
                 var where = new[] { where_condition, internal_records_condition }.ToText(" AND ");
 
                 using (DbCommand SelectCommand = source.CreateCommand())
@@ -1448,7 +1450,7 @@ WHERE       1 = 1 " +
                             updcommand.CommandType = CommandType.Text;
 
                             var code_ordinal = reader.GetOrdinal(code_field);
-                            int code = (int)ConvertColumnValue(reader, code_ordinal).value;
+                            int code = (int)ConvertColumnValue(reader, code_ordinal).Value;
 
                             //Define the update SQL
                             string update = "";
@@ -1991,7 +1993,7 @@ ON            {table}
 
         public override Table GetTable(string tablename, string cstring = null, bool nocache = false, string dbschema = null, TableTypeEnum? tabletype = TableTypeEnum.Table)
         {
-            return GetTables(tableType: TableTypeEnum.Table, tablename: tablename, cstring: cstring, nocache: nocache).FirstOrDefault();
+            return GetTables(dbschema, tabletype, tablename: tablename, cstring: cstring, nocache: nocache).FirstOrDefault();
         }
 
         public override bool TableExists(string tablename, string cstring)

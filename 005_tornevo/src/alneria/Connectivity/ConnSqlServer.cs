@@ -69,7 +69,7 @@ public class ConnSqlServer : ConnSql
 		string dBCaption = base.GetDBCaption(cs);
 		string text = GetDbFriendlyName() ?? "";
 		string text2 = (dBCaption + "@" + GetServer() + "." + GetDatabase()) + " (" + GetDbFriendlyName() + ")";
-		tornevo.Core.Log.WriteLine("DB info: " + text2, addtimestamp: true);
+		tornevo.Core.Log.WriteLine("DB info: " + text2, true);
 		return text;
 	}
 
@@ -487,11 +487,11 @@ public class ConnSqlServer : ConnSql
 
 	public virtual Result<DateTime> ConnectToRemote(SqlCredentials sqlcred, string userkey, bool testingRemoteOnly = false)
 	{
-		Log.WriteLine("Attempting connection to remote database server...", addtimestamp: true);
+		Log.WriteLine("Attempting connection to remote database server...", true);
 		Result<DateTime> result = new Result<DateTime>();
 		try
 		{
-			Log.WriteLine("Initializing HTTP client for remote communication...", addtimestamp: true);
+			Log.WriteLine("Initializing HTTP client for remote communication...", true);
 			if (HttpClientWrapper.GetHttpClient() == null)
 			{
 				HttpClientWrapperFactory.Get();
@@ -506,7 +506,7 @@ public class ConnSqlServer : ConnSql
 				Credentials.Password = userkey;
 			}
 			tornevo.Core.Configuration.ConsoleOut.LogInfo("IsAdminUser: " + Credentials.IsAdminUser);
-			Log.WriteLine("Validating credentials and connection string...", addtimestamp: true);
+			Log.WriteLine("Validating credentials and connection string...", true);
 			Result result2 = Credentials.Validate();
 			if (!result2.Finished)
 			{
@@ -514,11 +514,11 @@ public class ConnSqlServer : ConnSql
 				return result;
 			}
 			DbServerDetails dbServer = Credentials.DbServer;
-			Log.WriteLine("Creating connection string...", addtimestamp: true);
+			Log.WriteLine("Creating connection string...", true);
 			string cS = GetCS(false);
 			tornevo.Core.Configuration.ConsoleOut.LogInfo("Connection string: " + ConnBase.ReplaceConnectionStringValue(cS, "Password", "***"));
 			string pname_userkey = dbServer.ProcProxy_ParamName_UserKey;
-			Log.WriteLine("Testing remote connection with server datetime query...", addtimestamp: true);
+			Log.WriteLine("Testing remote connection with server datetime query...", true);
 			DateTime dateTime = conn.QueryScript<DateTime>("SELECT GetServerDate(" + pname_userkey + ") as remotedate", new DbParameter[1]
 			{
 				conn.Db.DbParameter(pname_userkey, userkey, SqlDbType.VarChar)
@@ -528,14 +528,14 @@ public class ConnSqlServer : ConnSql
 			// but others fail with a credentials error.
 			if (dateTime2 != default(DateTime))
 			{
-				Log.WriteLine("Connection to remote OK: " + hostname, addtimestamp: true);
+				Log.WriteLine("Connection to remote OK: " + hostname, true);
 				result.Object = dateTime2;
 			}
 			else if (!Credentials.IsAdminUser)
 			{
 				string text = Resource1.Support_WRONG_CREDENTIALS_FOR_REMOTE;
 				result.AddError(text);
-				Log.WriteLine("Connection to remote: " + hostname + " : " + text, addtimestamp: true);
+				Log.WriteLine("Connection to remote: " + hostname + " : " + text, true);
 				return result;
 			}
 			if (testingRemoteOnly)

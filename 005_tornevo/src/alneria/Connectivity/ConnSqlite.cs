@@ -304,7 +304,7 @@ namespace alneria.Connectivity
           JOIN      pragma_table_info(m.name) AS p
           WHERE	    m.type = 'table'
           AND       {optablefilter}
-          ORDER BY  m.name, p.cid", cstring: cstring, isscript: true);
+          ORDER BY  m.name, p.cid", cstring: cstring);
 
             foreach (var r in res)
             {
@@ -418,7 +418,7 @@ AND         name = '{indexname}'", cstring: cstring);
         public override void AddDbForeignKey((string table, ForeignKeyDefinition fk)[] foreign_keys, string cstring, bool ifnotexists)
         {
             // NOT SUPPORTED
-            Log.WriteLine("SQLite doesn't support the ADD CONSTRAINT variant of the ALTER TABLE", forced: true);
+            Log.WriteLine("SQLite doesn't support the ADD CONSTRAINT variant of the ALTER TABLE");
         }
 
         public override IEnumerable<Table> GetTables(string dbschema, TableTypeEnum? tableType, string tablename = null, string cstring = null, bool nocache = false, StepProgressArgs<TLK_DataMigration> progressData = null)
@@ -512,7 +512,7 @@ AND         name = '{indexname}'", cstring: cstring);
         }
 
 
-        public virtual async Task<(bool, VerifyResult?)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false)
+        public virtual async Task<(bool isDB, VerifyResult? result)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false)
         {
             VerifyResult verifyResult = VerifyResult.None;
             // Remote databases skip the local file check and report success.
@@ -686,7 +686,7 @@ AND         name = '{indexname}'", cstring: cstring);
             {
                 return true;
             }
-            Log.WriteLine($"Database file {fulldbname} does not exist or is empty.", forced: true);
+            Log.WriteLine($"Database file {fulldbname} does not exist or is empty.");
             return false;
         }
 
@@ -698,12 +698,12 @@ AND         name = '{indexname}'", cstring: cstring);
             if (!dbmi.Finished) return;
             Configuration.SetLogQueries(true);
             Configuration.LogQueriesForScript = true;
-            Log.WriteLine("Trying to compress the new db", forced: true);
+            Log.WriteLine("Trying to compress the new db");
             var cconn = Configuration.conn;
             // Compacting happens before seeding, because VACUUM does not change sqlite_sequence.
             Configuration.conn_singlefile.CompactDB(cs_target);
             int seed = 1000;
-            Log.WriteLine("Setting the auto increase initial number to " + seed.ToString() + " for all tables", forced: true);
+            Log.WriteLine("Setting the auto increase initial number to " + seed.ToString() + " for all tables");
             // A helper AUTOINCREMENT table guarantees that sqlite_sequence exists. Inserting one
             // row gives it a sequence entry before all tables are seeded.
             cconn.CreateDbTable("force_sqlite_sequence", "force_a", new ColumnDefinition[] { new ColumnDefinition("force_b", "integer") }, null, seed, cstring: cs_target);

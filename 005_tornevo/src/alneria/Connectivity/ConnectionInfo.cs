@@ -315,7 +315,7 @@ public class DbServerDetails : ORMObject, ICaption, ICaption<int>
     /// Only servers whose name appears in the registration's Remote list are offered; with no
     /// Remote list the result is empty, so GetCommon returns null even for "none".
     /// </summary>
-    public static List<DbServerDetails> AllAllowed { get => Common.Where(x => Registration.UserRegInfo.Remote?.ContainsNoCase(x.Name) == true).ToList(); }
+    public static List<DbServerDetails> AllAllowed { get => Common.Where(x => tornevo.Core.Registration.UserRegInfo.Remote?.ContainsNoCase(x.Name) == true).ToList(); }
     /// <summary>
     /// General purpose hash function
     /// </summary>
@@ -439,7 +439,7 @@ public class DbServerDetails : ORMObject, ICaption, ICaption<int>
         // case-insensitively, so "VW_Orders" becomes "Orders"; all other names come back unchanged
         // and are reported as tables.
         if (vti == ViewTypeInfo.AlreadyReplaced)
-            return (tablename.Replace(this.ViewPrefix, "", StringComparison.OrdinalIgnoreCase), TableTypeEnum.Table);
+            return (Regex.Replace(tablename, Regex.Escape(this.ViewPrefix), "", RegexOptions.IgnoreCase), TableTypeEnum.Table);
         else if (vti == ViewTypeInfo.ShouldBeReplaced)
             return (tablename, TableTypeEnum.Table);
         else

@@ -10,6 +10,7 @@ using System.Data;
 using System.Data.Common;
 using System.Drawing;
 using System.Reflection;
+using Tlk.API.Utils;
 
 namespace alneria.Connectivity;
 

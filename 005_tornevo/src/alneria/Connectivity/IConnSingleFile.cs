@@ -14,7 +14,7 @@ namespace alneria.Connectivity
         string DBFile_Extension { get; }
         string GetFullDBFilename(string dbfilename = null);
         bool DBFileExists(string fulldbname);
-        Task<(bool, VerifyResult?)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false);
+        Task<(bool isDB, VerifyResult? result)> CheckIfSQLDB(string cstring, bool silent = false, bool askforpassifneeded = true, string dbfilename = null, bool iffails_validatetemp = false);
         void CompactDB(string cstring, bool throwexception = false, bool forceCompact = false);
         Task<bool> NeedUserLoginPassword();
         Task<Result<bool>> UpgradeToCurrentVersion(string version, string SDF, string fulldbname);

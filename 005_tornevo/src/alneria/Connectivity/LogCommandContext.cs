@@ -41,7 +41,7 @@ namespace alneria.Connectivity
         private int RecordsReturned;
         private readonly object _lock = new object();
 
-        private string logFile = Utils.FileSystem.CombineAndNormalize(Configuration.app_temp_dir, $"rds-analyze-{DateUtils.ToISO8601(Configuration.Now).ForFileName()}.log");
+        private string logFile = tornevo.Core.API.Utils.FileSystem.CombineAndNormalize(Configuration.app_temp_dir, $"rds-analyze-{DateUtils.ToISO8601(Configuration.Now).ForFileName()}.log");
 
         private ConnBase conn = Configuration.conn;
 

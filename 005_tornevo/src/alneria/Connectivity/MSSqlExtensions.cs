@@ -157,6 +157,11 @@ namespace alneria.Connectivity
 			return true;
 		}
 
+		/// <summary>
+		/// The command as SQL text with its parameter values, and the time it is logged at.
+		/// </summary>
+		public static (string command, DateTime executedAt) PrepareLogCommand(this DbCommand cmd) => (cmd.CommandAsSql(), Configuration.Now);
+
 		public static string CommandAsSql(this DbCommand cmd)
 		{
 			var r = cmd.CommandText;
@@ -204,18 +209,18 @@ namespace alneria.Connectivity
 			return indices;
 		}
 
-		public static System.Data.Common.DbDataReader __ExecuteReader(this System.Data.Common.DbCommand value, LogCommandContext logContext, ConnSqlCommandBehavior commandBehavior, ConnBase forceConn = null)
+		public static System.Data.Common.DbDataReader __ExecuteReader(this System.Data.Common.DbCommand value, LogCommandContext logContext, ConnSqlCommandBehavior? commandBehavior = null, ConnBase forceConn = null)
 		{
 			try
 			{
-				// A behaviour set on the log context overrides the argument.
-				commandBehavior = logContext.ConnSqlCommandBehavior ?? commandBehavior;
-				logContext.Start(value, commandBehavior, conn.DbStats);
+				// A behaviour set on the log context overrides the argument; with neither, the default.
+				var behaviour = logContext.ConnSqlCommandBehavior ?? commandBehavior ?? ConnSqlCommandBehavior.Default;
+				logContext.Start(value, behaviour, conn.DbStats);
 				// For remote databases the command is rewritten for the procedure proxy, unless a
 				// non-SqlServer connection is forced.
 				if (ConnBase.RemoteDB && (forceConn == null || forceConn is ConnSqlServer))
 					Configuration.conn_server.TransformForProcProxy(false, value);
-				var r = value.ExecuteReader(commandBehavior.GetCommandBehavior());
+				var r = value.ExecuteReader(behaviour.GetCommandBehavior());
 				logContext?.PostExecute();
 				return r;
 			}

@@ -1,6 +1,7 @@
 using System.Data.Common;
 using System.Reflection;
 using tornevo.Core.ORM.Model;
+using tornevo.Core.API.Utils;
 
 namespace alneria.Connectivity;
 

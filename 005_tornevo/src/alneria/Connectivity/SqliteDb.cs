@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using Microsoft.Data.Sqlite;
 
 namespace alneria.Connectivity;
 
@@ -50,6 +51,18 @@ public class SqliteDb : Db
 
         var conn = new SQLiteConnection(s);
         return conn;
+    }
+
+    protected override DbConnection CreatePhysicalConnection(string connectionString) => DbConnection(connectionString, true);
+
+    /// <summary>
+    /// An SQLite storage class maps through SqliteToSqlMapping; a SqlDbType passes unchanged.
+    /// </summary>
+    public override SqlDbType ConvertToSqlDbType<TDbType>(TDbType sqliteDataType)
+    {
+        if (sqliteDataType is SqliteType t && SqliteToSqlMapping.TryGetValue(t, out var sqlDbType)) return sqlDbType;
+        if (sqliteDataType is SqlDbType s) return s;
+        throw new ArgumentException($"Unsupported type (SqliteType): {sqliteDataType}");
     }
 
     public override DbConnection DbConnection(bool forcenew = false, SqlConnectionSettings? reliability = null)
@@ -107,7 +120,7 @@ public class SqliteDb : Db
     /// <summary>
     /// Returns null when T is not a type the SQLiteParameter can be cast to.
     /// </summary>
-    public override T? DbParameter<T>(string parameterName, object value, System.Data.SqlDbType SqlDbType)
+    public override T DbParameter<T>(string parameterName, object value, System.Data.SqlDbType SqlDbType)
     {
         return new SQLiteParameter(parameterName, value)
         {

@@ -6,6 +6,7 @@ using tornevo.Core;
 using tornevo.Core.ORM.Model.Logging;
 using System.Net;
 using Tlk.WebRequests;
+using tornevo.Core.API.Utils;
 
 namespace Alneria.WebRequests
 {

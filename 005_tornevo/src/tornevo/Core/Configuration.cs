@@ -90,6 +90,10 @@ namespace tornevo.Core
     }
 
     public static string PublishVersionFull => _PublishVersionFull.FormatVersion(true);
+    /// <summary>
+    /// The name other parts read the publish version under.
+    /// </summary>
+    public static string publishversion => PublishVersion;
     public static string PublishVersion
     {
       get
@@ -711,6 +715,17 @@ namespace tornevo.Core
   {
     public InsertDataChange(int affectedcode, string tag) : base(TypeOfChange.Insert, affectedcode, null, tag)
     {
+    }
+  }
+
+  public class UpdateDataChange : DataChange
+  {
+    /// <summary>
+    /// Records updated by one statement: their number, with no single code.
+    /// </summary>
+    public UpdateDataChange(int numofrecords, ORMField[] ormfields, string tag) : base(TypeOfChange.Update, 0, ormfields, tag)
+    {
+      SetMultipleRowsUpdated(numofrecords);
     }
   }
 

@@ -111,6 +111,7 @@ namespace tornevo.Core
         public int AffectedCode
         {
             get => Object.AffectedCode;
+            set => Object.AffectedCode = value;
         }
 
         /// <summary>
@@ -120,6 +121,7 @@ namespace tornevo.Core
         public int NumberOfAffected
         {
             get => Object.NumberOfAffected;
+            set => Object.NumberOfAffected = value;
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ using Newtonsoft.Json;
 using Spectre.Console;
 using Spectre.Console.Rendering;
 using alneria.Connectivity;
+using tornevo.Core.API.Utils.Extensions;
 
 namespace tornevo.Core;
 
@@ -76,7 +77,7 @@ public static class Log
 
     public static string? GetDateTimeFilename(string? prefix = null, string dateformat = "yyyy-MM-dd", FileExt? fileext = FileExt.log, FileSeq withsequence = FileSeq.Without, int startingSequence = 0, string[]? path_segments = null)
     {
-        return FilenameUtils.BuildFilenameBase(prefix, dateformat, fileext, withsequence, startingSequence, path_segments: path_segments)?.baseFilename;
+        return FilenameUtils.BuildFilenameBase(prefix, dateformat, fileext, withsequence, startingSequence, path_segments: path_segments)?.path;
     }
 
     public static void WriteArgs(params object[] args)
@@ -326,7 +327,7 @@ public static class Log
         if (resultitem != null)
         {
             // Nothing is shown when LogfileOut is not configured.
-            Configuration.LogfileOut?.ShowDialog(resultitem, "", choices: OutChoices.OK, remove_line_changes: remove_line_changes);
+            Configuration.LogfileOut?.ShowDialog(resultitem, "", choices: OutChoices.OK, sanitize: remove_line_changes);
         }
     }
 
@@ -513,7 +514,7 @@ public static class Log
             if (count == 0) continue;
             string kindName = kvp.Key.ToString();
             text.Add($"{kindName} (total {count}): ");
-            var lines = kvp.Value!.SelectWithIndex().Select(x => $"{kindName} #{x.index + 1}:".BreakLineAtEnd() + x.item.ToString().InsertPrefixToLines("\t")).ToTextLines(addextraempty: true);
+            var lines = kvp.Value!.SelectWithIndex().Select(x => $"{kindName} #{x.index + 1}:".BreakLineAtEnd() + x.item.ToString().InsertPrefixToLines("\t")).ToTextLines(num_of_lines_between: 2);
             text.Add(lines);
         }
         var result = text.ToTextLines(true);

@@ -71,7 +71,7 @@ namespace tornevo.Core
             {
 				// Each headless control's content is written on its own line, with no log file
 				// name given.
-				ctrl_array.ToList().ForEach(x=>Log.WriteLine(GetControlText(x), logfile: null));
+				ctrl_array.ToList().ForEach(x=>Log.WriteLine(GetControlText(x), (string)null));
             }
 
 			return OutResult.OK;

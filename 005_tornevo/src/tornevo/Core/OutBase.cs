@@ -13,6 +13,7 @@ using tornevo.Core.API.Utils.SimplifiedHTML;
 using tornevo.Core.Model.Executor;
 using tornevo.Core.Monitoring;
 using tornevo.Core.ORM.Model.Logging;
+using Task = System.Threading.Tasks.Task;
 
 using static tornevo.Core.API.CommonAPI;
 

@@ -31,6 +31,8 @@ public enum ModulesEnum
     Fees = 0x200,
     ServiceDesk = 0x400,
     TimeSheets = 0x800,
+    // Items inventory (004 ItemsInventoryEdit): a flag of its own, so only All and Demo grant it.
+    ItemInventory = 0x1000,
 }
 
 /// <summary>

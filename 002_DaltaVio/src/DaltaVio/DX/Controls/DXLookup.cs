@@ -94,7 +94,7 @@ namespace DaltaVio.DX.Controls
         /// </summary>
         /// <param name="lookupedit"></param>
         /// <param name="specificcolumns"></param>
-        public static void PrepareColumns(RepositoryItemLookUpEdit lookupedit, string[]? specificcolumns = null, bool orderColumns = true)
+        public static void PrepareColumns(this RepositoryItemLookUpEdit lookupedit, string[]? specificcolumns = null, bool orderColumns = true)
         {
             lookupedit.ForceInitialize();
             lookupedit.PopulateColumns();
@@ -137,7 +137,7 @@ namespace DaltaVio.DX.Controls
         /// </summary>
         /// <param name="lookupedit"></param>
         /// <param name="datasource"></param>
-        public static void BindLookupEdit(RepositoryItemLookUpEditBase lookupedit, IEnumerable datasource, string value = "Code", string display = "Name", bool addclearbutton = false, bool isnullable = false, string nulltext = null)
+        public static void BindLookupEdit(this RepositoryItemLookUpEditBase lookupedit, IEnumerable datasource, string value = "Code", string display = "Name", bool addclearbutton = false, bool isnullable = false, string nulltext = null)
         {
             lookupedit.DataSource = datasource;
             // A null argument falls back to the LOVValue member names Name and Code.

@@ -311,7 +311,7 @@ namespace DaltaVio.DX.Controls
             SetupTreeListGrid(treelist, otherMyDataProvider, vals, registereevents);
         }
 
-        internal static void SetupTreeListGrid<T>(TreeList treelist, string otherMyDataProvider, T[] tokens, bool registereevents) where T : struct, Enum
+        internal static void SetupTreeListGrid<T>(this TreeList treelist, string otherMyDataProvider, T[] tokens, bool registereevents = true) where T : struct, Enum
         {
             var vals = GetValueDesc<T>(tokens);
             SetupTreeListGrid(treelist, otherMyDataProvider, vals, registereevents);

@@ -73,7 +73,7 @@ namespace DaltaVio.DX.Controls {
                     s = TechnicalError.StatusCode.Value == System.Net.HttpStatusCode.Unauthorized
                         ? tornevo.Core.API.Resource1.MyData_TechnicalError_401
                         : tornevo.Core.API.Resource1.MyData_TechnicalError;
-                } else if (kind == MyDATAProviders.Jeeves) {
+                } else if (kind == MyDATAProviders.Provider_Welnevex) {
                     s = TechnicalError.StatusCode.Value == System.Net.HttpStatusCode.Unauthorized
                         ? tornevo.Core.API.Resource1.MyData_Client_Provider_TechnicalError
                         : tornevo.Core.API.Resource1.MyData_Client_Provider_TechnicalError;

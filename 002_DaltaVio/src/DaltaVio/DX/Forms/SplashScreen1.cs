@@ -101,7 +101,7 @@ namespace DaltaVio.DX.Forms
 
                 registrationPanel1.Visible = continueButton.Visible = false;
                 loginPassword1.Visible = false;
-                if (tornevo.Core.Registration.UserRegInfo.ValidKeyInstalled == tornevo.Core.Registration.UserRegInfo.ValidKeyInstalledEnum.None)
+                if (tornevo.Core.Registration.UserRegInfo.ValidKeyInstalled == tornevo.Core.Registration.UserRegInfo.ValidKeyInstalledEnum.No)
                 {
                     var dbs = alneria.Connectivity.DbServerDetails.AllAllowed.ToList();
                     var anyDbs = dbs.Any();
@@ -124,7 +124,7 @@ namespace DaltaVio.DX.Forms
                     }
                     else
                     {
-                        loginPassword1.PopulateSingleDb(true, removeLocal: true);
+                        loginPassword1.PopulateSingleDb(true);
                         loginPassword1.ShowDataFolders();
                     }
                 }
@@ -243,7 +243,7 @@ namespace DaltaVio.DX.Forms
             }
         }
 
-        internal void Default_SettingsLoaded(object sender, SettingsLoadedEventArgs e)
+        internal void Default_SettingsLoaded(object sender, System.Configuration.SettingsLoadedEventArgs e)
         {
         }
         #endregion
@@ -670,7 +670,7 @@ namespace DaltaVio.DX.Forms
                 return false;
             }
             var credentialsDialog = conn.CreateDefaultCredentials(getCommon.Name);
-            var result1 = conn.GetUserPasswordForRemote(true, dbServerPassword: loginPassword1.DBPasswordTextEdit.Text);
+            var result1 = conn.GetUserPasswordForRemote(true, otherSecret: loginPassword1.DBPasswordTextEdit.Text);
 
             if (!result1.Finished)
             {
@@ -747,7 +747,7 @@ namespace DaltaVio.DX.Forms
                     Configuration.Out.RestoreCursor();
                     MetaData.SafeControlInvoke(this, () =>
                     {
-                        var fe = r.GetFirst(tornevo.Core.API.ResultItemKindEnum.Error, false, tornevo.Core.API.MessageVisibility.External);
+                        var fe = r.GetFirst(tornevo.Core.API.ResultItemKindEnum.Error, false, tornevo.Core.API.MessageVisibility.User);
                         var error = fe?.ErrorMessage ?? "Η έναρξη της εφαρμογής απέτυχε.";
                         error += "\n\nΠαρακαλώ επικοινωνήστε με την υποστήριξη της i-spirit.";
                         Configuration.Out.ShowError(error);
@@ -808,7 +808,7 @@ namespace DaltaVio.DX.Forms
                 if (act.Func != null)
                 {
                     act.ActionFinished += ProcessNextCommand;
-                    act.Start();
+                    act.Start(null);
                 }
             }
         }

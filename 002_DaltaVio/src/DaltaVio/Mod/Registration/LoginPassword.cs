@@ -314,7 +314,7 @@ string.Format(Resource1.ASK_ALTERNATIVE_OWNER_FOR_INIT, installationFolder)
 
         public void ShowDBPassword()
         {
-            LC.Visible(DBPasswordTextEdit, true, true);
+            DX.Controls.DXLayout.DXLayoutExt.SetVisibility(LC, DBPasswordTextEdit, true, true);
         }
 
         DbServerDetails SelectedDbServer => RemoteServerLookUp.EditValue is int i ? DbServerDetails.GetCommon(i) : null;
@@ -331,15 +331,14 @@ string.Format(Resource1.ASK_ALTERNATIVE_OWNER_FOR_INIT, installationFolder)
                 allowedIn.Insert(0, DbServerDetails.None);
             InitConnectionServerBox(allowedIn.OrderBy(x => x.Code));
 
-            this.LC.Visible(this.RemoteServerLookUp, true, true);
+            DX.Controls.DXLayout.DXLayoutExt.SetVisibility(this.LC, this.RemoteServerLookUp, true, true);
 
             InitDataFoldersForServer(true, true);
         }
 
         private void InitConnectionServerBox(IEnumerable<DbServerDetails> items)
         {
-            RemoteServerLookUp.BindLookupEdit(items, extraHandler: null
-                , pkIsInteger: true, multiselect: false, display_path_after: null);
+            RemoteServerLookUp.Properties.BindLookupEdit(items, nameof(DbServerDetails.Code), nameof(DbServerDetails.Caption));
             RemoteServerLookUp.Properties.PrepareColumns(new[] { "Caption" }, true);
 
             SetDefaultConnectionServerBox();

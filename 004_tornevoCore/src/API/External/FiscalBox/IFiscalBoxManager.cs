@@ -65,6 +65,11 @@ public interface IFiscalBoxManager
     {
         POL_1155,
         POL_1098,
+        /// <summary>
+        /// The request kinds AlgoBox sends by these codes: print info (0) and TCP connection (1).
+        /// </summary>
+        PRINTINFO = POL_1155,
+        TCP = POL_1098,
     }
 
 

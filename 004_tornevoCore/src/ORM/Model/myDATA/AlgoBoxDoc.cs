@@ -43,7 +43,7 @@ public class AlgoBoxDoc
     /// Builds the Doc from provider.Object. The returned Result never carries errors here, only the
     /// built Doc.
     /// </summary>
-    internal Result<Doc> CreateInvoiceDoc<T>(Provider<T> provider, AadeBookInvoiceType invdoc, string next_intcode, MyDATAProviders useMydataProvider, TransmissionTypes requestType, CompleteInvoiceOrToken reqForToken) where T : Invoice, new()
+    internal Result<Doc> CreateInvoiceDoc<T>(Provider<T> provider, AadeBookInvoiceType invdoc, string next_intcode, MyDATAProviders useMydataProvider, TransmissionTypes requestType, CompleteInvoiceOrToken reqForToken = CompleteInvoiceOrToken.IssueInvoice) where T : Invoice, new()
     {
         T inv = provider.Object;
 
@@ -81,9 +81,9 @@ public class AlgoBoxDoc
     /// With no active sign box, the result comes back with no Object and no errors, so callers must
     /// check Object as well.
     /// </summary>
-    public async Task<Result<((string, string)? transactionId, Doc Doc)>> SendInvoicePOS(Doc doc, Invoice invorm, POSTerminal posTerminal, TransmissionTypes requestType)
+    public async Task<Result<((string SELF, string CR)? transactionId, Doc Doc)>> SendInvoicePOS(Doc doc, Invoice invorm, POSTerminal posTerminal, TransmissionTypes requestType)
     {
-        Result<((string, string)? transactionId, Doc Doc)> r = new();
+        Result<((string SELF, string CR)? transactionId, Doc Doc)> r = new();
 
         var signbox = Configuration2.ActiveSignBox;
         if (signbox != null)

@@ -611,6 +611,12 @@ namespace tornevo.Core.ORM.Model.myDATA {
             }
         }
 
+        /// <summary>
+        /// The position of the invoice line (or payment) the row was built from; not sent.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public int Internal_InvoiceLineNumber { get; set; }
+
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         protected void RaisePropertyChanged(string propertyName) {

@@ -45,7 +45,7 @@ public static class ProviderAttributeExtensions
 	/// Favorites are keyed by their index in the array and other providers by null. The default
 	/// comparer places null before any index.
 	/// </summary>
-	public static IEnumerable<ProviderAttribute> SortBy(this IEnumerable<ProviderAttribute> allowed, OrderByEnum orderbydesc, ProviderAttribute[] favorites)
+	public static IEnumerable<ProviderAttribute> SortBy(this IEnumerable<ProviderAttribute> allowed, OrderByEnum orderbydesc, ProviderAttribute[] favorites = null)
 	{
 		System.Func<ProviderAttribute, object> func = null;
 		System.Func<ProviderAttribute, object> func2 = null;

@@ -13,7 +13,7 @@ namespace Tlk.API.Licensing {
         private TurboActivate turboactivate;
         private const string TurboActivateVersionGuid = "YOUR-TURBOACTIVATE-VERSION-GUID";
 
-        public static bool log { get => Configuration.DebugLevel >= DebugLevelEnum.Detail; }
+        public static bool log { get => Configuration.DebugLevel >= tornevo.Core.ORM.Model.Logging.DebugLevel.Debug; }
 
         private static void L(params object[] p) {
             if (log) {

@@ -18,7 +18,7 @@ namespace Tlk.Core.Licensing
 
         void SetIsAllowedAlternativeOwner()
         {
-            IsAllowedAlternativeOwner = Registration.UserRegInfo.AllowedOwners.Skip(1).Any(x => Folder.Contains(x.owner));
+            IsAllowedAlternativeOwner = tornevo.Core.Registration.UserRegInfo.AllowedOwners.Skip(1).Any(x => Folder.Contains(x.owner));
         }
 
         public OwnerFolderInfo(bool isprimary, string folder, string path)

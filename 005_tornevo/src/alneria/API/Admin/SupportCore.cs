@@ -24,7 +24,7 @@ namespace alneria.API.Admin
 		private static Dictionary<AdminAPIEnum, AdminAPIAttribute> AdminAPIMethods;
 
 		public static void InitAdminAPIMethods() =>
-			AdminAPIMethods = Utils.EnumUtils.GetAllEnumAttrs<AdminAPIEnum, AdminAPIAttribute>()
+			AdminAPIMethods = tornevo.Core.API.Utils.EnumUtils.GetAllEnumAttrs<AdminAPIEnum, AdminAPIAttribute>()
 				.ToDictionary(x => x.Item1, x => x.Item2 ?? new AdminAPIAttribute(x.Item1.ToString(), x.Item1.ToString()));
 
 		public static AdminAPIAttribute GetAdminAPIMethod(string[] clargs)
@@ -116,7 +116,7 @@ namespace alneria.API.Admin
 			if (deletenotificatoins)
 			{
 				string sql;
-				conn.UpdateRecords(conn.GetCS(remote: false, dbfilename_normal: dbfilename), "Notifications", where: "1=1", new[] { conn.Db.DbParameter(Notification.S.noti_visible, false) }, out sql);
+				conn.UpdateRecords(conn.GetCS(false, dbfilename), "Notifications", where: "1=1", new[] { conn.Db.DbParameter("noti_visible", false) }, out sql, false);
 			}
 
 			//restore password
@@ -146,7 +146,7 @@ namespace alneria.API.Admin
 				conn.NewPassword = regkey_new ?? Configuration.AuthKeys.GetPKey();
 
 				//1. Compress database
-				RR.conn_singlefile.CompactDB(conn.GetCS(remote: false, dbfilename_normal: dbfilename), includeBackupFile: true, checkBeforeSuccess: true);
+				RR.conn_singlefile.CompactDB(conn.GetCS(false, dbfilename), throwexception: true);
 
 				successmessages.Add(Resource1.Support_DBCompressedSuccesfully);
 
@@ -156,7 +156,7 @@ namespace alneria.API.Admin
 
 				// Resets the stored login password on every Options row; the success line is added
 				// only if at least one row changed.
-				int ret_updated = conn.UpdateRecords(conn.GetCS(remote: false, dbfilename_normal: dbfilename), "Options", where: "1=1", new[] { conn.Db.DbParameter(Option.S.opt_password, "123456") }, out sql);
+				int ret_updated = conn.UpdateRecords(conn.GetCS(false, dbfilename), "Options", where: "1=1", new[] { conn.Db.DbParameter("opt_password", "123456") }, out sql, false);
 				if (ret_updated > 0)
 				{
 					successmessages.Add(Resource1.Support_UserPasswordResetSuccessfully);
@@ -177,7 +177,7 @@ namespace alneria.API.Admin
 
 
 		public static Installation GetInstalledVersion(string cstring) =>
-			RR.conn.ORMObject<Installation>("", dbfilename_normal: cstring, localQuery: true, ignoreTransactions: true, withLogging: true);
+			RR.conn.ORMObject<Installation>("", cstring: cstring);
 
 		public static ResultItem CheckIfOwner()
 		{
@@ -200,7 +200,7 @@ namespace alneria.API.Admin
 
 			if (String.IsNullOrWhiteSpace(altowner))
 			{
-				Log.WriteLine("Folder for alternative owner failed: Alternative owner's name cannot be empty.", addTimestamp: true);
+				Log.WriteLine("Folder for alternative owner failed: Alternative owner's name cannot be empty.", true);
 				ret.AddError("Alternative owner's name cannot be empty.");
 				return ret;
 			}
@@ -213,7 +213,7 @@ namespace alneria.API.Admin
 				if (!Directory.Exists(alternativeFolderPath))
 				{
 					DirectoryInfo tempDI = Directory.CreateDirectory(alternativeFolderPath); //returns a DirectoryInfo object that represents the newly created directory
-					Log.WriteLine("Folder for alternative owner created: " + alternativeFolderPath, addTimestamp: true);
+					Log.WriteLine("Folder for alternative owner created: " + alternativeFolderPath, true);
 
 					ret.Object = true;
 				}
@@ -222,7 +222,7 @@ namespace alneria.API.Admin
 			catch (Exception exception)
 			{
 				ret.AddError(exception.Message);
-				Log.WriteLine("Folder for alternative owner failed: " + alternativeFolderPath, addTimestamp: true);
+				Log.WriteLine("Folder for alternative owner failed: " + alternativeFolderPath, true);
 				Log.Exc(exception);
 				return ret;
 			}
@@ -239,9 +239,9 @@ namespace alneria.API.Admin
 
 			try
 			{
-				Log.WriteLine($"Starting inserting {balances.Count} records in `T_CustomersDebitusing`", addTimestamp: true);
+				Log.WriteLine($"Starting inserting {balances.Count} records in `T_CustomersDebitusing`", true);
 				if (setuseridvalue.HasValue)
-					Log.WriteLine($"using `userid = {-199}`", addTimestamp: true);
+					Log.WriteLine($"using `userid = {-199}`", true);
 
 				ConnBase conn = RR.conn;
 				Db db = conn.Db;
@@ -254,26 +254,26 @@ namespace alneria.API.Admin
 					bool issales = kv.Value.Item1 ?? false;
 					decimal balance = kv.Value.Item2;
 
-					Log.WriteLine($"cust_code: {cust_code}, cust_issales: {issales}, balance: {balance.ToDefaultMoney()}", addTimestamp: true);
+					Log.WriteLine($"cust_code: {cust_code}, cust_issales: {issales}, balance: {balance.ToDefaultMoney()}", true);
 
 					// Sales customers get the amount as debit, others as credit; the other column
 					// is not set.
-					string fieldname = issales ? T_CustomersDebit.S.tcud_debit : T_CustomersDebit.S.tcud_credit;
+					string fieldname = issales ? "tcud_debit" : "tcud_credit";
 
 					List<DbParameter> parameters = new List<DbParameter>();
-					parameters.Add(db.DbParameter("@" + T_CustomersDebit.S.cust_code, cust_code));
-					parameters.Add(db.DbParameter("@" + T_CustomersDebit.S.tcud_visible, (int)1));
-					parameters.Add(db.DbParameter("@" + T_CustomersDebit.S.invi_code, null));
+					parameters.Add(db.DbParameter("@" + "cust_code", cust_code));
+					parameters.Add(db.DbParameter("@" + "tcud_visible", (int)1));
+					parameters.Add(db.DbParameter("@" + "invi_code", null));
 					parameters.Add(db.DbParameter("@" + fieldname, balance));
 					if (setuseridvalue.HasValue)
-						parameters.Add(db.DbParameter("@" + T_CustomersDebit.S.user_id, setuseridvalue.Value));
+						parameters.Add(db.DbParameter("@" + "user_id", setuseridvalue.Value));
 
 					// One insert per entry with no shown transaction; a failure stops the loop,
 					// leaving earlier rows inserted.
-					conn.InsertLocalRecord("T_CustomersDebit", parameters.ToArray(), IdentityInsert.No, dbfilename_normal: cstring);
+					conn.InsertLocalRecord("T_CustomersDebit", parameters.ToArray(), IdentityInsert.No, cstring: cstring);
 				}
 
-				Log.WriteLine("Finished inserting records in `T_CustomersDebit`.", addTimestamp: true);
+				Log.WriteLine("Finished inserting records in `T_CustomersDebit`.", true);
 			}
 			catch (Exception ex)
 			{
@@ -283,7 +283,7 @@ namespace alneria.API.Admin
 			return ret;
 		}
 
-		public static void CreateMessages(string cstring, (int? mess_code, string mess_name, string mess_descr, string mess_lang)[] records)
+		public static void CreateMessages(string cstring, params (int? mess_code, string mess_name, string mess_descr, string mess_lang)[] records)
 		{
 			ConnBase conn = RR.conn;
 			Db db = conn.Db;
@@ -298,19 +298,19 @@ namespace alneria.API.Admin
 				{
 					// Fetched afresh per record, so each previous insert is seen; the result is
 					// then incremented by one.
-					maxmesscode = conn.GetNextInternalCode("Messages", dbfilename_normal: cstring).Object;
+					maxmesscode = conn.GetNextInternalCode("Messages", cstring).Object;
 					maxmesscode++;
 				}
 
 				conn.InsertLocalRecord("Messages", new[]
 				{
-					db.DbParameter("@" + Message.S.mess_code, rec.mess_code ?? maxmesscode),
-					db.DbParameter("@" + Message.S.mess_name, rec.mess_name),
-					db.DbParameter("@" + Message.S.mess_descr, rec.mess_descr),
-					db.DbParameter("@" + Message.S.mess_lang, rec.mess_lang),
-					db.DbParameter("@" + Message.S.mess_imagename, string.Empty),
-					db.DbParameter("@" + Message.S.mess_unassigned, false),
-				}, IdentityInsert.OnlyIdentityInsert, dbfilename_normal: cstring);
+					db.DbParameter("@" + "mess_code", rec.mess_code ?? maxmesscode),
+					db.DbParameter("@" + "mess_name", rec.mess_name),
+					db.DbParameter("@" + "mess_descr", rec.mess_descr),
+					db.DbParameter("@" + "mess_lang", rec.mess_lang),
+					db.DbParameter("@" + "mess_imagename", string.Empty),
+					db.DbParameter("@" + "mess_unassigned", false),
+				}, IdentityInsert.OnlyIdentityInsert, cstring: cstring);
 			}
 		}
 

@@ -69,7 +69,7 @@ namespace alneria.API.DBTasks
             try
             {
                 // Most recent visible backup by back_date. Errors are logged and give null.
-                return Configuration.conn.ORMObject<BackupInstance>("back_visible = 1", order: new string[] { "back_date desc" });
+                return Configuration.conn.ORMObject<BackupInstance>("back_visible = 1", orderby: new string[] { "back_date desc" });
             }
             catch (Exception ex)
             {
@@ -85,7 +85,7 @@ namespace alneria.API.DBTasks
             // HashId compares against ''. Exceptions propagate here.
             return Configuration.conn.ORMObject<BackupInstance>(
                 "back_visible = 1 and "+Configuration.conn.DateSQLText("back_date") + " >= '" + other.BackupTime.ToString("yyyy-MM-dd") +
-                "' and back_hashid = '" + other.HashId?.Replace("'", "''") + "'", order: new string[] { "back_date desc" });
+                "' and back_hashid = '" + other.HashId?.Replace("'", "''") + "'", orderby: new string[] { "back_date desc" });
         }
 
         public static BackupProgressEnum BackupInProgress { get; set; }

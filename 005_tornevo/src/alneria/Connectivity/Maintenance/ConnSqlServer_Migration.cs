@@ -27,6 +27,7 @@ using static tornevo.Core.API.Utils.EnumUtils;
 using SpectreProgressReporter = tornevo.Core.API.Utils.AnsiConsoleExt.SpectreProgressReporter;
 using Table = tornevo.Core.ORM.Model.Table;
 using tornevo.Core.DataTypes.Infrastructure.Database.DataMigration;
+using Report = tornevo.Core.API.Utils.AnsiConsoleExt.Report;
 
 
 

@@ -396,7 +396,7 @@ namespace alneria.Connectivity.MySql
         /// <summary>
         /// The generator is created on first use and reused afterwards.
         /// </summary>
-        private MysqlWhereGenerator WhereGenerator => wheregenerator ?? (wheregenerator = new MysqlWhereGenerator());
+        private MysqlWhereGenerator WhereGenerator => wheregenerator ?? (wheregenerator = new MysqlWhereGenerator(new MySqlVersion()));
 
         public override string GetWhereClause(CriteriaOperator filterCriteria)
         {
@@ -443,7 +443,7 @@ namespace alneria.Connectivity.MySql
 {
                 dropifexists ? $"DROP {routine_type} IF EXISTS {Wrap(rout_name)};" : null,
                 $"CREATE {routine_type} {Wrap(rout_name)} (",
-                rout_params.Select(x => Wrap(x.col) + " " + x.type).ToTextLines(false, 1,nl:","),
+                rout_params.Select(x => Wrap(x.col) + " " + x.type).ToTextLines(false, 1, ","),
                 ")",
                 returns_type!=null?"RETURNS " + returns_type : null,
                 "BEGIN",
@@ -451,7 +451,7 @@ namespace alneria.Connectivity.MySql
                 "END;"
             };
 
-            var fullproc = script.ToTextLines(types: 1);
+            var fullproc = script.ToTextLines(num_of_lines_between: 1);
 
             var executed = conn.ExecuteScript(fullproc, cstring);
         }
@@ -512,14 +512,14 @@ namespace alneria.Connectivity.MySql
                 {
                     Wrap(column_identity_name) + " " + identity_specification,
                     columns.Select(x=> Wrap(x.Column) +" " + x.Specification)
-                        .ToTextLines(false, 1, nl:","),
+                        .ToTextLines(false, 1, ","),
                     "PRIMARY KEY (" + Wrap(column_identity_name) + ")",
                     foreign_keys?.Select(fk => $"KEY   {Wrap(fk.ForeignKeyName)} ({Wrap(fk.Column)})")
-                        .ToTextLines(false, 1,nl:","),
+                        .ToTextLines(false, 1, ","),
                     GenerateDbForeignKeys(foreign_keys)
                 };
 
-                string script_columns = exec_script.ToTextLines(types: 1, nl: ",");
+                string script_columns = exec_script.ToTextLines(num_of_lines_between: 1, inc_sep: ",");
 
                 string exec_script2 = new string[]
                 {
@@ -549,7 +549,7 @@ namespace alneria.Connectivity.MySql
             Result result = new Result();
 
             // When onlyifexists is false, the existence check is skipped and MODIFY runs directly.
-            if (!onlyifexists || TableColumnExists(tablename, columnname, cstring: cstring, forceload: true))
+            if (!onlyifexists || TableColumnExists(tablename, columnname, cstring: cstring, forcereload: true))
             {
                 var script =
                     $@"
@@ -578,7 +578,7 @@ MODIFY COLUMN `{columnname}` {specification};";
 
             // When the column already exists, the result has no error and Object stays false, so
             // callers can tell that nothing was added.
-            if (onlyifnotexists && TableColumnExists(tablename, columnname, cstring: cstring, forceload: forcereload))
+            if (onlyifnotexists && TableColumnExists(tablename, columnname, cstring: cstring, forcereload: forcereload))
             {
                 var msg = $"Column [{columnname}] already exists in table [{tablename}]." +
                        $"Execution is skipped.";
@@ -680,7 +680,7 @@ ON `{tablename}`
                 table: "INFORMATION_SCHEMA.STATISTICS",
                 where: "        TABLE_NAME = '" + tablename?.Replace("\\", "\\\\").Replace("'", "''") + "' AND " +
                        "    INDEX_NAME = '" + idxname.Replace("\\", "\\\\").Replace("'", "''") + "'",
-                cs: cstring, forceload: forceload);
+                param: null, cstring: cstring, nocache: forceload);
 
             if (res.Count > 0)
                 return true;

@@ -162,7 +162,7 @@ namespace tornevo.Core.API
             if (Content is not null)
             {
                 var serinfo = AnsiConsoleFormat.SerializeContentText(Content);
-                u<string> res = new u<string>(serinfo.Text);
+                object res = serinfo.DeserializedObject;
                 var ret = res.JSON();
 
                 return ret;

@@ -15,7 +15,7 @@ namespace tornevo.Core.API
         /// Checks a 9-digit Greek tax number; returns null when valid, otherwise an item naming the
         /// number.
         /// </summary>
-        public static ResultItem ValidateGreekAFM(string number, bool allowallzero)
+        public static ResultItem ValidateGreekAFM(string number, bool allowallzero = false)
         {
             // Null becomes empty, which then fails the length check.
             number = (number ?? "").Trim();

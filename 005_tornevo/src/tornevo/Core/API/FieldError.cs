@@ -302,7 +302,7 @@ public class ResultItem : LoggableBase, ILString, IStoreItemDate, IStoreItem
         {
             // Example: used = [field, label] and one placeholder gives "[{1}]", because index 0 is
             // already in the message.
-            text = used.SelectWithIndex().Skip(hasPlaceholders).Select(arg => $"{{{arg.Index}}}").ToText(" / ", false);
+            text = used.SelectWithIndex().Skip(hasPlaceholders).Select(arg => $"{{{arg.index}}}").ToText(" / ", false);
             if (text.IsNotEmpty()) text = text.Enclose(In.SquareB);
         }
 
@@ -475,7 +475,7 @@ public class ResultItem : LoggableBase, ILString, IStoreItemDate, IStoreItem
     RankEvalutionStrategyEnum.NotFallbackWins |
     RankEvalutionStrategyEnum.ResolveOnlyIfSameFallbacks |
     RankEvalutionStrategyEnum.ResolveByOther;
-    public ResultItem CopyItemValues(ResultItem targetResultItem, ResultItemKindEnum? kind = null, MergeStrategyEnum? strategy = null)
+    public ResultItem CopyItemValues(ResultItem targetResultItem = null, ResultItemKindEnum? kind = null, MergeStrategyEnum? strategy = null)
     {
         // Copies the values into the target but leaves out Object, Tag2 and ExceptionType, which
         // are reset to defaults.

@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Tlk.API.Utils;
 
 namespace tornevo.Core.API
 {

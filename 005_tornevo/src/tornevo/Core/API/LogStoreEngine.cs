@@ -6,6 +6,7 @@ using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Model.Executor;
+using Task = tornevo.Core.Model.Executor.Task;
 
 namespace tornevo.Core.API
 {

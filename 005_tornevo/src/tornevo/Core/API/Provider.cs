@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
+using Tlk.API.Utils;
 
 namespace tornevo.Core.API
 {
@@ -103,8 +104,8 @@ namespace tornevo.Core.API
         /// </summary>
         /// <param name="code">The code of the entity</param>
         /// <param name="checkversion">The version of the entity</param>
-        public Provider(int code, long? checkversion)
-            : this(Program.conn.ORMObject<T>(ORMObject.GetDBMetadata(typeof(T)).PrimaryKeyField + " = " + code),
+        public Provider(int code, long? checkversion = null)
+            : this(Configuration.conn.ORMObject<T>(ORMObject.GetDBMetadata(typeof(T)).PrimaryKeyField + " = " + code),
             checkversion)
         {
 

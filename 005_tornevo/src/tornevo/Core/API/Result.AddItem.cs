@@ -10,14 +10,16 @@ namespace tornevo.Core.API
 	{
 		/// <summary>
 		/// Overwrites only the fields whose argument is non-null, on every item already held; a
-		/// null argument leaves that field as it is on each item.
+		/// null argument leaves that field as it is on each item. Items of kind excludekind are
+		/// removed first.
 		/// </summary>
 		public void UpdateItems(string entityname = null,
 			int? index = null, string fieldname = null,
-			ResultItemKindEnum? itemkind = null)
+			ResultItemKindEnum? itemkind = null, ResultItemKindEnum? excludekind = null)
 		{
 			if (Items != null)
 			{
+				if (excludekind != null) foreach (var item in Items.Where(x => x.Kind == excludekind).ToList()) Items.Remove(item);
 				for (int i = 0; i < Items.Count; i++)
 				{
 					if (entityname != null) Items[i].EntityName = entityname;
@@ -79,7 +81,7 @@ namespace tornevo.Core.API
 			// Sets exceptionType from setExcType so the error records which exception type it
 			// stands for, without any real exception attached.
 			var rival = ResultItem.SetItemValues(
-				logStrategies: LogStrategy,exceptionType:setExcType ,
+				ri: null, logStrategy: LogStrategy, setExcType: setExcType,
 				message: message, kind: ResultItemKindEnum.Error, message2: message2, field: field,
 				tag: tag, origin: origin, code: code, source: source, numeric: 0, index: null, createdAt: null, visibility: visibility);
 			AddItem(rival);
@@ -99,7 +101,7 @@ namespace tornevo.Core.API
 		private ResultItem AddItem(ResultItemKindEnum kind, string message, string message2 = null, string field = null, string tag = null, int origin = 0, string code = null, string source = null,
 			int? index = null, int numeric = 0, MessageVisibility visibility = MessageVisibility.User, object itemObject = null)
 		{
-			var rival = ResultItem.SetItemValues(logStrategies: LogStrategy,
+			var rival = ResultItem.SetItemValues(ri: null, logStrategy: LogStrategy,
 				message: message, kind: kind, message2: message2, field: field,
 				tag: tag, origin: origin, code: code, source: source, numeric: numeric, index: index, createdAt: null,
 				visibility: visibility, itemObject: itemObject);
@@ -158,7 +160,7 @@ namespace tornevo.Core.API
 			// Adding to Items fires HandleLogging first, which can log the whole result, so the
 			// Logged check below skips an exception that was already written there.
 			this.Items.Add(ri);
-			if (LogStrategy == LogStrategies.LogDefault && !ri.Logged) Log.Exc(exc: e, message2: ri.ErrorMessage);
+			if (LogStrategy == LogStrategies.LogDefault && !ri.Logged) Log.Exc(ri.ErrorMessage, e);
 		}
 
 		/// <summary>
@@ -181,7 +183,7 @@ namespace tornevo.Core.API
 		}
 		public ResultItem AddWarning(string message, string? message2 = null, string? field = null, string? tag = null, string? code = null, int? index = null, int origin = 0, string source = null,MessageVisibility visibility = MessageVisibility.User)
 		{
-			var rival = ResultItem.SetItemValues(logStrategies: LogStrategy,
+			var rival = ResultItem.SetItemValues(ri: null, logStrategy: LogStrategy,
 				message: message, kind: ResultItemKindEnum.Warning, message2: message2, field: field,
 				tag: tag, origin: origin, code: code, source: source, numeric: 0, index: index, createdAt: null,
 				visibility: visibility);

@@ -299,7 +299,7 @@ namespace tornevo.Core.API
 			if (item?.Logged ?? false) return;
 			if (item is ResultRequestExceptionItem ex)
 			{
-				Log.Exc(exc: ex.Exception, message2: item.ErrorMessage);
+				Log.Exc(item.ErrorMessage, ex.Exception);
 				item.Logged = true;
 			}
 			else if (!LogStrategy.HasFlag(LogStrategies.IgnoreForNormalErrors))
@@ -490,17 +490,17 @@ namespace tornevo.Core.API
 		public virtual async Task<Result<F>> CheckRunAsync<F>(Func<Task<Result<F>>>? other,
 		[CallerArgumentExpression("other")] string methodExpression = "")
 		{
-			var resOther = await Configuration.ConsoleOut.RunOneLongAsync2(other, focus: true, methodExpression);
+			var resOther = await Configuration.ConsoleOut.RunOneLongAsync2(other, methodExpression: methodExpression);
 			return Check(resOther);
 		}
 		public virtual Result CheckRun(Func<Result>? other, Type? setExcType = null, [CallerArgumentExpression("other")] string methodExpression = "")
 		{
-			var resOther = Configuration.ConsoleOut.RunOneLong2(other, focus: true, methodExpression);
+			var resOther = Configuration.ConsoleOut.RunOneLong2(other, methodExpression: methodExpression);
 			return Check(resOther, setExcType:setExcType);
 		}
 		public virtual Result<F> CheckRun<F>(Func<Result<F>>? other, Type? setExcType = null, [CallerArgumentExpression("other")] string methodExpression = "")
 		{
-			var resOther = Configuration.ConsoleOut.RunOneLong2(other, focus: true, methodExpression);
+			var resOther = Configuration.ConsoleOut.RunOneLong2(other, methodExpression: methodExpression);
 			return Check(resOther, setExcType: setExcType);
 		}
 		public virtual Result<F> Check<F>(Result<F> other, Type? setExcType = null)

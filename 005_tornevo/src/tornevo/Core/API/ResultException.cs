@@ -1,4 +1,5 @@
 using System;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API;
 

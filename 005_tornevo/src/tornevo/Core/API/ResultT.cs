@@ -266,6 +266,20 @@ namespace tornevo.Core.API {
             return other;
         }
 
+        /// <summary>
+        /// The same result with the object seen as K: the items are copied, and the object is kept
+        /// when it is a K (else an error is added).
+        /// </summary>
+        public virtual Result<K> To<K>() {
+            var r = new Result<K>();
+            r.MergeItems(this);
+            if (this.Object is K k)
+                r.Object = k;
+            else if (this.Object != null)
+                r.AddError($"{this.Object.GetType().Name} is not a {typeof(K).Name}.");
+            return r;
+        }
+
         public virtual Result<K> MergeAndReturnOther<K>(Result<K> other) {
             if(!other.Finished) {
                 this.MergeItems(other);

@@ -401,7 +401,7 @@ namespace tornevo.Core.API {
                     // are returned. Calling .Result blocks this async method until the listing
                     // completes.
                     var r = aws.ListingObjects(s3path, null, last_notif == null ? null : last_notif.Hash).Result; //right file that is containing the flow of the 'notif.ReferenceOwner'
-                    if (r.Status != Success) {
+                    if (r.Status != tornevo.Core.Aws.AwsResponseEnum.OK) {
                         result.Items.Add(r.GetFirstError);
                         return result;
                     }
@@ -533,8 +533,8 @@ namespace tornevo.Core.API {
             var conn = Configuration.conn;
             // When kind is null, the value passed as the parameter is null. Ordering by
             // DateCreated descending makes the first row returned the newest.
-            var notifs = conn.ORMObject<Notification>(new[] { conn.Db.GetDbParameter<NotificationKindEnum>(fld_Kind,kind) },filter: "",
-                    orderByConstruct: conn.OrderByDesc(fld_Created.FieldName));
+            var notifs = conn.ORMObject<Notification>(new[] { conn.Db.GetDbParameter<NotificationKindEnum>(fld_Kind,kind) },where: "",
+                    orderby: conn.OrderByDesc(fld_Created.FieldName));
             return notifs;
         }
     }

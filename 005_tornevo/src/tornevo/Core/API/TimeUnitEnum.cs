@@ -19,4 +19,16 @@ namespace tornevo.Core.API
         [Common("Days", "day", "ημ.", (string)null)]
         Days
     }
+
+    public static class TimeUnitEnumExtensions
+    {
+        /// <summary>
+        /// The unit's short label: the English one, or the Greek one when translated.
+        /// </summary>
+        public static string ToShortLabel(this TimeUnitEnum unit, bool translated = false)
+        {
+            var attr = tornevo.Core.API.Utils.EnumUtils.GetEnumAttrCommon(unit);
+            return translated ? attr?.OtherDescription : attr?.ShortDescription;
+        }
+    }
 }

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
+using Formatting = Newtonsoft.Json.Formatting;
 
 namespace tornevo.Core.API
 {

@@ -104,5 +104,14 @@ namespace tornevo.Core.Aws
         [Common("`provider-userobjects` s3 bucket", "prov_s3uo", url: "https://provider-objects.storage.example")]
         provider_userfiles = 6,
         Sync,
+
+        // Folders the 004 DB tasks name (GetS3Path gives "<name>-<owner>"): database backups
+        // (Backup uploads, RestoreFlow lists the same folder), files exchanged by an upload with no
+        // flow step, journal/attachment files of a flow step, update and downgrade packages.
+        Backup = 8,
+        DB_BACKUP = Backup,
+        Data_Exchanged = 9,
+        Journal_Attach = 10,
+        Updates_Downgrades = 11,
     }
 }

@@ -169,7 +169,7 @@ namespace tornevo.Core.Aws
         /// none can be had, a tagged error is returned.
         /// </summary>
         public static async Task<Result<S3FilesInfo>> UploadObject(string target_folder, string local_fullfilename,
-                                            string? hashid, bool async = false, bool generateurl = true, 
+                                            string? hashid = null, bool async = false, bool generateurl = true, 
                                             string? bucketname = null, bool ispublic = false, AwsS3? awss3cred = null, bool onezonestorageclass = false)
         {
             Result<S3FilesInfo> r = new();

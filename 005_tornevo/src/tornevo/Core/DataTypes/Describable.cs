@@ -9,6 +9,7 @@ using tornevo.Core.API.Utils;
 using System.Text.Json;
 using System.Reflection;
 using System.Globalization;
+using JsonSerializer = System.Text.Json.JsonSerializer;
 
 
 namespace tornevo.Core.DataTypes

@@ -8,6 +8,7 @@ namespace tornevo.Core.ORM;
 public enum DataProvision
 {
     Unknown = 0x0000,
+    Default = Unknown,
     Always = 0x0001,
     DefIfMissing = 0x0002,
     OnlyIfPresent = 0x0004,

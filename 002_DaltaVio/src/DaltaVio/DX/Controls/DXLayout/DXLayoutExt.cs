@@ -72,7 +72,7 @@ public static class DXLayoutExt
         return result;
     }
 
-    public static (object value, string display) GetTextValue(RepositoryItemLookUpEdit properties, object i)
+    public static (object value, string display) GetTextValue(this RepositoryItemLookUpEdit properties, object i)
     {
         string display = "";
         object? value = null;
@@ -268,7 +268,7 @@ public static class DXLayoutExt
     }
 
 
-    public static void Hide(LayoutControl lc, Control c, bool preserve_space_when_hidden) => SetVisibility(c, lc, false, preserve_space_when_hidden);
+    public static void Hide(this LayoutControl lc, Control c, bool preserve_space_when_hidden) => SetVisibility(c, lc, false, preserve_space_when_hidden);
     public static void ShowControl(this Control c) => SetVisibility(c, true, true);
     public static void Show(LayoutControl lc, Control c) => SetVisibility(c, lc, true, true);
 
@@ -325,7 +325,7 @@ public static class DXLayoutExt
     /// </summary>
     internal static bool HasText(this LayoutItem li) => !li.Text.IsEmpty() && li.Text != li.Name;
 
-    internal static (object value, string display) GetTextValue(RepositoryItemGridLookUpEdit properties, object i)
+    internal static (object value, string display) GetTextValue(this RepositoryItemGridLookUpEdit properties, object i)
     {
         string display;
         var disMem = properties.DisplayMember;

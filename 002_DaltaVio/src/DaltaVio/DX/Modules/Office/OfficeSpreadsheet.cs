@@ -104,9 +104,9 @@ namespace DaltaVio.DX.Modules.Office
 
                 // Buttons are bound only on the first show, and the document events are attached
                 // at that time too. Later shows only recheck the mode.
-                importfile_items = metadata.BindRibbonButton("importfile_items", (BarButtonItem item) => ButtonClick("importfile_items"), metadata.AlwaysTrue, patchavailable: false, addbyname: true);
-                exportfile_items = metadata.BindRibbonButton("exportfile_items", (BarButtonItem item) => ButtonClick("exportfile_items"), metadata.AlwaysTrue, patchavailable: false, addbyname: true);
-                emptyfile_items = metadata.BindRibbonButton("emptyfile_items", (BarButtonItem item) => ButtonClick("emptyfile_items"), metadata.AlwaysTrue, patchavailable: false, addbyname: true);
+                importfile_items = metadata.BindRibbonButton("importfile_items", (BarButtonItem item) => ButtonClick("importfile_items"), metadata.AlwaysTrue);
+                exportfile_items = metadata.BindRibbonButton("exportfile_items", (BarButtonItem item) => ButtonClick("exportfile_items"), metadata.AlwaysTrue);
+                emptyfile_items = metadata.BindRibbonButton("emptyfile_items", (BarButtonItem item) => ButtonClick("emptyfile_items"), metadata.AlwaysTrue);
 
                 metadata.PrepareBarItems();
             }

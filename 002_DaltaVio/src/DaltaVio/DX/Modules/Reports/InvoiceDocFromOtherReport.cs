@@ -71,11 +71,11 @@ namespace DaltaVio.DX.Modules.Reports
             fb_sendinvoicesexpenses = metadata.BindRibbonButton("mydata_sendinvoices_expenses", async item => await SendInvoices(), o => CommonEnabled(o) && SendInvoicesEnabled(o), false);
             // The enabled callback always returns false; the actual state is set in
             // SetBarItemsState from CancelInvoiceEnabled.
-            fb_cancelinvoicesexpenses = metadata.BindRibbonButton("mydata_cancelinvoices_expenses", async item => await CancelInvoice(MyDATAProviders.my_expenses_dev_aade_gr), o => false, false);
+            fb_cancelinvoicesexpenses = metadata.BindRibbonButton("mydata_cancelinvoices_expenses", async item => await CancelInvoice(MyDATAProviders.Provider_IAPR), o => false, false);
             
 
             fb_sendclassificationsfromothers = metadata.BindRibbonButton("mydata_sendclassificationsfromothers", item => { SendExpensesClassificationsFromOthers(); }, o => false, false);
-            fb_requestdocsfromothers = metadata.BindRibbonButton("mydata_requestdocsfromothers", item => RequestAllDocs(MyDATAProviders.my_expenses_dev_aade_gr), o => false, false);
+            fb_requestdocsfromothers = metadata.BindRibbonButton("mydata_requestdocsfromothers", item => RequestAllDocs(MyDATAProviders.Provider_IAPR), o => false, false);
             fb_showonlypendingfromothers = metadata.BindRibbonButton("mydata_onlypendingfromothers", item => TogglePendingFilter(item), metadata.AlwaysTrue, false);
 
             // The bar items have to be prepared before SynchProperties reads the pending toggle's

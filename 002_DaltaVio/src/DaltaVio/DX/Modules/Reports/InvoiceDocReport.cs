@@ -48,6 +48,7 @@ using DevGridColumn = DevExpress.XtraGrid.Columns.GridColumn;
 using ListView = tornevo.Core.ORM.ListViews.ListView;
 
 using tornevo.Core.API;
+using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Provider;
 using tornevo.Core.ORM.Model.myDATA;
@@ -61,6 +62,7 @@ using tornevo.Core.API.Utils.SimplifiedHTML;
 using DevExpress.XtraPrintingLinks;
 using DaltaVio.DX.Forms;
 using alneria.ORM.Model;
+using OptionsItem = tornevo.Core.ORM.Model.OptionsItem;
 using DevExpress.Pdf;
 using DevExpress.XtraPrinting.Export.Pdf;
 using DevExpress.XtraExport;
@@ -91,6 +93,22 @@ namespace DaltaVio.DX.Modules.Reports
 			Configuration.options.GetItem(OptItems.MyData_Creds_UserId, false).Item,
 			Configuration.options.GetItem(OptItems.MyData_Creds_ApiKey, false).Item,
 			Configuration.options.GetItem(OptItems.MyData_Creds_Url, false).Item);
+
+		/// <summary>The stored settings of an e-invoicing provider (Parochos or the e-welnevex provider).</summary>
+		static Result GetProviderSettingsFromDb(MyDATAProviders provider) => provider == MyDATAProviders.Provider_ParochosGR
+			? ParochosCredentials.GetParochosSettingsFromDb()
+			: ProviderCredentials.GetProviderSettingsFromDb();
+
+		/// <summary>Asks for a provider's credentials and keeps them in its option items.</summary>
+		static Tuple<string, string> GetProviderCredentialsFromDb(MyDATAProviders provider, Form parent) => provider == MyDATAProviders.Provider_ParochosGR
+			? GetCredentialsFromDb(parent, ParochosRequestDoc.CaptionStagingLabel(false, true), null,
+				Configuration.options.GetItem(OptItems.MyDataProvider_Parochos_Creds_UserId, false).Item,
+				Configuration.options.GetItem(OptItems.MyDataProvider_Parochos_Creds_ApiKey, false).Item,
+				Configuration.options.GetItem(OptItems.MyDataProvider_Parochos_Creds_Url, false).Item)
+			: GetCredentialsFromDb(parent, ProviderRequestDoc.NonProductionLabel(false, true), null,
+				Configuration.options.GetItem(OptItems.MyDataProvider_tornevo_Creds_UserId, false).Item,
+				Configuration.options.GetItem(OptItems.MyDataProvider_tornevo_Creds_ApiKey, false).Item,
+				Configuration.options.GetItem(OptItems.MyDataProvider_tornevo_Creds_Url, false).Item);
 
 		public static (PaymentsNSPsAttribute attr, string desc, OptionsItemValue uname, OptionsItemValue pass, OptionsItemValue url, OptionsItemValue sellerinfo) GetOptoinsItemsForPaymentsNSPs(PaymentsNSPsEnum nspProvider)
 		{
@@ -140,8 +158,8 @@ namespace DaltaVio.DX.Modules.Reports
 			{
 				return txt;
 			}
-			if (provider == MyDATAProviders.Comet) txt = $"[{ProviderRequestDoc.NonProductionLabel()}]";
-			else if (provider == MyDATAProviders.Provider_ParochosGR) txt = $"[{ParochosRequestDoc.CaptionStagingLabel()}]";
+			if (provider == MyDATAProviders.Provider_Welnevex) txt = $"[{ProviderRequestDoc.NonProductionLabel(true, true)}]";
+			else if (provider == MyDATAProviders.Provider_ParochosGR) txt = $"[{ParochosRequestDoc.CaptionStagingLabel(true, true)}]";
 			else if (provider == MyDATAProviders.Provider_IAPR && MyDataIsNonProduction()) txt = $"[{MyDataRequest.NonProductionLabel}]";
 			else return "";
 			return $" {txt.EmphasizeText(error)}";
@@ -829,35 +847,31 @@ namespace DaltaVio.DX.Modules.Reports
 							  {
 								  await SendInvoices();
 							  }
-							  , o => CommonEnabled(o) && SendInvoicesEnabled(o),
-							  keepdown: false);
+							  , o => CommonEnabled(o) && SendInvoicesEnabled(o));
 
 			fb_sendclassifications = metadata.BindRibbonButton("mydata_sendclassifications", item =>
 								   {
 									   SendIncomeClass();
 								   }
-								   , o => CommonEnabled(o) && SendIncomeClassEnabled(o),
-								   keepdown: false);
+								   , o => CommonEnabled(o) && SendIncomeClassEnabled(o));
 
 			fb_cancelinvoices = metadata.BindRibbonButton("mydata_cancelinvoices", async item =>
 								  {
-									  await CancelInvoice(MyDATAProviders.MyData);
+									  await CancelInvoice(MyDATAProviders.Provider_IAPR);
 								  }
-								  , o => CommonEnabled(o) && CancelInvoiceEnabled(o),
-								  keepdown: false);
+								  , o => CommonEnabled(o) && CancelInvoiceEnabled(o));
 
 			fb_requestall = metadata.BindRibbonButton("mydata_requestall", item =>
 							  {
-								  RequestAllDocs(MyDATAProviders.MyData);
+								  RequestAllDocs(MyDATAProviders.Provider_IAPR);
 							  }
-							  , o => CommonEnabled(o) && RequestAllEnabled(o),
-							  keepdown: false);
+							  , o => CommonEnabled(o) && RequestAllEnabled(o));
 
 			fb_showonlypending = metadata.BindRibbonButton("mydata_onlypending", item =>
 								  {
 									  TogglePendingFilter(item);
 								  }
-								  , metadata.AlwaysTrue, keepdown: false);
+								  , metadata.AlwaysTrue);
 
 			metadata.PrepareBarItems();
 
@@ -1031,7 +1045,7 @@ namespace DaltaVio.DX.Modules.Reports
 
 				// Set myDATA codes before sending
 				selectedorminvoices.ForEach(x => x.PrepareForMydata());
-				var res = await Invoices.SendInvoices<Invoice>(selectedorminvoices, selectedmydata);
+				var res = await Invoices.SendInvoices<Invoice>(selectedorminvoices, selectedmydata, null, null);
 				var res_mydata = res as MyDataResult<InvoiceSigning[]>;
 				if (res_mydata != null && !res_mydata.UserCancelled)
 				{
@@ -1092,7 +1106,7 @@ namespace DaltaVio.DX.Modules.Reports
 				return Configuration.Out.ShowDialog(
 					"",
 					GetCommonResultsText(mydataprovider),
-					OutChoices.OK, DialogType.Info, true, false, false, default, null, null, new[] { detail });
+					OutChoices.OK, DialogType.Information, true, false, false, default, null, null, new[] { detail });
 			}
 			else if (!res.Finished && !res.UserCancelled)
 			{
@@ -1135,7 +1149,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			if (SelectedObjectCodes != null && SelectedObjectCodes.Any())
 			{
-				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, x, showAlert: false, allowIfFetching: true).Finished);
+				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, x, askuserifnotrequired: false, allowifnotrequired: true).Finished);
 			}
 			return false;
 		}
@@ -1144,7 +1158,7 @@ namespace DaltaVio.DX.Modules.Reports
 		{
 			if (SelectedObjectCodes != null && SelectedObjectCodes.Any())
 			{
-				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendIncomeClassification, x, showAlert: false, allowIfFetching: true).Finished);
+				return SelectedORMObjects(data).All(x => Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendIncomeClassification, x, askuserifnotrequired: false, allowifnotrequired: true).Finished);
 			}
 			return false;
 		}
@@ -1170,7 +1184,7 @@ namespace DaltaVio.DX.Modules.Reports
 				{
 					Invoice invorm = orminvoices.FirstOrDefault(i => i.Code == x.Code);
 					VoucherType vt = invorm?.VType;
-					bool myDataState = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, x, showAlert: false, allowIfFetching: true).Finished;
+					bool myDataState = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, x, askuserifnotrequired: false, allowifnotrequired: true).Finished;
 					if (!myDataState)
 						return false;
 					// invorm is null when no loaded invoice has this code; that case is not
@@ -1284,7 +1298,7 @@ namespace DaltaVio.DX.Modules.Reports
 			var allowed = new List<ActionStatusDetails>();
 			foreach (var selectedrow in selectedrows)
 			{
-				var check = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, selectedrow.Item2 as InvoicesDocDataObject, showAlert: false, allowIfFetching: true);
+				var check = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, selectedrow.Item2 as InvoicesDocDataObject, askuserifnotrequired: false, allowifnotrequired: true);
 				allowed.Add(check.Object);
 			}
 			// Rows that can still be signed and sent are counted; if the user answers No, those
@@ -1332,14 +1346,14 @@ namespace DaltaVio.DX.Modules.Reports
 					else return check;
 				}
 			}
-			var res = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, le, showAlert: askifnotrequired, allowIfFetching: allowifnotrequired);
+			var res = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_SendInvoices, le, askuserifnotrequired: askifnotrequired, allowifnotrequired: allowifnotrequired);
 			check.Check(res);
 			var send = res.Finished && !res.UserCancelled;
 			if (issingeselection)
 			{
 				// For a single selection, being allowed to cancel is also enough to enable the
 				// row.
-				var checkclass = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, le, showAlert: issingeselection, allowIfFetching: false);
+				var checkclass = Invoices.IsMyDataActionAllowed(InvRequestKind.myDATA_CancelInvoice, le, askuserifnotrequired: issingeselection, allowifnotrequired: false);
 				send = send || checkclass.Finished && !checkclass.UserCancelled;
 			}
 			if (!send)
@@ -1507,7 +1521,7 @@ namespace DaltaVio.DX.Modules.Reports
 			foreach (var d in orminvoices)
 			{
 				//Get the doc
-				var invdoc = Invoices.CreateInvoiceDocObject(d, false, Invoices._UseMyDATAProvider).Object;
+				var invdoc = Invoices.CreateInvoiceDocObject(d, false, Invoices._UseMyDATAProvider, null).Object;
 
 				data.Add(invdoc);
 			}
@@ -1560,7 +1574,7 @@ WHERE       ipay_visible = 1
 AND         invi_code >= {range.Item1}
 AND         invi_code <= {range.Item2}
 ORDER BY    invi_code, ipay_code").GroupBy(x => Convert.ToInt32(x["invi_code"])).ToOptimizedDictionary(x => x.Key, x => x.ToList());
-				taskmeas?.LogBatchLoadFinish("InvoicePayments", from: range, dict);
+				taskmeas?.LogBatchLoadFinish("InvoicePayments", range, dict);
 				foreach (var invoice in invoices)
 				{
 					// Invoices that already have payments keep them; invoices with no rows get an
@@ -1593,7 +1607,7 @@ WHERE       invt_visible = 1
 AND         invi_code >= {range.Item1}
 AND         invi_code <= {range.Item2}
 ORDER BY    invi_code, invt_code").GroupBy(x => Convert.ToInt32(x["invi_code"])).ToOptimizedDictionary(x => x.Key, x => x.ToList());
-				taskmeas?.LogBatchLoadFinish("InvoiceItems", from: range, dict);
+				taskmeas?.LogBatchLoadFinish("InvoiceItems", range, dict);
 				foreach (var invoice in invoices)
 				{
 					if (invoice.Items == null)

@@ -49,7 +49,7 @@ namespace tornevo.Core.API.External.POS.Demo
         public override PaymentsNSPsEnum ProviderNSP => PaymentsNSPsEnum.DemoBase64;
 
         /// <summary>
-        /// Staging and production endpoints for the main API and the accounts service, chosen by
+        /// Testing and production endpoints for the main API and the accounts service, chosen by
         /// stage and service kind.
         /// </summary>
         public override PosProviderDeploymentInfo Endpoints { get; } = new
@@ -93,7 +93,7 @@ namespace tornevo.Core.API.External.POS.Demo
 
         /// <summary>
         /// Gets a token through a temporary manager built from the credentials, then stores
-        /// Main-service credentials on this provider. A failed token call returns early with its
+        /// API-service credentials on this provider. A failed token call returns early with its
         /// errors. A token of another type leaves Object null.
         /// </summary>
         public async override Task<PosResult<T>> Login<T>(T credsAuth)

@@ -301,3 +301,24 @@ public enum VivaAPIErrorId
     [ErrorEnum("Transaction type unsupported in SaF mode", "Ο τύπος συναλλαγής δεν υποστηρίζεται στη λειτουργία SaF", 7005)]
     TransactionTypeUnsupportedInSafMode = 7005
 }
+
+/// <summary>
+/// The messages of an error id: the English one and the alternative (Greek) one, with the code.
+/// </summary>
+public static class VivaAPIErrorIdExtensions
+{
+    public static (string description, int code) GetDescription(this VivaAPIErrorId errorId)
+    {
+        var attr = errorId.GetEnumAttr<ErrorEnumAttribute, VivaAPIErrorId>();
+        return (attr?.Description, attr?.Order ?? (int)errorId);
+    }
+
+    /// <summary>
+    /// Null when the id has no alternative message.
+    /// </summary>
+    public static (string alternativeDescription, int code)? GetAlternativeDescription(this VivaAPIErrorId errorId)
+    {
+        var attr = errorId.GetEnumAttr<ErrorEnumAttribute, VivaAPIErrorId>();
+        return attr?.ShortDescription is string text ? (text, attr.Order) : null;
+    }
+}

@@ -16,7 +16,7 @@ public class BoxBaseRequest
     {
     }
 
-    public BoxBaseRequest(NetworkEndPoint boxip, string boxserialnumber)
+    public BoxBaseRequest(NetworkEndPoint boxip, string boxserialnumber = null)
     {
         BoxSerialNumber = boxserialnumber;
         // A null endpoint leaves BoxIp null.

@@ -8,7 +8,6 @@ using tornevo.Core.API.External.Parochos;
 using tornevo.Core.API.mydata;
 using tornevo.Core.API.mydata.Providers;
 using tornevo.Core.API.Utils;
-using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model;
@@ -280,7 +279,7 @@ public class InvoiceTransmissionRequest : CommonRequest
 		string externalSystemId,
 		string identifier,
 		PublishTypeEnum? publishType,
-		string attachments) : this()
+		string attachments = null) : this()
 	{
 		_TransmissionType = transmissionType;
 
@@ -300,7 +299,7 @@ public class InvoiceTransmissionRequest : CommonRequest
 		if (Core.Configuration.DebugLevel == DebugLevel.Debug)
 		{
 			Source.AnsiJSON();
-			Source.WriteLine();
+			Log.WriteLine(Source);
 		}
 	}
 

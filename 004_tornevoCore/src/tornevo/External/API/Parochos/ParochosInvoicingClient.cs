@@ -31,6 +31,9 @@ using Tlk.API.Licensing;
 using static System.Net.Mime.MediaTypeNames;
 using System.Net.Http;
 using System;
+using Invoices = tornevo.Core.API.Invoices;
+using Task = System.Threading.Tasks.Task;
+using static tornevo.Core.API.Utils.Crypto;
 
 namespace tornevo.External.API.Parochos
 {
@@ -288,7 +291,7 @@ namespace tornevo.External.API.Parochos
                 // FileName is read as a local path; the whole file is loaded into memory before
                 // the PUT.
                 var fileContents = File.ReadAllBytes(request.FileName);
-                var res_put = await GenericWebRequest.ExecuteAsync(new RequestDetails<byte[]>(res_write.Object.UploadUrl, HttpMethods.PUT, requestAuthorization: null, requestHeader: requestHeader, dataobj: fileContents));
+                var res_put = await GenericWebRequest.ExecuteAsync(new RequestDetails<byte[]>(res_write.Object.UploadUrl, HttpMethods.PUT, parameters: null, cred: null, requestHeader: requestHeader, dataobj: fileContents));
                 // Only the messages of the PUT are merged, so the returned object stays the
                 // UploadFileResponse from the first step.
                 res_write.MergeItems(res_put);
@@ -369,7 +372,7 @@ namespace tornevo.External.API.Parochos
             if (result.Check(res_val).HasErrors) return result;
             // A four-character random suffix keeps concurrent exports in the temp folder from
             // using the same name.
-            var tempfilename = $"invoice-{RandomString(4)}".BuildFilename(ext: FileExt.pdf, dir: Configuration.app_temp_dir);
+            var tempfilename = FileSystem.BuildFilename($"invoice-{RandomString(4)}", fileExt: FileExt.pdf, path_segments: Configuration.app_temp_dir);
             (var report, var report_header) = InvoicesExport<Invoice>.PrepareReportSettings(invoiceORM.InvoiceTemplateForm, invoiceORM.InvoiceTemplateHeader);
             
             Configuration.ConsoleOut.LogInfo($"Creating PDF to {tempfilename}.");
@@ -494,9 +497,9 @@ namespace tornevo.External.API.Parochos
             var externalSystemId = request is CommonRequest cr ? cr.externalSystemId : null;
             RequestDetailsAPI<Treq> requestDetails = new(url: url,
                                                          method: method ?? HttpMethods.POST,
-                                                         requestAuthorization: CreateNewRequestCredentials(),
+                                                         cred: CreateNewRequestCredentials(),
                                                          dataobj: request,
-                                                         jsonSettings: JsonSettings,
+                                                         jsonsettings: JsonSettings,
                                                          new Dict<string>() { { "X-Version", ApiVersion } }
                                                          );
             ParochosResult<Tres> res_common = r;
@@ -632,9 +635,9 @@ namespace tornevo.External.API.Parochos
                     // After a successful login the token and its expiry are saved, the endpoint is
                     // switched to the URL the login returned, and both the credential store and
                     // the shared API client are updated, so later calls use the new address.
-                    cred.SetToken(loginResponse.Jwt, loginResponse.JwtExpiration);
+                    cred.SetToken(loginResponse.Jwt, loginResponse.JwtExpiration, AuthorizationTypes.JWT);
                     var baseurl = loginResponse.Url1;
-                    var endpoint = ParochosDeploymentInfo.SetEndpoint(baseurl);
+                    var endpoint = ParochosDeploymentInfo.SetEndpoint(baseurl, ServiceKindEnum.API);
                     Configuration.AppCredentialsStore.Set(cred, true);
                     Configuration.APIClient.SetCredentials(cred);
                     Configuration.APIClient.SetEndPointInfo(endpoint);
@@ -649,7 +652,7 @@ namespace tornevo.External.API.Parochos
         public async Task<ParochosResult<RefreshTokenResponse>> Refresh(RefreshTokenRequest refreshRequest)
         {
             InvRequestKind? reqkind = default;
-            var baseurl = ParochosDeploymentInfo.GetEndpoint()?.Url;
+            var baseurl = ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.APIAuthentication)?.Url;
             // Refresh and Login use the deployment endpoint, not ApiEndpoint, so they still work
             // before the endpoint has been set from a login.
             var resultRefresh = await Common<RefreshTokenRequest, RefreshTokenResponse>(baseurl + "/api/token/refresh", refreshRequest, reqkind);
@@ -662,7 +665,7 @@ namespace tornevo.External.API.Parochos
         public async Task<ParochosResult<LoginResponse>> Login(LoginRequest loginRequest)
         {
             InvRequestKind? reqkind = default;
-            var baseurl = ParochosDeploymentInfo.GetEndpoint()?.Url;
+            var baseurl = ParochosDeploymentInfo.GetEndpoint(ServiceKindEnum.APIAuthentication)?.Url;
             Log.WriteLine("Login baseurl: " + baseurl);
             var result = await Common<LoginRequest, LoginResponse>(baseurl + "/api/account/loginToSubscription", loginRequest, reqkind);
             return result;
@@ -822,7 +825,7 @@ namespace tornevo.External.API.Parochos
                 if (res_invoices is not null && res_invoices.Object is not null)
                 {
                     var res_updates = reqinv.LoadRequestedInvoices(InvRequestKind.myDATAParochos_RequestTrasmittedDocs,
-                                                                   res_invoices.GetTaggedInvoices());
+                                                                   res_invoices.GetTaggedInvoices(), null);
                     r.MergeItems(res_updates);
                     if (res_updates.HasErrors) return r;
 

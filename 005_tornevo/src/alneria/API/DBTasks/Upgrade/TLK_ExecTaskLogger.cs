@@ -152,12 +152,12 @@ namespace alneria.API.DBTasks.Upgrade
                     case var _ when status == LogTaskStatus.Completed || status == LogTaskStatus.Failed:
                         // The message is the first error, or else the result's status text; both
                         // may be null.
-                        res.Check(task.ChangeToCompleteStatus(status.Value, resStatus, message: resTask?.GetFirst(ResultItemKindEnum.Error)?.Message ?? resStatus?.ToString()));
+                        res.Check(task.ChangeToCompleteStatus(status.Value, resStatus, reason: resTask?.GetFirst(ResultItemKindEnum.Error)?.Message ?? resStatus?.ToString()));
                         break;
                     // Other statuses, such as init, fall through and only the name change is
                     // applied.
                     case var _ when status == LogTaskStatus.Started || status == LogTaskStatus.Starting:
-                        res.Check(task.ChangeToStartStatus(status.Value, resStatus, message: resTask?.GetFirst(ResultItemKindEnum.Error)?.Message ?? resStatus?.ToString()));
+                        res.Check(task.ChangeToStartStatus(status.Value, resStatus, reason: resTask?.GetFirst(ResultItemKindEnum.Error)?.Message ?? resStatus?.ToString()));
                         break;
                 }
             }

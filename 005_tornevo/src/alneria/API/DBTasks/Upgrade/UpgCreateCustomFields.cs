@@ -60,7 +60,7 @@ namespace alneria.API.DBTasks.Upgrade
                   ,db.DbParameter("cufi_options", InputObj.Options, SqlDbType.Int)
                   ,db.DbParameter("spec_code", InputObj.spec_code)
             },
-            "cufi_code = " + InputObj.Code, "@cufi_visible", IdentityInsert.OnlyIdentityInsert, allowinsert: true);
+            "cufi_code = " + InputObj.Code, "@cufi_visible", IdentityInsert.OnlyIdentityInsert);
 
             // The row is read back so Validate compares the stored Code with NewCode.
             d.Object = conn.ORMObject<CustomField>(NewCode.Value);

@@ -81,7 +81,7 @@ namespace alneria.API.DBTasks.Upgrade
             if (!expected.Equals(other))
                 return new ResultItem($"Values mismatch for {desc}. " +
                     $"expected: {expected.ToDefaultString()} found: {other.ToDefaultString()}",
-                    messageKind: MessageVisibility.User, messageLevel: ResultItemKindEnum.Error);
+                    visibility: MessageVisibility.User, kind: ResultItemKindEnum.Error);
             return null;
         }
     }

@@ -131,7 +131,7 @@ namespace alneria.API.DBTasks.Upgrade
 
         public virtual int UpdateRecords(string table, string where, DBParameters set_params, string cstring, DBParameters where_params = null, bool useupdated = false)
         {
-            int updCount = conn.UpdateRecords(cstring, table, where, set_params?.ToArray(), out var sqlUpdate, where_params: where_params?.ToArray(), useupdated: useupdated);
+            int updCount = conn.UpdateRecords(cstring, table, where, set_params?.ToArray(), out var sqlUpdate, simulate: false, where_param: where_params?.ToArray(), useupdated: useupdated);
             Log.WriteAsSqlComment($"({updCount} records updated)");
             return updCount;
         }

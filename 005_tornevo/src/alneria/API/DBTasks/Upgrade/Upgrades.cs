@@ -443,7 +443,7 @@ namespace alneria.API.DBTasks.Upgrade
             var res = true;
 
             if (dbkind == DatabaseKindEnum.MySqlServer || 
-                dbkind == DatabaseKindEnum.MSSqlServer)
+                dbkind == DatabaseKindEnum.SqlServer)
             {
                 var dbserver = DbServerDetails.GetCommon(dbservername);
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.API.Import
 {

@@ -28,25 +28,25 @@ namespace tornevo.Core.API.Networking
 				ns += "Operational? " + (n.OperationalStatus == OperationalStatus.Up) + "\n";
 				ns += "MAC: " + n.GetPhysicalAddress() + "\n";
 				ns += "Gateways:";
-				Log.WriteLine(ns, log: false);
+				Log.WriteLine(ns);
 				var ipProps = n.GetIPProperties();
 				var gatewayAddr = ipProps.GatewayAddresses;
 				if (gatewayAddr.Count > 0)
 				{
 					foreach (var g in gatewayAddr)
-						Log.WriteLine("\t" + g.Address, log: false);
+						Log.WriteLine("\t" + g.Address);
 					var ga = gatewayAddr.Select(p => p.Address);
 					gatewayIPAddressList.AddRange(ga);
 				}
 				else
 					continue;
-				Log.WriteLine("IP Addresses:", log: false);
+				Log.WriteLine("IP Addresses:");
 				// A zero IPv4 mask filters out entries without an IPv4 mask, such as IPv6
 				// addresses.
 				foreach (var ipAddress in ipProps.UnicastAddresses.Where(
 					p => p.IPv4Mask.Address > 0))
 				{
-					Log.WriteLine("\t" + ipAddress.Address + " / " + ipAddress.IPv4Mask, log: false);
+					Log.WriteLine("\t" + ipAddress.Address + " / " + ipAddress.IPv4Mask);
 					ipAddressList.Add(ipAddress);
 				}
 			}

@@ -107,7 +107,7 @@ namespace tornevo.Core.API.Utils
             {
                 Directory.CreateDirectory(outputfolder);
                 var files = new List<string>();
-                using (var zip = new ZipFile(zipfilename))
+                using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(zipfilename))
                 {
                     foreach (ZipEntry entry in zip)
                     {

@@ -8,7 +8,9 @@ namespace tornevo.Core.API.Utils
         SHA1,
         SHA256,
         ECC,
-        MD5
+        MD5,
+        // The SHA-1 the myDATA providers' payment signatures take, as uppercase hex (Crypto.Calculate).
+        Provider,
     }
 
     public enum CryptoAlgorithm

@@ -76,7 +76,7 @@ namespace tornevo.Core.API.Utils
                 // Uses the current culture's week rule, so the week number can differ between
                 // machines with different cultures.
                 DateTimeFormatInfo dtfi = DateTimeFormatInfo.CurrentInfo;
-                Calendar cal = dtfi.Calendar;
+                System.Globalization.Calendar cal = dtfi.Calendar;
                 return cal.GetWeekOfYear(date, dtfi.CalendarWeekRule, DayOfWeek.Monday).ToString().PadLeft(2, '0');
             }
 
@@ -223,7 +223,7 @@ namespace tornevo.Core.API.Utils
             return (int)timeSpan.TotalSeconds;
         }
 
-        public static TimeSpan FromSecondsFromMidnight(int secondsFromMidnight)
+        public static TimeSpan FromSecondsFromMidnight(this int secondsFromMidnight)
         {
             if (secondsFromMidnight < 0 || secondsFromMidnight >= 86400)
                 throw new ArgumentOutOfRangeException(nameof(secondsFromMidnight), "Seconds must be between 0 and 86399 (24 hours)");
@@ -233,7 +233,7 @@ namespace tornevo.Core.API.Utils
 
         // PERIODS
         #region Periods
-        public static Result<(DateTime, string)> TryParseAllDates(string dateString, string[]? formats = null, bool detailed = false)
+        public static Result<(DateTime, string)> TryParseAllDates(this string dateString, string[]? formats = null, bool detailed = false)
         {
             // Supplied formats map each format to itself, so the detailed branch reports the
             // format string rather than a descriptive name.

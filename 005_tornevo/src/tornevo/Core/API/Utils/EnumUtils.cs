@@ -11,6 +11,11 @@ namespace tornevo.Core.API.Utils;
 public static class EnumUtils
 {
     /// <summary>
+    /// The enum value as its integer (e.g. for SQL text).
+    /// </summary>
+    public static int AsInt(this Enum value) => Convert.ToInt32(value);
+
+    /// <summary>
     /// Cache key order is enum type, then boxed enum value, then (attribute type, inherit). Entries
     /// are never evicted except by the Clear methods.
     /// </summary>
@@ -218,6 +223,10 @@ public static class EnumUtils
     /// CommonAttribute.Description is tried first, then DescriptionAttribute, otherwise null.
     /// </summary>
     public static string? Description<KEnum>(this KEnum enumVal, bool inherit = false) where KEnum : Enum => enumVal.GetEnumAttr<CommonAttribute, KEnum>(inherit)?.Description ?? enumVal.GetAttrDesc(inherit);
+    /// <summary>
+    /// The Symbol of the member's Common attribute (null when it has none).
+    /// </summary>
+    public static string? Symbol<KEnum>(this KEnum enumVal, bool inherit = false) where KEnum : Enum => enumVal.GetEnumAttr<CommonAttribute, KEnum>(inherit)?.Symbol;
 
     /// <summary>
     /// Falls back to the member name when there is no CommonAttribute or no caption for the

@@ -88,8 +88,16 @@ namespace tornevo.Core.API.Utils
 
         public void ExtractArchiveContents(string archiveFilePath, string extractPath)
         {
-            // Existing files at the destination are overwritten.
-            ZipFile.ExtractToDirectory(archiveFilePath, extractPath, true);
+            // Existing files at the destination are overwritten (entry by entry: .NET Framework's
+            // ExtractToDirectory cannot overwrite).
+            using (var archive = ZipFile.OpenRead(archiveFilePath))
+                foreach (var entry in archive.Entries)
+                {
+                    var destination = Path.Combine(extractPath, entry.FullName);
+                    Directory.CreateDirectory(Path.GetDirectoryName(destination));
+                    if (!string.IsNullOrEmpty(entry.Name))
+                        entry.ExtractToFile(destination, true);
+                }
         }
 
         public void CompressFiles(IEnumerable<string> filePaths, string archiveFilePath)

@@ -187,7 +187,7 @@ namespace tornevo.Core.API.Utils {
 					file.CopyTo(fileCopy.FullFilename, false);
 					deleted = true;
 				}
-				fileCopy.MoveResult = deleted ? FileMoveResult.Moved : FileMoveResult.Ignored;
+				fileCopy.MoveResult = deleted ? FileMoveResult.Copied : FileMoveResult.Skipped;
 				filesmoved.Add(fileCopy);
 			}
 
@@ -587,7 +587,7 @@ namespace tornevo.Core.API.Utils {
 		}
 
 		public static (string file, string dir) GetSettingsFile(string? prefix = null) {
-			var filename = new[] { prefix ?? Configuration.app_name, "settings" }.ToText("_", sepatbegin: true, injectquotesonspaces: false).WithFileExt(FileExt.json);
+			var filename = new[] { prefix ?? Configuration.app_name, "settings" }.ToText("_").WithFileExt(FileExt.json);
 			var dir      = Configuration.app_data_settings_dir;
 
 			return (filename, dir);

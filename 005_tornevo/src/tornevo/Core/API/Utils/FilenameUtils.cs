@@ -33,9 +33,9 @@ namespace tornevo.Core.API.Utils
                         dateformat != null ? Configuration.Now.ToString(dateformat) : null,
                         unique4digits?"." + Crypto.random.Next(9999).ToString("0000") :null,
                         GetSequenceSuffix(withsequence, seq++)
-                    }).ToText("", besmart: true)
+                    }).ToText("", removeempty: true)
                 })
-                .ToText("_", besmart: true) + suffix;
+                .ToText("_", removeempty: true) + suffix;
                 var path = Path.Combine(path_segments.Union(filename).ToArray());
                 if (makeValidFilename) path = path.EscapePathSegments();
                 // NextAvailable keeps looping while the candidate file exists. Next and Current
@@ -140,7 +140,7 @@ namespace tornevo.Core.API.Utils
         {
             if (fileExt != null)
                 baseFilename = baseFilename
-                        .WithFileExt(fileExt: fileExt.Value, overwrite: true, validateAlways: false);
+                        .WithFileExt(fileExt: fileExt.Value, replaceext: true);
             string ret;
             // Check if a file with the same name and extension already exists
             if (AcceptFilename(acceptFirstExisting, baseFilename))

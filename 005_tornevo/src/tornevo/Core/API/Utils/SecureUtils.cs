@@ -31,7 +31,7 @@ namespace tornevo.Core.API.Utils
         /// The native copy is zeroed and freed in finally, so plain text stays only in the returned
         /// managed string.
         /// </summary>
-        public static  string ConvertToUnsecureString(SecureString secureString)
+        public static  string ConvertToUnsecureString(this SecureString secureString)
         {
             IntPtr bstr = IntPtr.Zero;
             

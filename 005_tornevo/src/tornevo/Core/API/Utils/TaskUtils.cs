@@ -21,7 +21,7 @@ namespace tornevo.Core.API.Utils
                 {
                     // result is null only on the first attempt, so a later exception keeps the
                     // previous attempt's result and its message is lost.
-                    result ??= new Result<F>(new("(retry " + (i + 1) + "/" + maxretries + ": " + ex.Message));
+                    result ??= new Result<F>(new ResultItem("(retry " + (i + 1) + "/" + maxretries + ": " + ex.Message));
                 }
 
                 if (!result.Finished)

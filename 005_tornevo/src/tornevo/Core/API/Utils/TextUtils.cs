@@ -574,13 +574,13 @@ namespace tornevo.Core.API.Utils
             }
             var afile = FileSystem.CombineAndNormalize(
                 Configuration.app_temp_dir,
-                "A_" + ((Crypto.random.Next() + "").WithFileExt(FileExt.log, ensureExtension: true))
+                "A_" + ((Crypto.random.Next() + "").WithFileExt(FileExt.log))
             );
             File.WriteAllText(afile, one);
 
             var bfile = FileSystem.CombineAndNormalize(
                 Configuration.app_temp_dir,
-                "B_" + ((Crypto.random.Next() + "").WithFileExt(FileExt.log, ensureExtension: true))
+                "B_" + ((Crypto.random.Next() + "").WithFileExt(FileExt.log))
             );
             File.WriteAllText(bfile, two);
 
@@ -1214,6 +1214,21 @@ namespace tornevo.Core.API.Utils
             return source.IndexOf(value, casesensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
         }
 
+        /// <summary>
+        /// The position of the first item equal to value (ignoring case unless casesensitive), or -1.
+        /// </summary>
+        public static int IndexOfNoCase(this IEnumerable<string> source, string value, bool casesensitive = false)
+        {
+            if (source == null) return -1;
+            int i = 0;
+            foreach (var item in source)
+            {
+                if (string.Equals(item, value, casesensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)) return i;
+                i++;
+            }
+            return -1;
+        }
+
         public static bool ContainsNoCase(this string one, string two, bool casesensible = false)
         {
             return one.Contains(two, casesensible ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
@@ -1614,7 +1629,7 @@ namespace tornevo.Core.API.Utils
 
 
 
-        public static SerializationInfo GetFormatType(string text, TextFormatEnum? format = null)
+        public static SerializationInfo GetFormatType(this string text, TextFormatEnum? format = null)
         {
             Result<object?> r1 = null;
             Result<XmlDocument?> d = null;

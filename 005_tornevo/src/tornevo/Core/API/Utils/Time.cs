@@ -23,7 +23,7 @@ namespace tornevo.Core.API.Utils
 			return (datetime ?? Configuration.Now).Date.AddDays(1).AddSeconds(-1);
 		}
 
-		public static DateTime LastMinOfDate(DateTime? datetime)
+		public static DateTime LastMinOfDate(this DateTime? datetime)
 		{
 			return (datetime ?? Configuration.Now).Date.AddDays(1).AddMinutes(-1);
 		}
@@ -129,7 +129,7 @@ namespace tornevo.Core.API.Utils
         /// Lazily yields only the entries equal to DateTime.MinValue. The result is empty when none
         /// match.
         /// </summary>
-        public static IEnumerable<KeyValuePair<TKey, DateTime>> IsAnyMinDateTime<TKey>(IEnumerable<KeyValuePair<TKey, DateTime>> datetimes)
+        public static IEnumerable<KeyValuePair<TKey, DateTime>> IsAnyMinDateTime<TKey>(this IEnumerable<KeyValuePair<TKey, DateTime>> datetimes)
 		{
 			foreach (KeyValuePair<TKey, DateTime> dt in datetimes)
 			{

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using tornevo.Core.API.Utils.Serialization;
+using Formatting = Newtonsoft.Json.Formatting;
 
 namespace tornevo.Core.API.Utils
 {

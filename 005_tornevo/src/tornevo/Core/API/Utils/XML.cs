@@ -36,7 +36,7 @@ public static class XML
     /// Any failure, including a null message or a type XmlSerializer cannot handle, gives false
     /// with obj left as null.
     /// </summary>
-    public static bool TryDeserialize<T>(string message, out T obj) where T : class
+    public static bool TryDeserialize<T>(string message, ref T obj) where T : class
     {
         obj = default;
         try

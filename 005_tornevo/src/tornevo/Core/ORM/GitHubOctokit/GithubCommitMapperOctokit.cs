@@ -13,6 +13,7 @@ using EncodingType = Octokit.EncodingType;
 using FileMode = Octokit.FileMode;
 using TreeType = Octokit.TreeType;
 using tornevo.Core.ORM.Github;
+using Credentials = Octokit.Credentials;
 
 namespace tornevo.Core.ORM.GitHubOctokit
 {

@@ -13,6 +13,7 @@ using Milestone = Octokit.Milestone;
 using User = Octokit.User;
 using Octokit.GraphQL;
 using tornevo.Core.API.Utils;
+using Credentials = Octokit.Credentials;
 
 namespace tornevo.Core.ORM.GitHubOctokit {
     public class GithubIssuesMapperOctokit {

@@ -69,7 +69,7 @@ public record AllAttrs : PropAttr
     /// </summary>
     public static Dictionary<PropertyInfo, AllAttrs> GetPropertyDict(Type typeOf, bool includeBaseProperties)
     {
-        return typeOf.GetPropsWithAttr<IGroupAttributeA>(onlyWithAttribute: true,
+        return typeOf.GetPropsWithAttr<IGroupAttributeA>(only_with_attr: true,
             includeBaseProperties: includeBaseProperties)
             .ToDictionary(x => x.Key, x => new AllAttrs(x.Value, x.Key));
     }

@@ -146,14 +146,22 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// Returns null when no known type uses the table.
+        /// By table name, or (with no table name) by primary key field. Returns null when no known
+        /// type uses the table.
         /// </summary>
-        internal static DBMetadata GetDBMetadata(string tablename)
+        public static DBMetadata GetDBMetadata(string tablename, string primarykeyfield = null)
         {
+            if (tablename == null && primarykeyfield != null)
+                return dbmetadata.FirstOrDefault(p => p.PrimaryKeyField == primarykeyfield);
             return dbmetadata.FirstOrDefault(p => p.Table == tablename);
         }
 
         public DBMetadata DBMetaData { get { return GetDBMetadata(GetType()); } }
+
+        /// <summary>
+        /// The database helpers (parameters, types) of the current connection.
+        /// </summary>
+        protected static Db Db => Configuration.conn?.Db;
 
         /// <summary>
         /// Bound properties come first, then by InvokingOrder (PropertyManager), so the row
@@ -221,7 +229,7 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// Higher ApiProvider values come first, then lower PreviewOrder. Custom, unbound and
+        /// Higher ApiProvider values come first, then lower Order. Custom, unbound and
         /// APIProviderEnum.No properties are left out.
         /// </summary>
         internal List<ORMField> GetPropertiesForApi(bool setvalues = false)
@@ -235,7 +243,7 @@ namespace tornevo.Core.ORM.Model
                        })
                 .Select(p => new ORMField(p, AllAttrs.GetAllAttrs(p), p.GetValue(this, null)))
                     .OrderByDescending(p => p.FieldAttributes.ApiProvider)
-                    .ThenBy(p => p.FieldAttributes.PreviewOrder)
+                    .ThenBy(p => p.FieldAttributes.Order)
                     .ToList();
 
             return  l;
@@ -612,11 +620,11 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         private static void Assign(ORMObject from, ORMObject to, bool overwrite = true, bool references = false)
         {
-            Dictionary<PropertyInfo, ModelAttributes> fromprops = ModelAttributes[from.GetType()];
+            Dictionary<PropertyInfo, AllAttrs> fromprops = ModelAttributes[from.GetType()];
 
             foreach (var this_prop in ModelAttributes[to.GetType()])
             {
-                KeyValuePair<PropertyInfo, ModelAttributes> from_prop =
+                KeyValuePair<PropertyInfo, AllAttrs> from_prop =
                     fromprops.FirstOrDefault(p => p.Key.Name == this_prop.Key.Name && p.Value.Field == this_prop.Value.Field);
 
                 if (from_prop.Value != null &&
@@ -644,12 +652,12 @@ namespace tornevo.Core.ORM.Model
         
         /// <summary>
         /// A custom slot is listed only when its index is below the entity's definition count: with
-        /// three definitions, _custom00 to _custom02. Other fields need a PreviewOrder above 0. The
+        /// three definitions, _custom00 to _custom02. Other fields need an Order above 0. The
         /// result is lazy and reads ModelAttributes when enumerated.
         /// </summary>
         internal static IEnumerable<PropertyInfo> GetFieldsForLayoutItems(Type type, string entity, FieldTypesEnum fieldstype)
         {
-            int cnt_cf_for_entity = customFields.Count(k => k.Key.ToLower() == entity.ToLower());
+            int cnt_cf_for_entity = CustomFields.Count(k => k.Key.ToLower() == entity.ToLower());
 
             if (!ModelAttributes.ContainsKey(type))
             {
@@ -666,21 +674,21 @@ namespace tornevo.Core.ORM.Model
                               else
                                   return false;
                           }
-                          else if ((fieldstype == FieldTypesEnum.BackendOnly || fieldstype == FieldTypesEnum.Both) && p.Value.PreviewOrder > 0)
+                          else if ((fieldstype == FieldTypesEnum.NormalOnly || fieldstype == FieldTypesEnum.Both) && p.Value.Order > 0)
                               return true;
                           else
                               return false;
                       })
-                .OrderBy(p => p.Value.PreviewOrder).ThenBy(p => p.Value.Field).Select(p => p.Key);
+                .OrderBy(p => p.Value.Order).ThenBy(p => p.Value.Field).Select(p => p.Key);
 
             return result;
         }
 
-        public static Dict[] GetCustomFieldValuesDict(string table, int[] entity_codes = null, (int from, int to)? given_range = null)
+        public static Dict[] GetCustomFieldValuesDict(string table, int? cufi_code = null, int[] entity_codes = null, (int from, int to)? given_range = null)
         {
-            // The connection filters by the entity codes when given, and by the code range when
-            // given.
-            var values = Configuration.conn.GetCustomFieldValues(table, null, entity_codes, given_range);
+            // The connection filters by the custom field, by the entity codes and by the code range
+            // when each is given.
+            var values = Configuration.conn.GetCustomFieldValues(table, cufi_code, entity_codes, given_range);
                         
             return values;
         }
@@ -778,7 +786,7 @@ namespace tornevo.Core.ORM.Model
             return (new SqlMetaData("", SqlDbType.NVarChar, clrType)).SqlDbType;
         }
         
-        public virtual DataChange Delete(bool cascadedelete, bool harddelete = false, bool donttouch = false)
+        public virtual DataChange Delete(bool cascadedelete = false, bool harddelete = false, bool donttouch = false)
         {
             return Delete(DBMetaData.Table, cascadedelete, harddelete, donttouch);
         }
@@ -811,6 +819,11 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// A new record (Code below 1) also counts as internal.
         /// </summary>
+        /// <summary>
+        /// The opposite of IsUserRecord: a built-in record (code below 1000), or a new one.
+        /// </summary>
+        public bool IsInternalRecord => !IsUserRecord();
+
         public bool IsUserRecord()
         {
             if (Code >= 1000) // 0-999 are internal records
@@ -1055,6 +1068,11 @@ namespace tornevo.Core.ORM.Model
 
             return change;
         }
+
+        /// <summary>
+        /// This object as XML.
+        /// </summary>
+        public string SerializeObject() => SerializeObject(this);
 
         public string SerializeObject<T>(T toSerialize)
         {

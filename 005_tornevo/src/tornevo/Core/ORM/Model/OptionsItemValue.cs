@@ -28,7 +28,7 @@ namespace tornevo.Core.ORM.Model
         {
             CurrentVersion = alneria.Connectivity.ConnBase.CurrentVersion;
         }
-        public OptionsItemValue(int optionscode, OptionsItem oi, object value) : base()
+        public OptionsItemValue(int optionscode, alneria.ORM.Model.OptionsItem oi, object value) : base()
         {
             Code = -1;
             OptionsCode = optionscode;

@@ -22,7 +22,7 @@ namespace tornevo.Core.API.External.POS.Demo.API
     public class DemoApiService : PaymentAPIClient
     {
         /// <summary>
-        /// Fixed to the NP stage under the name "DemoApi", whatever the endpoints say.
+        /// Fixed to the testing stage under the name "DemoApi", whatever the endpoints say.
         /// </summary>
         public DemoApiService(IPosContext context, PosProviderDeploymentInfo endpoints) 
             : base(context, endpoints, StageEnum.Testing, "DemoApi")

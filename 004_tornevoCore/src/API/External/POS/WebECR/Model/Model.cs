@@ -368,7 +368,7 @@ public class WebECRTransactionIntentResponse : PosTransactionResponseBase, IResp
     public int Status { get; set; }
     /// <summary>
     /// The raw status integer is cast without checks. A value outside the enum still converts, and
-    /// ToRequestStatus maps it to Error.
+    /// ToRequestStatus maps it to Failed.
     /// </summary>
     public WebECRIntentStatus IntentStatus => (WebECRIntentStatus)Status;
 

@@ -8,7 +8,7 @@ namespace tornevo.Core.API.Utils.Encoders
         private static readonly Regex HexRegex = new Regex(@"^[0-9a-fA-F]+$", RegexOptions.Compiled);
         private static readonly Regex Base64Regex = new Regex(@"^[A-Za-z0-9+/]+={0,2}$", RegexOptions.Compiled);
 
-        public static TextEncoding GetEncodingType(string input)
+        public static TextEncoding GetEncodingType(this string input)
         {
             if (string.IsNullOrWhiteSpace(input))
                 return TextEncoding.None;

@@ -163,7 +163,7 @@ public static class FileSystemExtensions
     /// <summary>
     /// A blank path or a missing file returns false, not locked.
     /// </summary>
-    public static bool IsFileLocked(string filename)
+    public static bool IsFileLocked(this string filename)
     {
         if (string.IsNullOrWhiteSpace(filename))
             return false;

@@ -31,8 +31,8 @@ namespace tornevo.Core.API.Utils.Reflection
         {
             Dictionary<string, object> propDictionary = ReflectionUtils.GetAllPropertiesInfoRecursive<TVisit>(
                 obj, 
-                ignoreDefaultValues: ignoreDefaultValues,
-                bindingFlags: BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static
+                ignoredefaultvalues: ignoreDefaultValues,
+                flags: BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static
             );
             return ToJson(propDictionary, useCompactFormat);
         }

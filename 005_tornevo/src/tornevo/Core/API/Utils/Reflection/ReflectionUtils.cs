@@ -807,14 +807,14 @@ namespace tornevo.Core.API.Utils.Reflection
             => GetPropsWithAttr<TAttr>(targettype, only_with_attr, includeBaseProperties, 1, flags)
             .ToDictionary(x => x.Key, x => x.Value.FirstOrDefault());
 
-        public static TAttr[] GetPropertyAttributes<TAttr>(PropertyInfo propInfo, bool includeInheritedAttributes = true, int? maxAttributes = null)
+        public static TAttr[] GetPropertyAttributes<TAttr>(this PropertyInfo propInfo, bool includeInheritedAttributes = true, int? maxAttributes = null)
         {
             var targetattr = typeof(TAttr);
             // Take with int.MaxValue keeps every attribute when no limit is given.
             return propInfo.GetCustomAttributes(targetattr, includeInheritedAttributes)?.Cast<TAttr>().Take(maxAttributes ?? int.MaxValue).ToArray() ?? new TAttr[0];
         }
 
-        public static Dictionary<PropertyInfo, TAttr[]> GetPropsWithAttr<TAttr>(Type targettype, bool only_with_attr = false, bool includeBaseProperties = true, int? maxAttributes = null, BindingFlags? bindingAttr = null)
+        public static Dictionary<PropertyInfo, TAttr[]> GetPropsWithAttr<TAttr>(this Type targettype, bool only_with_attr = false, bool includeBaseProperties = true, int? maxAttributes = null, BindingFlags? bindingAttr = null)
         {
             if (targettype == null) throw new ArgumentNullException("targettype");
             var findBindingFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;

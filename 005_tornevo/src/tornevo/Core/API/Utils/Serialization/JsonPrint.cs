@@ -3,6 +3,7 @@ using Newtonsoft.Json.Linq;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.Json;
+using Formatting = Newtonsoft.Json.Formatting;
 
 namespace tornevo.Core.API.Utils.Serialization
 {

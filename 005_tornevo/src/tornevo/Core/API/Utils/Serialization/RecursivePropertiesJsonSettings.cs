@@ -4,8 +4,9 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using System.Net.Sockets;
+using Formatting = Newtonsoft.Json.Formatting;
 
-namespace tornevo.Core.API.Utils.Serialization
+namespace tornevo.Core.API.Utils.Reflection
 {
     ///<summary>
     ///Creates Json serializing settings.

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.Logging;
+using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ORM.Model.Logging
 {

@@ -1,4 +1,4 @@
-namespace DaltaVio.Sql
+namespace alneria.Connectivity
 {
     using System.Data.SqlClient;
     using System.Windows.Forms;
