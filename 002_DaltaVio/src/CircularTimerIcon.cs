@@ -28,13 +28,13 @@ public class CircularTimerIcon : UserControl, ITimerService
     /// <summary>
     /// When null, _duration is 0.
     /// </summary>
-    public (DateTime StartTime, int DurationSeconds)? Timer { get; set; }
+    public (DateTime started, int duration)? Timer { get; set; }
     private int _duration
     {
         get
         {
             // Seconds to milliseconds, e.g. 90 becomes 90000.
-            return  (Timer?.DurationSeconds ?? 0) * 1000;
+            return  (Timer?.duration ?? 0) * 1000;
         }
     }
     #endregion
@@ -128,7 +128,7 @@ public class CircularTimerIcon : UserControl, ITimerService
     public void ResetTimer(DateTime? startTime = null, int? durationSeconds = null)
     {
         // A null duration keeps the current one, or 0 if Timer is null.
-        Timer = (startTime ?? Configuration.Now, durationSeconds ?? Timer?.DurationSeconds??0);
+        Timer = (startTime ?? Configuration.Now, durationSeconds ?? Timer?.duration??0);
         StopTimer();
         StartTimer();
     }
@@ -173,7 +173,7 @@ public class CircularTimerIcon : UserControl, ITimerService
                 // A stopped timer always reports 0, whatever the elapsed time.
                 if (!_timer.Enabled) return 0f;
 
-        var elapsedTime = Configuration.Now - Timer.Value.StartTime;
+        var elapsedTime = Configuration.Now - Timer.Value.started;
         // Timer must be set here, since Value is read directly. Example: 45 s into a 60 s duration
         // gives 75. Past the duration the value is capped at 100. A start time in the future gives
         // a negative value, which draws no arc.

@@ -29,6 +29,7 @@ using System.Net.Http;
 using System.Transactions;
 using tornevo.Core.Connectivity.Logging;
 using tornevo.Core.Sql;
+using Maintenance = alneria.Connectivity.Maintenance;
 
 namespace tornevo.Core
 {
@@ -282,7 +283,7 @@ namespace tornevo.Core
             if (cstring == null) cstring = GetCS();
             try
             {
-                return ConnSql.SelectRecord(cstring, table, where, param, ref refAlwaysNull, orderby, nocache, auditversion_id, prefix, selected_fields: selected_fields);
+                return ConnSql.SelectRecord(cstring, table, where, param, ref refAlwaysNull, orderby, nocache, auditversion_id, prefix, select_fields: selected_fields);
             }
             catch (Exception ex)
             {
@@ -359,7 +360,7 @@ namespace tornevo.Core
                     }
                     // Trial mode: the file is compacted with the trial password, then a plain open
                     // and close confirms it is readable. A failure at either step reports false.
-                    if (base.ShouldUseTrialPass())
+                    if (base.ShouldUseTrialPass(false))
                     {
                         var engine = new SqlEngine(cstring);
                         string newpassword = "Data Source=; Password =" + "TRIAL_PASSWORD" + ";";
@@ -781,7 +782,7 @@ namespace tornevo.Core
                 // Adds user/version id columns and the source id column to each table in the stage
                 // copy before it is scripted.
                 cleanup.AddUserIdVersionIdColumns(dbmi, table.Name, cs_source, userid, false, true);
-                cleanup.AddSourceIdColumn(dbmi, usertables: new[] { table }, cstring: cs_source, true);
+                cleanup.AddSourceIdColumn(dbmi, tables: new[] { table }, cstring: cs_source, true);
                 exported_user_tables.Add(table);
                 if (progressData == null) continue;
                 progressData.Increase(individualstep_done);
@@ -842,7 +843,7 @@ namespace tornevo.Core
                 {
                     // exported holds tables in dependency order. The per-table files are joined in
                     // that order, so parent rows come before the rows that point to them.
-                    string include = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + exportedTable, FileExt.TxtFileExt, addsequentialpostfix: true, createNewPostfix: PostfixOption.Sequential);
+                    string include = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + exportedTable, FileExt.TxtFileExt, acceptFirstExisting: true, postfixOption: PostfixOption.Sequential);
                     allCommandsInSingleScript.Add(include);
                 }
 
@@ -854,7 +855,7 @@ namespace tornevo.Core
                     File.Delete(export_file);
                     Log.WriteLine($"Deleted existing export file: " + export_file);
                 }
-                allCommandsInSingleScript.ConcatenateFilesText(export_file, overrideEmptyCheck: false, encoding);
+                allCommandsInSingleScript.ConcatenateFilesText(export_file, appendToTarget: false, encoding);
                 dbmi.SetStageDetails(null, export_file);
                 Maintenance.ConnSqlServer_Migration.LogOK(dbmi, "SQL script written to: " + export_file);
 
@@ -898,14 +899,14 @@ namespace tornevo.Core
                         $"SELECT {primaryKey}",
                         $"FROM [{table}]",
                         $"WHERE {where_conditions}" }.ToText(" "),
-                    null, cstring: cs, remote: true).SelectToList(p =>
+                    null, cstring: cs).SelectToList(p =>
                     p.ContainsKey(primaryKey) ? (p[primaryKey] is string s && int.TryParse(s, out int i) ? i : -1) : -1);
 
                 var foreignkeys_to_update = allrelations.Where(x => x.ReferenceTable?.Name.EqNoCase(table) == true).ToList();
                 foreach (var fk in foreignkeys_to_update)
                 {
                     string reference_table = fk.REFERENCED_TABLE_NAME;
-                    var dbmeta = ORMObject.GetDBMetadata(reference_table);
+                    var dbmeta = tornevo.Core.ORM.Model.ORMObject.GetDBMetadata(reference_table);
                     string fk_sourceId = dbmeta.PrimaryKeySourceField;
                     string reference_field = fk.REFERENCED_COLUMN_NAME;
                     if (string.IsNullOrEmpty(reference_table) || string.IsNullOrEmpty(reference_field) || string.IsNullOrEmpty(fk_sourceId)) continue;
@@ -1026,7 +1027,7 @@ namespace tornevo.Core
                             // schema.
                             generator.GenerateTableContent(tableName: currentTable.Name, origin_IsWinCe: false, dataOnly: true, filter: whereClause);
 
-                            string tableDataPath = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + currentTable.Name, FileExt.TxtFileExt, addsequentialpostfix: false, createNewPostfix: PostfixOption.Sequential);
+                            string tableDataPath = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + currentTable.Name, FileExt.TxtFileExt, acceptFirstExisting: false, postfixOption: PostfixOption.Sequential);
                             string logFile = export_fullpathwithoutextension + "-results.log";
 
                             var generatedFilesLoaction = (export_fullpathwithoutextension + "*").WithFileExt(FileExt.SqlDataFileExt, true, false);
@@ -1037,9 +1038,8 @@ namespace tornevo.Core
                             if ((generator.GeneratedFiles as string[])?.Where(x => !string.IsNullOrEmpty(x)).ToArray()?.Any() ?? false)
                             {
                                 generatedFilesLoaction.ConcatenateFilesText(tableDataPath,
-                                    overrideEmptyCheck: true,
-                                    encoding,
-                                    commonAction: FileCommonActionEnum.OverWrite);
+                                    appendToTarget: false,
+                                    encoding);
                             }
 
                             var add_scripntext = generator.GeneratedScript;

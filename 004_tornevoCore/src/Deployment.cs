@@ -2,15 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Data.SqlServerCe;
-using System.Data.SqlClient;
 using System.IO;
 using System.Data;
 using System.Net;
-using DevExpress.XtraGrid;
-using DaltaVio.Model;
-using DaltaVio.Sql;
 using System.Data.Common;
+using System.Threading.Tasks;
+using alneria.Connectivity;
+using tornevo.Core.API;
+using tornevo.Core.ORM.Model;
+using tornevo.Core.Sql;
+using tornevo.Core.API.Utils.Extensions;
+using tornevo.Core.API.Utils;
 using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
@@ -22,15 +24,14 @@ namespace tornevo.Core
     {
         public static void CheckForUpdates()
         {
-            string updater = Program.startup_dir;
-            updater += "\\updater.exe";
+            string updater = Path.Combine(Configuration.startup_dir, "updater.exe");
 
             try
             {
                 // Placeholder {1} adds "_testing" only for development builds; {0} is the publish
                 // version, sent as a query value, and {2} is always empty.
                 string param = string.Format("/justcheck -url \"https://s3-eu-west-1.amazonaws.com/files.vendor.example/updates/updates_app{1}.txt?v={0}{2}\"",
-                    Program.publishversion, Program.IsDevel ? "_testing" : "", "");
+                    Configuration.publishversion, Configuration.IsDevel ? "_testing" : "", "");
 
                 Process p = Process.Start(updater, param);
                 // The check gets five seconds; if the updater is still running, start-up carries
@@ -41,7 +42,7 @@ namespace tornevo.Core
                     return;
 
                 try {
-                    Utils.WriteLine("Updater: " + p.ExitCode.ToString("X"),true);
+                    Log.WriteLine("Updater: " + p.ExitCode.ToString("X"),true);
                 } catch (Exception) { }
 
                 // This exit code is treated as "nothing to do" and ends the check quietly.
@@ -75,7 +76,7 @@ namespace tornevo.Core
             }
             catch (Exception exc)
             {
-                Utils.Exc(exc);
+                Log.Exc(exc);
             }
         }
 
@@ -169,273 +170,306 @@ namespace tornevo.Core
         /// <summary>
         /// A remote database skips all local setup. Otherwise this makes sure the folders and the
         /// local database file exist, runs the version scripts inside one transaction, records the
-        /// new installation and makes sure an owner record exists. The return value is always 0.
+        /// new installation and makes sure an owner record exists. The result's object tells
+        /// whether the database is ready for use.
         /// </summary>
-        public static int IsFirstRun(string sdf = null, string fulldbname = null)
+        public static async Task<Result<bool>> IsFirstRun(string sdf = null, string fulldbname = null)
         {
-            if (Conn.RemoteDB)
-                return 0;
-
-            if (fulldbname == null)
+            var r = new Result<bool>();
+            if (ConnBase.RemoteDB)
             {
-                fulldbname = Program.app_data_dir + "\\DB.sdf";
-                if (!Directory.Exists(Program.app_dir))
-                    Directory.CreateDirectory(Program.app_dir);
-
-                if (!Directory.Exists(Program.app_data_dir))
-                    Directory.CreateDirectory(Program.app_data_dir);
-
-
-            }
-            
-            // DB_INIT.sdf is refreshed on every run, before the Installations check below reads
-            // it.
-            CopyDbInit();
-
-            // make sure to have at leat one record in Installations
-            Model.Installation installation =
-                Program.conn.ORMObject<Installation>
-                ("inst_visible = 1", null, Conn.GetCS_INIT(), true, false);
-            if (installation == null)
-            {
-                List<DbParameter> parameters = new List<DbParameter>();
-                parameters.Add(Db.DbParameter("@inst_version",Program.publishversion));
-                Program.conn.InsertInitRecord("Installations",parameters.ToArray(), IdentityInsert.No);
+                r.Object = true;
+                return r;
             }
 
-            // A missing database is created from the init copy, which has no password, so the
-            // stored password is cleared to match.
-            if (!File.Exists(fulldbname))
+            var conn = Configuration.conn;
+            var singlefile = Configuration.conn_singlefile;
+            try
             {
-                CopyDB(Program.app_data_dir + "\\DB_INIT.sdf", fulldbname);
-
-                Conn.Password = "";
-            }
-
-
-            if (!Conn.CheckIfSQLDB(Conn.GetCS(false), true))
-            {
-                SplashScreen1.AskPassword(Program.Splash);
-            }
-                
-
-            if (sdf == null)
-                sdf = Conn.GetCS(false); 
-
-            Conn.CompactDB(sdf);
-
-            string installedVersion = Deployment.GetInstalledVersion(sdf);
-            Program.Splash.ToggleCloseButton(false);
-
-            // All script steps and the new installation record share this transaction; it is
-            // committed only if every step succeeds.
-            using (ConnContext conn = new ConnContext(Conn.CurrentVersion, sdf))
-            {
-                conn.BeginTransaction();
-                
-                if (System.IO.File.Exists(Program.startup_dir + "\\Data\\script.sql"))
+                if (fulldbname == null)
                 {
-                    // Script format: "--!! version" starts a section, "--== table,key ..." updates
-                    // master tables, "--~~ Method,args" calls a DeploymentScripts method,
-                    // "--xxCOPY" replaces the database with the init copy, and other lines are
-                    // plain SQL added to the current section.
-                    string lastversion = "0.0";
-                    TextReader reader = new StreamReader(Program.startup_dir + "\\Data\\script.sql");
-                    bool readfromhere = false;
-                    string script = "";
-                    while (true)
+                    CreateDirectories();
+                    fulldbname = Path.Combine(Configuration.app_data_dir, singlefile.DBFilename);
+                }
+
+                // DB_INIT is refreshed on every run, before the Installations check below reads
+                // it.
+                CopyDbInit();
+
+                // make sure to have at leat one record in Installations
+                Installation installation =
+                    conn.ORMObject<Installation>
+                    ("inst_visible = 1", null, null, conn.GetCS_INIT(), true, true, false);
+                if (installation == null)
+                {
+                    List<DbParameter> parameters = new List<DbParameter>();
+                    parameters.Add(conn.Db.DbParameter("@inst_version", Configuration.publishversion));
+                    conn.InsertInitRecord("Installations", parameters.ToArray(), IdentityInsert.No);
+                }
+
+                // A missing database is created from the init copy, which has no password, so the
+                // stored password is cleared to match.
+                if (!singlefile.DBFileExists(fulldbname))
+                {
+                    await CopyDBAsync(Path.Combine(Configuration.app_data_dir, singlefile.DB_INITFilename), fulldbname);
+
+                    conn.Password = "";
+                }
+
+                var check = await singlefile.CheckIfSQLDB(conn.GetCS(false), true);
+                if (!check.isDB)
+                {
+                    r.AddError(API.Resource1.Common_Error);
+                    return r;
+                }
+
+                if (sdf == null)
+                    sdf = conn.GetCS(false);
+
+                singlefile.CompactDB(sdf);
+
+                string installedVersion = Deployment.GetInstalledVersion(sdf).FormatVersion();
+
+                // All script steps and the new installation record share this transaction; it is
+                // committed only if every step succeeds.
+                using (ConnContext connctx = new ConnContext(ConnBase.CurrentVersion, sdf))
+                {
+                    connctx.BeginTransaction();
+
+                    string scriptfile = Path.Combine(Configuration.startup_dir, "Data", "script.sql");
+                    if (System.IO.File.Exists(scriptfile))
                     {
-                        string line = reader.ReadLine();
-                        // End of file: any section still collecting is run before the loop stops.
-                        if (line == null)
+                        // Script format: "--!! version" starts a section, "--== table,key ..." updates
+                        // master tables, "--~~ Method,args" calls a DeploymentScripts method,
+                        // "--xxCOPY" replaces the database with the init copy, and other lines are
+                        // plain SQL added to the current section.
+                        string lastversion = "0.0";
+                        TextReader reader = new StreamReader(scriptfile);
+                        bool readfromhere = false;
+                        string script = "";
+                        while (true)
                         {
-                            if (readfromhere)
+                            string line = reader.ReadLine();
+                            // End of file: any section still collecting is run before the loop stops.
+                            if (line == null)
                             {
-                                if (script != "")
-                                    ParseScript(script, sdf);
-                                readfromhere = false;
-                                script = "";
-                            }
-                            break;
-                        }
-
-
-                        if (line.StartsWith("--!! "))
-                        {
-                            // A new version header first runs the SQL collected from the previous
-                            // section.
-                            if (readfromhere)
-                            {
-                                if (script != "")
-                                    ParseScript(script, sdf);
-                                readfromhere = false;
-                                script = "";
-                            }
-
-                            // Versions are compared as strings, ordinal by culture, so "--!! 1.10"
-                            // sorts before "--!! 1.9". Only sections newer than the installed
-                            // version are read.
-                            if (line.CompareTo("--!! " + installedVersion) > 0 && line.CompareTo("--!! " + lastversion) >= 0)
-                            {
-                                if (script == "")
-                                    readfromhere = true;
-                                lastversion = installedVersion;
+                                if (readfromhere)
+                                {
+                                    if (script != "")
+                                        ParseScript(script, sdf);
+                                    readfromhere = false;
+                                    script = "";
+                                }
+                                break;
                             }
 
 
-                        }
-                        else if (line.StartsWith("--== ") && readfromhere)
-                        {
-                            List<string> lst = new List<string>(line.Split(' '));
-                            lst.RemoveAt(0);
-                            foreach (string tablename in lst)
+                            if (line.StartsWith("--!! "))
                             {
-                                string[] names = tablename.Split(',');
-                                // Entries without exactly one comma are skipped.
-                                if (names.Length == 2)
-                                    Program.conn.UpdateMasterTable(tablename.Split(',')[0], tablename.Split(',')[1], sdf);
+                                // A new version header first runs the SQL collected from the previous
+                                // section.
+                                if (readfromhere)
+                                {
+                                    if (script != "")
+                                        ParseScript(script, sdf);
+                                    readfromhere = false;
+                                    script = "";
+                                }
+
+                                // Versions are compared as strings, ordinal by culture, so "--!! 1.10"
+                                // sorts before "--!! 1.9". Only sections newer than the installed
+                                // version are read.
+                                if (line.CompareTo("--!! " + installedVersion) > 0 && line.CompareTo("--!! " + lastversion) >= 0)
+                                {
+                                    if (script == "")
+                                        readfromhere = true;
+                                    lastversion = installedVersion;
+                                }
+
+
                             }
-                        }
-                        else if (line.StartsWith("--~~ ") && readfromhere)
-                        {
-                            List<string> values = new List<string>(line.Split(' '));
-                            values.RemoveAt(0);
+                            else if (line.StartsWith("--== ") && readfromhere)
+                            {
+                                List<string> lst = new List<string>(line.Split(' '));
+                                lst.RemoveAt(0);
+                                foreach (string tablename in lst)
+                                {
+                                    string[] names = tablename.Split(',');
+                                    // Entries without exactly one comma are skipped.
+                                    if (names.Length == 2)
+                                        conn.UpdateMasterTable(tablename.Split(',')[0], tablename.Split(',')[1], sdf);
+                                }
+                            }
+                            else if (line.StartsWith("--~~ ") && readfromhere)
+                            {
+                                List<string> values = new List<string>(line.Split(' '));
+                                values.RemoveAt(0);
 
-                            List<string> parameters = values[0].Split(',').ToList();
+                                List<string> parameters = values[0].Split(',').ToList();
 
-                            Utils.WriteLine("Executing: " + string.Join(",", parameters) + " ...");
+                                Log.WriteLine("Executing: " + string.Join(",", parameters) + " ...");
 
-                            // Removing the handler before adding it keeps one subscription however
-                            // many "--~~" lines there are.
-                            DeploymentScripts.OnProgressStatus -= DeploymentScripts_OnProgressStatus;
-                            DeploymentScripts.OnProgressStatus += DeploymentScripts_OnProgressStatus;
+                                string method = parameters[0];
+                                parameters.RemoveAt(0);
+                                // The connection string replaces the method name as the first
+                                // argument, so each target method must take sdf first, then string
+                                // arguments only.
+                                parameters.Insert(0, sdf);
 
-                            string method = parameters[0];
-                            parameters.RemoveAt(0);
-                            // The connection string replaces the method name as the first
-                            // argument, so each target method must take sdf first, then string
-                            // arguments only.
-                            parameters.Insert(0, sdf);
+                                typeof(DeploymentScripts).GetMethod(method, BindingFlags.Public | BindingFlags.Static).Invoke(null, parameters.ToArray());
 
-                            typeof(DeploymentScripts).GetMethod(method, BindingFlags.Public | BindingFlags.Static).Invoke(null, parameters.ToArray());
+                                Log.Write("OK");
+                            }
+                            else if (line.StartsWith("--xxCOPY") && readfromhere)
+                            {
+                                CopyDB(Path.Combine(Configuration.app_data_dir, singlefile.DB_INITFilename), fulldbname);
 
-                            Utils.Write("OK");
-                        }
-                        else if (line.StartsWith("--xxCOPY") && readfromhere)
-                        {
-                            CopyDB(Program.app_data_dir + "\\DB_INIT.sdf", fulldbname);
-
-                            Conn.Password = "";
+                                conn.Password = "";
 
 
-                            // After the database is replaced, the connection string and installed
-                            // version are read again, so later headers are compared against the
-                            // fresh copy.
-                            sdf = Conn.GetCS(false);
+                                // After the database is replaced, the connection string and installed
+                                // version are read again, so later headers are compared against the
+                                // fresh copy.
+                                sdf = conn.GetCS(false);
 
-                            installedVersion = Deployment.GetInstalledVersion(sdf);
+                                installedVersion = Deployment.GetInstalledVersion(sdf).FormatVersion();
 
-                        }
-                        else if (readfromhere)
-                        {
-                            script += line + Environment.NewLine;
+                            }
+                            else if (readfromhere)
+                            {
+                                script += line + Environment.NewLine;
+                            }
                         }
                     }
+
+
+
+
+                    var headerParameters = new List<DbParameter>();
+                    headerParameters.Add(conn.Db.DbParameter("@inst_visible", false));
+                    // Every earlier installation row is hidden so that only the row saved next stays
+                    // visible.
+                    conn.UpdateLocalRecords("Installations", "1=1", headerParameters.ToArray(), false, sdf);
+                    var installation1 = new Installation() { Visible = true, inst_date = Configuration.Now, inst_version = Configuration.publishversion };
+                    installation1.Save(false, false, false, sdf);
+
+                    connctx.Commit();
                 }
 
 
+                singlefile.CompactDB(sdf);
 
 
-                var headerParameters = new List<DbParameter>();
-                headerParameters.Add(Db.DbParameter("@inst_visible", false));
-                // Every earlier installation row is hidden so that only the row saved next stays
-                // visible.
-                Program.conn.UpdateLocalRecords("Installations", "1=1", headerParameters.ToArray(), false, sdf);
-                var installation1 = new Model.Installation() { Visible = true, inst_date = MetaData.Now, inst_version = Program.publishversion };
-                installation1.Save(false);
+                // An owner is created only when no Options row has a cust_code yet.
+                Dict record = conn.SelectLocalRecord("Options", "cust_code is not null", null, null, sdf);
+                if (record == null || record.Count == 0)
+                    Deployment.CreateNewOwnerRecord(sdf);
 
-                conn.Transaction.Commit();
+                r.Object = true;
             }
-
-
-
-
-            Program.Splash.ToggleCloseButton(true);
-
-            Conn.CompactDB(sdf);
-
-
-            // An owner is created only when no Options row has a cust_code yet.
-            Dict record = Program.conn.SelectLocalRecord("Options", "cust_code is not null", null, sdf);
-            if (record == null || record.Count == 0)
-                Deployment.CreateNewOwnerRecord(sdf);
-
-            return 0;
+            catch (Exception exc)
+            {
+                Log.Exc(exc);
+                r.AddException(exc);
+            }
+            return r;
         }
 
-        public static void CopyDbInit()
+        /// <summary>
+        /// Puts the shipped DB_INIT next to the data: always when overwrite, else only when it is
+        /// missing there.
+        /// </summary>
+        public static void CopyDbInit(bool overwrite = true)
         {
-            Utils.Write("Copying " + Program.startup_dir + "\\Data\\DB_INIT.sdf to " + Program.app_data_dir + "\\DB_INIT.sdf ...");
+            string source = Path.Combine(Configuration.startup_dir, "Data", Configuration.ConnDefaultDB_INITFilename);
+            string target = Path.Combine(Configuration.app_data_dir, Configuration.ConnDefaultDB_INITFilename);
+            if (!overwrite && File.Exists(target))
+                return;
 
-            System.IO.File.Copy(Program.startup_dir + "\\Data\\DB_INIT.sdf",
-                Program.app_data_dir + "\\DB_INIT.sdf", true);
+            Log.Write("Copying " + source + " to " + target + " ...");
 
-            Utils.Write("OK\n");
+            System.IO.File.Copy(source, target, true);
+
+            Log.Write("OK\n");
+        }
+
+        /// <summary>The local database file exists.</summary>
+        public static bool LocalDBexists()
+            => Configuration.conn_singlefile != null
+            && File.Exists(Path.Combine(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename));
+
+        /// <summary>The application's folders (data, temporary files).</summary>
+        public static void CreateDirectories()
+        {
+            foreach (var dir in new[] { Configuration.app_dir, Configuration.app_data_dir, Configuration.app_temp_dir })
+                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
+                    Directory.CreateDirectory(dir);
         }
 
         /// <summary>
         /// Returns the visible Options row for the owner customer, creating the owner Customers row
         /// and its Options row if either is missing.
         /// </summary>
-        internal static Dict CreateNewOwnerRecord(string sdf)
+        internal static Dict CreateNewOwnerRecord(string sdf = null)
         {
+            var conn = Configuration.conn;
             if (sdf == null)
-                sdf = Conn.GetCS(false);
+                sdf = conn.GetCS(false);
 
-            Dict record = Program.conn.SelectLocalRecord("Customers", "cust_visible = 1 and cust_isowner = 1", null, sdf);
+            Dict record = conn.SelectLocalRecord("Customers", "cust_visible = 1 and cust_isowner = 1", null, null, sdf);
             int lastcust = 0;
             if (record == null || record.Count == 0)
             {
                 List<DbParameter> parameters = new List<DbParameter>();
-                parameters.Add(Db.DbParameter("@cust_isowner", 1));
-                lastcust = Program.conn.InsertLocalRecord("Customers", parameters.ToArray(), IdentityInsert.No, sdf);
+                parameters.Add(conn.Db.DbParameter("@cust_isowner", 1));
+                lastcust = conn.InsertLocalRecord("Customers", parameters.ToArray(), IdentityInsert.No, sdf);
             }
             else
                 lastcust = int.Parse(record["cust_code"].ToString());
 
-            record = Program.conn.SelectLocalRecord("Options",
-                "opt_visible = 1 and cust_code = " + lastcust, null, sdf);
+            record = conn.SelectLocalRecord("Options",
+                "opt_visible = 1 and cust_code = " + lastcust, null, null, sdf);
 
             if (record == null || record.Count == 0)
             {
                 List<DbParameter> parameters = new List<DbParameter>();
-                parameters.Add(Db.DbParameter("@cust_code", lastcust));
-                Program.conn.InsertLocalRecord("Options", parameters.ToArray(), IdentityInsert.No, sdf);
-                record = Program.conn.SelectLocalRecord("Options",
-                "opt_visible = 1 and cust_code = " + lastcust, null, sdf);
+                parameters.Add(conn.Db.DbParameter("@cust_code", lastcust));
+                conn.InsertLocalRecord("Options", parameters.ToArray(), IdentityInsert.No, sdf);
+                record = conn.SelectLocalRecord("Options",
+                "opt_visible = 1 and cust_code = " + lastcust, null, null, sdf);
             }
 
             return record;
         } 
 
-        static void DeploymentScripts_OnProgressStatus(object sender, DeploymentScripts.ProgressEventArgs e)
+        /// <summary>
+        /// A blank owner with an invalid licence: the licence library's trial is started (the
+        /// licence library may refuse it) and the owner record is read again.
+        /// </summary>
+        public static void SetupTrialInstallation(ref Individual owner, int cust_code)
         {
-            // Negative progress clears the text; otherwise a fraction such as 0.456 is shown as
-            // "46%".
-            Program.Splash.SetProgressStatusText(e.Progress < (decimal)0 ? "" : ((e.Progress * (decimal)100).ToString("0") + "%"));
+            try
+            {
+                Configuration.AuthKeys.UseTrial(Tlk.API.Licensing.AuthKeys.trialFlags);
+            }
+            catch (Exception exc)
+            {
+                Log.Exc(exc);
+            }
+            owner = Configuration.conn.ORMObject<Individual>("cust_code = " + cust_code, null, null, null, true) ?? owner;
         }
 
-        internal static string GetInstalledVersion(string sdf)
+        public static Version GetInstalledVersion(string sdf, bool nocache = true)
         {
-            // "0.0" is the default when no visible installation row exists, so every script
+            // 0.0.0 is the default when no visible installation row exists, so every script
             // section counts as newer.
-            string installedVersion = "0.0";
+            Version installedVersion = new Version(0, 0, 0);
 
-            Model.Installation cursetting = Program.conn.ORMObject<Model.Installation>("inst_visible = 1", null, sdf, true, false);
-            if (cursetting != null)
-                installedVersion = cursetting.inst_version;
+            Installation cursetting = Configuration.conn.ORMObject<Installation>("inst_visible = 1", null, null, sdf, nocache, true, false);
+            if (cursetting != null && Version.TryParse(cursetting.inst_version, out var version))
+                installedVersion = version;
 
-            Utils.Write("Installed version: " + installedVersion + "\n");
+            Log.Write("Installed version: " + installedVersion + "\n");
 
             return installedVersion;
 
@@ -443,33 +477,131 @@ namespace tornevo.Core
 
         public static void CopyDB(string source, string target)
         {
-            Utils.Write("Creating '" + target + "' ...");
+            Log.Write("Creating '" + target + "' ...");
 
             System.IO.File.Copy(source, target, true);
 
-            Utils.Write("OK\n");
+            Log.Write("OK\n");
         }
 
-        private static void ParseScript(string script, string sdf = null)
+        public static async Task CopyDBAsync(string source, string target)
         {
-            Conn.LogQueries = true;
+            Log.Write("Creating '" + target + "' ...");
+
+            using (var from = File.OpenRead(source))
+            using (var to = File.Create(target))
+                await from.CopyToAsync(to);
+
+            Log.Write("OK\n");
+        }
+
+        /// <summary>
+        /// A copy of the local database file in the backups folder of the temporary files, named
+        /// after the time (before the data is removed).
+        /// </summary>
+        public static async Task MakeDBFileBackup()
+        {
+            var file = Path.Combine(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename);
+            if (!File.Exists(file))
+                return;
+            var dir = Path.Combine(Configuration.app_temp_dir, "Backups");
+            Directory.CreateDirectory(dir);
+            await CopyDBAsync(file, Path.Combine(dir, Path.GetFileNameWithoutExtension(file) + "_" + Configuration.Now.ToString("yyyyMMdd_HHmmss") + Path.GetExtension(file)));
+        }
+
+        internal static void ParseScript(string script, string sdf = null)
+        {
+            Configuration.SetLogQueries(true);
             // Scripts that are only whitespace are not sent to the database.
             if (script.Trim() != "")
-                Program.conn.ExecuteScript(script, sdf, false);
-            Conn.LogQueries = false;
+                Configuration.conn.ExecuteScript(script, sdf, false);
+            Configuration.SetLogQueries(false);
+        }
+
+        public enum IfRecordExistsEnum
+        {
+            /// <summary>An existing record is left as it is.</summary>
+            Skip,
+            /// <summary>An existing record takes the new values.</summary>
+            Update,
+        }
+
+        /// <summary>
+        /// Inserts the record unless where finds one already (the parameters name the columns).
+        /// </summary>
+        public static int InsertRecordIfNotExists(string cstring, string table, DbParameter[] param, string where, IdentityInsert identityinsert, string primarykey)
+        {
+            var conn = Configuration.conn;
+            var existing = conn.SelectLocalRecord(table, where, param.Where(p => where.Contains(p.ParameterName)).ToArray(), null, cstring);
+            if (existing != null && existing.Count > 0)
+                return Convert.ToInt32(existing[primarykey]);
+            return conn.InsertLocalRecord(table, param, identityinsert, cstring, primarykey);
+        }
+
+        /// <summary>
+        /// Adds list-of-values records (code list, value code, Greek text, English text, decimal and
+        /// integer value); an existing record of the same list and value code is skipped or updated.
+        /// The English text has no column of its own (the translations come from the resources).
+        /// </summary>
+        public static Result UpdateLOVRecords((string LOV_Code, string LOV_Value, string value_GR, string value_EN, decimal? value_number, int? value_integer)[] records, IfRecordExistsEnum ifexists, string cstring)
+        {
+            var r = new Result();
+            var conn = Configuration.conn;
+            foreach (var rec in records)
+            {
+                try
+                {
+                    var keys = new[] { conn.Db.DbParameter("@lval_typename", rec.LOV_Code), conn.Db.DbParameter("@lval_mydatacode", rec.LOV_Value) };
+                    var values = new[] {
+                        conn.Db.DbParameter("@lval_typename", rec.LOV_Code),
+                        conn.Db.DbParameter("@lval_mydatacode", rec.LOV_Value),
+                        conn.Db.DbParameter("@lval_name", rec.value_GR),
+                        conn.Db.DbParameter("@lval_value_dec", (object)rec.value_number ?? DBNull.Value),
+                        conn.Db.DbParameter("@lval_items", (object)rec.value_integer ?? DBNull.Value),
+                        conn.Db.DbParameter("@lval_visible", true),
+                    };
+                    const string where = "lval_typename = @lval_typename AND lval_mydatacode = @lval_mydatacode";
+                    var existing = conn.SelectLocalRecord("ListOfValues", where, keys, null, cstring);
+                    if (existing == null || existing.Count == 0)
+                        conn.InsertLocalRecord("ListOfValues", values, IdentityInsert.No, cstring);
+                    else if (ifexists == IfRecordExistsEnum.Update)
+                        conn.UpdateLocalRecords("ListOfValues", "lval_code = " + Convert.ToInt32(existing["lval_code"]), values.Skip(2).ToArray(), true, cstring);
+                }
+                catch (Exception exc)
+                {
+                    r.AddException(exc);
+                }
+            }
+            return r;
+        }
+
+        /// <summary>
+        /// The same for records without an integer value.
+        /// </summary>
+        public static Result UpdateLOVRecords((string LOV_Code, string LOV_Value, string value_GR, string value_EN, decimal? value_number)[] records, IfRecordExistsEnum ifexists, string cstring)
+            => UpdateLOVRecords(records.Select(x => (x.LOV_Code, x.LOV_Value, x.value_GR, x.value_EN, x.value_number, (int?)null)).ToArray(), ifexists, cstring);
+
+        /// <summary>
+        /// The custom fields are read again from the database (their captions and visibility may
+        /// have changed).
+        /// </summary>
+        public static void ResetCustomFields()
+        {
+            tornevo.Core.PersistentData.CommonLists.ResetCustomFields();
         }
 
         internal static void ProcessUpdateMasterTablesNotifications(bool onlypending = false)
         {
-            if (Conn.RemoteDB)
+            if (ConnBase.RemoteDB)
                 return;
 
+            var conn = Configuration.conn;
             try
             {
                 // Only notifications valid for the installed version are kept, sorted by IntCode;
                 // only the last one is processed.
-                var notifications = Program.conn.ORMListObject<Notification>("noti_visible = 1 and noti_kind = " + (int)NotificationKindEnum.SyncPublic_MasterTableUpdate, null, null, false, false).
-                    Where(p => p.IsInVersionRange(Program.installation.inst_version)).OrderBy(p => p.IntCode).ToList();
+                var notifications = conn.ORMListObject<Notification>("noti_visible = 1 and noti_kind = " + (int)NotificationKindEnum.SyncPublic_MasterTableUpdate).
+                    Where(p => p.IsInVersionRange(Configuration.installation.inst_version)).OrderBy(p => p.IntCode).ToList();
 
                 if (onlypending)
                     notifications = notifications.Where(p => p.Status == NotificationStatusEnum.Pending).ToList();
@@ -478,44 +610,44 @@ namespace tornevo.Core
 
                 if (theone != null)
                 {
-                    Utils.WriteLine("Trying to process notification " + theone.IntCode, true);
+                    Log.WriteLine("Trying to process notification " + theone.IntCode, true);
 
                     string file = "https://s3-eu-west-1.amazonaws.com/files.vendor.example/" + theone.Data;
 
                     using (WebClient client = new WebClient())
                     {
-                        var filen = Utils.MakeValidFileName(theone.Data);
-                        var fullfilen = Program.app_temp_dir + @"\" + filen;
+                        var filen = theone.Data.ForFileName();
+                        var fullfilen = Path.Combine(Configuration.app_temp_dir, filen);
 
                         // The downloaded file is opened as a database, and only the Banks and
                         // TaxAuthorities tables are updated from it.
                         client.DownloadFile(file, fullfilen);
 
-                        Program.conn.UpdateMasterTable("Banks", "bank_code", null, Conn.GetCS(true, @"|DataDirectory|\Temp\" + filen));
-                        Program.conn.UpdateMasterTable("TaxAuthorities", "taxa_code", null, Conn.GetCS(true, @"|DataDirectory|\Temp\" + filen));
+                        conn.UpdateMasterTable("Banks", "bank_code", null, conn.GetCS(true, fullfilen));
+                        conn.UpdateMasterTable("TaxAuthorities", "taxa_code", null, conn.GetCS(true, fullfilen));
 
                         // Done is saved only after both tables have been updated; any failure is
                         // logged and the status stays as it was.
                         theone.Status = NotificationStatusEnum.Done;
-                        theone.Save(false, false);
+                        theone.Save();
 
-                        Utils.WriteLine("Set notification " + theone.IntCode + " as Done.", true);
+                        Log.WriteLine("Set notification " + theone.IntCode + " as Done.", true);
                     }
                 }
             }
             catch (Exception exc)
             {
-                Utils.Exc(exc);
+                Log.Exc(exc);
             }
         }
 
-        internal static void PostDBUpgrade(bool onlypendingchanges = false)
+        public static async Task PostDBUpgrade(bool onlypendingchanges = false)
         {
-            var rescheckmasterversions = API.Notifications.Sync();
+            var rescheckmasterversions = await API.Notifications.SyncPublic();
             // The installation is read again before processing, because the version filter uses
-            // Program.installation.
-            Program.installation =
-                        Program.conn.ORMObject<Model.Installation>("inst_visible = 1", null, null, true, false);
+            // Configuration.installation.
+            Configuration.installation =
+                        Configuration.conn.ORMObject<Installation>("inst_visible = 1", null, null, null, true, true, false);
             ProcessUpdateMasterTablesNotifications(onlypendingchanges);
         }
     }

@@ -474,7 +474,7 @@ and    vtyp_machine_sign in (0, 2)", cstring);
 
             foreach (tornevo.Core.ORM.Model.Table table in tables)
             {
-                table.LoadTableFields(cstring);
+                table.LoadTableFields(cstring, false);
 
                 var DataTypes = table.TableFields.Select(x => x.DATA_TYPE).Distinct().ToList();
                 // Only nvarchar and ntext columns are cleaned; other types are ignored.

@@ -47,7 +47,7 @@ namespace tornevo.Core {
         public static void Upgrade_FixOptionsItemValuePath(string cs) {
             // Values under the provider path are deleted before the rename, so only the remaining
             // visible names get 'application.' replaced with 'app.'.
-            conn.DeleteLocalRecord("OptionsItemValues", "optv_code", filter: "optv_name like '%mydataprov.%'", conn:cs);
+            conn.DeleteLocalRecord("OptionsItemValues", "optv_code", where: "optv_name like '%mydataprov.%'", cstring: cs);
             conn.ExecuteScript(@"
 UPDATE    [OptionsItemValues]
 SET       optv_name = REPLACE(optv_name, 'application.', 'app.')
@@ -78,7 +78,7 @@ WHERE     optv_visible = 1", cs);
                     [roleNameParam, roleDescParam, roleVisible],
                     db.ToSqlClause(roleNameParam),
                     default(string),
-                    Connectivity.IdentityInsert.BYPASS);
+                    IdentityInsert.No);
             }
 
             var caps = new[] {
@@ -115,7 +115,7 @@ WHERE     optv_visible = 1", cs);
                     [capnameParam, capdescParam, capVisible],
                     db.ToSqlClause(capnameParam),
                     default(string),
-                    Connectivity.IdentityInsert.BYPASS);
+                    IdentityInsert.No);
             }
 
             var capsList = CommonLists.Capabilities;
@@ -161,7 +161,7 @@ WHERE     optv_visible = 1", cs);
                     sqlParams,
                     db.ToSqlWhereClause(role_code, cap_code),
                     default(string),
-                    Connectivity.IdentityInsert.BYPASS);
+                    IdentityInsert.No);
             }
 
         }
@@ -180,7 +180,7 @@ WHERE     optv_visible = 1", cs);
 
         public static void AddOptionItemsColumns(string cs) {
             var columns = new[] {
-                ("OptionsItemValues", "usop_code", db.GetTypeDecl(SqlDbType.Int,isnullable: true)),
+                ("OptionsItemValues", "usop_code", db.GetTypeDecl(SqlDbType.Int,nullable: true)),
             };
 
             foreach (var col in columns) {
@@ -191,7 +191,7 @@ WHERE     optv_visible = 1", cs);
                 ("OptionsItemValues", new ForeignKeyDefinition("OptionsItemValues_TLKUserOptions", "usop_code", "TLK_UserOptions", "usop_code")),
             };
             // The foreign key is added only after the usop_code column exists.
-            conn.AddDbForeignKey(cols, cs);
+            conn.AddDbForeignKey(cols, cs, true);
             if (conn.IsConnServer)
                 connserver.UpdateTableView("OptionsItemValues", cs);
         }
@@ -215,7 +215,7 @@ WHERE     optv_visible = 1", cs);
             foreach (var flow in flows) {
                 var flow_name = flow.FirstOrDefault(x => x.ParameterName == "flow_name");
 
-                conn.InsertRecordIfNotExists(cs, "Flows", flow, db.ToSqlClause(flow_name), default(string), Connectivity.IdentityInsert.IncludePrimaryKey);
+                conn.InsertRecordIfNotExists(cs, "Flows", flow, db.ToSqlClause(flow_name), default(string), IdentityInsert.IncludePrimaryKey);
             }
 
             // Each step's flow_code comes from Flow.GetByFlowStepName, so Flows must be inserted
@@ -231,7 +231,7 @@ WHERE     optv_visible = 1", cs);
             foreach (var flow in steps) {
                 var flst_name = flow.FirstOrDefault(x => x.ParameterName == "flst_name");
 
-                conn.InsertRecordIfNotExists(cs, "FlowSteps", flow, db.ToSqlClause(flst_name), default(string), Connectivity.IdentityInsert.IncludePrimaryKey);
+                conn.InsertRecordIfNotExists(cs, "FlowSteps", flow, db.ToSqlClause(flst_name), default(string), IdentityInsert.IncludePrimaryKey);
             }
         }
 
@@ -243,11 +243,11 @@ WHERE     optv_visible = 1", cs);
 
         public static void AddVoucherTypeExtraColumns(string cstring) {
             var columns = new [] {
-                ("VoucherTypeExtra", "vtxt_machine_sign_user", db.GetTypeDecl(SqlDbType.Bit, isnullable: true)),
-                ("VoucherTypeExtra", "vtxt_nostart", db.GetTypeDecl(SqlDbType.NVarChar, isnullable: false, size: 100, sqldefvalue: "''")),
-                ("VoucherTypeExtra", "vtxt_ggpsid", db.GetTypeDecl(SqlDbType.NVarChar, isnullable: false, size: 50, sqldefvalue: "''")),
-                ("VoucherTypeExtra", "vtxt_notactive_user", db.GetTypeDecl(SqlDbType.Bit, isnullable:true)),
-                ("VoucherTypeExtra", "vtxt_favourite_user", db.GetTypeDecl(SqlDbType.Int, isnullable:true)),
+                ("VoucherTypeExtra", "vtxt_machine_sign_user", db.GetTypeDecl(SqlDbType.Bit, nullable: true)),
+                ("VoucherTypeExtra", "vtxt_nostart", db.GetTypeDecl(SqlDbType.NVarChar, nullable: false, maxlen: 100, defaultval: "''")),
+                ("VoucherTypeExtra", "vtxt_ggpsid", db.GetTypeDecl(SqlDbType.NVarChar, nullable: false, maxlen: 50, defaultval: "''")),
+                ("VoucherTypeExtra", "vtxt_notactive_user", db.GetTypeDecl(SqlDbType.Bit, nullable: true)),
+                ("VoucherTypeExtra", "vtxt_favourite_user", db.GetTypeDecl(SqlDbType.Int, nullable: true)),
             };
 
             // Each column is dropped and added again, so any values already in these columns are
@@ -265,7 +265,7 @@ WHERE     optv_visible = 1", cs);
         public static void Upgrade_2_03_10(string cstring) {
             Upgrade_Create_RolesCapabilities(cstring);
             Upgrade_Users(cstring);
-            conn.GetTables(null, cstring: cstring);
+            conn.GetTables(null, null, cstring: cstring);
 
         }
 
@@ -314,7 +314,7 @@ WHERE     optv_visible = 1", cs);
                 .Where(x => x.Count() > 1)
                 .ToList();
 
-            conn.AddDbForeignKey(cols, cstring);
+            conn.AddDbForeignKey(cols, cstring, true);
         }
 
         [UpgradeOncePerDb("2.03.11")]
@@ -326,7 +326,8 @@ WHERE     optv_visible = 1", cs);
         }
 
         public static void Upgrade_AddColumn_SourceId(string cstring) {
-            conn.AddUserIdVersionIdColumns(null, null, cstring);
+            foreach (var table in ConnBase.UserEntities)
+                conn.AddUserIdVersionIdColumns(null, table, cstring, null);
         }
 
         /// <summary>
@@ -463,7 +464,8 @@ AND		user_code = usercode;", cstring);
 
             Upgrade_Create_UserOptions(cstring);
 
-            conn.AddUserIdVersionIdColumns(cstring: cstring);
+            foreach (var table in ConnBase.UserEntities)
+                conn.AddUserIdVersionIdColumns(null, table, cstring, null);
         }
 
         [UpgradeGlobalData("2.02.30")]
@@ -481,7 +483,7 @@ AND		user_code = usercode;", cstring);
                 };
             // N.Ireland is inserted with the fixed code 254 only if that code is absent. The FPA
             // rows below reference it.
-            Deployment.InsertRecordIfNotExists(cstring, "Countries", paramsInsertCountry, db.ToSqlClause(cntr_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "cntr_code");
+            Deployment.InsertRecordIfNotExists(cstring, "Countries", paramsInsertCountry, db.ToSqlClause(cntr_code_param), IdentityInsert.IncludePrimaryKey, "cntr_code");
 
             Log.WriteAsSqlComment("Insert N.Ireland fpa 20% and 5%", false);
             var fpa_code = 417;
@@ -497,7 +499,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    254),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), IdentityInsert.IncludePrimaryKey, "fpa_code");
 
             fpa_code = 418;
             fpa_code_param = DbParameter("@fpa_code", fpa_code);
@@ -510,7 +512,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    254),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), IdentityInsert.IncludePrimaryKey, "fpa_code");
         }
 
         [UpgradeMasterSingleDb("2.02.30")]
@@ -616,7 +618,7 @@ AND		user_code = usercode;", cstring);
                     DbParameter("@cntr_code",    117),
                     DbParameter("@fpa_visible",  true)
                 };
-            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), Connectivity.IdentityInsert.IncludePrimaryKey, "fpa_code");
+            Deployment.InsertRecordIfNotExists(cstring, "FPA", paramsInsert, db.ToSqlClause(fpa_code_param), IdentityInsert.IncludePrimaryKey, "fpa_code");
 
             var paramsUpdate = new[] {
                     db.DbParameter("@fpa_enabled",  false)
@@ -707,7 +709,7 @@ ALTER TABLE [InvoiceItems] DROP COLUMN [invt_discount_tmp]", cstring);
             // nothing.
             var options = conn.ORMObject<Options>("cust_code is not null", null, null, cstring);
             if (options != null) {
-                conn.AddUserIdVersionIdColumns(cstring: cstring, tablename: "OptionsItemValues");
+                conn.AddUserIdVersionIdColumns(null, "OptionsItemValues", cstring, null);
                 // The existing value for item 100 is reused when present, otherwise a default one
                 // is created. Either way it is saved as "0".
                 var newItem = conn.ORMObject<OptionsItemValue>($"opit_code = {100} and opt_code = {options.Code}");
@@ -747,7 +749,7 @@ ALTER TABLE [InvoiceItems] DROP COLUMN [invt_discount_tmp]", cstring);
             foreach (var para_arr in para_list) {
                 // The match is on all three values, so rerunning replaces the same row instead of
                 // adding another.
-                conn.InsertOrReplaceRecord(cstring, "InvoiceTypeItems", para_arr, db.ToSqlWhereClause(para_arr), default(string), Connectivity.IdentityInsert.BYPASS, "itit_code");
+                conn.InsertOrReplaceRecord(cstring, "InvoiceTypeItems", para_arr, db.ToSqlWhereClause(para_arr), default(string), IdentityInsert.No, "itit_code");
             }
 
             // Row 230 is removed from InvoiceTypeItems.
@@ -1127,7 +1129,7 @@ GO", cstring);
                     if (query2 is not null && query2.Any()) {
                         var json = TextUtils.SerializeObjectToJson(query2);
                         Log.WriteLine("VoucherTypeSeries: " + json, true);
-                        var result = Notifications.UploadNotification(Configuration.Now, NotificationKindEnum.SyncPrivate_Support_NotifyForError, NotificationLevel.Info, FlowsEnum.FLOW_SUPPORT_ISSUE, FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY, API.Admin.SendData.SUPPORT_RECIPIENTS, [UserRegInfo.InstallationName], "VoucherTypeSeries: " + json);
+                        var result = Notifications.UploadNotification(Configuration.Now, NotificationKindEnum.SyncPrivate_Support_NotifyForError, NotificationLevel.Info, FlowsEnum.FLOW_SUPPORT_ISSUE, FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY, API.Admin.SendData.SUPPORT_RECIPIENTS, [UserRegInfo.InstallationName], "VoucherTypeSeries: " + json, null);
                     }
                 } else {
                     Log.WriteLine("VoucherTypeSeries: '2.00.13' - '2.00.19' exists? 0", true);

@@ -40,19 +40,19 @@ namespace tornevo.Core
            // Step 01: VoucherType ESAETA
             new UpgNewVoucherType("ESAETA",
               copyfrom: 658,
-              newcode: 583
+              vtyp_newcode: 583
             ),
 
             // Step 02: Item_Category i.e ( ΦΠΑ/Κατηγορία ειδους )
             new UpgNewItemCategory("Τέλος Ανθεκτ.Κλ.Αλ",
-                copyfrom: 255,
-                newcode: 139
+                icat_parent_code: 255,
+                icat_newcode: 139
             ),
 
             // Step 03: Items
             new UpgCreateItems("ESAETA items",
-                copyfrom: 255,
-                new_item_category_books: 139,
+                item_category0: 255,
+                item_category_books: 139,
                 vtyp_code: 658
 			)
 		);

@@ -39,15 +39,15 @@ namespace tornevo.Core
         private static UpgradeTask GlobalData_2_02_38 = new UpgradeDataGlobalData(nameof(Upgrade_Source_2_02_38),
             // Step 01: VAT rates
                     new UpgVATRate("Estonia Rates",
-                        country_enabled: "Estonia",
-                        country_fpa_0: 0.20m,
-                        country_fpa_1: 0.22m
+                        countryname: "Estonia",
+                        oldvalue: 0.20m,
+                        newvalue: 0.22m
                     ),
 
                     new UpgVATRate("Luxembourg Rates",
-                        country_enabled: "Luxembourg",
-                        country_fpa_0: 0.16m,
-                        country_fpa_1: 0.17m
+                        countryname: "Luxembourg",
+                        oldvalue: 0.16m,
+                        newvalue: 0.17m
                     )
 		);
 

@@ -36,9 +36,9 @@ namespace tornevo.Core
         private static UpgradeTask GlobalData_2_02_44 = new UpgradeDataGlobalData(nameof(Upgrade_Source_2_02_44),
                 // Step 01: VAT rates
                         new UpgVATRate("Finland Rates",
-                            country_enabled: "Finland",
-                            country_fpa_0: 0.24m,
-                            country_fpa_1: 0.255m
+                            countryname: "Finland",
+                            oldvalue: 0.24m,
+                            newvalue: 0.255m
                         )
             );
 

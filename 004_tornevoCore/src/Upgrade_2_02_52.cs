@@ -92,7 +92,7 @@ namespace tornevo.Core
                 // This looks up only a visible "set" row of type unitmeasurement. If there is no
                 // such row the step returns null and nothing is deleted.
                 var v = c.ORMObject <LOVValue> ("lval_visible = 1 AND lval_typename = 'unitmeasurement' AND lval_name = 'set'", null, null, c.GetCS (), false, true, true, -1);
-                if (v != null) return v.Delete (false, false, false, false);
+                if (v != null) return v.Delete (false, false, false);
                 return null;
             })
         );
@@ -120,8 +120,8 @@ namespace tornevo.Core
                     // Message 194 gets the combined text and is saved before 195 is deleted, so
                     // one copy of the text always remains.
                     m15.Text = $"'Τιμολόγιο Πώλησης / Εκκαθάριση Πωλήσεων Τρίτων - Αμοιβή από Πωλήσεις Τρίτων";
-                    m15.Save (cs: cs);
-                    m16.Delete (false, false, true, false);
+                    m15.Save (cstring: cs);
+                    m16.Delete (false, true, false);
                     return true;
                 }
                 return false;

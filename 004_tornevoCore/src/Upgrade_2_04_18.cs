@@ -42,7 +42,7 @@ namespace tornevo.Core
           if (vte != null)
           {
             vte.SetDefault(false);
-            var dc = vte.SaveChanges(skipDefaults: false, skipValidation: false);
+            var dc = vte.SaveChanges();
             // A failed save is logged and the loop continues with the next voucher type.
             if (dc.HasErrors) Log.WriteResult(dc);
           }

@@ -20,7 +20,7 @@ namespace tornevo.Core
       Upgrade_2_04_45.Upgrade_OncePerDb_2_04_14C(cstring);
       Upgrade_2_04_46.Upgrade_OncePerDb_2_04_46(cstring);
       // The table cache is rebuilt so that the added columns are visible to later steps.
-      conn.GetTables(cs: cstring, resetCache: true);
+      conn.GetTables(null, null, cstring: cstring, nocache: true);
     }
   }
 }

@@ -22,8 +22,7 @@ namespace tornevo.Core
     public static void Upgrade_Master_2_04_61(string cs)
     {
       var t = GlobalData_2_04_61;
-      // Master data is saved in clear mode.
-      t.UpgradeMasterData(cs, saveChangesInClearMode: true);
+      t.UpgradeMasterData(cs);
     }
     #endregion
 

@@ -104,7 +104,7 @@ public class Upgrade_2_04_71 : Upgrade
             DbParameter[] itit_pars = { conn.Db.DbParameter("@lval_code", vtyp_code), conn.Db.DbParameter("@item_code", itemcode), };
             // The match clause is built from the same parameters that get inserted, so a voucher
             // type and item pair that already exists is replaced and not added a second time.
-            conn.InsertOrReplaceRecord(cs, "InvoiceTypeItems", itit_pars, conn.Db.ToSqlClause(itit_pars, " AND "), insertidentitycolumn: "itit_code");
+            conn.InsertOrReplaceRecord(cs, "InvoiceTypeItems", itit_pars, conn.Db.ToSqlClause(itit_pars, " AND "), primarykey: "itit_code");
 
             // Both counters advance only after both writes, which keeps the item code and the
             // codename suffix in step.
@@ -124,6 +124,6 @@ public class Upgrade_2_04_71 : Upgrade
         // Items comes before InvoiceTypeItems, so the linked item codes already exist when the
         // link table is refreshed.
         conn.UpdateMasterTable("Items", "item_code", cs);
-        conn.UpdateMasterTable("InvoiceTypeItems", "itit_code", cs, saveuploaderrorstonewtable: false);
+        conn.UpdateMasterTable("InvoiceTypeItems", "itit_code", cs);
     }
 }

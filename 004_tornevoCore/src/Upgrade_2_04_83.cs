@@ -78,9 +78,8 @@ public class Upgrade_2_04_83 : Upgrade
 
         cols.Add(("dbmi_version", c.TypeDecl_Text(false, 10)));
 
-        // Text columns longer than maxtextlength are presumably capped at 1000. All of the columns
-        // declared here are 500 characters or shorter.
-        conn.CreateDbTable("TLK_DataMigrations", "dbmi_code", [.. cols], null, maxtextlength: 1000, cs);
+        // The identity column starts at 1000.
+        conn.CreateDbTable("TLK_DataMigrations", "dbmi_code", [.. cols], null, init_seed: 1000, cs);
 
         return r;
     }

@@ -81,9 +81,9 @@ public class Upgrade_2_04_87 : Upgrade
 
     private static UpgradeTask GlobalData_2_04_87_ShippingPurposes_5_15_18_19 = new UpgradeDataGlobalData(nameof(GlobalData_2_04_87_ShippingPurposes_5_15_18_19), [
 
-        new UpgListOfValues("return_credit", "Return", null, null,lval_type_MyData.shipping_purpose.ToString(),"επ","ret","Επιστροφή" ){ MyDataCode="5" },
-        new UpgListOfValues("return", "Return from Safekeeping", null, null,lval_type_MyData.shipping_purpose.ToString(),"επ.φυλ.","ret.safe","Επιστροφή από Φύλαξη"){ MyDataCode="15" },
-        new UpgListOfValues("movefixedassets", "Movement of Fixed Assets (Internal Transfer)", null, null,lval_type_MyData.shipping_purpose.ToString(),"διακ.παγ.","mov.assets","Διακίνηση Παγίων (Ενδοδιακίνηση)"){ MyDataCode="18" },
-        new UpgListOfValues("othertransfers", "Other Movements/Transfers", null, null,lval_type_MyData.shipping_purpose.ToString(),"λοιπ.διακ.","other trans.","Λοιπές Διακινήσεις"){ MyDataCode="19" },
+        new UpgListOfValues("return_credit", "Return", null, null,"shipping_purpose","επ","ret","Επιστροφή" ){ MyDataCode="5" },
+        new UpgListOfValues("return", "Return from Safekeeping", null, null,"shipping_purpose","επ.φυλ.","ret.safe","Επιστροφή από Φύλαξη"){ MyDataCode="15" },
+        new UpgListOfValues("movefixedassets", "Movement of Fixed Assets (Internal Transfer)", null, null,"shipping_purpose","διακ.παγ.","mov.assets","Διακίνηση Παγίων (Ενδοδιακίνηση)"){ MyDataCode="18" },
+        new UpgListOfValues("othertransfers", "Other Movements/Transfers", null, null,"shipping_purpose","λοιπ.διακ.","other trans.","Λοιπές Διακινήσεις"){ MyDataCode="19" },
     ]);
 }

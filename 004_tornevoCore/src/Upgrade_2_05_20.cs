@@ -79,114 +79,114 @@ namespace tornevo.Core
                         new ValueTuple<string, string>("dcls_updateuniqueid", "BIGINT NULL"),
                         
                         // Service type
-                        new ValueTuple<string, string>("dcls_clientservicetype", conn.TypeDecl_Enum(AADE.DCL.ClientServiceType.Rental)),
+                        new ValueTuple<string, string>("dcls_clientservicetype", conn.TypeDecl_Enum(ORM.Model.External.AADE.DCL.ClientServiceType.Rental)),
 
                         // UseCaseType
-                        new ValueTuple<string, string>("dcls_usecasetype", conn.TypeDecl_Enum(AADE.DCL.ServiceTypeEnum.Rental)),
+                        new ValueTuple<string, string>("dcls_usecasetype", conn.TypeDecl_Enum(ORM.Model.External.AADE.DCL.ServiceTypeEnum.Rental)),
 
                         // Entity VAT Number
-                        new ValueTuple<string, string>("dcls_entityvatnumber", conn.TypeDecl_Text()),
+                        new ValueTuple<string, string>("dcls_entityvatnumber", conn.TypeDecl_Text(true, 50)),
                         
                         // Entity Branch Number
                         new ValueTuple<string, string>("dcls_branch", conn.TypeDecl_Int(false)),
                         
                         // Recurring service flag
-                        new ValueTuple<string, string>("dcls_recurringservice", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_recurringservice", conn.TypeDecl_Bool(true, false)),
 
                         // Continuous service flag
-                        new ValueTuple<string, string>("dcls_continuousservice", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_continuousservice", conn.TypeDecl_Bool(true, false)),
 
                         // Continuous lease service flag
-                        new ValueTuple<string, string>("dcls_continuousleaseservice", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_continuousleaseservice", conn.TypeDecl_Bool(true, false)),
 
                         // Mixed service flag
-                        new ValueTuple<string, string>("dcls_mixedservice", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_mixedservice", conn.TypeDecl_Bool(true, false)),
 
                         // From Agreed Period Date
-                        new ValueTuple<string, string>("dcls_fromagreedperioddate", conn.TypeDecl_DateTime()),
+                        new ValueTuple<string, string>("dcls_fromagreedperioddate", conn.TypeDecl_DateTime(true)),
                         
                         // To Agreed Period Date
-                        new ValueTuple<string, string>("dcls_toagreedperioddate", conn.TypeDecl_DateTime()),
+                        new ValueTuple<string, string>("dcls_toagreedperioddate", conn.TypeDecl_DateTime(true)),
                         
                         // Periodicity type
-                        new ValueTuple<string, string>("dcls_periodicity", conn.TypeDecl_Int()),
-                        new ValueTuple<string, string>("dcls_periodicityother", conn.TypeDecl_Text(maxLength: 200)),
+                        new ValueTuple<string, string>("dcls_periodicity", conn.TypeDecl_Int(true)),
+                        new ValueTuple<string, string>("dcls_periodicityother", conn.TypeDecl_Text(true, 200)),
 
                         // Customer VAT Number
-                        new ValueTuple<string, string>("dcls_customervatnumber", conn.TypeDecl_Text()),
-                        new ValueTuple<string, string>("dcls_customercountry", conn.TypeDecl_Enum()),
+                        new ValueTuple<string, string>("dcls_customervatnumber", conn.TypeDecl_Text(true, 50)),
+                        new ValueTuple<string, string>("dcls_customercountry", conn.TypeDecl_Enum(true)),
 
                         // Vehicle registration number (use case #4, #5, #6, #7)
-                        new ValueTuple<string, string>("dcls_vehicle_reg_number", conn.TypeDecl_Text()),
-                        new ValueTuple<string, string>("dcls_foreign_vehicle_reg", conn.TypeDecl_Text()), // foreign registration # (use case #4)
+                        new ValueTuple<string, string>("dcls_vehicle_reg_number", conn.TypeDecl_Text(true, 50)),
+                        new ValueTuple<string, string>("dcls_foreign_vehicle_reg", conn.TypeDecl_Text(true, 50)), // foreign registration # (use case #4)
                         
                         // Vehicle category (use case #4)
-                        new ValueTuple<string, string>("dcls_vehicle_category", conn.TypeDecl_Text(maxLength: 100)),
+                        new ValueTuple<string, string>("dcls_vehicle_category", conn.TypeDecl_Text(true, 100)),
 
                         // Vehicle factory (use case #4)
-                        new ValueTuple<string, string>("dcls_vehicle_factory", conn.TypeDecl_Text(maxLength: 100)),
+                        new ValueTuple<string, string>("dcls_vehicle_factory", conn.TypeDecl_Text(true, 100)),
 
                         // Vehicle movement purpose (use case #10, #11, #15)
-                        new ValueTuple<string, string>("dcls_vehicle_movement_purpose", conn.TypeDecl_Enum()),
-                        new ValueTuple<string, string>("dcls_is_diff_pickup_location", conn.TypeDecl_Bool()),
-                        new ValueTuple<string, string>("dcls_vehicle_pickup_location", conn.TypeDecl_Text(maxLength: 500)),
-                        new ValueTuple<string, string>("dcls_is_diff_return_location", conn.TypeDecl_Bool()),
-                        new ValueTuple<string, string>("dcls_vehicle_return_location", conn.TypeDecl_Text(maxLength: 500)),
+                        new ValueTuple<string, string>("dcls_vehicle_movement_purpose", conn.TypeDecl_Enum(true)),
+                        new ValueTuple<string, string>("dcls_is_diff_pickup_location", conn.TypeDecl_Bool(true, false)),
+                        new ValueTuple<string, string>("dcls_vehicle_pickup_location", conn.TypeDecl_Text(true, 500)),
+                        new ValueTuple<string, string>("dcls_is_diff_return_location", conn.TypeDecl_Bool(true, false)),
+                        new ValueTuple<string, string>("dcls_vehicle_return_location", conn.TypeDecl_Text(true, 500)),
 
                         // Entry completion
-                        new ValueTuple<string, string>("dcls_entrycompletion", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_entrycompletion", conn.TypeDecl_Bool(true, false)),
 
                         // Amount (use case #7)
                         new ValueTuple<string, string>("dcls_amount", "DECIMAL(18,2) NULL"),
 
                         // Provided service category (use case #8)
-                        new ValueTuple<string, string>("dcls_providedservicecategory", conn.TypeDecl_Enum()),
-                        new ValueTuple<string, string>("dcls_providedservicecategoryother", conn.TypeDecl_Text(maxLength: 200)),
+                        new ValueTuple<string, string>("dcls_providedservicecategory", conn.TypeDecl_Enum(true)),
+                        new ValueTuple<string, string>("dcls_providedservicecategoryother", conn.TypeDecl_Text(true, 200)),
                         
                         // Invoice kind (use case #8)
-                        new ValueTuple<string, string>("dcls_invoicekind", conn.TypeDecl_Enum()),
+                        new ValueTuple<string, string>("dcls_invoicekind", conn.TypeDecl_Enum(true)),
 
                         // Off-site provided service (use case #9)
-                        new ValueTuple<string, string>("dcls_offsiteprovidedservice", conn.TypeDecl_Enum()),
+                        new ValueTuple<string, string>("dcls_offsiteprovidedservice", conn.TypeDecl_Enum(true)),
 
                         // Non-issue invoice flag
-                        new ValueTuple<string, string>("dcls_nonissueinvoice", conn.TypeDecl_Bool()),
+                        new ValueTuple<string, string>("dcls_nonissueinvoice", conn.TypeDecl_Bool(true, false)),
                         
                         // Reason for non-issue
-                        new ValueTuple<string, string>("dcls_reasonnonissuetype", conn.TypeDecl_Enum()),
+                        new ValueTuple<string, string>("dcls_reasonnonissuetype", conn.TypeDecl_Enum(true)),
 
                         // Invoice data (use case #9)
-                        new ValueTuple<string, string>("dcls_invoicecounterparty", conn.TypeDecl_Text()),
-                        new ValueTuple<string, string>("dcls_invoicecounterpartycountry", conn.TypeDecl_Enum()),
+                        new ValueTuple<string, string>("dcls_invoicecounterparty", conn.TypeDecl_Text(true, 50)),
+                        new ValueTuple<string, string>("dcls_invoicecounterpartycountry", conn.TypeDecl_Enum(true)),
 
                         // Cooperating company data (use case #9)
-                        new ValueTuple<string, string>("dcls_cooperatingvatnumber", conn.TypeDecl_Text()),
-                        new ValueTuple<string, string>("dcls_otherbranch", conn.TypeDecl_Int()),
+                        new ValueTuple<string, string>("dcls_cooperatingvatnumber", conn.TypeDecl_Text(true, 50)),
+                        new ValueTuple<string, string>("dcls_otherbranch", conn.TypeDecl_Int(true)),
 
                         // Correlated DCL report code
                         new ValueTuple<string, string>("dcls_correlateddclid", "BIGINT NULL"),
 
                         // Transmission failure flag
-                        new ValueTuple<string, string>("dcls_transmissionfailure", conn.TypeDecl_Bool(nullable: false)),
+                        new ValueTuple<string, string>("dcls_transmissionfailure", conn.TypeDecl_Bool(false, false)),
                         
                         // Comments
-                        new ValueTuple<string, string>("dcls_comments", conn.TypeDecl_Text(maxLength: 150)),
+                        new ValueTuple<string, string>("dcls_comments", conn.TypeDecl_Text(true, 150)),
 
-                        new ValueTuple<string, string>("dcls_creationdatetime", conn.TypeDecl_DateTime()), // creation date
-                        new ValueTuple<string, string>("dcls_completiondatetime", conn.TypeDecl_DateTime()), // completion date
-                        new ValueTuple<string, string>("dcls_exitdatetime", conn.TypeDecl_DateTime()), // exit date
+                        new ValueTuple<string, string>("dcls_creationdatetime", conn.TypeDecl_DateTime(true)), // creation date
+                        new ValueTuple<string, string>("dcls_completiondatetime", conn.TypeDecl_DateTime(true)), // completion date
+                        new ValueTuple<string, string>("dcls_exitdatetime", conn.TypeDecl_DateTime(true)), // exit date
 
                         // Workflow phase
-                        new ValueTuple<string, string>("dcls_current_phase", conn.TypeDecl_Enum(AADE.DCL.WorkflowPhase.Phase1)),
+                        new ValueTuple<string, string>("dcls_current_phase", conn.TypeDecl_Enum(ORM.Model.External.AADE.DCL.WorkflowPhase.Phase1)),
                         
                         // Synchronization status
-                        new ValueTuple<string, string>("dcls_is_synced", conn.TypeDecl_Bool(nullable: false)),
+                        new ValueTuple<string, string>("dcls_is_synced", conn.TypeDecl_Bool(false, false)),
 
-                        new ValueTuple<string, string>("dcls_updated", conn.TypeDecl_DateTime()), // update date
-                        new ValueTuple<string, string>("dcls_created", conn.TypeDecl_DateTime()), // creation date
+                        new ValueTuple<string, string>("dcls_updated", conn.TypeDecl_DateTime(true)), // update date
+                        new ValueTuple<string, string>("dcls_created", conn.TypeDecl_DateTime(true)), // creation date
 
                         // Validation error messages (from Phase 2)
-                        new ValueTuple<string, string>("dcls_validation_errors", conn.TypeDecl_Text(maxLength: 150))
+                        new ValueTuple<string, string>("dcls_validation_errors", conn.TypeDecl_Text(true, 150))
                         },
                         null,
                         1000,

@@ -81,8 +81,8 @@ namespace tornevo.Core
                 {
                     // Rows with mess_lang NULL and rows with mess_lang 'en' are updated
                     // separately; a row with any other language code is left unchanged.
-                    upgstep.UpdateRecords("Messages", $"mess_name = 'vatexemption_mydata_{item.Key}' and mess_lang is NULL", db.SetParameters().With("mess_descr", item.Value.ENGLISHDESCR), cs: cs);
-                    upgstep.UpdateRecords("Messages", $"mess_name = 'vatexemption_mydata_{item.Key}' and mess_lang = 'en'", db.SetParameters().With("mess_descr", item.Value.ENGLISHDESCRPT2), cs: cs);
+                    upgstep.UpdateRecords("Messages", $"mess_name = 'vatexemption_mydata_{item.Key}' and mess_lang is NULL", db.SetParameters().With("mess_descr", item.Value.ENGLISHDESCR), cstring: cs);
+                    upgstep.UpdateRecords("Messages", $"mess_name = 'vatexemption_mydata_{item.Key}' and mess_lang = 'en'", db.SetParameters().With("mess_descr", item.Value.ENGLISHDESCRPT2), cstring: cs);
                 }
 
             });

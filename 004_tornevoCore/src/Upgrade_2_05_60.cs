@@ -37,8 +37,8 @@ public class Upgrade_2_05_60 : Upgrade
 
         // Each column add returns at once on error, so the second column is only added when the
         // first succeeded.
-        if (res.Check(conn.AddDbTableColumn("TLK_DataMigrations", nameof(tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration.dbmi_details_exclude), conn.TypeDecl_Text(true, 200)), null).HasErrors) return res;
-        if (res.Check(conn.AddDbTableColumn("TLK_DataMigrations", nameof(tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration.dbmi_details_savebalances), conn.TypeDecl_Bool(true, false)), null).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("TLK_DataMigrations", "dbmi_details_exclude", conn.TypeDecl_Text(true, 200)), null).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("TLK_DataMigrations", "dbmi_details_savebalances", conn.TypeDecl_Bool(true, false)), null).HasErrors) return res;
 
         return res;
     }

@@ -35,8 +35,8 @@ public class Upgrade_2_05_64 : Upgrade
 
         // Both notification columns are nullable text of length 100; a failure on the first skips
         // the second.
-        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Notification>(nameof(tornevo.Core.ORM.Model.Notification.noti_refissue), conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
-        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Notification>(nameof(tornevo.Core.ORM.Model.Notification.noti_refother), conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Notification>("noti_refissue", conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Notification>("noti_refother", conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
 
         return res;
     }
@@ -49,7 +49,7 @@ public class Upgrade_2_05_64 : Upgrade
     {
         Result res = new Result();
 
-        if (res.Check(conn.AddDbTableColumn<tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration>(nameof(tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration.dbmi_details_issue), conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn<tornevo.Core.DataTypes.Infrastructure.Database.TLK_DataMigration>("dbmi_details_issue", conn.TypeDecl_Text(true, 100), cs)).HasErrors) return res;
 
         return res;
     }

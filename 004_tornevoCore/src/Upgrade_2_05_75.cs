@@ -66,7 +66,7 @@ public class Upgrade_2_05_75 : Upgrade
             db.DbParameter("@vtyp_emptyitems", 1)
         };
 
-        conn.UpdateLocalRecords(tblname: "VoucherTypes", "vtyp_code = 613", parameters, true, cstring: cs);
+        conn.UpdateLocalRecords(table: "VoucherTypes", "vtyp_code = 613", parameters, true, cstring: cs);
     }
 
     private static tornevo.Core.API.Result UpgradeStepCommon(alneria.Connectivity.ConnBase conn)

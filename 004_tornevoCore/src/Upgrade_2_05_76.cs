@@ -1,4 +1,5 @@
 using alneria.API.DBTasks.Upgrade;
+using alneria.Connectivity;
 namespace tornevo.Core;
 
 /// <summary>
@@ -49,7 +50,7 @@ public class Upgrade_2_05_76 : Upgrade
         // Clearing the cached table list makes GetTable read the new table from the database
         // instead of from a cache filled before it existed.
         alneria.Connectivity.ConnBase.Tables = [];
-        tornevo.Core.ORM.Model.Table tb = conn.GetTable("TLK_ExecTasks", tableType: alneria.Connectivity.TableTypeEnum.Table);
+        tornevo.Core.ORM.Model.Table tb = conn.GetTable("TLK_ExecTasks", tabletype: alneria.Connectivity.TableTypeEnum.Table);
 
         #endregion TLK_ExecTasks
     }

@@ -71,7 +71,7 @@ public class Upgrade_2_05_99 : Upgrade
         var res = new API.Result();
 
         // A nullable int that holds the selected reverse delivery note purpose.
-        if (res.Check(conn.AddDbTableColumn(Invoice.tableName, nameof(Invoice.invi_reversedeliverynotepurpose), conn.TypeDecl_Int(true))).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("Invoices", "invi_reversedeliverynotepurpose", conn.TypeDecl_Int(true))).HasErrors) return res;
 
         return res;
     }
@@ -82,8 +82,8 @@ public class Upgrade_2_05_99 : Upgrade
 
         // Date and time are kept in separate nullable columns; a failure on the date skips the
         // time column.
-        if (res.Check(conn.AddDbTableColumn(Invoice.tableName, nameof(Invoice.invi_dispatch_date), conn.TypeDecl_DateTime(true))).HasErrors) return res;
-        if (res.Check(conn.AddDbTableColumn(Invoice.tableName, nameof(Invoice.invi_dispatch_time), conn.TypeDecl_Timespan(true))).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("Invoices", "invi_dispatch_date", conn.TypeDecl_DateTime(true))).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("Invoices", "invi_dispatch_time", conn.TypeDecl_Timespan(true))).HasErrors) return res;
 
         return res;
     }
@@ -114,11 +114,11 @@ public class Upgrade_2_05_99 : Upgrade
     /// </summary>
     private static UpgradeTask GlobalData_2_05_99_ReverseDeliveryNotePurpose = new UpgradeDataGlobalData("GlobalData_2_05_99_ReverseDeliveryNotePurpose", new UpgradeStepBase[]
     {
-        new UpgListOfValues("notobliged", "Not obliged to issue", null, null, nameof(LOVName.reversedeliverynote_purpose), "μη υποχρ.", "not obliged", "Μη υπόχρεος εκδότης") { MyDataCode = "1" },
-        new UpgListOfValues("nonissue", "Refusal of issue/non-issue due to clerical error", null, null, nameof(LOVName.reversedeliverynote_purpose), "μη έκδοση", "non-issue", "Άρνηση έκδοσης/εκ παραδρομής μη έκδοση") { MyDataCode = "2" },
-        new UpgListOfValues("intracommunity", "Intra-community acquisition", null, null, nameof(LOVName.reversedeliverynote_purpose), "ενδ απόκτ", "intra-comm acq", "Ενδοκοινοτική απόκτηση") { MyDataCode = "3" },
-        new UpgListOfValues("thirdcountry", "Third country acquisition", null, null, nameof(LOVName.reversedeliverynote_purpose), "αποκτ 3η χωρα", "3rd cntry acq", "Απόκτηση τρίτη χώρα") { MyDataCode = "4" },
-        new UpgListOfValues("reversal_obligation", "Reversal of obligation", null, null, nameof(LOVName.reversedeliverynote_purpose), "αντ υποχρ", "reversal obl", "Αντιστροφή υποχρέωσης") { MyDataCode = "5" },
+        new UpgListOfValues("notobliged", "Not obliged to issue", null, null, "reversedeliverynote_purpose", "μη υποχρ.", "not obliged", "Μη υπόχρεος εκδότης") { MyDataCode = "1" },
+        new UpgListOfValues("nonissue", "Refusal of issue/non-issue due to clerical error", null, null, "reversedeliverynote_purpose", "μη έκδοση", "non-issue", "Άρνηση έκδοσης/εκ παραδρομής μη έκδοση") { MyDataCode = "2" },
+        new UpgListOfValues("intracommunity", "Intra-community acquisition", null, null, "reversedeliverynote_purpose", "ενδ απόκτ", "intra-comm acq", "Ενδοκοινοτική απόκτηση") { MyDataCode = "3" },
+        new UpgListOfValues("thirdcountry", "Third country acquisition", null, null, "reversedeliverynote_purpose", "αποκτ 3η χωρα", "3rd cntry acq", "Απόκτηση τρίτη χώρα") { MyDataCode = "4" },
+        new UpgListOfValues("reversal_obligation", "Reversal of obligation", null, null, "reversedeliverynote_purpose", "αντ υποχρ", "reversal obl", "Αντιστροφή υποχρέωσης") { MyDataCode = "5" },
     });
 
 }

@@ -47,7 +47,7 @@ public class Upgrade_2_06_02 : Upgrade
 
         // A nullable bool with default false, so existing invoices count as delivery notes unless
         // the flag is set.
-        if (res.Check(conn.AddDbTableColumn(tornevo.Core.ORM.Model.Invoice.tableName, nameof(tornevo.Core.ORM.Model.Invoice.invi_isnotdeliverynote), conn.TypeDecl_Bool(true, false))).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn("Invoices", "invi_isnotdeliverynote", conn.TypeDecl_Bool(true, false))).HasErrors) return res;
 
         return res;
     }

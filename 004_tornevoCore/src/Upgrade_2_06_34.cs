@@ -29,7 +29,7 @@ public class Upgrade_2_06_34 : Upgrade
         var res = new Result();
 
         // A nullable int, so existing invoices need no value.
-        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Invoice>(nameof(tornevo.Core.ORM.Model.Invoice.invi_otherentitycode), conn.TypeDecl_Int(true), cs)).HasErrors) return res;
+        if (res.Check(conn.AddDbTableColumn<tornevo.Core.ORM.Model.Invoice>("invi_otherentitycode", conn.TypeDecl_Int(true), cs)).HasErrors) return res;
 
         return res;
     }

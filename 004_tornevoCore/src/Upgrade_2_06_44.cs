@@ -37,9 +37,9 @@ namespace tornevo.Core
 
             // Each column add stops at its first error, so the header column is only attempted
             // after the invoice column succeeds.
-            if (result.Check(conn.AddDbTableColumn<ReportSettings>(CnX.Col.ReportSettings.reps_repo_code_invoice, conn.TypeDecl_Int(), cs)).HasErrors) return result;
+            if (result.Check(conn.AddDbTableColumn<ReportSettings>(CnX.Col.ReportSettings.reps_repo_code_invoice, conn.TypeDecl_Int(true), cs)).HasErrors) return result;
 
-            if (result.Check(conn.AddDbTableColumn<ReportSettings>(CnX.Col.ReportSettings.reps_repo_code_header, conn.TypeDecl_Int(), cs)).HasErrors) return result;
+            if (result.Check(conn.AddDbTableColumn<ReportSettings>(CnX.Col.ReportSettings.reps_repo_code_header, conn.TypeDecl_Int(true), cs)).HasErrors) return result;
 
             return result;
         }

@@ -21,7 +21,7 @@ namespace tornevo.Core
         {
             // User and version columns are added before the index below, which includes the user
             // id column.
-            conn.AddUserIdVersionIdColumns(null, CnX.Table.ListOfValues, cstring);
+            conn.AddUserIdVersionIdColumns(null, CnX.Table.ListOfValues, cstring, null);
 
             conn.AddDbTableColumn(CnX.Table.ListOfValues, CnX.Col.ListOfValues.lval_sourceid, conn.TypeDecl_Text(true, 10), cstring);
 

@@ -129,7 +129,7 @@ namespace tornevo.Core
 
 
                 var vouchertype = vt.Object;
-                var ri3 = SupportCore2.AssignAllowedItems(vouchertype, items, cs);
+                var ri3 = SupportCore2.AssignAllowedItems(vouchertype, items, cs, null);
 
                 c.Commit();
             }

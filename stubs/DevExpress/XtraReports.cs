@@ -697,7 +697,7 @@ namespace DevExpress.XtraReports.UI
         public string Extensions { get; set; }
         public XRWatermark Watermark { get; } = new XRWatermark();
         public List<PageWatermark> Watermarks { get; } = new List<PageWatermark>();
-        public System.Collections.ObjectModel.Collection<IComponent> ComponentStorage { get; } = new System.Collections.ObjectModel.Collection<IComponent>();
+        public List<IComponent> ComponentStorage { get; } = new List<IComponent>();
         public XtraPageSettings PageSettings => PrintingSystem.PageSettings;
         public PageList Pages => PrintingSystem.Pages;
         public ExportOptions ExportOptions => PrintingSystem.ExportOptions;

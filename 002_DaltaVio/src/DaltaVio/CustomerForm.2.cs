@@ -175,22 +175,22 @@ namespace DaltaVio
             // bchk is true for a chosen country other than Greece; such customers get no
             // tax-office lookup and no mandatory tax number or occupation.
             var bchk = selectedcountry > 0 && selectedcountry != CountryBase.Greece;
-            MetaData.Visible(layoutControl1, cust_nameTextEdit, b == CustomerTypeEnum.Company);
-            Metadata.SetMandatory(cust_nameTextEdit, b == CustomerTypeEnum.Company);
-            if (b != CustomerTypeEnum.Company) Metadata.ValueChanged(cust_nameTextEdit, null);
-            MetaData.Visible(layoutControl1, cust_firstnameTextEdit, b != CustomerTypeEnum.Company);
-            Metadata.SetMandatory(cust_firstnameTextEdit, b != CustomerTypeEnum.Company);
-            if (b == CustomerTypeEnum.Company) Metadata.ValueChanged(cust_firstnameTextEdit, null);
-            MetaData.Visible(layoutControl1, cust_lastnameTextEdit, b != CustomerTypeEnum.Company);
-            Metadata.SetMandatory(cust_lastnameTextEdit, b != CustomerTypeEnum.Company);
-            if (b == CustomerTypeEnum.Company) Metadata.ValueChanged(cust_lastnameTextEdit, null);
-            MetaData.Visible(layoutControl1, cust_atnumberTextEdit, b != CustomerTypeEnum.Company);
-            MetaData.Visible(layoutControl1, cust_amkaTextEdit, b != CustomerTypeEnum.Company);
-            MetaData.Visible(layoutControl1, cust_commercialTitleTextEdit, b == CustomerTypeEnum.Company);
+            MetaData.Visible(layoutControl1, cust_nameTextEdit, b == CustomerTypeEnum.Corporate);
+            Metadata.SetMandatory(cust_nameTextEdit, b == CustomerTypeEnum.Corporate);
+            if (b != CustomerTypeEnum.Corporate) Metadata.ValueChanged(cust_nameTextEdit, null);
+            MetaData.Visible(layoutControl1, cust_firstnameTextEdit, b != CustomerTypeEnum.Corporate);
+            Metadata.SetMandatory(cust_firstnameTextEdit, b != CustomerTypeEnum.Corporate);
+            if (b == CustomerTypeEnum.Corporate) Metadata.ValueChanged(cust_firstnameTextEdit, null);
+            MetaData.Visible(layoutControl1, cust_lastnameTextEdit, b != CustomerTypeEnum.Corporate);
+            Metadata.SetMandatory(cust_lastnameTextEdit, b != CustomerTypeEnum.Corporate);
+            if (b == CustomerTypeEnum.Corporate) Metadata.ValueChanged(cust_lastnameTextEdit, null);
+            MetaData.Visible(layoutControl1, cust_atnumberTextEdit, b != CustomerTypeEnum.Corporate);
+            MetaData.Visible(layoutControl1, cust_amkaTextEdit, b != CustomerTypeEnum.Corporate);
+            MetaData.Visible(layoutControl1, cust_commercialTitleTextEdit, b == CustomerTypeEnum.Corporate);
 
             // Despite the name, this is true for Company and for Individual, and false for
             // External or a null type, which then have no mandatory extras.
-            var isBusinessNotIndividual = b == CustomerTypeEnum.Company || b.GetValueOrDefault() == CustomerTypeEnum.Individual;
+            var isBusinessNotIndividual = b == CustomerTypeEnum.Corporate || b.GetValueOrDefault() == CustomerTypeEnum.Individual_Corporate;
             if (bchk)
             {
                 MetaData.Visible(layoutControl1, taxa_codeLookUpEdit, false, true);
@@ -213,7 +213,7 @@ namespace DaltaVio
             // twice to the same editor.
             cust_nameTextEdit.EditValueChanged -= TitleChanged;
             cust_lastnameTextEdit.EditValueChanged -= TitleChanged;
-            if (b != CustomerTypeEnum.Company)
+            if (b != CustomerTypeEnum.Corporate)
             {
 
                 cust_lastnameTextEdit.EditValueChanged += TitleChanged;
@@ -251,8 +251,8 @@ namespace DaltaVio
             if (cust_isindividualRadioGroup.EditValue is int)
             {
                 if ((int)cust_isindividualRadioGroup.EditValue == 2) return CustomerTypeEnum.External; //external
-                else if ((int)cust_isindividualRadioGroup.EditValue == 1) return CustomerTypeEnum.Individual;//individual
-                else if ((int)cust_isindividualRadioGroup.EditValue == 0) return CustomerTypeEnum.Company;// business
+                else if ((int)cust_isindividualRadioGroup.EditValue == 1) return CustomerTypeEnum.Individual_Corporate;//individual
+                else if ((int)cust_isindividualRadioGroup.EditValue == 0) return CustomerTypeEnum.Corporate;// business
             }
             return null;
         }
@@ -280,7 +280,7 @@ namespace DaltaVio
                     // is not mandatory, so re-selecting the same type does not rebuild the layout.
                     if (!cust_lastnameTextEdit.Visible || !Metadata.CheckIfMandatory(cust_addressTextEdit))
                     {
-                        EnableCustomerType(CustomerTypeEnum.Individual);
+                        EnableCustomerType(CustomerTypeEnum.Individual_Corporate);
                     }
                 }
                 else if ((int)cust_isindividualRadioGroup.EditValue == 0)
@@ -291,7 +291,7 @@ namespace DaltaVio
                     // form is not already laid out for a company.
                     if (!cust_nameTextEdit.Visible)
                     {
-                        EnableCustomerType(CustomerTypeEnum.Company);
+                        EnableCustomerType(CustomerTypeEnum.Corporate);
                     }
                 }
         }
@@ -458,7 +458,7 @@ namespace DaltaVio
                     // Any type other than Individual, including null, is worded as a company in
                     // the prompt.
                     string msg = string.Format(Resource1.USE_DATA_FROM_GSIS,
-                        Result.Object.CustomerType.GetValueOrDefault() == CustomerTypeEnum.Individual
+                        Result.Object.CustomerType.GetValueOrDefault() == CustomerTypeEnum.Individual_Corporate
                             ? tornevo.Core.API.Resource1.Customer_isindividual_corporate
                             : tornevo.Core.API.Resource1.Customer_iscompany, Result.Object.FullName);
                     var it = _Program.SafeInvoke<object>(state =>

@@ -217,7 +217,7 @@ namespace DaltaVio
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Green, true, bold, 7);
                     break;
-                case CustomerStatusEnum.Deactivated:
+                case CustomerStatusEnum.Former:
                 case CustomerStatusEnum.RC_FOR_VAT:
                     description = EditorHelper.HTMLText(description,
                         EditorHelper.ColorEnum.Red, true, bold, 7);

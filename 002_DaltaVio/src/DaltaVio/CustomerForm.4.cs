@@ -294,7 +294,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
             // Appends the value -1 to the valid send methods; Union also drops any duplicates. The
             // Default entry gets a caption that, with the application provider, names the
             // configured default send method in brackets.
-            var sendmethods = tornevo.Core.ORM.Model.MyDataUtils.GetValidSendMethods(isAppPro).Union(new[] { unchecked((NotifySendMethod)(-1)) }).Select(x => new ac<int, string>((int)x, (x == NotifySendMethod.Default) ? caption_fordefault : tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(x))).ToList();
+            var sendmethods = tornevo.Core.ORM.Model.MyDataUtils.GetValidSendMethods(isAppPro).Union(new[] { unchecked((NotifySendMethod)(-1)) }).Select(x => new { value = (int)x, caption = (x == NotifySendMethod.Default) ? caption_fordefault : tornevo.Core.API.Utils.TranslateUtils.TranslateEnum(x) }).ToList();
             DX.Controls.DXLookup.BindLookupEdit(lue_sendmethod.Properties, sendmethods, "value", "caption");
 
             DX.Controls.DXLookup.PrepareColumns(lue_sendmethod.Properties);

@@ -466,7 +466,7 @@ WHERE     [cust_code] = " + default(int).ToString());
 
             // The range is tied to the tcud_date column by name. If CustomerDebitView.tcud_date is
             // renamed, the column lookup is left with nothing to attach to.
-            FilterCriteriaManager.AdducDateRange(ucDateRange1, gridView1.Columns[nameof(CustomerDebitView.tcud_date)], null);
+            FilterCriteriaManager.AdducDateRange(ucDateRange1, gridView1.Columns["tcud_date"], null);
 
             pictureEdit1.IsModifiedChanged += pictureEdit1_IsModifiedChanged;
 
@@ -488,7 +488,8 @@ WHERE     [cust_code] = " + default(int).ToString());
             lue_branch.Properties.ShowHeader = true;
             // The branch lookup shows a header, selects a default branch, and binds by internal
             // codes.
-            DXLookup.BindLookupEdit<CodeCaptionPair>(this.lue_branch, tornevo.Core.PersistentData.ObjectLists.Branches, setdefault: true, bindintcodes: true);
+            DXLookup.BindLookupEdit<CodeCaptionPair>(this.lue_branch, tornevo.Core.PersistentData.ObjectLists.Branches);
+            if (this.lue_branch.EditValue == null) this.lue_branch.EditValue = tornevo.Core.PersistentData.ObjectLists.Branches.FirstOrDefault()?.Code;
         }
 
         public void AttachToUserControl<TBehavior>(IEnumerable<IComponent> excludedItems = null, bool includeLayoutControls = true, bool includeGridControls = false, bool forceDetach = false) where TBehavior : DevExpress.Utils.Behaviors.Behavior
@@ -532,7 +533,7 @@ WHERE     [cust_code] = " + default(int).ToString());
 
             // Pasted values are distributed over the fields of layoutControl1, so only editors in
             // that layout receive them.
-            await DXLayout.AILayoutControlIntegration.InputBoxForSmartPaste(this, this.layoutControl1);
+            await DX.Controls.DXLayout.AILayoutControlIntegration.InputBoxForSmartPaste(this, this.layoutControl1);
         }
 
         /// <summary>

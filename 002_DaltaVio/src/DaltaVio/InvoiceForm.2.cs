@@ -20,7 +20,7 @@ namespace DaltaVio
             source = new BindingSource(components);
             // Bindings are added between BeginInit and EndInit so the source applies them together
             // once EndInit runs.
-            source.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)source).BeginInit();
             // This query only shapes the binding source's columns. The filter on code 0 affects
             // just which rows it may return, and the rows are not what this method uses.
             MetaData.SchemaFromQuery(ref source, false, @"
@@ -40,7 +40,7 @@ WHERE     [invi_code] = " + 0);
             cust_codeGridLookup.DataBindings.Add(new Binding("EditValue", source, "cust_code", true));
             rg_transbyrecipient.DataBindings.Add(new Binding("EditValue", source, "invi_variationtype", true));
             lue_cust_branch_id.DataBindings.Add(new Binding("EditValue", source, "invi_cust_branch_id", true));
-            source.EndInit();
+            ((System.ComponentModel.ISupportInitialize)source).EndInit();
         }
 
         void SetupItemEditor()
@@ -103,7 +103,7 @@ WHERE     [invi_code] = " + 0);
             }
             return result;
         }
-        tornevo.Core.API.Result<int> SetMissingVatExemptionItems(int ormcode, bool checkonly = false)
+        tornevo.Core.API.Result<int> SetMissingVatExemptionItems(int ormcode = 0, bool checkonly = true)
         {
             var lov = ObjectLists_MyData.GetFromORM(MyDataListTypesEnum.VatExemption, ormcode);
             var checkedCode = lov?.ORMCode;
@@ -123,7 +123,7 @@ WHERE     [invi_code] = " + 0);
                 var itemInv = new InvoiceItem(rv.Row);
                 // Only zero-VAT rows without an exemption category are affected, and a category of
                 // 0 counts as missing.
-                if (itemInv.VatCategoryMyData(base.Current_ORMObject.VATCountryCode, (TaxTypeEnum)base.invoice_taxtype).Object == VatCategoryEnum.ZeroVAT && (itemInv.VatExemptionCategoryCode is null || itemInv.VatExemptionCategoryCode == 0))
+                if (itemInv.VatCategoryMyData(base.Current_ORMObject.VATCountryCode, (TaxTypeEnum)this.invoice_taxtype, VoucherType).Object == 7 /* the myDATA VAT category 0% */ && (itemInv.VatExemptionCategoryCode is null || itemInv.VatExemptionCategoryCode == 0))
                 {
                     // Check-only counts every such row. Applying counts only rows that were
                     // actually given the category, which is none when the value is unsupported.
@@ -198,7 +198,7 @@ WHERE     [invi_code] = " + 0);
                     invoiceItemsGridView.OptionsBehavior.EditingMode = DevExpress.XtraGrid.Views.Grid.GridEditingMode.Default;
                 }
             };
-            var img = DX.Helpers.ImageHelper.GetImageById("listbullets");
+            var img = DX.Helpers.ImageHelper.GetImageById("listbullets", DevExpress.Utils.Design.ImageSize.Size16x16, DevExpress.Utils.Design.ImageType.Colored);
             BtnOptions.Image = img;
             // Two editors share the same options and differ only in the image, so lines with
             // extras are marked with the full icon and others with the disabled one.
@@ -443,7 +443,7 @@ WHERE     [invi_code] = " + 0);
             {
                 // Any non-blank POS status is marked green as completed.
                 if (e.CellValue is string status && !String.IsNullOrWhiteSpace(status))
-                    DX.Helpers.CellDrawHelper.DoMarkOnLeft(e, pmethods_gridView, DX.Helpers.EditorHelper.ColorEnum.Green, markChecked: true);
+                    DX.Helpers.CellDrawHelper.DoMarkOnLeft(e, pmethods_gridView, DX.Helpers.EditorHelper.ColorEnum.Green, true);
             }
         }
 
@@ -460,7 +460,7 @@ WHERE     [invi_code] = " + 0);
             }
             // A cash payment must not carry a cash or bank account, so that combination is
             // invalid.
-            if (rv["ipay_cache_bank"] is int && rv["ipay_type"] is int && (int)rv["ipay_type"] == (int)InvoicePaymentTypeEnum.Cash)
+            if (rv["ipay_cache_bank"] is int && rv["ipay_type"] is int && (int)rv["ipay_type"] == (int)PaymentMethodTypesEnum.PAYMENT_TYPE_CASH)
             {
                 e.Valid = false;
             }

@@ -94,7 +94,7 @@ namespace DaltaVio
                 if (flst_code != STEP_INVOICES_FINAL)
                 {
                     var gsis = row.StatusByGsis;
-                    if (gsis == CustomerStatusEnum.Deactivated || gsis == CustomerStatusEnum.Suspended)
+                    if (gsis == CustomerStatusEnum.Deactivated || gsis == CustomerStatusEnum.Former)
                         list.Add($" [{Translations.S(nameof(CustomerStatusEnum) + gsis)}]");
                 }
 
@@ -419,7 +419,7 @@ namespace DaltaVio
                 bool changed = false;
                 Result result = null;
 
-                result = Invoices.Edit(new Provider<Invoice>(Current_ORMObject, CurrentVersion), false);
+                result = tornevo.Core.API.Invoices.Edit(new Provider<Invoice>(Current_ORMObject, CurrentVersion), false);
                 // The save fails only for unhandled errors. A handled failure falls through as if
                 // the edit succeeded.
                 if (!result.Finished && !result.Handled)
@@ -503,7 +503,7 @@ namespace DaltaVio
         {
             var control = DXLookup.CreateMyDataListEditor(MyDataListTypesEnum.VatExemption);
             control.MaximumSize = new System.Drawing.Size(350, 0);
-            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YesNoCancel, DialogType.Question, true, controlOnButtons: new[] { (Control)control }); ;
+            var result = Out.ShowDialog(Resource1.InvoiceForm_VATExemption_Missing + CommonAPI.NEWLINE + CommonAPI.NEWLINE + Resource1.InvoiceForm_VATExemption_ConfirmSetMissing + CommonAPI.NEWLINE, null, OutChoices.YesNoCancel, DialogType.Question, true, uccontrol: new object[] { control }); ;
             // A category is returned only on Yes with an int chosen; No, Cancel or an empty editor
             // all give null.
             if (result == OutResult.Yes)

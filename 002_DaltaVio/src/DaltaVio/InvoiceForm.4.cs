@@ -414,7 +414,7 @@ namespace DaltaVio
             }
         }
 
-        tornevo.Core.API.Result<FPA> CheckFpaForCountry(int item_code, TaxTypeEnum inv_taxtype, decimal? rate)
+        tornevo.Core.API.Result<FPA> CheckFpaForCountry(int item_code, TaxTypeEnum inv_taxtype, decimal? rate = null)
         {
             Result<FPA> r = new Result<FPA>();
 

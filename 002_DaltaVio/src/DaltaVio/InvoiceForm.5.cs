@@ -14,7 +14,6 @@ using DevExpress.XtraLayout.Utils;
 using tornevo.Core;
 using tornevo.Core.API;
 using static tornevo.Core.Configuration;
-using tornevo.Core.Configuration2.data;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.myDATA;
 using tornevo.Core.PersistentData;
@@ -25,6 +24,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 
+using ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType;
+
 namespace DaltaVio {
   public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.ComponentModel.ISupportInitializeNotification, System.ComponentModel.ISupportInitialize {
     void CustomerEditorValidating() {
@@ -32,7 +33,7 @@ namespace DaltaVio {
         if (this.cust_codeGridLookup.EditValue != System.DBNull.Value && this.cust_codeGridLookup.EditValue != null && this.cust_codeGridLookup.EditValue is int) {
           tornevo.Core.ORM.Model.Customer customersFK = this.cust_codeGridLookup.Properties.GetRowByKeyValue(this.cust_codeGridLookup.EditValue) as tornevo.Core.ORM.Model.Customer;
           if (customersFK == null) return;
-          int tax_customer = customersFK.TaxType.Value;
+          int tax_customer = (int)customersFK.TaxType;
           if (VoucherType != null && VoucherType.MainGrid == tornevo.Core.ORM.Model.VoucherGrids.BasicFormMainGrid) {
             if ((VoucherType.MakeShowFPAAnalysis || VoucherType.UseFPAButDontMakeFPAAnalysis)) {
               if (invi_taxtypeLookUpEdit.EditValue != System.DBNull.Value) {

@@ -12,7 +12,7 @@ using tornevo.Core.WebRequests.MyData;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.External.API.Parochos;
 using DX.Modules.Reports;
-using API = tornevo.Core.API;
+using CoreAPI = tornevo.Core.API;
 
 public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.ComponentModel.ISupportInitializeNotification, System.ComponentModel.ISupportInitialize {
     /// <summary>
@@ -22,7 +22,7 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
     /// indicator restores the app before returning.
     /// </summary>
     public async Task SendInvoiceMydata() {
-        MyDATAProviders? myDataProvider = API.Invoices.ChooseMyDATAProvider(this.VoucherType, this.actualMydataProvider, true);
+        MyDATAProviders? myDataProvider = CoreAPI.Invoices.ChooseMyDATAProvider(this.VoucherType, this.actualMydataProvider, true);
         if (myDataProvider.HasValue) {
             // A negative SelectedCode means the record has never been stored, so it has to be
             // saved before anything can be sent.
@@ -41,7 +41,7 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
             // A non-null result from IsOtherMyDATAProvider means the direct credential check
             // applies. A null result means the configured provider's credentials are checked
             // instead.
-            Result result = API.Invoices.IsOtherMyDATAProvider(this.VoucherType) == null ? InvoiceDocReport.CheckProviderCredentials(false, API.Invoices._UseMyDATAProvider) : InvoiceDocReport.CheckMyDataCredentials(false);
+            Result result = CoreAPI.Invoices.IsOtherMyDATAProvider(this.VoucherType) == null ? InvoiceDocReport.CheckProviderCredentials(false, CoreAPI.Invoices._UseMyDATAProvider) : InvoiceDocReport.CheckMyDataCredentials(false);
             if (!((Result)result).Finished) {
                 Configuration.Out.ShowError(Resource1.MyData_CredentialsNotAvailable, (OutChoices)0, (string)null, true, false, false, (Exception)null, (string[])null);
                 ((OutBase)Configuration.LogfileOut)?.ShowDialog(((Result)result).GetFirstError, "", (OutChoices)0, true, new TimeSpan(), Array.Empty<string>());
@@ -49,13 +49,13 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
                 Configuration.Out.LoadingApp((string)null);
                 // The provider is built from the current version, so it snapshots the record as it
                 // stood after any save above.
-                Provider<Invoice> invoiceProvider = new Provider<Invoice>(this.Current_ORMObject, new long?(this.CurrentVersion), false);
+                Provider<Invoice> invoiceProvider = new Provider<Invoice>(this.Current_ORMObject, new long?(this.CurrentVersion));
                 Invoice currentInvoice = this.Current_ORMObject;
                 // An earlier send that failed with DidntExistInMyDataAndDenied is not sent again.
                 // The invoice is searched for at the provider first, to find out whether it was
                 // issued after all.
                 if ((currentInvoice != null ? (currentInvoice.IsTransmissionFailed() == ObstructionCauseEnum.DidntExistInMyDataAndDenied ? 1 : 0) : 0) != 0) {
-                    MyDataResult<InvoiceSigning[]> myDataResult = await API.Invoices.SearchInvoices(new List<Invoice>() {
+                    MyDataResult<InvoiceSigning[]> myDataResult = await CoreAPI.Invoices.SearchInvoices(new List<Invoice>() {
             this.Current_ORMObject
           }, InvRequestStatus.ExistedInMyDataSearchRqtInvalid, this.Current_ORMObject.IsTransmissionFailed(), myDataProvider.Value);
                     if (!((Result)myDataResult).Finished)
@@ -87,7 +87,7 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
                             // Before sending, the record that already exists at Parochos is
                             // checked against the local invoice under external system id
                             // externalSystemId.
-                            Result<int> validationResult = await apiClient.ValidateExistingData((object)this.Current_ORMObject, externalSystemId, (AllowedChanges)10);
+                            Result<int> validationResult = await apiClient.ValidateExistingData(this.Current_ORMObject, externalSystemId, (AllowedChanges)10);
                             Result<bool> checkResult = new Result<bool>();
                             if (((Result)validationResult).HasErrors && ((Result)validationResult).Errors is IEnumerable<ResultItem> errors) {
                                 List<ParochosResultItem> list = errors.OfType<ParochosResultItem>().ToList<ParochosResultItem>();
@@ -138,10 +138,10 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
                                     else
                                     {
                                         ResultItem cause = ((Result)validationResult)?.GetFirstError;
-                                        ((Result)checkResult).AddError(API.Utils.TextUtils.ToText<string>(new string[] {
+                                        ((Result)checkResult).AddError(CoreAPI.Utils.TextUtils.ToText<string>(new string[] {
                                             $"Η προσπάθεια λήψης της κατάστασης του παραστατικού " + $"`{externalSystemId}` στο σύστημα του Παρόχου, " + $"απέτυχε. ",
-                                            API.Utils.TextUtils.RepeatString(CommonAPI.NEWLINE, 2),
-                                            cause == null ? "" : "Αιτία: " + (cause.ToString(Array.Empty<string>()) is string causeText ? API.Utils.SimplifiedHTML.SimplifiedHTML.Size(causeText, -1, true) : (string)null)
+                                            CoreAPI.Utils.TextUtils.RepeatString(CommonAPI.NEWLINE, 2),
+                                            cause == null ? "" : "Αιτία: " + (cause.ToString(Array.Empty<string>()) is string causeText ? CoreAPI.Utils.SimplifiedHTML.SimplifiedHTML.Size(causeText, -1, true) : (string)null)
                                         }, "", false, false, (int?)null, false, (string)null, false, false), (string)null, (string)null, (string)null, 0, (string)null, (string)null, (MessageVisibility)1, (object)null, (Type)null);
                                     }
                                 }
@@ -188,7 +188,7 @@ public partial class InvoiceForm : MyUserControlInvoice, IUCExtension, System.Co
                             return;
                         Configuration.Out.LoadingApp((string)null);
                     }
-                    Result sendResult = await API.Invoices.SendInvoice<Invoice>(invoiceProvider, myDataProvider.Value);
+                    Result sendResult = await CoreAPI.Invoices.SendInvoice<Invoice>(invoiceProvider, myDataProvider.Value);
                     // A cancelled send falls through to the checks below instead of going to
                     // HandleMyDataResult.
                     if (sendResult is MyDataResult<InvoiceSigning[]> sentResult && !sentResult.UserCancelled)

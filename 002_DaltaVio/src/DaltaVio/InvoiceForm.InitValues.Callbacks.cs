@@ -18,6 +18,7 @@ using DevExpress.XtraGrid.Columns;
 using static tornevo.Core.API.Invoices;
 using DevExpress.Utils.Svg;
 using tornevo.Core.ORM.Model.myDATA;
+using DaltaVio.ORM;
 
 namespace DaltaVio
 {
@@ -209,7 +210,7 @@ AND       lval_typename = '{0}'";
                             var cl = customersBindingSource.DataSource as List<Individual>;
                             var c = cl.FirstOrDefault(x => x.Code == (int)cust_codeGridLookup.EditValue);
                             if (c is not null)
-                                SpecialCustomer = c.Internal ? SpecialCustomers.InternalTransaction : SpecialCustomers.CustomerTransaction;
+                                SpecialCustomer = c.Internal ? SpecialCustomers.RetailCustomer : SpecialCustomers.None;
                         }
                     }
                     catch (Exception)
@@ -233,7 +234,7 @@ AND       lval_typename = '{0}'";
                     if (!Current_ORMObject.SupportsmyDATA_1 && 
                         (Current_ORMObject.Manual || (!Current_ORMObject.IsFinal && ! Current_ORMObject.IsFinalManual)))
                     {
-                        var vr = CheckDtaxVersionCompatibility(Current_ORMObject);
+                        var vr = CheckDtaxVersionCompatibility(Current_ORMObject, null);
                         if (vr is not null)
                         {
                             Configuration.Out.ShowDialog(vr);
@@ -390,7 +391,7 @@ AND       lval_typename = '{0}'";
 
                 // In any read-only registration mode the manual/machine selector is switched off
                 // even if it was enabled above.
-                if (invi_manualTextEdit.Visible && invi_manualTextEdit.Enabled && Registration.UserRegInfo.IsReadOnlyMode != UserRegIsReadOnlyMode.WritingAllowedNormally)
+                if (invi_manualTextEdit.Visible && invi_manualTextEdit.Enabled && tornevo.Core.Registration.UserRegInfo.IsReadOnlyMode != tornevo.Core.Registration.ReadOnlyModeEnum.NO)
                     invi_manualTextEdit.Enabled = false;
 
                 if (SelectedCode > 0)

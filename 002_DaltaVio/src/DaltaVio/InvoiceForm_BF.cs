@@ -19,7 +19,7 @@ namespace DaltaVio
 {
     public partial class InvoiceForm : MyUserControlInvoice
     {
-        private void SelectFPAForItem(GridView view, DataRow row, int item_code, decimal? rate)
+        private void SelectFPAForItem(GridView view, DataRow row, int item_code, decimal? rate = null)
         {
             decimal fpavalue = 0;
             // try default values
@@ -148,7 +148,7 @@ namespace DaltaVio
         {
             // Expense documents of this common type default to payment through the supplier's tax.
             // All others default to cash.
-            bool isENDO = VoucherType?.VTCommon == (decimal)Invoices.InvoiceComonEnum.ENTOLA_DAPANIS;
+            bool isENDO = VoucherType?.VTCommon == VoucherTypeCommon.EntolaDapanis;
             DataRow newrow = pmethods_gridView.GetDataRow(e.RowHandle);
 
             if (newrow["ipay_code"] is int code && code > 0)
@@ -159,9 +159,9 @@ namespace DaltaVio
 
             if (newrow["ipay_type"] is DBNull)
                 if (isENDO)
-                    newrow["ipay_type"] = (int)myDataEnum.PaymentMethod_TaxPayableToSupplier;
+                    newrow["ipay_type"] = (int)PaymentMethodTypesEnum.PAYMENT_TYPE_ONCREDIT;
                 else
-                    newrow["ipay_type"] = (int)myDataEnum.PaymentMethod_Cash;
+                    newrow["ipay_type"] = (int)PaymentMethodTypesEnum.PAYMENT_TYPE_CASH;
 
             newrow["ipay_visible"] = 1;
             newrow["ipay_card_notranche"] = 0;

@@ -545,7 +545,7 @@ namespace DaltaVio
       {
         // Read-only mode overrides every other rule for buttons marked DisableIfInReadOnly. Only
         // buttons that are always visible are updated.
-        if (fb.DisableIfInReadOnly && UserRegInfo.IsReadOnlyMode != ReadOnlyMode.NO)
+        if (fb.DisableIfInReadOnly && UserRegInfo.IsReadOnlyMode != tornevo.Core.Registration.ReadOnlyModeEnum.NO)
           fb.control.Enabled = false;
         else
           fb.control.Enabled = !fb.AlwaysDisabled && fb.methodenabled(fb.control);

@@ -46,8 +46,8 @@ namespace DaltaVio
         /// </summary>
         public static OutResult AskForInternet(Form parent, string text)
         {
-            var out_result = parent?.Invoke(() => Out.ShowWarning(text, OutChoices.CancelTryContinue, Resource1.Internet_Connection, true));
-            return out_result.Value;
+            var out_result = parent?.Invoke(new Func<OutResult>(() => Out.ShowWarning(text, OutChoices.CancelTryContinue, Resource1.Internet_Connection, true)));
+            return out_result is OutResult r ? r : OutResult.Cancel;
         }
 
         public void RemoveItemClickEvent(BarButtonItem b)
@@ -678,7 +678,7 @@ namespace DaltaVio
             });
             // Each field gets a 16x16 error icon in front, and all fields are laid out as
             // left-aligned lines under the message.
-            var final = (from x in controlswitherrors select PureHTML.Image("", AppAppearance.DefaultErrorIconInfo.Item1, null, new Size(16, 16),null) + " " + x).ToTextLines(HAlign.Left).Paragraph();
+            var final = (from x in controlswitherrors select PureHTML.Image("", AppAppearance.DefaultErrorIconInfo.Item1, null, new Size(16, 16),null) + " " + x).ToTextLines().Paragraph();
             Out.ShowError(Err + TextUtils.RepeatString(CommonAPI.NEWLINE, 2) + final);
 
         }
@@ -733,7 +733,7 @@ namespace DaltaVio
                 // Looks in each referencing table for a row whose foreign-key column equals the
                 // code. The query returns that row's key as "code" and its table name as
                 // "tablename".
-                var row = conn.SelectLocalRecord(row_table, $"{tableReferencedFK.COLUMN_NAME} = {primary_key_code}", null, null, null, false, -1, tableReferencedFK.Table.DBMetaData.Prefix, row_primary_key + " as code", $"{row_table.Enclose()} as tablename");
+                var row = conn.SelectLocalRecord(row_table, $"{tableReferencedFK.COLUMN_NAME} = {primary_key_code}", null, null, null, false, -1, tableReferencedFK.Table.DBMetaData.Prefix, new[] { row_primary_key + " as code", $"{row_table.Enclose()} as tablename" });
                 if (row != null && row.Any())
                 {
                     if (row.ContainsKey("tablename") && (tablerow = row["tablename"] as string) != null)
@@ -746,7 +746,7 @@ namespace DaltaVio
                         // must be blocked.
                         if (check != null)
                         {
-                            tornevo.Core.Configuration.Out.ShowError(check.ErrorMessage, src_fnc: true);
+                            tornevo.Core.Configuration.Out.ShowError(check.ErrorMessage);
                             Log.Write(check.ErrorMessage);
                             return true;
                         }

@@ -505,7 +505,7 @@ namespace DaltaVio
             return CreateStaticIcon(imagename, size, iconset, extention);
         }
 
-        public static Image CreateStaticIcon(string imagename, ImageSizeEnum size, string iconset, string extention = null)
+        public static Image CreateStaticIcon(string imagename, ImageSizeEnum size = ImageSizeEnum.NORMAL, string iconset = null, string extention = null)
         {
             string filename = System.IO.Path.Combine((iconset == null ? _Program.iconset : System.IO.Path.Combine(startup_dir, "Images", iconset)), System.IO.Path.Combine(((int)size).ToString(), imagename + (extention == null ? ".png" : ".gif")));
 

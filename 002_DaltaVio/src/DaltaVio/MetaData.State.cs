@@ -415,6 +415,16 @@ namespace DaltaVio
             }
         }
 
+        /// <summary>
+        /// The preview text of a selected or focused row is drawn in the selection's text colour,
+        /// so it stays readable on the selection background.
+        /// </summary>
+        public static void FixRowPreviewColors(object sender, DevExpress.XtraGrid.Views.Grid.RowObjectCustomDrawEventArgs e)
+        {
+            if (sender is GridView view && (view.IsRowSelected(e.RowHandle) || view.FocusedRowHandle == e.RowHandle))
+                e.Appearance.ForeColor = System.Drawing.SystemColors.HighlightText;
+        }
+
         static bool IsNumeric(Type t)
         {
             t = Nullable.GetUnderlyingType(t) ?? t;

@@ -84,7 +84,7 @@ namespace DaltaVio
                 if (store != null)
                 {
                     var mode = Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production;
-                    var creds = store.GetAll(x => x.Stage == mode && x.ServiceKind == ServiceKindEnum.Payment && x is PaymentsProviderCredentials).Cast<PaymentsProviderCredentials>()
+                    var creds = store.GetAll(x => x.Stage == mode && x.ServiceKind == ServiceKindEnum.API && x is PaymentsProviderCredentials).Cast<PaymentsProviderCredentials>()
                         .Where(x => x.Provider == providerNSP).ToList();
                     foreach (var cred in creds)
                         await store.Delete(cred, true);
@@ -141,7 +141,7 @@ namespace DaltaVio
                 {
                     // Settings are stored per provider, under the same key that
                     // SavePOSTerminalValues writes, as a JSON array of POSTerminalBase.
-                    var userSettings = Configuration.options.GetItemValue(g.Key, OptCommonItems.POSTerminal_UserSettings);
+                    var userSettings = Configuration2.options.GetItemValue(g.Key, OptCommonItems.POSTerminal_UserSettings);
 
                     if (userSettings != null && (posTerminals = JsonUtils.Deserialize<POSTerminalBase[]>(userSettings)?.Object) != null)
                     {
@@ -505,7 +505,7 @@ namespace DaltaVio
                     .ToList().ForEach(x =>
                     {
                         var str = x.ToList().ToJsonString();
-                        var item = Configuration.options.GetItem(x.Key, OptCommonItems.POSTerminal_UserSettings);
+                        var item = Configuration2.options.GetItem(x.Key, OptCommonItems.POSTerminal_UserSettings);
                         // A provider without a settings item is skipped silently.
                         if (item != null)
                         {

@@ -52,6 +52,15 @@ namespace DaltaVio
             }
         }
 
+        /// <summary>The buttons of a choice set (the MessageBoxButtons of the same name).</summary>
+        public static DialogResult[] ToDialogResult(this OutChoices choices)
+        {
+            if (choices == OutChoices.CancelTryContinue)
+                return MessageBoxButtonsCancelTryContinue.ToDialogResult();
+            System.Enum.TryParse(choices.ToString(), out MessageBoxButtons buttons);
+            return buttons.ToDialogResult();
+        }
+
         public static Color DialogResultToColor(DialogResult result)
         {
             switch (result)

@@ -19,6 +19,17 @@ namespace Helpers
 
         public CustomGridView(GridControl grid) : base(grid) { }
 
+        /// <summary>
+        /// The buttons of the button-edit columns report their clicks to onclick, also when the
+        /// view is read-only (the "more" button of a line).
+        /// </summary>
+        public void EnableButtonEditClickEvents(System.Action<DevExpress.XtraEditors.Controls.EditorButton> onclick)
+        {
+            foreach (DevExpress.XtraGrid.Columns.GridColumn col in Columns)
+                if (col.ColumnEdit is RepositoryItemButtonEdit be)
+                    be.ButtonClick += (o, e) => onclick(e.Button);
+        }
+
         /// <summary>Attaches the view to the grid control that created it.</summary>
         public void SetGridControlAccessMetod(GridControl grid)
         {

@@ -7,6 +7,7 @@ using System.Threading;
 using tornevo.Core;
 using alneria.Connectivity;
 using static alneria.Connectivity.Db;
+using Microsoft.SqlServerCe.Management.Scripting.Common;
 
 namespace tornevo.Core.Sql
 {

@@ -534,7 +534,7 @@ namespace tornevo.Core.API
 		/// Extra amounts are calculated first. Lines that use a tax category carry no amounts of
 		/// their own, so everything is zeroed.
 		/// </summary>
-		public static void CalculateTotalAmount(InvoiceItem invitem, string invi_appversion)
+		public static void CalculateTotalAmount(InvoiceItem invitem, string invi_appversion = null)
 		{
 			invitem.CalculateExtraAmounts(invi_appversion);
 

@@ -109,7 +109,7 @@ namespace tornevo.Core.API
 
 
             var sb2 = new StringBuilder();
-            sb2.AppendLine(Resources.Resource1.Issues_ClientNotify + " | " + Resources.Resource1.Issues_IssueNumber + " | " + Resources.Resource1.Issues_Version);
+            sb2.AppendLine(Resource1.Issues_ClientNotify + " | " + Resource1.Issues_IssueNumber + " | " + Resource1.Issues_Version);
             sb2.AppendLine("----- | ---- | ----");
             foreach (var nc in notify_client)
             {
@@ -123,7 +123,7 @@ namespace tornevo.Core.API
             var sb = new StringBuilder();
 
             StringBuilder sb_titles_only = new StringBuilder();
-            sb_titles_only.Append("<h2>" + string.Format(Resources.Resource1.Issues_IssuesListOfVersion, curversion) + "</h2>");
+            sb_titles_only.Append("<h2>" + string.Format(Resource1.Issues_IssuesListOfVersion, curversion) + "</h2>");
 
             sb.AppendLine("<div id='issues_details'>");
             sb_titles_only.AppendLine("<ul class='uldotless'>");

@@ -69,12 +69,12 @@ public class Items : APIClass
 
 		if( item.CategoryBooks >= 0 )
 		{
-			// The books category is a level-2 category; its parent code is copied into Category
-			// when the pair is found, otherwise Category is left as it was.
+			// The books category is a level-2 category; its parent code is copied into Category_0
+			// when the pair is found, otherwise Category_0 is left as it was.
 			var allowedfathercategory = AllowedItemCategories.FirstOrDefault( p => (int)p["c1_icat_code"] == item.CategoryBooks );
 			
 			if( allowedfathercategory != null )
-				item.Category = (int)allowedfathercategory["c2_icat_code"];
+				item.Category_0 = (int)allowedfathercategory["c2_icat_code"];
 		} 
 		
 		// transaction
@@ -227,7 +227,7 @@ public class Items : APIClass
 		if( item.Internal == true )
 		{
 			var changedproperties = item.GetChangedProperties();
-			var invalidAttrThatHasChanged= changedproperties.FirstOrDefault(x => x.Value.ModelAttr.EditableForInternal == false );
+			var invalidAttrThatHasChanged= changedproperties.FirstOrDefault(x => x.Value.EditableForInternal == false );
 			// A default KeyValuePair has a null Key, which means no changed property is locked for
 			// internal records.
 			if( invalidAttrThatHasChanged.Key != null )

@@ -470,7 +470,7 @@ public class RequestedInvoices<K, T> where T : ResponseType, new()
         
         // The matched invoice is saved before its signing request is written. If that save fails,
         // the method returns and no request is stored.
-        if (matchedInv is not null && !resultOverall.Check(matchedInv.SaveChanges()))
+        if (matchedInv is not null && !resultOverall.Check(matchedInv.SaveChanges()).Finished)
             return resultOverall; // save not succesfull, exit.
         
         var savedresult = Invoices.SaveRequest(requestKind, matchedInv, Result, resptype, invdoc, requestParams.ToTuple(), UseMydataProvider);

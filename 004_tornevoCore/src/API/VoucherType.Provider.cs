@@ -40,11 +40,13 @@ namespace tornevo.Core.API
         }
 
         /// <summary>
-        /// The form the support upgrades (SupportCore2) use: names and menu group only, so the type
-        /// is created without cancel and credit companions.
+        /// The form the support upgrades (SupportCore2) use: names and menu group; the type gets
+        /// cancel and credit companions only when asked (cancel, credit, cancel of credit, in order).
         /// </summary>
-        internal VoucherTypeProvider(VoucherType vtyp_org, string name_app, string name_web, string name_short, string treename_app, string treename_web, string description, string name_eng)
-            : this(vtyp_org, name_app, name_web, name_short, treename_app, null, null, name_eng, false, false, false)
+        internal VoucherTypeProvider(VoucherType vtyp_org, string name_app, string name_web, string name_short, string treename_app, string treename_web, string description, string name_eng,
+            params bool[] companions)
+            : this(vtyp_org, name_app, name_web, name_short, treename_app, null, null, name_eng,
+                  companions.ElementAtOrDefault(0), companions.ElementAtOrDefault(1), companions.ElementAtOrDefault(2))
         {
         }
 

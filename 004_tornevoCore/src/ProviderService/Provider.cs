@@ -482,7 +482,7 @@ namespace tornevo.Core.ProviderService
         /// Writes a line's classification into the income or expense object, depending on the
         /// direction of the invoice. Object is true for Item84 and false for every other type.
         /// </summary>
-        internal static Result<bool> PrepareLinesForClassification(IncomeClassificationType incomeclass, ExpensesClassificationType expensesclass, InvoiceItem ormitem, Invoice orminv)
+        internal static Result<bool> PrepareLinesForClassification(IncomeClassificationType incomeclass, ExpensesClassificationType expensesclass, ORM.Model.InvoiceItem ormitem, ORM.Model.Invoice orminv)
         {
             Result<bool> result = new();
             var isIncome = orminv.IsIncome;

@@ -169,7 +169,7 @@ namespace DaltaVio.API
 
 					try
 					{
-						MetaData.LoadingApp(null);
+						Configuration.Out.LoadingApp(null);
 
 						using (var memstream = new MemoryStream())
 						{

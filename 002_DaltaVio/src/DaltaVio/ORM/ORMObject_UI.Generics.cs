@@ -180,7 +180,7 @@ namespace DaltaVio.ORM
                 cv.Columns.RemoveAt(cf_col_index);
             }
                         
-            var customfields = ORMObject.GetAllCustomFieldsForEntity(entity);
+            var customfields = ORMObject.GetSortedcustomfields_ForEntity(entity);
             if (customfields != null)
             {
                 // A new column inherits the old position only when an old column of the same name

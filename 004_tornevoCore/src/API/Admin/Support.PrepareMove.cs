@@ -38,7 +38,7 @@ namespace tornevo.Core.API.Admin
             // c. deactivate
             try
             {
-                AuthKeys.Deactivate(doout: true);
+                Configuration.AuthKeys.Deactivate(true);
             }
             catch (Exception exc)
             {

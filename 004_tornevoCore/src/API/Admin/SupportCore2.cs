@@ -1086,7 +1086,7 @@ NULL, NULL,
                     ret = ret && Upgrades.UpgradeDbServerSource<tornevo.Core.Upgrade>(kstr, server, addlog, update_db_version);
 
 
-                    Out.ShowDialog(ret ? "Completed" : "Failed");
+                    Out.ShowDialog(ret ? "Completed" : "Failed", null);
 
                     //check if last version 
                     if (!ret) break;
@@ -1138,7 +1138,7 @@ NULL, NULL,
                         ret = ret && Upgrades.UpgradeSingleFileDbSource<tornevo.Core.Upgrade>(kstr, dbtype, singlefile_datapath, upgradeKind);
 
 
-                        Out.ShowDialog(ret ? "Completed" : "Failed");
+                        Out.ShowDialog(ret ? "Completed" : "Failed", null);
                         OutResult outResult;
                         // The retry prompt appears only after a failure; a success moves on as No.
                         if (ret==false && update_db_version){

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Tlk.API.Licensing;
 
 using tornevo.Core.ORM.Model;
+using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.Provider;
 
 namespace tornevo.Core.API.Authentication;

@@ -1,6 +1,7 @@
 using System.Drawing ;
 using System.Drawing.Text ;
 using DevExpress.Drawing ;
+using tornevo.Core.API.Utils ;
 
 
 namespace tornevo.Core.API.ReportFiles ;

@@ -53,7 +53,7 @@ namespace tornevo.Core.API.Reports
 		/// The cast is unchecked, so a code with no matching enum member still converts.
 		/// </summary>
 		public PaymentTypesEnum PaymentType => (PaymentTypesEnum)PaymentTypeCode;
-		public string PaymentTypeName => Translations.S(PaymentType.ToString(), resourceManager: Resource1.ResourceManager);
+		public string PaymentTypeName => Translations.S(PaymentType.ToString(), resourcemanage: Resource1.ResourceManager);
 		/// <summary>
 		/// Cheques form their own group; every other payment type falls into PAYMENT_TYPE_ALL.
 		/// </summary>

@@ -33,7 +33,7 @@ namespace tornevo.Core.API.Reports
         /// </summary>
         protected bool TagContains(object tag, ReportRegions region) => TagContains(tag, "{" + region.ToString().ToLower() + "}");
         protected bool TextContains(string text, string textToFind) => text.ContainsNoCase(textToFind);
-        protected bool TagContains(object tag, string textToFind) => tag.TagContains(textToFind);
+        protected bool TagContains(object tag, string textToFind) => TextUtils.TagContains(tag, textToFind);
         protected void ApplyStyle(XRControl control)
         {
             if (control is XtraReport)

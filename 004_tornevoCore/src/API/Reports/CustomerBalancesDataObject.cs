@@ -13,7 +13,7 @@ namespace tornevo.Core.API.Reports
 		public CustomerBalancesDataObject()
 		{ }
 
-		public CustomerBalancesDataObject(DataRow row) : base(row)
+		public CustomerBalancesDataObject(DataRow row) : base(row, null)
 		{ }
 
 		public CustomerBalancesDataObject(Dict row) : base(row)

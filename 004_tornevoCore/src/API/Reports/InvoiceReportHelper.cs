@@ -26,6 +26,9 @@ namespace tornevo.Core.API.Reports
 
         private static string xrpanel_footer_basic = "xrpanel_footer_basic";
         private static string xrpanel_footer_payments = "xrpanel_footer_payments";
+        private static string Element_Footer = "xrpanel_footer";
+        private static string Element_CustomerBalances = "customerbalances";
+        private static string Element_Invoice_Value = "invoice_value";
 
         public struct CustomFieldInfo
         {
@@ -282,7 +285,7 @@ namespace tornevo.Core.API.Reports
                             pic.Sizing = DevExpress.XtraPrinting.ImageSizeMode.Squeeze;
 
 
-                            pic.SizeF = new SizeF(maxsize.Width, maxsize.Height);
+                            pic.SizeF = new SizeF(maxsize.width, maxsize.height);
 
                             pic.ImageSource = new DevExpress.XtraPrinting.Drawing.ImageSource(img);
                         }
@@ -493,7 +496,7 @@ namespace tornevo.Core.API.Reports
                     customer.PaperKind = HeaderSettings.Report.PaperKind;
 
                 var result_subreport = ReportsApi.LoadReport(HeaderSettings,
-                    language, new HeaderDatasource(new CustomerForHeaderReport[] { customer }));
+                    language, new HeaderDatasource(new CustomerForHeaderReport[] { customer }), null);
 
                 if (result_subreport.Finished)
                 {
@@ -548,7 +551,7 @@ namespace tornevo.Core.API.Reports
                     { " [CustomerPhones]", new string [] {"ΤΗΛ.:","TEL.:" } },
                 };
                 labels_to_remove.AddRange(GetOtherLabelsToHideIfEmpty(hideIfNone, Invoice));
-                HideTextInControls(xtrareport, labels_to_remove.ToArray());
+                HideTextInControls(xtrareport, labels_to_remove.ToArray(), false);
             }
 
             var invoice_for_report = Invoice?.GetInternalInvoice();
@@ -640,7 +643,7 @@ namespace tornevo.Core.API.Reports
                     else if (!invoice4.IsFinal)
                     {
                         string draft_str = string.Empty;
-                        if (invoice4.ShowAsProtimologio())
+                        if (invoice4.IsPrimary && invoice4.MachineSign && PersistentData.ObjectLists.GetVoucherDetail(invoice4.VoucherType).IncludesQuantities)
                             draft_str = Translations.Resource(language, "ProtimologioWatermark");
                         else
                             draft_str = Translations.Resource(language, "Draft");
@@ -649,9 +652,9 @@ namespace tornevo.Core.API.Reports
 
                     if (invoice4.IsTesting() == true || Configuration.APIClientTestingEndpoint)
                     {
-                        // The testing line is added to the status text; maxItems limits how many
-                        // lines are produced.
-                        watermark_str = new[] { watermark_str, "www.testing.oxy.gr 4.2.26" }.ToTextLines(true, maxItems: 1);
+                        // The testing line is added under the status text (an empty status is
+                        // dropped), one line apart.
+                        watermark_str = new[] { watermark_str, "www.testing.oxy.gr 4.2.26" }.ToTextLines(true, num_of_lines_between: 1);
                     }
                 }
                 if (watermark_str == null)

@@ -20,7 +20,7 @@ public class UBLValidations
     private UBLMetadata UBLMetadata => UBLBuilder.UBLMetadata;
 
     private string LogStatus(LogTaskStatus status, string subject, string other_message = null, string prefix = null) =>
-        ConsoleOut?.LogStatus(status, subject, other_message, null, prefix);
+        Configuration.ConsoleOut?.LogStatus(status, subject, other_message, null, prefix);
 
     public static Result<SchematronResult[]> ValidateAgainstSchematronRules(FileInfo xmlfile,
         SchemaRules[] rules, UBLMetadata metadata)
@@ -59,11 +59,11 @@ public class UBLValidations
                     var txt_output = Newtonsoft.Json.JsonConvert.SerializeObject(deserialized).CanonicalizeJsonText()
                         .Object;
 
-                    ConsoleOut.Set(OutWriterEnum.forError);
+                    Configuration.ConsoleOut.Set(OutWriterEnum.PlainText);
 
                     var list = TransformationContext.GetFromValidationResults(deserialized);
 
-                    var errlist = ConsoleOut.LogStatus(LogTaskStatus.AbortedWithErrors, list.ToTextLines(),
+                    var errlist = Configuration.ConsoleOut.LogStatus(LogTaskStatus.AbortedWithErrors, list.ToTextLines(),
                         "Validation errors found");
                     // Overwrites the validator's JSON with the formatted error list followed by
                     // the canonicalized results, so the file keeps both forms.
@@ -71,7 +71,7 @@ public class UBLValidations
 
                     foreach (var s in list) result.AddError(s);
                     // Resets the error output that was selected before logging.
-                    ConsoleOut.SetAny(OutWriterEnum.forError, false);
+                    Configuration.ConsoleOut.SetAny(OutWriterEnum.PlainText, false);
                 }
             }
             else
@@ -92,8 +92,7 @@ public class UBLValidations
         Result<FileInfo> result = new();
         try
         {
-            var xmltxt = context.UBLInvoice
-                .SerializeObject(UBLMetadata.Namespaces);
+            var xmltxt = XML.SerializeObject(context.UBLInvoice, UBLMetadata.Namespaces);
             // An empty serialization writes no file and returns an error instead.
             if (!string.IsNullOrEmpty(xmltxt))
             {
@@ -137,6 +136,7 @@ public class UBLValidations
         // True only when the run finished and no entry is invalid. An empty or null result array
         // also counts as valid.
         r.Object = validate.Finished && validate.Object?.All(x => x.IsValid) != false;
+        context.IsValid = r.Object;
 
         return r;
     }
@@ -150,7 +150,7 @@ public class UBLValidations
             // of any caller-supplied context.
             var file = UBLMetadata.GetFileInWorkingFolder(UBLBuilder.DefaultContext.Name, "mydata.xml");
             File.WriteAllText(file.FullName,txt);
-            var doc = txt.Deserialize<AadeBookInvoiceType>();
+            var doc = XML.Deserialize<AadeBookInvoiceType>(txt);
         }
         
         return r;

@@ -176,14 +176,14 @@ public class CrossAppWorkflowService : ITimerService {
         if ( latestResult?.Object == null ) {
             finalResult.AddError(
                 $"Unexpected Error. Unable to retrieve Result. User {sessionId}"
-              , MessageVisibility.Internal) ;
+              , visibility: MessageVisibility.Internal) ;
             return finalResult ;
         }
 
         var resultType      = latestResult.Object.RequestType ;
         // Only TEXT_EXTRACTION fills Object. Any other type returns a result without errors and
         // with a null Object.
-        var action          = EnumUtils.StringToEnum<CrossAppRequestType>(resultType) ;
+        var action          = EnumUtils.ParseByEnumAttribute<CrossAppRequestType>(resultType) ;
         switch (action) {
             case CrossAppRequestType.TEXT_EXTRACTION:
                 var x = latestResult.Object.GetResult<T>() ;

@@ -65,7 +65,7 @@ namespace tornevo.Core.API.Utils
 			_apiClient.EndpointInfo = info;
 
 			Tlk.API.Licensing.AppCredentials creds = new();
-			creds.SetToken(TokenId);
+			creds.SetToken(TokenId, null, AuthorizationTypes.JWT);
 			_apiClient.SetCredentials(creds);
 		}
 		public async Task<Result<ProviderCredentials>> LoginToProvider(ParochosCredentials credsAuth, global::Tlk.API.Licensing.AppCredentialsStore credsStore)
@@ -100,16 +100,16 @@ namespace tornevo.Core.API.Utils
 			// The email is logged and the key and password are masked, so secrets never reach the
 			// log.
 			Log.WriteLine(new string[] { loginRequest.Email, "***", "***" }.ToText(" / "), true);
-			ParochosResult<LoginResponse> res_exec = await _apiClient.Login(loginRequest);
+			ParochosResult<tornevo.External.API.Parochos.LoginResponse> res_exec = await _apiClient.Login(loginRequest);
 			result.Merge(res_exec);
-			LoginResponse loginResponse = res_exec.Object;
+			tornevo.External.API.Parochos.LoginResponse loginResponse = res_exec.Object;
 			// The credentials are stored and the endpoint is switched only when the login finished
 			// and returned a response. Otherwise the errors are shown and the old client stays in
 			// place.
 			if (result.Finished && loginResponse != null)
 			{
 				ParochosCredentials creds = new ParochosCredentials(credsAuth.UserId, "");
-				creds.SetToken(loginResponse.Jwt, loginResponse.JwtExpiration);
+				creds.SetToken(loginResponse.Jwt, loginResponse.JwtExpiration, AuthorizationTypes.JWT);
 				result.Object = creds;
 
 				credsStore.Add(creds, true, true);
@@ -170,7 +170,7 @@ namespace tornevo.Core.API.Utils
             }
             else if (InvoiceSourceType == InvoiceDataSourceType.ERP)
             {
-				Result<ProviderService.Invoice> res_invorm = Deserialize<ProviderService.Invoice>(InvoiceData, JsonUtils.GetSettings(useDefaultResolver:false));
+				Result<ProviderService.Invoice> res_invorm = Deserialize<ProviderService.Invoice>(InvoiceData, JsonUtils.GetSettings());
 				ProviderService.Invoice invorm = res_invorm.Object;
 				if (invorm == null)
 				{
@@ -192,7 +192,7 @@ namespace tornevo.Core.API.Utils
 
 				// The preparation result is not merged into the returned result, so preparation
 				// errors do not stop the conversion below.
-				Result<ProviderService.Invoice> res_invoiceprep = ProviderService.ProviderInvoiceUtils.Prepare(invorm, default, InvoiceCalculationsUse.ApplyIfNoError);
+				Result res_invoiceprep = ProviderService.ProviderInvoiceUtils.Prepare(invorm, default, InvoiceCalculationsUse.ApplyIfNoError);
 
                 // Query logging is switched on only around the conversion. If CreateInvoiceSource
                 // throws, logging stays on.
@@ -236,7 +236,7 @@ namespace tornevo.Core.API.Utils
 			// The content is first normalized and its format detected. Only JSON and XML are
 			// turned into an invoice; for any other format invorm stays null and the lines below
 			// throw.
-			Result<MessageTransformation> trans = TextUtils.CanonicalizeText(contents);
+			Result<MessageTransformation> trans = TextUtils.CanonicalizeText(contents, true, null);
             if (trans.HasErrors)
 				throw new Exception("Error parsing invoice content: " + trans.ErrorsToString);
 			MessageTransformation body;
@@ -480,12 +480,12 @@ namespace tornevo.Core.API.Utils
             Out.LogInfo($"Synchronous Payment Step 1 - Request Payment Signature: Staring");
             string externalSystemId = invorm.GetExternalSystemId();
             var orchestrator = new SynchronousPaymentOrchestrator<InvoiceSource>(
-                cashRegisterPrefix: CashRegisterPrefix,
-                externalSystemId: externalSystemId,
-                apiClient: APIClient,
-                posManager: posManager,
-                posTerminal: posTerminal as POSTerminal,
-                saveInvoice: saveInvoice
+                cashRegisterId: CashRegisterPrefix,
+                invoiceRef: externalSystemId,
+                invoicingProviderClient: APIClient,
+                paymentProviderManager: posManager,
+                pOSTerminal: posTerminal as POSTerminal,
+                saveData: saveInvoice
             );
             Result<SynchronousPaymentOrchestrator<InvoiceSource>> res_step_1 = await Out.RunOne(async () => await API.Invoices.step1_RequestPaymentSignature(invorm, invdoc, posManager, posTerminal as POSTerminal, TransmissionTypes.IssueInvoice, orchestrator), "Synchronous Payment Step 1 - Request Payment Signature");
             if (res.Check(res_step_1).HasErrors)

@@ -26,7 +26,7 @@ namespace tornevo.Core.API.Utils
 
             // Setup must come before any use of app_data_dir or conn_singlefile below, since both
             // are read from the configured state.
-            Configuration.Setup(DatabaseKindEnum.SqlCe, appSettings, "tlk", "tornevo.Core-core");
+            Configuration.Setup(DatabaseKindEnum.SqlCe, appSettings, new[] { "tlk", "tornevo.Core-core" });
             Configuration.SetAvoidDbUsage();
             Core.Log.WriteLine("CommonHandlerDbSingleFile: Deployment.CopyDbInit(false);", true);
             // Starter files are put in place before the existence check, so the source path built

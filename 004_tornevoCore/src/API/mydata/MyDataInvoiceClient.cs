@@ -16,8 +16,8 @@ public abstract class ProviderInvoicingClient : ProviderAPIClientBase
     protected ProviderInvoicingClient(ProviderAttribute providerInfo): base(providerInfo.Name)
     {
         // Request logging stays on if it was already enabled, and is also switched on by the
-        // Both_SSE_Providers debug area.
-        Logrequests = Logrequests || CustomDebugLogging.Contains(DebugAreas.Both_SSE_Providers);
+        // provider invoicing debug area.
+        Logrequests = Logrequests || Configuration.CustomDebugLogging.Contains(DebugAreas.LOG_PROVIDERINVOICING);
         ProviderInfo = providerInfo;
     }
 

@@ -52,9 +52,9 @@ namespace tornevo.Core.ORM.ListViews
 			};
 
 			this.HiddenCollumns = new[] {
-				nameof(CorrelatedDigitalClientCorrelation.InvoiceCode),
-				nameof(CorrelatedDigitalClientCorrelation.InvoiceCounterparty),
-				nameof(CorrelatedDigitalClientCorrelation.InvoiceCounterpartyCountry),
+				nameof(DigitalClientCorrelation.InvoiceCode),
+				nameof(DigitalClientCorrelation.InvoiceCounterparty),
+				nameof(DigitalClientCorrelation.InvoiceCounterpartyCountry),
 				nameof(DigitalClientCorrelation.VehicleMovementPurpose),
 				nameof(DigitalClientCorrelation.IsDiffVehPickupLocation),
 				nameof(DigitalClientCorrelation.IsDiffVehReturnLocation),

@@ -107,7 +107,7 @@ namespace tornevo.Core.ORM.ListViews
         {
             return null;
         }
-        public virtual Result AllowEnabledRowSelection(ORMObject obj,bool issingeselection,bool askifnotrequired,bool allowifnotrequired,bool forTooltip)
+        public virtual Result AllowEnabledRowSelection(ORMObject obj,bool issingeselection = true,bool askifnotrequired = false,bool allowifnotrequired = false,bool forTooltip = false)
         {
             return null;
         }
@@ -227,8 +227,8 @@ namespace tornevo.Core.ORM.ListViews
         }
         public bool IsEditable()
         {            
-            // Every state except NonEditable counts as editable.
-            return EditabilityState != EditabilityState.NonEditable;
+            // Every state except Immutable counts as editable.
+            return EditabilityState != EditabilityState.Immutable;
         }
         
     }

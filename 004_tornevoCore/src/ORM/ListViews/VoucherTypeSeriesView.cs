@@ -54,7 +54,7 @@ namespace tornevo.Core.ORM.ListViews {
             };
             this.HideTotalsRibbonGroups = true;
 
-            this.UserConfirm = ListView.UserConfirmEnum.Always;
+            this.UserConfirm = UserConfirmEnum.Always;
 
             this.ShowGroupedColumns = false;
             this.HideGroupPanel = true;

@@ -56,7 +56,7 @@ namespace tornevo.Core.ORM.ListViews {
                 {nameof(ORM.Model.VoucherType.Caption),   new FieldView(){GridInvisible = true}}
             };
 
-            this.AddField(new tornevo.Core.ORM.Common_UserFavourite());
+            this.AddField(new Common_UserFavourite());
             this.DefaultProperties = new Tuple<string, bool>[] {
             };
             // Filtering and sorting are off so rows keep the vtyp_order sequence from GetData;
@@ -65,7 +65,7 @@ namespace tornevo.Core.ORM.ListViews {
             this.HideTotalsRibbonGroups = true;
             this.ShowFindPanel = true;
 
-            this.UserConfirm = ListView.UserConfirmEnum.Always;
+            this.UserConfirm = UserConfirmEnum.Always;
 
             this.ShowGroupedColumns = false;
             this.HideGroupPanel = true;

@@ -1,10 +1,13 @@
 namespace tornevo.Core.ORM.ListViews;
 
+using System.ComponentModel;
+using DevExpress.Data;
+
 public class InvoicesView : ListView<ReportDataObject>
 {
     public InvoicesView()
     {
-        Name = nameof(Visibility.Report);
+        Name = "Report";
         DataEntity = DataEntityEnum.Invoice;
 
         GridEnabled = true;
@@ -76,7 +79,7 @@ public class InvoiceVATView : ListView<InvoiceVATObject>
 
     public InvoiceVATView()
     {
-        Name = nameof(Visibility.InvoiceVATReport);
+        Name = "InvoiceVATReport";
         DataEntity = DataEntityEnum.InvoiceVAT;
         Columns = [nameof(InvoiceVATObject.FullDatetime), nameof(InvoiceVATObject.CountryForVat_ISO3166_2), nameof(InvoiceVATObject.InvoiceShortNameForGrid),
                     nameof(InvoiceVATObject.Customer),

@@ -140,6 +140,7 @@ namespace tornevo.Core.ORM.Model
         DeliveryNote = -2,
         ExportationWithBreakDown = -3,
         ExportationWithoutBreakDown = -4,
+        EntolaDapanis = -5,
     }
 
     /// <summary>

@@ -93,7 +93,7 @@ namespace tornevo.Core.ORM.Model
         {
             get
             {
-                CurrencyType code = CurrencyType.EUR;
+                myDATA.CurrencyType code = myDATA.CurrencyType.EUR;
                 // Matching ignores case; codes not in CurrencyType give null.
                 if (Enum.TryParse(this.AlphabeticCode, true, out code))
                     return code;

@@ -291,7 +291,7 @@ public abstract class Customer : ORMObjectCustomFieldsSave, IAuditable, ISupport
     /// </summary>
     public string AFMWithBranchIdOrNull
     {
-        get => TextUtils.FormatTextWithSuffix(AFM, BranchId);
+        get => TextUtils.FormatTextWithSuffix(AFM, BranchId, null);
     }
 
     public string AFMWithBranchId

@@ -1,3 +1,4 @@
+using static tornevo.Core.Configuration;
 using static tornevo.Core.ORM.APIProviderEnum;
 using System;
 using System.Collections.Generic;

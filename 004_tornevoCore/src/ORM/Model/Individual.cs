@@ -29,7 +29,7 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// Omitting keepinternalcopy means true.
         /// </summary>
-        public Individual(DataRow row, tornevo.Core.Dict[] custom) : this(row, custom, true) { }
+        public Individual(DataRow row, tornevo.Core.Dict[] custom = null) : this(row, custom, true) { }
         public Individual(tornevo.Core.Dict row, tornevo.Core.Dict[] custom, bool keepinternalcopy) : base(row, custom, keepinternalcopy) { }
         public Individual(tornevo.Core.Dict row, tornevo.Core.Dict[] custom = null) : this(row, custom, true) { }
 
@@ -201,8 +201,8 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public override ContactType ContactType =>
             Internal ? ContactType.Internal :
-            this.CustomerType == CustomerTypeEnum.Corporate ? ContactType.BusinessEntity :
-            this.IsPrivateIndividual ? ContactType.NotSet :
+            this.CustomerType == CustomerTypeEnum.Corporate ? ContactType.Company :
+            this.IsPrivateIndividual ? ContactType.Private :
             (ContactType)this.Gender;
 
         /// <summary>

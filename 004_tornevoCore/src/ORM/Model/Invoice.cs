@@ -405,7 +405,7 @@ namespace tornevo.Core.ORM.Model
 
         public Note NotesFK = null;
 
-        public override void LoadChildren(bool ondemand)
+        public override void LoadChildren(bool ondemand = true)
         {
             // Child collections are loaded only for saved invoices (Code above 0) and only on
             // demand. A new invoice keeps Code -1 from the default constructor, so it skips this.
@@ -654,7 +654,7 @@ namespace tornevo.Core.ORM.Model
             this.Currency = PersistentData.ObjectLists.Currency_Euro;
         }
 
-        public override void LoadForeignKeyObjects(bool ondemand)
+        public override void LoadForeignKeyObjects(bool ondemand = true)
         {
             if (ondemand)
             {

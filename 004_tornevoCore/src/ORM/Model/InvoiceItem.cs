@@ -48,7 +48,7 @@ namespace tornevo.Core.ORM.Model
             this.Code = -1;
         }
         public InvoiceItem(Dict row, Dict[] custom = null) : base(row, custom, true) { }
-        public InvoiceItem(System.Data.DataRow row, Dict[] custom) : base(row, custom, true) { }
+        public InvoiceItem(System.Data.DataRow row, Dict[] custom = null) : base(row, custom, true) { }
 
         public bool IsAllowedCustomField(CustomField customfield)
         {
@@ -506,7 +506,7 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// Foreign keys and extra amounts are computed only for on-demand loads.
         /// </summary>
-        public override void LoadForeignKeyObjects(bool ondemand)
+        public override void LoadForeignKeyObjects(bool ondemand = true)
         {
             if (ondemand)
             {
@@ -539,7 +539,7 @@ namespace tornevo.Core.ORM.Model
             }
         }
 
-        public void CalculateExtraAmounts(string appversion)
+        public void CalculateExtraAmounts(string appversion = null)
         {
             // A null appversion falls back to the version stored on the line. It is passed to
             // every rounding below.

@@ -226,7 +226,7 @@ public class ItemsInventoryDataObject : BaseDataObject
         tornevo.Core.API.ItemsInventoryEdit.GetSnapshotDate(FullDatetime) :
         tornevo.Core.API.ItemsInventoryEdit.GetSnapshotDate(InventoryRecordDate);
 
-    public string PeriodCaption => Period != null ? Period.GetCaption() : "";
+    public string PeriodCaption => Period != null ? Period.GetCaption(null, null) : "";
 
     public void SetFromPair(InventoryPair pair)
     {

@@ -26,7 +26,7 @@ public class MYFList : ORMObject, ITimeValue
     {
         if (ondemand)
         {
-            Children = conn.ORMListObject<GroupedInvoices>("myfl_code = " + this.Code.ToString());
+            Children = Conn.ORMListObject<GroupedInvoices>("myfl_code = " + this.Code.ToString());
         }
     }
 

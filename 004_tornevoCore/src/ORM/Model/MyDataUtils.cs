@@ -28,7 +28,7 @@ public static class MyDataUtils
     /// </summary>
     public static NotifySendMethod? GetSendMethod(this NotifySendMethod? value)
     {
-        return value == null || (tornevo.Core.API.Invoices.IsOtherMyDATAProvider() == null && value == NotifySendMethod.Default) ? OptionsSendMethod : value;
+        return value == null || (tornevo.Core.API.Invoices.IsOtherMyDATAProvider(null) == null && value == NotifySendMethod.Default) ? OptionsSendMethod : value;
     }
 
     public static bool RequiresEmail(this NotifySendMethod value)

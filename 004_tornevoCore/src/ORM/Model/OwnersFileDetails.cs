@@ -26,7 +26,7 @@ namespace tornevo.Core.ORM.Model
             string filename_ = null;
             // An explicit filename wins. Otherwise the name is the URL text after
             // "/{ownerFolder}/provider_invoices", or null when that text is absent.
-            FileName = filename ?? ((DownloadUrl != null && (filename_ = DownloadUrl.ExtractSubStringAfterText("/"+ownerFolder+"/provider_invoices")) != null) ? filename_ : filename);
+            FileName = filename ?? ((DownloadUrl != null && (filename_ = TextUtils.ExtractSubStringAfterText(DownloadUrl, "/"+ownerFolder+"/provider_invoices")) != null) ? filename_ : filename);
         }
         public string DownloadUrl { get; set; }
         public string LocalFilename { get; private set; }

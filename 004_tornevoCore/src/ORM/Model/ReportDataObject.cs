@@ -806,5 +806,21 @@ namespace tornevo.Core.ORM.Model
         [ModelAttributes(Field = "invi_billto")]
         public string InvoiceBillTo { get; protected set; }
 
+        [ModelAttributes(Field = "invi_code")]
+        public int InvoiceORMCode { get; protected set; }
+
+        private Invoice invoiceORM;
+
+        /// <summary>
+        /// The row's invoice, read once when one of its myDATA columns is shown.
+        /// </summary>
+        private Invoice InvoiceORM => invoiceORM ??= InvoiceORMCode > 0 ? Configuration.conn.ORMObject<Invoice>(InvoiceORMCode) : null;
+
+        public string UidmyData => InvoiceORM?.UidmyData;
+        public string MarkmyData => InvoiceORM?.MarkmyData;
+        public string CancellationMark => InvoiceORM?.CancellationMark;
+        public string InvoiceMyDATAProvider => InvoiceORM?.InvoiceMyDATAProvider;
+        public string InvoiceProviderUrl => InvoiceORM?.InvoiceProviderUrl;
+
     }
 }

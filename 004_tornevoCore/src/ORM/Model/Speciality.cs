@@ -68,7 +68,7 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public string NameTranslated
         {
-            get { return S(this.Name); }
+            get { return Translations.S(this.Name); }
         }
 
         /// <summary>

@@ -1217,7 +1217,12 @@ namespace tornevo.Core.ORM.Model
             }
         }
 
-        public string NameWithoutBrackets => Name.RemoveTextInBrackets().Trim();
+        public string NameWithoutBrackets => TextUtils.RemoveTextInBrackets(Name).Trim();
+
+        /// <summary>
+        /// Column of the voucher type list whose cell the list view fills from its HTML pattern.
+        /// </summary>
+        public string NameUnbound => null;
 
         public VoucherGrids MainGrid
         {

@@ -138,7 +138,7 @@ namespace tornevo.Core.ORM.Model
 			myDATA.MyDataSupported? isSupported = null;
 			// A non-null validation result means the type cannot go through myDATA, so the
 			// provider and IAPR channels are dropped.
-			if (this.VoucherType.Validate_SupportMyData() != null)
+			if (tornevo.Core.API.VoucherTypeExtras.Validate_SupportMyData(this.VoucherType) != null)
 			{
 				isSupported = myDATA.MyDataSupported.NotSupportedVoucherType;
 				channels.RemoveAll(x => x == TransmissionChannelEnum.Provider);
@@ -208,7 +208,7 @@ namespace tornevo.Core.ORM.Model
                 // Channels the loaded voucher type rejects are filtered out. If the type has not
                 // been loaded yet, nothing is filtered.
                 TransmissionChannel = ParseTokensValue(value)
-                    .Where(x => vouchertype == null || vouchertype.Validate_TransmissionChannel(x) == null).ToArray();
+                    .Where(x => vouchertype == null || tornevo.Core.API.VoucherTypeExtras.Validate_TransmissionChannel(vouchertype, x) == null).ToArray();
                 // EAFDS in the text sets MachineSign_User in turn, and its setter then checks the
                 // array again.
                 MachineSign_User = TransmissionChannel.Any(x => x == TransmissionChannelEnum.EAFDS);
@@ -219,7 +219,7 @@ namespace tornevo.Core.ORM.Model
         {
 	        // Empty tokens from a trailing separator are skipped. Each token is trimmed before it
 	        // is mapped to an enum.
-	        return value.Split(", ").Where(x => !string.IsNullOrEmpty(x)).Select(x => (x?.Trim()).ParseByEnumAttribute<TransmissionChannelEnum>());
+	        return value.Split(", ").Where(x => !string.IsNullOrEmpty(x)).Select(x => EnumUtils.ParseByEnumAttribute<TransmissionChannelEnum>(x?.Trim()));
         }
 
         /// <summary>

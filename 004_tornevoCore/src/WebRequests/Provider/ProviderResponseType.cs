@@ -115,7 +115,7 @@ namespace tornevo.Core.WebRequests.Provider
         public string InvoiceInfo => ProviderRequestDoc.GetInvoiceShortPreview(this.ProviderRequestDoc?.ProviderDocument, null);
         public string GetAuthenticationCode => this.authenticationCode;
 
-        public void SetProviderRequestDoc(InvRequestKind requestkind, IO.Swagger.Model.Invoice inv_prov, tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType invdoc)
+        public void SetProviderRequestDoc(InvRequestKind requestkind, IO.Swagger.Model.Invoice inv_prov, tornevo.Core.ORM.Model.myDATA.AadeBookInvoiceType invdoc = null)
             => ProviderRequestDoc = new ProviderRequestDoc(requestkind, inv_prov, invdoc);
 
         /// <summary>

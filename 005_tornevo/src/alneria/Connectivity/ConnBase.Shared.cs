@@ -168,7 +168,7 @@ namespace alneria.Connectivity
 
         public abstract API.Result DropDbTable(string table, bool onlyifexists = true, bool drop_fk = false, string cstring = null);
 
-        public abstract API.Result CreateDbTable(string table, string column_identity_name, ColumnDefinition[] columns, ForeignKeyDefinition[] foreign_keys, int init_seed, string cstring = null, string identity_specification = null, bool onlyifnotexists = true);
+        public abstract API.Result CreateDbTable(string table, string column_identity_name, ColumnDefinition[] columns, ForeignKeyDefinition[] foreign_keys = null, int init_seed = 1000, string cstring = null, string identity_specification = null, bool onlyifnotexists = true);
 
         public abstract API.Result ModifyDbTableColumn(string tablename, string columnname, string specification, string cstring = null, bool onlyifexists = true);
 

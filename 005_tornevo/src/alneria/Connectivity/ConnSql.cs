@@ -2177,8 +2177,8 @@ ON            {table}
         }
 
         public override Result CreateDbTable(string table, string column_identity_name,
-                                             ColumnDefinition[] columns, ForeignKeyDefinition[] foreign_keys,
-                                             int init_seed, string cstring = null, string identity_specification = null, bool onlyifnotexists = true)
+                                             ColumnDefinition[] columns, ForeignKeyDefinition[] foreign_keys = null,
+                                             int init_seed = 1000, string cstring = null, string identity_specification = null, bool onlyifnotexists = true)
         {
             identity_specification = identity_specification ?? $"int IDENTITY ({init_seed},1) NOT NULL";
             cstring = cstring ?? GetCS(false);

@@ -11,6 +11,7 @@ using MySqlConnector;
 using Tlk.API;
 using Tlk.API.Licensing;
 using Tlk.WebRequests;
+using Alneria.WebRequests;
 
 namespace alneria.Connectivity;
 
@@ -109,7 +110,7 @@ public class ConnSqlServer : ConnSql
 				// of earlier clauses valid after text is added.
 				foreach (SQLPartTable item2 in enumerable2.OrderByDescending((SQLPartTable x) => x.WherePart?.Match?.Index))
 				{
-					Result<(string, IEnumerable<DbParameter>)?> result = PrepareUserIdWhereClause(item2, param, firstclause: false);
+					Result<(string, IEnumerable<DbParameter>)?> result = PrepareUserIdWhereClause(item2, param, forupdate: false);
 					if (result.HasErrors)
 					{
 						throw result.ToException();
@@ -220,7 +221,7 @@ public class ConnSqlServer : ConnSql
 	public async Task PromptForPassword(SqlCredentials sqlcred = null)
 	{
 		sqlcred = sqlcred ?? Credentials;
-		(sqlcred.Password, _) = await tornevo.Core.Configuration.Out.ShowInputBox<string>($"Password for {sqlcred.Username}@{sqlcred.Hostname}:", inputkind: InputKindEnum.Secret);
+		(sqlcred.Password, _) = await tornevo.Core.Configuration.Out.ShowInputBox<string>($"Password for {sqlcred.Username}@{sqlcred.Hostname}:", inputKind: InputKindEnum.Secret);
 	}
 
 	/// <summary>
@@ -327,7 +328,7 @@ public class ConnSqlServer : ConnSql
 				for (int j = 0; j < array3.Length; j++)
 				{
 					Match match = array3[j];
-					(string paramNameOrig, string paramNameProxy, DbType type) tuple = list3.FirstOrDefault(((string paramNameOrig, string paramNameProxy, DbType type) x) => x.paramNameOrig.EqNoCase(match.Value, ignoreempties: false));
+					(string paramNameOrig, string paramNameProxy, DbType type) tuple = list3.FirstOrDefault(((string paramNameOrig, string paramNameProxy, DbType type) x) => x.paramNameOrig.EqNoCase(match.Value));
 					// Named proxy placeholders are kept in blob mode because the blob slots are
 					// not positional. Otherwise every placeholder becomes '?' in order of
 					// appearance.
@@ -353,7 +354,7 @@ public class ConnSqlServer : ConnSql
 			{
 				// When no app credentials are set, the user key comes from a caller parameter with
 				// the configured name.
-				text3 = params_orig.FirstOrDefault((DbParameter x) => x.ParameterName.EqNoCase(pname_userkey, ignoreempties: false))?.Value?.ToString();
+				text3 = params_orig.FirstOrDefault((DbParameter x) => x.ParameterName.EqNoCase(pname_userkey))?.Value?.ToString();
 			}
 			list.InsertRange(0, new DbParameter[4]
 			{
@@ -587,7 +588,7 @@ public class ConnSqlServer : ConnSql
 
 	public virtual int UpdateTableView(string tablename, string cs)
 	{
-		return ExecuteScript(DbServer.UpdateTableView("@tablename"), cs, onlyfirstrow: false, new DbParameter[1]
+		return ExecuteScript(DbServer.UpdateTableView("@tablename"), cs, returnidentity: false, dbparameters: new DbParameter[1]
 		{
 			Db.DbParameter("@tablename", tablename)
 		});

@@ -37,6 +37,8 @@ public abstract class Db
     {
         Pooled = 0,
         LongLived = 1,
+        /// <summary>A provider that hands out its connections itself (overrides both DbConnection methods).</summary>
+        NoStrategy = 2,
     }
 
     /// <summary>

@@ -95,10 +95,10 @@ namespace alneria.Connectivity
         /// finish and dispose. ProcessResults and DataLoad are never stamped on this path, so
         /// Finish reports them as required steps that were not executed.
         /// </summary>
-        public LogCommandContext(string commandName, Action action, ConnSqlCommandBehavior commandBehavior, bool? force = false, int? consideredAsLong = null) : this(commandBehavior, force, consideredAsLong)
+        public LogCommandContext(string commandName, Action action, ConnSqlCommandBehavior? commandBehavior = null, bool? force = false, int? consideredAsLong = null) : this(commandBehavior, force, consideredAsLong)
         {
             this.CommandName = commandName;
-            Start(commandBehavior);
+            Start(commandBehavior ?? alneria.Connectivity.ConnSqlCommandBehavior.Default);
             ExecuteAction(action);
             Finish();
             Dispose();
@@ -491,8 +491,8 @@ namespace alneria.Connectivity
                     DbOperationType.SelectQuery,
                     duration,
                     success: true,
-                    cachedValue: UseCachedValue.Value,
-                    recordsAffected: RecordsReturned);
+                    usedCachedValue: UseCachedValue.Value,
+                    totalRecords: RecordsReturned);
             }
         }
         public TimeSpan? GetDbCommandDuration()
@@ -759,7 +759,7 @@ namespace alneria.Connectivity
                 var table = conn.GetTable(grp.Key, null, true, null, TableTypeEnum.Table);
                 LogWriteAsSqlComment("\nTable: " + table.Name);
                 // Indices are reloaded so indices created while testing an earlier group are seen.
-                table.LoadTableIndices(cs, reload: true);
+                table.LoadTableIndices(cs, forcereload: true);
                 var indexes = table.TableIndices?.Where(x => x.PRIMARY_KEY == false && x.UNIQUE == false);
 
 

@@ -27,7 +27,7 @@ namespace alneria.Connectivity
 			return ts;
 		}
 
-		public static (string, DateTime) PrepareLogCommand(DbCommand command)
+		public static (string command, DateTime executedAt) PrepareLogCommand(this DbCommand command)
 		{
 			string text = "";
 			try
@@ -46,7 +46,7 @@ namespace alneria.Connectivity
 							command.Connection == null || !tornevo.Core.Configuration.LogConnectionString ? "" : command.Connection.ConnectionString,
 							commandAsSql,
 							!scriptmode,
-							command.Parameters?.Cast<DbParameter>(), forceMsSql: true);
+							command.Parameters?.Cast<DbParameter>());
 
 							// In script mode each statement ends with a GO line so the log can be
 							// run as a batch script.
@@ -156,11 +156,6 @@ namespace alneria.Connectivity
 			}
 			return true;
 		}
-
-		/// <summary>
-		/// The command as SQL text with its parameter values, and the time it is logged at.
-		/// </summary>
-		public static (string command, DateTime executedAt) PrepareLogCommand(this DbCommand cmd) => (cmd.CommandAsSql(), Configuration.Now);
 
 		public static string CommandAsSql(this DbCommand cmd)
 		{

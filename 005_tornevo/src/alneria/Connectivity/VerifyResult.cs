@@ -18,14 +18,16 @@ namespace alneria.Connectivity
         ConsideredAsTrial = 1 << 5,
         IsNotSqlCe = 1 << 6,
         CannotGetPassword = 1 << 7,
-        VerifiedExStatus = 1 << 8,
-        FailedVerificationExStatus = 1 << 9,
-        TrialVersionExStatus = 1 << 10,
-        TrialVersionDetectionErrorExStatus = 1 << 11,
-        MissingPasswordExStatus = 1 << 12,
-        ErrorIsSqlCEExStatus = 1 << 13,
-        BigEnoughForExStatus = 1 << 14,
-        VerifedByHeaderDataExStatus = 1 << 15,
-        VerifiedForRealExStatus = 1 << 16,
+        // The names the SQL CE engine check (SqlEngine.SafeVerify) sets are the same findings as
+        // the names the checks (VerifyResultExtensions) read.
+        VerifiedExStatus = IsVerifiedReal,
+        FailedVerificationExStatus = IsNotVerifiedReal,
+        TrialVersionExStatus = ConsideredAsTrial,
+        TrialVersionDetectionErrorExStatus = 1 << 8,
+        MissingPasswordExStatus = CannotGetPassword,
+        ErrorIsSqlCEExStatus = IsNotSqlCe,
+        BigEnoughForExStatus = IsBigEnough,
+        VerifedByHeaderDataExStatus = IsVerifiedSafe,
+        VerifiedForRealExStatus = IsNotBigEnough,
     }
 }

@@ -100,11 +100,11 @@ namespace Alneria.WebRequests
 
 				Configuration.ConsoleOut.LogInfo(new[]
 					{
+						"Created new HttpClient instance",
 						$"HttpClient configuration:",
 						config.UseMockHttpClient ? "Using mock HttpClient" : "Using real HttpClient",
 						"Timeout set to " + config.TimeoutSeconds + " seconds",
-					}.ToTextLines(),
-					title: "Created new HttpClient instance");
+					}.ToTextLines());
 
 				_currentConfig = config;
 				_wrapper = new HttpClientWrapper(httpClient);
@@ -134,7 +134,7 @@ namespace Alneria.WebRequests
 				switch (Config.Current)
 				{
 					case SimulationScenario.ConnectivityFailure:
-						throw new HttpRequestException("Simulated connectivity failure.", null, HttpStatusCode.ServiceUnavailable);
+						throw new HttpRequestException("Simulated connectivity failure.");
 					case SimulationScenario.ServerError:
 						return new HttpResponseMessage(Config.ServerError_StatusCode)
 						{

@@ -111,9 +111,8 @@ namespace tornevo.Core
 		/// <returns></returns>
 		public override OutResult ShowDialog(string text, string title, OutChoices choices, DialogType dialogtype, bool sanitize = true, bool fixedwidth = false, bool istextbox = false, TimeSpan timeOut = default, System.Exception exc = null, string[] message_extra = null, object uccontrol = null, OutResult? defaultValue = null, int autoclose = 0) {
 
-			// The dialog type converts implicitly to a Lambda log level, so the dialog's severity
-			// sets the level of the log entry.
-			LogLevel loglevel = dialogtype;
+			// The dialog's severity sets the level of the log entry.
+			LogLevel loglevel = ToLogLevel(dialogtype);
 			string fulltext = new string?[] { title ?? dialogtype.ToString(), text }.ToText(": ");
 			// No prompt is ever shown here. The dialog only becomes one log entry, headed by the
 			// title, or by the dialog type when the title is null.
@@ -128,6 +127,14 @@ namespace tornevo.Core
 			}
 			return OutResult.OK;
 		}
+	
+		/// <summary>Error, Warning and Information map to the same Lambda levels; others are Information.</summary>
+		private static LogLevel ToLogLevel(DialogType dialogtype) => dialogtype switch
+		{
+			DialogType.Error => LogLevel.Error,
+			DialogType.Warning => LogLevel.Warning,
+			_ => LogLevel.Information,
+		};
 	}
 
 }

@@ -408,7 +408,7 @@ public abstract class ConsoleOut : OutBase
 			// A retry counter exists only when retries are wanted. A null counter means the first
 			// failure ends the loop.
 			if (retry_count_total > 0) {
-				retries = new ORM.Model.RetriesProgress(maxretries: retry_count_total);
+				retries = new ORM.Model.RetriesProgress(total: retry_count_total);
 			}
 			while (true) {
 				if (retries != null) {

@@ -72,12 +72,12 @@ public static class ModulesAccess
 
     public static string GetProductDescription()
     {
-        return Product.GetMemberDescription(true);
+        return ReflectionUtils.GetMemberDescription(Product, true);
     }
 
     public static string GetProductShortDescription(ProductsEnum? product = null)
     {
-        return (product ?? Product).GetMemberShortDescription(false);
+        return ReflectionUtils.GetMemberShortDescription(product ?? Product, false);
     }
 
     public static string CommonMissingModule_Message => string.Format(Resource1.AreasAccess_FeatureIsNotEnabledInProductX, GetProductDescription());

@@ -48,8 +48,11 @@ namespace tornevo.Core
             }
             if (PersistentData.CommonLists.Messages.ContainsKey(name.ToLower()))
             {
-                if (LOG_TRANSLATIONS) Log.WriteLine("\t" + PersistentData.CommonLists.Messages[name.ToLower()], false);
-                return PersistentData.CommonLists.Messages[name.ToLower()];
+                // The entry holds the text in every language; the asked one is taken, else the first.
+                var captions = PersistentData.CommonLists.Messages[name.ToLower()];
+                var text = (captions.FirstOrDefault(x => language != null && x.Language.ToString().EqNoCase(language)) ?? captions.FirstOrDefault())?.TranslatedCaption;
+                if (LOG_TRANSLATIONS) Log.WriteLine("\t" + text, false);
+                return text;
             }
             if (nullifNA)
             {

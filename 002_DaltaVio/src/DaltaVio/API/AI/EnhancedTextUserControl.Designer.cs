@@ -448,7 +448,7 @@ public class EnhancedTextUserControl : MyUserControl
         // 
         barBtnCopy.Hint = "Copy (Ctrl+C)";
         barBtnCopy.Id = 1;
-        barBtnCopy.SetCaptionIcon("Copy", DialogType.Copy);
+        barBtnCopy.SetCaptionIcon("Copy", new DevExpress.Utils.DxImageUri("copy;Office2013"));
         barBtnCopy.ItemShortcut = new DevExpress.XtraBars.BarShortcut(System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C);
         barBtnCopy.Name = "barBtnCopy";
         // 

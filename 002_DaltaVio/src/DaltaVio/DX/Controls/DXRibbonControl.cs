@@ -1,6 +1,6 @@
 using DevExpress.XtraBars;
 using System.Collections.Generic;
-using DXBars = DevExpress.XtraBars.Ribbon;
+using XtraRibbon = DevExpress.XtraBars.Ribbon;
 using System.Linq;
 
 namespace DaltaVio.DX.Controls {
@@ -10,7 +10,7 @@ namespace DaltaVio.DX.Controls {
         /// not a string never matches a tag.
         /// </summary>
         public static IEnumerable<TBarItem> GetBarItemByName<TBarItem>(
-            this DXBars.RibbonControl rc, string? name = null, string? tag = null) where TBarItem : BarItem
+            this XtraRibbon.RibbonControl rc, string? name = null, string? tag = null) where TBarItem : BarItem
             => rc.Items.OfType<TBarItem>().Where(x => (name != null && x.Name == name) || (tag != null && x.Tag as string == tag));
     }
 }

@@ -112,6 +112,10 @@ namespace DaltaVio.DX.Controls
             return base.ShowMessageBoxDialog();
         }
 
+        /// <summary>The content controls under the caption of the arguments (the input dialogs).</summary>
+        internal DialogResult ShowMessageBoxDialog(XtraDialogArgs dialogboxargs, Control[] content, bool sizable = true)
+            => ShowMessageBoxDialog(dialogboxargs, dialogboxargs.Caption, content, sizable);
+
         internal DialogResult ShowMessageBoxDialog(XtraDialogArgs dialogboxargs, string header, Control[] controls, bool sizable)
         {
             IsSizable = sizable;

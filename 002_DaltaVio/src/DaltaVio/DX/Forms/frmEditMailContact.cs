@@ -122,7 +122,7 @@ namespace DaltaVio.DX.Forms
 
             // Header and flow text are joined with two newlines, giving one blank line between
             // them.
-            var msg = TextUtils.ToTextLines(texts, sep: TextUtils.RepeatString(CommonAPI.NEWLINE, 2));
+            var msg = texts.ToTextLines(num_of_lines_between: 2);
             return msg;
         }
 

@@ -27,20 +27,21 @@ namespace DaltaVio.DX.Helpers
 
         public static Color GetByName(string name) => string.IsNullOrEmpty(name) ? Color.Empty : Color.FromName(name);
 
-        /// <summary>Repaints the images of the collection in the text colour of the current look.</summary>
-        public static void UpdateColor(ImageCollection images, UserLookAndFeel lookandfeel)
+        /// <summary>Repaints the images of the list in the text colour of the current look.</summary>
+        public static void UpdateColor(System.Windows.Forms.ImageList images, UserLookAndFeel lookandfeel)
         {
             if (images == null) return;
             Color text = DXSkinColors.ForeColors.ControlText;
-            foreach (Image image in images.Images)
+            for (int i = 0; i < images.Images.Count; i++)
             {
-                if (!(image is Bitmap bmp)) continue;
+                if (!(images.Images[i] is Bitmap bmp)) continue;
                 for (int x = 0; x < bmp.Width; x++)
                     for (int y = 0; y < bmp.Height; y++)
                     {
                         var p = bmp.GetPixel(x, y);
                         if (p.A > 0) bmp.SetPixel(x, y, Color.FromArgb(p.A, text));
                     }
+                images.Images[i] = bmp;
             }
         }
     }

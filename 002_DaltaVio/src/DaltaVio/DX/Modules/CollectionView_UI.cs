@@ -1436,7 +1436,7 @@ namespace DaltaVio.DX.Modules
 			CustomField[] customfields = null;
 			if ((this.DataType == DataEntityEnum.ProjectActualsWeeklyGroup) || (this.DataType == DataEntityEnum.ProjectActualsMonthlyGroup))
 			{
-				customfields = ORMObject.GetAllCustomFieldsForEntity("invoices", true, false, null, null).ToArray();
+				customfields = ORMObject.GetSortedcustomfields_ForEntity("invoices") ?? new CustomField[0];
 				var slotnames = ORMObject.GetCustomFieldSlotNames(typeof(ReportDataObject), customfields.Length);
 				this.gridcolumns = this.gridcolumns.Union(slotnames).ToArray();
 			}
@@ -1538,13 +1538,13 @@ namespace DaltaVio.DX.Modules
 							SetEditableCellColors(p.AppearanceCell);
 						}
 						p.OptionsFilter.AllowAutoFilter = p.OptionsFilter.AllowFilter = !FieldView_UI.DeriveToBool(Listview.DisableGridFilteringDefault, fieldview.DisableFilter);
-						p.AppearanceCell.TextOptions.HAlignment = fieldview.HAligh;
+						p.AppearanceCell.TextOptions.HAlignment = (HorzAlignment)fieldview.HAligh;
 						p.AppearanceCell.Options.UseTextOptions = true;
 						
 						if (fieldview.BestFit) p.BestFit();
 
 						if ((fieldview.FormatInfo != null)
-							&& (fieldview.FormatInfo.FormatType != FormatInfoType.None))
+							&& (fieldview.FormatInfo.FormatType != FormatType.None))
 						{
 							p.DisplayFormat.FormatType = fieldview.FormatInfo.FormatType;
 							p.DisplayFormat.FormatString = fieldview.FormatInfo.FormatString;
@@ -1883,7 +1883,7 @@ namespace DaltaVio.DX.Modules
 
 		protected virtual void SaveRecordChanges(T record)
 		{
-			if (record is ORMObjectSave os) os.SaveChanges(savereference: false);
+			if (record is ORMObjectSave os) os.SaveChanges();
 			else record.Save();
 		}
 
@@ -1900,7 +1900,7 @@ namespace DaltaVio.DX.Modules
 					// reported. Anything else reports null and clears the selection.
 					if ((rec1 != null) 
 						&& (rec1.Code > 0)
-						&& (Listview.AllowEnabledRowSelection(rec1, insertobj: true, setisdefault: false, dontthrow: true)?.Finished ?? false)) rec = rec1;
+						&& (Listview.AllowEnabledRowSelection(rec1)?.Finished ?? false)) rec = rec1;
                 }
                 if (Listview.SelectedObjectCodes == null) Listview.SelectedObjectCodes = new ObservableCollection<int>();
                 Listview.SelectedObjectCodes.Clear();
@@ -2104,7 +2104,7 @@ namespace DaltaVio.DX.Modules
 			{
 				var record = this.GridView.GetRow(e.RowHandle) as ORMObject;
 				if (!(record is tornevo.Core.ORM.Model.myDATA.InvoicesDocDataObject))
-				if (!Listview.AllowEnabledRowSelection(record, false).Finished)
+				if (!(Listview.AllowEnabledRowSelection(record, false)?.Finished ?? true))
 				{
 					e.RepositoryItem = disabledcheckboxedit;
 				}

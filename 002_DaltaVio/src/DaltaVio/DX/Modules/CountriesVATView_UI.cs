@@ -166,7 +166,7 @@ namespace DaltaVio.DX.Modules
                 // the reload below.
                 if (rowobj.Code > 0)
                 {
-                    Provider<FPA> request = new Provider<FPA>(rowobj, objectcode: 0, autorefresh: false);
+                    Provider<FPA> request = new Provider<FPA>(rowobj);
                     Result result = CountryVATAPI.Delete(request);
                     if (!result.Finished)
                     {
@@ -220,7 +220,7 @@ namespace DaltaVio.DX.Modules
                 // Untouched placeholder rows are accepted without validation, so the user can
                 // leave them empty.
                 if (IsEmptyRecord(rowobj)) return;
-                Provider<FPA> request = new Provider<FPA>(rowobj, objectcode: 0, autorefresh: false);
+                Provider<FPA> request = new Provider<FPA>(rowobj);
                 ResultItem? validation = CountryVATAPI.Validate(request);
                 if (validation != null)
                 {

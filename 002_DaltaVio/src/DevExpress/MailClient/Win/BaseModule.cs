@@ -22,14 +22,20 @@ namespace DevExpress.MailClient.Win {
     /// The navigator creates it once, calls InitModule, then ShowModule/HideModule each time the
     /// user switches to or away from its group; ribbon buttons reach it through ButtonClick.
     /// </summary>
-    public class BaseModule : XtraUserControl {
+    public class BaseModule : MyUserControl {
         /// <summary>
         /// Set when data shown by other modules changed (for example customers changed while
         /// invoicing), so that a module reloads when shown.
         /// </summary>
         public static bool UpdateDatasources = false;
 
-        protected internal MetaData metadata;
+        protected internal MetaData metadata { get => Metadata; set => Metadata = value; }
+        /// <summary>The filter of the module's list (date range and the ribbon's filter buttons).</summary>
+        public FilterCriteriaManager FilterCriteriaManager { get; set; }
+        /// <summary>The module is shown without the navigator's transition.</summary>
+        public bool WithoutAnimation { get; set; }
+        /// <summary>The zoom of the module's content (1 = 100%).</summary>
+        public float ZoomFactor { get; set; } = 1F;
         protected internal string partName;
 
         public BaseModule() {
@@ -115,6 +121,11 @@ namespace DevExpress.MailClient.Win {
         }
 
         protected virtual void LookAndFeelStyleChanged() {
+        }
+
+        /// <summary>The ribbon's refresh button reloads the module.</summary>
+        protected void BindManualRefreshButton() {
+            metadata?.BindRibbonButton("refresh", item => ManualReload(), metadata.AlwaysTrue);
         }
 
         protected virtual void ManualReload() {

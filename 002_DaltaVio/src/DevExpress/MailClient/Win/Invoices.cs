@@ -124,7 +124,7 @@ namespace DevExpress.MailClient.Win {
         /// </summary>
         void ShowAboutRow() {
             // Default on select first time load
-            Timer tmr = new Timer();
+            System.Windows.Forms.Timer tmr = new System.Windows.Forms.Timer();
             tmr.Interval = 100;
             tmr.Tick += tmr_Tick;
             tmr.Start();
@@ -134,7 +134,7 @@ namespace DevExpress.MailClient.Win {
             // cleared before the row is focused.
             lockUpdateCurrentMessage = false;
             FocusRow(0);
-            (sender as Timer).Stop();
+            (sender as System.Windows.Forms.Timer).Stop();
         }
         void FocusRow(int rowHandle) {
             gridView1.FocusedRowHandle = rowHandle;
@@ -378,7 +378,7 @@ namespace DevExpress.MailClient.Win {
             if (invoices == null || invoices.Length == 0) return;
             // All selected invoices are validated together. The first error stops the send before
             // the mail form opens.
-            var res = tornevo.Core.API.Invoices.ValidateSendEmail(invoices.Select(x => new Provider<tornevo.Core.ORM.Model.Invoice>(x, null, false)).ToArray());
+            var res = tornevo.Core.API.Invoices.ValidateSendEmail(invoices.Select(x => new Provider<tornevo.Core.ORM.Model.Invoice>(x, null)).ToArray());
             if (!res.Finished) {
                 tornevo.Core.Configuration.Out.ShowDialog(res.GetFirstError, "", OutChoices.OK);
                 return;
@@ -499,7 +499,7 @@ namespace DevExpress.MailClient.Win {
             if (AllowTrans(invoices, transdetail)) {
                 // The target type is taken from the first transformation entry, so the array must
                 // not be empty once AllowTrans has passed.
-                var result = tornevo.Core.API.Invoices.Transform(new Provider<tornevo.Core.ORM.Model.Invoice>(invoice, 0L, false), TransformInvoiceEnum.Transform, transdetail.First().NewVT, null, null);
+                var result = tornevo.Core.API.Invoices.Transform(new Provider<tornevo.Core.ORM.Model.Invoice>(invoice, 0L), TransformInvoiceEnum.Transform, transdetail.First().NewVT, null, null);
                 if (result.Finished) {
                     EditInvoice(result.Object, true);
                 } else if (!result.Handled) {
@@ -679,7 +679,7 @@ namespace DevExpress.MailClient.Win {
             if (e.Column.VisibleIndex == 0) {
                 tornevo.Core.ORM.Model.Invoice invoice = gridView1.GetRow(e.RowHandle) as tornevo.Core.ORM.Model.Invoice;
                 if (invoice == null) return;
-                CellDrawHelper.DoMarkOnLeft(e, gridView1, invoice.IsDraft ? EditorHelper.ColorEnum.Orange : EditorHelper.ColorEnum.Gray, true);
+                CellDrawHelper.DoMarkOnLeft(e, gridView1, invoice.IsDraft ? EditorHelper.ColorEnum.Orange : EditorHelper.ColorEnum.LightGray, true);
             }
             if (e.Column == gcVoucherType) {
                 tornevo.Core.ORM.Model.Invoice invoice = gridView1.GetRow(e.RowHandle) as tornevo.Core.ORM.Model.Invoice;

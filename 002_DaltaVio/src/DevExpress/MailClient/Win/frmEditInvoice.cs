@@ -148,7 +148,7 @@ namespace DevExpress.MailClient.Win {
                 // The items check applies only to voucher types whose main grid is Items. A null
                 // or empty allowed-item list aborts the dialog.
                 if (vd.MainGrid == tornevo.Core.ORM.Model.VoucherGrids.Items) {
-                    Item[] items = Items.GetAllAllowedInvoiceTypeItems(invoice.IsSales, invi_type);
+                    Item[] items = tornevo.Core.API.Items.GetAllAllowedInvoiceTypeItems(invoice.IsSales, invi_type, true);
                     if(items==null || items.Length<1) {
                         Out.ShowError(Resource1.NoItemsForInvoiceType);
                         DialogResult = DialogResult.Abort;
@@ -156,7 +156,7 @@ namespace DevExpress.MailClient.Win {
                     }
                 }
                 if(invoice.DocumentType == tornevo.Core.ORM.Model.DocumentTypeEnum.Invoices) {
-                    Invoices.SetRequiredTaxType(invoice);
+                    tornevo.Core.API.Invoices.SetRequiredTaxType(invoice);
                 }
                 // Voucher types with no MyDataInvoiceType skip this rule check. Rule M aborts with
                 // an error message.

@@ -273,6 +273,8 @@ namespace DevExpress.MailClient.Win {
 
         public void SetPriorityMenu(PopupMenu menu) { SetDropDown(bbiPriority, menu); }
         public void SetDateFilterMenu(PopupMenu menu) { SetDropDown(bbiDateFilter, menu); }
+        /// <summary>The starting column layouts of the lists ("ResetColumns").</summary>
+        public FilterColumnManager FilterColumnManager { get; } = new FilterColumnManager();
         public void SetTransformMenuDA(PopupMenu menu) { SetDropDown(bbiTransformDA, menu); }
         public void SetTransformMenuPayment(PopupMenu menu) { SetDropDown(bbiTransformPayment, menu); }
         public void SetTransformMenuApodEispraxisForou(PopupMenu menu) { SetDropDown(bbiTransformApodEispraxisForou, menu); }

@@ -31,12 +31,12 @@ namespace tornevo.Core.ORM.Model.External
 
 
         public string[] DescriptionParts => new string[] { AHTCode, AHTName, ClearingService };
-        public string Caption => DescriptionParts.ToText(" - ", removeNull: true);
+        public string Caption => DescriptionParts.ToText(" - ", removeempty: true);
         /// <summary>
         /// Duplicate parts are removed, so a name equal to the code or to the clearing service
         /// shows only once.
         /// </summary>
-        public string Description => DescriptionParts.Distinct().ToText(" - ", removeDupes: true, removeNull: true);
+        public string Description => DescriptionParts.Distinct().ToText(" - ", removeempty: true, uniqueOnly: true);
         /// <summary>
         /// Combines code, VAT number and clearing service code, so the same agency linked to
         /// several clearing services still gives distinct keys.
@@ -56,7 +56,7 @@ namespace tornevo.Core.ORM.Model.External
          
             // Only the Greek VAT number check can fail the record. The early return gives back the
             // same result as the fall-through.
-            if (!res.Check(API.CustomersCore.ValidateGreekAFM(AHTVATNumber, throwExceptionIfNotFound: false))) return res;
+            if (!res.Check(API.CustomersCore.ValidateGreekAFM(AHTVATNumber))) return res;
             return res;
         }
     }

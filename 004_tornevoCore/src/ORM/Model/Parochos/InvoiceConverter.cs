@@ -76,7 +76,7 @@ namespace tornevo.Core.ORM.Model.Parochos {
 
 			if (Configuration.DebugLevel == DebugLevel.Debug) {
 				string invdoc_xml = XML.SerializeObject(invdoc);
-				Configuration.ConsoleOut.ShowInfo(invdoc_xml, label: null, writetofile: true);
+				Configuration.ConsoleOut.ShowInfo(invdoc_xml, OutChoices.None);
 			}
 
 			InvoiceHeader invoiceHeader = new(publishType, invdoc.invoiceHeader, invorm.GetInvoiceShortName());
@@ -230,7 +230,7 @@ namespace tornevo.Core.ORM.Model.Parochos {
 
 			if (Configuration.DebugLevel == DebugLevel.Debug) {
 				string invdoc_xml = XML.SerializeObject(invdoc);
-				Configuration.ConsoleOut.ShowInfo(invdoc_xml, label: null, writetofile: true);
+				Configuration.ConsoleOut.ShowInfo(invdoc_xml, OutChoices.None);
 			}
 
 			var source = await CreateInvoiceSource(publishType, invdoc, (Invoice)_invorm);

@@ -52,6 +52,29 @@ namespace tornevo.Core.ORM.Model.Parochos
             this.cpvCode = cpvCode;
         }
         /// <summary>
+        /// A line from the myDATA row built for it: amounts, categories, units and classification
+        /// come from the row, the VAT percent (the line's rate as a percentage) and the CPV code
+        /// from the invoice line, which is null for a payments-only document.
+        /// </summary>
+        public InvoiceDetail(tornevo.Core.ORM.Model.InvoiceItem item, InvoiceRowType x)
+            : this(x.quantity, item?.Description ?? x.itemDescr, x.netValue, x.vatCategory,
+                  API.UBL.UBLBuilder.GetTaxCategoryType(x.vatCategory),
+                  ((int?)x.vatExemptionCategory).IfSpecified(x.vatExemptionCategorySpecified),
+                  x.vatAmount, (item?.Tax ?? 0) * 100, x.measurementUnit,
+                  Utils.ConvertToUBL_MeasurementUnitUbl(x.measurementUnit),
+                  GetClassificationCategory(x), GetClassificationType(x), item?.GetB2G_CpvCode())
+        {
+            this.lineNumber = x.lineNumber;
+            this.recType = ((int?)x.recType).IfSpecified(x.recTypeSpecified);
+            this.notVAT195 = x.notVAT195.IfSpecified(x.notVAT195Specified);
+            this.invoiceDetailType = ((int?)x.invoiceDetailType).IfSpecified(x.invoiceDetailTypeSpecified);
+            this.otherMeasurementUnitQuantity = ((int?)x.otherMeasurementUnitQuantity).IfSpecified(x.otherMeasurementUnitQuantitySpecified);
+            this.otherMeasurementUnitTitle = x.otherMeasurementUnitTitle;
+            this.lineComments = x.lineComments;
+            this.taxInfo = new TaxInfo(x);
+        }
+
+        /// <summary>
         /// Returns null rather than throwing when the code is not in the mapping table, so callers
         /// must accept a missing UBL reason.
         /// </summary>

@@ -192,7 +192,7 @@ namespace tornevo.Core.ORM.Model.Parochos
                 // Null when no voucher type fits the invoice type and its region; aa is passed as
                 // its plain decimal text, so 42 becomes "42".
                 return invoiceVoucherType is not null ? 
-                            invoiceVoucherType.GetInvoiceShortPreview(this.issueDate, this.series, aa: this.aa.ToString(), revoked:true) 
+                            invoiceVoucherType.GetInvoiceShortPreview(this.issueDate, this.series, this.aa.ToString()) 
                             : null;
             }
             return null;

@@ -4,7 +4,22 @@ namespace tornevo.Core.ORM.Model.Parochos
 {
 	public static partial class Utils
 	{
-		public static string ConvertToString<Tfrom>(Tfrom from) => Convert<Tfrom, string>(from);
+		public static string ConvertToString<Tfrom>(this Tfrom from) => Convert<Tfrom, string>(from);
+
+		/// <summary>
+		/// A myDATA value in the provider's form: an enum as text gives its XmlEnum name (the code the
+		/// XML carries, InvoiceType.Item11 gives "1.1"), or its name when it has none; other values
+		/// change type invariantly ("42" to 42L). Null gives the default.
+		/// </summary>
+		public static Tto Convert<Tfrom, Tto>(this Tfrom from)
+		{
+			if (from == null)
+				return default;
+			if (from is System.Enum e && typeof(Tto) == typeof(string))
+				return (Tto)(object)(tornevo.Core.API.Utils.EnumUtils.GetEnumAttr<System.Xml.Serialization.XmlEnumAttribute>(e)?.Name ?? e.ToString());
+			var target = System.Nullable.GetUnderlyingType(typeof(Tto)) ?? typeof(Tto);
+			return (Tto)System.Convert.ChangeType(from, target, System.Globalization.CultureInfo.InvariantCulture);
+		}
 
 		/// <summary>
 		/// Only runs when an address object exists; missing street, city or postal code become

@@ -8,7 +8,7 @@ namespace tornevo.Core.ORM.Model.UBL {
 		/// <summary>
 		/// Strips "BT" and turns "-" into "_", so "BT-10" is looked up as the enum name "_10".
 		/// </summary>
-		public static BT? FromText(string name) => name.Replace("BT", "").Replace("-", "_")?.GetByName<BT>();
+		public static BT? FromText(string name) => EnumUtils.GetByName<BT>(name.Replace("BT", "").Replace("-", "_"));
 	}
 
 	public class BusTermEmpty : BusTerm {

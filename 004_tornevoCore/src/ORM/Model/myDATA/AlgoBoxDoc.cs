@@ -6,6 +6,7 @@ using System.Linq.Dynamic.Core;
 using System.Threading.Tasks;
 using tornevo.Core.API;
 using tornevo.Core.API.Utils.Serialization;
+using static tornevo.Core.Configuration;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Model.Parochos;
 using tornevo.Core.SignBox;

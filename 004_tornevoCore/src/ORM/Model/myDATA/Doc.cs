@@ -15,6 +15,7 @@ using Newtonsoft.Json;
 using tornevo.Core.PersistentData;
 using tornevo.Core.ProviderService;
 using tornevo.Core.API.External.POS.Services;
+using tornevo.Core.API.Utils.Serialization;
 
 namespace tornevo.Core.ORM.Model.myDATA
 {

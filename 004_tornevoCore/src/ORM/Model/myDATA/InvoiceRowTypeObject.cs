@@ -867,6 +867,12 @@ namespace tornevo.Core.ORM.Model.myDATA {
         /// </summary>
         public string OptionItemName { get; set; }
 
+        /// <summary>
+        /// For the payment providers, which are no myDATA provider and fill their descriptions
+        /// themselves.
+        /// </summary>
+        protected ProviderAttribute() : base(null) { }
+
         public ProviderAttribute(MyDATAProviders provider, string optionitemname, string description, string name,
             string providerId, string url, int priority = 0) : base(description, name, providerId, url) {
             // Providers start with no disabling reason; subclasses set Enabled to disable them.

@@ -1,4 +1,5 @@
 using tornevo.Core.API.External;
+using tornevo.Core.API.Utils.Security;
 
 namespace tornevo.Core.ORM.Model.myDATA;
 

@@ -14,7 +14,7 @@ namespace tornevo.Core.ORM.Model.myDATA {
         public SignatureStatus PaymentStatus {
             // Only this getter tolerates a null detail, passing a zero amount and null signature
             // and id. The other getters below require a non-null detail.
-            get => PaymentSignatureInfo.GetPaymentCommonStatus(paymentmethoddetail?.ProvidersSignature?.Signature, paymentmethoddetail?.transactionId , paymentmethoddetail?.amount??0m);
+            get => PaymentSignatureInfo.GetPaymentCommonStatus(paymentmethoddetail?.ProvidersSignature?.Signature, paymentmethoddetail?.transactionId , paymentmethoddetail?.amount??0m, null);
         }
 
         public string paymentmethoddetail_transactionId {

@@ -25,7 +25,7 @@ public abstract class RuleBase<T, TData> : RuleBase<T> where TData : Describable
                                           LangEnum lang = LangEnum.el) {
         if (this.EntityPropertiesInfo.TryGetValue("Entity", out AllAttrsMany entityNameFields)) {
             string PropertyName = "Entity";
-            return Describable.GetCommonDescription(PropertyName, entityNameFields.CommonAttr, style | DescriptionStyles.ACode, lang);
+            return Describable.GetCommonDescription(PropertyName, entityNameFields.CommonAttr, style, lang);
         }
         else {
             return base.DescribeEntity(style,

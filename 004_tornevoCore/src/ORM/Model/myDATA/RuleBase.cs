@@ -42,7 +42,7 @@ public abstract partial class RuleBase<T> : Describable
         // Entity is assumed non-null, so ToString is called directly. The raw text is kept when no
         // translation is found.
         string s = Entity!.ToString()!;
-        s = s.TryGetTranslation() ?? s;
+        s = TranslateUtils.TryGetTranslation(s) ?? s;
 
         return s;
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using tornevo.Core.API;
 using tornevo.Core.API.External;
 using tornevo.Core.API.Utils;
+using tornevo.Core.API.Utils.Security;
 using tornevo.Core.API.Utils.URI;
 using tornevo.Core.WebRequests.Provider;
 using Tlk.API.Licensing;

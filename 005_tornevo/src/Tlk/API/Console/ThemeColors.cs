@@ -17,12 +17,16 @@ namespace Tlk.API.Console
 		/// </summary>
 		public ThemeColors(IAnsiConsoleStyles themeStyles)
 		{
-			this.Normal = themeStyles.InputPromptStyle?.Foreground ?? Color.Default;
-			this.Emphasis = themeStyles.LabelPromptStyle?.Foreground ?? Color.Default;
-			this.Error = themeStyles.ErrorStyle?.Foreground ?? Color.Red;
-			this.Input = themeStyles.ChoicesStyle?.Foreground ?? Color.Default;
-			this.Guides = themeStyles.LabelSeparatorStyle?.Foreground ?? Color.Grey50;
+			this.Normal = Pick(themeStyles.InputPromptStyle, Color.Default);
+			this.Emphasis = Pick(themeStyles.LabelPromptStyle, Color.Default);
+			this.Error = Pick(themeStyles.ErrorStyle, Color.Red);
+			this.Input = Pick(themeStyles.ChoicesStyle, Color.Default);
+			this.Guides = Pick(themeStyles.LabelSeparatorStyle, Color.Grey50);
 		}
+
+		// Spectre.Console's Style is a struct now: an unset style is default(Style).
+		private static Color Pick(Style style, Color fallback)
+			=> style.Equals(default(Style)) ? fallback : style.Foreground;
 
 		public ThemeColors(Color normal, Color emphasis, Color error, Color input, Color guides)
 		{

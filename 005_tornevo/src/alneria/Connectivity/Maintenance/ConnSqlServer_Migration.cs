@@ -24,7 +24,6 @@ using tornevo.Core.API.Utils.AnsiConsoleExt;
 using System.Runtime.CompilerServices;
 using alneria.Connectivity.MySql;
 using static tornevo.Core.API.Utils.EnumUtils;
-using SpectreProgressReporter = tornevo.Core.API.Utils.AnsiConsoleExt.SpectreProgressReporter;
 using Table = tornevo.Core.ORM.Model.Table;
 using tornevo.Core.DataTypes.Infrastructure.Database.DataMigration;
 using Report = tornevo.Core.API.Utils.AnsiConsoleExt.Report;
@@ -651,7 +650,7 @@ public class ConnSqlServer_Migration
                     textPrompt,
                     resumeFromRecord ? resumeFromRecordText : "Start data import?",
                     ""
-                }.ToTextLines(), OutChoices.OKCancel, OKResult: OutResult.OK) != OutResult.OK) 
+                }.ToTextLines(), OutChoices.OKCancel, defaultValue: OutResult.OK) != OutResult.OK) 
             {
                 // A cancel here sets UserCancelled, which the caller sees through dbmi.Finished
                 // and then stops before touching the database.
@@ -662,7 +661,7 @@ public class ConnSqlServer_Migration
             }
 
             #region Check if user exists already
-            Dict existingUser = conn.SelectLocalRecord("ALNERIA_Users", "user_id = " + userid, cs: cs_target);
+            Dict existingUser = conn.SelectLocalRecord("ALNERIA_Users", "user_id = " + userid, cstring: cs_target);
             if (existingUser != null && existingUser.Count > 0)
             {
                 string[] keys = ["user_code", "user_id", "user_enabled", "user_firstname", "user_lastname"];
@@ -1199,11 +1198,8 @@ public class ConnSqlServer_Migration
                     string whereclause_combined = whereclause.ToText(" AND ");
                     Result s = conn.DeleteLocalRecord(table.Name,
                         pkfieldname,
-                        whereclause: whereclause_combined,
-                        logCommand: false, 
-                        logCommandError: false, forceRecordLayoutInHistoryLog: false, 
-                        useMemoryCache: false, 
-                        cs: cs_target);
+                        where: whereclause_combined,
+                        cstring: cs_target);
                     if (r.Check(s).HasErrors)
                         return r;
 
@@ -1230,11 +1226,11 @@ public class ConnSqlServer_Migration
         bool added = false;
         foreach (var usertable in usertables_target)
         {
-            bool didnot_exist = conn.AddUserIdVersionIdColumns(dbmi, usertable.Name, cs_target);
+            bool didnot_exist = conn.AddUserIdVersionIdColumns(dbmi, usertable.Name, cs_target, setuseridvalue: null);
             added = added || didnot_exist;
         }
 
-        bool sourceIdAdded = conn.AddSourceIdColumn(dbmi, usertables_target, cs_target);
+        bool sourceIdAdded = conn.AddSourceIdColumn(dbmi, usertables_target, cs_target, setpkvalue: false);
         added = added || sourceIdAdded;
 
         return added;
@@ -1291,7 +1287,7 @@ public class ConnSqlServer_Migration
         dbmi?.Log(message);
         tornevo.Core.Log.WriteLine(message);
         consoleOut?.ConsoleOut_WriteLine(GetWithTag(message, dialogType, null, 
-            DialogTypeSymbols.Symbols), compact: null);
+            DialogTypeSymbols.Symbols));
 
         // Every log call shows the first stored error again as a dialog, so once an error exists
         // it is shown again on each later message. dbmi is dereferenced here even though the
@@ -1312,7 +1308,7 @@ public class ConnSqlServer_Migration
         // Any Options row whose user_id is not an int counts as 0. If the final user id is already
         // present, this returns an error item tagged UserIdExists, which UserConfirmation offers
         // to resolve by deleting that data.
-        var userids = conn.SelectLocalRecords("Options", cs: cs_target).Select(x => x["user_id"] is int id ? id : 0).ToList();
+        var userids = conn.SelectLocalRecords("Options", null, cstring: cs_target).Select(x => x["user_id"] is int id ? id : 0).ToList();
         if (userids.Contains(info_script.Final_UserId))
         {
             res.AddItem(new ResultItem<ValidateImportResult>($"There are existing data with user_id (Options)" +
@@ -1421,7 +1417,7 @@ public class ConnSqlServer_Migration
             // filter in the foreign key step above.
             conn_server.UpdateLocalRecords(t.Name,
                 new[] { $"{useridfield} = {info_script.Staging_UserId}", $"{visiblefield} = 1" }.ToText(" AND "),
-                new DbParameter[] { conn_server.Db.DbParameter(useridfield, info_script.Final_UserId) }, cs: target_cstring);
+                new DbParameter[] { conn_server.Db.DbParameter(useridfield, info_script.Final_UserId) }, cstring: target_cstring);
 
             await Task.Delay(1);
         }
@@ -1486,7 +1482,7 @@ public class ConnSqlServer_Migration
             var res_upload = await UploadToS3.UploadObject(target_folder,
                 local_fullfilename, hashId,
                 awss3, false, true,
-                storageclass: Amazon.S3.S3StorageClass.IntelligentTiering, expiresAt: expiresAt);
+                s3StorageClass: Amazon.S3.S3StorageClass.IntelligentTiering, expiresAt: expiresAt);
             if (r.Check(res_upload).HasErrors)
                 return r;
             r.Object = res_upload.Object?.FilenameToken;
@@ -1570,7 +1566,7 @@ public class ConnSqlServer_Migration
         FileInfo downloadPath = GetTempTimestampedFileInfo(fileext: FileExt.zip);
         string archiveFilename = downloadPath.FullName;
         // Download remote file (zip with record .json and .zip files with inputfile and exporteddatabase)
-        var res_download = await WebUtils.DownloadFile(uri, archiveFilename);
+        var res_download = await WebUtils.DownloadFile(uri, archiveFilename, md5check: null);
         if (res.Check(res_download).HasErrors)
             return res;
 

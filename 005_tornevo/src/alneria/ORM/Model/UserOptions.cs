@@ -144,7 +144,7 @@ namespace alneria.ORM.Model
 
         private static string Loginfo(string msg, string subject = null, DebugLevel? debug = null)
         {
-            return _out.LogInfo(msg, subject, DialogType.Information, debug, logdb: false, area: DebugAreas.LOG_USEROPTIONS);
+            return _out.LogInfo(msg, subject, DialogType.Information, debug, debugarea: DebugAreas.LOG_USEROPTIONS);
         }
 
         /// <summary>

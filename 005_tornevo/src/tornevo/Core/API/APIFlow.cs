@@ -32,7 +32,7 @@ namespace tornevo.Core.API
 
 			// A missing or invalid registration key stops validation immediately, before the owner
 			// check. The checkRegKey argument does not change this.
-			if (UserRegInfo.ValidKeyInstalled != Registration.RegKeyValidity.Valid)
+			if (UserRegInfo.ValidKeyInstalled != Registration.UserRegInfo.ValidKeyInstalledEnum.Yes)
 			{
 				result.AddError(Resource1.Support_RegistrationInfoIsNotAvailable, (string)null, (string)null, (string)null, 0);
 				return result;

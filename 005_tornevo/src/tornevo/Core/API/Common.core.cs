@@ -136,14 +136,14 @@ namespace tornevo.Core.API
         public static ResultItem CheckAboveZero(ORMField ormfield)
         {
             // Null counts as empty, so a missing value fails just like zero or a negative number.
-            if (ormfield.Value == null || ormfield.Value <= 0)
+            if (ormfield.Value == null || Convert.ToDecimal(ormfield.Value) <= 0)
                 return new ResultItem() { Message = Resource1.Common_FieldCannotBeEmpty, Tag = ormfield.PropertyName, Field = ormfield.FieldAttributes.Field };
 
             return null;
         }
         public static ResultItem CheckNotZero(ORMField ormfield)
         {
-            if (ormfield.Value == null || ormfield.Value == 0)
+            if (ormfield.Value == null || Convert.ToDecimal(ormfield.Value) == 0)
                 return new ResultItem() { Message = Resource1.Common_FieldCannotBeEmpty, Tag = ormfield.PropertyName, Field = ormfield.FieldAttributes.Field };
 
             return null;
@@ -154,7 +154,7 @@ namespace tornevo.Core.API
 
            
             // Null passes here; only an actual value below zero fails.
-            if (ormfield.Value != null && ormfield.Value < 0)
+            if (ormfield.Value != null && Convert.ToDecimal(ormfield.Value) < 0)
                 return new ResultItem() { Message = Resource1.Common_FieldValueCannotBeNegative, Tag = ormfield.PropertyName, Field = ormfield.FieldAttributes.Field };
 
             return null;

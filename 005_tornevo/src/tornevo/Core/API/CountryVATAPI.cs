@@ -66,7 +66,7 @@ namespace tornevo.Core.API
             // zero.
             foreach (FPA vts in list.OrderByDescending(x => x.Code))
             {
-                Provider<FPA> object_provider = new Provider<FPA>(vts, 0, false);
+                Provider<FPA> object_provider = new Provider<FPA>(vts, 0L);
 
                 ResultItem countyVatResult = Validate(object_provider);
 

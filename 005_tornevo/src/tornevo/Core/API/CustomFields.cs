@@ -59,8 +59,7 @@ namespace tornevo.Core.API
             Result result = new();
             if (!result.Check(CustomFields.CheckForValidName(name))) return result;
 
-            CustomField cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {code}",
-                                                                       given_dict: null, request_only_mandatory_columns: false);
+            CustomField cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {code}");
             if (!result.Check(CustomFields.CheckIfExists(cf))) return result;
             if (!result.Check(CheckUniqueName(name, cf.cufi_entity, cf))) return result;
             if (!result.Finished) return result;
@@ -121,26 +120,24 @@ AND     cufv_value is not null");
         public static Result Remove(int cf_code, int[] excl_orm_code)
         {
             Result result = new();
-            CustomField cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {cf_code}",
-                                                                       given_dict: null, request_only_mandatory_columns: false);
+            CustomField cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {cf_code}");
             // Replaces the result created above. A missing field or a stored value stops the
             // removal before any delete.
             result = ValidateChange(cf_code, excl_orm_code);
             if (!result.Finished) return result;
             Configuration.conn.DeleteLocalRecord(table: $"CustomFieldValues",
-                                                 pk_ormobject: "cufv_code",
+                                                 primary_key_field: "cufv_code",
                                                  where: $"cufi_code = {cf.Code}");
             Configuration.conn.DeleteLocalRecord(table: $"CustomFields",
-                                                 pk_ormobject: "cufi_code",
-                                                 given_ormobject_code: cf.Code);
+                                                 primary_key_field: "cufi_code",
+                                                 primary_key: (int?)cf.Code);
 
             return result;
         }
 
         public static Result ValidateChange(int cf_code, int[] excl_orm_code)
         {
-            var cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {cf_code}", 
-                                                               given_dict: null, request_only_mandatory_columns: false);
+            var cf = Configuration.conn.ORMObject<CustomField>(where: $"cufi_code = {cf_code}");
             return ValidateChange(cf, excl_orm_code);
         }
 
@@ -243,7 +240,7 @@ ORDER BY    CF.cufi_code";
                     // looking it up per value.
                     cfv.GetCustomFieldFK(cfs);
                 }
-                taskmeas?.LogBatchLoadFinish("CustomFieldValues", (bottomCode, maxCodeToLoad));
+                taskmeas?.LogBatchLoadFinish("CustomFieldValues", (bottomCode, maxCodeToLoad), recordsDict: null);
 
                 return result;
             }

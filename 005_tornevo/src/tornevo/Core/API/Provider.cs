@@ -136,7 +136,7 @@ namespace tornevo.Core.API
                 List<ORMField> props = ormobject.GetPropertiesForApi(false);
                 if (DEBUG)
                 {
-                    Utils.WriteLine(PrintApiParametersInfo(props.ToArray()));
+                    Log.WriteLine(PrintApiParametersInfo(props.ToArray()));
 
                 }
 
@@ -178,7 +178,7 @@ namespace tornevo.Core.API
                         // The value is copied onto the field first because CheckNullOrEmptyString
                         // reads it from the ORMField, not from the entity.
                         ormfield.Value = val;
-                        Result.Check(Common.CheckNullOrEmptyString(ormfield));
+                        Result.Check(CommonAPI.CheckNullOrEmptyString(ormfield));
 
                         #endregion
                         #region TYPE EVALUATION

@@ -511,12 +511,25 @@ namespace tornevo.Core.API
 			}
 			return other;
 		}
-		public virtual Result<F> CheckValue<F>(Result<F> other, bool copyObject = false)
+		/// <summary>
+		/// checkObject also counts a finished result without an object as failed.
+		/// </summary>
+		public virtual Result<F> CheckValue<F>(Result<F> other, bool copyObject = false, bool checkObject = false)
 		{
+			if (checkObject) other.CheckValue();
 			if (!other.Finished)
 				MergeItems(other);
 			else this.HasValue(other);
 			return other;
+		}
+
+		/// <summary>
+		/// The same check, giving back the other result's object.
+		/// </summary>
+		public virtual Result<F> CheckValue<F>(Result<F> other, out F value)
+		{
+			value = other.Object;
+			return CheckValue(other);
 		}
 
 		public virtual void MergeItems(IEnumerable<ResultItem>? items, MergeStrategyEnum? strategy = null, Type? setExcType = null, ResultItemKindEnum[] includeKind = null)

@@ -84,7 +84,7 @@ public class AwsLambda
 		// caller instead of landing in the Result.
 		response = this.client.InvokeAsync(request).GetAwaiter().GetResult();
 		var s = lambdafunction + ": " + response.StatusCode.ToString() + " " + response.HttpStatusCode.ToString();
-		Log.WriteLine(s, console: true);
+		Log.WriteLine(s); // Log also writes to Log.ConsoleOut when one is set
 		// The status line is recorded through AddError even on success, so callers checking for
 		// errors always see one.
 		res.AddError(s);

@@ -28,8 +28,7 @@ public static class IAMUserExtensions
         List<T> final = f0.ToList();
 
         Configuration.Out.ShowInfo(final.Select(x => $"{++idx}: {x.ShortDescription}").ToTextLines(), OutChoices.OK,
-            filterRes.Select(x => $"filter: {x.Description} ({x.initCount}) ({x.resultCount})").Union(orderbydesc.Select(x => $"order by desc: {x.Name}")).ToTextLines()
-            , displayInRow: true);
+            filterRes.Select(x => $"filter: {x.Description} ({x.initCount}) ({x.resultCount})").Union(orderbydesc.Select(x => $"order by desc: {x.Name}")).ToTextLines());
 
         return final;
 

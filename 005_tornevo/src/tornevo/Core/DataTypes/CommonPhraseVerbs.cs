@@ -22,5 +22,7 @@ namespace tornevo.Core.DataTypes
         When,
         [Common("The field", "Το πεδίο")]
         TheEntifyField,
+        [Common("has", "έχει")]
+        HAS,
     }
 }

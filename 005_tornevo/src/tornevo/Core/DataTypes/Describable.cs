@@ -168,9 +168,7 @@ namespace tornevo.Core.DataTypes
 
             // Get formatted value
             var formattedValue = val != null ?
-                ObjectExtensions.ToDefaultString(val, quoteString: false,
-                    treatNumbersAsNumeric: false,
-                    handleBool: true) :
+                val.ToDefaultString() :
                 null;
             
             // A null value still appears, shown as the localized "null" phrase instead of an empty
@@ -226,7 +224,7 @@ namespace tornevo.Core.DataTypes
                     compose_is = "="; // mathematical sign for is 
             }
 
-            result = new[]{propertyName, compose_is, formattedValue, compose_type_total}.ToText(" ", removeEmptyEntries: true).Trim();
+            result = new[]{propertyName, compose_is, formattedValue, compose_type_total}.ToText(" ", removeempty: true).Trim();
 
             return result;
         }
@@ -361,6 +359,17 @@ namespace tornevo.Core.DataTypes
         /// from the output.
         /// </summary>
         protected virtual string PostDescribePhrase(string propName, string text, LangEnum lang = LangEnum.el) => text;
+
+        /// <summary>
+        /// The text of an enum value's Common attribute in the language: Greek reads the short
+        /// description, English the description; null when the value has no Common attribute.
+        /// </summary>
+        protected string GetLocalizedText(Enum value, LangEnum lang)
+        {
+            var attr = value.GetEnumAttr<CommonAttribute>();
+            if (attr == null) return null;
+            return lang == LangEnum.el ? (attr.ShortDescription ?? attr.Description) : attr.Description;
+        }
 
     }
 

@@ -69,6 +69,19 @@ public class OwnerData : ORMObject
 		return _ormfields;
 	}
 
+	/// <summary>
+	/// New fields holding this owner's values, without the remove link (a secondary owner's row);
+	/// with ignoreExpires without the expires field. The shared sets of GetORMFieldArray hold the
+	/// values of the owner loaded last, so rows of several owners cannot be built from them.
+	/// </summary>
+	public ORMFields GetSecondaryOwnerFields(bool ignoreExpires)
+	{
+		var fields = new ORMFields(CreateORMFieldsStatic(DBMetaData)
+			.Where(f => !(ignoreExpires && f.PropertyName == nameof(expires))));
+		fields.InitObject(this);
+		return fields;
+	}
+
 	private static ORMFields CreateORMFieldsStatic(DBMetadata dbm)
 	{
 		return new ORMFields(dbm.GetField<OwnerData>(x => x.owner, null)

@@ -121,7 +121,7 @@ namespace tornevo.Core.Model
 
         protected string ConcatenateParts(IEnumerable<string> dataparts, string separator = "")
         {
-            return dataparts.ToTextLines(appendBetweenStrings: separator);
+            return dataparts.ToTextLines(inc_sep: separator);
         }
 
         /// <summary>

@@ -191,7 +191,14 @@ public class Conds : ICondition
 
 	public void ReplaceAllItems<T>(T[] items,T newValue) where T: Cond
 	{
-		Items.ReplaceAll(items, newValue);
+		// Every item equal to one of items is replaced by newValue, in place.
+		if (Items == null || items == null) return;
+		for (int i = 0; i < Items.Length; i++)
+		{
+			var item = Items[i];
+			if (items.Any(x => Equals(x, item)))
+				Items[i] = newValue;
+		}
 	}
 
 }

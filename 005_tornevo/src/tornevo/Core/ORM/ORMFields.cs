@@ -85,7 +85,7 @@ namespace tornevo.Core.ORM
         }
         public List<TContent> ToList()
         {
-            return ToArray().ToList();
+            return this.Cast<TContent>().ToList();
         }
 
         List<TContent>.Enumerator TColContent.GetEnumerator()

@@ -19,7 +19,7 @@ namespace tornevo.Core.WebRequests
         /// through its (dictionary, mapper) constructor, so the new() constraint alone is not
         /// enough: T must also declare that two-argument constructor or Activator throws.
         /// </summary>
-        public static async Task<Result<IEnumerable<T>>> ORMListObject<T,K>(IRequestDetails req, K mapper, string regex = null) where T : ORMObject<K>, new() where K: ORMapper
+        public static async Task<Result<IEnumerable<T>>> ORMListObject<T,K>(this IRequestDetails req, K mapper, string regex = null) where T : ORMObject<K>, new() where K: ORMapper
         {
             var result = new Result<IEnumerable<T>>();
             var res = await GenericWebRequest.Execute(req);
@@ -58,7 +58,7 @@ namespace tornevo.Core.WebRequests
         /// Blocks on ToDict, so calling this from a context with a single-threaded synchronization
         /// context can deadlock; the async list variant avoids that.
         /// </summary>
-        public static Result<T> ORMObject<T, K>(IRequestDetails req, K mapper, string regex = null) where T : ORMObject<K>, new() where K : ORMapper
+        public static Result<T> ORMObject<T, K>(this IRequestDetails req, K mapper, string regex = null) where T : ORMObject<K>, new() where K : ORMapper
         {
             var result = new Result<T>();
             var res = ToDict<T>(req, regex).GetAsyncResult();
@@ -156,10 +156,9 @@ namespace tornevo.Core.WebRequests
                         // sees the same media type.
                         string postContent = ModifyContentForDebugging(request.Content.ReadAsStringAsync().GetAwaiter().GetResult());
 
-                        request.Content = new StringContent(
-                            postContent,
-                             request.Content.Headers.ContentType
-                        );
+                        var contentType = request.Content.Headers.ContentType;
+                        request.Content = new StringContent(postContent);
+                        request.Content.Headers.ContentType = contentType;
                     }
                     bool printDebugInfoAlways = false;
 
@@ -222,7 +221,7 @@ namespace tornevo.Core.WebRequests
                         ex,
                         null,
                         httpResponse?.ReasonPhrase,
-                        httpResponse?.StatusCode ?? ex.StatusCode,
+                        httpResponse?.StatusCode, // .NET Framework's HttpRequestException carries no status code
                         result.Object,
                         result.ResponseTimestamp
                     );
@@ -309,9 +308,9 @@ namespace tornevo.Core.WebRequests
 
         private readonly bool enableSensitiveHeaders = false;
 
-        public HttpPrintableRequestDetails(HttpRequestMessage reqmsg, IRequestDetails req, bool prettyPrint = true)
+        public HttpPrintableRequestDetails(HttpRequestMessage reqmsg, IRequestDetails req, bool prettyPrint = true, bool showSensitiveInfo = false)
         {
-            var sensHead = enableSensitiveHeaders ? new string[] { } : sensitiveHeaders;
+            var sensHead = enableSensitiveHeaders || showSensitiveInfo ? new string[] { } : sensitiveHeaders;
 
             Method = reqmsg.Method.ToString();
             RequestUri = reqmsg.RequestUri;

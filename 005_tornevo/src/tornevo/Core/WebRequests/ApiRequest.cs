@@ -310,7 +310,7 @@ namespace tornevo.Core.WebRequests
             // only.
             var info = new HttpPrintableRequestDetails(reqmsg, this, showSensitiveInfo: true);
 
-            string json = info.JSON(jsonSettings: Jsonsettings);
+            string json = info.JSON(predefined: Jsonsettings);
             json = JsonPrint.PrettyPrintJsonWithInnerJson(json);
             return json;
         }

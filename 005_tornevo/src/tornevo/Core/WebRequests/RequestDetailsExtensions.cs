@@ -18,8 +18,8 @@ namespace tornevo.Core.WebRequests
                 url: request.Url, 
                 method: request.Method,
                 parameters: request.Parameters,
-                Authorization: auth,
-                headers: request.Header
+                cred: auth,
+                header: request.Header
             );
         }
     }

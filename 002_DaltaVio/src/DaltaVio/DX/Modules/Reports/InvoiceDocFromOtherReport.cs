@@ -163,7 +163,7 @@ namespace DaltaVio.DX.Modules.Reports
             if (res.UserCancelled) return;
             res.ShowDialog();
             var r = new RequestedInvoices<RequestedDoc, ResponseType>(res, myDATAProviders, AllowedChanges.CheckOnly);
-            r.LoadRequestedInvoices(res.RequestKind.Value, new Tagged<AadeBookInvoiceType>(res.Object.invoicesDoc.invoice), new Tagged<CancelledInvoiceType>(res.Object.cancelledInvoicesDoc.cancelledInvoice), AllowedChanges.None);
+            r.LoadRequestedInvoices(res.RequestKind.Value, new Tagged<AadeBookInvoiceType>(res.Object.invoicesDoc.invoice), new Tagged<CancelledInvoiceType>(res.Object.cancelledInvoicesDoc.cancelledInvoice), AllowedChanges.CheckOnly);
             InvokeOnReload();
         }
 

@@ -135,14 +135,14 @@ namespace DaltaVio.DX.Modules.Reports
 			}
 		}
 
-		public static Tuple<string, string> GetPOSPaymentsCredentialsFromDb(Form parent, string description, string descriptionurl, OptionsItem item_username, OptionsItem item_password, OptionsItem item_url, PaymentsNSPsAttribute payNsp)
+		public static Tuple<string, string> GetPOSPaymentsCredentialsFromDb(Form parent, string description, string descriptionurl, OptionsItem item_username, OptionsItem item_password, OptionsItem item_url, PaymentsNSPsAttribute payNsp, bool optiontosave = true)
 		{
 			using (MySimpleForm f = MetaData.CreateModalForm())
 			{
 				f.FormBorderStyle = FormBorderStyle.FixedSingle;
 				f.Focus();
 				f.Owner = parent;
-				var diag = MetaData.OpenUserControlInModal(typeof(AuthenticationDialogPaymentsOptionsItems), f.MyPanel, null, f, item_username, item_password, item_url, description, descriptionurl, true, payNsp?.SupportsISVPartner) as AuthenticationDialogPaymentsOptionsItems;
+				var diag = MetaData.OpenUserControlInModal(typeof(AuthenticationDialogPaymentsOptionsItems), f.MyPanel, null, f, item_username, item_password, item_url, description, descriptionurl, optiontosave, payNsp?.SupportsISVPartner ?? false) as AuthenticationDialogPaymentsOptionsItems;
 				if (diag.Cancelled) return null;
 				return new Tuple<string, string>(diag.Username, diag.Password);
 			}
@@ -214,6 +214,39 @@ namespace DaltaVio.DX.Modules.Reports
 			}
 			if (!mydatares.Finished)
 				res.MergeItems(mydatares);
+			return res;
+		}
+
+		/// <summary>
+		/// The credentials of a card-payment provider: asked for when missing (or when forced) and put
+		/// in the application's credential store; with saveToDb false they are not kept in the
+		/// provider's option items.
+		/// </summary>
+		public static Result CheckProviderCredentials(bool force_dialog, PaymentsNSPsEnum nsp, bool saveToDb = true)
+		{
+			var res = new Result();
+			if (!res.Check(UserRegInfo.ValidateIfTrial()))
+				return res;
+			var stored = PaymentsProviderCredentials.GetProviderCredentialsFromDb(nsp, true);
+			string userid = null, apikey = null;
+			if (force_dialog || !stored.Finished)
+			{
+				var (attr, desc, uname, pass, url, _) = GetOptoinsItemsForPaymentsNSPs(nsp);
+				var f = FormUtils.GetTopForm() ?? _Program.mainFormNew;
+				var credentials = GetPOSPaymentsCredentialsFromDb(f, desc, null, uname?.Item, pass?.Item, url?.Item, attr, saveToDb);
+				if (credentials == null || string.IsNullOrWhiteSpace(credentials.Item1) || string.IsNullOrWhiteSpace(credentials.Item2))
+				{
+					res.UserCancelled = true;
+					return res;
+				}
+				(userid, apikey) = (credentials.Item1, credentials.Item2);
+			}
+			else
+				(userid, apikey) = (stored.Object.UserId, stored.Object.SecretKey);
+
+			var creds = new PaymentsProviderCredentials(nsp, $"{nsp}-{userid}", userid, apikey,
+				Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production, ServiceKindEnum.API);
+			res.MergeItems(Configuration.AppCredentialsStore.Set(creds));
 			return res;
 		}
 
@@ -717,7 +750,7 @@ namespace DaltaVio.DX.Modules.Reports
 			return tornevo.Core.PersistentData.ObjectLists_MyData.GetLOVs(listtype).Select(x => x.LOVValue ?? x.CreateDefaultLOVValue()).ToList();
 		}
 
-		public static RepositoryItemTreeListLookUpEdit SetupEditorForClassificationPair(RepositoryItemTreeListLookUpEdit ri, MyDataListTypesEnum mydatatype, bool isnullable, InvoiceType? invoicetype)
+		public static RepositoryItemTreeListLookUpEdit SetupEditorForClassificationPair(RepositoryItemTreeListLookUpEdit ri, MyDataListTypesEnum mydatatype, bool isnullable = false, InvoiceType? invoicetype = null)
 		{
 			if (ri == null)
 				ri = DXLookup.CreateMyDataRepositoryItem(false, false, 2);

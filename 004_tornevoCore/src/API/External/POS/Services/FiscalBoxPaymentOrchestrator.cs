@@ -124,7 +124,7 @@ namespace tornevo.Core.API.External.POS.Services
             // built, so the new code sticks even if document creation fails.
             var next_intcode = invorm.GetNextInvoiceCode(invorm.InternalCode, true);
             invorm.InternalCode = next_intcode;
-            var res_doc = algo.CreateInvoiceDoc(new Provider<Invoice>(invorm, 0L, false), invdoc, next_intcode, MyDATAProviders.Provider_SignBox, requestType, CompleteInvoiceOrToken.CompleteInvoiceFromToken);
+            var res_doc = algo.CreateInvoiceDoc(new Provider<Invoice>(invorm, 0L), invdoc, next_intcode, MyDATAProviders.Provider_SignBox, requestType, CompleteInvoiceOrToken.CompleteInvoiceFromToken);
             var invoice = res_doc.Object;
             if (invoice == null)
             {

@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Spectre.Console;
+using Text = Spectre.Console.Text;
 using System.Xml.Serialization;
 
 namespace tornevo.Core.ORM.Model.myDATA.UBL

@@ -141,7 +141,7 @@ namespace tornevo.Core.ORM.Model.myDATA.UBL
         /// The rule enum member must carry a DescriptionAttribute. Otherwise the cast fails or
         /// yields null.
         /// </summary>
-        public static string GetFilename(SchemaRules rule) => ((DescriptionAttribute)GetEnumAttrCommon(rule)).Description + ".sch";
+        public static string GetFilename(SchemaRules rule) => ((DescriptionAttribute)rule.GetEnumAttrCommon()).Description + ".sch";
 
 
         /// <summary>
@@ -209,17 +209,13 @@ namespace tornevo.Core.ORM.Model.myDATA.UBL
 
         public Process ExecuteCommandProcess(string executable, IEnumerable<string> cmd_ar, bool redirect_out = true, bool redirect_error = true)
         {
-            // Output is read synchronously (readasync false), so a caller must drain redirected
-            // streams to keep the child from blocking on full pipes. Only the Process item of the
-            // returned tuple is kept.
+            // A caller must drain redirected streams to keep the child from blocking on full pipes.
+            // Only the Process item of the returned tuple is kept.
             var p = StartProcess(executable
                , args: cmd_ar.ToArray()
-               , window: WindowBehavior.NewWindowHidden
-               , redirect_output: redirect_out
+               , windowBehavior: WindowBehavior.NewWindowHidden
+               , redirect_out: redirect_out
                , redirect_error: redirect_error
-               , readasync: false
-               , startin: null
-               , username: null
                ).Item2;
             return p;
         }

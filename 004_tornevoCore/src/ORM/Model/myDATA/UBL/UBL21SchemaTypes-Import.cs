@@ -46,6 +46,16 @@ namespace tornevo.Core.ORM.Model.myDATA.UBL {
             set;
         }
     }
+    /// <remarks/>
+    [System.Xml.Serialization.XmlRootAttribute("documentation", Namespace="http://www.w3.org/2001/XMLSchema")]
+    public class Documentation {
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute("Component", Namespace="urn:un:unece:uncefact:documentation:2")]
+        public Component Component {
+            get;
+            set;
+        }
+    }
 }
 
 #pragma warning restore 1591

@@ -1,4 +1,7 @@
 using System.Data.Common;
+using ArrayExtensions;
+using System.ArrayExtensions;
+using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.AnsiConsoleExt;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.Output.ConsoleExTerminal;
@@ -81,7 +84,7 @@ namespace tornevo.Core.API.DBTasks {
         /// <summary>
         /// Declared here but the autocomplete lookup reads _AllWords through GetAllTerms.
         /// </summary>
-        static AutocompleteResults AllWords=new AutocompleteResults(null);
+        static AutocompleteResults AllWords=new AutocompleteResults((string)null);
 
         private enum argterms
         {
@@ -105,7 +108,7 @@ namespace tornevo.Core.API.DBTasks {
                 ConnBase.RemoteDB = true;
                 var conn = Configuration.conn_server;
                 var cred = conn.CreateDefaultCredentials("demo-aws");
-                var res = conn.ConnectToRemote(cred);
+                var res = conn.ConnectToRemote(cred, userkey: null);
             }
             else if (dbk == DatabaseKindEnum.SqlCe) {
                 ConnBase.RemoteDB = false;
@@ -211,7 +214,7 @@ namespace tornevo.Core.API.DBTasks {
                     if (r.Finished) {
                         if (expectresult) {
 
-                            var el = r.Object.AnsiSQLTable(null, fullinput, maxcolumns, showFields, true, true);
+                            var el = AnsiConsoleTableExtensions.AnsiSQLTable(r.Object, null, fullinput, maxcolumns, showFields, true, true);
 
                             terminal.RenderContent(el);
                         }

@@ -72,7 +72,7 @@ namespace tornevo.Core.API.Networking
 		public string AddressFamily => this.Address.AddressFamily.ToString();
 
 
-		public override string ToString() => new string[] { this.Address.ToString(), this.Port == 0 ? "" : this.Port.ToString() }.ToText(":", skip_empty: true);
+		public override string ToString() => new string[] { this.Address.ToString(), this.Port == 0 ? "" : this.Port.ToString() }.ToText(":", removeempty: true);
 
 
 

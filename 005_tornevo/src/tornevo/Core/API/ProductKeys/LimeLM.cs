@@ -81,6 +81,12 @@ namespace tornevo.Core.API.ProductKeys
         /// <summary>
         /// The ids are kept as strings because every posted value must be a string or string[].
         /// </summary>
+        /// <summary>The product's LimeLM ids, the ones ProductKeys.GetAll gives LimeLMMapper.</summary>
+        public const int DefaultProductId = 316;
+        public const int DefaultVersionId = 376;
+
+        public LimeLM(string api_key) : this(api_key, DefaultProductId, DefaultVersionId) { }
+
         public LimeLM(string api_key, int product_id, int version_id, string post_url = null, bool usewebroxy = true)
         {
             this.post_url = post_url ?? this.post_url;

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using tornevo.Core.API.Utils;
+using tornevo.Core.API.Utils.Serialization;
 using tornevo.Core.API.Utils.Reflection;
 using Amazon.IdentityManagement.Model;
 using System.Diagnostics.CodeAnalysis;
@@ -33,19 +34,27 @@ namespace tornevo.Core.API.ProductKeys
             return result;
         }
 
+        /// <summary>
+        /// The object's API-ready fields (codes included) as a Dict, and with prepareHtml an HTML
+        /// table of them (field, value), else "".
+        /// This tree's Provider has no OnlyApiReady helpers, so the fields are read through the API
+        /// JSON resolver (JsonUtils.OnlyApiReady2); every API-ready field is listed.
+        /// </summary>
         public static (Dict, string) PrepareHtmlResult<T>(Provider<T> provider, bool prepareHtml) where T : ORMObject, new()
         {
-            var orm_fields = provider.OnlyApiReadyORMFields(true, x => Provider<T>.HasOrderValue(x));
+            var json = new Dict();
+            if (JsonUtils.OnlyApiReady2(provider.Object, true, include_codes: true) is Newtonsoft.Json.Linq.JObject jo)
+            {
+                foreach (var prop in jo.Properties())
+                    json[prop.Name] = prop.Value is Newtonsoft.Json.Linq.JValue v ? v.Value : prop.Value.ToString(Newtonsoft.Json.Formatting.None);
+            }
             var html = "";
             if (prepareHtml)
             {
-                List<TColContent> content = new();
-                content.Add(orm_fields);
-                var md_table = new MdTable(content);
-                html = Markdown.ToHtml(md_table, MdOptions.Default) ?? "";
+                var md_table = new tornevo.Core.API.MdTable(json.Select(x => new object[] { x.Key, x.Value }).ToList(), new[] { "Field", "Value" });
+                html = tornevo.Core.API.Markdown.ToHtml(md_table) ?? "";
             }
-            var json = provider.OnlyApiReady(true);
-            return (json, html!);
+            return (json, html);
         }
 
 
@@ -161,7 +170,7 @@ namespace tornevo.Core.API.ProductKeys
                 }
                 // Serialised with single quotes, in the same bracketed form that SerializeArray
                 // produces.
-                var json = authar.SerializeObjectToJson(false, '\'');
+                var json = TextUtils.SerializeObjectToJson(authar, false, '\'');
                 set_vals.Add(ProductKeyFeature.Create(x => x.AuthorizedRecipients, json));
             }
 
@@ -269,7 +278,7 @@ namespace tornevo.Core.API.ProductKeys
 
             var limelm = new LimeLM(limelm_api_key);
             // auth_rec is always null here; recipients travel as a feature in set_vals instead.
-            var res = limelm.SetDetails(pkey.Code.Str(), acts, auth_rec, set_vals?.Select(x => x.Name).ToArray(), set_vals?.Select(x => x.Value).ToArray());
+            var res = limelm.SetDetails(pkey.Code.ToString(), acts, auth_rec, set_vals?.Select(x => x.Name).ToArray(), set_vals?.Select(x => x.Value).ToArray());
 
             if (!res.Finished)
             {

@@ -88,10 +88,10 @@ public class StoreBase<T>(StoreDatasource datasource, string? name, bool save = 
         else
         {
             if (total == 1)
-                Log.WriteLineDebug($"One " + itemlabel + " found.", pad: true);
+                Log.WriteLineDebug($"One " + itemlabel + " found.");
             else
                 Log.WriteLineDebug($"Multiple {itemlabel} found ({total}). " +
-                 "Latest one will be used.", pad: true);
+                 "Latest one will be used.");
         }
         return res;
     }

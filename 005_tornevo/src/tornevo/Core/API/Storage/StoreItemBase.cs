@@ -1,5 +1,6 @@
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.Model;
+using tornevo.Core.Model;
 
 namespace tornevo.Core.API.Storage;
 
@@ -53,6 +54,18 @@ public interface IStoreItemDate : IStoreItem
 /// </summary>
 public static class StoreItemExtensions
 {
+    /// <summary>
+    /// Items in the asked order of creation: Earliest/Oldest first, Latest first, Random shuffled;
+    /// None and First keep the stored order.
+    /// </summary>
+    public static IEnumerable<T> OrderList<T>(this IEnumerable<T> items, OrderExpression order) where T : IStoreItem => order switch
+    {
+        OrderExpression.Earliest or OrderExpression.Oldest => items.OrderBy(x => x.CreatedAt),
+        OrderExpression.Latest => items.OrderByDescending(x => x.CreatedAt),
+        OrderExpression.Random => items.OrderBy(x => Guid.NewGuid()),
+        _ => items,
+    };
+
     /// <summary>
     /// Sets the id only when none exists yet, so calling Init again keeps the first id.
     /// </summary>

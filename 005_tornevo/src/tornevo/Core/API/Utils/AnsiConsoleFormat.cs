@@ -54,7 +54,8 @@ public static class AnsiConsoleFormat
         if( maxlength is not null && text.Length >= maxlength)
         {
             var splits = text.SplitWithSeparators('.', '_');
-            return splits.ToTextLines(indent: 1);
+            // Every line after the first is indented by one space.
+            return splits.Select((x, i) => i == 0 ? x : " " + x).ToTextLines();
         }
         else { return text; }
     }
@@ -116,7 +117,7 @@ public static class AnsiConsoleFormat
         var head = $"timestamp: {time} {req.Url} ({req.Method.ToString()})"
             .AnsiColor(DialogType.Warning);
 
-        return new RenderInfo[] { new(head, TextFormatEnum.XML, ContentType: ContentType.Info), new (xml, TextFormatEnum.XML, ContentType: ContentType.Request) };
+        return new RenderInfo[] { new(head, TextFormatEnum.XML, contenttype: ContentType.Info), new (xml, TextFormatEnum.XML, contenttype: ContentType.Request) };
     }
 
     public static void AnsiJSON(this string text, string? header = null, bool wrapinpanel = false) => AnsiConsoleExt.AnsiConsoleExt.AnsiJSON(text, header, wrapinpanel);
@@ -147,7 +148,7 @@ public static class AnsiConsoleFormat
         {
             Out.ConsoleOut_WriteLine("");
             if(!usepanel) AnsiConsoleExt.AnsiConsoleExt.Write(AnsiConsoleExt.AnsiConsoleExt.Title("Request", null, ConsoleColor.Yellow, ConsoleColor.Gray));
-            Out.LogJson(CommonAPI.NEWLINE + text, "Request", title: usepanel);
+            Out.LogJson(CommonAPI.NEWLINE + text, "Request", wrapinpanel: usepanel);
 
         }
         else Log.WriteLine(text);
@@ -245,7 +246,7 @@ public static class AnsiConsoleFormat
     {
 
         var tree = new Tree(rootName);
-        TreeTextVisualizer.PopulateTree(tree, obj);
+        TreeTextVisualizer.PopulateTree(tree, obj, 0);
 
 
         return tree.ExportText();
@@ -281,7 +282,7 @@ public static class AnsiConsoleFormat
             else
             {
                 title = title.AnsiColor(DialogType.Error);
-                Out.ShowDialog(res, message: "", cancel: OutChoices.OK);
+                Out.ShowDialog(res, "", OutChoices.OK);
             }
 
 
@@ -312,7 +313,7 @@ public static class AnsiConsoleFormat
 
         ResultItem? res;
         // Only the first error is shown; a result without errors shows nothing.
-        if ((res = result.GetFirstError) != null) Out.ShowDialog(res, title  , cancel: OutChoices.OK);
+        if ((res = result.GetFirstError) != null) Out.ShowDialog(res, title, OutChoices.OK);
     }
 }
 

@@ -103,6 +103,14 @@ namespace tornevo.Core.API.Utils {
         }
 
         /// <summary>
+        /// The function must be given; every combination of options is accepted (no flag waits).
+        /// </summary>
+        private static void ValidateExecution(Delegate func, AsyncExecutionOptions options)
+        {
+            if (func == null) throw new ArgumentNullException(nameof(func));
+        }
+
+        /// <summary>
         /// Executes an asynchronous function with specified execution options.
         /// </summary>
         /// <param name="func">
@@ -175,7 +183,7 @@ namespace tornevo.Core.API.Utils {
             stopwatch.Stop();
             if (Configuration.LogAny) {
                 var elapsed = stopwatch.Elapsed.GetDurationDescription(TimeSpan.FromMicroseconds(0));
-                var txtoptions = options.GetFlags().ToText(seps: " | ");
+                var txtoptions = options.GetFlags().ToText(" | ");
                 Log.WriteLineDebug($"{methodName}: Execution Time: {elapsed} {txtoptions}");
             }
         }

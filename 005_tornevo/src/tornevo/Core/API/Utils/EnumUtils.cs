@@ -395,6 +395,12 @@ public static class EnumUtils
     public static CommonAttribute? GetEnumAttrCommon<KEnum>(this KEnum enumVal)
         where KEnum : Enum => enumVal.GetEnumAttr<CommonAttribute, KEnum>();
 
+    /// <summary>
+    /// The value's attribute of type TAttr (the enum type is the value's own).
+    /// </summary>
+    public static TAttr? GetEnumAttr<TAttr>(this Enum enumVal, bool inherit = false) where TAttr : Attribute
+        => GetEnumAttr<TAttr>(enumVal.GetType(), enumVal, inherit);
+
     public static TAttr? GetEnumAttr<TAttr>(Type enumType, object enumVal, bool inherit = false)
         where TAttr : Attribute => enumType.GetAllEnumAttr<TAttr>(enumVal, inherit: inherit)?.FirstOrDefault();
 
@@ -500,9 +506,8 @@ public static class EnumUtils
 
     public static TEnum? GetByName<TEnum>(string stringname) where TEnum : struct
     {
-        object? obj = null;
-        if (Enum.TryParse(typeof(TEnum), stringname, out obj))
-            return (TEnum)obj;
+        if (Enum.TryParse(stringname, out TEnum value))
+            return value;
         return null;
     }
 
@@ -724,7 +729,7 @@ public static class EnumUtils
     }
 
 
-    public static Dictionary<TEnum, TAttr> GetAttribute<TEnum, TAttr>(TEnum one)
+    public static Dictionary<TEnum, TAttr> GetAttribute<TEnum, TAttr>(this TEnum one)
         where TEnum : struct, Enum
         where TAttr : Attribute
     {

@@ -101,13 +101,13 @@ public static class FileIO
 
     public static async Task WriteAllBytesAsync(string path, byte[] bytes)
     {
-        await using var stream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None, 4096, true);
+        using var stream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None, 4096, true);
         await stream.WriteAsync(bytes);
     }
 
     public static async Task<byte[]> ReadAllBytesAsync(string path)
     {
-        await using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, true);
+        using var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read, 4096, true);
         var bytes = new byte[stream.Length];
         // A single ReadAsync may return fewer bytes than asked; the count is not checked.
         await stream.ReadAsync(bytes);

@@ -216,7 +216,7 @@ namespace tornevo.Core.API.Utils {
 			return filename;
 		}
 
-		public static Result<bool> EnsureFilenameExists(string filename) {
+		public static Result<bool> EnsureFilenameExists(this string filename) {
 			var result = new Result<bool>();
 			if (string.IsNullOrWhiteSpace(filename)) { result.AddError("Filename cannot be null or empty."); return result; }
 			try {
@@ -266,7 +266,7 @@ namespace tornevo.Core.API.Utils {
 			return r;
 		}
 
-		public static LocInFile[] FindAllTextInFile(string sfile, string text, bool onlyfirst = false, StringComparison option = StringComparison.OrdinalIgnoreCase) {
+		public static LocInFile[] FindAllTextInFile(this string sfile, string text, bool onlyfirst = false, StringComparison option = StringComparison.OrdinalIgnoreCase) {
 			string line;
 			var lines = new List<LocInFile>();
 			var file = new StreamReader(sfile);
@@ -693,12 +693,12 @@ namespace tornevo.Core.API.Utils {
 			return strout;
 		}
 
-		public static Result<FileInfo> ConcatenateFilesText(string inputFilesWithPattern, string outputFile, bool appendToTarget, Encoding? encoding = null, string? separator = null, FileCommonActionEnum? postAction=null) {
+		public static Result<FileInfo> ConcatenateFilesText(this string inputFilesWithPattern, string outputFile, bool appendToTarget, Encoding? encoding = null, string? separator = null, FileCommonActionEnum? postAction=null) {
 			string[]  filenames = Directory.GetFiles(Path.GetDirectoryName(inputFilesWithPattern), Path.GetFileName(inputFilesWithPattern));
 			return ConcatenateFilesText(filenames, outputFile, appendToTarget, encoding, separator, postAction);
 		}
 
-		public static Result<FileInfo>? ConcatenateFilesText(IEnumerable<string> inputFiles, string outputFile, bool appendToTarget = false, Encoding? encoding = null, string? separator = null, FileCommonActionEnum? postAction = null) {
+		public static Result<FileInfo>? ConcatenateFilesText(this IEnumerable<string> inputFiles, string outputFile, bool appendToTarget = false, Encoding? encoding = null, string? separator = null, FileCommonActionEnum? postAction = null) {
 			var result = new Result<FileInfo>();
 			try {
 				encoding ??= Encoding.UTF8;

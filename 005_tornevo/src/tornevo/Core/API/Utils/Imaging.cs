@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using static tornevo.Core.Configuration;
 
 
 
@@ -80,7 +81,7 @@ public static class Imaging
             if (bytes == null || bytes.Length == 0)
             {
                 // Null or empty input is logged and gives null instead of throwing.
-                Log.Exc("Image byte array is null or empty");
+                Log.WriteLine("Image byte array is null or empty");
                 return null;
             }
             // Bitmap requires its stream to stay open for the bitmap's lifetime, and this one is
@@ -177,7 +178,7 @@ public static class Imaging
         catch (Exception ex)
         {
             // Errors are shown to the user and turned into a null return.
-            Out.ShowError(ex.Message, ex: ex);
+            Out.ShowError(ex.Message, exc: ex);
         }
         return null;
     }

@@ -88,7 +88,8 @@ namespace tornevo.Core.API.Utils
             {
                 // Growing once to the final size avoids repeated doubling; for example 10 existing
                 // items plus 100 incoming grows to at least 110 up front.
-                EnsureCapacity(Count + collection.Count);
+                // List<T>.EnsureCapacity is not on .NET Framework; raising Capacity does the same.
+                if (Capacity < Count + collection.Count) Capacity = Count + collection.Count;
             }
 
             foreach (TSource item in source)

@@ -12,6 +12,7 @@ namespace tornevo.Core.API.Utils
         FourDigitNumber,
         FourDigitHex,
         DateTime,
-        Date
+        Date,
+        Sequential = Default
     }
 }

@@ -179,7 +179,7 @@ namespace tornevo.Core.API.Utils
                     // argument form is built.
                     windowsargs = CommandLineUtils.EscapeSpecialCharacters(windowsargs, OSPlatform);
                     windowsargs.ForEach(x => info.ArgumentList.Add(x));
-                    info.Arguments = windowsargs.ToText(" ", hideNull: false);
+                    info.Arguments = windowsargs.ToText(" ");
                     // ProcessStartInfo takes either Arguments or ArgumentList, not both, so one of
                     // them is cleared here.
                     if (useargumentlist)
@@ -281,7 +281,7 @@ namespace tornevo.Core.API.Utils
             {
                 clipboard.SetText(link);
             });
-            Configuration.Out.ShowDialog("Link copied to clipboard!", null, OutChoices.OK, DialogType.Success, duration: 3000);
+            Configuration.Out.ShowDialog("Link copied to clipboard!", null, OutChoices.OK, DialogType.Success, timeOut: TimeSpan.FromMilliseconds(3000));
 
         }
 
@@ -291,7 +291,7 @@ namespace tornevo.Core.API.Utils
             string correcturl = "";
             // Fully qualified file paths are passed on as they are; anything else is treated as a
             // web address.
-            if (Path.IsPathFullyQualified(url))
+            if (Path.IsPathRooted(url))
                 correcturl = url;
             else correcturl = GetCorrectUrl(url);
 

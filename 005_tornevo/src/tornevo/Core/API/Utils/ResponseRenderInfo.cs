@@ -55,7 +55,7 @@ public class RenderInfo
         string pattern = $@"\b({string.Join("|", wordsToFind.Select(Regex.Escape))})\b";
         return Regex.Replace(input, pattern, match => wrapStart + match.Value + wrapEnd, RegexOptions.IgnoreCase);
     }
-    public string ToTextLine() => new string[] { Content }.ToText(delimiter: '\t');
+    public string ToTextLine() => new string[] { Content }.ToText('\t');
     public string GetContent()
     {
         // Markdown content is rewritten in place, so later reads of Content see the converted

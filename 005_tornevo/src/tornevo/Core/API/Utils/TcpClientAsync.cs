@@ -150,7 +150,8 @@ namespace tornevo.Core.API.Utils
                 ArraySegment<byte> byteSingle = new ArraySegment<byte>(byteData, 0, byteData.Length);
                 // The send is not awaited, so a failure after it starts is not caught here and the
                 // result reports success.
-                Socket.SendAsync(byteSingle, SocketFlags.None, cancellationTokenSource.Token);
+                // .NET Framework has no SendAsync with a cancellation token (SocketTaskExtensions).
+                Socket.SendAsync(byteSingle, SocketFlags.None);
             }
             catch(Exception ex)
             {

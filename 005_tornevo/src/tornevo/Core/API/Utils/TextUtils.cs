@@ -193,7 +193,7 @@ namespace tornevo.Core.API.Utils
         /// Renders a duration as short text, then pads or cuts it, and finally colours or hides it.
         /// Padding happens before colouring so the ANSI codes are not counted against maxWidth.
         /// </summary>
-        public static string DurationText(TimeSpan? duration,
+        public static string DurationText(this TimeSpan? duration,
             TimeSpan? minimum = null,
             TimeSpan? warning = null,
             TimeSpan? error = null,
@@ -871,7 +871,7 @@ namespace tornevo.Core.API.Utils
         /// <param name="input"></param>
         /// <param name="separators"></param>
         /// <returns></returns>
-        public static string[] SplitWithSeparators(string input, char[] separators)
+        public static string[] SplitWithSeparators(this string input, params char[] separators)
         {
             // The lookbehind makes the split happen after each separator without consuming it. For
             // example, "a,b;c" with ',' and ';' gives "a,", "b;" and "c".
@@ -1342,7 +1342,7 @@ namespace tornevo.Core.API.Utils
 
 
 
-        public static Match[] MatchesInBrackets(string text, (char, char)? bracketchar = null, string between = null)
+        public static Match[] MatchesInBrackets(this string text, (char, char)? bracketchar = null, string between = null)
         {
             char opening_key;
             char closing_key;
@@ -1663,7 +1663,7 @@ namespace tornevo.Core.API.Utils
         /// <param name="xmltext"></param>
         /// <param name="testdiff"></param>
         /// <returns></returns>
-        public static Result<string> CanonicalizeXMLText(string xmltext, bool apply_indentation = true, bool testdiff = false)
+        public static Result<string> CanonicalizeXMLText(this string xmltext, bool apply_indentation = true, bool testdiff = false)
         {
             var res = new Result<string>();
             try
@@ -1810,7 +1810,7 @@ namespace tornevo.Core.API.Utils
         }
 
 
-        public static Result<string> EnsureValidJson(string input, bool bypass = false)
+        public static Result<string> EnsureValidJson(this string input, bool bypass = false)
         {
             Result<string> res = new Result<string>();
             if (bypass)
@@ -2043,7 +2043,7 @@ namespace tornevo.Core.API.Utils
             return input;
         }
 
-        public static string UnescapeString(string input, bool newLine = true, bool all = false)
+        public static string UnescapeString(this string input, bool newLine = true, bool all = false)
         {
             string escapeSequencePattern = @"\\(\\\\|'|r|n|t|u[a-fA-F0-9]{4})";
 

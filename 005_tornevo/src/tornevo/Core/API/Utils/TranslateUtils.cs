@@ -115,7 +115,7 @@ namespace tornevo.Core.API.Utils
             language2 ??= default;
             if (language1 == language2)
                 return true;
-            else if (language1 == LangEnum.NotSet && language2 == Message.DefaultLanguage)
+            else if (language1 == LangEnum._default && language2 == Message.DefaultLanguage)
                 return true;
             return false;
         }

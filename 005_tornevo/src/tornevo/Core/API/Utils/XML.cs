@@ -151,7 +151,7 @@ public static class XML
             // Object stays null when the document is valid. Callers should test for errors rather
             // than for an empty list.
             valres.Object ??= new List<XmlSchemaException>();
-            valres.AddError(e.Message, schema: "mydata xsd");
+            valres.AddError(e.Message, source: "mydata xsd");
             valres.Object.Add(e.Exception);
         };
         XmlSchemaSet schemaSet = new XmlSchemaSet();
@@ -580,13 +580,15 @@ public static class XML
 
     */
 
+    /// <summary>
+    /// Schematron validation needs a Schematron engine (Messaging.Validators in the original
+    /// setup), which this build does not have: the result is an error saying so. Nothing calls
+    /// this; 004's UBL checks run an external validator program instead.
+    /// </summary>
     public static Result<string> ValidateXmlAgainstSchematron(string inputxml, string schematronFilePath)
     {
         var ret = new Result<string>();
-        string schematron = File.ReadAllTextAsync(schematronFilePath).GetAwaiter().GetResult();
-        var valid = new Messaging.Validators.SchematronValidator(schematron);
-        var validationresult = valid.Validate(inputxml);
-
+        ret.AddError("Schematron validation is not available in this build (no Schematron engine).", source: schematronFilePath);
         return ret;
     }
 

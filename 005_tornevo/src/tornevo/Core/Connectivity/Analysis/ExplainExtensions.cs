@@ -281,7 +281,7 @@ public class RemoteSqlQueryAnalyzer
         // executed again.
         if (existing == null)
         {
-            var result = conn.QueryScriptList(realQuery, logContext: timer);
+            var result = conn.QueryScriptList(realQuery, logCommandContext: timer);
             var resultCount = result.Length;
 
             // Only the time spent turning rows into text is measured here. It is added to
@@ -311,7 +311,7 @@ public class RemoteSqlQueryAnalyzer
 
         // Get EXPLAIN JSON for comprehensive analysis
         var explainJsonResult =
-            conn.QueryScriptList("EXPLAIN FORMAT=JSON " + realQuery, logContext: null);
+            conn.QueryScriptList("EXPLAIN FORMAT=JSON " + realQuery, logCommandContext: null);
         // The JSON plan is expected in the first column of the first row. An empty result set
         // throws here.
         var explainJson = explainJsonResult[0].First().Value as string;
@@ -319,14 +319,14 @@ public class RemoteSqlQueryAnalyzer
             Newtonsoft.Json.JsonConvert.DeserializeObject<ExplainJsonRoot>(explainJson);
 
         var explainJSONVSAnalyze =
-            conn.QueryScriptList("EXPLAIN ANALYZE " + realQuery, logContext: null);
+            conn.QueryScriptList("EXPLAIN ANALYZE " + realQuery, logCommandContext: null);
         var explainJSONVSAnalyzeResult = explainJSONVSAnalyze[0].First().Value as string;
 
         var analyze = ExplainAnalyzeParser.ParseExplainAnalyze(explainJSONVSAnalyzeResult);
 
 
         // Get EXPLAIN for table-specific analysis
-        var explain = conn.QueryScriptORMList<ExplainCommand>("EXPLAIN " + realQuery).ToList();
+        var explain = conn.QueryScriptORMList<ExplainCommand>("EXPLAIN " + realQuery, param: null).ToList();
 
         // Analyze performance for all query types
         var analysis = GetQueryPerformanceAnalysis(query.RowsExamined, query, explainJSON, explain, analyze,
@@ -423,7 +423,7 @@ public class RemoteSqlQueryAnalyzer
     {
         // The match is case-insensitive and only at a double-quoted identifier start. For example,
         // "VW_Orders" becomes "Orders", while an unquoted VW_Orders is left as it is.
-        return text = text.Replace("\"VW_", "\"", StringComparison.OrdinalIgnoreCase);
+        return text = Regex.Replace(text, "\"VW_", "\"", RegexOptions.IgnoreCase);
     }
 
 

@@ -14,6 +14,7 @@ namespace tornevo.Core.Connectivity.Logging
         AwsRdsTokenCreation,
         DeleteStatement,
         StoredProcedure,
-        Transaction
+        Transaction,
+        Disposing
     }
 }

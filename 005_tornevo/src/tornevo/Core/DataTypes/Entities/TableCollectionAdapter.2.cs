@@ -130,7 +130,7 @@ public static class TableCollection
 
     public static (string, string)[] CreateHeaderCommonAttr(Type type, bool inherit = false, BindingFlags? flags = null)
     {
-        return ReflectionUtils.GetPropsWithOneAttr<CommonAttribute>(type, true, inherit: inherit, flags: flags)
+        return ReflectionUtils.GetPropsWithOneAttr<CommonAttribute>(type, true, includeBaseProperties: inherit, flags: flags)
         .SelectToArray(x => (x.Key.Name, x.Value.GetOneDescription()));
     }
     public static Dict CreateCollection<T>(T c, bool inherit = false, bool useDescription = false) where T : ITableCollection =>

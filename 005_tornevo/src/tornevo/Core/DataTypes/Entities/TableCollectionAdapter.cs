@@ -26,7 +26,7 @@ public class TableCollectionAdapter<T> : ITableCollection where T : class
     /// </summary>
     public Dict GetCollection(bool inherit = false) =>
         new(_wrappedObject.GetAllPropertiesInfo(
-            bf: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public, useDescription: _useDescription,
+            flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public, useDescription: _useDescription,
             inherit: inherit));
 
     public TableCollectionRow GetDataRow(bool inherit = false) =>

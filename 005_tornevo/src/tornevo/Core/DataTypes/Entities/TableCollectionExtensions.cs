@@ -44,7 +44,7 @@ public static class TableCollectionExtensions
     public static TableCollectionRow CreateTableRowForAllRecursive<TVisit>(this object obj, bool ignoreIfDefaultValues = false) where TVisit : class
     {
         if (obj == null) throw new ArgumentNullException(nameof(obj));
-        var dic = ReflectionUtils.GetAllPropertiesInfoRecursive<TVisit>(obj, ignoreIfDefaultValues: ignoreIfDefaultValues, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
+        var dic = ReflectionUtils.GetAllPropertiesInfoRecursive<TVisit>(obj, ignoredefaultvalues: ignoreIfDefaultValues, flags: BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
         return new(dic.Keys, dic.Values);
     }
 

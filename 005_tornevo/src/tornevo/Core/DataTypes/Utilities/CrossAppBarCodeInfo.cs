@@ -49,9 +49,9 @@ namespace tornevo.Core.DataTypes.Utilities
             // The reference id is "session|user"; neither it nor the request type is URL-encoded
             // here.
             var request_tokens = new[] { $"refId={GetURLRefId(UserId, SessionId)}", $"requestType={RequestType.CommonShortDescr()}" };
-            var url_params = request_tokens.ToText(removeEmptyEntries: false, separator: "&");
+            var url_params = request_tokens.ToText(removeempty: false, separator: "&");
             // Builds "<app url>?refId=...&requestType=...".
-            return new[] { appurl, url_params }.ToText(removeEmptyEntries: false, separator: "?");
+            return new[] { appurl, url_params }.ToText(removeempty: false, separator: "?");
         }
 
         private static string GetURLRefId(string userId, string sessionId)

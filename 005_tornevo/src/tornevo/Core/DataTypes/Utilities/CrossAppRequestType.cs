@@ -10,5 +10,8 @@ public enum CrossAppRequestType
     VEHICLE_LICENSE_PLATE = 0,
 
     [Common(@"Barcode reading request", @"BARCODE_READING")]
-    BARCODE_READING = 1
+    BARCODE_READING = 1,
+
+    [Common(@"Text extraction request", @"TEXT_EXTRACTION")]
+    TEXT_EXTRACTION = 2
 }

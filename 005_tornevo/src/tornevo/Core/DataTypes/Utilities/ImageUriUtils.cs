@@ -1,7 +1,4 @@
-using DevExpress.Images;
 using DevExpress.Utils.CommonDialogs.Internal;
-using DevExpress.XtraRichEdit.Commands;
-using DevExpress.XtraRichEdit.Import.Doc;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using tornevo.Core.API.Utils;
 using Octokit.GraphQL;
 using Octokit.GraphQL.Model;
 using YamlDotNet.Core;
@@ -10,6 +11,7 @@ namespace tornevo.Core.ORM.GitHubOctokit
     {
         public string Id { get; set; }
         public string Title { get; set; }
+        public int Number { get; set; }
         public List<ProjectFieldInfo> Fields { get; set; } = new();
     }
 
@@ -22,6 +24,8 @@ namespace tornevo.Core.ORM.GitHubOctokit
         public ProjectV2FieldType DataType
         {
             get => map.FirstOrDefault(t => t.Item2.Value == DataTypeText).Item1;
+            // Kept as its EnumMember text, as the GraphQL replies write it.
+            set => DataTypeText = map.FirstOrDefault(t => t.Item1 == value).Item2?.Value ?? value.ToString();
         }
     }
 

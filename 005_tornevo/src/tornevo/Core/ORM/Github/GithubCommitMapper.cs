@@ -100,7 +100,7 @@ namespace tornevo.Core.ORM.Github
             //2. Grab the latest commit SHA
             string url_refs = GetUrl(GithubEndpoint.refs);
             RequestDetails<Reference> req_refs = common_req.GetNew<Reference>(url_refs, HttpMethods.GET, null);
-            Result<IEnumerable<Reference>> res_refs = await req_refs.ORMListObject<Reference, GithubCommitMapper>(this);
+            Result<IEnumerable<Reference>> res_refs = await Json.ORMListObject<Reference, GithubCommitMapper>(req_refs, this);
 
             if (!res_refs.Finished)
             { 
@@ -123,7 +123,7 @@ namespace tornevo.Core.ORM.Github
             treeData.base_tree = branch_sha;
             string url_trees = GetUrl(GithubEndpoint.trees);
             RequestDetailsAPI<GithubCommitTree> req_trees = common_req.GetNewAPI<GithubCommitTree>(url_trees, HttpMethods.POST, treeData);
-            Result<GithubCommitTree> res_trees = req_trees.ORMObject<GithubCommitTree, GithubCommitMapper>(this);
+            Result<GithubCommitTree> res_trees = Json.ORMObject<GithubCommitTree, GithubCommitMapper>(req_trees, this);
 
             if (!res_trees.Finished)
             {
@@ -142,7 +142,7 @@ namespace tornevo.Core.ORM.Github
                 tree = res_trees.Object.sha
             };
             RequestDetailsAPI<GithubCommitRequest> req_commit = common_req.GetNewAPI<GithubCommitRequest>(url_commit, HttpMethods.POST, commitData);
-            Result<GithubCommitResponse> res_commit = req_commit.ORMObject<GithubCommitResponse, GithubCommitMapper>(this);
+            Result<GithubCommitResponse> res_commit = Json.ORMObject<GithubCommitResponse, GithubCommitMapper>(req_commit, this);
 
             if (!res_commit.Finished)
             {
@@ -168,7 +168,7 @@ namespace tornevo.Core.ORM.Github
                 force = false
             };
             RequestDetailsAPI<Reference> req_updateref = common_req.GetNewAPI<Reference>(url_updateref, HttpMethods.POST, updateReferenceData);
-            Result<Reference> res_updateref = req_updateref.ORMObject<Reference, GithubCommitMapper>(this);
+            Result<Reference> res_updateref = Json.ORMObject<Reference, GithubCommitMapper>(req_updateref, this);
 
             if (!res_updateref.Finished)
             {
@@ -233,8 +233,8 @@ namespace tornevo.Core.ORM.Github
 
                 blobdata = new GithubCommitBlobInfo()
                 {
-                    BinaryContent = new BinaryContent(TextEncoding.Base64, binarydata: fileData),
-                    Encoding = TextEncoding.Base64.ToString()
+                    BinaryContent = new tornevo.Core.API.Utils.Cryptography.BinaryContent(tornevo.Core.API.Utils.Encoders.TextEncoding.Base64, binaryData: fileData),
+                    Encoding = tornevo.Core.API.Utils.Encoders.TextEncoding.Base64.ToString()
                 };
                 // Fills EncodedDataText from the bytes; content must be set from it, or the blob
                 // would be sent empty.
@@ -244,7 +244,7 @@ namespace tornevo.Core.ORM.Github
 
             string url = GetUrl(GithubEndpoint.blobs);
             RequestDetailsAPI<GithubCommitBlobInfo> req = common_req.GetNewAPI<GithubCommitBlobInfo>(url, HttpMethods.POST, blobdata);
-            Result<GithubCommitBlobInfo> res = req.ORMObject<GithubCommitBlobInfo, GithubCommitMapper>(this);
+            Result<GithubCommitBlobInfo> res = Json.ORMObject<GithubCommitBlobInfo, GithubCommitMapper>(req, this);
 
             if (!res.Finished)
             {

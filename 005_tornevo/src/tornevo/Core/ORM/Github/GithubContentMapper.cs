@@ -39,7 +39,7 @@ namespace tornevo.Core.ORM.Github
             string parent = CombineGithubPath(segments.SkipLast(1));   
             string url = GetUrl(GithubEndpoint.contents, parent); 
             RequestDetails req = common_req.GetNew(url, HttpMethods.GET, null);
-            Result<IEnumerable<GithubContent>> result = await req.ORMListObject<GithubContent, GithubContentMapper>(this);
+            Result<IEnumerable<GithubContent>> result = await Json.ORMListObject<GithubContent, GithubContentMapper>(req, this);
 
             r.Merge(result);
  
@@ -156,7 +156,7 @@ namespace tornevo.Core.ORM.Github
             string url = GetUrl(GithubEndpoint.trees, folder_sha, recursively);
             RequestDetails<GithubTree> req = common_req.GetNew<GithubTree>(url, HttpMethods.GET, null);
             
-            Result<GithubTree> tree = req.ORMObject<GithubTree, GithubContentMapper>(this);
+            Result<GithubTree> tree = Json.ORMObject<GithubTree, GithubContentMapper>(req, this);
             r.MergeItemsOrObject(tree);
 
             if (!r.Finished)
@@ -210,13 +210,15 @@ namespace tornevo.Core.ORM.Github
             try
             {
                 // Get the binary data
-                HttpResponseResult res = await GenericWebRequest.Execute(req, useProxy: true, autoRedirect: false);
+                // The web requests here have no proxy/redirect switches: the shared client follows
+                // redirects (GitHub sends assets through one) and the content is always read.
+                HttpResponseResult res = await GenericWebRequest.Execute(req, alwaysgetcontent: true);
                 if (res.Finished && res.Content != null)
                     // store it in the content of the file
                     result.Object = new BlobInfo()
                     {
-                        BinaryContent = new BinaryContent(TextEncoding.Base64, null, res.Content),
-                        Encoding = TextEncoding.Base64.ToString()
+                        BinaryContent = new tornevo.Core.API.Utils.Cryptography.BinaryContent(tornevo.Core.API.Utils.Encoders.TextEncoding.Base64, null, res.Content),
+                        Encoding = tornevo.Core.API.Utils.Encoders.TextEncoding.Base64.ToString()
                     };
                 else
                 {
@@ -237,7 +239,7 @@ namespace tornevo.Core.ORM.Github
         {
             RequestDetails<BlobInfo> req = common_req.GetNew<BlobInfo>(fileurl, HttpMethods.GET);
 
-            Result<BlobInfo> r = req.ORMObject<BlobInfo, GithubContentMapper>(this);
+            Result<BlobInfo> r = Json.ORMObject<BlobInfo, GithubContentMapper>(req, this);
 
             return r;
         }
@@ -372,7 +374,7 @@ namespace tornevo.Core.ORM.Github
             // Create a GET request to the asset URL
             try { 
                 RequestDetails<BlobInfo> req = common_req.GetNew<BlobInfo>(assetUrl, HttpMethods.GET);            
-                Result<BlobInfo> res = req.ORMObject<BlobInfo, GithubContentMapper>(this);
+                Result<BlobInfo> res = Json.ORMObject<BlobInfo, GithubContentMapper>(req, this);
                 if (!res.Finished)
                 {
                     r.Merge(res);

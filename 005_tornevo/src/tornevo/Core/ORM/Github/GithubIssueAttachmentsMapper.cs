@@ -21,7 +21,7 @@ namespace tornevo.Core.ORM.Github
             var url = GetUrl(GithubEndpoint.uploads);            
             RequestDetailsAPI<CreateIssueAttachment> req_attachment = common_req.GetNewAPI<CreateIssueAttachment>(url, HttpMethods.POST, request);
            
-            Result<IssueAttachment> res_attachment = req_attachment.ORMObject<IssueAttachment, GithubIssueAttachmentsMapper>(this);
+            Result<IssueAttachment> res_attachment = Json.ORMObject<IssueAttachment, GithubIssueAttachmentsMapper>(req_attachment, this);
             
             return res_attachment;
         }

@@ -78,7 +78,7 @@ namespace tornevo.Core.ORM.Github
             {
                 var url = base_url + "milestones";
                 var par = new Dict { { "page", page++ }, { "per_page", "50" }, { "state", "open" } };
-                var req = common_req.GetNew<Issue>(url, HttpMethods.GET, par: par);
+                var req = common_req.GetNew<Issue>(url, HttpMethods.GET, parameters: par);
                 var result = await Json.ORMListObject<Milestone, GithubIssuesMapper>(req, this);
                 r.MergeItems(result);
                 // Checks the merged result, so one failed page stops the loop and keeps the pages
@@ -106,7 +106,7 @@ namespace tornevo.Core.ORM.Github
             }
             var url = base_url + "issues";
             var par = new Dict { { "milestone", milestone.Number }, { "state", "all" }, { "per_page", "50" } };
-            var req = common_req.GetNew<Issue>(url, HttpMethods.GET, par: par);
+            var req = common_req.GetNew<Issue>(url, HttpMethods.GET, parameters: par);
             var result = await Json.ORMListObject<Issue, GithubIssuesMapper>(req, this);
             r.MergeItems(result);
             r.Object = result.Object;
@@ -176,7 +176,7 @@ namespace tornevo.Core.ORM.Github
             };
 
             // Prepare the request for issue creation
-            var req = common_req.GetNewAPI<Issue>(url, HttpMethods.POST, body: newIssue);
+            var req = common_req.GetNewAPI<Issue>(url, HttpMethods.POST, obj: newIssue);
 
             // Execute the request and parse the response into an Issue object
             var result = Json.ORMObject<Issue, GithubIssuesMapper>(req, this);

@@ -52,7 +52,7 @@ namespace tornevo.Core.ORM.Github
         /// {base_url}/contents/docs?ref=main. refs puts the branch into the path instead, and trees
         /// ignores it.
         /// </summary>
-        internal string GetUrl(GithubEndpoint endpoint, string folderPath, bool recursively = false)
+        internal string GetUrl(GithubEndpoint endpoint, string folderPath = null, bool recursively = false)
         {
             var endpoint_name = endpoint.GetEnumAttrCommon().Description;
             List<string> segments = new List<string> { base_url, endpoint_name, folderPath };

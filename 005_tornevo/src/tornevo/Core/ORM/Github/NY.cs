@@ -372,10 +372,11 @@ namespace tornevo.Core.ORM.Github
             /// </summary>
             public override void LoadChildren(bool ondemand)
             {
-                var trees = SetListObject("tree");
+                // The "tree" entry of the reply is a list of objects (each a Dict).
+                var trees = row_dict != null && row_dict.TryGetValue("tree", out var treeobj) ? (treeobj as List<object>)?.Select(x => x as Dict) : null;
                 if (trees != null)
                 {
-                    tree = trees.Project(x => new GithubTreeBase<T>(x,ORMapper)).ToList();
+                    tree = trees.Select(x => new GithubTreeBase<T>(x, ORMapper)).ToList();
                     foreach (var child in tree)
                     {
                         child.LoadChildren(ondemand);

@@ -61,7 +61,7 @@ public record AllAttrsMany : PropAttr
     /// </summary>
     public static Dictionary<PropertyInfo, AllAttrsMany> GetPropertyDictMany(Type type, bool only_with_attr, bool includeBaseProperties) =>
          type.GetPropsWithAttr<IGroupAttributeA>(
-                onlyWithAttribute: only_with_attr,
+                only_with_attr: only_with_attr,
                 includeBaseProperties: includeBaseProperties)
              .ToDictionary(x => x.Key, x => new AllAttrsMany(x.Value, x.Key));
 }

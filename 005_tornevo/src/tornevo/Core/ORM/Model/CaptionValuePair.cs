@@ -30,7 +30,7 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         public string TranslateCaption(CultureNamesEnum language, string format = "{0}")
         {
-            return string.Format(format, Caption).GetTranslation(language);
+            return tornevo.Core.API.CommonAPI.GetTranslation(string.Format(format, Caption), language);
         }
 
         /// <summary>

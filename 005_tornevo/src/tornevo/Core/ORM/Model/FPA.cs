@@ -74,7 +74,7 @@ namespace tornevo.Core.ORM.Model
         /// The translation key is "FPAName_" followed by the category number, so category 3 looks
         /// up "FPAName_3".
         /// </summary>
-        public static string FPATypeName(int ratecategory) => tornevo.Core.API.Utils.Translations.S("FPAName_" + ratecategory, null, null, false, false, 0);
+        public static string FPATypeName(int ratecategory) => tornevo.Core.Translations.S("FPAName_" + ratecategory, null, null, false, false, 0);
 
         public string Name => FPATypeName(RateCategory);
         /// <summary>

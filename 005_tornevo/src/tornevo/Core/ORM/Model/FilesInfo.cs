@@ -123,7 +123,7 @@ namespace tornevo.Core.ORM.Model
         public string FilenameFromAppDir
         {
             // Folder paths get a trailing directory separator.
-            get => ToString(this.FullFilename.GetRelativeFromPath(Configuration.app_dir));
+            get => ToString(FileSystem.GetRelativeFromPath(this.FullFilename, Configuration.app_dir));
         }
 
         private string ToString(string f = null)
@@ -252,7 +252,7 @@ namespace tornevo.Core.ORM.Model
 
         public string RelativeFromAppDir(string fullfilename = null)
         {
-            return (fullfilename ?? this.FullFilename).GetRelativeFromPath(Configuration.app_dir);
+            return FileSystem.GetRelativeFromPath(fullfilename ?? this.FullFilename, Configuration.app_dir);
         }
 
         public void AppentText(string contents)
@@ -269,7 +269,7 @@ namespace tornevo.Core.ORM.Model
 
         public virtual string CalculateMD5()
         {
-            return this.FileInfo.CalculateMD5();
+            return Crypto.CalculateMD5(this.FileInfo);
         }
 
         [Newtonsoft.Json.JsonIgnore]

@@ -77,7 +77,7 @@ namespace tornevo.Core.ORM.Model
             get
             {
                 if (Body == null) return null;
-                string jsonText = Body.LineContains("cid");
+                string jsonText = TextUtils.LineContains(Body, "cid");
                 System.Text.RegularExpressions.Match[] matches = null;
                 // A body with no such line, or a line with no braced text, yields null rather than
                 // an empty array.

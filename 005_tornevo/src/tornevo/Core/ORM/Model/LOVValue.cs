@@ -144,6 +144,14 @@ namespace tornevo.Core.ORM.Model
         /// Fills text only while it is still null, under the instance lock. The caller passes its
         /// own cache field by ref, so later calls return the stored result.
         /// </summary>
+        public string S(CultureNamesEnum lang)
+        {
+            string text = null;
+            return S(lang, "", ref text);
+        }
+
+        public string S(string language = null) => S(GetCultureName(language) ?? CultureName);
+
         public virtual string S(CultureNamesEnum lang, string suffix, ref string text)
         {
             if (text is null)
@@ -195,9 +203,10 @@ namespace tornevo.Core.ORM.Model
 
         public string GetShortName(LangEnum language)
         {
-            // All and el share one cache, and every other language shares a second one. The first
-            // language requested in each group fixes the text that group returns.
-            if (language == LangEnum.All || language == LangEnum.el)
+            // el (also _default, the same value; this LangEnum has no All) has one cache, and every
+            // other language shares a second one. The first language requested in each group fixes
+            // the text that group returns.
+            if (language == LangEnum.el)
             {
                 // This assignment repeats what S already wrote through the ref argument.
                 if (translatedNameShort is null) translatedNameShort = S(tornevo.Core.API.Utils.TranslateUtils.ToCultureNames(language), "#short", ref translatedNameShort);

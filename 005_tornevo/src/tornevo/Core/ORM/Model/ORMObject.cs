@@ -209,6 +209,17 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
+        /// The names of the first count custom-field slot properties of a type (_custom00, _custom01,
+        /// ...), in slot order.
+        /// </summary>
+        public static string[] GetCustomFieldSlotNames(Type type, int count)
+        {
+            GetOrderedProps(type);
+            return ModelAttributes[type].Where(p => p.Value.IsCustomField)
+                .OrderBy(p => int.Parse(p.Value.Field)).Take(count).Select(p => p.Key.Name).ToArray();
+        }
+
+        /// <summary>
         /// ToDictionary throws if the key's property name also comes from GetPropertiesForApi, so
         /// the key property must not be marked for the API.
         /// </summary>
@@ -592,6 +603,18 @@ namespace tornevo.Core.ORM.Model
         public virtual string Caption => ShortDescription;
 
         /// <summary>
+        /// Makes the snapshot of the loaded values an empty T, so every value of this object counts
+        /// as changed on the next SaveChanges (a record built from an edited grid row); keepcode
+        /// keeps the code in the snapshot.
+        /// </summary>
+        public void AssignEmptyCurrent<T>(bool keepcode) where T : ORMObject, new()
+        {
+            var empty = new T();
+            if (keepcode) empty.Code = Code;
+            current = empty;
+        }
+
+        /// <summary>
         /// With copy_current_object_only, mo's snapshot is copied into this one's snapshot instead
         /// of copying the live values.
         /// overwriteWithDefaultTypeValue false leaves a property with no match as it was;
@@ -744,6 +767,73 @@ namespace tornevo.Core.ORM.Model
                 return result;
             }
             result.Object = defs[ind];
+            return result;
+        }
+
+        /// <summary>
+        /// The custom field definitions of entity (sorted as the slots _custom00.. are filled).
+        /// The definitions come from CommonLists.CustomFields, loaded once; forcereload changes
+        /// nothing here.
+        /// </summary>
+        public CustomField[] GetAllowedCustomFieldsForRecord(string entity, bool forcereload = false)
+            => string.IsNullOrEmpty(entity) ? null : GetSortedcustomfields_ForEntity(entity);
+
+        /// <summary>
+        /// Makes sure the slot attributes of this type are read; the slots are tied to the
+        /// definitions by index, so nothing else is to set up.
+        /// </summary>
+        public void SetupAllowedCustomFieldsIfEmpty()
+        {
+            if (!ModelAttributes.ContainsKey(GetType()))
+                GetOrderedProps();
+        }
+
+        /// <summary>
+        /// The slot property (e.g. "_custom02") that holds the custom field cufi_code for this
+        /// record's entity, or null.
+        /// </summary>
+        public string GetCustomFieldPropertyName(int cufi_code)
+        {
+            var defs = DBMetaData.Table == null ? null : GetSortedcustomfields_ForEntity(DBMetaData.Table);
+            int ind = defs == null ? -1 : Array.FindIndex(defs, d => d.Code == cufi_code);
+            if (ind < 0) return null;
+            SetupAllowedCustomFieldsIfEmpty();
+            return ModelAttributes[GetType()].FirstOrDefault(p => p.Value.IsCustomField
+                        && int.TryParse(p.Value.Field, out int i) && i == ind).Key?.Name;
+        }
+
+        /// <summary>
+        /// The attributes of the named property when it changed since the snapshot
+        /// (GetChangedProperties), null when it kept its value.
+        /// </summary>
+        public ModelAttributes IsPropertyChanged(string propertyname, bool ignorecase)
+            => GetChangedProperties().FirstOrDefault(p => string.Equals(p.Key.Name, propertyname,
+                ignorecase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)).Value;
+
+        /// <summary>
+        /// The bound properties whose value differs from the snapshot (ResetCurrentObject), with
+        /// their attributes. Without a snapshot every bound property counts as changed.
+        /// Lists of custom values are compared by their JSON text, as Save does.
+        /// </summary>
+        public IEnumerable<KeyValuePair<PropertyInfo, ModelAttributes>> GetChangedProperties()
+        {
+            SetupAllowedCustomFieldsIfEmpty();
+            var result = new List<KeyValuePair<PropertyInfo, ModelAttributes>>();
+            foreach (var p in ModelAttributes[GetType()])
+            {
+                if (p.Value.Field == null || p.Value.UnboundFunction != null) continue;
+                if (current != null)
+                {
+                    object now = p.Key.GetValue(this, null);
+                    object old = p.Key.GetValue(current, null);
+                    if (now == null && old == null) continue;
+                    if (old != null && old.Equals(now)) continue;
+                    if (old is List<CustomFieldValues> && now is List<CustomFieldValues>
+                        && new JavaScriptSerializer().Serialize(old) == new JavaScriptSerializer().Serialize(now))
+                        continue;
+                }
+                result.Add(new KeyValuePair<PropertyInfo, ModelAttributes>(p.Key, p.Value.ModelAttr));
+            }
             return result;
         }
 

@@ -12,9 +12,13 @@ namespace tornevo.Core.ORM.Model
             // typeof(T) is the compile-time type. With inherit false, a caller holding a
             // base-typed reference filters by that base type, not by the object's runtime type.
             Type OrmObjectType = typeof(T);
-            var allfields = OrmObject.GetFieldsForLayoutItems(entity, fieldstype)
-                .Where(p => inherit || ReflectionUtils.IsDefinedIn(p.Key, OrmObjectType))
-                .ToDictionary(r => r.Key, x => new IGroupAttributeA[] { x.Value.ModelAttr, x.Value.CommonAttr });
+            var allfields = ORMObject.GetFieldsForLayoutItems(OrmObjectType, entity, fieldstype)
+                .Where(p => inherit || ReflectionUtils.IsDefinedIn(p, OrmObjectType))
+                .ToDictionary(p => p, p =>
+                {
+                    var attrs = ORMObject.ModelAttributes[OrmObjectType][p];
+                    return new IGroupAttributeA[] { attrs.ModelAttr, attrs.CommonAttr };
+                });
 
             return allfields;
         }

@@ -174,7 +174,7 @@ namespace tornevo.Core.ORM.Model
         /// <summary>
         /// Searches OptionsItem.AllItems on every access; the result is not cached.
         /// </summary>
-        public OptionsItem Item { get => OptionsItem.AllItems.FirstOrDefault(x => x.Code == this.OptionsItemId); }
+        public alneria.ORM.Model.OptionsItem Item { get => alneria.ORM.Model.OptionsItem.AllItems?.FirstOrDefault(x => x.Code == this.OptionsItemId); }
 
         public string Caption => Name;
         public string TranslatedCaption { get => GetCaption(CultureName); }
@@ -193,7 +193,7 @@ namespace tornevo.Core.ORM.Model
             return tranaslatedCaption;
         }
         public string S<T>(string language = null, string suffix = null) where T : System.Enum => 
-            S($"{(T)(object)OptionsItemId}_{GetValue()}{suffix}", language, false, false, false);
+            tornevo.Core.Translations.S($"{(T)(object)OptionsItemId}_{GetValue()}{suffix}", language);
         internal string Describe()
         {
             return $"Code:{Code}, {Item.Fullname}, OptionsItemId={OptionsItemId}," +

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Linq.Expressions;
+using tornevo.Core.ORM;
 
 namespace tornevo.Core.ORM.Model
 {
@@ -32,8 +33,11 @@ namespace tornevo.Core.ORM.Model
         {
             ProductKeyFeature feature = new ProductKeyFeature()
             {
-                Name = GetModelAttr<ProductKey>(selprop).Field,
-                Value = value.ToDefaultString(join:true)
+                Name = ORMField<ProductKey>.Get(selprop).FieldAttributes.Field,
+                // A list value is written as its items' texts joined by commas.
+                Value = value is System.Collections.IEnumerable items && value is not string
+                    ? string.Join(",", items.Cast<object>().Select(x => x.ToDefaultString()))
+                    : value.ToDefaultString()
             };
             return feature;
         }

@@ -53,11 +53,11 @@ namespace tornevo.Core.ORM.Model
             // parameter order.
             _parameters = Conn
                 .ORMListObject<RoutineParameter>(
-                    parameters: new[] {
+                    param: new[] {
                         Db.DbParameter("SPECIFIC_SCHEMA", SchemaName),
                         Db.DbParameter("SPECIFIC_NAME", RoutineName)
                     },
-                where: "SPECIFIC_SCHEMA = @SPECIFIC_SCHEMA and SPECIFIC_NAME = @SPECIFIC_NAME ", order: new[] { "ORDINAL_POSITION" }
+                where: "SPECIFIC_SCHEMA = @SPECIFIC_SCHEMA and SPECIFIC_NAME = @SPECIFIC_NAME ", orderby: new[] { "ORDINAL_POSITION" }
             ).ToList();
         }
         public override void LoadChildren(bool ondemand)

@@ -347,7 +347,7 @@ namespace tornevo.Core.ORM.Model
                 if (_rr != null && _rr.Any())
                 {
                     return new MdTable(
-                        _rr.Select(x => new ORMFields(x.GetORMFieldArray(isSecondaryOwner: true, ignoreExpires: true)))
+                        _rr.Select(x => x.GetSecondaryOwnerFields(ignoreExpires: true))
                             .ToList<TColContent>()
                     );
                 }
@@ -437,7 +437,7 @@ namespace tornevo.Core.ORM.Model
                 {
                     UserName = Owner,
                     AccessKeyId = keyid,
-                    Status = Amazon.IdentityManagement.StatusType.Active,
+                    Status = "Active", // StatusType.Active (a string in the stand-in; the SDK converts the text)
                     SecretAccessKey = secret
                 });       
             else

@@ -126,7 +126,7 @@ namespace tornevo.Core.API.Utils.Eval
             return new []
             {
                 typeof(TEnum).Name + " evaluator specs:", "Enum type: " + typeof(TEnum).Name, $"{(IHighRankWins ? "(Higher rank wins)" : "(Lower rank wins)")}",
-            }.ToTextLines(onlyNotNull: false, tabs:1);
+            }.ToTextLines();
         }
 
         /// <summary>

@@ -302,7 +302,7 @@ namespace tornevo.Core.API.Utils.Reflection
             Type[] types = null;
             if (include_descendant_types)
             {
-                types = AllByAncestorType(classType, Configuration.GetApplicationAssemblies(useRefAssemblies: false));
+                types = AllByAncestorType(classType, Configuration.GetApplicationAssemblies());
             }
             else
                 types = new Type[] { classType };
@@ -636,7 +636,7 @@ namespace tornevo.Core.API.Utils.Reflection
             return selectors.Select(x => GetProperty<T>(x)).ToArray();
         }
 
-        public static (PropertyInfo, KValue) GetProperty<T, KValue>(this T obj, Expression<Func<T, KValue>> selector)
+        public static (PropertyInfo property, KValue value) GetProperty<T, KValue>(this T obj, Expression<Func<T, KValue>> selector)
         {
             PropertyInfo info = GetProperty<T, KValue>(selector);
             return (info, (KValue)info.GetValue(obj));

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -24,7 +25,7 @@ namespace tornevo.Core.API.Utils.Security
             _ecdsa = ECDsa.Create(ECCurve.NamedCurves.nistP256);
             try
             {
-                _ecdsa.ImportSubjectPublicKeyInfo(publicKeyBytes, out _);
+                _ecdsa.ImportParameters(P256ParametersFromSubjectPublicKeyInfo(publicKeyBytes));
             }
             catch (Exception ex)
             {
@@ -35,6 +36,31 @@ namespace tornevo.Core.API.Utils.Security
             // Store the stage and key
             Stage = stage;
             Base64EncodedKey = base64EncodedKey;
+        }
+
+        /// <summary>
+        /// .NET Framework has no ImportSubjectPublicKeyInfo: the P-256 point is read from the DER
+        /// SubjectPublicKeyInfo by hand. It must name the P-256 curve and end with the
+        /// uncompressed point (0x04, X, Y: 65 bytes), else CryptographicException.
+        /// </summary>
+        private static ECParameters P256ParametersFromSubjectPublicKeyInfo(byte[] spki)
+        {
+            byte[] p256Oid = { 0x06, 0x08, 0x2A, 0x86, 0x48, 0xCE, 0x3D, 0x03, 0x01, 0x07 };
+            bool hasCurve = false;
+            for (int i = 0; i + p256Oid.Length <= spki.Length && !hasCurve; i++)
+                hasCurve = spki.Skip(i).Take(p256Oid.Length).SequenceEqual(p256Oid);
+            int start = spki.Length - 65;
+            if (!hasCurve || start < 1 || spki[start] != 0x04 || spki[start - 1] != 0x00)
+                throw new CryptographicException("Not a P-256 public key (SubjectPublicKeyInfo with an uncompressed point)");
+            return new ECParameters
+            {
+                Curve = ECCurve.NamedCurves.nistP256,
+                Q = new ECPoint
+                {
+                    X = spki.Skip(start + 1).Take(32).ToArray(),
+                    Y = spki.Skip(start + 33).Take(32).ToArray(),
+                },
+            };
         }
 
         public StageEnum Stage { get; }

@@ -61,7 +61,7 @@ public static class APIContractResolverUtils
 			case DecideFieldSource.PropertyName:
 				return prop.Name;
 
-			case (DecideFieldSource.Attribute):
+			case (DecideFieldSource.AttributeFieldName):
 				if (attr.Field is { } value)
 				{
 					return value;
@@ -113,12 +113,12 @@ public static class APIContractResolverUtils
 	{
 		// Escaped because the text can contain square brackets, which the console would read as
 		// markup.
-		ConsoleOut.LogInfo(text.EscapeMarkup());
+		Configuration.ConsoleOut.LogInfo(text.EscapeMarkup());
 	}
 
 	internal static void Log(string text)
 	{
-		ConsoleOut.LogInfo(text);
+		Configuration.ConsoleOut.LogInfo(text);
 	}
 
 	internal static void Log(MemberInfo member, JsonProperty property) => Log(member.Name, property);
@@ -143,7 +143,7 @@ public static class APIContractResolverUtils
 			$"  HasMemberAttribute: {property.HasMemberAttribute}",
 			$"  Order: {property.Order}",
 			$"  ShouldSerialize present (false = null): {property.ShouldSerialize != null}",
-		}.ToTextLines(false, indents: indents);
+		}.ToTextLines(false, insertPrefix: new string(' ', indents));
 
 		Log(memberName, text);
 	}

@@ -65,7 +65,7 @@ namespace tornevo.Core.API.Utils.Serialization
 			return new PropertySerializationMetadata
 			{
 				Property = prop,
-				ApiFieldName = attr.FieldSource == FieldSource.Local ? prop.Name : attr.Field,
+				ApiFieldName = attr.FieldSource == DecideFieldSource.PropertyName ? prop.Name : attr.Field,
 				DatabaseFieldName = attr.Field,
 				Provision = attr.Provision,
 				DisplayFormat = attr.DisplayFormat,

@@ -113,9 +113,9 @@ public static class JSonExtensions
 			// A string is treated as JSON that has already been serialized; it is canonicalized
 			// again, not serialized a second time.
 			return new(
-				text: str.CanonicalizeJsonText().Object,
-				textFormat: TextFormatEnum.Default,
-				contentType: ContentType.Response
+				content: str.CanonicalizeJsonText().Object,
+				format: TextFormatEnum.Default,
+				contenttype: ContentType.Response
 			);
 		}
 
@@ -123,9 +123,9 @@ public static class JSonExtensions
 		if (obj != null && obj.JSON(configureSettings, settings) is { } json)
 		{
 			return new(
-				text: json,
-				textFormat: TextFormatEnum.JSON,
-				contentType: ContentType.Response
+				content: json,
+				format: TextFormatEnum.JSON,
+				contenttype: ContentType.Response
 			);
 		}
 		// Also returned when serialization produces null text.

@@ -28,7 +28,7 @@ public class JsonUtils
 			PreserveReferencesHandling preserveReferencesHandling = PreserveReferencesHandling.None,
 			NullValueHandling nullValueHandling = NullValueHandling.Ignore)
 		=> GetSettings(enableMaskForSensitive, new JsonResolverSettings(true, true, ignoreResolver,
-				allownulls: allownulls, KeepNullsWhenSerializing: keepNullsWhenSerializing,
+				allowNulls: allownulls, keepNullsWhenSerializing: keepNullsWhenSerializing,
 				jsonConverters: jsonConverters), preserveReferencesHandling, nullValueHandling)
 			.GetSettingOther();
 
@@ -60,10 +60,9 @@ public class JsonUtils
 		var settings = JsonUtils.GetSettings(
 				enableMaskForSensitive: false,
 				settings: new JsonResolverSettings(
-					IncludeCodes: include_codes,
-					IncludeReadonly: include_readonly,
-					IncludeNotApiReadyObjects: false,
-					KeepNullsWhenSerializing: keepNullsWhenSerializing,
+					includeCodes: include_codes,
+					includeReadonly: include_readonly,
+					keepNullsWhenSerializing: keepNullsWhenSerializing,
 					acceptAdditionalFlags: acceptAdditionalFlags)
 				);
 

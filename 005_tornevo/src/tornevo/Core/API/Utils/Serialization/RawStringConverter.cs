@@ -31,7 +31,7 @@ namespace tornevo.Core.API.Utils.Serialization
                 using (JsonDocument.Parse(text))
                     return true;
             }
-            catch (JsonException)
+            catch (System.Text.Json.JsonException)
             {
                 return false;
             }

@@ -31,7 +31,7 @@ namespace tornevo.Core.API.Utils.SimplifiedHTML
             if (size.HasValue)
                 vimagename += $";size={size.Value.Height},{size.Value.Width}";
             // The top alignment adds nothing to the image name.
-            if (align.HasValue && align.Value!=VAlign.top)
+            if (align.HasValue && align.Value!=VAlign.Top)
                 vimagename += ";align="+ align.ToString().ToLower();
             // The format has no {1}, so the content is discarded and only the image tag is
             // returned.

@@ -80,11 +80,11 @@ public class MigrationRequest
         ImportCommand is null ? "" :
         new[]
         {
-            AnsiStyle(DateUtils.ToString(Notification.DateCreated, "yyyy-MM-dd HH:mm"), styles.InputPromptStyle),
-            AnsiStyle(ImportCommand.DbUserId.ToString().PadRight(5), styles.TableHeaderStyle),
-            AnsiStyle(Notification.Originator.PadRight(24), styles.InputPromptStyle),
+            PromptStyles.AnsiStyle(DateUtils.ToString(Notification.DateCreated, "yyyy-MM-dd HH:mm"), styles.InputPromptStyle),
+            PromptStyles.AnsiStyle(ImportCommand.DbUserId.ToString().PadRight(5), styles.TableHeaderStyle),
+            PromptStyles.AnsiStyle(Notification.Originator.PadRight(24), styles.InputPromptStyle),
             ResultType?.CommonSymbol() ?? "",
-        }.ToText(AnsiStyle(" | ", styles.DisabledStyle));
+        }.ToText(PromptStyles.AnsiStyle(" | ", styles.DisabledStyle));
 
     public CommandSettingsBase? ParseCommand(MigrationCommand cmd, JToken jToken)
     {

@@ -13,4 +13,9 @@ public enum MigrationStepType
     ImportToSqlServer = 1 << 1,
     [Enum(@"Import to SQlite", "importsqlite", false)]
     ImportToSqlite = 1 << 2,
+    [Enum(@"Update", "update", false)]
+    Update = 1 << 3,
+    /// <summary>The whole move of the local SQL CE data to the server: export, then import.</summary>
+    [Enum(@"Migrate to server", "migratetoserver", false)]
+    MigrateToServer = ExportFromSqlCe | ImportToSqlServer,
 }

@@ -1,4 +1,5 @@
  using tornevo.Core.API;
+using tornevo.Core.API.Utils;
  using System;
  using System.Collections.Generic;
 using System.Configuration;

@@ -167,15 +167,12 @@ namespace tornevo.Core.ORM.Model.AADE
 
         public virtual ECRResult CallBeforeClose(TcpClientAsync client)
         {
-            return (ECRResult)client.Connected
-                .Then(x => this.Send(client))
-                .Then(x => client.Receive());
+            return Chain(client.Connected, () => this.Send(client), () => client.Receive());
         }
 
         public ECRResult Call(TcpClientAsync client)
         {
-            var r = (ECRResult)this.CallBeforeClose(client)
-                .Then(x => client.EnsureClose());
+            var r = Chain(this.CallBeforeClose(client), () => client.EnsureClose());
             if (r.Finished && r.Object != null) this.ParseResponse(r.Object);
             return r;
         }
@@ -200,6 +197,38 @@ namespace tornevo.Core.ORM.Model.AADE
                 var errorcode = fields[0].One;
                 this.ResponseError = new ECRMessageResponseError(errorcode);
             }
+        }
+
+        /// <summary>
+        /// Runs the steps in turn while each result is finished (as Result.Then does): the first
+        /// unfinished result, or a missing one, stops the chain and its items are handed on; an
+        /// exception of a step becomes an error result.
+        /// </summary>
+        protected static ECRResult Chain(ECRResult first, params Func<ECRResult>[] steps)
+        {
+            var current = first;
+            foreach (var step in steps)
+            {
+                if (current == null)
+                {
+                    current = new ECRResult();
+                    current.AddError("Not connected");
+                    return current;
+                }
+                if (!current.Finished)
+                    return current;
+                try
+                {
+                    current = step();
+                }
+                catch (Exception ex)
+                {
+                    current = new ECRResult();
+                    current.AddException(ex);
+                    return current;
+                }
+            }
+            return current;
         }
 
         protected static string CreateECRIdField() => "R99000034";
@@ -340,8 +369,7 @@ namespace tornevo.Core.ORM.Model.AADE
 
         public override ECRResult CallBeforeClose(TcpClientAsync client)
         {
-            return (ECRResult)base.CallBeforeClose(client)
-                .Then(x => client.Receive());
+            return Chain(base.CallBeforeClose(client), () => client.Receive());
         }
 
         protected override void ParseResponse(string message)

@@ -43,7 +43,7 @@ public class CommonKeySelectionsAttribute: CommonAttribute
         Result<ConsoleKeyInfo> results = new ();
         
         // Keys with no character form leave Object unset and record an error in the result.
-        if (this.ConsoleKey.ConsoleKeyToChar() is char character )
+        if (KeysUtils.ConsoleKeyToChar(this.ConsoleKey) is char character )
             results.Object = new ConsoleKeyInfo(character, this.ConsoleKey, false, false, false);
         else
             results.AddError($"Invalid ConsoleKey. Cannot convert {this.ConsoleKey} to char.");

@@ -105,3 +105,6 @@ namespace tornevo.Core.ORM.Model.Logging
         public delegate void PropertyParser<T1>(T1 instance, string value);
     }
 }
+
+/// <summary>A property with the attribute that drives its parsing (null when it has none).</summary>
+internal record PropertyAttributePair<TProp, TAttr>(TProp Property, TAttr Attribute);

@@ -13,7 +13,7 @@ public abstract class LogRenderInfo: RenderInfo
 
     public LogRenderInfo(string message, string logstream, TextFormatEnum format, DateTime? eventTimestamp = null, DateTime? ingestedTimestamp = null
                          , string? label = null)
-        : base(message, format, eventTimestamp: eventTimestamp, content: ContentType.Logs
+        : base(message, format, timestamp: eventTimestamp, contenttype: ContentType.Logs
                , label: label ?? TextUtils.GetFirstLine(message))
     {
         LogStream = logstream;
