@@ -136,7 +136,7 @@ namespace tornevo.Core
         /// <summary>
         /// Value assumes EnsureContrastingColor always returns a colour for these inputs.
         /// </summary>
-        public static Color HighlightForeColor => DefaultForeColor.EnsureContrastingColor(HighlightBackColor).Value;
+        public static Color HighlightForeColor => API.Utils.Drawing.EnsureContrastingColor(DefaultForeColor, HighlightBackColor).Value;
 
         public static Color HighlightSearchForeColor => LookAndFeelHelper.GetHighlightSearchAppearance(UserLookAndFeel.Default.ActiveLookAndFeel).ForeColor;
 

@@ -79,7 +79,7 @@ namespace tornevo.Core
 
         public virtual string DBFilename => "DB" + DBFile_Extension;
         public virtual string DB_INITFilename => "DB_INIT" + DBFile_Extension;
-        public FileExt DBFileExt => FileExt.LocalDBFileExt;
+        public FileExt DBFileExt => FileExt.sdf;
         public virtual string DBFile_Extension => ".sdf";
 
         public override string Password
@@ -668,8 +668,8 @@ namespace tornevo.Core
             // serialize table schema
             Result<string> schema = SerializeTableSchema(cs_source);
             if (dbmi.Check(schema).HasErrors) return;
-            string export_schema_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.SqlFileExt, EnumUtils.CommonShortDescr(DbMigrationFiles.schema));
-            SaveFile(dbmi, DbMigrationFiles.schema, schema.Object, export_schema_file, true);
+            string export_schema_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.sql, EnumUtils.CommonShortDescr(DbMigrationFiles.DbSchemas));
+            SaveFile(dbmi, DbMigrationFiles.DbSchemas, schema.Object, export_schema_file, true);
             if (dbmi.HasErrors) return;
 
 
@@ -682,8 +682,8 @@ namespace tornevo.Core
             // From here on every read and change goes to the stage copy.
             cs_source = cs_stage;
 
-            string data_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.SqlDataFileExt, EnumUtils.CommonShortDescr(DbMigrationFiles.sqlData), scope.ToString());
-            string info_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.TxtFileExt, EnumUtils.CommonShortDescr(DbMigrationFiles.restults));
+            string data_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.sql, EnumUtils.CommonShortDescr(DbMigrationFiles.SQLScripts), scope.ToString());
+            string info_file = Maintenance.ConnSqlServer_Migration.GetTempTimestampedFilename(null, "_", FileExt.txt, EnumUtils.CommonShortDescr(DbMigrationFiles.restults));
             // Only Scope.Data takes the user-data path with its record report. Every other scope
             // scripts the full structure of the stage file.
             if (scope == Scope.Data)
@@ -762,7 +762,7 @@ namespace tornevo.Core
             List<Table> exported_user_tables = new List<Table>();
 
             var cleanup = Configuration.conn;
-            Configuration.DebugLevel = DebugLevel.OnlyErrors;
+            Configuration.DebugLevel = DebugLevel.Critical;
 
             (var usertables, var nouserTables, var tablesunexported) = this.GetUserTables(cs_source, progressData, dbmi);
 
@@ -843,7 +843,7 @@ namespace tornevo.Core
                 {
                     // exported holds tables in dependency order. The per-table files are joined in
                     // that order, so parent rows come before the rows that point to them.
-                    string include = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + exportedTable, FileExt.TxtFileExt, acceptFirstExisting: true, postfixOption: PostfixOption.Sequential);
+                    string include = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + exportedTable, FileExt.txt, acceptFirstExisting: true, postfixOption: PostfixOption.Default);
                     allCommandsInSingleScript.Add(include);
                 }
 
@@ -1027,10 +1027,10 @@ namespace tornevo.Core
                             // schema.
                             generator.GenerateTableContent(tableName: currentTable.Name, origin_IsWinCe: false, dataOnly: true, filter: whereClause);
 
-                            string tableDataPath = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + currentTable.Name, FileExt.TxtFileExt, acceptFirstExisting: false, postfixOption: PostfixOption.Sequential);
+                            string tableDataPath = FilenameUtils.GetFilename(export_fullpathwithoutextension + "-" + currentTable.Name, FileExt.txt, acceptFirstExisting: false, postfixOption: PostfixOption.Default);
                             string logFile = export_fullpathwithoutextension + "-results.log";
 
-                            var generatedFilesLoaction = (export_fullpathwithoutextension + "*").WithFileExt(FileExt.SqlDataFileExt, true, false);
+                            var generatedFilesLoaction = (export_fullpathwithoutextension + "*").WithFileExt(FileExt.sql, true, false);
 
                             // The generator may leave its output in files or in GeneratedScript.
                             // Files matching the export prefix are copied into the table file,

@@ -46,7 +46,7 @@ public class FiscalMessageParser
             // Every failure, including a null message, becomes an ArgumentException on the result,
             // and Object stays unset.
             result.AddException(new ArgumentException("Failed to parse fiscal message: " + e.Message),
-                MessageVisibility.FromResult);
+                MessageVisibility.User);
             result.CheckAndShow(false);
         }
 

@@ -126,7 +126,7 @@ namespace tornevo.Core
 						if (!(row[(string)fku["FK_column"]] is System.DBNull))
 							row[(string)fku["FK_column"]] = (int)maps_for_previous_data[$"{(string)fku["FK_table"]}{(string)fku["FK_column"]}"].First(p => p.Item2 == (int)row[(string)fku["FK_column"]]).Item1;
 					}
-					Configuration.conn.InsertRecord(cstring_remote, table, row.Select(p => Configuration.conn.PrepareDbParameterFromSchema(cstring_remote, table, p.Key, p.Value)).ToArray(), tablesyncinserttype:IdentityInsert.SET_intcode);
+					Configuration.conn.InsertRecord(cstring_remote, table, row.Select(p => Configuration.conn.PrepareDbParameterFromSchema(cstring_remote, table, p.Key, p.Value)).ToArray(), useidentityinsert: IdentityInsert.IncludePrimaryKey); // sets the next internal code as the key
 				}
 				// The table is marked finished only after commit, so a failure leaves it open for
 				// another attempt.

@@ -163,10 +163,10 @@ namespace tornevo.Core
             var prov = new Provider<Invoice>(invi_code);
 
             //Silent results
-            ConsoleOut.AutoResult = OutResult.Error;
+            ConsoleOut.AutoResult = OutResult.None;
             foreach (var cust_code in cust_codes)
             {
-                var res = Invoices.Transform(prov, TransformInvoiceEnum.ARMB_invoice, null, cust_code, prov.Object.Date);
+                var res = Invoices.Transform(prov, TransformInvoiceEnum.Copy, null, cust_code, prov.Object.Date);
                 if (!res.Finished)
                 {
                     Log.WriteLine($"ERROR: Invoice for customer {cust_code} failed.", true);
@@ -176,9 +176,9 @@ namespace tornevo.Core
 
                 var prov_new = new Provider<Invoice>(res.Object);
                 
-                // Without backup and silent, so a batch runs without prompts; CompleteRecord is
+                // In API mode (no prompts), so a batch runs unattended; CompleteRecord is
                 // the empty completion callback.
-                var result = await Invoices.Record(prov_new, useMydataProvider, CompleteRecord, withbackup: false, silent: true).ConfigureAwait(true);
+                var result = await Invoices.Record(prov_new, useMydataProvider, CompleteRecord, forApi: true).ConfigureAwait(true);
                 if (!result.Finished)
                 {
                     Log.WriteLine($"ERROR: Finalizing invoice for customer {cust_code} failed.", true);

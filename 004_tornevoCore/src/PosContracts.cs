@@ -14,6 +14,12 @@ public enum BindingStatus : int
     MacKeyReady = 2,
     MacKeyError = 3,
     NeedToCloseDay = 4,
+    // Pairing of an EFTPOS terminal with the fiscal box (AlgoBoxManager).
+    Paired = 10,
+    VerificationFailed = 11,
+    Unpaired = 12,
+    AlreadyPaired = 13,
+    KeysExchangeFailed = 14,
 }
 
 public enum EftPosTransactionType_JSON : int

@@ -531,7 +531,16 @@ namespace DevExpress.XtraSpreadsheet
         public IWorkbook Document => book;
         public Worksheet ActiveSheet => book.Worksheets.ActiveWorksheet;
         public Worksheet ActiveWorksheet => ActiveSheet;
-        public CellRange SelectedCell => ActiveSheet[Math.Max(0, grid.CurrentCell?.RowIndex ?? 0), Math.Max(0, grid.CurrentCell?.ColumnIndex ?? 0)];
+        public CellRange SelectedCell
+        {
+            get => ActiveSheet[Math.Max(0, grid.CurrentCell?.RowIndex ?? 0), Math.Max(0, grid.CurrentCell?.ColumnIndex ?? 0)];
+            set
+            {
+                // Moves the grid's current cell to the given cell when it is shown.
+                if (value is Cell c && c.RowIndex < grid.RowCount && c.ColumnIndex < grid.ColumnCount)
+                    try { grid.CurrentCell = grid[c.ColumnIndex, c.RowIndex]; } catch (InvalidOperationException) { }
+            }
+        }
         public CellRange Selection => SelectedCell;
         public bool Modified { get; set; }
         public bool ReadOnly { get => grid.ReadOnly; set => grid.ReadOnly = value; }

@@ -139,6 +139,7 @@ namespace DevExpress.Utils
         public Color GetForeColor() => ForeColor;
         public Color GetBorderColor() => BorderColor;
         public StringFormat GetStringFormat() => TextOptions.GetStringFormat();
+        public StringFormat GetStringFormat(TextOptions defaultOptions) => (defaultOptions ?? TextOptions).GetStringFormat();
         public virtual void Assign(AppearanceObject source)
         {
             if (source == null) return;
@@ -161,6 +162,7 @@ namespace DevExpress.Utils
         public void DrawString(object cache, string text, Rectangle bounds, StringFormat format) => DrawString(cache, text, bounds, ForeColor, Font, format);
         public void DrawString(object cache, string text, Rectangle bounds, Brush brush) => (cache as DevExpress.Utils.Drawing.GraphicsCache)?.Graphics.DrawString(text, Font, brush, bounds, GetStringFormat());
         public void DrawString(object cache, string text, Rectangle bounds, Font font, StringFormat format) => DrawString(cache, text, bounds, ForeColor, font, format);
+        public void DrawString(object cache, string text, Rectangle bounds, Font font, Brush brush, StringFormat format) => (cache as DevExpress.Utils.Drawing.GraphicsCache)?.Graphics.DrawString(text, font ?? Font, brush, bounds, format);
         void DrawString(object cache, string text, Rectangle bounds, Color color, Font font, StringFormat format)
         {
             if (cache is DevExpress.Utils.Drawing.GraphicsCache gc)
@@ -435,7 +437,7 @@ namespace DevExpress.Utils
         public DefaultBoolean AllowHtmlText { get; set; }
         public bool Rounded { get; set; }
         public bool ShowBeak { get; set; }
-        public int AutoHide { get; set; }
+        public bool AutoHide { get; set; } = true;
         public object ToolTipImage { get; set; }
     }
 
@@ -464,7 +466,7 @@ namespace DevExpress.Utils
         public ToolTipLocation ToolTipLocation { get; set; }
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
         public event ToolTipControllerBeforeShowEventHandler BeforeShow;
-        public event EventHandler HyperlinkClick;
+        public event HyperlinkClickEventHandler HyperlinkClick;
         public void SetToolTip(Control control, string text) => tip.SetToolTip(control, text);
         public string GetToolTip(Control control) => tip.GetToolTip(control);
         public void SetTitle(Control control, string title) { }
@@ -593,6 +595,7 @@ namespace DevExpress.Utils.About
     public static class DXLicenseProvider
     {
         public static void SetTrial() { }
+        public static void SetTrial(params string[] typeNames) { }
     }
 }
 

@@ -385,7 +385,7 @@ namespace DevExpress.XtraBars.Docking
         public DockPanelCollection Panels => RootPanels;
         public DockPanelCollection HiddenPanels { get; } = new DockPanelCollection();
         public DockPanel ActivePanel { get; set; }
-        public string[] TopZIndexControls { get; set; } = new string[0];
+        public System.Collections.Specialized.StringCollection TopZIndexControls { get; } = new System.Collections.Specialized.StringCollection();
         public DockManagerOptions DockingOptions { get; } = new DockManagerOptions();
         public DevExpress.XtraBars.BarManager MenuManager { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;

@@ -207,6 +207,7 @@ namespace DevExpress.XtraEditors
         public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None && value != LabelAutoSizeMode.Vertical; } }
         LabelAutoSizeMode autoSizeMode;
         public bool AllowHtmlString { get; set; }
+        public bool AutoSizeInLayoutControl { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder || value == DevExpress.XtraEditors.Controls.BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
         DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
         public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
@@ -459,7 +460,7 @@ namespace DevExpress.XtraEditors
     public class XtraDialogArgs : XtraBaseArgs
     {
         public XtraDialogArgs() { }
-        public XtraDialogArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, Control content, string caption, DialogResult[] buttons, int defaultButtonIndex, DefaultBoolean allowHtmlText) { Owner = owner; Content = content; Caption = caption; Buttons = buttons; DefaultButtonIndex = defaultButtonIndex; AllowHtmlText = allowHtmlText; }
+        public XtraDialogArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, Control content, string caption, DialogResult[] buttons, int defaultButtonIndex = 0, DefaultBoolean allowHtmlText = DefaultBoolean.Default) { Owner = owner; Content = content; Caption = caption; Buttons = buttons; DefaultButtonIndex = defaultButtonIndex; AllowHtmlText = allowHtmlText; }
         public Control Content { get; set; }
     }
     public class XtraMessageBoxArgs : XtraBaseArgs

@@ -172,6 +172,7 @@ namespace DevExpress.XtraEditors.Controls
         public ImageComboBoxItem(object value) : base(value) { Description = Convert.ToString(value); }
         public ImageComboBoxItem(string description, object value) : base(value) { Description = description; }
         public ImageComboBoxItem(string description, object value, int imageIndex) : this(description, value) { ImageIndex = imageIndex; }
+        public ImageComboBoxItem(object description, object value, int imageIndex) : this(Convert.ToString(description), value, imageIndex) { }
         public ImageComboBoxItem(string description, int imageIndex) : this(description, (object)description, imageIndex) { }
         public ImageComboBoxItem(object value, int imageIndex) : this(Convert.ToString(value), value, imageIndex) { }
         public string Description { get; set; }

@@ -549,6 +549,8 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
+        /// <summary>Raised for a link (&lt;href&gt;) in an HTML caption (the stand-in's check box shows plain text, so never).</summary>
+        public event HyperlinkClickEventHandler HyperlinkClick;
 
         public CheckBoxOptions CheckBoxOptions { get; } = new CheckBoxOptions();
 

@@ -170,6 +170,12 @@ namespace DevExpress.XtraGrid
         public GridColumnSummaryItem Add(SummaryItemType type) { var i = new GridColumnSummaryItem(type); Add(i); return i; }
         public void AddRange(GridSummaryItem[] items) { foreach (var i in items) if (i is GridColumnSummaryItem c) Add(c); }
     }
+    /// <summary>Sorts groups by a group summary's value (kept; the stand-in's grid does not group).</summary>
+    public class GroupSummarySortInfo { public GroupSummarySortInfo(GridSummaryItem summaryItem, GridColumn groupColumn, ColumnSortOrder sortOrder) { SummaryItem = summaryItem; GroupColumn = groupColumn; SortOrder = sortOrder; } public GridSummaryItem SummaryItem { get; } public GridColumn GroupColumn { get; } public ColumnSortOrder SortOrder { get; set; } }
+    public class GroupSummarySortInfoCollection : List<GroupSummarySortInfo>
+    {
+        public GroupSummarySortInfo Add(GridSummaryItem summaryItem, ColumnSortOrder sortOrder, GridColumn groupColumn) { var i = new GroupSummarySortInfo(summaryItem, groupColumn, sortOrder); Add(i); return i; }
+    }
     public class GridGroupSummaryItemCollection : List<GridSummaryItem>
     {
         public GridGroupSummaryItem Add(SummaryItemType type, string fieldName, GridColumn showInColumn, string displayFormat) { var i = new GridGroupSummaryItem(type, fieldName, showInColumn, displayFormat); Add(i); return i; }
@@ -348,7 +354,7 @@ namespace DevExpress.XtraGrid.Columns
         public void Assign(GridColumn c) { FieldName = c.FieldName; Caption = c.Caption; Width = c.Width; Visible = c.Visible; ColumnEdit = c.ColumnEdit; DisplayFormat.Assign(c.DisplayFormat); }
         public override string ToString() => GetCaption();
     }
-    public class GridColumnImageOptions : ImageCollectionImageOptions { }
+    public class GridColumnImageOptions : ImageCollectionImageOptions { public new StringAlignment Alignment { get; set; } }
     public class OptionsColumnEditForm { public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1;  public DefaultBoolean Visible { get; set; } public int VisibleIndex { get; set; } public bool UseEditorColRowSpan { get; set; } = true; public bool StartNewRow { get; set; } public string Caption { get; set; } public DevExpress.Utils.Locations CaptionLocation { get; set; } }
     public class LayoutViewColumn : GridColumn { public DevExpress.XtraGrid.Views.Layout.LayoutViewField LayoutViewField { get; set; } = new DevExpress.XtraGrid.Views.Layout.LayoutViewField(); public OptionsLayoutField OptionsField { get; } = new OptionsLayoutField(); }
     public class OptionsLayoutField {  }

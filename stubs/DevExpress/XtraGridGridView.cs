@@ -46,6 +46,8 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridCustomScrollAnnotationsEventArgs : EventArgs { public List<GridScrollAnnotationInfo> Annotations { get; set; } }
     public class GridView : ColumnView
     {
+        /// <summary>Whether row previews scroll by pixels (the stand-in scrolls by rows).</summary>
+        protected virtual bool IsAllowPixelScrollingPreview => false;
         public event EventHandler<GridCustomScrollAnnotationsEventArgs> CustomScrollAnnotation;
         protected override DevExpress.XtraGrid.Views.Base.ViewInfo.ColumnViewInfo CreateViewInfo() => new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridViewInfo { View = this };
         public void CollapseAllDetails() { }
@@ -234,7 +236,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public object Value { get; set; }
         public override string ToString() => Text;
     }
-    public class FilterPopupListBoxEventArgs : EventArgs { public GridColumn Column { get; set; } public List<object> ComboBox { get; } = new List<object>(); }
+    public class FilterPopupListBoxEventArgs : EventArgs { public GridColumn Column { get; set; } public DevExpress.XtraEditors.Repository.RepositoryItemComboBox ComboBox { get; } = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox(); }
     public delegate void FilterPopupListBoxEventHandler(object sender, FilterPopupListBoxEventArgs e);
     public class FilterPopupCheckedListBoxEventArgs : EventArgs { public GridColumn Column { get; set; } public DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection CheckedComboBox { get; } = new DevExpress.XtraEditors.Controls.CheckedListBoxItemCollection(); }
     public delegate void FilterPopupCheckedListBoxEventHandler(object sender, FilterPopupCheckedListBoxEventArgs e);
@@ -546,7 +548,14 @@ namespace DevExpress.XtraGrid.Views.Tile
     public delegate void TileViewContextButtonCustomizeEventHandler(object sender, TileViewContextButtonCustomizeEventArgs e);
     public class TileViewGroupFooterButtonClickEventArgs : EventArgs { public object GroupValue { get; set; } public KanbanGroup Group { get; set; } }
     public delegate void TileViewGroupFooterButtonClickEventHandler(object sender, TileViewGroupFooterButtonClickEventArgs e);
-    public class TileViewCustomItemTemplateEventArgs : EventArgs { public int RowHandle { get; set; } public object Template { get; set; } public List<object> Templates { get; } = new List<object>(); }
+    public class TileViewCustomItemTemplateEventArgs : EventArgs { public int RowHandle { get; set; } public object Template { get; set; } public TileViewItemTemplateCollection Templates { get; } = new TileViewItemTemplateCollection(); }
+    /// <summary>A named tile template (the stand-in's tiles show the row's text, so only the name is kept).</summary>
+    public class TileViewItemTemplate { public string Name { get; set; } public object Elements { get; set; } }
+    public class TileViewItemTemplateCollection : List<TileViewItemTemplate>
+    {
+        /// <summary>The template of that name, or null.</summary>
+        public TileViewItemTemplate this[string name] => this.FirstOrDefault(t => t.Name == name);
+    }
     public delegate void TileViewCustomItemTemplateEventHandler(object sender, TileViewCustomItemTemplateEventArgs e);
     public class TileViewHtmlElementMouseEventArgs : EventArgs { public int RowHandle { get; set; } public string ElementId { get; set; } }
     public delegate void TileViewHtmlElementMouseEventHandler(object sender, TileViewHtmlElementMouseEventArgs e);

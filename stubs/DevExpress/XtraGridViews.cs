@@ -400,7 +400,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex));
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex));
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
-        public int GroupCount => GroupedColumns.Count;
+        /// <summary>The number of grouped columns (set by designers together with the columns' GroupIndex, which decides).</summary>
+        public int GroupCount { get => GroupedColumns.Count; set { } }
         public ViewAppearances Appearance { get; } = new ViewAppearances();
         public ViewPrintAppearances AppearancePrint { get; } = new ViewPrintAppearances();
         ColumnViewOptionsBehavior optionsBehavior;
@@ -424,7 +425,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public DevExpress.XtraGrid.GridFormatRuleCollection FormatRules { get; } = new DevExpress.XtraGrid.GridFormatRuleCollection();
         public List<DevExpress.XtraGrid.StyleFormatCondition> FormatConditions { get; } = new List<DevExpress.XtraGrid.StyleFormatCondition>();
         public DevExpress.XtraGrid.GridGroupSummaryItemCollection GroupSummary { get; } = new DevExpress.XtraGrid.GridGroupSummaryItemCollection();
-        public List<object> GroupSummarySortInfo { get; } = new List<object>();
+        public DevExpress.XtraGrid.GroupSummarySortInfoCollection GroupSummarySortInfo { get; } = new DevExpress.XtraGrid.GroupSummarySortInfoCollection();
         public object Images { get; set; }
         public object HtmlImages { get; set; }
         public DevExpress.Utils.Html.HtmlTemplate HtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplate();
@@ -933,7 +934,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Cell { get; set; }
     }
     public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
-    public class FilterControlEventArgs : EventArgs { public object FilterControl { get; set; } public object FilterBuilder { get; set; } public bool ShowFilterEditor { get; set; } = true; }
+    public class FilterControlEventArgs : EventArgs { public DevExpress.XtraEditors.FilterControl FilterControl { get; set; } public object FilterBuilder { get; set; } public bool ShowFilterEditor { get; set; } = true; }
     public delegate void FilterControlEventHandler(object sender, FilterControlEventArgs e);
     public class CustomFilterDialogEventArgs : EventArgs { public GridColumn Column { get; set; } public bool Handled { get; set; } public ColumnFilterInfo FilterInfo { get; set; } }
     public delegate void CustomFilterDialogEventHandler(object sender, CustomFilterDialogEventArgs e);
@@ -947,4 +948,17 @@ namespace DevExpress.XtraGrid.Views.Base.ViewInfo
     public class BaseViewInfo { }
     public class ColumnViewInfo : BaseViewInfo { public DevExpress.XtraGrid.Views.Base.BaseView View { get; internal set; } }
     public class BaseHitInfo { public Point HitPoint { get; set; } }
+}
+
+namespace DevExpress.XtraEditors
+{
+    /// <summary>The filter editor of a grid (the stand-in's grid edits its filter as text, so this only holds settings).</summary>
+    public class FilterControl : System.Windows.Forms.Control
+    {
+        public bool ShowOperandTypeIcon { get; set; }
+        public bool ShowGroupCommandsIcon { get; set; }
+        public bool ShowDateTimeOperators { get; set; } = true;
+        public DevExpress.Data.Filtering.CriteriaOperator FilterCriteria { get; set; }
+        public string FilterString { get; set; }
+    }
 }

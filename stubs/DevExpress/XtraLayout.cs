@@ -213,6 +213,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem AddItem(string text) { var i = AddItem(); i.Text = text; return i; }
         public LayoutControlItem AddItem(string text, Control control) { var i = new LayoutControlItem { Text = text }; Items.Add(i); i.Control = control; return i; }
         public BaseLayoutItem AddItem(BaseLayoutItem item) { Items.Add(item); return item; }
+        public void Add(BaseLayoutItem item) => AddItem(item);
         public BaseLayoutItem AddItem(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType insertType) { Insert(item, baseItem, insertType); return item; }
         public LayoutControlItem AddItem(BaseLayoutItem baseItem, InsertType insertType) { var i = new LayoutControlItem(); Insert(i, baseItem, insertType); return i; }
         public LayoutControlItem AddItem(string text, Control control, BaseLayoutItem baseItem, InsertType insertType) { var i = new LayoutControlItem { Text = text }; Insert(i, baseItem, insertType); i.Control = control; return i; }
@@ -334,6 +335,7 @@ namespace DevExpress.XtraLayout
         public List<BaseLayoutItem> GetAllLayoutItems() => Items.ToList();
         public List<BaseLayoutItem> GetAllItemsRecursive2() => Items.ToList();
         public LayoutControlItem AddItem(string text, Control control) => Root.AddItem(text, control);
+        public LayoutControlItem AddItem(string text, Control control, BaseLayoutItem baseItem, InsertType insertType) => baseItem == null ? Root.AddItem(text, control) : ((baseItem.Parent as LayoutGroup) ?? Root).AddItem(text, control, baseItem, insertType);
         public LayoutControlItem AddItem(string text) => Root.AddItem(text);
         public LayoutControlItem AddItem() => Root.AddItem();
         public LayoutControlGroup AddGroup() => Root.AddGroup();
@@ -343,6 +345,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem AddControl(Control control, BaseLayoutItem baseItem, InsertType insertType) => AddControl(control, "", baseItem, insertType);
         public TabbedControlGroup AddTabbedGroup() => Root.AddTabbedGroup();
         public void Remove(BaseLayoutItem item) => item.Parent?.Items.Remove(item);
+        public void Remove(BaseLayoutItem item, bool disposeItemAndControls) { Remove(item); if (disposeItemAndControls && item is LayoutControlItem li && li.Control != null) { Controls.Remove(li.Control); li.Control.Dispose(); } }
         public void Clear() { Root.Clear(); foreach (var l in labels.Values) l.Dispose(); labels.Clear(); RequestLayout(); }
         public void Clear(bool clearHiddenItems, bool disposeControls) => Clear();
         public void ShowCustomizationForm() { }

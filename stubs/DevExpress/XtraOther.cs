@@ -28,7 +28,10 @@ namespace DevExpress.XtraSplashScreen
         public virtual void ProcessCommand(Enum cmd, object arg) { }
 
         public bool IsSplashFormVisible => Visible;
+        public SplashFormProperties Properties { get; } = new SplashFormProperties();
     }
+    /// <summary>Fade effects of a splash form (the stand-in shows and hides it at once).</summary>
+    public class SplashFormProperties { public bool UseFadeInEffect { get; set; } = true; public bool UseFadeOutEffect { get; set; } = true; }
     /// <summary>Shows and closes the splash and wait forms of a form (the form is created and shown non-modally).</summary>
     public class SplashScreenManager : Component
     {
@@ -327,6 +330,12 @@ namespace DevExpress.XtraRichEdit
         public void EndUpdate() { }
         public void Dispose() => box.Dispose();
     }
+    /// <summary>The editor's views; only their zoom factor is kept (the text box does not zoom).</summary>
+    public class RichEditView { public float ZoomFactor { get; set; } = 1f; public bool AllowDisplayLineNumbers { get; set; } }
+    public class PrintLayoutView : RichEditView { }
+    public class SimpleView : RichEditView { }
+    public class DraftView : RichEditView { }
+    public class RichEditViewRepository { public PrintLayoutView PrintLayoutView { get; } = new PrintLayoutView(); public SimpleView SimpleView { get; } = new SimpleView(); public DraftView DraftView { get; } = new DraftView(); }
     /// <summary>A rich text editor over a RichTextBox.</summary>
     public class RichEditControl : UserControl, DevExpress.XtraPrinting.IPrintableLines, ISupportInitialize
     {
@@ -350,7 +359,7 @@ namespace DevExpress.XtraRichEdit
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-        public object Views { get; } = new object();
+        public RichEditViewRepository Views { get; } = new RichEditViewRepository();
         public event EventHandler ContentChanged, DocumentLoaded, EmptyDocumentCreated, TextChanged2, SelectionChanged, ModifiedChanged;
         public event OpenHyperlinkEventHandler OpenHyperlink;
         public bool LoadDocument(string path) => server.LoadDocument(path);
@@ -976,14 +985,14 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.EditForm.Helpers.Controls { public class EditFormContainer : DevExpress.XtraEditors.XtraUserControl { } }
 namespace DevExpress.Utils.Behaviors.Common
 {
-    public class ProcessCellEventArgs : EventArgs { public object RecordId { get; set; } public string FieldName { get; set; } public bool Disabled { get; set; } }
+    public class ProcessCellEventArgs : EventArgs { public int RecordId { get; set; } public string FieldName { get; set; } public bool Disabled { get; set; } }
     public class DisabledCellBehaviorProperties { public AppearanceObject Appearance { get; } = new AppearanceObject(); }
     /// <summary>Marks grid cells disabled through ProcessingCell (the stand-in asks, the grid does not grey them).</summary>
     public class DisabledCellBehavior : DevExpress.Utils.Behaviors.Behavior
     {
         public DisabledCellBehaviorProperties Properties { get; } = new DisabledCellBehaviorProperties();
         public event EventHandler<ProcessCellEventArgs> ProcessingCell;
-        public bool IsDisabled(object recordId, string fieldName) { var e = new ProcessCellEventArgs { RecordId = recordId, FieldName = fieldName }; ProcessingCell?.Invoke(this, e); return e.Disabled; }
+        public bool IsDisabled(object recordId, string fieldName) { var e = new ProcessCellEventArgs { RecordId = recordId is int rid ? rid : -1, FieldName = fieldName }; ProcessingCell?.Invoke(this, e); return e.Disabled; }
     }
 }
 namespace DevExpress.XtraBars.Docking2010.Views.Widget { public class WidgetContainer : DevExpress.XtraEditors.XtraUserControl { public Document Document { get; set; } } }
@@ -1018,5 +1027,18 @@ namespace DevExpress.Office.Utils
 namespace DevExpress.XtraGrid.Controls
 {
     /// <summary>The grid's search panel (the stand-in grid shows none; it holds the buttons the code styles).</summary>
-    public class FindControl : Control { public DevExpress.XtraEditors.SimpleButton FindButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public DevExpress.XtraEditors.SimpleButton ClearButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public void CalcButtonsBestFit() { } }
+    public class FindControl : Control { public DevExpress.XtraEditors.SimpleButton FindButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public DevExpress.XtraEditors.SimpleButton ClearButton { get; } = new DevExpress.XtraEditors.SimpleButton(); public void CalcButtonsBestFit() { } public DevExpress.XtraEditors.MRUEdit FindEdit { get; } = new DevExpress.XtraEditors.MRUEdit(); }
 }
+
+namespace DevExpress.UITemplates.Collection.Editors
+{
+    /// <summary>Password editor of the DevExpress UI templates: a masked text edit with a hint line under it (shown as its tooltip here).</summary>
+    public class PasswordBox : DevExpress.XtraEditors.TextEdit
+    {
+        public PasswordBox() { Properties.UseSystemPasswordChar = true; }
+        string footer;
+        public string FooterLabel { get => footer; set { footer = value; new System.Windows.Forms.ToolTip().SetToolTip(this, value ?? ""); } }
+        public string HeaderLabel { get; set; }
+    }
+}
+namespace DevExpress.UITemplates.Collection.Forms { internal class UITemplatesFormsMarker { } }

@@ -129,7 +129,10 @@ namespace DevExpress.XtraPivotGrid
         public DevExpress.Data.Filtering.CriteriaOperator ActiveFilterCriteria { get; set; }
         public Control Customization => null;
         public object ViewInfo => null;
-        public event EventHandler DataSourceChanged, FieldsCustomization, GridLayout, CellSelectionChanged, FocusedCellChanged;
+        public event EventHandler DataSourceChanged, GridLayout, CellSelectionChanged, FocusedCellChanged;
+        /// <summary>Shows the field list (the stand-in has none: the pivot is a plain list of the rows).</summary>
+        public void FieldsCustomization() { }
+        public void FieldsCustomization(Control parentControl) { }
         public event PivotFieldEventHandler FieldAreaChanged, FieldFilterChanged, FieldAreaIndexChanged, FieldWidthChanged, FieldVisibleChanged, FieldExpandedInFieldsGroupChanged;
         public event PivotFieldDisplayTextEventHandler FieldValueDisplayText;
         public event PivotCellDisplayTextEventHandler CustomCellDisplayText;
@@ -163,6 +166,7 @@ namespace DevExpress.XtraPivotGrid
         public void RefreshData() => Rebuild();
         public void ForceInitialize() => Rebuild();
         public void BestFit() => dgv.AutoResizeColumns();
+        public void BestFit(PivotGridField field) => BestFit();
         public void BestFitRowArea() => BestFit();
         public void BestFitColumnArea() => BestFit();
         public void BestFitDataHeaders(bool considerRowArea) => BestFit();

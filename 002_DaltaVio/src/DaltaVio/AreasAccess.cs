@@ -46,7 +46,7 @@ namespace DaltaVio
                     
             // A missing mods feature yields "0", which Enum.Parse accepts as the numeric value 0
             // of ProductsEnum.
-            var mods = TurboActivate.GetFeatureValue("mods", "0");
+            var mods = Configuration.AuthKeys.GetFeatureValue("mods", "0");
             try
             {
                 Product=(ProductsEnum) Enum.Parse(typeof(ProductsEnum),mods);

@@ -55,7 +55,7 @@ namespace DaltaVio
                 // AggregateException.
                 var t1 = task.ContinueWith(x => ActionFinished(this, x.Result));
 
-                task.WaitAsync(TimeSpan.FromHours(1)).GetAwaiter();
+                // Not awaited: ActionFinished reports the end (Task.WaitAsync is not in .NET Framework).
             }
         }
 

@@ -19,6 +19,7 @@ using DevExpress.XtraPivotGrid;
 using tornevo.Core;
 using tornevo.Core.API.Utils;
 using tornevo.Core.ORM.ListViews;
+using ListView = tornevo.Core.ORM.ListViews.ListView;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 
@@ -167,7 +168,7 @@ namespace DaltaVio
             }
 
 
-            p.AppearanceCell.TextOptions.HAlignment = field.HAligh;
+            p.AppearanceCell.TextOptions.HAlignment = field.HAligh switch { HAlign.Left => HorzAlignment.Near, HAlign.Center => HorzAlignment.Center, HAlign.Right => HorzAlignment.Far, _ => HorzAlignment.Default };
             p.AppearanceCell.Options.UseTextOptions = true;
 
 

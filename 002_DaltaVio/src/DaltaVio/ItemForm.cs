@@ -78,7 +78,6 @@ namespace DaltaVio
         public ItemForm(tornevo.Core.ActivityEnum itemenum, int code, Form parentform) : base()
         {
             {
-                DependancyCode = code;
 
                 InitializeComponent();
                 // Unit prices keep five decimal places.
@@ -95,7 +94,7 @@ namespace DaltaVio
                 this.item_fpaLookUpEdit.Properties.Columns.Add(new LookUpColumnInfo("Obsolete", tornevo.Core.Translations.S("EnabledFPA", null, null, false, false, 0)));
                 this.item_fpaLookUpEdit.Properties.ShowHeader = true;
                 // Only visible VAT rates for the configured country are offered.
-                this.item_fpaLookUpEdit.Properties.DataSource = tornevo.Core.Configuration2.data.GetFPAForCountry().Where(p => p.Visible);
+                this.item_fpaLookUpEdit.Properties.DataSource = tornevo.Core.Configuration2.data.GetFPAForCountry(null).Where(p => p.Visible);
                 this.item_fpaLookUpEdit.Properties.DisplayMember = "Descr";
                 this.item_fpaLookUpEdit.Properties.ValueMember = "Code";
 
@@ -159,7 +158,7 @@ namespace DaltaVio
                     DaltaVio.DX.Modules.ListPresenter<tornevo.Core.ORM.Model.Item>.SetEmptyTreeListAreaText(e, Resource1.ItemForm_EmptyTreeListAreaText);
                 };
 
-                this.invoicetypesItemsCheckedListBoxEdit.HtmlImages = DaltaVio.DX.Controls.DXImage.GetDialogSvgImageCollection();
+                this.invoicetypesItemsCheckedListBoxEdit.HtmlImages = DaltaVio.DX.Controls.DXImage.GetDialogSvgImageCollection(16);
                 DaltaVio.DX.Controls.DXCheckedListBoxControl.SetupTooltipOnItems(this.invoicetypesItemsCheckedListBoxEdit);
 
                 this.invoicetypesItemsCheckedListBoxEdit.ItemCheck += (o, e) =>
@@ -393,7 +392,7 @@ namespace DaltaVio
                     Current_ORMObject.SetIncludeinInvoices(this.invoicetypesItemsCheckedListBoxEdit.Items.GetCheckedValues()?.Cast<int>()?.ToArray());
                     if (res.Check(tornevo.Core.API.CommonAPI_core.CheckForReadonlyMode(Current_ORMObject)))
                     {
-                        res = tornevo.Core.API.Items.Edit(new tornevo.Core.API.Provider<tornevo.Core.ORM.Model.Item>(Current_ORMObject, CurrentVersion));
+                        res = tornevo.Core.API.Items.Edit(new tornevo.Core.API.Provider<tornevo.Core.ORM.Model.Item>(Current_ORMObject, CurrentVersion), false);
                     }
 
                     // A failed edit that was not already handled reports its errors on the form
@@ -436,7 +435,7 @@ namespace DaltaVio
                     tornevo.Core.DataChanges<tornevo.Core.ORM.Model.Item> dbl = tornevo.Core.API.InventoryItemPairs.Edit(Current_ORMObject.Code);
                     if (!dbl.Finished)
                     {
-                        tornevo.Core.Configuration.Out.ShowDialog(dbl.GetFirstError, tag: dbl.GetFirstError.Tag);
+                        tornevo.Core.Configuration.Out.ShowDialog(dbl.GetFirstError);
                     }
                     else
                     {
@@ -771,8 +770,8 @@ namespace DaltaVio
                 // dialog and general SVG images because the label markup names "check" and "No".
                 if (SvgImageCollection == null)
                 {
-                    SvgImageCollection = DaltaVio.DX.Controls.DXImage.GetDialogSvgImageCollection();
-                    SvgImageCollection.Merge(DaltaVio.DX.Controls.DXImage.GetVariousSvgImageCollection());
+                    SvgImageCollection = DaltaVio.DX.Controls.DXImage.GetDialogSvgImageCollection(16);
+                    SvgImageCollection.Merge(DaltaVio.DX.Controls.DXImage.GetVariousSvgImageCollection(16));
 
                     lb_availablesales.HtmlImages = SvgImageCollection;
                     lb_availablepurchases.HtmlImages = SvgImageCollection;
@@ -808,7 +807,7 @@ namespace DaltaVio
                 MetaData.DisableControl_Static(te_inventory_amount);
 
                 //get the current amounts
-                Current_ORMObject.LoadCurrentInventory(force_reload: true);
+                Current_ORMObject.LoadCurrentInventory(force: true);
                 te_intenvory_quantity.EditValue = Current_ORMObject.Inventory_Quantity;
                 te_unitvaluelast.EditValue = Current_ORMObject.Inventory_UnitValueLatestPurchases;
                 te_unitcost_wa.EditValue = Current_ORMObject.Inventory_UnitValueCost;
@@ -925,7 +924,7 @@ namespace DaltaVio
         private void sb_inventoryview_Click(object sender, EventArgs e)
         {
             using var iforms = new DaltaVio.DX.Forms.frmInventoryItems(new tornevo.Core.ORM.Model.InventoryPair(Metadata.SelectedCode));
-            DaltaVio.DX.Forms.FormUtils.PlaceFormCenter(iforms, null, _Program.mainFormNew, max_size: new System.Drawing.Size(900, 405));
+            DaltaVio.DX.Forms.FormUtils.PlaceFormCenter(iforms, new System.Drawing.Size(900, 405), _Program.mainFormNew);
             iforms.Focus();
 
             var form = this.ParentForm;

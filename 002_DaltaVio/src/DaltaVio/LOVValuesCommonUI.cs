@@ -93,12 +93,12 @@ namespace DaltaVio
         {
             var info = MyDataListTypeAttribute.GetInfoAttribute(listType);
             global::DaltaVio.ORM.LOVValue_UI<TUserLOVValues>.BindLOV(
-                lookUpEdit, info.ListTypeName, null, "Code", null, isNullable: isNullable, title: title, editable: editable,
-                displaytext_convertor: (item, cultureName) => item.GetDisplayCaption(cultureName),
-                filter: filterDatasource,
-                prepareForDeletion: lov => lov.CheckForDeletion(lov.Code),
-                prepareForUpdate: editable ? (lov => { lov.MyDataCode = lov.GetCodeForUserValues(); if (lov.Items == 0) lov.Items = 1; return null; }) : null,
-                doQuickEdit: (otherUnit, typename) =>
+                lookUpEdit, info.ListTypeName, null, "Code", null, isnullable: isNullable, editdatasource: editable, newform_title: title,
+                displayExpression: (item, cultureName) => item.GetDisplayCaption(cultureName),
+                filterDatasource: filterDatasource,
+                validate_delete: lov => lov.CheckForDeletion(lov.Code),
+                edit_lov: editable ? (lov => { lov.MyDataCode = lov.GetCodeForUserValues(); if (lov.Items == 0) lov.Items = 1; return null; }) : null,
+                custom_editform: (otherUnit, typename) =>
                 {
                     return OpenEditForm<TEdit>(info, otherUnit);
                 });
@@ -241,7 +241,7 @@ namespace DaltaVio
             const MyDataListTypesEnum listType = MyDataListTypesEnum.ShippingPurpose;
             // Delivery-note lookups are not nullable and show only entries valid for delivery
             // notes; otherwise null is allowed and the other selection filter applies.
-            LOVValuesCommonUI<LOVValueShippingPurpose>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType,isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? MyDataListSelectionPerType.Ιστολόγιο_Δελτίο_Αποστολής : MyDataListSelectionPerType.Ιστολόγιο_Εντός), title: title, editable: editable);
+            LOVValuesCommonUI<LOVValueShippingPurpose>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType,isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? 1 : 0) /* selection kind: 1 = delivery note, 0 = any document */, title: title, editable: editable);
 
         }
     }
@@ -253,7 +253,7 @@ namespace DaltaVio
             const MyDataListTypesEnum listType = MyDataListTypesEnum.MeasurementUnit;
             // Same rule as shipping purposes: delivery-note mode forbids an empty value and
             // narrows the list.
-            LOVValuesCommonUI<LOVValueUnitMeasurement>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType, isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? MyDataListSelectionPerType.Ιστολόγιο_Δελτίο_Αποστολής : MyDataListSelectionPerType.Ιστολόγιο_Εντός), title: title, editable: editable);
+            LOVValuesCommonUI<LOVValueUnitMeasurement>.SetupLookupEdit<global::DaltaVio.UserLOVValueEditorBase>(lookUpEdit, listType, isNullable: !deliveryNoteOnly, filterDatasource: item => item.IsValidForSelection(deliveryNoteOnly ? 1 : 0) /* selection kind: 1 = delivery note, 0 = any document */, title: title, editable: editable);
 
         }
     }

@@ -38,8 +38,8 @@ namespace DaltaVio
         /// </summary>
         public void SetErrorStyle2()
         {
-            Appearance.BackColor = Color.Crimson;
-            Appearance.Options.UseBackColor = true;
+            BackColor = Color.Crimson;
+            buttons.BackColor = Color.Crimson;
             title.Appearance.ForeColor = body.Appearance.ForeColor = Color.White;
         }
     }

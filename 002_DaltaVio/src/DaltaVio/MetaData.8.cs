@@ -389,26 +389,26 @@ namespace DaltaVio
                 OpenUserControlInTab(uc, TabTypeEnum.Normal, prefilled, args);
             }
         }
-        public static T OpenUserControlInModal<T, K>(XtraPanel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl<K> where K : ORMObject
+        public static T OpenUserControlInModal<T, K>(System.Windows.Forms.Panel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl<K> where K : ORMObject
         {
             return OpenUserControlInModal(typeof(T), panel, prefilled, args) as T;
         }
 
-        public static T OpenUserControlInModal<T>(XtraPanel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl
+        public static T OpenUserControlInModal<T>(System.Windows.Forms.Panel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl
         {
             return OpenUserControlInModal(typeof(T), panel, prefilled, args) as T;
         }
 
-        public static T OpenUserControlInModalForm<T, KForm>(XtraPanel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl where KForm : XtraForm, IXtraPanel, new()
+        public static T OpenUserControlInModalForm<T, KForm>(System.Windows.Forms.Panel panel, Dictionary<string, object> prefilled, params object[] args) where T : MyUserControl where KForm : XtraForm, IXtraPanel, new()
         {
             return OpenUserControlInModal<KForm>(typeof(T), panel, prefilled, args) as T;
         }
-        public static MyUserControl OpenUserControlInModal(Type uc, XtraPanel panel, Dictionary<string, object> prefilled, params object[] args)
+        public static MyUserControl OpenUserControlInModal(Type uc, System.Windows.Forms.Panel panel, Dictionary<string, object> prefilled, params object[] args)
         {
             return OpenUserControlInModal<MySimpleForm>(uc, panel, prefilled, args);
 
         }
-        public static MyUserControl OpenUserControlInModal<KForm>(Type uc, XtraPanel panel, Dictionary<string, object> prefilled, params object[] args) where KForm : XtraForm, IXtraPanel, new()
+        public static MyUserControl OpenUserControlInModal<KForm>(Type uc, System.Windows.Forms.Panel panel, Dictionary<string, object> prefilled, params object[] args) where KForm : XtraForm, IXtraPanel, new()
         {
             Out.LoadingApp(null);
 

@@ -55,12 +55,12 @@ namespace DaltaVio {
         /// extra data.
         /// </summary>
         void UpdateValidKeyInfo(string extradata) {
-            if (!this.DesignMode) ValidKeyInstalled = AuthKeys.IsActivated();
+            if (!this.DesignMode) ValidKeyInstalled = Configuration.AuthKeys.IsActivated();
             if (ValidKeyInstalled) {
                 MetaData.InternetAction(Metadata.ModalForm, (a) => {
-                    var isgenu = AuthKeys.IsGenuine();
+                    var isgenu = Configuration.AuthKeys.IsGenuine();
                     if (isgenu == wyDay.TurboActivate.IsGenuineResult.FailedMissingProductKey) {
-                        AuthKeys.Activate(extradata);
+                        Configuration.AuthKeys.Activate(extradata);
                     }
                     return isgenu == wyDay.TurboActivate.IsGenuineResult.FailedMissingProductKey;
                 });
@@ -69,7 +69,7 @@ namespace DaltaVio {
 
         private async void applykey_button_Click(object sender, EventArgs e) {
             try {
-                if (AuthKeys.IsProductKeyValid()) {
+                if (Configuration.AuthKeys.IsProductKeyValid()) {
                     var check = await conn_singlefile.CheckIfSQLDB(conn.GetCS(true));
                     // With no SQL database there is nothing to lose, so the warning is skipped.
                     // Otherwise activation proceeds only if the user answers OK.
@@ -77,10 +77,10 @@ namespace DaltaVio {
                         var res = MetaData.InternetAction(Metadata.ModalForm, (a) => {
                             try {
                                 try {
-                                    AuthKeys.Activate(te_extradata.EditValue as string);
+                                    Configuration.AuthKeys.Activate(te_extradata.EditValue as string);
                                 } catch (Exception ex) {
                                     if (ex is wyDay.TurboActivate.AccountCanceledException || ex is wyDay.TurboActivate.EnableNetworkAdaptersException) {
-                                        if (Out.ShowQuestion(new[] { "Η προσπάθεια ενεργοποίησης απέτυχε.", MESSAGE_CONFIRM_OFFLINE_REQUEST }.ToTextLines(), OutChoices.YesNo, allowKeyboardDefaults: true) == OutResult.Yes) {
+                                        if (Out.ShowQuestion(new[] { "Η προσπάθεια ενεργοποίησης απέτυχε.", MESSAGE_CONFIRM_OFFLINE_REQUEST }.ToTextLines(), OutChoices.YesNo) == OutResult.Yes) {
                                             var ofret = TryOfflineActivation();
                                             // Only the first error is shown and logged.
                                             ResultItem firsterror = ofret.HasErrors ? ofret.GetFirstError : null;
@@ -99,7 +99,7 @@ namespace DaltaVio {
                                             // return value, not the earlier failure, decides
                                             // whether the caller continues with the
                                             // post-activation steps.
-                                            return AuthKeys.IsGenuine() == wyDay.TurboActivate.IsGenuineResult.FailedMissingProductKey; //IsGenuineResult.FailedMissingProductKey in case of successful activation due to "Keys only" policy
+                                            return Configuration.AuthKeys.IsGenuine() == wyDay.TurboActivate.IsGenuineResult.FailedMissingProductKey; //IsGenuineResult.FailedMissingProductKey in case of successful activation due to "Keys only" policy
                                         } else {
                                             Log.WriteLine("User canceled offline activation attempt.");
                                         }
@@ -170,7 +170,7 @@ namespace DaltaVio {
         public static Result TryOfflineActivation() {
             Result result = new();
             Log.WriteLine("Trying offline activation request.");
-            var ak = AuthKeys;
+            var ak = Configuration.AuthKeys;
             
             //create the xml request file
             string filename = null;
@@ -242,17 +242,17 @@ namespace DaltaVio {
             if (ValidKeyInstalled) {
                 //an activated clave already exists, erase it.
                 MetaData.InternetAction(Metadata.ModalForm, (a) => {
-                    AuthKeys.Deactivate(removeClaveFromFile: true);
+                    Configuration.AuthKeys.Deactivate(eraseProductKey: true);
                     UpdateValidKeyInfo(te_extradata.EditValue as string);
                     return true;
-                }, enableLog: false);
+                });
             }
             // A key that CheckAndSavePKey rejects is tried as a trial extension. This happens at
             // most once per dialog, because the flag below blocks later attempts.
-            if (AuthKeys.CheckAndSavePKey((sender as DevExpress.XtraEditors.TextEdit).Text.Trim()) == false) {
+            if (Configuration.AuthKeys.CheckAndSavePKey((sender as DevExpress.XtraEditors.TextEdit).Text.Trim()) == false) {
                 if (!TrialExtendedSuccessfully) {
                     try {
-                        AuthKeys.ExtendTrial(((sender as DevExpress.XtraEditors.TextEdit).Text.Trim()), AuthKeys.trialFlags);
+                        Configuration.AuthKeys.ExtendTrial(((sender as DevExpress.XtraEditors.TextEdit).Text.Trim()), Tlk.API.Licensing.AuthKeys.trialFlags);
                         applykey_button.Enabled = true;
                         Configuration.Out.ShowInfo(Resource1.Your_Trial_extended_successfully);
                         // The flag must be set before PerformClick. The click handler's trial

@@ -132,7 +132,7 @@ namespace DaltaVio
                 return (result == IsGenuineResult.Genuine);
 
 
-            }, message: Resource1.Internet_is_required_to_confirm_your_registration_status, force_authentication: forceinternet);
+            }, text: Resource1.Internet_is_required_to_confirm_your_registration_status, requiresinternet: forceinternet);
             if (ConnectionStatusChanged != null)
                 ConnectionStatusChanged(InternetResult.InternetResult, EventArgs.Empty);
             // Stored after the event is raised, so handlers still see the previous

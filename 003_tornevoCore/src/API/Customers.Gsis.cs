@@ -148,15 +148,15 @@ namespace tornevo.Core.API
 
             var up = user.FirstOrDefault(p => p.firmActKind != null && p.firmActKind.Trim() == "1");
 
-            CustomerTypeEnum type = CustomerTypeEnum.Company;
+            CustomerTypeEnum type = CustomerTypeEnum.Corporate;
             // "ΦΠ" marks a natural person; every other flag is treated as a company.
             if (res.INiFlagDescr.Trim() == "ΦΠ")
             {
-                type = CustomerTypeEnum.Individual;
+                type = CustomerTypeEnum.Individual_Corporate;
             }
             string lastName = null;
             string firstName = null;
-            if (type == CustomerTypeEnum.Individual)
+            if (type == CustomerTypeEnum.Individual_Corporate)
             {
                 // Names are split on a double space: first part is the surname, the second holds
                 // first name then father's name, and the last word is dropped. E.g. "PAPAS  NIKOS
@@ -189,7 +189,7 @@ namespace tornevo.Core.API
             customer.Area = res.postalAreaDescription;
             customer.PostalCode = res.postalZipCode;
             // A former-professional description wins over the suspension flag "2".
-            customer.StatusByGsis = res.firmFlagDescr == "ΠΡΩΗΝ ΕΠΙΤΗΔΕΥΜΑΤΙΑΣ" ? CustomerStatusEnum.DeactivatedByGsis : res.deactivationFlag == "2" ? CustomerStatusEnum.Suspended : CustomerStatusEnum.Active;
+            customer.StatusByGsis = res.firmFlagDescr == "ΠΡΩΗΝ ΕΠΙΤΗΔΕΥΜΑΤΙΑΣ" ? CustomerStatusEnum.Former : res.deactivationFlag == "2" ? CustomerStatusEnum.Deactivated : CustomerStatusEnum.Active;
 
             // Dates are raised to the database minimum so older registry dates can still be
             // stored; a missing date stays null.
@@ -205,12 +205,12 @@ namespace tornevo.Core.API
         {
             if (r_vies.Finished && r_vies.Object != null && !r_vies.Object.IsValid)
             {
-                ormobj.StatusByGsis = CustomerStatusEnum.Vies_InvalidVat;
+                ormobj.StatusByGsis = CustomerStatusEnum.VIESInvalid;
                 ormobj.LastStatusByGsis = r_vies.Object.RequestDate;
             }
             else if (r_vies.Finished && r_vies.Object != null && r_vies.Object.IsValid)
             {
-                ormobj.StatusByGsis = CustomerStatusEnum.Vies_VatValid;
+                ormobj.StatusByGsis = CustomerStatusEnum.VIESValid;
                 ormobj.LastStatusByGsis = r_vies.Object.RequestDate;
             }
         }

@@ -68,7 +68,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     {
         // Volatile because CheckStatus reads it from the scan thread while this runs elsewhere.
         _shouldstop = true;
-        SignBox.Status = BoxStatusEnum.NotConnected;
+        SignBox.Status = BoxStatusEnum.DISCONNECTED;
     }
 
     private volatile bool _shouldstop = false;
@@ -99,7 +99,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     public SignBox(string appdir = null)
     {
         Init(appdir);
-        SignBox.Status = BoxStatusEnum.NotConnected;
+        SignBox.Status = BoxStatusEnum.DISCONNECTED;
     }
 
     /// <summary>
@@ -269,7 +269,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     {
         var r = new API.Result<Tres>();
         var client = Configuration.APIClient as DeviceApiClient;
-        Configuration.ConsoleOut.LogInfo($"{command_id} {command_desc} {request.SerializeRequestPacket()?.AnsiColor(ConsoleColor.Yellow)}", "request", DialogType.Information | DialogType.Debug);
+        Configuration.ConsoleOut.LogInfo($"{command_id} {command_desc} {request.SerializeRequestPacket()?.AnsiColor(ConsoleColor.Yellow)}", "request", DialogType.Information);
 
         var res = await client.PostInvoice_00<Treq, Tres>(request);
         r.Merge(res);
@@ -290,7 +290,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
     {
         var r = new API.Result<Tres>();
         var client = Configuration.APIClient as DeviceApiClient;
-        Configuration.ConsoleOut.LogInfo($"{command_id} {command_desc} {request.SerializeRequestPacket()?.AnsiColor(ConsoleColor.Yellow)}", "request", DialogType.Information | DialogType.Debug);
+        Configuration.ConsoleOut.LogInfo($"{command_id} {command_desc} {request.SerializeRequestPacket()?.AnsiColor(ConsoleColor.Yellow)}", "request", DialogType.Information);
 
         // Content is prepared after the packet is logged, so the log shows the request before that
         // step.
@@ -550,7 +550,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
             return r;
         }
         // A pending warning blocks the query the same way a missing connection does.
-        if (SignBox.Status != BoxStatusEnum.Connected || !SignBox.ActiveSignBox.BoxWarning.IsNullOrWhiteSpace())
+        if (SignBox.Status != BoxStatusEnum.CONNECTED || !SignBox.ActiveSignBox.BoxWarning.IsNullOrWhiteSpace())
         {
             r.AddError("Box is not connected.");
             return r;
@@ -598,7 +598,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
 
     public void CheckStatus(bool tryallports, string ip = null)
     {
-        var status = BoxStatusEnum.NotConnected;
+        var status = BoxStatusEnum.DISCONNECTED;
         SignBox._OnConnectionAttempting(this, new System.EventArgs());
         if (BoxDll == null)
         {
@@ -734,7 +734,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
                 {
                     // All other records of this box type are removed, keeping only the matched
                     // record (or none if new), so at most one stays per type.
-                    Configuration.conn.DeleteLocalRecord(nameof(tornevo.Core.ORM.Model.BoxDetails), "box_code", condition: (" box_type = " + BoxType + (details is not null ? " and box_code <> " + details.Code : "")));
+                    Configuration.conn.DeleteLocalRecord(nameof(tornevo.Core.ORM.Model.BoxDetails), "box_code", where: (" box_type = " + BoxType + (details is not null ? " and box_code <> " + details.Code : "")));
 
                     if (details == null)
                     {
@@ -751,7 +751,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
                     details.box_serialno = SerialNo ?? "";
                     details.box_model = GetBoxName();
                     details.Save();
-                    status = BoxStatusEnum.Connected;
+                    status = BoxStatusEnum.CONNECTED;
                     // Status must be Connected before GetDetails, which refuses to talk to a box
                     // that is not connected.
                     SignBox.Status = status;
@@ -776,7 +776,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
                 else
                 {
                     OnConnectionAttempted(r);
-                    SignBox.Status = BoxStatusEnum.NotConnected;
+                    SignBox.Status = BoxStatusEnum.DISCONNECTED;
                 }
 
                 ctx.Commit();
@@ -788,7 +788,7 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
             // test succeeded.
             Sql.ConnContext.ResetStatic();
             Translations.HandleDBExceptions(ex);
-            SignBox.Status = BoxStatusEnum.NotConnected;
+            SignBox.Status = BoxStatusEnum.DISCONNECTED;
         }
         // Stored for the next call so the next ConnContext uses the version seen after this
         // update.

@@ -11,7 +11,7 @@ namespace tornevo.Core.SignBox
 	/// </summary>
 	public static class SignBox
 	{
-		private static BoxStatusEnum status = BoxStatusEnum.None;
+		private static BoxStatusEnum status = BoxStatusEnum.DISCONNECTED;
 		public static BoxStatusEnum Status
 		{
 			get { return status; }

@@ -157,7 +157,7 @@ namespace tornevo.Core.SignBox {
 
         public bool DetailsOnPopup => false;
 
-        public static ORM.Model.ConnectionTypeEnum[] AllowedConnectionTypes = new[] { ORM.Model.ConnectionTypeEnum.Tcp, ORM.Model.ConnectionTypeEnum.Udp };
+        public static ORM.Model.ConnectionTypeEnum[] AllowedConnectionTypes = new[] { ORM.Model.ConnectionTypeEnum.Ethernet };
 
         public void InvokePopupDetails(ref string port, ref short result, ref string exresult) {
         }

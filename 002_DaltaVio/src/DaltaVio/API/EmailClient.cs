@@ -49,7 +49,7 @@ namespace DaltaVio.API
 			// address list checked for null first.
 			var toaddresses = SplitEmailAddresses(to);
 
-			if (!result.Check(Common.CheckArray(toaddresses, "[to]", Resource1.EmailClient_SenderCannotBeEmpty)))
+			if (!result.Check(tornevo.Core.API.CommonAPI.CheckArray(toaddresses, "[to]", Resource1.EmailClient_SenderCannotBeEmpty)))
 				return result;
 
 			if (!result.Check(ValidateEmailAddresses(to)))
@@ -77,7 +77,7 @@ namespace DaltaVio.API
 			// The from addresses end up in Reply-To, not in From.
 			var froms = SplitEmailAddresses(from);
 
-			if (!result.Check(Common.CheckArray(froms, "[from]", Resource1.EmailClient_FromCannotBeEmpty)))
+			if (!result.Check(tornevo.Core.API.CommonAPI.CheckArray(froms, "[from]", Resource1.EmailClient_FromCannotBeEmpty)))
 				return result;
 
 			if (!result.Check(ValidateEmailAddresses(from)))
@@ -110,7 +110,7 @@ namespace DaltaVio.API
 			request = new SendRawEmailRequest();
 
 
-			var awslambda = AwsLambda.CreateForOwner();
+			var awslambda = tornevo.Core.Aws._AwsHelper.CreateLambdaForOwner();
 
 			if (awslambda == null)
 			{
@@ -161,7 +161,7 @@ namespace DaltaVio.API
 				{
 					// Nothing is sent until the user confirms; Cancel returns a result tagged
 					// usercancel.
-					if (Out.ShowDialog(string.Format(Resource1.EmailClient_ConfirmSendEmail, string.Join("\n", message.To.Select(p => p.Name).ToArray()) + (message.Cc.Count > 0 ? "\n" + string.Join("\n", message.Cc.Select(p => p.Name + " (cc)").ToArray()) : "")), Resource1.Common_Warning, OutChoices.OKCancel, true) == OutResult.Cancel)
+					if (Out.ShowDialog(string.Format(Resource1.EmailClient_ConfirmSendEmail, string.Join("\n", message.To.Select(p => p.Name).ToArray()) + (message.Cc.Count > 0 ? "\n" + string.Join("\n", message.Cc.Select(p => p.Name + " (cc)").ToArray()) : "")), Resource1.Common_Warning, OutChoices.OKCancel, DialogType.Warning) == OutResult.Cancel)
 					{
 						result.Items.Add(new ResultItem() { Tag = "usercancel" });
 						return (result);
@@ -210,7 +210,7 @@ namespace DaltaVio.API
 				// The client is cleared and built again for each upload so fresh credentials are
 				// fetched.
 				awss3 = null; //create new awskeys from the lambda function
-				awss3 = AwsS3.CreateForOwner();
+				awss3 = tornevo.Core.Aws._AwsHelper.CreateS3ForOwner();
 
 				if (awss3 == null)
 				{
@@ -224,16 +224,16 @@ namespace DaltaVio.API
 				{
 					// The async upload is not awaited, so the link below may be made before the
 					// object exists.
-					awss3.TransferUploadAsyncWithProgress(local_fullfilename, target_folder);
+					_ = awss3.TransferUploadAsyncWithProgress(local_fullfilename, target_folder, null);
 				}
 				else
 				{
-					var res = awss3.PutObjectSync(local_fullfilename, target_folder);
+					var res = awss3.PutObject(local_fullfilename, target_folder).GetAwaiter().GetResult();
 				}
 
 				// A presigned link does not need the object to exist yet; the expiry is fixed so
 				// the link stays valid for a long time.
-				upload = awss3.GeneratePreSignedURL(awss3.GetObjectKey(local_fullfilename, target_folder), new DateTime(2038, 1, 1));
+				upload = awss3.GeneratePreSignedURL(AwsS3.GetObjectKey(local_fullfilename, target_folder), new DateTime(2038, 1, 1));
 
 				if (string.IsNullOrWhiteSpace(upload))
 				{
@@ -297,7 +297,7 @@ namespace DaltaVio.API
 
 			var addresses = f.Value;
 
-			ret = ValidateEmailAddresses(addresses);
+			ret = ValidateEmailAddresses(addresses?.ToString());
 
 			// The field is added so the UI can mark the control that holds the bad value.
 			if (ret != null)

@@ -10,6 +10,7 @@ using System.IO;
 using System.Threading.Tasks;
 using tornevo.Core.API.DBTasks;
 using AwsS3 = tornevo.Core.Aws.AwsS3;
+using FlowDBResult = tornevo.Core.API.DBTasks.FlowDBResult;
 
 namespace DaltaVio.DBTasks;
 

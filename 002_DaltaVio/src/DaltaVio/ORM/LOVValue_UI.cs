@@ -34,10 +34,10 @@ namespace DaltaVio.ORM
             lookupedit.DataSource = list;
             lookupedit.DisplayMember = displaymember ?? nameof(LOVValue.Name);
             lookupedit.ValueMember = valuemember ?? nameof(LOVValue.Code);
-            lookupedit.PostImmediately_PopupEditor();
+            DaltaVio.DX.Controls.DXLookup.PostImmediately_PopupEditor(lookupedit);
             if (isnullable)
             {
-                lookupedit.MakeNullableWithButton(nulltext);
+                DaltaVio.DX.Controls.DXLookup.MakeNullableWithButton(lookupedit, nulltext);
             }
         }
 
@@ -97,7 +97,7 @@ namespace DaltaVio.ORM
                         ButtonPredefines = x.Item1,
                         Tooltip = x.Item2
                     }).ToArray();
-                var all_buttons = lookupedit.AddEditorButtons(btns, alignLeft: false);
+                var all_buttons = DaltaVio.DX.Controls.DXEditorButton.AddEditorButtons(lookupedit, btns, append: true); // after the drop-down button
                 var deleteBtn = all_buttons.First(x => x.Kind == deletekind);
                 // Both lookups search for the delete kind, so addBtn refers to the same button as
                 // deleteBtn.
@@ -163,7 +163,7 @@ namespace DaltaVio.ORM
                         // Access-key ampersands and anything from the first '<' on are stripped,
                         // so a caption with markup becomes a plain title; the captured variable
                         // stays changed for later clicks.
-                        newform_title = newform_title?.Replace("&", string.Empty).Split("<")[0].Trim();
+                        newform_title = newform_title?.Replace("&", string.Empty).Split('<')[0].Trim();
                         string newname = null;
                         T editedlov = new T()
                         {
@@ -185,11 +185,11 @@ namespace DaltaVio.ORM
                             newname = newvalue_inputbox;
                             // Names are limited to 50 characters; a cancelled input box returning
                             // null would throw here.
-                            editedlov.Name = newname.Truncate(50);
+                            editedlov.Name = tornevo.Core.API.Utils.TextUtils.Truncate(newname, 50);
                         }
                         if (!string.IsNullOrWhiteSpace(newname))
                         {
-                            newname = newname.Truncate(50);
+                            newname = tornevo.Core.API.Utils.TextUtils.Truncate(newname, 50);
                             // A visible user record with the same trimmed name is reused by taking
                             // its code, so saving updates it instead of adding a duplicate.
                             var existing = d.FirstOrDefault(p => p.IsUserRecord() && p.Visible && p.Name.Trim() == newname.Trim());
@@ -263,7 +263,7 @@ namespace DaltaVio.ORM
         {
             // Single quotes are doubled so the type name cannot break out of the SQL string
             // literal.
-            var data = Configuration.conn.ORMListObject<T>("lval_typename = '" + typename?.Replace("'", "''") + "' ", reload: reload); // if changed, turn true here
+            var data = Configuration.conn.ORMListObject<T>("lval_typename = '" + typename?.Replace("'", "''") + "' ", nocache: reload); // if changed, turn true here
             if (filterDatasource != null) data = data.Where(filterDatasource);
             // Records without a MyDataCodeInt sort as 999, placing them after numbered ones.
             return data.OrderBy(p => p.MyDataCodeInt ?? 999).ToList();

@@ -22,6 +22,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraEditors.Repository;
 using alneria.Connectivity;
+using ColumnDefinition = DevExpress.XtraLayout.ColumnDefinition;
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Modules;
 

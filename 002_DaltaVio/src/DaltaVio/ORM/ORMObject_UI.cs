@@ -28,7 +28,7 @@ namespace DaltaVio.ORM
             return 15 * numberoflines;
         }
 
-        public static void UpdateColumnsForCustomFields<T>(string entity, ListPresenter<T> listPresenter) where T : ORMObject
+        public static void UpdateColumnsForCustomFields<T>(string entity, ListPresenter<T> listPresenter) where T : ORMObject, new()
         {
             var grid = listPresenter.gridViewCore;
 
@@ -50,14 +50,14 @@ namespace DaltaVio.ORM
                 // Previously visible fields sort by their old VisibleIndex. New or previously
                 // hidden fields get 9999, which puts them after all of those.
                 var added_cfs = 
-                    cfs.Select(p => new { Data = p, ColumnPrevious = current_cfs.FirstOrDefault(c => c.Name == p["cufi_code"].ToString() && c.Visible) }).
+                    cfs.Select(p => new { Data = p, ColumnPrevious = current_cfs.FirstOrDefault(c => c.Name == p.Code.ToString() && c.Visible) }).
                     OrderBy(p => p.ColumnPrevious != null ? p.ColumnPrevious.VisibleIndex : 9999).ToList();
 
                 // Columns are inserted at index 0, so collection order ends up reversed. On-screen
                 // order comes from VisibleIndex, not from that order.
                 for (int i = 0; i < added_cfs.Count; i++)
                 {
-                    var col_name = added_cfs[i].Data["cufi_code"].ToString();
+                    var col_name = added_cfs[i].Data.Code.ToString();
                     var settings = Field_UI.ConfigCommonGridCustomField(col_name, cfs);
                     var column = Field_UI.ConfigCommonGridFields(null, col_name, true, settings, cfs);
                     if (added_cfs[i].ColumnPrevious != null)

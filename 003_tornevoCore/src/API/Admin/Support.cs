@@ -119,11 +119,11 @@ internal class Support : APIClass
                             {
                                 Visible = true,
                                 DateCreated = Configuration.Now,
-                                Type = NotificationTypesEnum.NewDataCreated,
-                                Kind = NotificationKindEnum.New,
-                                Level = NotificationLevel.Normal,
+                                Type = NotificationTypesEnum.Local,
+                                Kind = NotificationKindEnum.Local_AlterOwnerAvailable,
+                                Level = NotificationLevel.Info,
                                 ReferenceOwners = new string[] { owner },
-                                Status = NotificationStatusEnum.Unread
+                                Status = NotificationStatusEnum.Pending
                             };
                             // The hash is computed after all fields are set so it covers the final
                             // values.
@@ -218,7 +218,7 @@ internal class Support : APIClass
         {
             // Positional arguments include the field-names row index 1 and the first data row
             // index 3; the template and CheckExpectedHeader depend on these indices.
-            var result = new ImportFormatInfo(alneria.API.Import.ImportOption.CreateNew, 1, 3, "import-items-inventory", ext, true, true, Configuration.culture, "123456") 
+            var result = new ImportFormatInfo(0, 1, 3, "import-items-inventory", ext, true, true, Configuration.culture, "123456") 
             {
                 FieldnameUniqueId = "CodeName",
                 Fieldnames = new string[] {
@@ -338,13 +338,13 @@ internal class Support : APIClass
             Configuration.Out.RestoreApp();
             // With the current defaults no confirmation is asked and the file opens inside the
             // app.
-            if (!confirmopeninapp || Configuration.Out.ShowInfo(Resource1.OpenExportItems_Confirm, OutChoices.OK_NO) == OutResult.OK)
+            if (!confirmopeninapp || Configuration.Out.ShowInfo(Resource1.OpenExportItems_Confirm, OutChoices.OKCancel) == OutResult.OK)
             {
                 if (!string.IsNullOrWhiteSpace(filename) && File.Exists(filename))
                 {
                     if (openinapp)
                     {
-                        Configuration2.OpenSpreadsheetInApp(filename, EntityForImport.Item.ToString());
+                        Configuration2.OpenSpreadsheetInApp(filename, EntityForImport.Items.ToString());
                     }
                     else
                     {
@@ -380,7 +380,7 @@ internal class Support : APIClass
             {
                 string filePath = openialog.FileName;
 
-                if (Configuration.Out.ShowWarning(string.Format(Resource1.ImportItems_Confirm, filePath), OutChoices.YES_NO) == OutResult.NO) return;
+                if (Configuration.Out.ShowWarning(string.Format(Resource1.ImportItems_Confirm, filePath), OutChoices.YesNo) == OutResult.No) return;
                 await ItemsImportFile(info, filePath, null, null, usetransaction);
             } 
         }
@@ -473,7 +473,7 @@ internal class Support : APIClass
         internal static async Task<DataChanges> ItemsImportFileFormConsole(ImportFormatInfo info, string xlsx_filename, string userpassword, string origfile, bool usetransaction)
         {
             DataChanges res = new DataChanges();
-            if (Configuration.Out.ShowWarning(string.Format(Resource1.ImportItems_Confirm, xlsx_filename), OutChoices.YES_NO) == OutResult.NO)
+            if (Configuration.Out.ShowWarning(string.Format(Resource1.ImportItems_Confirm, xlsx_filename), OutChoices.YesNo) == OutResult.No)
             {
                 res.UserCancelled = true;
                 return res;
@@ -492,7 +492,7 @@ internal class Support : APIClass
         // customers
         private static ImportFormatInfo ImportFileInfoForCustomers(string file_basename, string ext, string fieldUniqueId, string[] fieldnames) 
         {
-            var result = new ImportFormatInfo(alneria.API.Import.ImportOption.CreateNew, 1, 3, file_basename, ext, true, true, Configuration.culture, "123456") 
+            var result = new ImportFormatInfo(0, 1, 3, file_basename, ext, true, true, Configuration.culture, "123456") 
             {
                 FieldnameUniqueId = fieldUniqueId,
                 Fieldnames = fieldnames.ToList()

@@ -113,7 +113,7 @@ public class SupportDataMigration : APIFlow<TLK_DataMigration>
 
         if (!args.ReferenceIssue.IsEmpty())
             notesLines.Add(
-                $"Github issue: {args.GetGithubIssueLink().MdLink(LinkToValuePosition.InPlace)}");
+                $"Github issue: {args.GetGithubIssueLink().MdLink(LinkToValuePosition.Same)}");
         // A failure while building either command is only logged, and the notification still goes
         // out with whatever lines and settings were added before the throw.
         try
@@ -160,9 +160,9 @@ public class SupportDataMigration : APIFlow<TLK_DataMigration>
         // Support staff are the recipients and the installation owner is the reference owner, so
         // the notice is tied to that AFM.
         res.MergeItems(Notifications.UploadNotification(Configuration.UtcNow,
-            NotificationKindEnum.SelfUploadStart_RichNotification,
-            NotificationLevel.Info, FlowsEnum.DataMigration,
-            FlowStepsEnum.NotifyDataMigration,
+            NotificationKindEnum.SyncPrivate_Support_NotifyForDataMigration,
+            NotificationLevel.Info, FlowsEnum.FLOW_FLOWMICRO_DATAMIGRATE,
+            FlowStepsEnum.STEP_FLOWMICRO_DATAMIGRATE_NOTIFY,
             recipientsOwners.ToArray(),
             new[] { remote.OwnerAFM },
             notesLines.ToTextLines(),
@@ -213,9 +213,9 @@ public class SupportDataMigration : APIFlow<TLK_DataMigration>
     // define steps
     public static FlowDataMigrationStep[] FlowSteps =
     {
-        new FlowDataMigrationStep(FlowStepsEnum.DataMigration_ExportSQLScript,
+        new FlowDataMigrationStep(FlowStepsEnum.STEP_FLOWMICRO_DATAMIGRATE_EXPORTSQL,
             (step, args) => Flow_DataMigration_ExportSQLScript(step, args).GetAsyncResult()),
-        new FlowDataMigrationStep(FlowStepsEnum.NotifyDataMigration,
+        new FlowDataMigrationStep(FlowStepsEnum.STEP_FLOWMICRO_DATAMIGRATE_NOTIFY,
             Flow_SupportDataMigration_Notify)
     };
 
@@ -226,7 +226,7 @@ public class SupportDataMigration : APIFlow<TLK_DataMigration>
     {
         public FlowDataMigration()
         {
-            this.FlowEnum = FlowsEnum.DataMigration;
+            this.FlowEnum = FlowsEnum.FLOW_FLOWMICRO_DATAMIGRATE;
         }
 
         /// <summary>

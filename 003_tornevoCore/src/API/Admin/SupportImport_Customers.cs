@@ -36,7 +36,7 @@ namespace tornevo.Core.API.Admin
 
 		static private ImportFormatInfo ImportFileInfoForCustomers(string ext)
 		{
-			ImportFormatInfo info = new ImportFormatInfo(Idx_MinDataCell: 0, Idx_MaxDataCell: 1, Idx_FieldNamesRow: 3, defaultExportFilename: "import-Customers-inventory", ext: ext, hasetotals: true, hasmetadata: true, df: Configuration.culture,
+			ImportFormatInfo info = new ImportFormatInfo(idx_captionsrow: 0, idx_fieldnamesrow: 1, idx_lastheaderrow: 3, file_basename: "import-Customers-inventory", file_extension: ext, stopatfirstempty: true, logchanges_high: true, culture: Configuration.culture,
 				password: "SHEET_PROTECTION_PASSWORD"
 				)
 			{
@@ -270,7 +270,7 @@ namespace tornevo.Core.API.Admin
 
 					Log.WriteLine($"Creating db backup in temp folder ({backup_path}).", true);
 
-					FlowDBResult backup_result = await Backup.CreateUserBackup(backup_path, alneria.API.DBTasks.BackupReason.ChangesAlllfilesImported, autoChangeOwner: false);
+					FlowDBResult backup_result = await Backup.CreateUserBackup(backup_path, alneria.API.DBTasks.BackupReason.ChangesAlllfilesImported);
 					// Import is aborted when the backup did not finish, so data is never changed
 					// without a backup.
 					if (!backup_result.Finished)
@@ -334,14 +334,14 @@ namespace tornevo.Core.API.Admin
 
 			ResultFileImport result_import = await _APIClass.FromFile(info
 				, tsv_filename
-				, writeaschildtrans: false
-				, fix_checkfirsttransby: false
+				, checkonly: false
+				, createbackup: false
 				, usetransaction: usetransaction
-				, tag: 0
+				, currentversion: 0
 				, editmap: editmap
-				, guessers: null
-				, add: ri => { Log.WriteLine(ri.ToString(), true); }
-				, add_error: null
+				, corrections: null
+				, OnError: ri => { Log.WriteLine(ri.ToString(), true); }
+				, OnSingleStep: null
 				);
 			res.Merge(result_import);
 
@@ -416,7 +416,7 @@ namespace tornevo.Core.API.Admin
 			// database cannot be opened.
 			Configuration.conn.Password = tornevo.Core.Registration.UserRegInfo.GetPKey();
 
-			Configuration.options = Configuration.conn.ORMObject<Options>(predicate: "cust_code is not null", _join: null, backup: false, allowsingleton: true, returnProxy: true, timeout: -1);
+			Configuration.options = Configuration.conn.ORMObject<Options>("cust_code is not null");
 
 			// An empty source means importing into the current database, so no file is replaced.
 			if (string.IsNullOrWhiteSpace(origfile)) origfile = dbfilename;

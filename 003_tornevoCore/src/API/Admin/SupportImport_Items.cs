@@ -471,7 +471,7 @@ namespace tornevo.Core.API.Admin
 
             // The key change is applied to the ready copy only; the working database keeps the key
             // it already has.
-            var r_chg_key = SupportCore.ChangeDBOwnerOnOtherFile(readyfile, null, password);
+            var r_chg_key = SupportCore.ChangeDBOwnerOnOtherFile(readyfile, null, password, false);
             return r_chg_key;
         }
 

@@ -26,8 +26,8 @@ internal class SupportIssue : APIFlow<Notification>
         // The notification's own timestamp, recipients, notes and attachments are used; no JSON
         // payload or issue reference is sent.
         res.MergeItems(Notifications.UploadNotification(notification.TimeStamp,
-            NotificationKindEnum.UploadTransient, NotificationLevel.Info,
-            FlowsEnum.Notify, FlowStepsEnum.NotifyUserSendNotificationNative,
+            NotificationKindEnum.SyncPrivate_Support_NotifyForError, NotificationLevel.Info,
+            FlowsEnum.FLOW_SUPPORT_ISSUE, FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY,
             notification.RecipientsOwners, notification.ReferenceOwners,
             notification.Notes, notification.Attachments, null, null));
 
@@ -37,11 +37,11 @@ internal class SupportIssue : APIFlow<Notification>
     // define steps
     public static FlowNotifStep[] FlowSteps =
     {
-        new FlowNotifStep(FlowStepsEnum.UploadFiles_PrepareFilesForUpload,
+        new FlowNotifStep(FlowStepsEnum.STEP_SUPPORT_ISSUE_PREPAREFILES,
             (step, args) => UploadFiles.Flow_UploadFiles_PrepareFilesForUpload(step, args).GetAsyncResult()),
-        new FlowNotifStep(FlowStepsEnum.UploadFiles_Upload,
+        new FlowNotifStep(FlowStepsEnum.STEP_SUPPORT_ISSUE_UPLOADFILES,
             (step, args) => UploadFiles.Flow_UploadFiles_Upload(step, args).GetAsyncResult()),
-        new FlowNotifStep(FlowStepsEnum.NotifyUserSendNotificationNative,
+        new FlowNotifStep(FlowStepsEnum.STEP_SUPPORT_ISSUE_NOTIFY,
             Flow_SupportIssue_Notify)
     };
 }

@@ -41,7 +41,7 @@ namespace tornevo.Core.API.POS
          Provider<Invoice> provider, POSTerminal posTerminal)
       {
          Invoice = provider.Object;
-         ERPHelper = new ERPHelper(StageEnum.APIClient);
+         ERPHelper = new ERPHelper(Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production);
          PosTerminal = posTerminal;
          TerminalId = posTerminal.TerminalId;
 
@@ -50,21 +50,21 @@ namespace tornevo.Core.API.POS
       public ERP_ECR_POS(Invoice invorm, Doc invoice, POSTerminal posTerminal)
       {
          Invoice = invorm;
-         ERPHelper = new ERPHelper(StageEnum.APIClient);
+         ERPHelper = new ERPHelper(Configuration.APIClientTestingEndpoint ? StageEnum.Testing : StageEnum.Production);
          PosTerminal = posTerminal;
          TerminalId = posTerminal.TerminalId;
       }
 
       /// <summary>
-      /// Builds the invoice documents and sends the AADE document through the terminal as a
-      /// production transmission. Errors from either step are collected in the returned result.
+      /// Builds the invoice documents and sends the AADE document through the terminal as an
+      /// issued invoice. Errors from either step are collected in the returned result.
       /// </summary>
       internal async Task<Result> StartExecute()
       {
          Result r = new Result();
 
          var invorm = Invoice;
-         Result<(Invoice invoice, AadeBookInvoiceType invdoc)> res_invoicedocs = r.Check(ERPHelper.PrepareInvoiceDocs(Invoice));
+         Result<(Invoice invoice, AadeBookInvoiceType invdoc)> res_invoicedocs = r.Check(ERPHelper.PrepareInvoiceDocs(Invoice, false));
          // Stops early when preparing the documents fails or gives no value.
          if (res_invoicedocs.HasValue().HasErrors) return r;
          var InvoiceDocs = res_invoicedocs.Object;
@@ -74,7 +74,7 @@ namespace tornevo.Core.API.POS
          var (invoice, invdoc) = InvoiceDocs;
 
          // POS (EPOS)
-         var res_inner = await ExecuteInner<AadeBookInvoiceType, ParochosResultResponse>(invdoc, TransmissionTypes.Production);
+         var res_inner = await ExecuteInner<AadeBookInvoiceType, ParochosResultResponse>(invdoc, TransmissionTypes.IssueInvoice);
          if (r.Check(res_inner).HasErrors) return r;
 
          return r;
@@ -134,7 +134,7 @@ namespace tornevo.Core.API.POS
       ResultItem Validate()
       {
          if (IBoxNetIp == null)
-            return new ResultItem("FiscalBox IP is not set.", MessageVisibility.UINotification);
+            return new ResultItem("FiscalBox IP is not set.", MessageVisibility.User);
 
          return null;
       }

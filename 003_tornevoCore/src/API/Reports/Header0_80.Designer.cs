@@ -143,7 +143,7 @@ namespace tornevo.Core.API.Reports {
             Margins = new DevExpress.Drawing.DXMargins(0F, 0F, 0F, 2.198505f);
             PageHeight = 140;
             PageWidth = 280;
-            PaperKind = System.Drawing.Printing.PaperKind.Custom;
+            PaperKind = DevExpress.Drawing.Printing.DXPaperKind.Custom;
             RollPaper = true;
             SnapGridSize = 10F;
             Version = "22.2";

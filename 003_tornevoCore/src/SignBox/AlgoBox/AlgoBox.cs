@@ -187,13 +187,13 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                         var nres = API.Notifications.UploadNotification(
                             Configuration.Now,
-                            ORM.Model.NotificationKindEnum.EtdLogError,
+                            ORM.Model.NotificationKindEnum.SyncPrivate_Support_NotifyForError,
                             ORM.Model.NotificationLevel.Info,
                             ORM.Model.FlowsEnum.SignBox,
                             ORM.Model.FlowStepsEnum.SignBoxDllVersion,
                             API.Admin.SendData.SUPPORT_RECIPIENTS,
                             new string[] { Registration.UserRegInfo.InstallationName },
-                            errmsg + API.CommonAPI.NEWLINE + msg);
+                            errmsg + API.CommonAPI.NEWLINE + msg, null);
                     }
                 }
             }
@@ -282,10 +282,10 @@ namespace tornevo.Core.SignBox.AlgoBox
             // not the caller's input.
             switch (ORM.Model.BoxDetails.DecideConnectionType(boxip))
             {
-                case ORM.Model.ConnectionTypeEnum.com:
+                case ORM.Model.ConnectionTypeEnum.Serial:
                     boxAttempt.Port = boxip;
                     break;
-                case ORM.Model.ConnectionTypeEnum.Tcp:
+                case ORM.Model.ConnectionTypeEnum.Ethernet:
                     boxAttempt.IP = boxip;
                     break;
                 default:
@@ -354,9 +354,9 @@ namespace tornevo.Core.SignBox.AlgoBox
                 $"ExResult: " + exResult]);
 
             Out.LogInfo(extra,
-                title: "AlgoBox " + name + " results",
-                dialogType: (resultcode == 0) ? DialogType.Info : DialogType.Error,
-                debugArea: ORM.Model.Logging.DebugAreas.SignBox);
+                subject: "AlgoBox " + name + " results",
+                dialogtype: (resultcode == 0) ? DialogType.Information : DialogType.Error,
+                debugarea: ORM.Model.Logging.DebugAreas.SignBox);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace tornevo.Core.SignBox.AlgoBox
         private API.ResultItem FromResults(short result, string exResult)
         {
             if (result != 0)
-                return new API.ResultItem(exResult, message: result.ToString());
+                return new API.ResultItem(result.ToString(), message2: exResult);
             return null;
         }
 
@@ -550,7 +550,7 @@ namespace tornevo.Core.SignBox.AlgoBox
             // Only a negative action code is an error. Zero and positive codes are returned to the
             // caller as they are.
             if (nAction < 0)
-                res.AddError(resultmessage, result_code: nAction.ToString());
+                res.AddError(resultmessage, code: nAction.ToString());
             else
                 res.Object = nAction;
 
@@ -731,7 +731,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                 catch (Exception e)
                 {
                     Log.Exc(e);
-                    res.AddError(e.Message, result_code: SignBoxResult.UpdateServerError.ToString());
+                    res.AddError(e.Message, code: SignBoxResult.UpdateServerError.ToString());
                     return res;
 
                 }
@@ -780,7 +780,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (retval < 0)
                 {
-                    res.AddError(extext, result_code: retval.ToString());
+                    res.AddError(extext, code: retval.ToString());
                     return res;
                 }
                 response.Lines = lines.Select((t, i) => new HeaderFooterLine()
@@ -826,7 +826,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (result__ < 0)
                 {
-                    res.AddError(exResult, result_code: result__.ToString());
+                    res.AddError(exResult, code: result__.ToString());
                     return res;
                 }
 
@@ -866,7 +866,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (result < 0)
                 {
-                    res.AddError(ExResult, result_code: result.ToString());
+                    res.AddError(ExResult, code: result.ToString());
 
                     return res;
                 }
@@ -1141,7 +1141,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                                    supressError_: ref suppressError);
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1222,7 +1222,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (retval < 0)
                 {
-                    res.AddError(extext, result_code: retval.ToString());
+                    res.AddError(extext, code: retval.ToString());
                     return res;
                 }
 
@@ -1269,7 +1269,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                 result: ref result__, exResult: ref exResult, supressError_: ref suppressError);
 
                 if (result__ < 0)
-                    res.AddError(exResult, result_code: result__.ToString());
+                    res.AddError(exResult, code: result__.ToString());
 
                 return res;
             }
@@ -1365,7 +1365,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (result_code < 0)
                 {
-                    res.AddError(exresult, result_code: result_code.ToString());
+                    res.AddError(exresult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1406,7 +1406,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                    ref suppressError);
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1547,7 +1547,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 // Only negative codes are treated as failures.
                 if (result_code < 0)
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
 
                 return res;
             }
@@ -1584,7 +1584,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                     pass: ref pass);
 
                 if (result_code < 0)
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
 
                 return res;
             }
@@ -1619,7 +1619,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                     pass: ref pass);
 
                 if (result_code < 0)
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
 
                 return res;
             }
@@ -1643,7 +1643,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                 _box.delEFTPOS(request.BoxIp, ref eftposNumber, ref result_code, ref exResult, ref suppressError);
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1712,7 +1712,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
             }
@@ -1752,7 +1752,7 @@ namespace tornevo.Core.SignBox.AlgoBox
 
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1777,7 +1777,7 @@ namespace tornevo.Core.SignBox.AlgoBox
                 _box.delPaymentType(request.BoxIp, paymentNumber, ref result_code, ref exResult, ref suppressError);
                 if (result_code < 0)
                 {
-                    res.AddError(exResult, result_code: result_code.ToString());
+                    res.AddError(exResult, code: result_code.ToString());
                     return res;
                 }
 
@@ -1816,6 +1816,6 @@ namespace tornevo.Core.SignBox.AlgoBox
         /// ConnectDevice stores the port for com and the IP for Tcp. Any other type leaves both
         /// unset.
         /// </summary>
-        public static ORM.Model.ConnectionTypeEnum[] AllowedConnectionTypes = new[] { ORM.Model.ConnectionTypeEnum.Tcp, ORM.Model.ConnectionTypeEnum.com };
+        public static ORM.Model.ConnectionTypeEnum[] AllowedConnectionTypes = new[] { ORM.Model.ConnectionTypeEnum.Ethernet, ORM.Model.ConnectionTypeEnum.Serial };
     }
 }

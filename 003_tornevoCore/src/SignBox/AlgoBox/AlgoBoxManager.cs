@@ -1,6 +1,7 @@
 #nullable disable warnings
 using System.Security.Cryptography;
 using System.Text;
+using System.ArrayExtensions;
 using Tlk.API.Security.Storage;
 using tornevo.Core.API;
 using tornevo.Core.API.External.FiscalBox;
@@ -30,7 +31,7 @@ namespace tornevo.Core.SignBox.AlgoBox
         public Dict<string> MacKeyKcv { get; private set; }
 
         ///<summary>Primary console output for fiscal box operations</summary>
-        public static AnsiConsoleOut Out { get => ConsoleOut; }
+        public static AnsiConsoleOut Out { get => Configuration.ConsoleOut; }
 
         public AlgoBoxManager(AlgoBox box = null)
         {
@@ -221,7 +222,7 @@ namespace tornevo.Core.SignBox.AlgoBox
         {
             FiscalMessage fiscalKeys = null;
             boxIp ??= FiscalBoxEndpoint?.ToString();
-            Result<BindingStatus> result = new Result<BindingStatus>() { Object = BindingStatus.None };
+            Result<BindingStatus> result = new Result<BindingStatus>() { Object = BindingStatus.Unkown };
             string terminalId = expected.TerminalId;
             short eftposNumber = expected.EftposNumber;
 
@@ -291,7 +292,7 @@ namespace tornevo.Core.SignBox.AlgoBox
         private Result<EftposInfo> FindTheIndexInFHMAS(POSTerminal posTerminal)
         {
             string tid = posTerminal.TerminalId;
-            Out.LogInfo($"Looking for an EFTPOS number in FHMAS for TID {tid}.", "AlgoBox GetEftposTID results", DialogType.Retry);
+            Out.LogInfo($"Looking for an EFTPOS number in FHMAS for TID {tid}.", "AlgoBox GetEftposTID results", DialogType.Information);
 
             Result<EftposInfo> res = new Result<EftposInfo>();
 

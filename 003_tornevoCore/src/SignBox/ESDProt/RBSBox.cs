@@ -82,7 +82,7 @@ namespace tornevo.Core.SignBox.ESDProt
             var tmpSerialnumber = string.IsNullOrWhiteSpace(boxserialnumber) ? "***********" : boxserialnumber;
             switch (BoxDetails.DecideConnectionType(Port))
             {
-                case ConnectionTypeEnum.COM:
+                case ConnectionTypeEnum.Serial:
                     byte b = 0;
                     // "COM3" becomes port 3. A port that does not parse as a byte leaves b at 0.
                     byte.TryParse(Port.ToLower().Trim().Replace("com", ""), out b);
@@ -91,12 +91,12 @@ namespace tornevo.Core.SignBox.ESDProt
                     // serial case passes a port number; the others pass the address string.
                     ret.Result = DocMsign.CVB_FSL_SelectDevice(tmpSerialnumber, 1, "", boxfilespath, b);
                     break;
-                case ConnectionTypeEnum.IP:
+                case ConnectionTypeEnum.Ethernet:
                     string ipstring = Port;
                     ret.IP = ipstring;
                     ret.Result = DocMsign.CVB_FSL_SelectDevice(tmpSerialnumber, 2, ipstring, boxfilespath, 0);
                     break;
-                case ConnectionTypeEnum.TCP:
+                case ConnectionTypeEnum.Proxy:
                     string tcpstring = Port;
                     ret.IP = tcpstring;
                     ret.Result = DocMsign.CVB_FSL_SelectDevice(tmpSerialnumber, 3, tcpstring, boxfilespath, 0);
@@ -351,7 +351,7 @@ namespace tornevo.Core.SignBox.ESDProt
         }
 
         public static string Description = "RBS 101-NET";
-        public static ConnectionTypeEnum[] AllowedConnectionTypes = new ConnectionTypeEnum[] { ConnectionTypeEnum.IP };
+        public static ConnectionTypeEnum[] AllowedConnectionTypes = new ConnectionTypeEnum[] { ConnectionTypeEnum.Ethernet };
 
         public Result<short> updateServer(string BSN, ref bool SupressError_)
         {

@@ -30,6 +30,7 @@ public enum POSProtocolType
   ECR_Web_EFT = 16384,
   GenericBase64 = 32768,
   GenericHex = 65536,
+  EFTPOSRetail = 131072, // EFTPOS paired with the fiscal box, keys exchanged through it
   /// <summary>
   /// Test with (p &amp; WebECR_Based) != 0. HasFlag(WebECR_Based) needs all three bits: 8 | 16 | 32
   /// = 56.

@@ -1,25 +1,4 @@
-global using tornevo.Core.PersistentData;
 global using static tornevo.Core.PersistentData.ObjectLists;
-global using tornevo.Core.ORM;
-global using System;
-global using System.Collections.Specialized;
-global using System.Collections;
-global using System.Diagnostics.CodeAnalysis;
-global using Newtonsoft.Json;
-global using Newtonsoft.Json.Converters;
-global using Newtonsoft.Json.Linq;
-global using System.Linq.Expressions;
-global using System.Collections.Generic;
-global using System.Text.RegularExpressions;
-global using System.Runtime.Serialization;
-global using System.ServiceModel;
-global using System.Data;
-global using System.Xml;
-global using System.Text;
-global using tornevo.Core;
-global using tornevo.Core.ORM.Model;
-global using tornevo.Core.ORM.Model.myDATA;
-global using tornevo.Core.API;
 using Items = tornevo.Core.API.Items;
 
 

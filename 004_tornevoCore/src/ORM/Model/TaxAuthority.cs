@@ -4,7 +4,6 @@ using alneria.Connectivity;
 using System.Dynamic;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model.External.AADE;
-using tornevo.Core.API.ReportFiles;
 using tornevo.Core.API.Utils;
 
 namespace tornevo.Core.ORM.Model

@@ -46,8 +46,9 @@ namespace tornevo.Core
 		public AnsiConsoleOut()
 		{
 			// Registers the code-page encodings so encodings beyond the built-in set can be
-			// resolved later.
-			System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+			// resolved later (not on Mono, which has them and where the provider calls Windows).
+			if (Type.GetType("Mono.Runtime") == null)
+				System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
 			ConsoleUtils = new TerminalConsoleUtils();
 			// DefaultConsole is set before ExecutableContext is created, because Set calls
 			// AnsiConsoleTextBuffer.Enable and the buffer field is already initialised by then.

@@ -127,8 +127,10 @@ namespace tornevo.Core
     private static bool Initialize()
     {
       // Code-page encodings such as 1253 are not available on .NET until this provider is
-      // registered. It must run before any Encoding.GetEncoding call for them.
-      Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+      // registered. It must run before any Encoding.GetEncoding call for them. Mono has them
+      // itself, and there the provider's lookup calls into Windows (kernel32).
+      if (Type.GetType("Mono.Runtime") == null)
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
       enc_ansi = Encoding.GetEncoding(codepage_ansi);
       SetPublishVersion(ReflectionUtils.ProductVersionFromAssemblyVersion());
       BuildTimestamp = ReflectionUtils.GetLinkerTime().ToString(BuildTimestampFormat);

@@ -212,22 +212,14 @@ namespace DaltaVio.DX.Controls
                 // or deleted definitions.
                 CommonLists.ResetCustomFields();
                 CommonLists.LoadCustomFields();
-                // The false argument only reads the list and may return null; true creates it.
-                if (OrmObject.GetCustomFieldsList(false) == null)
-                    OrmObject.GetCustomFieldsList(true); // force create
-                if (OrmObject.GetCustomFieldsList(false) != null)
-                {
-                    // Collects property names whose code no longer resolves to a definition.
-                    // ToArray is needed because the loop below removes entries from the same list.
-                    string[] arrayToDelete = OrmObject.GetCustomFieldsList(false)
-                            .Where(p => CommonLists.GetCustomFieldByCode(p.Item2, Entity) == null)
-                            .Select(p => p.Item1).ToArray();
-                    foreach (var prop in arrayToDelete)
-                    {
-                        OrmObject.SetCustomFieldValueByPropertyName(prop, null);
-                        OrmObject.GetCustomFieldsList(false).RemoveAll(p => p.Item1 == prop);
-                    }
-                }
+                // The slots _custom00.. follow the entity's definitions by index: a slot whose
+                // definition is gone (deleted) loses its value.
+                OrmObject.SetupAllowedCustomFieldsIfEmpty();
+                string[] arrayToDelete = typeof(T).GetProperties()
+                        .Where(p => p.Name.StartsWith("_custom") && OrmObject.GetCustomFieldByFieldName(p.Name).HasErrors)
+                        .Select(p => p.Name).ToArray();
+                foreach (var prop in arrayToDelete)
+                    OrmObject.SetCustomFieldValue(prop, null);
                 // Rebuilds the layout with the existing column count.
                 this.Init(Entity, Metadata, OrmObject);
             }

@@ -180,9 +180,9 @@ namespace DaltaVio.DX.Controls
             if (typeof(T) is IDisabled)
                 datasource = datasource.Where(x => !(x as IDisabled).Disabled);
 
-            // The value and display members are taken by name from NamedObjectWithAmount, so T
+            // The value and display members are "Code" and "Caption", so T
             // must expose Code and Caption properties with those names.
-            BindLookupEdit(lookupedit.Properties, (System.Collections.IEnumerable)datasource, nameof(NamedObjectWithAmount.Code), nameof(NamedObjectWithAmount.Caption), addclearbutton, isnullable, nulltext);
+            BindLookupEdit(lookupedit.Properties, (System.Collections.IEnumerable)datasource, "Code", "Caption", addclearbutton, isnullable, nulltext);
 
             if (processnewvalue is not null)
             {

@@ -15,6 +15,9 @@ using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model.Attributes;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList;
+using ColumnFilterMode = DevExpress.XtraGrid.ColumnFilterMode;
+using FilterPopupMode = DevExpress.XtraGrid.Columns.FilterPopupMode;
+using FilterPopupExcelDataEventArgs = DevExpress.XtraGrid.Views.Grid.FilterPopupExcelDataEventArgs;
 
 namespace DaltaVio.DX.Controls
 {

@@ -14,7 +14,7 @@ namespace DaltaVio.DX.Controls
 	/// Wraps a drop-down button with a popup of check items, one per item, tracking one selected
 	/// item matched by Code.
 	/// </summary>
-	public class DropDownButtonCreator<T> where T : class, ICaption
+	public class DropDownButtonCreator<T> where T : class, ICaption<int>
 	{
 		public delegate void ReloadHandler(object sender, EventArgs e);
 

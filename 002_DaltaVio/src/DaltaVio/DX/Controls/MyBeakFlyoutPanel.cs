@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using DevExpress.Utils;
@@ -47,6 +48,18 @@ namespace DaltaVio.DX.Controls
             base.OnLoad(e);
         }
 
+        /// <summary>
+        /// Puts the control in the panel (filling it) and sizes the panel to the control's preferred size.
+        /// </summary>
+        public void AddControl(Control control)
+        {
+            control.Dock = DockStyle.Fill;
+            Controls.Add(control);
+            var size = control.GetPreferredSize(Size.Empty);
+            if (size.Width > 0 && size.Height > 0)
+                Size = size;
+        }
+
         [EditorBrowsable(EditorBrowsableState.Always), Browsable(true)]
         public new void Show()
         {
@@ -65,7 +78,6 @@ namespace DaltaVio.DX.Controls
         void InitializeComponent()
         {
             components = new System.ComponentModel.Container();
-            AutoScaleMode = AutoScaleMode.Font;
         }
     }
 }

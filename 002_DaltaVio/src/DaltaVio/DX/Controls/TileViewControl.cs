@@ -327,7 +327,7 @@ namespace DaltaVio.DX.Controls
             if (EmptyMessage is null)
                 return;
 
-            ListPresenter<ReportDataObject>.SetEmptyGridText(e, message: EmptyMessage);
+            ListPresenter<ReportDataObject>.SetEmptyGridText(e, EmptyMessage);
         }
 
         /// <summary>

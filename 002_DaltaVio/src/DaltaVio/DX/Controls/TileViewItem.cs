@@ -2,7 +2,7 @@ using DaltaVio.DX.Controls.DXGrid;
 using tornevo.Core;
 using tornevo.Core.API.Utils;
 using static tornevo.Core.Data;
-using tornevo.Core.Data.Model.Finance;
+
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Enums;
 using System.Collections.Generic;
@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 
 namespace DaltaVio.DX.Controls
 {
-    using tornevo.Core.Data.Model.Config;
+
 
     /// <summary>
     /// Card model for tile views. Its public property names become the column names that the HTML

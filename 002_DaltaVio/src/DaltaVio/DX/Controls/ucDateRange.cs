@@ -56,9 +56,7 @@ namespace DaltaVio.DX.Controls
             InitializeComponent();
             Start = null;
             End = null;
-            var palette = ChartUtils.GeneratePalette();
-            
-            rangeControlClient = new CustomRangeControlClient(palette[3].Color);
+            rangeControlClient = new CustomRangeControlClient(System.Drawing.Color.FromArgb(0x5B, 0x9B, 0xD5));
             rangeControlClient.MonthYear = true;
             deStart.EditValueChanged += new EventHandler(deStart_EditValueChanged);
             deEnd.EditValueChanged += new EventHandler(deEnd_EditValueChanged);
@@ -341,6 +339,30 @@ namespace DaltaVio.DX.Controls
             }
 
             UpdateRangeControl();
+            if (DatesChanged != null) DatesChanged(this, new DatesRangeArgs(Start, End));
+        }
+
+        /// <summary>
+        /// The user moved the slider: its ends are whole days from the initial start (see
+        /// UpdateRangeControl), so Start is the first day picked and End the last second of the
+        /// last day picked; the toolbar items follow and DatesChanged is raised.
+        /// </summary>
+        void rangeControl1_RangeChanged(object sender, RangeControlRangeEventArgs e)
+        {
+            var range = e.Range ?? RangeControl?.SelectedRange;
+            if (range == null || initialrange == null) return;
+            int min, max;
+            try
+            {
+                min = Convert.ToInt32(range.Minimum ?? 0);
+                max = Convert.ToInt32(range.Maximum ?? TotalRangeDays);
+            }
+            catch (Exception) { return; }
+            if (max < min) { var t = min; min = max; max = t; }
+            Start = initialrange.Start.Date.AddDays(min);
+            End = initialrange.Start.Date.AddDays(max + 1).AddSeconds(-1);
+            if (barStart != null) { barStart.EditValueChanged -= barStart_EditValueChanged; barStart.EditValue = Start; barStart.EditValueChanged += barStart_EditValueChanged; }
+            if (barEnd != null) { barEnd.EditValueChanged -= barEnd_EditValueChanged; barEnd.EditValue = End; barEnd.EditValueChanged += barEnd_EditValueChanged; }
             if (DatesChanged != null) DatesChanged(this, new DatesRangeArgs(Start, End));
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
-using DevExpress.UITemplates.Collection.Images;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -80,12 +79,29 @@ namespace DaltaVio.DX.Controls {
                 // Icons are cached by region code in a static dictionary shared by every instance,
                 // so each flag is built once per process.
                 if(!countryIcons.TryGetValue(twoLetterISORegionName, out Image image)) {
-                    image = CountryFlags.GetISO2GlyphOrFlag(skin, twoLetterISORegionName, ucInputSpecial.IconSize, null);
+                    image = RegionGlyph(twoLetterISORegionName, ucInputSpecial.IconSize);
                     countryIcons.Add(twoLetterISORegionName, image);
                 }
                 this.lcInputSpecial.ImageOptions.Image = image;
                 this.lcInputSpecial.Text = null;
             }
+        }
+
+        /// <summary>
+        /// The keyboard's region as a small glyph: its two-letter code (e.g. "GR") on a rounded
+        /// frame in the current text colour (DevExpress UI templates draw the country flag here).
+        /// </summary>
+        static Image RegionGlyph(string iso2, Size size) {
+            var bmp = new Bitmap(size.Width, size.Height);
+            using (var g = Graphics.FromImage(bmp))
+            using (var font = new Font(FontFamily.GenericSansSerif, size.Height * 0.36f, FontStyle.Bold, GraphicsUnit.Pixel))
+            using (var pen = new Pen(SystemColors.ControlText))
+            using (var sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center }) {
+                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                g.DrawRectangle(pen, 1, size.Height / 5, size.Width - 3, size.Height * 3 / 5);
+                g.DrawString(iso2 ?? "", font, SystemBrushes.ControlText, new RectangleF(0, 0, size.Width, size.Height), sf);
+            }
+            return bmp;
         }
 
         private void InputLanguageChanged(object sender, InputLanguageChangedEventArgs e) {

@@ -459,13 +459,13 @@ namespace DaltaVio.DX.Controls
                     // percentage of 0.24 gives 48.
                     amounteditor.EditValue = calc_baseamount().GetValueOrDefault() * usercontrol.PercentageValue.GetValueOrDefault();
                 }
-                fp.HideBeakForm(true);
+                fp.HideBeakForm();
 
             };
 
             usercontrol.Cancel_sb.Click += (object o, EventArgs e) =>
             {
-                fp.HideBeakForm(true);
+                fp.HideBeakForm();
 
             };
 
@@ -494,7 +494,7 @@ namespace DaltaVio.DX.Controls
             calcButton.Tag = "calcpercentage";
             calcButton.Click += (object o, EventArgs e) =>
             {
-                fp.ShowBeakForm(true);
+                fp.ShowBeakForm();
             };
 
             amounteditor.Properties.Buttons.Add(calcButton);

@@ -120,7 +120,7 @@ namespace DaltaVio.DX.Controls {
 		/// <summary>
 		/// Each read of these properties builds a new control, so callers never share one instance.
 		/// </summary>
-		static RichEditControl richeditcontrol => new MyRichEditControl {
+		static RichEditControl richeditcontrol => new RichEditControl {
 			AutoSizeMode = DevExpress.XtraRichEdit.AutoSizeMode.Both,
 		};
 
@@ -185,7 +185,7 @@ namespace DaltaVio.DX.Controls {
 
 		static void PrepareTextControl(RichEditControl te, string text, bool font_fixedwidth = false, bool autowrap = true) {
 			// Line endings become <br> so the breaks survive being loaded as HTML.
-			text = text.ReplaceLineEndings("<br>");
+			text = System.Text.RegularExpressions.Regex.Replace(text ?? "", "\r\n|\r|\n", "<br>");
 			te.HtmlText = text;
 			te.ActiveViewType = RichEditViewType.Simple;
 			var defaultcharproperties = te.Document.DefaultCharacterProperties;
@@ -279,7 +279,7 @@ namespace DaltaVio.DX.Controls {
 		/// </summary>
 		internal void AddUserControls(Control[] controls) {
 			var prev = li_header;
-			foreach (var c in controls.Reverse()) {
+			foreach (var c in Enumerable.Reverse(controls)) {
 				var lci = new LayoutControlItem(layoutControl1, c);
 				lci.TextVisible = false;
 				lci.ContentHorzAlignment = HorzAlignment.Center;

@@ -206,10 +206,10 @@ namespace DaltaVio.DX.Controls {
             InvRequestKind common = Invoices.GetCommon(InvRequestKind);
             string retStr = Translations.S($"{common.ToString()}_Caption");
 
-            if (common == InvRequestKind.SendInvoices) {
+            if (common == InvRequestKind.myDATA_SendInvoices) {
                 // A send that failed with no per-invoice data gets the failure text. Otherwise the
                 // generic results text is used, followed by per-status counts.
-                if ((Data == null || !Data.Any()) && ResultStatus == ResultStatus.Failed) {
+                if ((Data == null || !Data.Any()) && ResultStatus == ResultStatus.Failed_Errors) {
                     rInfo = TextUtils.F(Translations.S("MyDATA_Common_Results_Failed"), retStr);
                 }
                 else {
@@ -217,7 +217,9 @@ namespace DaltaVio.DX.Controls {
                 }
                 isMultiple = true;
             }
-            else if (common == InvRequestKind.ElergationOrDiscount && Data != null && Data.Length > 0) {
+            else if (Data != null && Data.Length > 0) {
+                // (The older kind ElergationOrDiscount is gone; every other single request kind
+                // reports this way.)
                 // For this kind only the first invoice's status picks the resource key, on the
                 // assumption that all entries share one status.
                 rInfo = string.Format(Translations.S($"MyDATA_Common_Results_{Data[0].MyDataStatus.ToString()}"), "<b>" + Translations.S($"{InvRequestKind.ToString()}_Caption") + "</b>");

@@ -87,7 +87,7 @@ namespace DaltaVio.DX.Forms
 				// Errors while reading the event are logged only when logging is on; the object
 				// keeps whatever fields were set before the failure.
 				if (Configuration.LogAny)
-					exc.Exc();
+					Log.Exc(exc);
 			}
 		}
 
@@ -176,11 +176,8 @@ namespace DaltaVio.DX.Forms
 		internal Dictionary<string, string> ToDictionary()
 		{
 			var dict = ReflectionUtils.GetAllPropertiesInfo(this,
-															type: null,
-															flattenObjectTree: true,
-															objectpath: null,
-															bindingflags: BindingFlags.Default | BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static,
-															attributeOfPropsOrFieldsToIgnore: new[] { typeof(JsonIgnoreAttribute) });
+															flags: BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static,
+															exclude_attributes: new[] { typeof(JsonIgnoreAttribute) });
 
 			// Values are flattened to strings; null values stay null.
 			return dict.ToDictionary(x => x.Key, x => x.Value?.ToDefaultString(false, null, false, true));

@@ -21,7 +21,6 @@ using DevExpress.XtraBars.Navigation;
 
 
 using static tornevo.Core.Configuration;
-using tornevo.Core.Configuration.Speech;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;

@@ -111,7 +111,7 @@ namespace DaltaVio.DX.Forms
                     {
 						var error = result.Errors?.FirstOrDefault()?.Message ?? "Unknown error";
 						_statusLabel.Text = $"Error: {error}";
-						Log.WriteLine($"DevIssueDisplayPanel: {error}", verbose: true);
+						Log.WriteLine($"DevIssueDisplayPanel: {error}");
 					}
 				}
             }

@@ -115,7 +115,7 @@ namespace DaltaVio.DX.Forms
 				return;
 			try {
 				if(!DevIssuesService.IsConfigured()) {
-					Log.WriteLine("DevIssuesManager: ^Development issues feature not configured", verbose: true);
+					Log.WriteLine("DevIssuesManager: ^Development issues feature not configured");
 					return;
 				}
 				_globalService = DevIssuesService.CreateFromConfig();
@@ -125,10 +125,10 @@ namespace DaltaVio.DX.Forms
 					if(prefetchResult.Finished) {
 						var issueCount = _globalService.GetCachedIssuesCount();
 						Log.WriteLine($"DevIssuesManager: Loaded {issueCount} development issues " +
-									 $"from {_globalService.RepoOwner}/{_globalService.RepoName}", verbose: true);
+									 $"from {_globalService.RepoOwner}/{_globalService.RepoName}");
 					} else {
 						Log.WriteLine("DevIssuesManager: Failed to load development issues: " + 
-									 (prefetchResult.Errors?.FirstOrDefault()?.Message ?? "Unknown error"), verbose: true);
+									 (prefetchResult.Errors?.FirstOrDefault()?.Message ?? "Unknown error"));
 					}
 				}
 

@@ -128,7 +128,7 @@ namespace DaltaVio.DX.Forms
             // A test resolution stands in for the real working area, minus 20 pixels of height,
             // e.g. 1920x1080 becomes 1920x1060 at origin 0,0.
             Rectangle myScreenWorkArea = testScreenRes != null ? new Rectangle(0, 0, testScreenRes.Value.Width, testScreenRes.Value.Height-20) : myScreen.WorkingArea;
-            if (form is ISavedSize iss && iss.SavedSize is not null)
+            if (form is ISavedSize iss && !iss.SavedSize.IsEmpty)
                 size = iss.SavedSize;
             else if (MakeFormSizeSmaller)
             {
@@ -274,11 +274,13 @@ namespace DaltaVio.DX.Forms
             }
             return false;
         }
-        public static IEnumerable<T> GetAll<T>(this Control control, bool onlyVisible = true) where T : Control
+        public static IEnumerable<T> GetAll<T>(this Control control, bool onlyVisible = true, bool should_include_self = false) where T : Control
         {
             // Descendants come before the direct children in the result; onlyVisible is passed
-            // down but never filters.
-            var controls = control.Controls.Cast<Control>(); return controls.SelectMany(ctrl => ctrl.GetAll<T>(onlyVisible)).Concat(controls).OfType<T>();
+            // down but never filters. should_include_self adds the control itself (last) when it is a T.
+            var controls = control.Controls.Cast<Control>();
+            var all = controls.SelectMany(ctrl => ctrl.GetAll<T>(onlyVisible)).Concat(controls).OfType<T>();
+            return should_include_self && control is T self ? all.Concat(new[] { self }) : all;
         }
         /// <summary>
         /// Runs the action synchronously on the control's thread when needed; with a null control
@@ -340,7 +342,7 @@ namespace DaltaVio.DX.Forms
             var question = $"{mode} : `{currentvalue}` to `{newvalue}`";
             var caption = "Confirm change";
             Log.WriteLine($"{caption}:: {question}");
-            var choice = tornevo.Core.Configuration.Out.ShowQuestion(question, caption: caption);
+            var choice = tornevo.Core.Configuration.Out.ShowQuestion(question, title: caption);
             return choice == tornevo.Core.OutResult.Yes;
         }
         /// <summary>

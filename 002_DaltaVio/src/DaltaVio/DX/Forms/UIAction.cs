@@ -66,4 +66,31 @@ namespace DaltaVio.DX.Forms
 
 		internal string[] GetScript(params object[] values) => GetScript(Action, Info, values);
 	}
+
+	/// <summary>
+	/// A read-only row of the accessibility property grid that shows a fixed value (an available
+	/// UI action) under its own name and category.
+	/// </summary>
+	public class CustomPropertyDescriptor : System.ComponentModel.PropertyDescriptor
+	{
+		readonly object value;
+		readonly string category;
+
+		public CustomPropertyDescriptor(object value, string name, string category)
+			: base(name, null)
+		{
+			this.value = value;
+			this.category = category;
+		}
+
+		public override string Category => category;
+		public override System.Type ComponentType => typeof(object);
+		public override bool IsReadOnly => true;
+		public override System.Type PropertyType => value?.GetType() ?? typeof(object);
+		public override bool CanResetValue(object component) => false;
+		public override object GetValue(object component) => value;
+		public override void ResetValue(object component) { }
+		public override void SetValue(object component, object value) { }
+		public override bool ShouldSerializeValue(object component) => false;
+	}
 }

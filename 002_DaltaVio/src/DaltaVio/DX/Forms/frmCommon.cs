@@ -9,7 +9,7 @@ namespace DaltaVio.DX.Forms
     /// Edit dialog of one record of type T (customer, item, invoice, ...). The subclasses open the
     /// record's user control in Panel.
     /// </summary>
-    public class frmCommon<T> : frmCommon where T : ORMObject, new()
+    public class frmCommon<T> : frmCommon where T : ORMObject
     {
         public T Record { get; }
 

@@ -11,6 +11,8 @@ using DaltaVio.DX.Modules;
 using System;
 using System.IO;
 using System.Windows.Forms;
+using DaltaVio.Helpers2;
+using FlowDBResult = tornevo.Core.API.DBTasks.FlowDBResult;
 
 namespace DaltaVio.DX.Forms
 {

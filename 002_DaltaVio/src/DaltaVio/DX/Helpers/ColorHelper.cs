@@ -25,7 +25,7 @@ namespace DaltaVio.DX.Helpers
             return GetRGBColor(focused ? SystemColors.HighlightText : (Color)DXSkinColors.ForeColors.ControlText);
         }
 
-        public static Color GetByName(string name) => string.IsNullOrEmpty(name) ? Color.Empty : Color.FromName(name);
+        public static Color GetByName(this string name) => string.IsNullOrEmpty(name) ? Color.Empty : Color.FromName(name);
 
         /// <summary>Repaints the images of the list in the text colour of the current look.</summary>
         public static void UpdateColor(System.Windows.Forms.ImageList images, UserLookAndFeel lookandfeel)

@@ -293,8 +293,8 @@ namespace DaltaVio.DX.Helpers
         {
             for (int i = 0; i < edit.Items.Count; i++)
             {
-                ((ComboBoxItem)edit.Items[i]).Value =
-                (int)Enum.Parse(enumenum, ((ComboBoxItem)edit.Items[i]).Value.ToString());
+                ((DevExpress.XtraEditors.Controls.ComboBoxItem)edit.Items[i]).Value =
+                (int)Enum.Parse(enumenum, ((DevExpress.XtraEditors.Controls.ComboBoxItem)edit.Items[i]).Value.ToString());
             }
         }
 

@@ -27,7 +27,7 @@ namespace DaltaVio.DX.Helpers
             var val = (string)value;
             foreach (var item in values)
             {
-                if (!ValidationHelper.Validate(val, ConditionOperator.NotEquals, item, null, null, false))
+                if (string.Equals(val, item))
                     return false;
             }
             return true;

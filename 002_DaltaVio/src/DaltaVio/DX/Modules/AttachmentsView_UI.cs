@@ -91,7 +91,7 @@ namespace DaltaVio.DX.Modules {
 			e.Panel.Controls[0].Controls.Add(lc);
 			var o = new ORMObject_UI<FilesInfo>(layoutControlGroup1, obj);
 			ActivityEnum act=ActivityEnum.Update;
-			o.CreateLayoutItems("editform_"+typeof(FilesInfo).Name, activity:act, add_separator:false);
+			o.CreateLayoutItems("editform_"+typeof(FilesInfo).Name);
 			o.BindControls();
 		}
 		

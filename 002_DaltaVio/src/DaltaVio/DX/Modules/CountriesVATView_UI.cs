@@ -375,7 +375,7 @@ namespace DaltaVio.DX.Modules
             RepositoryItemLookUpEdit rp = new RepositoryItemLookUpEdit();
 
             var rates = (new int[] { 1, 2, 3 }).Select(x => new { Code = x, Name = FPA.FPATypeName(x) }).ToList();
-            DXLookup.BindLookupEdit(rp, rates, "Code", "Name", nullable: false, blank: false, blanktext: null);
+            DXLookup.BindLookupEdit(rp, rates, "Code", "Name", addclearbutton: false, isnullable: false, nulltext: null);
             DXLookup.PrepareColumns(rp);
             return rp;
         }
@@ -394,7 +394,7 @@ namespace DaltaVio.DX.Modules
             // With a Country set, rows whose cntr_code is NULL are treated as code 1.
             if (this.Country != null) wheres.Add($" COALESCE(cntr_code, 1) = {Country.Code} ");
 
-            return Configuration.conn.ORMListObject<FPA>(whr: string.Join(Environment.NewLine + "AND ", wheres)).OrderByDescending(x => x.Enabled).ToList();
+            return Configuration.conn.ORMListObject<FPA>(where: string.Join(Environment.NewLine + "AND ", wheres)).OrderByDescending(x => x.Enabled).ToList();
         }
     }
 }

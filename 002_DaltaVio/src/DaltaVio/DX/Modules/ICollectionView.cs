@@ -13,6 +13,14 @@ namespace DaltaVio.DX.Modules
 
         TileView TileView { get; }
 
+    }
+
+    /// <summary>
+    /// Static helpers of ICollectionView (static interface members need a newer runtime than .NET
+    /// Framework).
+    /// </summary>
+    public static class CollectionViewHelpers
+    {
         /// <summary>
         /// A column counts as the selector column only when its field name matches the grid's
         /// built-in checkbox selector name exactly, so the comparison is case-sensitive.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using tornevo.Core;
 using tornevo.Core.ORM.ListViews;
+using ListView = tornevo.Core.ORM.ListViews.ListView;
 using tornevo.Core.ORM.Model;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using tornevo.Core.PersistentData;
@@ -58,13 +59,13 @@ namespace DaltaVio.DX.Modules
 
     internal override IEnumerable<ITimeValue> GetData(DateTime? from, DateTime? to, DataEntityEnum? datatype = null)
     {
-      dynamic value = Listview.GetData(from, to);
+      dynamic value = Listview.GetData(from, to, null);
       var list = new List<ItemsInventoryDataObject>();
       // Each raw row is wrapped through the list view, so the result has one record per returned
       // row, and is empty when none come back.
       foreach (dynamic o in value)
       {
-        dynamic record = Listview.CreateDataObject(o);
+        dynamic record = Listview.CreateDataObject(o, null, null);
         list.Add(record);
       }
       return list;

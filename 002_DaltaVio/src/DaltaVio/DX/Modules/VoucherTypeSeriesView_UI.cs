@@ -4,6 +4,7 @@ using tornevo.Core;
 using tornevo.Core.API;
 using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.ListViews;
+using ListView = tornevo.Core.ORM.ListViews.ListView;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.PersistentData;
 using System;

@@ -103,7 +103,7 @@ namespace DaltaVio.DX.Modules
         internal override IEnumerable<ITimeValue> GetData(DateTime? from, DateTime? to, DataEntityEnum? datatype = null)
         {
         
-            var list = Listview.GetData(from, to);
+            var list = Listview.GetData(from, to, null);
             // A MaxRecords of zero or less means no limit.
             if (MaxRecords > 0)
                 list = list.Take(MaxRecords);

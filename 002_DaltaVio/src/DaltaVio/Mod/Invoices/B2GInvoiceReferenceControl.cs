@@ -167,7 +167,7 @@ namespace DaltaVio.Mod.Invoices
             CurrentInvoice = currentInvoice;
             errorProvider = dxErrorProvider;
             // Read once at construction; later changes to the invoice do not update this flag.
-            IsValidEOPYY = currentInvoice.IsValidForEOPYYSettings().Finished;
+            IsValidEOPYY = currentInvoice.IsValidForEOPYYSettings(null).Finished; // the provider is not checked here
             // Order matters: editors must exist before handlers attach, and handlers are attached
             // before the initial load so the first display reflects them.
             InitializeControls();
@@ -1116,7 +1116,7 @@ namespace DaltaVio.Mod.Invoices
             // The list is built once and cached, so editors added to the layout after the first
             // call are never part of error clearing or read-only styling.
             if(allControls == null)
-                allControls = layoutControl.GetAllControlsWithParentContainers().SelectToArray(x => x.Item2);
+                allControls = LayoutDecorations.GetAllControlsWithParentContainers(layoutControl).SelectToArray(x => x.Item2);
         }
 
         internal void SetReadonlyStyles(bool setReadonly)

@@ -366,7 +366,7 @@ namespace DaltaVio.Mod.Invoices
                 return;
 
             // Create the StepProgressBar
-            var logs = PublishLogs.PublishLogs.Reverse().ToList();
+            var logs = Enumerable.Reverse(PublishLogs.PublishLogs).ToList();
             var stepProgressBar = CreateStepProgressBar(logs);
 
             // Add the StepProgressBar to the layout group
@@ -387,7 +387,7 @@ namespace DaltaVio.Mod.Invoices
         public static (string Icon, Color? Color) GetStatusDetails(B2GPublishStatus status)
         {
             var attr = EnumUtils.GetEnumAttr<LogStatusAttribute, B2GPublishStatus>(status, false);
-            return (attr.Icon, XtraOutExtra.DialogTypeToColor(attr.DialogType));
+            return (attr.Icon, attr.DialogType.HasValue ? XtraOutExtra.DialogTypeToColor(attr.DialogType.Value) : (Color?)null);
         }        
 
         /// <summary>

@@ -525,10 +525,10 @@ namespace DaltaVio.Mod.Invoices
                     {
                         myDATA.MyDataListTypesEnum? mydatalisttype = null;
 
-                        if (sender == tle_withheldPercentCategory)                          mydatalisttype = myDATA.MyDataListTypesEnum.InvoiceItemWithheldPercentCategory;
-                        else if (sender == tle_feesPercentCategory)                         mydatalisttype = myDATA.MyDataListTypesEnum.InvoiceItemFeesPercentCategory;
-                        else if (sender == tle_otherTaxesPercentCategory)                   mydatalisttype = myDATA.MyDataListTypesEnum.InvoiceItemOtherTaxesPercentCategory;
-                        else if (sender == tle_stampDutyPercentCategory)                    mydatalisttype = myDATA.MyDataListTypesEnum.InvoiceItemStampDutyPercentCategory;
+                        if (sender == tle_withheldPercentCategory)                          mydatalisttype = myDATA.MyDataListTypesEnum.Withheld;
+                        else if (sender == tle_feesPercentCategory)                         mydatalisttype = myDATA.MyDataListTypesEnum.Fees;
+                        else if (sender == tle_otherTaxesPercentCategory)                   mydatalisttype = myDATA.MyDataListTypesEnum.OtherTaxes;
+                        else if (sender == tle_stampDutyPercentCategory)                    mydatalisttype = myDATA.MyDataListTypesEnum.StampDuty;
                         // The value is read without a check, so a sender that is not one of the
                         // four category editors would throw here.
                         e.DisplayText = ucItemExtraAmounts.GetExtraAmoutDisplayText(mydatalisttype.Value, (int)e.Value);

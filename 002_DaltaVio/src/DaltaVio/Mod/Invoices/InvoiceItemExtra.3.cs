@@ -4,7 +4,7 @@ using DaltaVio.DX.Modules.Reports;
 
 namespace DaltaVio.Mod.Invoices
 {
-    public class InvoiceItemExtra : EditFormUserControl
+    public partial class InvoiceItemExtra : EditFormUserControl
     {
         /// <summary>
         /// Both values are copied from InvoiceDocReport once, when the type initializes, so later

@@ -352,10 +352,10 @@ namespace DaltaVio.Mod.Invoices {
                 if (usercontrol.PercentageValue >= 0) {
                     amounteditor.EditValue = calc_baseamount().GetValueOrDefault() * usercontrol.PercentageValue.GetValueOrDefault();
                 }
-                fp.HideBeakForm(true);
+                fp.HideBeakForm();
             };
             usercontrol.Cancel_sb.Click += (object o, EventArgs e) => {
-                fp.HideBeakForm(true);
+                fp.HideBeakForm();
             };
 
             fp.OptionsBeakPanel.BeakLocation = BeakPanelBeakLocation.Right;
@@ -377,7 +377,7 @@ namespace DaltaVio.Mod.Invoices {
             eb.Kind = DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph;
             eb.Tag = "calcpercentage";
             eb.Click += (object c, EventArgs r) => {
-                fp.ShowBeakForm(true);
+                fp.ShowBeakForm();
             };
             amounteditor.Properties.Buttons.Add(eb);
         }

@@ -164,14 +164,14 @@ namespace DaltaVio.Mod.Registration
     /// </summary>
     public class AuthenticationDialogOptionsItems : AuthenticationDialog
     {
-        readonly tornevo.Core.ORM.Model.OptionsItem item_username, item_password, item_url;
+        readonly alneria.ORM.Model.OptionsItem item_username, item_password, item_url;
         readonly string description_hyperlink;
 
         public AuthenticationDialogOptionsItems()
         {
         }
 
-        public AuthenticationDialogOptionsItems(Form parentform, tornevo.Core.ORM.Model.OptionsItem item_username, tornevo.Core.ORM.Model.OptionsItem item_password, tornevo.Core.ORM.Model.OptionsItem item_url, string description, string description_hyperlink, bool optiontosave = true)
+        public AuthenticationDialogOptionsItems(Form parentform, alneria.ORM.Model.OptionsItem item_username, alneria.ORM.Model.OptionsItem item_password, alneria.ORM.Model.OptionsItem item_url, string description, string description_hyperlink, bool optiontosave = true)
             : base(parentform, description, null, null, null, optiontosave)
         {
             this.item_username = item_username;
@@ -200,7 +200,7 @@ namespace DaltaVio.Mod.Registration
             Store(item_password, Password);
         }
 
-        static void Store(tornevo.Core.ORM.Model.OptionsItem item, string value)
+        static void Store(alneria.ORM.Model.OptionsItem item, string value)
         {
             if (item == null) return;
             var v = Configuration.options.ReloadItemValue(item) ?? new tornevo.Core.ORM.Model.OptionsItemValue(Configuration.opt_code, item, value);

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using tornevo.Core.ORM.Model;
+using OptionsItem = alneria.ORM.Model.OptionsItem;
 
 namespace DaltaVio.Mod.Registration
 {

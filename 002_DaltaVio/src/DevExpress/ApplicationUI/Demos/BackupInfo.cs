@@ -164,7 +164,7 @@ namespace DevExpress.ApplicationUI.Demos
             {
                 // The result is stored in the field latestdboncloud, not only returned, because
                 // UpdateInfo and UpdateVisualInfo read the field.
-                latestdboncloud = MetaData.InternetActionGen(this.Metadata.ModalForm, a => { var x = tornevo.Core.API.Utils.AsyncHelper.RunAsync(() => tornevo.Core.API.DBTasks.Backup.GetLastDBBackupOnCloud()); return x; }, force_continue: false);
+                latestdboncloud = MetaData.InternetActionGen(this.Metadata.ModalForm, a => { var x = tornevo.Core.API.Utils.AsyncHelper.RunAsync(() => tornevo.Core.API.DBTasks.Backup.GetLastDBBackupOnCloud()); return x; }, requiresinternet: false);
 
                 return latestdboncloud;
             });
@@ -434,7 +434,7 @@ namespace DevExpress.ApplicationUI.Demos
                         {
                             // The colour shows which case applies: Description when a newer cloud
                             // copy is recorded, Blue when the marker only says the check is done.
-                            labelControl2.Text = $"{Resource1.BackupInfo_LastBackupOnCloud}: {this.HTMLText(x.BackupTime.ToString("yyyy-MM-dd HH:mm"), UserRegInfo.ThereIsNewerCloudDB.Result != null && UserRegInfo.ThereIsNewerCloudDB.Result.Object != null ? DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Description : DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Blue, size)}";
+                            labelControl2.Text = $"{Resource1.BackupInfo_LastBackupOnCloud}: {this.HTMLText(x.BackupTime.ToString("yyyy-MM-dd HH:mm"), UserRegInfo.ThereIsNewerCloudDB.Result != null && UserRegInfo.ThereIsNewerCloudDB.Result.Object != null ? DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Warning : DaltaVio.DX.Helpers.EditorHelper.ColorEnum.Blue, size)}";
                             layoutControlItem5.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                         }
                     }

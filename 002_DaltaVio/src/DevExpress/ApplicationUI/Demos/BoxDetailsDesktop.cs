@@ -287,7 +287,7 @@ namespace DevExpress.ApplicationUI.Demos
                 serialno_or_empty = attemptingtoconnect ? "" : SignBox.BoxDetails.box_serialno;
                 switch (SignBox.BoxDetails.DecideConnectionType())
                 {
-                case ConnectionTypeEnum.IP:
+                case ConnectionTypeEnum.Ethernet:
                     hostip_or_empty = SignBox.BoxDetails.port_ip;
                     break;
                 case ConnectionTypeEnum.USB:
@@ -869,7 +869,7 @@ namespace DevExpress.ApplicationUI.Demos
             if (box_model == "AlgoBox")
             {
                 SignBox.BoxDetails.box_model = "AlgoBox";
-                this.radio_conntype.Properties.Items[0].Enabled = AlgoBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.IP);
+                this.radio_conntype.Properties.Items[0].Enabled = AlgoBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.Ethernet);
                 this.radio_conntype.Properties.Items[1].Enabled = AlgoBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.USB);
                 this.sb_zstatusview.Enabled = true;
 
@@ -890,7 +890,7 @@ namespace DevExpress.ApplicationUI.Demos
             {
                 SignBox.BoxDetails.box_model = "RBSBox";
                 
-                this.radio_conntype.Properties.Items[0].Enabled = RBSBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.IP);
+                this.radio_conntype.Properties.Items[0].Enabled = RBSBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.Ethernet);
                 this.radio_conntype.Properties.Items[1].Enabled = RBSBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.USB);
                 this.sb_zstatusview.Enabled = false;
 
@@ -910,7 +910,7 @@ namespace DevExpress.ApplicationUI.Demos
             else if (box_model == SimBox.Name)
             {
                 SignBox.BoxDetails.box_model = SimBox.Name;
-                this.radio_conntype.Properties.Items[0].Enabled = SimBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.IP);
+                this.radio_conntype.Properties.Items[0].Enabled = SimBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.Ethernet);
                 this.radio_conntype.Properties.Items[1].Enabled = SimBox.AllowedConnectionTypes.Contains(ConnectionTypeEnum.USB);
             }
         }
@@ -920,7 +920,7 @@ namespace DevExpress.ApplicationUI.Demos
             if (this.radio_conntype.SelectedIndex == 0)
             {
                 this.te_ip.Enabled = true;
-                SignBox.BoxDetails.box_connectiontype = ConnectionTypeEnum.IP;
+                SignBox.BoxDetails.box_connectiontype = ConnectionTypeEnum.Ethernet;
                 SignBox.BoxDetails.useserialconnection = false;
             }
             else if (this.radio_conntype.SelectedIndex == 1)

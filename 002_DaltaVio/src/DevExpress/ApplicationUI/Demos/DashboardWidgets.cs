@@ -299,6 +299,20 @@ namespace DevExpress.ApplicationUI.Demos
                 e.Control = new Control();
         }
 
+        /// <summary>
+        /// Gives each widget's caption one of the WidgetColors in turn (pink, yellow, purple, ...),
+        /// in the order the widgets stand in the view.
+        /// </summary>
+        void SetWidgetsAppearances()
+        {
+            int i = 0;
+            foreach (var document in widgetView1.Documents.OfType<DevExpress.XtraBars.Docking2010.Views.Widget.Document>())
+            {
+                document.AppearanceCaption.BackColor = WidgetColors[i++ % WidgetColors.Length];
+                document.AppearanceCaption.Options.UseBackColor = true;
+            }
+        }
+
         private void Widgetview_ControlLoaded(object sender, DeferredControlLoadEventArgs e)
         {
             // The backup tile's control is hidden when a server connection object exists. The null

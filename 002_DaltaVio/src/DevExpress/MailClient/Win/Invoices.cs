@@ -896,9 +896,8 @@ namespace DevExpress.MailClient.Win {
                     EditInvoice(CurrentInvoice);
                     break;
                 case "Unread/Read":
-                    foreach (int row in gridView1.GetSelectedRows()) {
-                        if (row >= 0) ((tornevo.core.API.EmailMessage)gridView1.GetRow(row)).ToggleRead();
-                    }
+                    // (Left from the mail client the module began as: invoices have no read flag,
+                    // so there is nothing to toggle.)
                     gridView1.LayoutChanged();
                     OwnerForm.ReadMessagesChanged();
                     break;

@@ -11,6 +11,7 @@ namespace DevExpress.MailClient.Win {
     using DaltaVio.DX.Modules.Reports;
     using DevExpress.ApplicationUI.Demos;
     using DevExpress.Utils.Taskbar;
+    using DevExpress.Utils.Taskbar.Core;
     using DevExpress.XtraBars;
     using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors;

@@ -95,12 +95,12 @@ namespace tornevo.Core.API.Admin.Installer
             catch (System.InvalidOperationException ex) when (ex.Message.Contains("thread"))
             {
                 // Threading issue, log but don't crash
-                tornevo.Core.Log.WriteLine($"Threading issue in UpdateProgress: {ex.Message}", isError: true);
+                tornevo.Core.Log.WriteLine($"Threading issue in UpdateProgress: {ex.Message}");
             }
             catch (Exception ex)
             {
                 // Any other error, log but don't crash the application
-                tornevo.Core.Log.WriteLine($"Error updating progress dialog: {ex.Message}", isError: true);
+                tornevo.Core.Log.WriteLine($"Error updating progress dialog: {ex.Message}");
             }
         }
 
@@ -171,7 +171,7 @@ namespace tornevo.Core.API.Admin.Installer
             }
             catch (Exception ex)
             {
-                tornevo.Core.Log.WriteLine($"Error in UpdateProgressDirect: {ex.Message}", isError: true);
+                tornevo.Core.Log.WriteLine($"Error in UpdateProgressDirect: {ex.Message}");
             }
         }
 
@@ -234,7 +234,7 @@ namespace tornevo.Core.API.Admin.Installer
             }
             catch (Exception ex)
             {
-                tornevo.Core.Log.WriteLine($"Error closing progress dialog: {ex.Message}", isError: true);
+                tornevo.Core.Log.WriteLine($"Error closing progress dialog: {ex.Message}");
             }
         }
 

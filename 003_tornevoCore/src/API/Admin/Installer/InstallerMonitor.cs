@@ -33,7 +33,7 @@ namespace tornevo.Core.API.Admin.Installer
                 progressDialog.BringToFront();
                 
                 // Start progress at 0
-                progressDialog.UpdateProgressDirect(0, "Downloading new version, please wait...");
+                progressDialog.UpdateProgressDirect(0, "Downloading new version, please wait...", true);
                 Application.DoEvents();
                 
                 // Create the installer manager

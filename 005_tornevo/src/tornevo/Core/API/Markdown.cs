@@ -193,6 +193,8 @@ namespace tornevo.Core.API
         }
 
         internal static string InlineCode(string content) => Wrap($"`{{0}}`", content);
+        /// <summary>A fenced code block (the Utils.Markdown form).</summary>
+        public static string Code(string content, string lang = null) => global::tornevo.Core.Utils.Markdown.Markdown.Code(content, lang);
 
         internal static string EmphasisBold(string content) => Wrap("**{0}**", content);
         internal static string EmphasisItalic(string content) => Wrap($"*{{0}}*", content);

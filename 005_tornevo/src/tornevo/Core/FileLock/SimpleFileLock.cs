@@ -25,20 +25,20 @@ public class SimpleFileLock : IFileLock
 
     /// <summary>
     /// Takes the lock for the application (Global: all owners; Owner: the data folder in use) and
-    /// keeps it in Configuration; false when another running process holds it.
+    /// keeps it in Configuration; false when another running process holds it. The lock is kept
+    /// in Configuration also then, so that Program.ReleaseAppLock(locktype, true) (the user's
+    /// Ignore) can delete the other instance's lock file before the next try.
     /// </summary>
     public static bool SetAppLockOrReturnFalse(FileLockTypeEnum locktype)
     {
         var filelock = locktype == FileLockTypeEnum.Global
             ? new SimpleFileLock(Configuration.app_name + "_global", Configuration.app_dir)
             : new SimpleFileLock(Configuration.app_name, Configuration.app_data_dir);
-        if (!filelock.TryAcquireLock())
-            return false;
         if (locktype == FileLockTypeEnum.Global)
             Configuration.ApplockGlobal = filelock;
         else
             Configuration.Applock = filelock;
-        return true;
+        return filelock.TryAcquireLock();
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ namespace DaltaVio.DX.Controls.DXGrid
         /// Strips every "_custom" occurrence and parses the rest, so "_custom12" gives 12; any
         /// other suffix makes int.Parse throw.
         /// </summary>
-        public static int GetCustomFieldNumber(string fieldname) => !fieldname.StartsWith("_custom") ? -1 : int.Parse(fieldname.Replace("_custom", ""));
+        public static int GetCustomFieldNumber(this string fieldname) => !fieldname.StartsWith("_custom") ? -1 : int.Parse(fieldname.Replace("_custom", ""));
 
         internal static ContextButton CreateContextButton(IconType iconType, string tooltip, int iconSize = 12)
         {
@@ -41,7 +41,7 @@ namespace DaltaVio.DX.Controls.DXGrid
             cb.ImageOptionsCollection.ItemNormal.SvgImage = DXImage.GetVariousSvgImage(iconSize, iconType);
             // The enum's attribute names come first and the enum member name is appended last, so
             // it is used only when the attribute supplies no names.
-            var names = iconType.EnumAttr<tornevo.Core.API.Utils.EnumAttribute>()?.Names.ToList() ?? [];
+            var names = iconType.GetEnumAttr<tornevo.Core.API.Utils.EnumAttribute, IconType>()?.Names.ToList() ?? [];
             names.Add(iconType.ToString());
             var name = names.First();
             // Name and Tag share the same key, e.g. "btnSave" with Tag "Save".

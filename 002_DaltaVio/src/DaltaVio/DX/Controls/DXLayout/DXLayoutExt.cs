@@ -79,7 +79,7 @@ public static class DXLayoutExt
         if (i is ICaption icap)
         {
             display = icap.Caption;
-            value = icap.Code;
+            value = (i as ORMObject)?.Code ?? (i as ICaption<int>)?.Code as object;
         }
         else if (properties.DisplayMember is string displayMember && ObjectProperties.GetPropValue(i, displayMember) is { Finished: true, Object: { } ob })
         {
@@ -187,7 +187,7 @@ public static class DXLayoutExt
         if (group == null)
             return Enumerable.Empty<LayoutControlItem>();
         List<LayoutControlItem> items = new List<LayoutControlItem>();
-        foreach (BaseLayoutItem item in (CollectionBase)group.Items)
+        foreach (BaseLayoutItem item in group.Items)
         {
             if (includeLabelItems && item is SimpleLabelItem l)
             {
@@ -248,7 +248,7 @@ public static class DXLayoutExt
         // Each control is inserted next to the same relative_to item, so a later insert lands
         // between relative_to and the earlier ones. Reversing the controls first makes them appear
         // in the order given. The returned array is in the reversed order.
-        return controls.Reverse().Select(c => AddControl(layoutControl1, c, null, relative_to, insertype)).ToArray();
+        return Enumerable.Reverse(controls).Select(c => AddControl(layoutControl1, c, null, relative_to, insertype)).ToArray();
     }
     internal static LayoutControlItem AddControl(this LayoutControl layoutControl1, Control control, string? text, LayoutControlItem relative_to, InsertType insert_type = InsertType.Bottom)
     {

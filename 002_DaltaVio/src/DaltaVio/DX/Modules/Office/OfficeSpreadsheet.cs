@@ -256,7 +256,7 @@ namespace DaltaVio.DX.Modules.Office
                 // file from disk and not the live document.
                 var filename = ActiveWorkBook.Options.Save.CurrentFileName;
                 SaveDocument(filename, null);
-                var res = await SupportImport_Items.ItemsImportFile(ImportItemsInfo, filename);
+                var res = await SupportImport_Items.ItemsImportFile(ImportItemsInfo, filename, null, null, true);
                 if (!res.Finished)
                 {
                     SpreadsheetControl.BeginUpdate();
@@ -369,7 +369,7 @@ namespace DaltaVio.DX.Modules.Office
         private IEnumerable<T> FindORMList<T>(List<SingleDataChange> list, string entityname, List<T> persistent) where T : ORMObject, new()
         {
             var ray = list.Where(x => (x.Tag?.ToString() ?? "") == entityname).ToList();
-            var selecteditemcodes = ray.GetAllFlat().Select(x => x.AffectedCode);
+            var selecteditemcodes = tornevo.Core.API.ResultFileImport.GetAllFlat(ray).Select(x => x.AffectedCode);
             return persistent.Where(x => x.IsUserRecord() && selecteditemcodes.Contains(x.Code));
         }
 

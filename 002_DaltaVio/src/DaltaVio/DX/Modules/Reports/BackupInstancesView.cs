@@ -58,7 +58,7 @@ namespace DaltaVio.DX.Modules.Reports
 
             DisableCellHightlight = true;
 
-            EditabilityState = EditabilityState.NoEditing;
+            EditabilityState = EditabilityState.Immutable;
         }
         MetaData metadata {get;set;}
         public override void Init(MetaData metadata, GridControl gc, PivotGridControl pc)

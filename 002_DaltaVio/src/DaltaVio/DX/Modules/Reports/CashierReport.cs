@@ -55,7 +55,7 @@ namespace DaltaVio.DX.Modules.Reports
         {nameof(CashierDataObject.CustomerCashierReport), new FieldView { }},
         {nameof(CashierDataObject.CustomerAFM), new FieldView { HAligh = tornevo.Core.API.Utils.HAlign.Center }},
       };
-      DefaultProperties = new[] { new Tuple<string, bool>(Pivot.PivotRowGrandTotals, true), new Tuple<string, bool>(Pivot.PivotRowTotals, true) };
+      DefaultProperties = new[] { new Tuple<string, bool>("PivotRowGrandTotals", true), new Tuple<string, bool>("PivotRowTotals", true) };
       RibbonGroups = new[] { "report_rpgCashierReport" };
       UserConfirm = UserConfirmEnum.OK;
       ShowGroupedColumns = true;
@@ -302,14 +302,14 @@ and i.invi_type in ({{6}})
       // that SQL line, so a missing bound drops its date condition. The order-by clause applies to
       // the whole union. It runs after CreateBindingList re-sorts by date.
       return Configuration.conn.QueryScriptToDataRows(string.Format(string.Join("UNION ALL\n          ", scripts) + "\norder by invi_code",
-        InternalCustomer.FullName?.Replace("'", "''"),//0
+        tornevo.Core.Data.InternalCustomer?.FullName?.Replace("'", "''"),//0
         !from.HasValue ? "-- " : "",//1
         !from.HasValue ? "" : from.Value.ToString("yyyy-MM-dd 00:00:00"),
         !to.HasValue ? "-- " : "",//3
         !to.HasValue ? "" : to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"),
         string.Join(",", Configuration2.data.AllVouchersWithItems.Select(p => p.Code)
           .Intersect(PersistentData.ObjectLists.VoucherTypes.Where(p => p.MakesCustomerTransaction || p.MakesCustomerTransactionTaxOnly).Select(p => p.Code)).ToArray()),//5
-        string.Join(",", PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludesPayments != BooleanValue.None).Select(p => p.Code))), null);
+        string.Join(",", PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludesPayments != IncludesPaymentEnum.No).Select(p => p.Code))), null);
     }
   }
 }

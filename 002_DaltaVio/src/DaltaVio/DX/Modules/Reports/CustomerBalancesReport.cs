@@ -29,7 +29,7 @@ namespace DaltaVio.DX.Modules.Reports
       Columns = new[] {
         nameof(CustomerBalancesDataObject.FullName),
         nameof(CustomerBalancesDataObject.AFM),
-        nameof(CustomerBalancesDataObject.IsIndividualStr),
+        "IsIndividualStr",
         nameof(CustomerBalancesDataObject.CommercialTitle),
         nameof(CustomerBalancesDataObject.TaxAuthorityCode),
         nameof(CustomerBalancesDataObject.Address),
@@ -46,7 +46,7 @@ namespace DaltaVio.DX.Modules.Reports
         nameof(CustomerBalancesDataObject.TaxType),
         nameof(CustomerBalancesDataObject.PostalCode),
         nameof(CustomerBalancesDataObject.CountryName),
-        nameof(CustomerBalancesDataObject.DigitalAgree),
+        "DigitalAgree",
         nameof(CustomerBalancesDataObject.Email),
         nameof(CustomerBalancesDataObject.Notes),
         nameof(CustomerBalancesDataObject.ShippingAddress),
@@ -67,7 +67,7 @@ namespace DaltaVio.DX.Modules.Reports
         {nameof(CustomerBalancesDataObject.CustomerBalancesAmount), new FieldView { FormatInfo = Field.fimoney, GroupFooter = new(DevExpress.Data.SummaryItemType.Sum, null) }},
         {nameof(CustomerBalancesDataObject.Address), new FieldView { HideColumn = true}},
       };
-      DefaultProperties = new[] { new Tuple<string, bool>(Pivot.PivotRowGrandTotals, true), new Tuple<string, bool>(Pivot.PivotRowTotals, false) };
+      DefaultProperties = new[] { new Tuple<string, bool>("PivotRowGrandTotals", true), new Tuple<string, bool>("PivotRowTotals", false) };
       RibbonGroups = new[] { "report_rpgCustomerBalances" };
       HideTotalsRibbonGroups = true;
       UserConfirm = UserConfirmEnum.None;

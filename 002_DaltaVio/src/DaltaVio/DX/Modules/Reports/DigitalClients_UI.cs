@@ -8,6 +8,7 @@ using tornevo.Core;
 using tornevo.Core.API.Utils;
 using static tornevo.Core.Configuration;
 using tornevo.Core.ORM.ListViews;
+using ListView = tornevo.Core.ORM.ListViews.ListView;
 using tornevo.Core.ORM.Model;
 using tornevo.Core.ORM.Model.Attributes;
 using tornevo.Core.ORM.Model.External.AADE.DCL;

@@ -73,7 +73,7 @@ namespace DaltaVio.DX.Modules.Reports {
                 foreach (var i in GeneralAccountsDataObject.AllSchemas) {
                     // GroupIndex 1 with AllowAllUp false makes the items act as radio buttons, so
                     // exactly one schema stays checked. The counter keeps item names unique.
-                    var dr = new BarCheckItem(bi.Manager) { Name = "schema" + f++, Caption = i.Key, GroupIndex = 1, AllowAllUp = false };
+                    var dr = new BarCheckItem(bi.Manager, false) { Name = "schema" + f++, Caption = i.Key, GroupIndex = 1, AllowAllUp = false };
                     var k = dr;
                     // A reload happens only when switching from an already chosen schema to a
                     // different one. The first selection, when the old value is null, just stores
@@ -127,7 +127,7 @@ namespace DaltaVio.DX.Modules.Reports {
             /* 
              * αφαίρεση (ομαδοποίηση) των νυν τιμολόγων που ακυρώθηκαν/ματαιώθηκαν
              */
-            data = data.FilterCancelled();
+            data = ReportDataObject.FilterCancelled(data);
 
             // Rows are sorted by date and then invoice before grouping. GroupBy keeps the order in
             // which each key first appears, so this order carries through to the journal numbering
@@ -904,7 +904,7 @@ Cntr.cntr_inEU
                 to.HasValue ? "" : "-- ",
                 to.HasValue ? to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00") : "",
                 String.Join(",", Configuration2.data.AllVouchersWithItems.Select(p => p.Code).Intersect(PersistentData.ObjectLists.VoucherTypes.Where(p => p.MakesCustomerTransaction || p.MakesCustomerTransactionTaxOnly).Select(p => p.Code)).ToArray()),
-                String.Join(",", PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludesPayments != RelationType.NoRelation).Select(p => p.Code))
+                String.Join(",", PersistentData.ObjectLists.VoucherTypes.Where(p => p.IncludesPayments != IncludesPaymentEnum.No).Select(p => p.Code))
                 );
 
             // The rows returned here come back through CreateDataObject, one

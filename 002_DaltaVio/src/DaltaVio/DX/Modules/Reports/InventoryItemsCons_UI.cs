@@ -19,6 +19,11 @@ public class InventoryItemsCons_UI : InventoryItemsConsView, IListView_UI
 {
     private DevExpress.XtraGrid.GridControl GridControl = null;
 
+    /// <summary>All items (the reports list of the pivot module).</summary>
+    public InventoryItemsCons_UI() : this(null)
+    {
+    }
+
     public InventoryItemsCons_UI(int? item_code_sales)
         : base(item_code_sales)
     {

@@ -28,6 +28,11 @@ namespace DaltaVio.DX.Modules.Reports
 		Color HighlightForeColor = DevExpress.LookAndFeel.DXSkinColors.ForeColors.ControlText;
 		Color HighlightBackColor = AppAppearance.GetColor(DevExpress.Skins.CommonColors.DisabledControl);
 
+		/// <summary>All items (the reports list of the pivot module).</summary>
+		public InventoryItems_UI() : this(null)
+		{
+		}
+
 		public InventoryItems_UI (int? item_code_sales) : base (item_code_sales)
 		{
 			GridEnabled = true;

@@ -63,7 +63,7 @@ namespace DaltaVio.DX.Modules.Reports
             TileView_Flavour = "4";
             TileView_Template = TileViewTemplateEnum.Default;
 
-            EditabilityState = EditabilityState.EditOnlyFromSourceListView;
+            EditabilityState = EditabilityState.Immutable; // edited only from the invoice (the source list), never in this grid
             AddDeleteState = true;
         }
         internal override IEnumerable<ITimeValue> GetData(ORMObject parentrecord)
@@ -100,12 +100,12 @@ namespace DaltaVio.DX.Modules.Reports
                 nameof(FilesInfo.Visible),//this is needed for defining visibility for tiles
 
                 //specific for tileview. Both grid and tile, both overriding
-                nameof(FilesInfo.Title),
-                nameof(FilesInfo.Subtitle),
-                nameof(FilesInfo.Details),
-                nameof(FilesInfo.Read),
-                nameof(FilesInfo.Date),
-                nameof(FilesInfo.Priority),
+                "Title",
+                "Subtitle",
+                "Details",
+                "Read",
+                "Date",
+                "Priority",
 
             };
 

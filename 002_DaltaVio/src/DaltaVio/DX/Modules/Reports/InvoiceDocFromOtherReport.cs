@@ -161,7 +161,7 @@ namespace DaltaVio.DX.Modules.Reports
             var res = await tornevo.Core.API.mydata.Invoices.RequestdDocsFromOthers();
             // When the user cancels, nothing is loaded and no reload is raised.
             if (res.UserCancelled) return;
-            res.ShowDialog();
+            res.CheckAndShow(); // errors of the request are shown; the rest are loaded below
             var r = new RequestedInvoices<RequestedDoc, ResponseType>(res, myDATAProviders, AllowedChanges.CheckOnly);
             r.LoadRequestedInvoices(res.RequestKind.Value, new Tagged<AadeBookInvoiceType>(res.Object.invoicesDoc.invoice), new Tagged<CancelledInvoiceType>(res.Object.cancelledInvoicesDoc.cancelledInvoice), AllowedChanges.CheckOnly);
             InvokeOnReload();

@@ -62,7 +62,7 @@ using tornevo.Core.API.Utils.SimplifiedHTML;
 using DevExpress.XtraPrintingLinks;
 using DaltaVio.DX.Forms;
 using alneria.ORM.Model;
-using OptionsItem = tornevo.Core.ORM.Model.OptionsItem;
+using OptionsItem = alneria.ORM.Model.OptionsItem;
 using DevExpress.Pdf;
 using DevExpress.XtraPrinting.Export.Pdf;
 using DevExpress.XtraExport;

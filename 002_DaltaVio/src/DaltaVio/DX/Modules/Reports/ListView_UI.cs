@@ -78,7 +78,7 @@ namespace DaltaVio.DX.Modules.Reports
 
         internal static K GetCurrentRecord<K>(DevExpress.XtraGrid.Views.Base.ColumnView view, int? rowhandler = null, GridTypeEnum? gridtype = null) where K : class
         {
-            return ListView_UI<T>.GetCurrentRecord(view, rowhandler, gridtype) as K;
+            return ListView_UI.GetCurrentRecord(view, rowhandler ?? view.FocusedRowHandle, gridtype) as K;
         }
 
         internal virtual void view_CustomDrawCell(object view, DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs e)
@@ -169,7 +169,7 @@ namespace DaltaVio.DX.Modules.Reports
 
         public bool GetToolTipForSelector(GridView view, int rowHandle, GridColumn column, DevExpress.Utils.ToolTipControlInfo info)
         {
-            if (ICollectionView.IsSelectorColumn(column))
+            if (CollectionViewHelpers.IsSelectorColumn(column))
             {
                 // Uses the row under the tooltip, not the focused row, so hovering over any
                 // selector cell explains why that row cannot be selected.

@@ -59,7 +59,7 @@ namespace DaltaVio.DX.Modules.Reports
 
             DisableCellHightlight = true;
 
-            EditabilityState = EditabilityState.EditOnlyInDetailView;
+            EditabilityState = EditabilityState.Immutable; // edited only in the detail view, never in this grid
         }
         MetaData metadata { get; set; }
         public override void Init(MetaData metadata, GridControl gc, PivotGridControl pc)

@@ -131,7 +131,13 @@ namespace DevExpress.MailClient.Win.Forms {
             if (existed_baritem == null) {
                 if (pagegroup == null) {
                     var page = ribbon.Pages.Count > 0 ? ribbon.Pages[0] : ribbon.Pages.Add("");
-                    pagegroup = page.Groups.Count > 0 ? page.Groups[page.Groups.Count - 1] : page.Groups.Add();
+                    if (page.Groups.Count > 0)
+                        pagegroup = page.Groups[page.Groups.Count - 1];
+                    else
+                    {
+                        pagegroup = new RibbonPageGroup();
+                        page.Groups.Add(pagegroup);
+                    }
                 }
                 pagegroup.ItemLinks.Add(item);
             }

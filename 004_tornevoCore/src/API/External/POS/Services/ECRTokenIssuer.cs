@@ -43,5 +43,7 @@ public enum FiscalBoxError
     /// The device reports this as code 149; the enum value is 2.
     /// </summary>
     [CommonAttribute("Υπάρχουν εκκρεμή payment tokens", null, "149")]
-    PendingTokenExist = 2  // - Υπάρχουν εκκρεμή payment tokens • There are pending payment tokens
+    PendingTokenExist = 2,  // - Υπάρχουν εκκρεμή payment tokens • There are pending payment tokens
+
+    DuplicateEftposId = 3
 }

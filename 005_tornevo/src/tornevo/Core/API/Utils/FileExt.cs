@@ -166,16 +166,5 @@ namespace tornevo.Core.API.Utils
         [ImageFile("Any Image", "any image", "")]
         AnyImage = 100,
         #endregion
-
-        #region names the SQL CE export uses (ConnSqlCe)
-        [File("SQLCE database", ".sdf", "application/sdf")]
-        LocalDBFileExt = sdf,
-        [File("SQL script", ".sql", "application/sql")]
-        SqlFileExt = sql,
-        [File("SQL script", ".sql", "application/sql")]
-        SqlDataFileExt = sql,
-        [File("Text", ".txt", "text/plain")]
-        TxtFileExt = txt,
-        #endregion
     }
 }

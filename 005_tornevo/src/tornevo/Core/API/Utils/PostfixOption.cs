@@ -12,7 +12,6 @@ namespace tornevo.Core.API.Utils
         FourDigitNumber,
         FourDigitHex,
         DateTime,
-        Date,
-        Sequential = Default
+        Date
     }
 }

@@ -104,4 +104,9 @@ public enum FlowStepsEnum
     STEP_FLOWMICRO_DATAMIGRATE_NOTIFY = 415,
 
     #endregion
+
+    /// <summary>
+    /// Sign box: check of the driver version against the expected one.
+    /// </summary>
+    SignBoxDllVersion = 500,
 }

@@ -21,4 +21,5 @@ public enum FlowsEnum
     BackupOnLineNewPC,
     CachedBugReport,
     MyTaxAccountant_Email_Request,
+    SignBox,
 }

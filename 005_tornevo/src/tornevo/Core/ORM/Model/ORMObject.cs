@@ -803,12 +803,15 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// The attributes of the named property when it changed since the snapshot
+        /// The field of the named property when it changed since the snapshot
         /// (GetChangedProperties), null when it kept its value.
         /// </summary>
-        public ModelAttributes IsPropertyChanged(string propertyname, bool ignorecase)
-            => GetChangedProperties().FirstOrDefault(p => string.Equals(p.Key.Name, propertyname,
-                ignorecase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)).Value;
+        public ORMField IsPropertyChanged(string propertyname, bool ignorecase)
+        {
+            var changed = GetChangedProperties().FirstOrDefault(p => string.Equals(p.Key.Name, propertyname,
+                ignorecase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal)).Key;
+            return changed == null ? null : DBMetaData.GetField(changed.Name, this);
+        }
 
         /// <summary>
         /// The bound properties whose value differs from the snapshot (ResetCurrentObject), with

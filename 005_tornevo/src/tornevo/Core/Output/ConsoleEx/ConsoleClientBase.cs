@@ -51,8 +51,9 @@ public abstract class ConsoleClientBase<TContext> : ConsoleViewBase, IConsoleCli
     public ConsoleClientBase()
     {
         // Registers code-page encodings for the whole process; the constructor runs this once for
-        // each client created.
-        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        // each client created (not on Mono, which has them and where the provider calls Windows).
+        if (Type.GetType("Mono.Runtime") == null)
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
     }
 
     protected MessageStoreEngine _messageStore { get; set; }

@@ -76,7 +76,7 @@ namespace DaltaVio.DX.Modules.Desktop.Controls
         {
             FlowsEnum flowsEnum;
             if (tag == "datamigration")
-                flowsEnum = FlowsEnum.DataMigration;
+                flowsEnum = FlowsEnum.FLOW_FLOWMICRO_DATAMIGRATE;
             else
                 return;
 
@@ -86,9 +86,9 @@ namespace DaltaVio.DX.Modules.Desktop.Controls
         {
             UserRegInfoRemote userRegInfoRemote = null;
 
-            if (flow == FlowsEnum.DataMigration)
+            if (flow == FlowsEnum.FLOW_FLOWMICRO_DATAMIGRATE)
             {
-                var validateres = SupportDataMigration.Validate(dbb_write: true);
+                var validateres = SupportDataMigration.Validate();
                 // Stops when validation fails; the remote registration it returns supplies the
                 // owner name for the confirmation.
                 if (validateres.CheckAndShow() == false)
@@ -104,7 +104,7 @@ namespace DaltaVio.DX.Modules.Desktop.Controls
                     return;
             }
 
-            if (flow == FlowsEnum.DataMigration)
+            if (flow == FlowsEnum.FLOW_FLOWMICRO_DATAMIGRATE)
             {
                 OpenFlowDataMigrateUI(flow);
             }

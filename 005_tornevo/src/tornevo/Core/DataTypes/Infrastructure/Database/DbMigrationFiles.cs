@@ -14,9 +14,7 @@ public enum DbMigrationFiles
     [Common("Result Logs", "log")] ResultLogs = 4,
     [Common("Result Package Zip", "migration")] ResultPackageZip = 5,
     [Common("Post data migration report file", "report")] ReportFile = 6,
-    // The names the SQL CE export (ConnSqlCe.ExportToSQLFiles) gives its files.
+    // Files of the SQL CE export (ConnSqlCe.ExportToSQLFiles).
     [Common("Source database stage copy", "stage")] sourceStage = 7,
     [Common("Exported records report", "results")] restults = 8,
-    [Common("Db table schemas", "dbschemas")] schema = DbSchemas,
-    [Common("SQL Scripts", "script")] sqlData = SQLScripts,
 }

@@ -8,7 +8,6 @@ namespace tornevo.Core.ORM.Model.Logging
     public enum DebugLevel
     {
         Critical = -3,
-        OnlyErrors = Critical,
         Warning = -2,
         Information = -1,
         Default = 0,

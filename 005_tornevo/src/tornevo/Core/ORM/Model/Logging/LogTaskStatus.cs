@@ -35,5 +35,6 @@ namespace tornevo.Core.ORM.Model.Logging
         LOG_WEBREQUESTS,
         LOG_TASKMANAGER,
         LOG_USEROPTIONS,
+        SignBox,
     }
 }
