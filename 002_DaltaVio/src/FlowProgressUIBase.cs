@@ -187,7 +187,7 @@ public class FlowProgressUIBase : XtraUserControl
         }
 
         var result = Configuration.Out.ShowWarning("Είστε βέβαιοι ότι θέλετε να ακυρώσετε την τρέχουσα διαδικασία;", 
-            outChoices: OutChoices.YesNo);
+            choices: OutChoices.YesNo);
 
         // Only an explicit Yes goes on. Any other answer leaves the process and the status text
         // unchanged.

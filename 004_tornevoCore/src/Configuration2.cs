@@ -50,9 +50,9 @@ namespace tornevo.Core
         public static class InvoicesExport<T> where T : Invoice, new()
         {
             /// <summary>
-            /// Stays null until assigned for that T, so callers check it before invoking.
+            /// The core's export (API.InvoicesExport) unless a host assigns another for that T.
             /// </summary>
-            public static Func<InvoiceExportArgs<T>, Result<object>> Invoices_Export;
+            public static Func<InvoiceExportArgs<T>, Result<object>> Invoices_Export = API.InvoicesExport<T>.Invoices_Export;
         }
 
         /// <summary>

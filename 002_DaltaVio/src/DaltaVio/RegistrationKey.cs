@@ -176,7 +176,7 @@ namespace DaltaVio {
             string filename = null;
             try {
                 filename = ak.GetOfflineActivationFilename(false);
-                ak.ActivationRequestToFile(filename);
+                ak.ActivationRequestToFile(filename, null);
                 Log.WriteLine("Offline activation request succeeded.");
                 Log.WriteLine("Calling limelm's ManualActivation");
                 if(File.Exists(filename)) {

@@ -173,12 +173,13 @@ namespace DaltaVio
         /// <summary>
         /// A status line: the message on a band coloured by its kind (information, warning, error).
         /// </summary>
-        public class DialogPanelControl : Panel
+        public class DialogPanelControl : PanelControl
         {
             readonly LabelControl label = new LabelControl { Dock = DockStyle.Fill, AutoSizeMode = LabelAutoSizeMode.None };
 
             public DialogPanelControl()
             {
+                BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
                 Height = 32;
                 Padding = new Padding(8, 4, 8, 4);
                 Controls.Add(label);
@@ -190,6 +191,7 @@ namespace DaltaVio
             {
                 DialogType = dialogtype;
                 label.Text = text ?? "";
+                label.AllowHtmlString = true;
                 var color = DialogTypeToColor(dialogtype);
                 BackColor = color.IsEmpty ? SystemColors.Control : ControlPaint.LightLight(color);
             }

@@ -183,6 +183,19 @@ namespace tornevo.Core.API
         }
 
 
+        /// <summary>
+        /// The export the signing flow runs through Configuration2.InvoicesExport: the PDF, and with
+        /// ExportTxt the text file the sign box reads.
+        /// </summary>
+        public static Result<object> Invoices_Export(Configuration2.InvoiceExportArgs<T> args)
+        {
+            var result = new Result<object>();
+            var result0 = Export(args.Provider, args.ShowWarnings, null, null, null, args.CultureName, true, args.ExportTxt, false, args.FileName);
+            result.MergeItems(result0);
+            result.Object = result0.Object;
+            return result;
+        }
+
         public static Result<XtraReport> Export(Provider<T> provider, bool showwarnings,
             ReportSettings report = null,
             ReportSettings report_header = null,

@@ -58,8 +58,8 @@ namespace DaltaVio.ORM
                 for (int i = 0; i < added_cfs.Count; i++)
                 {
                     var col_name = added_cfs[i].Data.Code.ToString();
-                    var settings = Field_UI.ConfigCommonGridCustomField(col_name, cfs);
-                    var column = Field_UI.ConfigCommonGridFields(null, col_name, true, settings, cfs);
+                    var settings = FieldView_UI.ConfigCommonGridCustomField(col_name, cfs);
+                    var column = FieldView_UI.ConfigCommonGridFields(null, col_name, true, settings, cfs);
                     if (added_cfs[i].ColumnPrevious != null)
                     {
                         // A field that was visible before gets back its old position and

@@ -46,7 +46,9 @@ namespace DevExpress.ApplicationUI.Demos
                 () => !(Configuration.conn?.IsConnServer ?? false)
             },
             {
-                typeof(ucPOSBoxDetails).Name,
+                // Named, not typeof: the payment-terminal tile (ucPOSBoxDetails) is written against a
+                // card-terminal connection the core no longer has, and it is never shown.
+                "ucPOSBoxDetails",
                 () => false
             }
         };

@@ -12,5 +12,10 @@ namespace DevExpress.MailClient.Win
         {
             return DaltaVio.MetaData.IsTouchMode();
         }
+
+        /// <summary>Called when the skin or palette changes (the control re-colours its parts).</summary>
+        protected virtual void LookAndFeelStyleChanged()
+        {
+        }
     }
 }

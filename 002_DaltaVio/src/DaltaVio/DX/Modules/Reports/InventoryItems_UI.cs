@@ -55,30 +55,30 @@ namespace DaltaVio.DX.Modules.Reports
 			// These entries are added to any Fields already present. A key that is already there
 			// makes Dictionary.Add throw.
 			foreach (KeyValuePair< string, FieldView> f in new Dictionary<string, FieldView> {
-	            {  nameof( ItemsInventory.InvoiceItemSalesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five, PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
-	            {  nameof( ItemsInventory.InvoiceItemPurchasesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five,PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
-	            {  nameof( ItemsInventory.InventoryItemSummary), new FieldView  {GridGroupIndex=0, DisableFilter = DisableEnum.No } },
-	            {  nameof( ItemsInventory.ItemSalesTagsCaption), new FieldView{GridGroupIndex=1, HAligh = HAlign.Right, DisableFilter = DisableEnum.No,
+	            {  nameof(ItemsInventoryDataObject.InvoiceItemSalesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five, PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
+	            {  nameof(ItemsInventoryDataObject.InvoiceItemPurchasesUnitValue), new PivotFieldView  {FormatInfo=Field.decimaltwo_five,PivotArea = DevExpress.XtraPivotGrid.PivotArea.FilterArea } },
+	            {  nameof(ItemsInventoryDataObject.InventoryItemSummary), new FieldView  {GridGroupIndex=0, DisableFilter = DisableEnum.No } },
+	            {  nameof(ItemsInventoryDataObject.ItemSalesTagsCaption), new FieldView{GridGroupIndex=1, HAligh = HAlign.Right, DisableFilter = DisableEnum.No,
 		            SetupColumn = (object view, string fieldname, FieldView fieldview) =>
 		            {
 			            FieldView_UI.SetupTagColumn(view, fieldname, fieldview, ObjectLists.ItemTags);
 		            }}
             },
-	            {  nameof( ItemsInventory.PeriodCaption), new FieldView  {  } },
+	            {  nameof(ItemsInventoryDataObject.PeriodCaption), new FieldView  {  } },
 	            {  nameof( ItemsInventory.QuantityChange), new PivotFieldView  {  FormatInfo=Field.decimalzero_two, PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
 	            {  nameof( ItemsInventoryDataObject.QuantityRunningTotal), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.QuantityRunningTotalStep(x, y), ItemsInventoryDataObject.RunningTotalFinal),FormatInfo=Field.decimalzero_two, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.decimalzero_two + "}") } },
-	            {  nameof( ItemsInventory.AmountChange), new PivotFieldView  { FormatInfo=Field.decimaltwo_five, PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
-	            {  nameof( ItemsInventory.AmountChangeSales), new PivotFieldView {  FormatInfo=Field.decimaltwo_five, GroupFooter=(SummaryItemType.Sum, null), PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
-	            {  nameof( ItemsInventory.AmountChangePurchases), new PivotFieldView  { FormatInfo=Field.decimaltwo_five, GroupFooter=(SummaryItemType.Sum, null), PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
-	            {  nameof( ItemsInventory.InvoiceShortName), new FieldView  {   } },
-	            {  nameof( ItemsInventory.QuantityRunningTotalPurchases), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.InvoicesPurchasesRunning_Step(x, y), ItemsInventoryDataObject.RunningTotalFinal),FormatInfo=Field.decimalzero_two, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.decimalzero_two + "}") } },
-	            {  nameof( ItemsInventory.InvoiceItemPurchasesUnitValueLatest), new FieldView { RunningTotal = (true, (x, y) => ItemsInventoryDataObject.InvPurchasesUnitValueLatest_Step(x, y), ItemsInventoryDataObject.InvPurchasesUnitValueLatest_Final),FormatInfo=Field.fimoney, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.fimoney + "}") } },
+	            {  nameof(ItemsInventoryDataObject.AmountChange), new PivotFieldView  { FormatInfo=Field.decimaltwo_five, PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
+	            {  nameof(ItemsInventoryDataObject.AmountChangeSales), new PivotFieldView {  FormatInfo=Field.decimaltwo_five, GroupFooter=(SummaryItemType.Sum, null), PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
+	            {  nameof(ItemsInventoryDataObject.AmountChangePurchases), new PivotFieldView  { FormatInfo=Field.decimaltwo_five, GroupFooter=(SummaryItemType.Sum, null), PivotArea = DevExpress.XtraPivotGrid.PivotArea.DataArea } },
+	            {  nameof(ItemsInventoryDataObject.InvoiceShortName), new FieldView  {   } },
+	            {  nameof(ItemsInventoryDataObject.QuantityRunningTotalPurchases), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.InvoicesPurchasesRunning_Step(x, y), ItemsInventoryDataObject.RunningTotalFinal),FormatInfo=Field.decimalzero_two, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.decimalzero_two + "}") } },
+	            {  nameof(ItemsInventoryDataObject.InvoiceItemPurchasesUnitValueLatest), new FieldView { RunningTotal = (true, (x, y) => ItemsInventoryDataObject.InvPurchasesUnitValueLatest_Step(x, y), ItemsInventoryDataObject.InvPurchasesUnitValueLatest_Final),FormatInfo=Field.fimoney, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.fimoney + "}") } },
 	            {  nameof( ItemsInventoryDataObject.AmountRunningTotalPurchases), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.AmountRunningTotalInvPurchases_Step(x, y), ItemsInventoryDataObject.AmountRunningTotalInvPurchases_Final),FormatInfo=Field.fimoney, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.fimoney + "}") } },
 	            {  nameof( ItemsInventoryDataObject.InvoiceItemPurchasesUnitValue_WA), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.InvoiceItemPurchasesWA_Step(x, y), ItemsInventoryDataObject.InvoiceItemPurchasesWA_Final),FormatInfo=Field.fimoney, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.fimoney + "}") } },
 	            {  nameof( ItemsInventoryDataObject.AmountRunningTotal), new FieldView  {  RunningTotal = (true, (x, y) => ItemsInventoryDataObject.AmountRunningTotal_Step(x, y), ItemsInventoryDataObject.AmountRunningTotal_Final) ,FormatInfo=Field.fimoney, GroupFooter = (SummaryItemType.Custom, "{0:" + FieldFormatString.fimoney + "}")} },
-	            {  nameof( ItemsInventory.Year), new ColumnRowPivotFieldView  { GridInvisible = true  } },
-	            {  nameof( ItemsInventory.Quarter), new ColumnRowPivotFieldView  { GridInvisible = true  } },
-	            {  nameof( ItemsInventory.Month), new ColumnRowPivotFieldView  { GridInvisible = true  } },
+	            {  nameof(ItemsInventoryDataObject.Year), new ColumnRowPivotFieldView  { GridInvisible = true  } },
+	            {  nameof(ItemsInventoryDataObject.Quarter), new ColumnRowPivotFieldView  { GridInvisible = true  } },
+	            {  nameof(ItemsInventoryDataObject.Month), new ColumnRowPivotFieldView  { GridInvisible = true  } },
 			})
 				Fields.Add(f.Key, f.Value);
 		}
@@ -213,7 +213,7 @@ namespace DaltaVio.DX.Modules.Reports
 				if (currec.InventoryChangeReason == InventoryChangeReasonEnum.OpeningBalance)
 					e.Appearance.FontStyleDelta = FontStyle.Italic;
 			}
-			if (fieldname == nameof(ItemsInventory.QuantityRunningTotal))
+			if (fieldname == nameof(ItemsInventoryDataObject.QuantityRunningTotal))
 			{
 				if (e.CellValue is decimal d)
 				{

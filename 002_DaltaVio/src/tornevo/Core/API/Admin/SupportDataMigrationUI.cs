@@ -27,7 +27,7 @@ namespace tornevo.Core.API.Admin
             // initialObject is passed by ref, so PrepareFlow can replace the caller's object
             // before it is shown.
             prepareFlow = PrepareFlow(ref initialObject);
-            if (result.CheckThen(prepareFlow).HasErrors) return result;
+            if (result.Check(prepareFlow).HasErrors) return result;
             FlowDataMigration flow = prepareFlow.Object;
             FlowProgressUI<TLK_DataMigration>.ShowProgressForFlow(flow: flow, initialObject, null, true, UIViewType.DLG);
             // The result carries only PrepareFlow's errors. Its Object is not assigned here.

@@ -137,11 +137,11 @@ namespace tornevo.Core.Output.Templates
 				var html_str = template.HTML;
 				var css_str = template.CSS;
 
-				var color_key = ConsoleOut.DialogTypeToDXColorName(DialogType);
+				var color_key = ConsoleOut.DialogTypeToDXColorName(DialogType, false);
 
 				// Only the default template has @Black swapped, case-insensitively, for the dialog
 				// type's colour, so stripe, border and shadow follow that type.
-				if (key == "default") html_str = html_str.Replace("@black", color_key, comparisonType: StringComparison.InvariantCultureIgnoreCase);
+				if (key == "default") html_str = System.Text.RegularExpressions.Regex.Replace(html_str, "@black", color_key.Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
 
 				// The result goes into the instance's Templates rather than the shared table, so
 				// the stored base template is left unchanged for other alerts.

@@ -86,7 +86,7 @@ namespace tornevo.Core.ORM.Model
       if (TableFields == null)
       {
         Log.WriteLine("Loading fields for table " + Name, false, Log.DefaultLogFile);
-        TableFields = conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name)).ToArray();
+        TableFields = conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring).ToArray();
       }
 
       if (TableFields != null && TableFieldsCharacterMaxLength == null)
@@ -134,7 +134,7 @@ namespace tornevo.Core.ORM.Model
       if (forcereload)
         TableIndices = null;
 
-      TableIndices = TableIndices ?? conn.ORMListObject<TableIndex>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name)).ToArray();
+      TableIndices = TableIndices ?? conn.ORMListObject<TableIndex>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring).ToArray();
       if (TableFields == null || !TableFields.Any())
         LoadTableFields(cstring, forcereload);
       // Only indices with no column yet are matched to the table's fields, case-insensitively; an

@@ -48,14 +48,14 @@ namespace tornevo.Core.Output.Components
 		}
 
 
-		public static string AnsiStyle(this string text, Style style, bool ensureEscape = true)
+		public static string AnsiStyle(this string text, Style? style, bool ensureEscape = true)
 		{
 			if (text.IsEmpty()) return text;
 			// The result is built as open tag, text, close tag, and the parts are joined with no
 			// delimiter. When style is null, both tags are null and only the text is returned.
 			// Escaping the text keeps brackets in user text from being read as markup.
 			return new string?[] {
-					style == null?null:$"[{style!.ToMarkup()}]",
+					style == null?null:$"[{style.Value.ToMarkup()}]",
 					ensureEscape?text.EnsureMarkup():text,
 					style==null?null:"[/]" }.ToText(separator: "");
 		}
