@@ -103,7 +103,9 @@ namespace DevExpress.XtraLayout
         public int BestFitWeight { get; set; } = 100;
         public bool StartNewLine { get; set; }
 
-        public LayoutGroup Parent { get; internal set; }
+        /// <summary>The group holding the item; setting it moves the item into that group (as in DevExpress).</summary>
+        public LayoutGroup Parent { get => parent; set { if (value == parent) return; if (value == null) parent?.Items.Remove(this); else value.Items.Add(this); } }
+        internal LayoutGroup parent;
         public LayoutControl Owner => Parent?.Owner ?? (this as LayoutGroup)?.tabOwner?.Owner ?? (this as LayoutControlGroup)?.ownerControl;
         public bool IsGroup => this is LayoutGroup;
         public virtual void Update() => Changed();
@@ -166,9 +168,9 @@ namespace DevExpress.XtraLayout
         internal LayoutGroupItemCollection(LayoutGroup owner) { this.owner = owner; }
         public BaseLayoutItem this[int index] => (BaseLayoutItem)List[index];
         public BaseLayoutItem this[string name] => InnerList.Cast<BaseLayoutItem>().FirstOrDefault(i => i.Name == name);
-        public int Add(BaseLayoutItem item) { if (List.Contains(item)) return List.IndexOf(item); item.Parent?.Items.Remove(item); item.Parent = owner; var i = List.Add(item); owner.ItemAdded(item); return i; }
+        public int Add(BaseLayoutItem item) { if (List.Contains(item)) return List.IndexOf(item); item.Parent?.Items.Remove(item); item.parent = owner; var i = List.Add(item); owner.ItemAdded(item); return i; }
         public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
-        public void Remove(BaseLayoutItem item) { if (List.Contains(item)) { List.Remove(item); item.Parent = null; owner.Owner?.RequestLayout(); } }
+        public void Remove(BaseLayoutItem item) { if (List.Contains(item)) { List.Remove(item); item.parent = null; owner.Owner?.RequestLayout(); } }
         public bool Contains(BaseLayoutItem item) => List.Contains(item);
         public int IndexOf(BaseLayoutItem item) => List.IndexOf(item);
         public BaseLayoutItem FindByName(string name) => this[name];
@@ -270,7 +272,7 @@ namespace DevExpress.XtraLayout
         readonly TabbedGroup owner;
         internal TabPagesCollection(TabbedGroup owner) { this.owner = owner; }
         public LayoutGroup this[int index] => (LayoutGroup)List[index];
-        public int Add(LayoutGroup page) { page.Parent = null; page.tabOwner = owner; var i = List.Add(page); owner.Owner?.ItemAdded(page); return i; }
+        public int Add(LayoutGroup page) { page.parent = null; page.tabOwner = owner; var i = List.Add(page); owner.Owner?.ItemAdded(page); return i; }
         public void AddRange(BaseLayoutItem[] pages) { foreach (var p in pages.OfType<LayoutGroup>()) Add(p); }
         public void Remove(LayoutGroup page) => List.Remove(page);
         public int IndexOf(LayoutGroup page) => List.IndexOf(page);

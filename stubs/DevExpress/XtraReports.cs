@@ -676,6 +676,7 @@ namespace DevExpress.XtraReports.UI
         public bool Landscape { get; set; }
         public DevExpress.Drawing.Printing.DXPaperKind PaperKind { get; set; } = DevExpress.Drawing.Printing.DXPaperKind.A4;
         public string PaperName { get; set; }
+        public float SnapGridSize { get; set; }
         public DXMargins Margins { get; set; } = new DXMargins(100, 100, 100, 100);
         public int PageWidth { get; set; } = 850;
         public int PageHeight { get; set; } = 1100;

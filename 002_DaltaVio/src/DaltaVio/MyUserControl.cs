@@ -370,7 +370,7 @@ namespace DaltaVio
             base.Dispose(disposing);
         }
 
-        private System.ComponentModel.IContainer components = null;
+        protected System.ComponentModel.IContainer components = null;
 
         public virtual async Task<Boolean> Export(ExportKind exportkind, params Object[] obj)
         {

@@ -3,7 +3,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 namespace DaltaVio.ORM {
-  public static class ControlUtils {
+  public static partial class ControlUtils {
     /// <summary>
     /// Binds the non-public Control.CreateControl(bool) once; the true argument forces creation
     /// even for controls that are not visible.

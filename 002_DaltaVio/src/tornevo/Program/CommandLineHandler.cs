@@ -66,8 +66,7 @@ namespace tornevo.Program
 						var userpassword = clargs.Length > 2 ? clargs[2].Trim() : null;
 						var origfile = clargs.Length > 3 ? clargs[3].Trim() : "";
 						var info = SupportImport_Customers.ImportXlsXFileInfoForCustomers;
-						// Customer import is awaited through BlockUntilCompletion, while item
-						// import below is called directly.
+						// The import is awaited through BlockUntilCompletion, so it ends before the process.
 						var data = AsyncHelper.BlockUntilCompletion(() => SupportImport_Customers.CustomersImportFileFormConsole(info, xlsx_filename, userpassword, origfile, true));
 						return 0;
 					}
@@ -81,7 +80,7 @@ namespace tornevo.Program
 						var userpassword = clargs.Length > 2 ? clargs[2].Trim() : null;
 						var origfile = clargs.Length > 3 ? clargs[3].Trim() : "";
 						var info = SupportImport_Items.ImportXlsXFileInfoForItems;
-						var data = SupportImport_Items.ItemsImportFileFormConsole(info, xlsx_filename, userpassword, origfile, true);
+						var data = AsyncHelper.BlockUntilCompletion(() => SupportImport_Items.ItemsImportFileFormConsole(info, xlsx_filename, userpassword, origfile, true));
 						return 0;
 					}
 

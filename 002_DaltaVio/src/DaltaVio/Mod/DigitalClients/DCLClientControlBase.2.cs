@@ -75,14 +75,14 @@ namespace DaltaVio.Mod.DigitalClients
 			if (_record?.Code >= 0 && (int)ActivePhase > 1)
 			{
 				//update
-				if (ActivePhase == WorkflowPhase.WithHuman)
+				if (ActivePhase == WorkflowPhase.Phase4)
 				{
 					result = await CorrelateWithInvoiceCode(_invoiceORM?.Code);
 				}
 				else
 				{
 					// Completion is flagged only when completing during the preparation phase.
-					if (ActivePhase == WorkflowPhase.PreparationOfProcessing && isCompletion)
+					if (ActivePhase == WorkflowPhase.Phase3 && isCompletion)
 						_updateData.EntryCompletion = true;
 
 					_digitalClientService.MapFromUseCasePhase2(_useCaseData, _updateData, _currentClientServiceType.Value);
@@ -97,7 +97,7 @@ namespace DaltaVio.Mod.DigitalClients
 			else
 			{
 				//synchronize/insert
-				if (ActivePhase == WorkflowPhase.Registration && _record != null && !_record.IsSyncedWithAADE)
+				if (ActivePhase == WorkflowPhase.Phase1 && _record != null && !_record.IsSyncedWithAADE)
 				{
 					result = await _digitalClientService.SynchronizeWithAADE(_userInfo);
 				}

@@ -266,7 +266,7 @@ public partial class DCLClientControlBase
     private void SetupCreateServiceInvoicing(LayoutControlGroup group, DigitalClientCreateData instance)
     {
         var invoicingProps = new Dictionary<ServiceInvoicingType, string[]>();
-        invoicingProps.Merge(new Dictionary<ServiceInvoicingType, string[]>(), x => x.ToArray());
+        invoicingProps.Merge<ServiceInvoicingType, string, string[]>(new Dictionary<ServiceInvoicingType, string[]>(), x => x.ToArray());
 
         _ = _relatedPropsPhase1[ServiceInvoicingType.Recurring];
         _ = _relatedPropsPhase1[ServiceInvoicingType.ContinuousLeaseService];

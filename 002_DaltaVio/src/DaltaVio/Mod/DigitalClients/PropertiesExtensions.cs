@@ -1,5 +1,6 @@
 using DaltaVio.DX.Controls;
 using DaltaVio.DX.Controls.DXLayout;
+using DaltaVio.ORM;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraLayout;
@@ -130,7 +131,7 @@ namespace DaltaVio.Mod.DigitalClients
                 if (layoutItem is SimpleLabelItem simpleLabel)
                 {
                     var proxyValue = bindProp.GetValue(targetInstance);
-                    var proxyString = proxyValue.ConvertTo<string>();
+                    var proxyString = ReflectionUtils.ConvertTo<string>(proxyValue);
 
                     simpleLabel.Text += ": " + proxyString;
                 }
@@ -151,13 +152,13 @@ namespace DaltaVio.Mod.DigitalClients
                         if (isSource)
                         {
                             var proxyValue = bindProp.GetValue(targetInstance);
-                            var ctrlValue = proxyValue.ConvertTo<object>();
+                            var ctrlValue = ReflectionUtils.ConvertTo<object>(proxyValue);
                             ctrlValueProp.SetValue(control, ctrlValue);
                         }
                         else
                         {
                             var ctrlValue = ctrlValueProp.GetValue(control);
-                            var proxyValue = ctrlValue.ConvertTo<object>();
+                            var proxyValue = ReflectionUtils.ConvertTo<object>(ctrlValue);
                             bindProp.SetValue(targetInstance, proxyValue);
                         }
                     }
@@ -221,9 +222,9 @@ namespace DaltaVio.Mod.DigitalClients
                             // assign them; for int? this conversion also runs, so the result for
                             // an empty editor depends on ConvertTo.
                             if (IsInteger(bindProp.PropertyType))
-                                proxyValue = ctrlValue.ConvertTo<int>();
+                                proxyValue = ReflectionUtils.ConvertTo<int>(ctrlValue);
                             else
-                                proxyValue = ctrlValue.ConvertTo<object>();
+                                proxyValue = ReflectionUtils.ConvertTo<object>(ctrlValue);
 
 
                             // Set the value on your bound object
@@ -260,7 +261,7 @@ namespace DaltaVio.Mod.DigitalClients
         /// </summary>
         static bool IsInteger(Type _type)
         {
-            return _type == typeof(int) || (_type.IsNullable() && _type == typeof(int?));
+            return _type == typeof(int) || (Tlk.API.Utils.TypeExtensions.IsNullable(_type) && _type == typeof(int?));
         }
 
         /// <summary>
@@ -290,13 +291,13 @@ namespace DaltaVio.Mod.DigitalClients
             // The mandatory marker is applied only for DataProvision.Mandatory; other provisions
             // leave the editor state as it is.
             if (attrProvision != null && attrProvision.Provision == DataProvision.Mandatory)
-                editor.ApplyMandatoryStateOnly(true);
+                MetaData.ApplyMandatoryStateOnly(layoutItem, true);
 
 
             // Customizing how we create items is found here
             // https://supportcenter.devexpress.com/ticket/details/t305365/layoutcontrol-how-to-create-a-custom-layoutcontrolitem-that-contains-a-specific-child-editor
 
-            if (key.PropertyType.IsEnum || key.PropertyType.IsNullableEnum())
+            if (key.PropertyType.IsEnum || Tlk.API.Utils.TypeExtensions.IsNullableEnum(key.PropertyType))
             {
                 // Enum items are added only to an empty ImageComboBoxEdit, so items added in the
                 // designer or by an earlier call are not duplicated.

@@ -2,6 +2,7 @@ namespace tornevo.Core.Tools
 {
     using System;
     using System.IO;
+    using System.Linq;
     using System.Text;
 
     public class Program
@@ -92,11 +93,12 @@ namespace tornevo.Core.Tools
                 }
 
                 // All recommendations are printed first, then their statements together so they
-                // can be copied as one block.
+                // can be copied as one block; a statement two recommendations share is written once
+                // (running it twice would fail: the index exists).
                 Console.WriteLine("\nCREATE INDEX statements:");
-                foreach (var rec in recommendations)
+                foreach (var statement in recommendations.Select(rec => rec.CreateIndexStatement).Distinct())
                 {
-                    Console.WriteLine(rec.CreateIndexStatement);
+                    Console.WriteLine(statement);
                 }
             }
 

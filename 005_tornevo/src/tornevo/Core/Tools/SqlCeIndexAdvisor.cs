@@ -185,7 +185,8 @@ namespace tornevo.Core.Tools
                 List<string> cols = new List<string>();
                 // Only columns from the first table that resolves are kept, in their ORDER BY
                 // order. Columns from other tables are dropped, because one index cannot span
-                // tables. Unqualified columns resolve to an empty name and are skipped.
+                // tables. Unqualified columns of a query on several tables resolve to an empty name
+                // and are skipped.
                 foreach (var ord in orderByColumns)
                 {
                     string tbl = ResolveTableName(ord.TableName, tableAliases);
@@ -1544,7 +1545,8 @@ namespace tornevo.Core.Tools
         private Table GetTable(string tableName)
         {
             // Lấy đối tượng Table từ DB
-            Table tableORM = Configuration.conn.GetTable(tableName, _connectionString, false, null, TableTypeEnum.Table);
+            // nocache: the schema of this database now, not one cached for a table of the same name.
+            Table tableORM = Configuration.conn.GetTable(tableName, _connectionString, true, null, TableTypeEnum.Table);
 
             // Nếu Table tồn tại, nạp các trường và chỉ mục
             if (tableORM is not null)
@@ -1561,6 +1563,13 @@ namespace tornevo.Core.Tools
         // Resolve a table name or alias to the actual table name
         private string ResolveTableName(string tableOrAlias, List<TableAlias> aliases)
         {
+            // An unqualified column belongs to the query's table when it names only one.
+            if (string.IsNullOrEmpty(tableOrAlias))
+            {
+                var realTables = aliases.Select(a => a.RealTable).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                return realTables.Count == 1 ? realTables[0] : tableOrAlias;
+            }
+
             // With no aliases at all, names pass through unchanged, including the empty name given
             // to unqualified columns.
             if (aliases.Count == 0) // No aliases found, use the name as given
@@ -1653,17 +1662,18 @@ namespace tornevo.Core.Tools
             public List<TableAlias> Aliases { get; } = new List<TableAlias>();
 
             /// <summary>
-            /// Only aliased tables are recorded, under the base name without schema. Unaliased
-            /// tables are still reached through their qualifiers in conditions.
+            /// Every named table is recorded under its base name without schema; an unaliased
+            /// table under its own name, so ResolveTableName can give unqualified columns the
+            /// query's only table.
             /// </summary>
             public override void Visit(NamedTableReference node)
             {
-                if (node.SchemaObject != null && node.Alias != null)
+                if (node.SchemaObject != null)
                 {
                     Aliases.Add(new TableAlias
                     {
                         RealTable = node.SchemaObject.BaseIdentifier.Value,
-                        Alias = node.Alias.Value
+                        Alias = node.Alias?.Value ?? node.SchemaObject.BaseIdentifier.Value
                     });
                 }
             }
@@ -1807,14 +1817,16 @@ namespace tornevo.Core.Tools
                 {
                     foreach (var element in node.OrderByClause.OrderByElements)
                     {
-                        // Only two-part alias.column names are kept. Expressions and unqualified
-                        // columns are ignored.
-                        if (element.Expression is ColumnReferenceExpression col && col.MultiPartIdentifier.Count == 2)
+                        // alias.column names keep their qualifier; an unqualified column gets an
+                        // empty table name, as in the WHERE list (ResolveTableName gives it the
+                        // query's table when there is only one). Expressions are ignored.
+                        if (element.Expression is ColumnReferenceExpression col && (col.MultiPartIdentifier.Count == 2 || col.MultiPartIdentifier.Count == 1))
                         {
+                            bool qualified = col.MultiPartIdentifier.Count == 2;
                             Columns.Add(new OrderByColumn
                             {
-                                TableName = col.MultiPartIdentifier.Identifiers[0].Value,
-                                ColumnName = col.MultiPartIdentifier.Identifiers[1].Value,
+                                TableName = qualified ? col.MultiPartIdentifier.Identifiers[0].Value : "",
+                                ColumnName = col.MultiPartIdentifier.Identifiers[qualified ? 1 : 0].Value,
                                 IsAscending = element.SortOrder != SortOrder.Descending
                             });
                         }

@@ -64,7 +64,7 @@ namespace tornevo.Core.API.Admin
             }
 
             // Βελτίωση του status label
-            statusLabel.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            statusLabel.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
             statusLabel.Margin = new Padding(0, 15, 0, 15);
             mainPanel.Controls.Add(statusLabel);
         }

@@ -86,7 +86,8 @@ namespace tornevo.Core.ORM.Model
       if (TableFields == null)
       {
         Log.WriteLine("Loading fields for table " + Name, false, Log.DefaultLogFile);
-        TableFields = conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring).ToArray();
+        // A forced reload also skips the query cache (whose entries do not tell databases apart).
+        TableFields = conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring, nocache: forcereload).ToArray();
       }
 
       if (TableFields != null && TableFieldsCharacterMaxLength == null)
@@ -134,7 +135,7 @@ namespace tornevo.Core.ORM.Model
       if (forcereload)
         TableIndices = null;
 
-      TableIndices = TableIndices ?? conn.ORMListObject<TableIndex>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring).ToArray();
+      TableIndices = TableIndices ?? conn.ORMListObject<TableIndex>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring, nocache: forcereload).ToArray();
       if (TableFields == null || !TableFields.Any())
         LoadTableFields(cstring, forcereload);
       // Only indices with no column yet are matched to the table's fields, case-insensitively; an
