@@ -388,6 +388,8 @@ namespace tornevo.Core
 
             Log.Write("Copying " + source + " to " + target + " ...");
 
+            // The data folder may not exist yet (the splash copies before IsFirstRun makes it).
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
             System.IO.File.Copy(source, target, true);
 
             Log.Write("OK\n");

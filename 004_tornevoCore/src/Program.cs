@@ -149,18 +149,18 @@ namespace tornevo.Core
 
                 // A Global lock is always attempted; for other types the check passes at once,
                 // because alerted is never set to true.
-                if (!(!alerted && (locktype != FileLockTypeEnum.Global))
+                if ((!alerted && (locktype != FileLockTypeEnum.Global))
                     || (SimpleFileLock.SetAppLockOrReturnFalse(locktype))
                     )
                 {
                     return true;
                 }
 
-                // The user is asked for Ignore or Cancel; when Ignore is confirmed the existing
-                // lock is released and the loop tries again.
+                // The user is asked for Abort, Retry or Ignore; when Ignore is confirmed the existing
+                // lock is released and the loop tries again. Abort, or closing the dialog, gives up.
                 OutResult r = Configuration.Out.ShowError(API.Resource1.Application_ANOTHER_INSTANCE_IS_RUNNING,
                     OutChoices.AbortRetryIgnore);
-                if (r == OutResult.Cancel)
+                if (r == OutResult.Cancel || r == OutResult.Abort || r == OutResult.None)
                     break;
                 else if (r == OutResult.Ignore &&
                     Configuration.Out.ShowWarning(API.Resource1.Application_ANOTHER_INSTANCE_IS_RUNNING_Ignore, OutChoices.OKCancel)

@@ -115,7 +115,8 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonPageCollection MergedPages => Pages;
         public RibbonPageCategoryCollection PageCategories { get; } = new RibbonPageCategoryCollection();
         public RibbonPageCategory DefaultPageCategory { get; } = new RibbonPageCategory();
-        public RibbonPageCategory TotalPageCategory => DefaultPageCategory;
+        /// <summary>All pages of the ribbon: its own and those of its page categories (a new list each time).</summary>
+        public RibbonPageCategory TotalPageCategory { get { var c = new RibbonPageCategory(); List<RibbonPage> all = c.Pages; all.AddRange(Pages); foreach (var pc in PageCategories) all.AddRange(pc.Pages); return c; } }
         public RibbonBarItems Items { get; } = new RibbonBarItems();
         public BarManager Manager { get; }
         public RibbonQuickAccessToolbar Toolbar { get; } = new RibbonQuickAccessToolbar();

@@ -472,7 +472,7 @@ namespace DevExpress.XtraEditors
         public XtraMessageBoxArgs(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel, IWin32Window owner, string text, string caption, DialogResult[] buttons, Icon icon, int defaultButtonIndex, DefaultBoolean allowHtmlText, MessageBeepSound beep) : this(lookAndFeel, owner, text, caption, buttons, icon, defaultButtonIndex, allowHtmlText) { }
         public string Text { get; set; }
         public DefaultBoolean DoNotShowAgainCheckBoxVisible { get; set; }
-        public object HtmlTemplate { get; set; }
+        public DevExpress.Utils.Html.HtmlTemplate HtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplate();
     }
     public enum MessageBeepSound { Default, None, Information, Warning, Error, Question }
     public class AutoCloseOptions { public int Delay { get; set; } public bool ShowTimerOnDefaultButton { get; set; } }

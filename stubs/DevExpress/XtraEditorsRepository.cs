@@ -748,7 +748,11 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItem Add(string editorTypeName)
         {
             var info = DevExpress.XtraEditors.Registrator.EditorRegistrationInfo.Default.Editors[editorTypeName];
-            var item = info?.CreateRepositoryItem() ?? new RepositoryItemTextEdit();
+            // Without a registration the standard editors are created by their type name (RepositoryItem + name);
+            // a button edit created so gets its default button.
+            var item = info?.CreateRepositoryItem()
+                ?? (Type.GetType(typeof(RepositoryItem).FullName + editorTypeName) is Type t && typeof(RepositoryItem).IsAssignableFrom(t) ? (RepositoryItem)Activator.CreateInstance(t) : new RepositoryItemTextEdit());
+            if (item is RepositoryItemButtonEdit be && be.Buttons.Count == 0) be.Buttons.Add(new DevExpress.XtraEditors.Controls.EditorButton());
             Add(item); return item;
         }
         public void AddRange(RepositoryItem[] items) { foreach (var i in items) Add(i); }

@@ -395,7 +395,7 @@ namespace DevExpress.XtraGrid.Views.Base
         readonly Dictionary<(object, string), object> unbound = new();
         public ColumnView() { Columns = new GridColumnCollection(this); SortInfo.View = this; }
         public ColumnView(GridControl grid) : this() { GridControl = grid; }
-        public override GridControl GridControl { get => base.GridControl; set { base.GridControl = value; if (value != null && value.MainView != this && value.ViewCollection.Contains(this) == false) value.ViewCollection.Add(this); } }
+        public override GridControl GridControl { get => base.GridControl; set { base.GridControl = value; if (value != null && value.ViewCollection.Contains(this) == false) value.ViewCollection.Add(this); } }
         public GridColumnCollection Columns { get; }
         public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex));
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex));

@@ -468,7 +468,11 @@ namespace DaltaVio
       {
         // Skips disposed controls. Exceptions from the invoked delegate are logged and not
         // rethrown.
-        if (!c.IsDisposed) c.Invoke(mi);
+        // A control whose window is not made yet runs the delegate on the calling thread (the
+        // start, before the first form is shown).
+        if (c.IsDisposed) return;
+        if (c.IsHandleCreated && c.InvokeRequired) c.Invoke(mi);
+        else mi();
       }
       catch (Exception e)
       {
@@ -478,7 +482,8 @@ namespace DaltaVio
 
     public static void SafeControlBeginInvoke(Control c, System.Windows.Forms.MethodInvoker mi)
     {
-      c.BeginInvoke(mi);
+      if (c.IsHandleCreated) c.BeginInvoke(mi);
+      else if (!c.IsDisposed) mi();
     }
 
     public int getClickedRow(GridView view, Point pt)

@@ -405,9 +405,29 @@ namespace DaltaVio
             }
             return default;
         }
+        /// <summary>
+        /// The key of the focused row: its primarykey column, else the row object's Code (a
+        /// model record) or the data row's primarykey field; 0 when no data row has the focus.
+        /// </summary>
         public static int selectFocusedRow(GridView gridview, string primarykey)
         {
-            return 0;
+            if (gridview == null) return 0;
+            int handle = gridview.FocusedRowHandle;
+            if (handle < 0) return 0;
+            object v = null;
+            if (!string.IsNullOrEmpty(primarykey))
+            {
+                try { v = gridview.GetRowCellValue(handle, primarykey); } catch (Exception) { v = null; }
+            }
+            if (v == null || v is DBNull)
+            {
+                var row = gridview.GetRow(handle);
+                if (row is tornevo.Core.ORM.Model.ORMObject orm) return orm.Code;
+                if (row is System.Data.DataRowView drv && !string.IsNullOrEmpty(primarykey) && drv.Row.Table.Columns.Contains(primarykey)) v = drv.Row[primarykey];
+                else if (row is System.Data.DataRow dr && !string.IsNullOrEmpty(primarykey) && dr.Table.Columns.Contains(primarykey)) v = dr[primarykey];
+            }
+            if (v is int i) return i;
+            return int.TryParse(Convert.ToString(v), out int n) ? n : 0;
         }
 
         /// <summary>

@@ -55,6 +55,11 @@ namespace DaltaVio
             Configuration.Setup(DatabaseKindEnum.SqlCe, tornevo.Core.Properties.Settings.Default,
                 new[] { typeof(Configuration).Assembly.GetName().Name, typeof(_Program).Assembly.GetName().Name });
 
+            // |DataDirectory| of the connection strings (DB_INIT, the database) is the program's data
+            // folder; the core's texts (Translations.S) come from its resources.
+            AppDomain.CurrentDomain.SetData("DataDirectory", Configuration.app_dir);
+            Configuration.external_resource ??= tornevo.Core.API.Resource1.ResourceManager;
+
             var admin = tornevo.Program.CommandLineHandler.PreHandleArguments(args);
             if (!admin.Finished) return -1;
             Configuration.AdminMethod = admin.Object;
@@ -65,6 +70,10 @@ namespace DaltaVio
             if (!tornevo.Core.Program.InitApi().Finished) return -1;
             tornevo.Core.Program.SetAppLockOrExit(FileLockTypeEnum.Global);
             tornevo.Core.Program.Start(login_owner);
+
+            // The base database is built from the model when the program comes without one.
+            var dbinit = DbInit.DbInitBuilder.EnsureDbInit();
+            if (!dbinit.Finished) dbinit.CheckAndShow();
 
             Splash = new SplashScreen1();
             Application.Run(Splash);

@@ -296,6 +296,12 @@ namespace tornevo.Core.SignBox
         private static string sendcommand_url = "http://203.0.113.10/";
 
         /// <summary>
+        /// Base address of the fiscal device's HTTP API (the device on the LAN); the class default
+        /// until the caller sets the device's address.
+        /// </summary>
+        public string DeviceUrl { get; set; } = sendcommand_url;
+
+        /// <summary>
         /// Creates a client on the shared Configuration.HttpClient and registers it as
         /// Configuration.APIClient.
         /// </summary>
@@ -376,7 +382,7 @@ namespace tornevo.Core.SignBox
             {
                 // The path is appended to the base device URL and normalized. An invalid URL
                 // returns the error result without sending.
-                Result<string> res_url = result.Check(URIUtils.NormalizeURL(sendcommand_url + url));
+                Result<string> res_url = result.Check(URIUtils.NormalizeURL(DeviceUrl + url));
                 if (res_url.HasErrors) return result;
                 url = res_url.Object;
                 var reqapi = new AlgosBoxRequestDetailsAPI<Treq>(url, method ?? HttpMethods.POST, new RequestAuthorizationPassword(username, password), request, JsonSettings, new Dict<string>());

@@ -304,10 +304,12 @@ namespace alneria.Connectivity
           JOIN      pragma_table_info(m.name) AS p
           WHERE	    m.type = 'table'
           AND       {optablefilter}
-          ORDER BY  m.name, p.cid", cstring: cstring);
+          ORDER BY  m.name, p.cid", cstring: cstring, nocache: true);
 
             foreach (var r in res)
             {
+                // pk is the column's place in the key (0 = none); TableIndex reads a bool.
+                r["PRIMARY_KEY"] = Convert.ToInt64(r["PRIMARY_KEY"]) != 0;
                 var dt = r["DATA_TYPE"] as string;
                 // Only nvarchar/varchar with a single integer argument gets a maximum length.
                 // "nvarchar(50)" gives 50, while "decimal(10,2)" and upper-case "NVARCHAR(50)"

@@ -74,7 +74,7 @@ namespace DaltaVio.DX.Controls {
             // Only a culture with a name is shown; with no culture the previous icon and text stay
             // as they are. RegionInfo needs a specific culture such as "nb-NO"; a neutral one like
             // "nb" throws.
-            if (InputLanguage.CurrentInputLanguage.Culture?.Name is not null and var name) {
+            if (InputLanguage.CurrentInputLanguage.Culture?.Name is { Length: > 0 } name) {
                 string twoLetterISORegionName = new System.Globalization.RegionInfo(name).TwoLetterISORegionName;
                 // Icons are cached by region code in a static dictionary shared by every instance,
                 // so each flag is built once per process.

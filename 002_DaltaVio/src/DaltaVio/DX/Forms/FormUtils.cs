@@ -286,7 +286,7 @@ namespace DaltaVio.DX.Forms
         /// Runs the action synchronously on the control's thread when needed; with a null control
         /// it runs on the calling thread.
         /// </summary>
-        public static void InvokeIfRequired(Control control, Action action)
+        public static void InvokeIfRequired(this Control control, Action action)
         {
             if (control != null && control.InvokeRequired)
             { control.Invoke(action); }

@@ -24,8 +24,8 @@ namespace DevExpress.MailClient.Win
 			if (ribbon != null) {
 				// The ribbon colour scheme is persisted as its integer value on every skin change,
 				// but only when a ribbon is given.
-				Core.Properties.Settings.Default.ColorScheme = (int)ribbon.ColorScheme;
-				Core.Properties.Settings.Default.Save();
+				tornevo.Core.Properties.Settings.Default.ColorScheme = (int)ribbon.ColorScheme;
+				tornevo.Core.Properties.Settings.Default.Save();
                 if (AppAppearance.DefaultSkinsWithPalettes.TryGetValue(AppAppearance.ThemeName, out var palettes))
                 {
                     HidePalettes(skinPalette, palettes, true);

@@ -133,16 +133,16 @@ namespace DevExpress.MailClient.Win {
 
             var rpgInvoice = AddGroup(homePage, "rpgInvoice", "Παραστατικό");
             foreach (var tag in new[] { "copyinvoice", "cancelinvoice", "creditinvoice", "viewcontact", "sendemail", "printpreview", "linktoprovider", "digitalclients" })
-                AddItem(rpgInvoice, tag, Translations.S("BarItem_" + tag), null);
-            bbiTransformDA = AddItem(rpgInvoice, "trans_deltioapostolis", Translations.S("BarItem_trans_deltioapostolis"), null);
-            bbiTransformPayment = AddItem(rpgInvoice, "trans_axeiako_eispraxh", Translations.S("BarItem_trans_axeiako_eispraxh"), null);
-            bbiTransformApodEispraxisForou = AddItem(rpgInvoice, "trans_forosdiamonis", Translations.S("BarItem_trans_forosdiamonis"), null);
+                AddItem(rpgInvoice, tag, Caption(tag), null);
+            bbiTransformDA = AddItem(rpgInvoice, "trans_deltioapostolis", Caption("trans_deltioapostolis"), null);
+            bbiTransformPayment = AddItem(rpgInvoice, "trans_axeiako_eispraxh", Caption("trans_axeiako_eispraxh"), null);
+            bbiTransformApodEispraxisForou = AddItem(rpgInvoice, "trans_forosdiamonis", Caption("trans_forosdiamonis"), null);
             foreach (var tag in new[] { "trans_apodforosdiamonis", "trans_asaeta", "trans_aplo45" })
-                AddItem(rpgInvoice, tag, Translations.S("BarItem_" + tag), null);
+                AddItem(rpgInvoice, tag, Caption(tag), null);
 
             var rpgMYF = AddGroup(homePage, "rpgMYF", "myDATA");
             foreach (var tag in new[] { "mydata_sendinvoices", "mydata_sendinvoices_expenses", "mydata_cancelinvoices", "mydata_cancelinvoices_expenses", "mydata_sendclassifications", "mydata_sendclassificationsfromothers", "mydata_requestall", "mydata_requestdocsfromothers", "mydata_onlypending", "mydata_onlypendingfromothers" })
-                AddItem(rpgMYF, tag, Translations.S("BarItem_" + tag), null);
+                AddItem(rpgMYF, tag, Caption(tag), null);
 
             var rpgAreas = AddGroup(homePage, "rpgAreas", "Αναφορές");
             AddItem(rpgAreas, "gridbutton", "Πίνακας", "grid/grid.svg");
@@ -153,11 +153,11 @@ namespace DevExpress.MailClient.Win {
 
             var rpgTotals = AddGroup(homePage, "rpgTotals", "Σύνολα");
             foreach (var tag in new[] { "PivotHeaderArea", "PivotColumnGrandTotals", "PivotColumnTotals", "PivotRowGrandTotals", "PivotRowTotals" })
-                AddItem(rpgTotals, tag, Translations.S("BarItem_" + tag), null).ButtonStyle = BarButtonStyle.Check;
+                AddItem(rpgTotals, tag, Caption(tag), null).ButtonStyle = BarButtonStyle.Check;
 
             var rpgPivotBookView = AddGroup(homePage, "rpgPivotBookView", "Βιβλίο");
             foreach (var tag in new[] { "pivotbooka", "pivotbookb", "pivotbookc" })
-                AddItem(rpgPivotBookView, tag, Translations.S("BarItem_" + tag), null).ButtonStyle = BarButtonStyle.Check;
+                AddItem(rpgPivotBookView, tag, Caption(tag), null).ButtonStyle = BarButtonStyle.Check;
 
             var rbgFiles = AddGroup(homePage, "rbgFiles", "Αρχεία");
             AddItem(rbgFiles, "PivotSave", "Αποθήκευση", "save/save.svg");
@@ -167,7 +167,7 @@ namespace DevExpress.MailClient.Win {
             AddDateItem(rpgFilterData, "datefrom", "Από");
             AddDateItem(rpgFilterData, "dateto", "Έως");
             foreach (var tag in new[] { "includecancelled", "includedispatch", BarButtonItem_tag.bbiEkMetaforas, BarButtonItem_tag.bbiCustomerBalancesEkMetaforas, BarButtonItem_tag.bbiZeroBalances })
-                AddItem(rpgFilterData, tag, Translations.S("BarItem_" + tag), null).ButtonStyle = BarButtonStyle.Check;
+                AddItem(rpgFilterData, tag, Caption(tag), null).ButtonStyle = BarButtonStyle.Check;
             bbiDateFilter = AddItem(rpgFilterData, "DateFilter", "Περίοδος", null);
             bbiPriority = AddItem(rpgFilterData, "Priority", "Priority", null);
             ShowDraftInvoices = AddItem(rpgFilterData, "ShowDraftInvoices", DaltaVio.Resource1.DraftInvoice, null);
@@ -179,15 +179,15 @@ namespace DevExpress.MailClient.Win {
             var rpgImport = AddGroup(homePage, "rpg_importfile_items", "Εισαγωγή");
             rpgImport.Visible = false;
             foreach (var tag in new[] { "importfile_items", "exportfile_items", "emptyfile_items", "importnexterror" })
-                AddItem(rpgImport, tag, Translations.S("BarItem_" + tag), null);
+                AddItem(rpgImport, tag, Caption(tag), null);
 
             var rpgLayout = AddGroup(viewPage, "rpgLayout", "Προβολή");
             foreach (var tag in new[] { "columnchooser", "selectlayout", "restorelayout", "expandcollapsegroup", "invokefilter", "reload" })
-                AddItem(rpgLayout, tag, Translations.S("BarItem_" + tag), null);
+                AddItem(rpgLayout, tag, Caption(tag), null);
             bbiShowPreview = AddItem(rpgLayout, "ShowPreview", "Προεπισκόπηση", null);
             bbiShowPreview.ButtonStyle = BarButtonStyle.Check;
             foreach (var tag in new[] { "rightpanel", "FlipLayout", "RotateLayout", "GroupingSummaries", "ResetColumns" }) {
-                var bi = AddItem(rpgLayout, tag, Translations.S("BarItem_" + tag), null);
+                var bi = AddItem(rpgLayout, tag, Caption(tag), null);
                 AllowCustomizationMenuList.Add(bi);
             }
             AllowCustomizationMenuList.Add(bbiShowPreview);
@@ -205,6 +205,35 @@ namespace DevExpress.MailClient.Win {
             messageMenu = new PopupMenu(ribbonControl.Manager);
             ribbonControl.ItemClick += ribbonControl_ItemClick;
         }
+
+        /// <summary>The captions of the ribbon commands (by Tag).</summary>
+        static readonly Dictionary<string, string> captions = new Dictionary<string, string> {
+            { "copyinvoice", "Αντιγραφή" }, { "cancelinvoice", "Ακυρωτικό" }, { "creditinvoice", "Πιστωτικό" },
+            { "viewcontact", "Καρτέλα συναλλασσόμενου" }, { "sendemail", "Αποστολή email" }, { "printpreview", "Εκτύπωση αντιγράφου" },
+            { "linktoprovider", "Σύνδεσμος παρόχου" }, { "digitalclients", "Ψηφιακό πελατολόγιο" },
+            { "trans_deltioapostolis", "Από δελτίο αποστολής" }, { "trans_axeiako_eispraxh", "Αξιακό / είσπραξη" },
+            { "trans_forosdiamonis", "Φόρος διαμονής" }, { "trans_apodforosdiamonis", "Απόδειξη φόρου διαμονής" },
+            { "trans_asaeta", "Α.Σ.Α.Ε.Τ.Η.Τ." }, { "trans_aplo45", "Απλοποιημένο" },
+            { "mydata_sendinvoices", "Αποστολή παραστατικών" }, { "mydata_sendinvoices_expenses", "Αποστολή εξόδων" },
+            { "mydata_cancelinvoices", "Ακύρωση παραστατικών" }, { "mydata_cancelinvoices_expenses", "Ακύρωση εξόδων" },
+            { "mydata_sendclassifications", "Αποστολή χαρακτηρισμών" }, { "mydata_sendclassificationsfromothers", "Χαρακτηρισμοί τρίτων" },
+            { "mydata_requestall", "Λήψη όλων" }, { "mydata_requestdocsfromothers", "Λήψη παραστατικών τρίτων" },
+            { "mydata_onlypending", "Μόνο εκκρεμή" }, { "mydata_onlypendingfromothers", "Μόνο εκκρεμή τρίτων" },
+            { "PivotHeaderArea", "Επικεφαλίδες" }, { "PivotColumnGrandTotals", "Γενικά σύνολα στηλών" }, { "PivotColumnTotals", "Σύνολα στηλών" },
+            { "PivotRowGrandTotals", "Γενικά σύνολα γραμμών" }, { "PivotRowTotals", "Σύνολα γραμμών" },
+            { "pivotbooka", "Βιβλίο Α" }, { "pivotbookb", "Βιβλίο Β" }, { "pivotbookc", "Βιβλίο Γ" },
+            { "includecancelled", "Με ακυρωμένα" }, { "includedispatch", "Με δελτία αποστολής" },
+            { BarButtonItem_tag.bbiEkMetaforas, "Εκ μεταφοράς" }, { BarButtonItem_tag.bbiCustomerBalancesEkMetaforas, "Υπόλοιπα εκ μεταφοράς" },
+            { BarButtonItem_tag.bbiZeroBalances, "Μηδενικά υπόλοιπα" },
+            { "importfile_items", "Εισαγωγή αρχείου" }, { "exportfile_items", "Εξαγωγή αρχείου" }, { "emptyfile_items", "Κενό αρχείο" },
+            { "importnexterror", "Επόμενο σφάλμα" },
+            { "columnchooser", "Επιλογή στηλών" }, { "selectlayout", "Επιλογή διάταξης" }, { "restorelayout", "Επαναφορά διάταξης" },
+            { "expandcollapsegroup", "Ανάπτυξη / σύμπτυξη" }, { "invokefilter", "Φίλτρο" }, { "reload", "Επαναφόρτωση" },
+            { "rightpanel", "Δεξί πλαίσιο" }, { "FlipLayout", "Αναστροφή" }, { "RotateLayout", "Περιστροφή" },
+            { "GroupingSummaries", "Σύνολα ομάδων" }, { "ResetColumns", "Αρχικές στήλες" },
+        };
+
+        static string Caption(string tag) => captions.TryGetValue(tag, out var caption) ? caption : tag;
 
         RibbonPageGroup AddGroup(RibbonPage page, string name, string caption) {
             var group = new RibbonPageGroup(caption) { Name = name, AllowTextClipping = false };

@@ -91,7 +91,7 @@ namespace alneria.ORM.Model
                 opit_code == null ? "" : $"opit_code = {opit_code}"
             };
 
-            var filter_string = filter.ToText(" AND ");
+            var filter_string = filter.ToText(" AND ", removeempty: true);
             return Configuration.conn.ORMListObject<OptionsItemValue>(filter_string);
         }
 

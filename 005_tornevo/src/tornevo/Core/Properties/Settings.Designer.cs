@@ -232,6 +232,14 @@ namespace tornevo.Core.Properties
             set { this[nameof(LIM)] = value; }
         }
 
+        [UserScopedSetting, DebuggerNonUserCode]
+        [DefaultSettingValue("0")]
+        public int ColorScheme
+        {
+            get { return (int)this[nameof(ColorScheme)]; }
+            set { this[nameof(ColorScheme)] = value; }
+        }
+
         #endregion
 
     }

@@ -66,6 +66,7 @@ namespace tornevo.Core.Tools
             // is set up for the database the connection string names.
             if (Configuration.conn == null)
                 Configuration.Setup(null, null, ConnSqlCe.Create());
+            Configuration.conn.OtherDatasource = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connectionString }["Data Source"] as string;
 
             var advisor = new SqlCeIndexAdvisor(connectionString);
             var res = advisor.AnalyzeQuery(sqlQuery);

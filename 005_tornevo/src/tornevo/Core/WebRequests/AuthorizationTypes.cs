@@ -8,15 +8,15 @@ namespace tornevo.Core.WebRequests
     /// </summary>
     public enum AuthorizationTypes
     {
-        [ShortDescription("Basic")]
+        [ORM.Model.Attributes.ShortDescription("Basic")]
         Basic,
-        [ShortDescription("Bearer")]
+        [ORM.Model.Attributes.ShortDescription("Bearer")]
         Bearer,
-        [ShortDescription("Bearer")]
+        [ORM.Model.Attributes.ShortDescription("Bearer")]
         JWT,
-        [ShortDescription("Bearer")]
+        [ORM.Model.Attributes.ShortDescription("Bearer")]
         AmxCredentialsToken,
-        [ShortDescription("AWS4-HMAC-SHA256")]
+        [ORM.Model.Attributes.ShortDescription("AWS4-HMAC-SHA256")]
         AWS_IAM,
     }
 }

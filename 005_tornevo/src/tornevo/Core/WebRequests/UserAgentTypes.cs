@@ -7,7 +7,7 @@ namespace tornevo.Core.WebRequests
     /// </summary>
     public enum UserAgentTypes
     {
-        [ShortDescription("Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2;)")]
+        [ORM.Model.Attributes.ShortDescription("Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2;)")]
         UserAgentMozilla40,
     }
 }

@@ -130,15 +130,20 @@ namespace DaltaVio.DX.Modules.Reports
             return true;
         }
 
-        public override async Task<object> GetData(DateTime? from, DateTime? to, ActivityEnum? activity)
+        public override dynamic GetData(DateTime? from, DateTime? to, ActivityEnum? activity)
+        {
+            return tornevo.Core.API.Utils.AsyncHelper.BlockUntilCompletion(() => GetDataAsync(from, to, activity));
+        }
+
+        async Task<object> GetDataAsync(DateTime? from, DateTime? to, ActivityEnum? activity)
         {
             // The dates get defaults but are not passed on to the mapper.
             from ??= DateTime.MinValue;
             to ??= DateTime.MaxValue;
             // Asks for the key on every load, and it is not stored between loads.
             string apikey = await tornevo.Core.Configuration.Out.ShowInputBox("Enter web api key:", "Warning"
-                            , inputkind: InputKindEnum.SingleLine
-                            , outchoices: OutChoices.OKCancel);
+                            , inputKind: InputKindEnum.SingleLine
+                            , choices: OutChoices.OKCancel);
 
             // A blank or cancelled entry gives an empty array instead of calling the service.
             if (!string.IsNullOrWhiteSpace(apikey))

@@ -67,24 +67,24 @@ namespace DaltaVio.DX.Modules.Reports
             PivotEnabled = true;
             Name = nameof(UserTasksReport);
             IsGlobal = true;
-            Columns = [ Model.Usertask.Fields.FlatOrder,
-                                           	 Model.Usertask.Fields.Customer,
-                                             Model.Usertask.Fields.Category,
-                                             Model.Usertask.Fields.Justification,
-                                           	 Model.Usertask.Fields.Description1,
-                                             Model.Usertask.Fields.Description2,
-                                           	 Model.Usertask.Fields.Associate,
-                                             Model.Usertask.Fields.DateTime,
-                                           	 Model.Usertask.Fields.Hours,
-                                             Model.Usertask.Fields.IssueNumber,
-                                             Model.Usertask.Fields.Version,
-                                           	 Model.Usertask.Fields.Communicate];
+            Columns = [ nameof(Model.ERPTasks.FlatOrder),
+                                           	 nameof(Model.ERPTasks.Customer),
+                                             nameof(Model.ERPTasks.Category),
+                                             nameof(Model.ERPTasks.Justification),
+                                           	 nameof(Model.ERPTasks.Description1),
+                                             nameof(Model.ERPTasks.Description2),
+                                           	 nameof(Model.ERPTasks.Associate),
+                                             nameof(Model.ERPTasks.DateTime),
+                                           	 nameof(Model.ERPTasks.Hours),
+                                             nameof(Model.ERPTasks.IssueNumber),
+                                             nameof(Model.ERPTasks.Version),
+                                           	 nameof(Model.ERPTasks.Communicate)];
             DisableGridFiltering = DisableGridSorting = false;
             // Only the Hours column gets a per-group sum in the group footer; the other columns
             // show no summary.
             Fields = new Dictionary<string, FieldView>
                     {
-                        { Model.ERPTasks.Fields.Hours, new FieldView { GroupFooter = (SummaryItemType.Sum, string.Empty) } }
+                        { nameof(Model.ERPTasks.Hours), new FieldView { GroupFooter = (SummaryItemType.Sum, string.Empty) } }
                     };
             DefaultProperties = [];
             RibbonGroups = [];

@@ -17,8 +17,8 @@ namespace tornevo.Core.Output.Templates
 			if (TileViewTemplates.ContainsKey(key))
 			{
 				var template = TileViewTemplates[key];
-				var css = template.CSS;
-				var html = template.HTML;
+				var css = template.styleLines;
+				var html = template.templateLines;
 				// Add throws if the key is already present, so the same key can be set only once
 				// per instance.
 				Templates.Add(key, (css.ToTextLines(), html.ToTextLines()));

@@ -250,7 +250,7 @@ public static class PosTransactionManagers
             StageEnum stage = Configuration.APIClientTestingEndpoint ?
                         StageEnum.Testing : StageEnum.Production;
 
-            var creds = store.GetAll(x => x.Stage == stage && x.ServiceKind == ServiceKindEnum.APIAuthentication && x is PaymentsProviderCredentials)
+            var creds = store.GetAll(x => x.Stage == stage && x.ServiceKind == ServiceKindEnum.API && x is PaymentsProviderCredentials)
                 .OfType<PaymentsProviderCredentials>().ToList();
 
             var currentManagers = Configuration.PaymentsContext?.GetManagersOfNsp<IPosTransactionManager>() ?? Enumerable.Empty<IPosTransactionManager>();

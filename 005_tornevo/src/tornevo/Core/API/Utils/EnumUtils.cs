@@ -644,9 +644,13 @@ public static class EnumUtils
             .Where(kvp => kvp.Value != null)
             .ToDictionary(kvp => kvp.Key, kvp => kvp.Value!);
 
+    /// <summary>
+    /// Enums declared in tornevo.Core.* namespaces get tornevo.Core.ShortDescriptionAttribute from a
+    /// plain [ShortDescription] (the enclosing namespace wins over the using), so both are read.
+    /// </summary>
     public static string? GetAttrShortDesc<KEnum>(this KEnum enumVal)
         where KEnum : Enum => GetEnumAttr<ORM.Model.Attributes.ShortDescriptionAttribute, KEnum>(enumVal, false)
-        .ShortDescription;
+        ?.ShortDescription ?? GetEnumAttr<tornevo.Core.ShortDescriptionAttribute, KEnum>(enumVal, false)?.ShortDescription;
 
     // get all flags from the current enum
     public static IEnumerable<Enum> GetFlags(this Enum e) =>

@@ -44,6 +44,7 @@ namespace tornevo.Core.API.Utils
         {
             // keyMatchOp is read with .Value, so passing null explicitly throws instead of using
             // the Equals default.
+            if (tornevo.Core.PersistentData.CommonLists.Messages == null) return null;
             var match_translations = DictUtils.GetValuesByPattern(tornevo.Core.PersistentData.CommonLists.Messages, keyname, keyMatchOp.Value, true);
             if (match_translations != null)
             {
@@ -62,6 +63,8 @@ namespace tornevo.Core.API.Utils
 
         public static string TryGetTranslation(string keyname, LangEnum? language = LangEnum.el, bool ignoreCase = true)
         {
+            // Before the messages are read from the database there is nothing to translate with.
+            if (tornevo.Core.PersistentData.CommonLists.Messages == null) return null;
             if (DictUtils.TryGetValueByPattern<string, tornevo.Core.ORM.Model.TranslatedCaptionSimple[]>(tornevo.Core.PersistentData.CommonLists.Messages, keyname, MatchOp.Equals, out var match_translations, ignoreCase))
             {
                 var tr = GetSingleTranslation(keyname, match_translations, language);

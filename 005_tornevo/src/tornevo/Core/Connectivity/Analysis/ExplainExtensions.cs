@@ -574,8 +574,8 @@ public class RemoteSqlQueryAnalyzer
             if (costMatch.Success)
                 operation.Cost = new ExplainAnalyzeCost
                 {
-                    CostValue = decimal.Parse(costMatch.Groups[1].Value),
-                    EstimatedRows = decimal.Parse(costMatch.Groups[2].Value)
+                    CostValue = decimal.Parse(costMatch.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture),
+                    EstimatedRows = decimal.Parse(costMatch.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture)
                 };
 
             // Парсинг actual информации
@@ -585,9 +585,9 @@ public class RemoteSqlQueryAnalyzer
             {
                 operation.Actual = new ExplainAnalyzeActual
                 {
-                    StartTime = decimal.Parse(actualMatch.Groups[1].Value),
-                    EndTime = decimal.Parse(actualMatch.Groups[2].Value),
-                    ActualRows = decimal.Parse(actualMatch.Groups[3].Value),
+                    StartTime = decimal.Parse(actualMatch.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture),
+                    EndTime = decimal.Parse(actualMatch.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture),
+                    ActualRows = decimal.Parse(actualMatch.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture),
                     Loops = int.Parse(actualMatch.Groups[4].Value),
                     NeverExecuted = false
                 };

@@ -36,7 +36,7 @@ public record AllAttrs : PropAttr
     public AllAttrs(IGroupAttributeA[] allattrs, PropertyInfo propInfo) : base(propInfo, allattrs)
     {
         // OfType is lazy, so the array is filtered again on each enumeration of ModelAttrs.
-        ModelAttrs = allattrs.OfType<ModelAttributes>();
+        ModelAttrs = allattrs.OfType<ModelAttributes>().OrderBy(a => a is ModelAttributesAPI ? 1 : 0).ToArray(); // the database field first (see AllAttrsMany)
     }
 
     public AllAttrs(PropertyInfo propInfo, ModelAttributes modelAttr, CommonAttribute commonAttr) :

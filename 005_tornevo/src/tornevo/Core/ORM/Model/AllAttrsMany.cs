@@ -37,7 +37,9 @@ public record AllAttrsMany : PropAttr
 
     public AllAttrsMany(IEnumerable<IGroupAttributeA> allattrs, PropertyInfo prop) : base(prop, allattrs)
     {
-        ModelAttrs = allattrs.OfType<ModelAttributes>().ToArray();
+        // The database field comes first: ModelAttributesAPI (a ModelAttributes that names the
+        // property in the API) goes after the plain ModelAttributes of the same property.
+        ModelAttrs = allattrs.OfType<ModelAttributes>().OrderBy(a => a is ModelAttributesAPI ? 1 : 0).ToArray();
         ModelPropertyAPI = allattrs.OfType<ModelPropertyAPIAttribute>().FirstOrDefault();
     }
 

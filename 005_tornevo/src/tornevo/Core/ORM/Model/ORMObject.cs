@@ -352,7 +352,9 @@ namespace tornevo.Core.ORM.Model
                             {
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }
-                            p.SetValue(this, row[ma.Field], null);
+                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it).
+                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType);
+                            p.SetValue(this, enumtype != null && enumtype.IsEnum && !(row[ma.Field] is Enum) ? Enum.ToObject(enumtype, row[ma.Field]) : row[ma.Field], null);
                         }
                     }
                 }
@@ -438,7 +440,9 @@ namespace tornevo.Core.ORM.Model
                                 // as Modified.
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }                                
-                            p.SetValue(this, row[ma.Field], null);
+                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it).
+                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType);
+                            p.SetValue(this, enumtype != null && enumtype.IsEnum && !(row[ma.Field] is Enum) ? Enum.ToObject(enumtype, row[ma.Field]) : row[ma.Field], null);
                         }
                     }
                 }
@@ -982,7 +986,10 @@ namespace tornevo.Core.ORM.Model
             var props = ModelAttributes[GetType()];
 
             // The primary key is never written, and neither are unbound or NonUpdatable fields.
+            // Only bound properties (with model attributes and a field) are written; the
+            // dictionary also lists the others (DBMetaData, ...).
             props = props.Where(x => x.Key.Name != DBMetadata.code_propertyname).
+                Where(p => p.Value.ModelAttr != null && !string.IsNullOrEmpty(p.Value.Field)).
                 Where(p => p.Value.UnboundFunction == null && !p.Value.NonUpdatable).
                 ToDictionary(p => p.Key, p => p.Value);
 

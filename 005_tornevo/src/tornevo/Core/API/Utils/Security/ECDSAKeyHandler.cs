@@ -10,7 +10,11 @@ namespace tornevo.Core.API.Utils.Security
     /// </summary>
     public class ECDSAKeyHandler
     {
-        private readonly ECDsa _ecdsa;
+        /// <summary>
+        /// The key on BouncyCastle: Mono implements no ECDsa (ECDsa.Create throws
+        /// NotImplementedException) and .NET Framework cannot import a SubjectPublicKeyInfo.
+        /// </summary>
+        private readonly Org.BouncyCastle.Crypto.AsymmetricKeyParameter _publicKey;
 
         /// <summary>
         /// An invalid base64 key throws FormatException, and an invalid key structure rethrows
@@ -21,11 +25,10 @@ namespace tornevo.Core.API.Utils.Security
             // Decode the base64 key
             byte[] publicKeyBytes = Convert.FromBase64String(base64EncodedKey);
 
-            // Load the key into the ECDSA object
-            _ecdsa = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+            // Load the key (a SubjectPublicKeyInfo)
             try
             {
-                _ecdsa.ImportParameters(P256ParametersFromSubjectPublicKeyInfo(publicKeyBytes));
+                _publicKey = Org.BouncyCastle.Security.PublicKeyFactory.CreateKey(publicKeyBytes);
             }
             catch (Exception ex)
             {
@@ -36,31 +39,6 @@ namespace tornevo.Core.API.Utils.Security
             // Store the stage and key
             Stage = stage;
             Base64EncodedKey = base64EncodedKey;
-        }
-
-        /// <summary>
-        /// .NET Framework has no ImportSubjectPublicKeyInfo: the P-256 point is read from the DER
-        /// SubjectPublicKeyInfo by hand. It must name the P-256 curve and end with the
-        /// uncompressed point (0x04, X, Y: 65 bytes), else CryptographicException.
-        /// </summary>
-        private static ECParameters P256ParametersFromSubjectPublicKeyInfo(byte[] spki)
-        {
-            byte[] p256Oid = { 0x06, 0x08, 0x2A, 0x86, 0x48, 0xCE, 0x3D, 0x03, 0x01, 0x07 };
-            bool hasCurve = false;
-            for (int i = 0; i + p256Oid.Length <= spki.Length && !hasCurve; i++)
-                hasCurve = spki.Skip(i).Take(p256Oid.Length).SequenceEqual(p256Oid);
-            int start = spki.Length - 65;
-            if (!hasCurve || start < 1 || spki[start] != 0x04 || spki[start - 1] != 0x00)
-                throw new CryptographicException("Not a P-256 public key (SubjectPublicKeyInfo with an uncompressed point)");
-            return new ECParameters
-            {
-                Curve = ECCurve.NamedCurves.nistP256,
-                Q = new ECPoint
-                {
-                    X = spki.Skip(start + 1).Take(32).ToArray(),
-                    Y = spki.Skip(start + 33).Take(32).ToArray(),
-                },
-            };
         }
 
         public StageEnum Stage { get; }
@@ -81,7 +59,10 @@ namespace tornevo.Core.API.Utils.Security
                 byte[] ieeeSignature = ConvertDerToIeee(derSignature);
 
                 // Verify the signature
-                bool isValid = _ecdsa.VerifyData(data, ieeeSignature, HashAlgorithmName.SHA256);
+                var verifier = Org.BouncyCastle.Security.SignerUtilities.GetSigner("SHA-256withPLAIN-ECDSA");
+                verifier.Init(false, _publicKey);
+                verifier.BlockUpdate(data, 0, data.Length);
+                bool isValid = verifier.VerifySignature(ieeeSignature);
 
                 return isValid;
             }

@@ -172,9 +172,11 @@ namespace tornevo.Core.ORM.Model.AADE
 
         public ECRResult Call(TcpClientAsync client)
         {
-            var r = Chain(this.CallBeforeClose(client), () => client.EnsureClose());
-            if (r.Finished && r.Object != null) this.ParseResponse(r.Object);
-            return r;
+            // The answer is the received message; closing the socket afterwards gives no object.
+            var received = this.CallBeforeClose(client);
+            var r = Chain(received, () => client.EnsureClose());
+            if (r.Finished && received.Object != null) this.ParseResponse(received.Object);
+            return r.Finished ? received : r;
         }
 
         protected virtual ECRMessageResponse ResponseCommon { get; set; }

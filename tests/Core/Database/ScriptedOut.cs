@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using tornevo.Core;
+using tornevo.Core.API;
+
+namespace Core.Tests;
+
+/// <summary>Headless output whose dialogs answer from a script and remember what they showed.</summary>
+public class ScriptedOut : OutBase
+{
+    public readonly Queue<OutResult> Answers = new();
+    public readonly List<(DialogType type, string text)> Shown = new();
+
+    public ScriptedOut(params OutResult[] answers) { foreach (var a in answers) Answers.Enqueue(a); }
+
+    public override bool IsInteractive => false;
+    protected override string GetControlText(object control) => control?.ToString();
+    public override Result ShowAlert(object owner, string caption, string text, DialogType dialogType = DialogType.Information, string image = null,
+        CornerPosition position = CornerPosition.BottomRight, bool placeRelativeToForm = false) => new Result();
+
+    public override InternetActionResult CheckInternet(bool? forceinternet) => new() { InternetResult = InternetResultEnum.NO_Cancel }; // no internet here
+
+    public override OutResult ShowDialog(string text, string title, OutChoices choices = OutChoices.OK, DialogType dialogtype = DialogType.None, bool sanitize = true,
+        bool fixedwidth = false, bool istextbox = false, TimeSpan timeOut = default, Exception exc = null, string[] message_extra = null, object uccontrol = null,
+        OutResult? defaultValue = null, int autoclosea = 0)
+    {
+        Shown.Add((dialogtype, text));
+        return Answers.Count > 0 ? Answers.Dequeue() : OutResult.None;
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using alneria.Connectivity;
+using tornevo.Core;
+using Xunit;
+
+namespace Core.Tests.Database;
+
+[Collection("AnsiConsole")]
+public class SqliteConnectivityTests
+{
+    [Fact] // C42: the SQLite connection creates a table with its identity seed, inserts with parameters and selects with a generated WHERE and ORDER BY
+    public void ConnSqlite_CreateTable_Insert_Select()
+    {
+        var file = Path.Combine(Path.GetTempPath(), "lite_" + Guid.NewGuid().ToString("N") + ".db");
+        var conn = (ConnSqlite)ConnSqlite.Create();
+        conn.OtherDatasource = file;
+        Configuration.conn = conn;
+        try
+        {
+            var cs = conn.GetCS();
+            Assert.False(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL"), ("[note_amount]", "money NULL") }, null, 1000, cs).HasErrors);
+            Assert.True(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL") }, null, 1000, cs).HasErrors); // exists already
+
+            foreach (var (text, amount) in new[] { ("β", 2m), ("α", 1m), ("γ", 3m) })
+                conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", text), conn.Db.DbParameter("@note_amount", amount) }, IdentityInsert.No, usecreated: false);
+
+            var rows = conn.SelectLocalRecords("Notes", "note_amount < @max", new Dict { ["max"] = 3m }, new[] { "note_text" }, cs);
+            Assert.Equal(new object[] { "α", "β" }, Array.ConvertAll(rows, r => r["note_text"]));
+            Assert.Equal(1002, Convert.ToInt32(rows[0]["note_code"])); // numbered after the seed 1000
+        }
+        finally
+        {
+            Configuration.conn = null;
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { File.Delete(file); } catch (IOException) { }
+        }
+    }
+}
