@@ -1,7 +1,7 @@
 // Stand-in for System.Data.SqlServerCe (SQL Server Compact 4.0): the SQL it accepts, translated to
 // SQLite where the two differ, as far as the program's own statements need it:
 //   N'..' literals, TOP (n) / OFFSET .. FETCH, GETDATE(), @@IDENTITY, ISNULL, LEN, DATALENGTH,
-//   CHARINDEX, SUBSTRING, DATEPART, DATEADD, DATEDIFF, CONVERT, string '+' next to a string,
+//   CHARINDEX, SUBSTRING, REPLICATE, DATEPART, DATEADD, DATEDIFF, CONVERT, string '+' next to a string,
 //   dbo. prefixes, CREATE TABLE with IDENTITY(seed, step) columns (INTEGER PRIMARY KEY AUTOINCREMENT)
 //   and case-insensitive text columns, ALTER TABLE .. ADD with several columns, SET IDENTITY_INSERT,
 //   DROP INDEX table.index, [NON]CLUSTERED. ALTER COLUMN and ADD/DROP CONSTRAINT have no SQLite
@@ -233,6 +233,7 @@ namespace System.Data.SqlServerCe
                     ? Raw($"(CASE WHEN INSTR(SUBSTR({Text(a[1])}, {Text(a[2])}), {Text(a[0])}) > 0 THEN INSTR(SUBSTR({Text(a[1])}, {Text(a[2])}), {Text(a[0])}) + ({Text(a[2])}) - 1 ELSE 0 END)")
                     : Raw($"INSTR({Text(a[1])}, {Text(a[0])})");
                 case "SUBSTRING": return Raw($"SUBSTR({string.Join(", ", a.Select(Text))})");
+                case "REPLICATE": return Raw($"REPLACE(HEX(ZEROBLOB({Text(a[1])})), '00', {Text(a[0])})");
                 case "YEAR": return Raw($"CAST(strftime('%Y', {DateArg(a[0])}) AS INTEGER)");
                 case "MONTH": return Raw($"CAST(strftime('%m', {DateArg(a[0])}) AS INTEGER)");
                 case "DAY": return Raw($"CAST(strftime('%d', {DateArg(a[0])}) AS INTEGER)");

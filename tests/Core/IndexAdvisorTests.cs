@@ -12,7 +12,7 @@ public class IndexAdvisorTests
     static string CreateDatabase(bool withCityIndex)
     {
         var file = Path.Combine(Path.GetTempPath(), "advisor_" + Guid.NewGuid().ToString("N") + ".sdf");
-        var cs = $"Data Source={file}";
+        var cs = $"Data Source={file};Password=advisor";
         new SqlCeEngine(cs).CreateDatabase();
         using var conn = new SqlCeConnection(cs);
         conn.Open();
@@ -32,7 +32,7 @@ public class IndexAdvisorTests
         var output = new StringWriter();
         var stdout = Console.Out;
         Console.SetOut(output);
-        try { tornevo.Core.Tools.Program.Main(new[] { $"Data Source={file}", query }); }
+        try { tornevo.Core.Tools.Program.Main(new[] { $"Data Source={file};Password=advisor", query }); }
         finally { Console.SetOut(stdout); }
         return output.ToString();
     }

@@ -215,6 +215,9 @@ public static class MyDataRequest
 		// Items or the object are merged first, then the overall status, so the result carries the
 		// response and its errors.
 		result.MergeItemsOrObject(res);
+		// A batch with rejected documents keeps the answer too: every response row, accepted or
+		// not, is saved by the caller (Invoices.SaveMyDataResult).
+		result.Object ??= res.Object;
 		result.Merge(res);
 		if (Configuration.LogQueries) result.LogRequest(req);
 		return result;

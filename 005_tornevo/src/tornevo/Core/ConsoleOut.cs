@@ -146,7 +146,9 @@ public abstract class ConsoleOut : OutBase
 	/// <param name="forcenew">if set to <c>true</c> [forcenew].</param>
 	public static void AttachParentConsole(bool forcenew = false) {
 		// Attaches to the parent process console (-1). If there is none, or forcenew is set, a new
-		// console is allocated. These are Windows kernel32 calls.
+		// console is allocated. These are Windows kernel32 calls; elsewhere (Mono) the process
+		// already writes to the terminal it was started from.
+		if (Environment.OSVersion.Platform != PlatformID.Win32NT) return;
 		if (forcenew || !AttachConsole(-1)) AllocConsole();
 	}
 

@@ -37,7 +37,8 @@ namespace tornevo.Core.API
 
         public static Dictionary<string, AllAttrsMany> AnyGetPropertiesInfo(Type objType)
         {
-            var _mi = ReflectionUtils.GetPropsWithAttr<IGroupAttributeA>(objType);
+            // Only the properties that carry the model's attributes (description, API, fields).
+            var _mi = ReflectionUtils.GetPropsWithAttr<IGroupAttributeA>(objType, only_with_attr: true);
 
             // Entries are sorted by Order before the dictionary is built, and enumeration follows
             // that insertion order while nothing is removed.

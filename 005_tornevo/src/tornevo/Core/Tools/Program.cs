@@ -66,7 +66,9 @@ namespace tornevo.Core.Tools
             // is set up for the database the connection string names.
             if (Configuration.conn == null)
                 Configuration.Setup(null, null, ConnSqlCe.Create());
-            Configuration.conn.OtherDatasource = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connectionString }["Data Source"] as string;
+            var csb = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connectionString };
+            Configuration.conn.OtherDatasource = csb["Data Source"] as string;
+            if (csb.TryGetValue("Password", out var password)) Configuration.conn.Password = password as string;
 
             var advisor = new SqlCeIndexAdvisor(connectionString);
             var res = advisor.AnalyzeQuery(sqlQuery);

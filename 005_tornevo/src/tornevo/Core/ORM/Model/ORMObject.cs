@@ -1215,7 +1215,7 @@ namespace tornevo.Core.ORM.Model
                 return SqlDbType.TinyInt;
             else if (clrtype == typeof(Guid) || clrtype == typeof(Guid?))
                 return SqlDbType.UniqueIdentifier;
-            else if (clrtype.IsEnum)
+            else if ((Nullable.GetUnderlyingType(clrtype) ?? clrtype).IsEnum)   // nullable enums too (CustomerTypeEnum?, ...)
                 return SqlDbType.Int;
             else throw new ArgumentOutOfRangeException("sqlType" + clrtype.Name);
         }
