@@ -126,7 +126,7 @@ namespace DevExpress.Utils
         public Color ForeColor { get => foreColor; set { foreColor = value; Options.UseForeColor = true; OnChanged(); } }
         public Color BorderColor { get; set; }
         public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
-        public Font Font { get => font ?? SystemFonts.DefaultFont; set { font = value; Options.UseFont = true; OnChanged(); } }
+        public Font Font { get => font ?? DevExpress.XtraEditors.WindowsFormsSettings.DefaultFont; set { font = DevExpress.XtraEditors.WindowsFormsSettings.FitSubstitute(value); Options.UseFont = true; OnChanged(); } }
         public FontStyle FontStyleDelta { get; set; }
         public int FontSizeDelta { get; set; }
         public Image Image { get; set; }
@@ -179,8 +179,9 @@ namespace DevExpress.Utils
         public AppearanceObject Clone() { var a = new AppearanceObject(); a.Assign(this); return a; }
         public static AppearanceObject ControlAppearance => new AppearanceObject();
         public static AppearanceObject EmptyAppearance => new AppearanceObject();
-        public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
-        public static Font DefaultMenuFont { get; set; } = SystemFonts.DefaultFont;
+        public static Font DefaultFont { get => defaultFont ?? DevExpress.XtraEditors.WindowsFormsSettings.DefaultFont; set => defaultFont = value; }
+        public static Font DefaultMenuFont { get => defaultMenuFont ?? DevExpress.XtraEditors.WindowsFormsSettings.DefaultFont; set => defaultMenuFont = value; }
+        static Font defaultFont, defaultMenuFont;
     }
 
     public class SerializableAppearanceObject : AppearanceObject

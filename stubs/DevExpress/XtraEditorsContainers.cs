@@ -12,7 +12,36 @@ namespace DevExpress.XtraEditors
     {
         public static DevExpress.LookAndFeel.TouchUIMode TouchUIMode { get; set; }
         public static bool FormThickBorder { get; set; }
-        public static Font DefaultFont { get; set; } = SystemFonts.DefaultFont;
+        /// <summary>
+        /// DevExpress's own default font is Tahoma 8.25. Where a named family is not installed (under Mono a wider one stands
+        /// in), the font is made smaller until its text measures as the named font's would at 96 dpi (6x13 px per 8.25 pt),
+        /// so layouts designed with AutoScaleDimensions 6x13 keep their sizes and their texts fit.
+        /// </summary>
+        public static Font DefaultFont { get => defaultFont ??= FitSubstitute(new Font("Tahoma", 8.25f)); set => defaultFont = FitSubstitute(value); }
+        static Font defaultFont;
+        static readonly Dictionary<string, Font> fitted = new Dictionary<string, Font>();
+        internal static Font FitSubstitute(Font f)
+        {
+            if (f == null || string.IsNullOrEmpty(f.OriginalFontName) || string.Equals(f.Name, f.OriginalFontName, StringComparison.OrdinalIgnoreCase)) return f;
+            var key = $"{f.OriginalFontName}|{f.Size}|{f.Style}|{f.Unit}";
+            lock (fitted)
+            {
+                if (fitted.TryGetValue(key, out var done)) return done;
+                var result = f;
+                try
+                {
+                    float points = f.SizeInPoints, w = (float)Math.Round(6f * points / 8.25f), h = (float)Math.Round(13f * points / 8.25f);
+                    for (float size = f.Size; size > 4; size -= 0.25f)
+                    {
+                        var cur = size == f.Size ? f : new Font(f.FontFamily, size, f.Style, f.Unit);
+                        var m = TextRenderer.MeasureText("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz", cur);
+                        if (Math.Round(m.Width / 52f) <= w && m.Height <= h) { result = cur; break; }
+                    }
+                }
+                catch (Exception) { }
+                return fitted[key] = result;
+            }
+        }
         public static DefaultBoolean AllowDefaultSvgImages { get; set; }
         public static DefaultBoolean AllowHoverAnimation { get; set; }
         public static bool AllowAutoScale { get; set; } = true;
@@ -25,7 +54,8 @@ namespace DevExpress.XtraEditors
     public enum TokenEditValueType { Default, String, List }
     public class XtraForm : Form
     {
-        public XtraForm() { }
+        public XtraForm() { Font = WindowsFormsSettings.DefaultFont; }
+        public override Font Font { get => base.Font; set => base.Font = WindowsFormsSettings.FitSubstitute(value); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public FormShowMode FormShowMode { get; set; }
@@ -134,7 +164,8 @@ namespace DevExpress.XtraEditors
 
     public class XtraUserControl : UserControl, ISupportInitialize
     {
-        public XtraUserControl() { }
+        public XtraUserControl() { Font = WindowsFormsSettings.DefaultFont; }
+        public override Font Font { get => base.Font; set => base.Font = WindowsFormsSettings.FitSubstitute(value); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public SuperToolTip SuperTip { get; set; }
@@ -233,7 +264,25 @@ namespace DevExpress.XtraEditors
             var a = Appearance;
             if (a.Options.UseForeColor && !a.ForeColor.IsEmpty && ForeColor != a.ForeColor) ForeColor = a.ForeColor;
             if (a.Options.UseBackColor && !a.BackColor.IsEmpty && BackColor != a.BackColor) BackColor = a.BackColor;
+            if (a.Options.UseFont && a.Font != Font) Font = a.Font;
+            var t = a.TextOptions;
+            int h = t.HAlignment == HorzAlignment.Center ? 1 : t.HAlignment == HorzAlignment.Far ? 2 : 0, v = t.VAlignment == VertAlignment.Center ? 1 : t.VAlignment == VertAlignment.Bottom ? 2 : 0;
+            var align = (ContentAlignment)(1 << (v * 4 + h));
+            if (TextAlign != align) TextAlign = align;
             base.OnPaint(e);
+        }
+        /// <summary>A label whose text wraps keeps the size it was given (the width it wraps in) instead of growing to one line.</summary>
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            if (Appearance.TextOptions.WordWrap == WordWrap.Wrap && autoSizeMode == LabelAutoSizeMode.Default && AutoSize && Parent?.GetType().Namespace?.StartsWith("DevExpress.XtraLayout") != true)
+            { AutoSize = false; if (requested.Width > 0 && requested.Height > 0) Size = requested; }
+        }
+        Size requested;
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if ((specified & BoundsSpecified.Size) != 0 && (!AutoSize || new Size(width, height) != PreferredSize)) requested = new Size(width, height);
+            base.SetBoundsCore(x, y, width, height, specified);
         }
      public void BeginInit() { } public void EndInit() { } }
     class LabelAppearance : AppearanceObject { }

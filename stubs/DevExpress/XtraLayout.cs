@@ -301,7 +301,11 @@ namespace DevExpress.XtraLayout
         readonly Dictionary<BaseLayoutItem, Label> labels = new();
         readonly List<(Rectangle rect, LayoutGroup group)> captions = new();
         readonly List<(Rectangle rect, TabbedGroup tabs, int index)> tabHeaders = new();
-        public LayoutControl() { Root = new LayoutControlGroup(this) { Name = "Root", GroupBordersVisible = false, TextVisible = false, Padding = new DevExpress.XtraLayout.Utils.Padding(2) }; SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); }
+        public LayoutControl() { Root = new LayoutControlGroup(this) { Name = "Root", GroupBordersVisible = false, TextVisible = false, Padding = new DevExpress.XtraLayout.Utils.Padding(2) }; SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true); constructed = true; }
+        bool constructed, sizeGiven;
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) { if (constructed && (specified & BoundsSpecified.Size) != 0) sizeGiven = true; base.SetBoundsCore(x, y, width, height, specified); }
+        /// <summary>A layout control whose size was never given (neither docked nor sized) takes the size its designer gave the root group.</summary>
+        protected override void OnCreateControl() { if (!sizeGiven && Dock == DockStyle.None && root != null && root.Size.Width > 1 && root.Size.Height > 1) { Size = root.Size; } base.OnCreateControl(); }
         public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.ownerControl = this; RequestLayout(); } }
         public IEnumerable<BaseLayoutItem> Items => root == null ? Enumerable.Empty<BaseLayoutItem>() : new[] { (BaseLayoutItem)root }.Concat(root.AllItems());
         public List<BaseLayoutItem> HiddenItems => Items.Where(i => i.IsHidden).ToList();

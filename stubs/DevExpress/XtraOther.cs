@@ -159,7 +159,8 @@ namespace DevExpress.XtraWizard
     {
         readonly WizardControl owner;
         internal WizardPageCollection(WizardControl owner) { this.owner = owner; }
-        public new void Add(BaseWizardPage p) { base.Add(p); owner.Attach(p); }
+        // A page added again moves to the end: the designer adds the pages as controls first, then Pages.AddRange gives their order.
+        public new void Add(BaseWizardPage p) { Remove(p); base.Add(p); owner.Attach(p); }
         public void AddRange(BaseWizardPage[] pages) { foreach (var p in pages) Add(p); }
     }
     /// <summary>A wizard: one page shown at a time, with Back/Next/Finish/Cancel buttons underneath.</summary>
@@ -248,7 +249,9 @@ namespace DevExpress.XtraWizard
         public void SetNextPage() => Go(1);
         public void SetPreviousPage() => Go(-1);
         public void UpdateButtons2() { }
-     public void BeginInit() { } public void EndInit() { } }
+     public void BeginInit() { }
+        // After the designer's code the wizard starts on its first page.
+        public void EndInit() { if (Pages.Count > 0 && selected != Pages[0]) { selected = null; SelectedPage = Pages[0]; } } }
     public enum NavigationMode { Sequential, Stacked }
     public class WizardAppearanceCollection { public AppearanceObject Page { get; } = new AppearanceObject(); public AppearanceObject PageTitle { get; } = new AppearanceObject(); public AppearanceObject ExteriorPage { get; } = new AppearanceObject(); public AppearanceObject ExteriorPageTitle { get; } = new AppearanceObject(); public AppearanceObject AeroWizardTitle { get; } = new AppearanceObject(); }
 }

@@ -468,10 +468,12 @@ namespace DaltaVio
       {
         // Skips disposed controls. Exceptions from the invoked delegate are logged and not
         // rethrown.
-        // A control whose window is not made yet runs the delegate on the calling thread (the
-        // start, before the first form is shown).
+        // A control whose window is not made yet is reached through the nearest parent that
+        // has one (as Control.Invoke does); with no window at all (the start, before the first
+        // form is shown) the delegate runs on the calling thread.
         if (c.IsDisposed) return;
-        if (c.IsHandleCreated && c.InvokeRequired) c.Invoke(mi);
+        var ui = MarshalingControl(c);
+        if (ui != null && ui.InvokeRequired) ui.Invoke(mi);
         else mi();
       }
       catch (Exception e)
@@ -482,8 +484,15 @@ namespace DaltaVio
 
     public static void SafeControlBeginInvoke(Control c, System.Windows.Forms.MethodInvoker mi)
     {
-      if (c.IsHandleCreated) c.BeginInvoke(mi);
+      var ui = MarshalingControl(c);
+      if (ui != null) ui.BeginInvoke(mi);
       else if (!c.IsDisposed) mi();
+    }
+
+    static Control MarshalingControl(Control c)
+    {
+      while (c != null && !c.IsHandleCreated) c = c.Parent;
+      return c;
     }
 
     public int getClickedRow(GridView view, Point pt)

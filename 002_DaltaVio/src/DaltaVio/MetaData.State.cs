@@ -456,8 +456,12 @@ namespace DaltaVio
         public static bool IsTouchMode() => WindowsFormsSettings.TouchUIMode == DevExpress.LookAndFeel.TouchUIMode.True;
         #endregion
 
-        [DllImport("user32.dll")]
-        static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
+        // user32 is there only on Windows; elsewhere no such window (the tablet keyboard) exists.
+        static IntPtr FindWindow(string lpClassName, string lpWindowName) =>
+            Environment.OSVersion.Platform == PlatformID.Win32NT ? FindWindowWin32(lpClassName, lpWindowName) : IntPtr.Zero;
+
+        [DllImport("user32.dll", EntryPoint = "FindWindow")]
+        static extern IntPtr FindWindowWin32(string lpClassName, string lpWindowName);
 
         [DllImport("user32.dll")]
         static extern int SendMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);

@@ -78,6 +78,10 @@ namespace DaltaVio
             Splash = new SplashScreen1();
             Application.Run(Splash);
 
+            // The database is ready: the program's options and owner are read (Main's trial set-up
+            // names the owner through them).
+            tornevo.Core.Program.Init();
+
             // Main's Load runs the start-up sequence (owner, trial, first-run wizard, login). The
             // wizard may ask for a new start (Retry): Main closes itself and both forms are built
             // again.

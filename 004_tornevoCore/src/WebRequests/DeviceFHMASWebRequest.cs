@@ -30,9 +30,7 @@ namespace tornevo.Core.WebRequests
             var resp_text = resp_execute.Object;
             if (resp_text != null)
             {
-                // The device replies are plain objects without API attributes, so they are read
-                // without the API resolver (as DeviceApiClient.GetJsonSettings writes them).
-                var utilsSettings = JsonUtils.GetSettings(false, new JsonResolverSettings(ignoreApiResolver: true));
+                var utilsSettings = JsonUtils.GetSettings(false, new JsonResolverSettings());
                 var res_des = JsonUtils.Deserialize<Tres>(resp_text, utilsSettings);
 
                 // Only the status is merged here; messages from deserialization are not copied.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Core.Tests.Invoicing;
 
-[Collection("Database")]
+[Collection("AnsiConsole")]
 public class ProviderSignatureTests
 {
     [Fact] // C9: the providers' payment signature is the SHA-1 of the eight fields joined with '-', in ISO-8859-7, upper-case hex

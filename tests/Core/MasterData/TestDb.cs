@@ -7,25 +7,47 @@ namespace Core.Tests;
 /// <summary>
 /// The database the program starts on, made the way DaltaVio's start makes it: app folders (here under /tmp),
 /// |DataDirectory|, the SQL CE connection, the fresh-start base database (DbInitBuilder.EnsureDbInit) and
-/// Deployment.IsFirstRun (copies it to Data/DB.sdf, installation record, owner). One per test run: the core keeps its
-/// lists (voucher types, options...) in static caches, so the tests that need it share it in the "Database" collection.
+/// Deployment.IsFirstRun (copies it to Data/DB.sdf, installation record, owner). One per test run (the core keeps its
+/// lists in static caches); Start puts the connection and folders back when another test has changed them. The tests
+/// that use it run in the "AnsiConsole" collection (no parallel runs).
 /// </summary>
 static class TestDb
 {
+    static string appdir;
+    static alneria.Connectivity.ConnBase conn;
+
     static readonly Lazy<bool> started = new Lazy<bool>(() =>
     {
         ProgramSetup.Console();
         Configuration.Setup(alneria.Connectivity.DatabaseKindEnum.SqlCe, tornevo.Core.Properties.Settings.Default,
             new[] { typeof(Configuration).Assembly.GetName().Name, typeof(DaltaVio._Program).Assembly.GetName().Name });
-        Configuration.SetCommonAppData(Path.Combine(Path.GetTempPath(), "htests_" + Guid.NewGuid().ToString("N")));
-        AppDomain.CurrentDomain.SetData("DataDirectory", Configuration.app_dir);
+        appdir = Path.Combine(Path.GetTempPath(), "htests_" + Guid.NewGuid().ToString("N"));
+        Folders();
         Configuration.external_resource ??= tornevo.Core.API.Resource1.ResourceManager;
         var init = DaltaVio.DbInit.DbInitBuilder.EnsureDbInit();
         if (init.HasErrors) throw new InvalidOperationException(init.GetFirstError.Message);
         var first = Deployment.IsFirstRun().GetAwaiter().GetResult();
         if (!first.Finished || !first.Object) throw new InvalidOperationException(first.GetFirstError?.Message ?? "database not ready");
+        conn = Configuration.conn;
         return true;
     });
 
-    public static void Start() => _ = started.Value;
+    static void Folders()
+    {
+        Configuration.SetCommonAppData(appdir);
+        AppDomain.CurrentDomain.SetData("DataDirectory", Configuration.app_dir);
+    }
+
+    public static void Start()
+    {
+        _ = started.Value;
+        ProgramSetup.Console();
+        if (Configuration.commonappdata != appdir) Folders();
+        if (Configuration.conn != conn) Configuration.Setup(null, null, conn);
+        // The program runs on one database: the static table-schema cache, the custom fields and the remote flag
+        // are put back (other tests use other databases in this process).
+        alneria.Connectivity.ConnBase.RemoteDB = false;
+        alneria.Connectivity.ConnBase.schemas.Clear();
+        tornevo.Core.PersistentData.CommonLists.ResetCustomFields();
+    }
 }

@@ -8,7 +8,7 @@ using MyDataInvoices = tornevo.Core.API.mydata.Invoices;
 
 namespace Core.Tests.MyData;
 
-[Collection("Database")]
+[Collection("AnsiConsole")]
 public class MyDataRequestTests
 {
     const string Ns = "http://www.aade.gr/myDATA/invoice/v1.0";
@@ -59,7 +59,7 @@ public class MyDataRequestTests
     }
 }
 
-[Collection("Database")]
+[Collection("AnsiConsole")]
 public class MyDataSendTests
 {
     static AadeBookInvoiceType Invoice(string aa) => new AadeBookInvoiceType

@@ -136,6 +136,8 @@ namespace DaltaVio.DbInit
                         kv.Value.columns[visible] = "bit";
                 }
                 var cols = kv.Value.columns.Where(c => !string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)).ToList();
+                if (key == null && cols.Count == 0)
+                    continue;
                 script.Add(CreateTable(kv.Key, key, cols, null));
                 if (!string.IsNullOrEmpty(kv.Value.versions) && !tables.ContainsKey(kv.Value.versions))
                 {
@@ -165,17 +167,23 @@ namespace DaltaVio.DbInit
             var parts = new List<string>();
             if (key != null)
                 parts.Add($"[{key}] int IDENTITY(1,1) NOT NULL PRIMARY KEY");
+            // A new record is visible, and a flag is off, until a value is given: the start inserts
+            // the owner and its options with only a key and reads them back as visible ones
+            // (Deployment.CreateNewOwnerRecord), and the model unboxes flags as bool.
             foreach (var c in columns)
-                parts.Add($"[{c.Key}] {c.Value} NULL");
+                parts.Add($"[{c.Key}] {c.Value} NULL" + (c.Value != "bit" ? "" : c.Key.EndsWith("_visible", StringComparison.OrdinalIgnoreCase) ? " DEFAULT 1" : " DEFAULT 0"));
             sb.Append(string.Join(", ", parts)).Append(")");
             return sb.ToString();
         }
 
-        /// <summary>The column type of a property (enums as integers unless stored by name).</summary>
+        /// <summary>
+        /// The column type of a property (enums as integers unless stored by name; their first
+        /// value until one is given, as the model unboxes them, e.g. Customer.IsIndividualMethod).
+        /// </summary>
         static string SqlType(Type t, ModelAttributes ma)
         {
             t = Nullable.GetUnderlyingType(t) ?? t;
-            if (t.IsEnum) return ma.SaveEnumAsString ? "nvarchar(100)" : "int";
+            if (t.IsEnum) return ma.SaveEnumAsString ? "nvarchar(100)" : "int DEFAULT 0";
             if (t == typeof(string)) return "nvarchar(4000)";
             if (t == typeof(int) || t == typeof(short) || t == typeof(byte)) return "int";
             if (t == typeof(long)) return "bigint";

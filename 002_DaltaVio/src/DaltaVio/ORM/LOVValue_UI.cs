@@ -333,7 +333,8 @@ namespace DaltaVio.ORM
             // records untranslated.
             var l = lovs.Copy(true);
             TranslateLOV(l, displayExpression, cultureName);
-            BindLOV(lookupedit, l, valuemember, nameof(LOVValue.Caption), isnullable, nulltext);
+            // Bound through the list overload (as an IEnumerable; the List<T> overload would call itself).
+            BindLOV(lookupedit, (System.Collections.IEnumerable)l, valuemember, nameof(LOVValue.Caption), isnullable, nulltext);
             return l;
         }
 

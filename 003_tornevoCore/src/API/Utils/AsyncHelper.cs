@@ -438,9 +438,7 @@ namespace tornevo.Core.API.Utils
                .FirstOrDefault() is AsyncExecutionOptionsAttribute;
 
          var showOverlayForm = options.HasFlag(AsyncExecutionOptions.ShowOverlayForm);
-         // Tests whether NonBlocking contains every bit of options. Combining NonBlocking with
-         // other flags therefore does not count as blocking.
-         var isBlockingMode = AsyncExecutionOptions.NonBlocking.HasFlag(options);
+         var isBlockingMode = !options.HasFlag(AsyncExecutionOptions.NonBlocking);
 
          // Throw exception when AsyncExecutionOptionsAttribute is missing, and the AsyncExecutionOptions parameter is NonBlocking or Overlay form is used
          if (!hasAsyncMethodAttribute && (showOverlayForm || !isBlockingMode))

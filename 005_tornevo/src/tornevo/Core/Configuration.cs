@@ -327,7 +327,11 @@ namespace tornevo.Core
       Log.WriteLine($"DatabaseKind: {DatabaseKind}", true);
     }
 
-    public static HttpClient HttpClient => HttpClientWrapper.GetHttpClient();
+    /// <summary>
+    /// The shared client, made by HttpClientWrapperFactory (with HttpClientConfig) on first use: it
+    /// was null until some other web request had made it.
+    /// </summary>
+    public static HttpClient HttpClient { get { HttpClientWrapperFactory.Get(); return HttpClientWrapper.GetHttpClient(); } }
     public static Alneria.WebRequests.HttpClientConfig HttpClientConfig { get; set; }
 
 

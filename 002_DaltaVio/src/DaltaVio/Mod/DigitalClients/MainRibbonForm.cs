@@ -47,8 +47,10 @@ namespace DaltaVio.Mod.DigitalClients
         /// Order matters: the ribbon buttons and the dashboard must exist before SetupEventHandlers
         /// subscribes to them, and LoadDashboard needs the dashboard control.
         /// </summary>
-        public MainRibbonForm()
+        public MainRibbonForm(IDigitalClientService digitalClientService)
         {
+            // The service is kept first: the dashboard made in SetupLayout loads its records through it.
+            _digitalClientService = digitalClientService;
             InitializeServices();
             SetupRibbon();
             SetupLayout();
@@ -56,9 +58,8 @@ namespace DaltaVio.Mod.DigitalClients
             LoadDashboard();
         }
 
-        public MainRibbonForm(IDigitalClientService digitalClientService) : this()
+        public MainRibbonForm() : this(new DigitalClientService())
         {
-            _digitalClientService = digitalClientService;
         }
 
         private void InitializeServices()

@@ -176,8 +176,10 @@ namespace DevExpress.MailClient.Win {
             ((BarButtonItem)IsManualInvoices).ButtonStyle = BarButtonStyle.Check;
             ClearFilterItem = AddItem(rpgFilterData, "ClearFilter", "Καθαρισμός φίλτρου", null);
 
-            var rpgImport = AddGroup(homePage, "rpg_importfile_items", "Εισαγωγή");
-            rpgImport.Visible = false;
+            // The spreadsheet's page (OfficeSpreadsheet selects it by name): the import/export of items.
+            var spreadsheetPage = new RibbonPage(DaltaVio.Resource1.Spreadsheets) { Name = "homeRibbonPage1" };
+            ribbonControl.Pages.Add(spreadsheetPage);
+            var rpgImport = AddGroup(spreadsheetPage, "rpg_importfile_items", "Εισαγωγή");
             foreach (var tag in new[] { "importfile_items", "exportfile_items", "emptyfile_items", "importnexterror" })
                 AddItem(rpgImport, tag, Caption(tag), null);
 

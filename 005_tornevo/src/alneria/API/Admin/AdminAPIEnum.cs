@@ -7,11 +7,11 @@ namespace alneria.API.Admin
 	/// </summary>
 	public enum AdminAPIEnum
 	{
-		[AdminAPI("Shows the admin information of the installation", nameof(none), true)]
+		[AdminAPI("Generic admin start: the login offers only installations linked to a cloud user", nameof(none), true)]
 		none = 0,
 		[AdminAPI("Migrates the local database to the cloud database", nameof(DataMigrationFlow), true)]
 		DataMigrationFlow,
-		[AdminAPI("Starts the program as a web API client, without remote login", nameof(WebApi))]
+		[AdminAPI("Web API start: the login offers only local installations, no remote server", nameof(WebApi))]
 		WebApi,
 	}
 }

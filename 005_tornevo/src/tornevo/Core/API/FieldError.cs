@@ -273,6 +273,11 @@ public class ResultItem : LoggableBase, ILString, IStoreItemDate, IStoreItem
     }
 
     /// <summary>
+    /// The message text, where the item is read as text (Errors.ToText, interpolation).
+    /// </summary>
+    public override string ToString() => ToString(Array.Empty<string>());
+
+    /// <summary>
     /// Picks the field or tag values that fill the message; placeholders the message already holds
     /// consume the first values, and the rest are appended as "[{i} / {j}]".
     /// </summary>

@@ -519,7 +519,13 @@ namespace tornevo.Core.API
 			if (checkObject) other.CheckValue();
 			if (!other.Finished)
 				MergeItems(other);
-			else this.HasValue(other);
+			else
+			{
+				this.HasValue(other);
+				// copyObject hands the object on to this result when it is a result of the same
+				// type (the callers passing true read it from here).
+				if (copyObject && this is Result<F> same) same.Object = other.Object;
+			}
 			return other;
 		}
 

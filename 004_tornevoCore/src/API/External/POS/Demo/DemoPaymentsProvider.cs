@@ -145,7 +145,8 @@ namespace tornevo.Core.API.External.POS.Demo
             Result<IPosTransactionManager> r = new();
             PosContext posContext = new(credsAuth);
             r.Object = new DemoTransactionManager(new DemoSignatureConfig(), new DemoPaymentsProvider(posContext), posContext);
-            var res_terms = await r.Object.GetMyConnectedPOSTerminals(default);
+            // The provider's code, as the WebECR manager passes its own (0 finds no provider).
+            var res_terms = await r.Object.GetMyConnectedPOSTerminals((int)r.Object.PaymentProviderNSP);
             if (r.Check(res_terms).Handled)
                 return r;
             return r;

@@ -125,7 +125,7 @@ namespace tornevo.Core.Output.Components
 			{
 				var parts = new List<(PromptParts Part, string? Text)>
 				{
-					(PromptParts.LabelPrefix, AnsiStyle(info?.labelPrefix!, (Style)null!))
+					(PromptParts.LabelPrefix, AnsiStyle(info?.labelPrefix!, (Style?)null))
 				};
 				parts.Add((PromptParts.OptionalText, info?.optional == true ? OptionalPart : null));
 				parts.Add((PromptParts.Label, AnsiStyle(info?.label!, LabelPromptStyle)));

@@ -63,20 +63,29 @@ namespace tornevo.Core.ORM.Model.External.AADE.DDN
     }
     public class LocationType
     {
+        [ModelPropertyAPI("longitude", DataProvision.Generated, 10)]
         public decimal? Longitude { get; set; }
+        [ModelPropertyAPI("latitude", DataProvision.Generated, 20)]
         public decimal? Latitude { get; set; }
     }
 
     /// <summary>
-    /// The same fields as RegisterTransferData, with the coordinates nested in Location.
+    /// The same fields as RegisterTransferData, with the coordinates nested in Location. The AADE
+    /// XML serializer writes and reads only attributed properties (the element names).
     /// </summary>
     public class TransportDetailType
     {
+        [ModelPropertyAPI("vehicleNumber", DataProvision.Generated, 10)]
         public string VehicleNumber { get; set; }
+        [ModelPropertyAPI("transportType", DataProvision.Generated, 20)]
         public int TransportType { get; set; }
+        [ModelPropertyAPI("timeStamp", DataProvision.OnlyIfPresent, 30)]
         public DateTime? TimeStamp { get; set; }
+        [ModelPropertyAPI("carrierVatNumber", DataProvision.Generated, 40)]
         public string CarrierVatNumber { get; set; }
+        [ModelPropertyAPI("pNumber", DataProvision.OnlyIfPresent, 50)]
         public string PNumber { get; set; }
+        [ModelPropertyAPI("location", DataProvision.OnlyIfPresent, 60)]
         public LocationType Location { get; set; }
     }
 }

@@ -99,6 +99,9 @@ namespace tornevo.Core.API.Utils.Serialization
           allowedAttributes = allowedAttributes.Concat(new Type[] { Attribute }).ToArray();
         
         var v = join_data.PropertyAttributesMany;
+        // A class without any model attribute (a provider's or device's reply or request object)
+        // has nothing to choose by: it keeps all its properties.
+        if (!v.Any(x => x.Value.ModelAttrs.Any())) return all_props;
         var calc_props =
           from x in v.Select(x => APIContractResolverUtils.GetModelAttribute(x.Key, x.Value, allowedAttributes, AcceptAdditionalFlags, FieldSource)).Where(x=>x.Finished)
           select x.Object;
