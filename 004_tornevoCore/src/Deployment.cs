@@ -400,10 +400,10 @@ namespace tornevo.Core
             => Configuration.conn_singlefile != null
             && File.Exists(Path.Combine(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename));
 
-        /// <summary>The application's folders (data, temporary files).</summary>
+        /// <summary>The application's folders (data, grid and widget layouts, temporary files).</summary>
         public static void CreateDirectories()
         {
-            foreach (var dir in new[] { Configuration.app_dir, Configuration.app_data_dir, Configuration.app_temp_dir })
+            foreach (var dir in new[] { Configuration.app_dir, Configuration.app_data_dir, Configuration.app_data_settings_dir, Configuration.app_temp_dir })
                 if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
         }

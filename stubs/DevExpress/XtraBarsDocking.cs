@@ -14,11 +14,12 @@ namespace DevExpress.XtraEditors.ButtonPanel
     {
         public BaseButton() { }
         public BaseButton(string caption) { Caption = caption; }
-        public string Caption { get; set; }
-        public object Tag { get; set; }
-        public bool Visible { get; set; } = true;
-        public bool Enabled { get; set; } = true;
-        public bool Checked { get; set; }
+        // the button's state lives in its Properties (the code reads and sets it there too)
+        public string Caption { get => Properties.Caption; set => Properties.Caption = value; }
+        public object Tag { get => Properties.Tag; set => Properties.Tag = value; }
+        public bool Visible { get => Properties.Visible; set => Properties.Visible = value; }
+        public bool Enabled { get => Properties.Enabled; set => Properties.Enabled = value; }
+        public bool Checked { get => Properties.Checked; set => Properties.Checked = value; }
         public string ToolTip { get; set; }
         public SuperToolTip SuperTip { get; set; }
         public int GroupIndex { get; set; }
@@ -46,17 +47,22 @@ namespace DevExpress.XtraEditors.ButtonsPanelControl
         public void Remove(IBaseButton button) => List.Remove(button);
         public bool Contains(IBaseButton button) => List.Contains(button);
         public new IEnumerator<IBaseButton> GetEnumerator() => InnerList.Cast<IBaseButton>().GetEnumerator();
+        internal event EventHandler Changed;
+        protected override void OnInsertComplete(int index, object value) { base.OnInsertComplete(index, value); Changed?.Invoke(this, EventArgs.Empty); }
+        protected override void OnRemoveComplete(int index, object value) { base.OnRemoveComplete(index, value); Changed?.Invoke(this, EventArgs.Empty); }
+        protected override void OnClearComplete() { base.OnClearComplete(); Changed?.Invoke(this, EventArgs.Empty); }
     }
     public class GroupBoxButton : BaseButton
     {
+        void Take(ImageOptions o) { if (o == null) return; ImageOptions.Image = o.Image; ImageOptions.ImageUri = o.ImageUri; }
         public GroupBoxButton() { }
-        public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, bool enabled, string toolTip) { Caption = caption; UseCaption = useCaption; Enabled = enabled; ToolTip = toolTip; }
+        public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, bool enabled, string toolTip) { Take(imageOptions); Caption = caption; UseCaption = useCaption; Enabled = enabled; ToolTip = toolTip; }
         public GroupBoxButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool useCaption, int visibleIndex, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
         { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; UseCaption = useCaption; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
         public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
-        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        { Take(imageOptions); Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
         public GroupBoxButton(string caption, bool useCaption, ButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int visibleIndex, bool enabled, SuperToolTip superTip, bool useImage, bool isChecked, bool visible, object tag, int groupIndex)
-        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
+        { Take(imageOptions); Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; VisibleIndex = visibleIndex; Enabled = enabled; SuperTip = superTip; UseImage = useImage; Checked = isChecked; Visible = visible; Tag = tag; GroupIndex = groupIndex; }
     }
 }
 
@@ -109,7 +115,7 @@ namespace DevExpress.XtraBars.Docking2010
 
         public DefaultBoolean ShowThumbnailsInTaskBar { get; set; }
 
-        public Views.BaseDocument GetDocument(Control control) => view?.Documents.FirstOrDefault(d => d.Control == control);
+        public Views.BaseDocument GetDocument(Control control) => view?.Find(control);
         public void BeginInit() { }
         public void EndInit() => view?.Attach();
         public void BeginUpdate() { }
@@ -132,7 +138,9 @@ namespace DevExpress.XtraBars.Docking2010.Views
     public class BaseDocument : Component, ISupportInitialize
     {
         public void LayoutChanged() { }
-        public string Caption { get; set; }
+        /// <summary>The text of the document's tab.</summary>
+        public string Caption { get => caption; set { caption = value; View?.CaptionChanged(this); } }
+        string caption;
         public string ControlName { get; set; }
         public string ControlTypeName { get; set; }
         public Control Control { get; set; }
@@ -170,16 +178,92 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public event DocumentCancelEventHandler DocumentClosing, BeginFloating2;
         public event EventHandler Layout, Load, Paint2;
         internal TabControl tabs;
-        internal void Attach()
+        internal virtual void Attach()
         {
             var host = Manager?.ClientControl ?? Manager?.ContainerControl ?? Manager?.MdiParent;
             if (host == null || tabs != null) return;
             tabs = new TabControl { Dock = DockStyle.Fill };
-            tabs.SelectedIndexChanged += (s, e) => { var d = tabs.SelectedTab?.Tag as BaseDocument; if (d != null) Activate(d); };
+            tabs.SelectedIndexChanged += (s, e) => { var d = tabs.SelectedTab?.Tag as BaseDocument; if (d != null && !showing) Activate(d); };
+            // a double or middle click on a tab header closes its document
+            tabs.MouseUp += (s, e) => { if (e.Button == MouseButtons.Middle) CloseAt(e.Location); };
+            tabs.MouseDoubleClick += (s, e) => CloseAt(e.Location);
             host.Controls.Add(tabs); tabs.BringToFront();
             foreach (var d in Documents) Show(d);
+            // the forms made MDI children of the manager's MdiParent become documents (tabs) when they are shown
+            var client = Manager.MdiParent?.Controls.OfType<MdiClient>().FirstOrDefault();
+            if (client != null)
+                client.ControlAdded += (s, e) =>
+                {
+                    if (!(e.Control is Form f)) return;
+                    EventHandler shown = null;
+                    shown = (s2, e2) =>
+                    {
+                        if (!f.Visible || !Manager.MdiParent.IsHandleCreated) return;
+                        f.VisibleChanged -= shown; if (f is DevExpress.XtraEditors.XtraForm xf) xf.ShowCalled -= shown;
+                        Manager.MdiParent.BeginInvoke((Action)(() => AdoptMdiChild(f)));
+                    };
+                    // a form visible already when it becomes an MDI child is taken when the code shows it
+                    if (f.Visible && f is DevExpress.XtraEditors.XtraForm x) x.ShowCalled += shown;
+                    else { f.VisibleChanged += shown; shown(f, EventArgs.Empty); }
+                };
         }
-        void Show(BaseDocument d)
+        bool showing;
+        internal void CaptionChanged(BaseDocument d) { var page = PageOf(d); if (page != null) page.Text = d.Caption ?? ""; }
+        void CloseAt(Point pt)
+        {
+            for (int i = 0; i < tabs.TabCount; i++)
+                if (tabs.GetTabRect(i).Contains(pt) && tabs.TabPages[i].Tag is BaseDocument d) { Close(d); return; }
+        }
+        internal void Close(BaseDocument d)
+        {
+            var args = new DocumentCancelEventArgs(d);
+            DocumentClosing?.Invoke(this, args);
+            if (args.Cancel) return;
+            if (d.Control is Form f && !f.IsDisposed) f.Close();
+            else { RemoveDocument(d); DocumentClosed?.Invoke(this, new DocumentEventArgs(d)); }
+        }
+        /// <summary>An MDI child is taken out of the MDI client (as a plain child form) and shown in its document's tab.</summary>
+        void AdoptMdiChild(Form f)
+        {
+            if (f.IsDisposed || Documents.Any(x => x.Control == f)) return;
+            // (run from BeginInvoke, whose exceptions Mono keeps for an EndInvoke nobody calls: handed to the application as .NET does)
+            try
+            {
+                if (f.MdiParent != null) { UnhookMdiWindowManager(f); f.MdiParent = null; }
+                f.TopLevel = false;
+                var d = AddDocument(f, f.Text);
+                f.TextChanged += (s, e) => { if (!string.IsNullOrEmpty(f.Text)) d.Caption = f.Text; };
+                // a closed or disposed form leaves the documents
+                EventHandler gone = (s, e) => { if (Documents.Contains(d)) { RemoveDocument(d); DocumentClosed?.Invoke(this, new DocumentEventArgs(d)); } };
+                f.FormClosed += (s, e) => gone(s, e);
+                f.Disposed += gone;
+            }
+            catch (Exception ex) { Application.OnThreadException(ex); }
+        }
+        /// <summary>Mono's MDI window manager stays subscribed to a form's events after the form leaves the MDI client; its
+        /// handlers then fail, so they are taken off.</summary>
+        static void UnhookMdiWindowManager(Form f)
+        {
+            try
+            {
+                var events = (System.ComponentModel.EventHandlerList)typeof(Component).GetProperty("Events", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(f);
+                foreach (var (type, name) in new[] { (typeof(Control), "LocationChangedEvent"), (typeof(Control), "SizeChangedEvent"), (typeof(Control), "TextChangedEvent"), (typeof(Control), "VisibleChangedEvent"), (typeof(Form), "ClosedEvent") })
+                {
+                    var key = type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)?.GetValue(null);
+                    var handlers = key == null ? null : events[key];
+                    if (handlers == null) continue;
+                    foreach (var h in handlers.GetInvocationList())
+                        if (h.Target != null && h.Target.GetType().Name.EndsWith("WindowManager")) events.RemoveHandler(key, h);
+                }
+            }
+            catch (Exception) { }
+        }
+        TabPage PageOf(BaseDocument d) => tabs?.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d);
+        /// <summary>The document showing a control: its own, or the one whose control contains it.</summary>
+        internal BaseDocument Find(Control control) => control == null ? null : Documents.FirstOrDefault(x => x.Control == control) ?? Documents.FirstOrDefault(x => x.Control != null && x.Control.Contains(control));
+        internal void RaiseQueryControl(QueryControlEventArgs q) => QueryControl?.Invoke(this, q);
+        internal void RaiseControlShown(BaseDocument d) => ControlShown?.Invoke(this, new DeferredControlLoadEventArgs(d));
+        internal virtual void Show(BaseDocument d)
         {
             if (tabs == null) return;
             if (d.Control == null) { var q = new QueryControlEventArgs(d); QueryControl?.Invoke(this, q); d.Control = q.Control; }
@@ -187,21 +271,32 @@ namespace DevExpress.XtraBars.Docking2010.Views
             var page = tabs.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d);
             if (page == null)
             {
-                page = new TabPage(d.Caption ?? d.Control.Text) { Tag = d };
+                page = new TabPage(d.Caption ?? d.Control.Text ?? "") { Tag = d };
                 if (d.Control is Form f) { f.TopLevel = false; f.FormBorderStyle = FormBorderStyle.None; f.Dock = DockStyle.Fill; f.Visible = true; }
                 d.Control.Dock = DockStyle.Fill;
                 page.Controls.Add(d.Control);
-                tabs.TabPages.Add(page);
+                // (the document is activated by whoever adds it, after DocumentAdded, not by the tab control's selection)
+                showing = true;
+                try { tabs.TabPages.Add(page); } finally { showing = false; }
+                // (Mono sizes a page added after the tab control was laid out only when asked to)
+                if (tabs.IsHandleCreated) page.Bounds = tabs.DisplayRectangle;
                 ControlShown?.Invoke(this, new DeferredControlLoadEventArgs(d));
             }
         }
         public BaseDocument AddDocument(Control control) => AddDocument(control, control?.Text);
-        public BaseDocument AddDocument(Control control, string caption) { var d = CreateDocument(control); d.Caption = caption; Documents.Add(d); d.View = this; Show(d); DocumentAdded?.Invoke(this, new DocumentEventArgs(d)); Activate(d); return d; }
-        public BaseDocument AddDocument(string caption, string controlName) { var d = CreateDocument(null); d.Caption = caption; d.ControlName = controlName; Documents.Add(d); Show(d); return d; }
+        public BaseDocument AddDocument(Control control, string caption)
+        {
+            var d = CreateDocument(control); d.Caption = caption; Documents.Add(d); d.View = this; Show(d); DocumentAdded?.Invoke(this, new DocumentEventArgs(d)); Activate(d);
+            // the window holding the new document comes to the front (Main's documents open behind frmMain otherwise)
+            var host = tabs?.FindForm();
+            if (host != null && host.Visible) { host.BringToFront(); host.Activate(); }
+            return d;
+        }
+        public BaseDocument AddDocument(string caption, string controlName) { var d = CreateDocument(null); d.Caption = caption; d.ControlName = controlName; Documents.Add(d); d.View = this; Show(d); return d; }
         protected virtual BaseDocument CreateDocument(Control control) => new BaseDocument { Control = control };
-        public void RemoveDocument(Control control) { var d = Documents.FirstOrDefault(x => x.Control == control); if (d != null) RemoveDocument(d); }
-        public void RemoveDocument(BaseDocument d) { Documents.Remove(d); var page = tabs?.TabPages.Cast<TabPage>().FirstOrDefault(p => p.Tag == d); if (page != null) tabs.TabPages.Remove(page); DocumentRemoved?.Invoke(this, new DocumentEventArgs(d)); }
-        public void ActivateDocument(Control control) { var d = Documents.FirstOrDefault(x => x.Control == control); if (d != null) Activate(d); }
+        public void RemoveDocument(Control control) { var d = Find(control); if (d != null) RemoveDocument(d); }
+        public void RemoveDocument(BaseDocument d) { Documents.Remove(d); if (ActiveDocument == d) ActiveDocument = null; var page = PageOf(d); if (page != null) tabs.TabPages.Remove(page); DocumentRemoved?.Invoke(this, new DocumentEventArgs(d)); }
+        public void ActivateDocument(Control control) { var d = Find(control); if (d != null) Activate(d); }
         public void ActivateDocument(BaseDocument d) => Activate(d);
         void Activate(BaseDocument d)
         {
@@ -223,7 +318,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public void FloatDocument(BaseDocument d) { }
         public void LayoutChanged() { }
      public void BeginInit() { } public void EndInit() { } }
-    public class BaseViewController { public void Close(BaseDocument d) { d.View?.RemoveDocument(d); } public void Activate(BaseDocument d) => d.View?.ActivateDocument(d); public void Float(BaseDocument d) { } public void CloseAll() { } public void Dock(BaseDocument d) { } }
+    public class BaseViewController { public void Close(BaseDocument d) { d.View?.Close(d); } public void Activate(BaseDocument d) => d.View?.ActivateDocument(d); public void Float(BaseDocument d) { } public void CloseAll() { } public void Dock(BaseDocument d) { } }
 
 }
 
@@ -250,7 +345,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 namespace DevExpress.XtraBars.Docking2010.Views.Widget
 {
 
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();  public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } }
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();  public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } internal void RaiseCustomButtonClick(DevExpress.XtraEditors.ButtonPanel.IBaseButton b) => CustomButtonClick?.Invoke(this, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(b)); }
     public class StackGroup : Component, ISupportInitialize
     {
         public StackGroup() { }
@@ -286,6 +381,66 @@ namespace DevExpress.XtraBars.Docking2010.Views.Widget
         public int DocumentSpacing { get; set; }
 
         protected override DevExpress.XtraBars.Docking2010.Views.BaseDocument CreateDocument(Control control) => new Document { Control = control };
+
+        // The widgets stand side by side: one column per stack group (widths by the groups' Length), each widget a
+        // captioned panel of its Height in its group's column; widgets in no group go to the last column.
+        TableLayoutPanel board;
+        readonly List<FlowLayoutPanel> columns = new List<FlowLayoutPanel>();
+        internal override void Attach()
+        {
+            var host = Manager?.ClientControl ?? Manager?.ContainerControl ?? Manager?.MdiParent;
+            if (host == null || board != null) return;
+            int n = Math.Max(1, StackGroups.Count);
+            board = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = n, RowCount = 1 };
+            float total = StackGroups.Sum(g => g.Length > 0 ? g.Length : 1);
+            for (int i = 0; i < n; i++)
+            {
+                float len = i < StackGroups.Count && StackGroups[i].Length > 0 ? StackGroups[i].Length : 1;
+                board.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f * len / Math.Max(1, total)));
+                var col = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true, Margin = new Padding(4) };
+                col.Resize += (s, e) => { foreach (Control c in col.Controls) c.Width = Math.Max(50, col.ClientSize.Width - c.Margin.Horizontal); };
+                columns.Add(col);
+                board.Controls.Add(col, i, 0);
+            }
+            board.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            host.Controls.Add(board); board.BringToFront();
+            foreach (var d in Documents.ToList()) Show(d);
+        }
+        internal override void Show(DevExpress.XtraBars.Docking2010.Views.BaseDocument d)
+        {
+            if (board == null) return;
+            if (d.Control == null) { var q = new DevExpress.XtraBars.Docking2010.Views.QueryControlEventArgs(d); RaiseQueryControl(q); d.Control = q.Control; }
+            if (d.Control == null || d.Control.Parent?.Tag == d) return;
+            int g = StackGroups.FindIndex(x => x.Items.Contains(d));
+            var col = columns[g < 0 ? columns.Count - 1 : g];
+            var doc = d as Document;
+            var caption = new Label { Dock = DockStyle.Top, Height = 24, Text = d.Caption ?? "", UseMnemonic = false, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(6, 0, 0, 0), Font = new Font(SystemFonts.DefaultFont, FontStyle.Bold) };
+            void Colour() { if (doc != null && doc.AppearanceCaption.Options.UseBackColor) caption.BackColor = doc.AppearanceCaption.BackColor; }
+            Colour();
+            if (doc != null) doc.AppearanceCaption.Changed += (s, e) => Colour();
+            // the widget's header buttons (a reload...): a click raises the document's CustomButtonClick
+            if (doc != null)
+                foreach (var hb in doc.CustomHeaderButtons)
+                {
+                    var bb = hb as DevExpress.XtraEditors.ButtonPanel.BaseButton;
+                    var text = hb.Caption;
+                    if (bb != null && (!bb.UseCaption || string.IsNullOrEmpty(text))) text = bb.ImageOptions.ImageUri?.Uri?.Split(';')[0] ?? text;
+                    var b = new Button { Text = text ?? "", Dock = DockStyle.Right, AutoSize = true, FlatStyle = FlatStyle.Flat, Visible = hb.Visible, Enabled = hb.Enabled };
+                    var props = hb.Properties;
+                    props.Changed += (s, e) => { b.Enabled = props.Enabled; b.Visible = props.Visible; };
+                    var button = hb;
+                    b.Click += (s, e) => doc.RaiseCustomButtonClick(button);
+                    caption.Controls.Add(b);
+                }
+            var panel = new Panel { Tag = d, BorderStyle = BorderStyle.FixedSingle, Height = (doc?.Height > 0 ? doc.Height : d.Control.Height) + caption.Height, Width = Math.Max(50, col.ClientSize.Width - 8), Margin = new Padding(4) };
+            if (d.Control is Form f) { f.TopLevel = false; f.FormBorderStyle = FormBorderStyle.None; f.Visible = true; }
+            d.Control.Dock = DockStyle.Fill;
+            panel.Controls.Add(d.Control); panel.Controls.Add(caption);
+            col.Controls.Add(panel);
+            d.View = this;
+            RaiseControlShown(d);
+            ControlLoaded?.Invoke(this, new DevExpress.XtraBars.Docking2010.Views.DeferredControlLoadEventArgs(d));
+        }
     }
 
     public class FlowLayoutProperties { public System.Windows.Forms.FlowDirection FlowDirection { get; set; } public bool WrapContents { get; set; } = true; }
@@ -311,17 +466,18 @@ namespace DevExpress.XtraBars.Docking
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
     public enum DockVisibility { Visible, Hidden, AutoHide }
     public class CustomHeaderButtonImageOptions : ImageCollectionImageOptions { }
-    public class CustomHeaderButton : DevExpress.XtraEditors.ButtonPanel.BaseButton
+    public partial class CustomHeaderButton : DevExpress.XtraEditors.ButtonPanel.BaseButton
     {
         public CustomHeaderButton() { }
         public CustomHeaderButton(string caption, Image image, int imageIndex, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, object tag, int groupIndex) { Caption = caption; ImageOptions.Image = image; Style = style; ToolTip = toolTip; Tag = tag; GroupIndex = groupIndex; }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, bool isChecked, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
-        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        { Take(imageOptions); Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Checked = isChecked; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int width, bool enabled, SuperToolTip superTip, bool visible, bool isChecked, bool useImage, SerializableAppearanceObject appearance, object tag, int groupIndex)
-        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Enabled = enabled; SuperTip = superTip; Visible = visible; Checked = isChecked; UseImage = useImage; Tag = tag; GroupIndex = groupIndex; }
+        { Take(imageOptions); Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; Enabled = enabled; SuperTip = superTip; Visible = visible; Checked = isChecked; UseImage = useImage; Tag = tag; GroupIndex = groupIndex; }
         public CustomHeaderButton(string caption, bool useCaption, CustomHeaderButtonImageOptions imageOptions, DevExpress.XtraBars.Docking2010.ButtonStyle style, string toolTip, int groupIndex, bool enabled, bool visible, SuperToolTip superTip, object tag, int visibleIndex)
-        { Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
+        { Take(imageOptions); Caption = caption; UseCaption = useCaption; Style = style; ToolTip = toolTip; GroupIndex = groupIndex; Enabled = enabled; Visible = visible; SuperTip = superTip; Tag = tag; VisibleIndex = visibleIndex; }
     }
+    partial class CustomHeaderButton { void Take(ImageOptions o) { if (o == null) return; ImageOptions.Image = o.Image; ImageOptions.ImageUri = o.ImageUri; } }
     public class DockPanelOptions { public bool ShowCloseButton { get; set; } = true; public bool ShowAutoHideButton { get; set; } = true; public bool ShowMaximizeButton { get; set; } = true; public bool AllowFloating { get; set; } = true; public bool AllowDockFill { get; set; } = true; public bool AllowDockLeft { get; set; } = true; public bool AllowDockRight { get; set; } = true; public bool AllowDockTop { get; set; } = true; public bool AllowDockBottom { get; set; } = true; public bool FloatOnDblClick { get; set; } = true;  }
     public class ControlContainer : Panel { }
     /// <summary>A dockable panel: a WinForms panel docked to its side of the form, with a caption.</summary>

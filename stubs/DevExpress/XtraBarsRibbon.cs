@@ -232,7 +232,24 @@ namespace DevExpress.XtraBars.Ribbon
                 }
         }
         protected override void OnCreateControl() { base.OnCreateControl(); Refresh2(); }
-        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); if (Parent != null) SendToBack(); }
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); outer.Follow(this); }
+        readonly KeepOutermost outer = new KeepOutermost();
+    }
+    /// <summary>A ribbon (or its status bar) stays the outermost docked control of its parent: it is sent to the back
+    /// again whenever the parent gets another control, so it docks before the others (the form's panels come under the
+    /// ribbon, not beneath it).</summary>
+    internal sealed class KeepOutermost
+    {
+        Control parent, self;
+        internal void Follow(Control c)
+        {
+            if (parent != null) parent.ControlAdded -= Added;
+            self = c; parent = c.Parent;
+            if (parent == null) return;
+            parent.ControlAdded += Added;
+            c.SendToBack();
+        }
+        void Added(object s, ControlEventArgs e) { if (e.Control != self && self.Dock != DockStyle.None && self.Dock != DockStyle.Fill) self.SendToBack(); }
     }
     public enum RibbonControlColorScheme { Default, Yellow, Blue, Orange, Green, Red, Purple, DarkBlue }
     public class RibbonMergeEventArgs : EventArgs { public RibbonMergeEventArgs(RibbonControl merged) { MergedChild = merged; MergeOwner = merged; } public RibbonControl MergedChild { get; } public RibbonControl MergeOwner { get; } }
@@ -253,6 +270,8 @@ namespace DevExpress.XtraBars.Ribbon
     {
         readonly StatusStrip strip = new StatusStrip { Dock = DockStyle.Fill, SizingGrip = false };
         public RibbonStatusBar() { Dock = DockStyle.Bottom; Height = 24; Controls.Add(strip); ItemLinks.CollectionChanged += (s, e) => Rebuild(); }
+        readonly KeepOutermost outer = new KeepOutermost();
+        protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); outer.Follow(this); }
         public RibbonControl Ribbon { get; set; }
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
         public bool ShowSizeGrip { get; set; }

@@ -170,7 +170,17 @@ namespace DevExpress.XtraEditors
             if (fromCode) UpdateInnerFromValue();
             if (!fromCode) { IsModified = true; Properties.RaiseModified(this); Modified?.Invoke(this, EventArgs.Empty); }
             OnEditValueChanged();
+            if (!fromCode) WriteBindings();
             return true;
+        }
+        /// <summary>What the user enters reaches the bound data source at once: Mono's ContainerControl.Validate does
+        /// nothing, so a value still in the focused editor when a ribbon command saves (no focus change, no Validating)
+        /// would never be written by an OnValidation binding.</summary>
+        void WriteBindings()
+        {
+            foreach (Binding b in DataBindings)
+                if (b.PropertyName == nameof(EditValue) && b.DataSourceUpdateMode != DataSourceUpdateMode.Never)
+                    try { b.WriteValue(); } catch (Exception) { }
         }
         protected void UpdateInnerFromValue()
         {
@@ -309,7 +319,7 @@ namespace DevExpress.XtraEditors
             foreach (var b in Properties.Buttons)
             {
                 if (!b.Visible) continue;
-                var btn = new Button { Text = b.DisplayText, Width = b.Width > 0 ? b.Width : Math.Max(22, TextRenderer.MeasureText(b.DisplayText, Font).Width + 8), Height = 20, Margin = Padding.Empty, Enabled = b.Enabled, Tag = b, FlatStyle = FlatStyle.System };
+                var btn = new Button { Text = b.DisplayText, Width = b.Width > 0 ? b.Width : Math.Max(22, TextRenderer.MeasureText(b.DisplayText, Font).Width + 8), Height = 20, Margin = Padding.Empty, Enabled = b.Enabled, FlatStyle = FlatStyle.System };
                 if (b.ImageOptions.Image != null && string.IsNullOrEmpty(b.Caption)) { btn.Image = b.ImageOptions.Image; btn.Text = ""; }
                 var eb = b;
                 btn.Click += (s, e) => PerformClick(eb);
@@ -717,7 +727,9 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInnerControl()
         {
             var c = new CheckBox { AutoSize = false, TextAlign = ContentAlignment.MiddleLeft };
-            c.CheckStateChanged += (s, e) => { if (IsUpdatingInner) return; SetEditValue(ValueOf(c.CheckState), false); CheckedChanged?.Invoke(this, EventArgs.Empty); CheckStateChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseCheckedChanged(this); };
+            // (Mono raises only CheckedChanged when Checked is set, CheckStateChanged when the state is: both are followed)
+            EventHandler follow = (s, e) => { if (IsUpdatingInner || Equals(ValueOf(c.CheckState), EditValue)) return; SetEditValue(ValueOf(c.CheckState), false); CheckedChanged?.Invoke(this, EventArgs.Empty); CheckStateChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseCheckedChanged(this); };
+            c.CheckStateChanged += follow; c.CheckedChanged += follow;
             return c;
         }
         public CheckEdit() { if (EditValue == null) SetEditValue(Properties.ValueUnchecked, true); }
@@ -772,12 +784,13 @@ namespace DevExpress.XtraEditors
         {
             base.OnPropertiesChanged();
             if (!(inner is FlowLayoutPanel p)) return;
-            p.Controls.Clear();
+            p.Controls.Clear(); itemOf.Clear();
             int cols = Properties.Columns > 0 ? Properties.Columns : Math.Max(1, Properties.Items.Count);
             foreach (var item in Properties.Items)
             {
-                var rb = new RadioButton { Text = item.Description, Tag = item, AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible };
+                var rb = new RadioButton { Text = item.Description, AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible };
                 var it = item;
+                itemOf[rb] = it;
                 rb.CheckedChanged += (s, e) => { if (rb.Checked && !IsUpdatingInner) { SetEditValue(it.Value, false); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); Properties.RaiseSelectedIndexChanged(this); } };
                 p.Controls.Add(rb);
             }
@@ -786,8 +799,10 @@ namespace DevExpress.XtraEditors
         protected override void UpdateInner(object value)
         {
             if (!(inner is FlowLayoutPanel p)) return;
-            foreach (RadioButton rb in p.Controls.OfType<RadioButton>()) rb.Checked = rb.Tag is RadioGroupItem i && Repository.LookUpRows.KeyEquals(i.Value, value);
+            foreach (RadioButton rb in p.Controls.OfType<RadioButton>()) rb.Checked = itemOf.TryGetValue(rb, out var i) && Repository.LookUpRows.KeyEquals(i.Value, value);
         }
+        // the item each radio button stands for (the buttons' Tags stay free: the program reads every control's Tag as text)
+        readonly Dictionary<RadioButton, RadioGroupItem> itemOf = new Dictionary<RadioButton, RadioGroupItem>();
         public int SelectedIndex { get => Properties.Items.FindIndex(i => Repository.LookUpRows.KeyEquals(i.Value, EditValue)); set { if (value >= 0 && value < Properties.Items.Count) { EditValue = Properties.Items[value].Value; SelectedIndexChanged?.Invoke(this, EventArgs.Empty); } else EditValue = null; } }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (v24.2 API): the forms, panels, labels, buttons and message boxes of DevExpress.XtraEditors,
-// each a plain WinForms control underneath (XtraForm over Form, SimpleButton over Button, LabelControl over Label...).
+// each a plain WinForms control underneath (XtraForm over Form, SimpleButton holding a Button, LabelControl over Label...).
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -55,6 +55,10 @@ namespace DevExpress.XtraEditors
     public class XtraForm : Form
     {
         public XtraForm() { Font = WindowsFormsSettings.DefaultFont; }
+        /// <summary>Shows the form. A form that is visible already (an MDI child made visible before it was filled) is
+        /// shown again all the same: the document manager takes an MDI child as a document when it is shown.</summary>
+        public new void Show() { base.Show(); ShowCalled?.Invoke(this, EventArgs.Empty); }
+        internal event EventHandler ShowCalled;
         public override Font Font { get => base.Font; set => base.Font = WindowsFormsSettings.FitSubstitute(value); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -298,40 +302,63 @@ namespace DevExpress.XtraEditors
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
     }
 
-    /// <summary>A button over a WinForms Button.</summary>
-    public class SimpleButton : Button, ISupportInitialize
+    /// <summary>A button: a BaseControl (as in DevExpress) holding a WinForms Button that does the drawing and the clicking.</summary>
+    public class SimpleButton : BaseControl, IButtonControl, ISupportInitialize
     {
+        protected readonly Button inner = new Button { Dock = DockStyle.Fill, UseVisualStyleBackColor = true };
         public DxImageUri ImageUri { get => ImageOptions.ImageUri; set => ImageOptions.ImageUri = value; }
-        public SimpleButton() { }
+        public SimpleButton()
+        {
+            SetStyle(ControlStyles.Selectable, true);
+            Controls.Add(inner);
+            inner.Click += (s, e) => OnClick(e);
+            inner.MouseDown += (s, e) => OnMouseDown(e);
+            inner.MouseUp += (s, e) => OnMouseUp(e);
+            inner.MouseMove += (s, e) => OnMouseMove(e);
+            inner.MouseEnter += (s, e) => OnMouseEnter(e);
+            inner.MouseLeave += (s, e) => OnMouseLeave(e);
+            inner.KeyDown += (s, e) => OnKeyDown(e);
+            inner.KeyUp += (s, e) => OnKeyUp(e);
+            inner.KeyPress += (s, e) => OnKeyPress(e);
+            inner.Paint += (s, e) => ApplyLook();
+        }
+        protected override Size DefaultSize => new Size(75, 23);
+        public Button InnerButton => inner;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHovered { get; } = new AppearanceObject();
         public AppearanceObject AppearancePressed { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
-        public new Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; base.Image = value; } }
+        public Image Image { get => ImageOptions.Image; set { ImageOptions.Image = value; ApplyLook(); } }
         public ImageLocation ImageLocation { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles ButtonStyle { get; set; }
         public PaintStyles PaintStyle { get; set; }
-        public bool AllowFocus { get; set; } = true;
-
+        public bool AllowFocus { get => inner.TabStop; set => inner.TabStop = value; }
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public bool AllowGlyphSkinning { get; set; }
-
         public DefaultBoolean ShowFocusRectangle { get; set; }
         public bool AutoWidthInLayoutControl { get; set; }
-        public string ToolTip { get; set; }
-        public string ToolTipTitle { get; set; }
-        public SuperToolTip SuperTip { get; set; }
-        public ToolTipController ToolTipController { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
-        public IStyleController StyleController { get; set; }
-        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
-        public new bool AutoSize { get => base.AutoSize; set => base.AutoSize = value; }
-
-        protected override void OnPaint(PaintEventArgs pevent)
+        public DialogResult DialogResult { get; set; }
+        public void NotifyDefault(bool value) => inner.NotifyDefault(value);
+        public void PerformClick() { if (Enabled && Visible) OnClick(EventArgs.Empty); }
+        /// <summary>As a WinForms button: the form the button sits on takes its DialogResult.</summary>
+        protected override void OnClick(EventArgs e)
         {
-            if (ImageOptions.Image != null && base.Image != ImageOptions.Image) base.Image = ImageOptions.Image;
-            base.OnPaint(pevent);
+            var form = FindForm();
+            if (form != null && DialogResult != DialogResult.None) form.DialogResult = DialogResult;
+            base.OnClick(e);
+        }
+        protected override void OnTextChanged(EventArgs e) { inner.Text = Text; base.OnTextChanged(e); }
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); if (!inner.Focused && inner.CanFocus) inner.Focus(); }
+        public override Size GetPreferredSize(Size proposedSize) => inner.GetPreferredSize(proposedSize);
+        protected void SetFlat(bool flat) => inner.FlatStyle = flat ? FlatStyle.Flat : FlatStyle.Standard;
+        void ApplyLook()
+        {
+            if (inner.Image != ImageOptions.Image) { inner.Image = ImageOptions.Image; inner.TextImageRelation = string.IsNullOrEmpty(Text) ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText; }
+            var a = Appearance;
+            if (a.Options.UseBackColor && !a.BackColor.IsEmpty && inner.BackColor != a.BackColor) inner.BackColor = a.BackColor;
+            if (a.Options.UseForeColor && !a.ForeColor.IsEmpty && inner.ForeColor != a.ForeColor) inner.ForeColor = a.ForeColor;
+            if (a.Options.UseFont && inner.Font != a.Font) inner.Font = a.Font;
         }
      public void BeginInit() { } public void EndInit() { } }
 
@@ -340,7 +367,7 @@ namespace DevExpress.XtraEditors
     public class CheckButton : SimpleButton
     {
         bool isChecked;
-        public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; FlatStyle = value ? FlatStyle.Flat : FlatStyle.Standard; CheckedChanged?.Invoke(this, EventArgs.Empty); } }
+        public bool Checked { get => isChecked; set { if (isChecked == value) return; isChecked = value; SetFlat(value); CheckedChanged?.Invoke(this, EventArgs.Empty); } }
         public int GroupIndex { get; set; } = -1;
         public bool AllowAllUnchecked { get; set; }
         public event EventHandler CheckedChanged;

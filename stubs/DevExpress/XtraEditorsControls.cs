@@ -115,7 +115,7 @@ namespace DevExpress.XtraEditors.Controls
             : this(fieldName, caption, width, formatType, formatString, visible, alignment) { SortOrder = sortOrder; }
         public LookUpColumnInfo(string fieldName, string caption, int width, FormatType formatType, string formatString, bool visible, HorzAlignment alignment, DevExpress.Data.ColumnSortOrder sortOrder, DefaultBoolean allowSort)
             : this(fieldName, caption, width, formatType, formatString, visible, alignment, sortOrder) { AllowSort = allowSort; }
-        public string FieldName { get; set; }
+        public string FieldName { get => fieldName; set => fieldName = value ?? ""; } string fieldName = "";
         public string Caption { get; set; }
         public int Width { get; set; } = 20;
         public bool Visible { get; set; } = true;
@@ -201,7 +201,7 @@ namespace DevExpress.XtraEditors.Controls
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public object Tag { get; set; }
-        public override string ToString() => Description;
+        public override string ToString() => Description ?? "";
     }
     public class RadioGroupItemCollection : List<RadioGroupItem>
     {
@@ -389,7 +389,7 @@ namespace DevExpress.XtraEditors
         public TokenEditToken(string description, object value) { Description = description; Value = value; }
         public object Value { get; set; }
         public string Description { get; set; }
-        public override string ToString() => Description;
+        public override string ToString() => Description ?? "";
     }
     public class TokenEditTokenCollection : List<TokenEditToken>
     {

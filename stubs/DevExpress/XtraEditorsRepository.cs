@@ -302,7 +302,17 @@ namespace DevExpress.XtraEditors.Repository
         }
         public static PropertyDescriptorCollection Properties(object dataSource, string dataMember = null)
         {
-            try { return ListBindingHelper.GetListItemProperties(dataSource, dataMember ?? "", null); } catch (Exception) { return PropertyDescriptorCollection.Empty; }
+            // (Mono leaves ListBindingHelper.GetListItemProperties(source, member, accessors) unimplemented)
+            try
+            {
+                var list = ListBindingHelper.GetList(dataSource, dataMember ?? "");
+                if (list is ITypedList typed) return typed.GetItemProperties(null);
+                var itemType = list?.GetType().GetInterfaces().Concat(new[] { list.GetType() }).Where(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IEnumerable<>)).Select(t => t.GetGenericArguments()[0]).FirstOrDefault();
+                if (itemType != null && itemType != typeof(object)) return TypeDescriptor.GetProperties(itemType);
+                if (list is IList l && l.Count > 0 && l[0] != null) return TypeDescriptor.GetProperties(l[0]);
+                return list == null || list is IEnumerable ? PropertyDescriptorCollection.Empty : TypeDescriptor.GetProperties(list);
+            }
+            catch (Exception) { return PropertyDescriptorCollection.Empty; }
         }
     }
 

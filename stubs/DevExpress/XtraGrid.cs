@@ -54,6 +54,8 @@ namespace DevExpress.XtraGrid
             dgv.MouseDown += (s, e) => (mainView as BaseView)?.RaiseMouseDown(e);
             dgv.MouseUp += (s, e) => (mainView as BaseView)?.RaiseMouseUp(e);
             dgv.DataError += (s, e) => e.ThrowException = false;
+            dgv.EditingControlShowing += (s, e) => (mainView as ColumnView)?.OnEditingControlShowing(e);
+            dgv.CellEndEdit += (s, e) => (mainView as ColumnView)?.OnGridCellEndEdit();
         }
         public DataGridView InnerGrid => dgv;
         public object DataSource
@@ -61,15 +63,22 @@ namespace DevExpress.XtraGrid
             get => dataSource;
             set
             {
-                if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
                 dataSource = value;
-                if (dataSource is IBindingList bl) bl.ListChanged += OnListChanged;
+                Watch();
                 DataSourceChanged?.Invoke(this, EventArgs.Empty);
                 (mainView as ColumnView)?.OnDataSourceChanged();
             }
         }
+        // the list shown (a DataTable's default view, a binding source...): its changes refresh the rows
+        IBindingList watched;
+        void Watch()
+        {
+            if (watched != null) watched.ListChanged -= OnListChanged;
+            try { watched = ListBindingHelper.GetList(dataSource, dataMember ?? "") as IBindingList; } catch (Exception) { watched = null; }
+            if (watched != null) watched.ListChanged += OnListChanged;
+        }
         void OnListChanged(object sender, ListChangedEventArgs e) { if (e.ListChangedType != ListChangedType.ItemChanged) (mainView as ColumnView)?.RefreshData(); else dgv.Invalidate(); }
-        public string DataMember { get => dataMember; set { dataMember = value; (mainView as ColumnView)?.OnDataSourceChanged(); } }
+        public string DataMember { get => dataMember; set { dataMember = value; Watch(); (mainView as ColumnView)?.OnDataSourceChanged(); } }
         public BaseView MainView
         {
             get { if (mainView == null) MainView = CreateDefaultView(); return mainView; }
@@ -140,7 +149,7 @@ namespace DevExpress.XtraGrid
         public GridSummaryItem(SummaryItemType type, string fieldName, string displayFormat) { SummaryType = type; FieldName = fieldName; DisplayFormat = displayFormat; }
         public GridSummaryItem(SummaryItemType type, string fieldName, string displayFormat, object tag) : this(type, fieldName, displayFormat) { Tag = tag; }
         public SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
-        public string FieldName { get; set; }
+        public string FieldName { get => fieldName; set => fieldName = value ?? ""; } string fieldName = "";
         public string DisplayFormat { get; set; }
         public object Tag { get; set; }
         public object SummaryValue { get; internal set; }
@@ -299,7 +308,7 @@ namespace DevExpress.XtraGrid.Columns
         bool visible; int visibleIndex = -1; ColumnSortOrder sortOrder;
         public GridColumn() { }
         public string Name { get; set; }
-        public string FieldName { get; set; }
+        public string FieldName { get => fieldName; set => fieldName = value ?? ""; } string fieldName = "";
         public string FieldNameSortGroup { get; set; }
         public string Caption { get; set; }
         public string CustomizationCaption { get; set; }

@@ -398,6 +398,9 @@ namespace DevExpress.XtraGrid.Views.Base
         public override GridControl GridControl { get => base.GridControl; set { base.GridControl = value; if (value != null && value.ViewCollection.Contains(this) == false) value.ViewCollection.Add(this); } }
         public GridColumnCollection Columns { get; }
         public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex));
+        /// <summary>The columns the grid shows: the grouped columns first (a plain grid has no group rows, so their values show
+        /// as the first columns), then the visible ones.</summary>
+        internal List<GridColumn> ShownColumns => GroupedColumns.Where(c => !c.Visible || c.VisibleIndex < 0).Concat(VisibleColumns).Distinct().ToList();
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex));
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
         /// <summary>The number of grouped columns (set by designers together with the columns' GroupIndex, which decides).</summary>
@@ -501,9 +504,9 @@ namespace DevExpress.XtraGrid.Views.Base
             if (!IsMain) return;
             var dgv = GridControl.InnerGrid;
             dgv.Columns.Clear();
-            foreach (var c in VisibleColumns)
+            foreach (var c in ShownColumns)
             {
-                var gc = new DataGridViewTextBoxColumn { Name = c.Name ?? c.FieldName ?? "col", HeaderText = c.GetCaption(), Width = Math.Max(c.MinWidth, c.Width), Tag = c, SortMode = DataGridViewColumnSortMode.Programmatic };
+                var gc = new DataGridViewTextBoxColumn { Name = c.Name ?? c.FieldName ?? "col", HeaderText = c.GetCaption(), Width = Math.Max(c.MinWidth, c.Width), MinimumWidth = Math.Max(2, c.MinWidth), Tag = c, SortMode = DataGridViewColumnSortMode.Programmatic };
                 gc.ReadOnly = !CanEdit(c);
                 dgv.Columns.Add(gc);
             }
@@ -512,6 +515,7 @@ namespace DevExpress.XtraGrid.Views.Base
             dgv.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
+            if (dgv.Columns.Count > 0 && rows != null && dgv.RowCount != rows.Count) { bool was = filling; filling = true; try { dgv.RowCount = rows.Count; } finally { filling = was; } }
             dgv.Invalidate();
         }
         bool CanEdit(GridColumn c) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly;
@@ -537,7 +541,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (fit) visible.Add(row);
                 listIndex++;
             }
-            var sorts = Columns.Where(c => c.SortOrder != ColumnSortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex).ToList();
+            // grouped columns order the rows first (the groups' rows stand together), then the sorted columns
+            var grouped = GroupedColumns.ToList();
+            var sorts = grouped.Concat(Columns.Where(c => c.SortOrder != ColumnSortOrder.None && !grouped.Contains(c)).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex)).ToList();
             if (sorts.Count > 0)
             {
                 visible.Sort((a, b) =>
@@ -553,10 +559,11 @@ namespace DevExpress.XtraGrid.Views.Base
             rows = visible;
             if (IsMain)
             {
-                if (GridControl.InnerGrid.Columns.Count != VisibleColumns.Count) BuildGridColumns();
+                if (GridControl.InnerGrid.Columns.Count != ShownColumns.Count) BuildGridColumns();
                 var dgv = GridControl.InnerGrid;
                 filling = true;
-                try { dgv.RowCount = 0; dgv.RowCount = rows.Count; } finally { filling = false; }
+                // (Mono's grid takes no rows while it has no columns: they are shown once columns are visible)
+                try { dgv.RowCount = 0; if (dgv.Columns.Count > 0) dgv.RowCount = rows.Count; } finally { filling = false; }
                 dgv.Invalidate();
             }
             RowCountChanged?.Invoke(this, EventArgs.Empty);
@@ -607,10 +614,43 @@ namespace DevExpress.XtraGrid.Views.Base
             var col = ColumnOfGridIndex(e.ColumnIndex);
             if (col == null || e.RowIndex < 0 || e.RowIndex >= rows.Count) return;
             object value = e.Value;
-            if (col.ColumnEdit is RepositoryItemLookUpEditBase lk) value = lk.GetKeyValueByDisplayValue(value) ?? value;
+            if (col.ColumnEdit is RepositoryItemLookUpEditBase lk) value = lk.Rows.FirstOrDefault(r => lk.GetRowDisplayText(r) == Convert.ToString(value)) is object picked ? LookUpRows.Value(picked, lk.ValueMember) : lk.GetKeyValueByDisplayValue(value) ?? value;
+            else if (col.ColumnEdit is RepositoryItemImageComboBox ic) value = ic.Items.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().FirstOrDefault(i => i.Description == Convert.ToString(value)) is DevExpress.XtraEditors.Controls.ImageComboBoxItem item ? item.Value : value;
             else if (col.ColumnEdit is RepositoryItemCheckEdit ck) value = string.Equals(Convert.ToString(value), "true", StringComparison.OrdinalIgnoreCase) || Convert.ToString(value) == "✔" ? ck.ValueChecked : ck.ValueUnchecked;
             SetRowCellValue(e.RowIndex, col, value);
         }
+        /// <summary>The texts a look-up or combo cell offers: its rows' or items' display texts.</summary>
+        static string[] ChoicesOf(RepositoryItem edit) => edit switch
+        {
+            RepositoryItemLookUpEditBase lk => lk.Rows.Select(r => lk.GetRowDisplayText(r) ?? "").ToArray(),
+            RepositoryItemImageComboBox ic => ic.Items.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().Select(i => i.Description ?? "").ToArray(),
+            RepositoryItemComboBox cb => cb.Items.Cast<object>().Select(i => Convert.ToString(i) ?? "").ToArray(),
+            _ => null
+        };
+        ToolStripDropDown choicesDrop;
+        /// <summary>Editing a look-up or combo cell: its choices complete what is typed and are listed under the cell, a pick
+        /// fills the cell (the value member is stored).</summary>
+        internal void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
+        {
+            var dgv = GridControl.InnerGrid;
+            choicesDrop?.Close();
+            if (!(e.Control is TextBox tb) || dgv.CurrentCell == null) return;
+            var choices = ChoicesOf(ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex)?.ColumnEdit);
+            tb.AutoCompleteMode = AutoCompleteMode.None;
+            if (choices == null || choices.Length == 0) return;
+            var source = new AutoCompleteStringCollection(); source.AddRange(choices);
+            tb.AutoCompleteCustomSource = source; tb.AutoCompleteSource = AutoCompleteSource.CustomSource; tb.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
+            var list = new ListBox { IntegralHeight = false, Width = Math.Max(dgv.CurrentCell.Size.Width, 160), Height = Math.Min(200, 4 + choices.Length * 16) };
+            list.Items.AddRange(choices);
+            list.SelectedItem = choices.FirstOrDefault(c => c == tb.Text);
+            var drop = new ToolStripDropDown { AutoClose = true, Padding = Padding.Empty };
+            drop.Items.Add(new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = list.Size });
+            list.Click += (s, a) => { if (list.SelectedItem is string picked) { tb.Text = picked; drop.Close(); dgv.EndEdit(); } };
+            choicesDrop = drop;
+            var r = dgv.GetCellDisplayRectangle(dgv.CurrentCell.ColumnIndex, dgv.CurrentCell.RowIndex, false);
+            dgv.BeginInvoke((Action)(() => { if (dgv.IsCurrentCellInEditMode && choicesDrop == drop) drop.Show(dgv, new Point(r.Left, r.Bottom)); }));
+        }
+        internal void OnGridCellEndEdit() { choicesDrop?.Close(); choicesDrop = null; }
         internal void OnGridCurrentCellChanged()
         {
             if (filling) return;
@@ -620,7 +660,14 @@ namespace DevExpress.XtraGrid.Views.Base
             if (col != focusedColumn) { var old = focusedColumn; focusedColumn = col; FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(old, col)); }
         }
         internal void OnGridSelectionChanged() { if (!filling) SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh, FocusedRowHandle)); }
-        internal virtual void OnGridCellClick(DataGridViewCellEventArgs e, bool doubleClick) { RaiseClick(doubleClick); }
+        internal virtual void OnGridCellClick(DataGridViewCellEventArgs e, bool doubleClick)
+        {
+            // a click on an editable check cell toggles it
+            var col = ColumnOfGridIndex(e.ColumnIndex);
+            if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && col?.ColumnEdit is RepositoryItemCheckEdit ck && CanEdit(col))
+                SetRowCellValue(e.RowIndex, col, Equals(GetRowCellValue(e.RowIndex, col), ck.ValueChecked) ? ck.ValueUnchecked : ck.ValueChecked);
+            RaiseClick(doubleClick);
+        }
         internal void OnGridHeaderClick(DataGridViewCellMouseEventArgs e)
         {
             var col = ColumnOfGridIndex(e.ColumnIndex);

@@ -65,7 +65,7 @@ namespace DevExpress.XtraLayout
         internal bool locationSet; internal int row = -1;
         public BaseLayoutItem() { }
         public string Name { get; set; }
-        public virtual string Text { get => text; set { text = value; Changed(); } }
+        public virtual string Text { get => text ?? ""; set { text = value; Changed(); } }
         public string CustomizationFormText { get; set; }
         public object Tag { get; set; }
         public Point Location { get => location; set { location = value; locationSet = true; Changed(); } }
@@ -122,6 +122,13 @@ namespace DevExpress.XtraLayout
         public void CopyValues(BaseLayoutItem source) { }
         protected void Changed() => Owner?.RequestLayout();
         public override string ToString() => Name ?? Text ?? GetType().Name;
+    }
+    public class HiddenItemsCollection : List<BaseLayoutItem>
+    {
+        readonly LayoutControl owner;
+        internal HiddenItemsCollection(LayoutControl owner) { this.owner = owner; }
+        public new void Add(BaseLayoutItem item) { if (item == null || Contains(item)) return; item.Parent = null; base.Add(item); owner.RequestLayout(); }
+        public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
     }
     public class LayoutItemDragController { public LayoutItemDragController(BaseLayoutItem item, BaseLayoutItem target, InsertType insertType = InsertType.Bottom) { } }
 
@@ -199,7 +206,8 @@ namespace DevExpress.XtraLayout
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
 
         public LayoutItemImageOptions CaptionImageOptions { get; } = new LayoutItemImageOptions();
-        public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection();
+        public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get { if (headerButtons == null) { headerButtons = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); headerButtons.Changed += (s, e) => Changed(); } return headerButtons; } }
+        DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection headerButtons;
         public GroupElementLocation HeaderButtonsLocation { get; set; }
         public LayoutMode LayoutMode { get; set; }
         public OptionsTableLayoutGroup OptionsTableLayoutGroup { get; } = new OptionsTableLayoutGroup();
@@ -210,6 +218,7 @@ namespace DevExpress.XtraLayout
         public bool PageEnabled { get; set; } = true;
         public bool PageVisible { get; set; } = true;
         public event DevExpress.XtraBars.Docking2010.BaseButtonEventHandler CustomButtonClick, CustomButtonChecked, CustomButtonUnchecked;
+        internal void RaiseCustomButtonClick(DevExpress.XtraEditors.ButtonPanel.IBaseButton b) => CustomButtonClick?.Invoke(this, new DevExpress.XtraBars.Docking2010.BaseButtonEventArgs(b));
         internal virtual void ItemAdded(BaseLayoutItem item) => Owner?.ItemAdded(item);
         public LayoutControlItem AddItem() { var i = new LayoutControlItem(); Items.Add(i); return i; }
         public LayoutControlItem AddItem(string text) { var i = AddItem(); i.Text = text; return i; }
@@ -308,7 +317,9 @@ namespace DevExpress.XtraLayout
         protected override void OnCreateControl() { if (!sizeGiven && Dock == DockStyle.None && root != null && root.Size.Width > 1 && root.Size.Height > 1) { Size = root.Size; } base.OnCreateControl(); }
         public LayoutControlGroup Root { get => root; set { root = value; if (value != null) value.ownerControl = this; RequestLayout(); } }
         public IEnumerable<BaseLayoutItem> Items => root == null ? Enumerable.Empty<BaseLayoutItem>() : new[] { (BaseLayoutItem)root }.Concat(root.AllItems());
-        public List<BaseLayoutItem> HiddenItems => Items.Where(i => i.IsHidden).ToList();
+        /// <summary>The items kept out of the layout (the designer's hidden items): their controls are not shown.</summary>
+        public HiddenItemsCollection HiddenItems => hiddenItems ??= new HiddenItemsCollection(this);
+        HiddenItemsCollection hiddenItems;
         public OptionsView OptionsView { get; } = new OptionsView();
         public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
         public OptionsFocus OptionsFocus { get; } = new OptionsFocus();
@@ -392,8 +403,10 @@ namespace DevExpress.XtraLayout
                 int rootW = root.Size.Width > 0 && root.locationSet || root.Size.Width > 100 ? root.Size.Width : ClientSize.Width;
                 float sx = rootW > 0 && ClientSize.Width > 0 ? Math.Max(0.5f, ClientSize.Width / (float)rootW) : 1f;
                 PlaceGroup(root, new Rectangle(0, 0, ClientSize.Width, Math.Max(ClientSize.Height, root.Size.Height)), sx, shown, shownLabels, true);
-                foreach (var li in Items.OfType<LayoutControlItem>()) if (li.Control != null && !shown.Contains(li.Control) && li.Control.Parent == this) li.Control.Visible = false;
+                var hidden = hiddenItems == null ? Enumerable.Empty<BaseLayoutItem>() : hiddenItems.SelectMany(h => h is LayoutGroup hg ? new[] { h }.Concat(hg.AllItems()) : new[] { h });
+                foreach (var li in Items.Concat(hidden).OfType<LayoutControlItem>()) if (li.Control != null && !shown.Contains(li.Control) && li.Control.Parent == this) li.Control.Visible = false;
                 foreach (var kv in labels) kv.Value.Visible = shownLabels.Contains(kv.Value);
+                foreach (var b in headerButtons.Values) if (!shown.Contains(b)) b.Visible = false;
                 Invalidate();
             }
             finally { arranging = false; }
@@ -408,11 +421,41 @@ namespace DevExpress.XtraLayout
             clientSize = new Size(w, h);
             return new Size(ox, oy);
         }
+        // the groups' header buttons (add / remove / edit ...): small buttons at the right of the caption; a click raises
+        // the group's CustomButtonClick
+        readonly Dictionary<DevExpress.XtraEditors.ButtonPanel.IBaseButton, Button> headerButtons = new();
+        void PlaceHeaderButtons(LayoutGroup g, Rectangle bounds, HashSet<Control> shown)
+        {
+            int x = bounds.Right - 4;
+            foreach (var hb in g.CustomHeaderButtons.Reverse())
+            {
+                if (!hb.Visible) continue;
+                if (!headerButtons.TryGetValue(hb, out var b))
+                {
+                    var group = g; var button = hb;
+                    b = new Button { FlatStyle = FlatStyle.Flat, Margin = System.Windows.Forms.Padding.Empty, Padding = System.Windows.Forms.Padding.Empty, TabStop = false };
+                    b.Click += (s, e) => group.RaiseCustomButtonClick(button);
+                    button.Properties.Changed += (s, e) => { b.Enabled = button.Properties.Enabled; if (b.Visible != button.Properties.Visible) RequestLayout(); };
+                    headerButtons[hb] = b;
+                    Controls.Add(b);
+                }
+                var bb = hb as DevExpress.XtraEditors.ButtonPanel.BaseButton;
+                b.Text = bb != null && bb.UseCaption && !string.IsNullOrEmpty(hb.Caption) ? hb.Caption : !string.IsNullOrEmpty(hb.ToolTip) ? hb.ToolTip
+                    : bb?.ImageOptions.ImageUri?.Uri?.Split(';')[0] is string img && img.Length > 0 ? img : hb.Caption ?? "…";
+                b.Enabled = hb.Enabled;
+                int w = Math.Max(22, TextRenderer.MeasureText(b.Text, Font).Width + 10);
+                x -= w;
+                b.Bounds = new Rectangle(x, bounds.Y + 2, w, 18);
+                x -= 2;
+                b.Visible = true; b.BringToFront();
+                shown.Add(b);
+            }
+        }
         void PlaceGroup(LayoutGroup g, Rectangle bounds, float sx, HashSet<Control> shown, HashSet<Label> shownLabels, bool isRoot)
         {
             var kids = g.Items.Where(i => i.Visible).ToList();
             bool hasCaption = g.TextVisible && g.GroupBordersVisible && !isRoot && g.tabOwner == null;
-            if (hasCaption) captions.Add((bounds, g));
+            if (hasCaption) { captions.Add((bounds, g)); PlaceHeaderButtons(g, bounds, shown); }
             if (!g.Expanded) return;
             bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0);
             if (explicitLayout)

@@ -126,19 +126,40 @@ namespace DevExpress.XtraWizard
     public delegate void WizardPageChangedEventHandler(object sender, WizardPageChangedEventArgs e);
     public class WizardCommandButtonClickEventArgs : CancelEventArgs { public WizardCommandButtonClickEventArgs(BaseWizardPage page) { Page = page; } public BaseWizardPage Page { get; } public bool Handled { get; set; } }
     public delegate void WizardCommandButtonClickEventHandler(object sender, WizardCommandButtonClickEventArgs e);
-    public class CustomizeCommandButtonsEventArgs : EventArgs { public BaseWizardPage Page { get; set; } public WizardCommandButton PrevButton { get; } = new WizardCommandButton(); public WizardCommandButton NextButton { get; } = new WizardCommandButton(); public WizardCommandButton FinishButton { get; } = new WizardCommandButton(); public WizardCommandButton CancelButton { get; } = new WizardCommandButton(); public WizardCommandButton HelpButton { get; } = new WizardCommandButton(); }
+    public class CustomizeCommandButtonsEventArgs : EventArgs
+    {
+        internal CustomizeCommandButtonsEventArgs(BaseWizardPage page, WizardCommandButton prev, WizardCommandButton next, WizardCommandButton finish, WizardCommandButton cancel, WizardCommandButton help) { Page = page; PrevButton = prev; NextButton = next; FinishButton = finish; CancelButton = cancel; HelpButton = help; }
+        public BaseWizardPage Page { get; set; }
+        public WizardCommandButton PrevButton { get; }
+        public WizardCommandButton NextButton { get; }
+        public WizardCommandButton FinishButton { get; }
+        public WizardCommandButton CancelButton { get; }
+        public WizardCommandButton HelpButton { get; }
+    }
     public delegate void CustomizeCommandButtonsEventHandler(object sender, CustomizeCommandButtonsEventArgs e);
-    public class WizardCommandButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; public string Text { get; set; } public DevExpress.XtraEditors.SimpleButton Button { get; } = new DevExpress.XtraEditors.SimpleButton(); }
+    /// <summary>One of the wizard's command buttons as the CustomizeCommandButtons handler sees it: Button is the button shown.</summary>
+    public class WizardCommandButton
+    {
+        internal WizardCommandButton(DevExpress.XtraEditors.SimpleButton button, bool visible) { Button = button; Visible = visible; Enabled = button.Enabled; Text = button.Text; }
+        public bool Visible { get; set; }
+        public bool Enabled { get; set; }
+        public string Text { get; set; }
+        public DevExpress.XtraEditors.SimpleButton Button { get; }
+        internal void Apply() { Button.Visible = Visible; Button.Enabled = Enabled; Button.Text = Text; }
+    }
     public enum Direction { Forward, Backward }
     public class BaseWizardPage : Panel
     {
         public BaseWizardPage() { Dock = DockStyle.Fill; }
-        public bool AllowBack { get; set; } = true;
-        public bool AllowNext { get; set; } = true;
-        public bool AllowFinish { get; set; } = true;
-        public bool AllowCancel { get; set; } = true;
-
-        public string DescriptionText { get; set; }
+        bool allowBack = true, allowNext = true, allowFinish = true, allowCancel = true;
+        string description;
+        public bool AllowBack { get => allowBack; set { allowBack = value; Owner?.PageChanged(this); } }
+        public bool AllowNext { get => allowNext; set { allowNext = value; Owner?.PageChanged(this); } }
+        public bool AllowFinish { get => allowFinish; set { allowFinish = value; Owner?.PageChanged(this); } }
+        public bool AllowCancel { get => allowCancel; set { allowCancel = value; Owner?.PageChanged(this); } }
+        /// <summary>The text under the page title in the wizard's header.</summary>
+        public string DescriptionText { get => description; set { description = value; Owner?.PageChanged(this); } }
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Owner?.PageChanged(this); }
         public WizardControl Owner => Parent as WizardControl ?? Parent?.Parent as WizardControl;
         public event WizardPageChangingEventHandler PageValidating2;
         public event WizardPageValidatingEventHandler PageValidating;
@@ -147,14 +168,61 @@ namespace DevExpress.XtraWizard
         internal bool RaiseValidating() { var e = new WizardPageValidatingEventArgs(Direction.Forward); PageValidating?.Invoke(this, e); if (!e.Valid && !string.IsNullOrEmpty(e.ErrorText)) MessageBox.Show(e.ErrorText); return e.Valid; }
         internal void RaiseInit() => PageInit?.Invoke(this, EventArgs.Empty);
         internal void RaiseCommit() => PageCommit?.Invoke(this, EventArgs.Empty);
+        /// <summary>Welcome and completion pages: the wizard's image beside them, their own title instead of the header.</summary>
+        internal virtual bool IsExterior => false;
     }
     public class WizardPageValidatingEventArgs : EventArgs { public WizardPageValidatingEventArgs(Direction d) { Direction = d; } public Direction Direction { get; } public bool Valid { get; set; } = true; public string ErrorText { get; set; } public ErrorIconType ErrorIconType { get; set; } }
     public enum ErrorIconType { Error, Warning, Information }
     public delegate void WizardPageValidatingEventHandler(object sender, WizardPageValidatingEventArgs e);
     public delegate void WizardPageCommitEventHandler(object sender, EventArgs e);
     public class WizardPage : BaseWizardPage { }
-    public class WelcomeWizardPage : BaseWizardPage { public string IntroductionText { get; set; } public string ProceedText { get; set; } }
-    public class CompletionWizardPage : BaseWizardPage { public string FinishText { get; set; } public string ProceedText { get; set; } }
+    /// <summary>The texts of a welcome or completion page: its title and introduction above the page's own controls,
+    /// the proceed text below them. The labels stay outermost whatever the code adds to the page.</summary>
+    internal sealed class ExteriorTexts
+    {
+        readonly BaseWizardPage page;
+        internal readonly Label Title = new Label { Dock = DockStyle.Top, Padding = new Padding(8, 12, 8, 4) };
+        internal readonly Label Intro = new Label { Dock = DockStyle.Top, Padding = new Padding(8, 4, 8, 8) };
+        internal readonly Label Proceed = new Label { Dock = DockStyle.Bottom, Padding = new Padding(8, 4, 8, 8) };
+        internal ExteriorTexts(BaseWizardPage page)
+        {
+            this.page = page;
+            Title.Font = new Font(SystemFonts.DefaultFont.FontFamily, 14, FontStyle.Bold);
+            page.Controls.Add(Proceed); page.Controls.Add(Intro); page.Controls.Add(Title);
+            foreach (var l in new[] { Title, Intro, Proceed }) l.TextChanged += (s, e) => Fit();
+            page.Resize += (s, e) => Fit();
+            page.ControlAdded += (s, e) => { if (e.Control != Title && e.Control != Intro && e.Control != Proceed) KeepOutside(); };
+        }
+        /// <summary>Docking starts from the last control: the labels go last, so they take their edges before the page's controls.</summary>
+        void KeepOutside() { int n = page.Controls.Count; page.Controls.SetChildIndex(Proceed, n - 1); page.Controls.SetChildIndex(Intro, n - 1); page.Controls.SetChildIndex(Title, n - 1); }
+        internal void Fit()
+        {
+            foreach (var l in new[] { Title, Intro, Proceed })
+            {
+                l.Visible = !string.IsNullOrEmpty(l.Text);
+                int w = Math.Max(50, page.ClientSize.Width - l.Padding.Horizontal);
+                l.Height = TextRenderer.MeasureText(l.Text ?? "", l.Font, new Size(w, int.MaxValue), TextFormatFlags.WordBreak).Height + l.Padding.Vertical;
+            }
+        }
+    }
+    public class WelcomeWizardPage : BaseWizardPage
+    {
+        readonly ExteriorTexts texts;
+        public WelcomeWizardPage() { texts = new ExteriorTexts(this); }
+        public string IntroductionText { get => texts.Intro.Text; set => texts.Intro.Text = value; }
+        public string ProceedText { get => texts.Proceed.Text; set => texts.Proceed.Text = value; }
+        protected override void OnTextChanged(EventArgs e) { texts.Title.Text = Text; base.OnTextChanged(e); }
+        internal override bool IsExterior => true;
+    }
+    public class CompletionWizardPage : BaseWizardPage
+    {
+        readonly ExteriorTexts texts;
+        public CompletionWizardPage() { texts = new ExteriorTexts(this); }
+        public string FinishText { get => texts.Intro.Text; set => texts.Intro.Text = value; }
+        public string ProceedText { get => texts.Proceed.Text; set => texts.Proceed.Text = value; }
+        protected override void OnTextChanged(EventArgs e) { texts.Title.Text = Text; base.OnTextChanged(e); }
+        internal override bool IsExterior => true;
+    }
     public class WizardPageCollection : List<BaseWizardPage>
     {
         readonly WizardControl owner;
@@ -163,36 +231,48 @@ namespace DevExpress.XtraWizard
         public new void Add(BaseWizardPage p) { Remove(p); base.Add(p); owner.Attach(p); }
         public void AddRange(BaseWizardPage[] pages) { foreach (var p in pages) Add(p); }
     }
-    /// <summary>A wizard: one page shown at a time, with Back/Next/Finish/Cancel buttons underneath.</summary>
+    /// <summary>A wizard: one page shown at a time, with Back/Next/Finish/Cancel buttons underneath. Interior pages get a
+    /// header with their Text and DescriptionText; welcome and completion pages show the wizard's Image beside them.</summary>
     public class WizardControl : Panel, ISupportInitialize
     {
         public ImageLayout ImageLayout { get; set; }
         readonly Panel host = new Panel { Dock = DockStyle.Fill };
-        readonly Label header = new Label { Dock = DockStyle.Top, Height = 40, Font = new Font(SystemFonts.DefaultFont.FontFamily, 11, FontStyle.Bold), Padding = new Padding(8, 8, 0, 0) };
+        readonly Panel header = new Panel { Dock = DockStyle.Top, Height = 58 };
+        readonly Label title = new Label { Dock = DockStyle.Top, Height = 26, Padding = new Padding(8, 8, 0, 0) };
+        readonly Label description = new Label { Dock = DockStyle.Fill, Padding = new Padding(16, 2, 8, 0) };
+        readonly PictureBox side = new PictureBox { Dock = DockStyle.Left, Visible = false, SizeMode = PictureBoxSizeMode.Normal };
         readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-        readonly Button back = new Button { Text = "< Back" }, next = new Button { Text = "Next >" }, cancel = new Button { Text = "Cancel" }, finish = new Button { Text = "Finish" };
+        readonly DevExpress.XtraEditors.SimpleButton back = new DevExpress.XtraEditors.SimpleButton { Text = "< Back" }, next = new DevExpress.XtraEditors.SimpleButton { Text = "Next >" },
+            cancel = new DevExpress.XtraEditors.SimpleButton { Text = "Cancel" }, finish = new DevExpress.XtraEditors.SimpleButton { Text = "Finish" }, help = new DevExpress.XtraEditors.SimpleButton { Text = "Help", Visible = false };
         BaseWizardPage selected;
+        Image image;
         public WizardControl()
         {
             Pages = new WizardPageCollection(this);
             Dock = DockStyle.Fill;
+            title.Font = new Font(SystemFonts.DefaultFont.FontFamily, 11, FontStyle.Bold);
+            header.Controls.Add(description); header.Controls.Add(title);
             buttons.Controls.AddRange(new Control[] { cancel, finish, next, back });
-            Controls.Add(host); Controls.Add(header); Controls.Add(buttons);
-            back.Click += (s, e) => Go(-1);
+            Controls.Add(host); Controls.Add(side); Controls.Add(header); Controls.Add(buttons);
+            Appearance.PageTitle.Changed += (s, e) => { if (Appearance.PageTitle.Options.UseFont) title.Font = Appearance.PageTitle.Font; };
+            back.Click += (s, e) => { var c = new WizardCommandButtonClickEventArgs(selected); PrevClick?.Invoke(this, c); if (!c.Handled && !c.Cancel) Go(-1); };
             next.Click += (s, e) => { var c = new WizardCommandButtonClickEventArgs(selected); NextClick?.Invoke(this, c); if (!c.Handled && !c.Cancel) Go(1); };
-            cancel.Click += (s, e) => { var c = new CancelEventArgs(); CancelClick?.Invoke(this, c); if (!c.Cancel) FindForm()?.Close(); };
-            finish.Click += (s, e) => { var c = new CancelEventArgs(); selected?.RaiseCommit(); FinishClick?.Invoke(this, c); if (!c.Cancel) FindForm()?.Close(); };
+            cancel.Click += (s, e) => { var c = new CancelEventArgs(); CancelClick?.Invoke(this, c); if (!c.Cancel) CloseForm(DialogResult.Cancel); };
+            finish.Click += (s, e) => { var c = new CancelEventArgs(); selected?.RaiseCommit(); FinishClick?.Invoke(this, c); if (!c.Cancel) CloseForm(DialogResult.OK); };
         }
         public WizardPageCollection Pages { get; }
+        /// <summary>Finish closes the wizard's form with OK, Cancel with Cancel.</summary>
+        void CloseForm(DialogResult result) { var f = FindForm(); if (f == null) return; f.DialogResult = result; if (!f.Modal) f.Close(); }
 
         public WizardStyle WizardStyle { get; set; }
-        public Image Image { get; set; }
+        /// <summary>The picture beside the welcome and completion pages.</summary>
+        public Image Image { get => image; set { image = value; UpdateHeader(); } }
         public ImageCollectionImageOptions ImageOptions { get; } = new ImageCollectionImageOptions();
         public string CancelText { get => cancel.Text; set => cancel.Text = value; }
         public string NextText { get => next.Text; set => next.Text = value; }
         public string PreviousText { get => back.Text; set => back.Text = value; }
         public string FinishText { get => finish.Text; set => finish.Text = value; }
-        public string HelpText { get; set; }
+        public string HelpText { get => help.Text; set => help.Text = value; }
         public bool UseAcceptButton { get; set; } = true;
         public bool UseCancelButton { get; set; } = true;
 
@@ -210,6 +290,8 @@ namespace DevExpress.XtraWizard
         public event CustomizeCommandButtonsEventHandler CustomizeCommandButtons;
         internal void Attach(BaseWizardPage p) { if (p.Parent != host) { host.Controls.Add(p); } p.Visible = selected == null && Pages.Count == 1 || p == selected; if (selected == null) SelectedPage = p; }
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); if (e.Control is BaseWizardPage p) { Controls.Remove(p); if (!Pages.Contains(p)) Pages.Add(p); } }
+        // the buttons are customized again when the wizard is shown (handlers attached after the designer's code take effect)
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); if (Visible && selected != null) UpdateButtons(); }
         public BaseWizardPage SelectedPage
         {
             get => selected;
@@ -224,27 +306,46 @@ namespace DevExpress.XtraWizard
                 value = c.Page ?? value;
                 selected = value;
                 foreach (var p in Pages) p.Visible = p == value;
-                header.Text = value.Text;
+                UpdateHeader();
                 value.RaiseInit();
                 UpdateButtons();
                 SelectedPageChanged?.Invoke(this, new WizardPageChangedEventArgs(prev, value, dir));
             }
         }
         public int SelectedPageIndex { get => Pages.IndexOf(selected); set { if (value >= 0 && value < Pages.Count) SelectedPage = Pages[value]; } }
+        /// <summary>A page's text or state changed: the header and buttons follow when it is the page shown.</summary>
+        internal void PageChanged(BaseWizardPage p) { if (p != null && p == selected) { UpdateHeader(); UpdateButtons(); } }
+        void UpdateHeader()
+        {
+            if (selected == null) return;
+            title.Text = selected.Text;
+            description.Text = selected.DescriptionText;
+            header.Visible = !selected.IsExterior;
+            side.Image = image;
+            side.Width = image?.Width ?? 0;
+            side.Visible = selected.IsExterior && image != null;
+        }
         void Go(int delta)
         {
             int i = Pages.IndexOf(selected) + delta;
             if (delta > 0 && selected != null && !selected.RaiseValidating()) return;
             if (i >= 0 && i < Pages.Count) SelectedPage = Pages[i];
         }
+        bool updating;
         void UpdateButtons()
         {
-            int i = Pages.IndexOf(selected);
-            back.Enabled = i > 0 && selected.AllowBack; next.Enabled = i < Pages.Count - 1 && selected.AllowNext; cancel.Enabled = selected.AllowCancel;
-            finish.Visible = selected is CompletionWizardPage || i == Pages.Count - 1; finish.Enabled = selected.AllowFinish; next.Visible = !finish.Visible;
-            var e = new CustomizeCommandButtonsEventArgs { Page = selected };
-            CustomizeCommandButtons?.Invoke(this, e);
-            back.Visible = e.PrevButton.Visible; cancel.Visible = e.CancelButton.Visible;
+            if (selected == null || updating) return;
+            updating = true;
+            try
+            {
+                int i = Pages.IndexOf(selected);
+                back.Enabled = i > 0 && selected.AllowBack; next.Enabled = i < Pages.Count - 1 && selected.AllowNext; cancel.Enabled = selected.AllowCancel; finish.Enabled = selected.AllowFinish;
+                bool last = selected is CompletionWizardPage || i == Pages.Count - 1;
+                var e = new CustomizeCommandButtonsEventArgs(selected, new WizardCommandButton(back, true), new WizardCommandButton(next, !last), new WizardCommandButton(finish, last), new WizardCommandButton(cancel, true), new WizardCommandButton(help, help.Visible));
+                CustomizeCommandButtons?.Invoke(this, e);
+                foreach (var b in new[] { e.PrevButton, e.NextButton, e.FinishButton, e.CancelButton, e.HelpButton }) b.Apply();
+            }
+            finally { updating = false; }
         }
         public void SetNextPage() => Go(1);
         public void SetPreviousPage() => Go(-1);
@@ -815,7 +916,16 @@ namespace DevExpress.XtraCharts
 }
 namespace DevExpress.XtraEditors.ButtonPanel
 {
-    public class IButtonProperties { public bool Enabled { get; set; } = true; public bool Visible { get; set; } = true; public object Tag { get; set; } public string Caption { get; set; } public bool Checked { get; set; } }
+    public class IButtonProperties
+    {
+        bool enabled = true, visible = true, isChecked; string caption;
+        public bool Enabled { get => enabled; set { enabled = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public bool Visible { get => visible; set { visible = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public object Tag { get; set; }
+        public string Caption { get => caption; set { caption = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public bool Checked { get => isChecked; set { isChecked = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        internal event EventHandler Changed;
+    }
 }
 namespace DevExpress.XtraEditors.Drawing { public class EditorButtonObjectInfoArgs : DevExpress.Utils.Drawing.ObjectInfoArgs { public DevExpress.XtraEditors.Controls.EditorButton Button { get; set; } } }
 namespace DevExpress.XtraEditors

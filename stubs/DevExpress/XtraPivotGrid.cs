@@ -45,7 +45,7 @@ namespace DevExpress.XtraPivotGrid
         public PivotGridField() { }
         public PivotGridField(string fieldName, PivotArea area) { FieldName = fieldName; Area = area; }
         public string Name { get; set; }
-        public string FieldName { get; set; }
+        public string FieldName { get => fieldName; set => fieldName = value ?? ""; } string fieldName = "";
         public string Caption { get; set; }
         public string UnboundFieldName { get; set; }
         public string UnboundExpression { get; set; }

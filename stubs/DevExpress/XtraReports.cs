@@ -733,13 +733,13 @@ namespace DevExpress.XtraReports.UI
         public void ExportToRtf(string path, RtfExportOptions options = null) { EnsureDocument(); PrintingSystem.ExportToRtf(path, options); }
         public void ExportToDocx(string path, DocxExportOptions options = null) { EnsureDocument(); PrintingSystem.ExportToDocx(path, options); }
         public void ExportToMail(string path) { EnsureDocument(); PrintingSystem.ExportToMail(path); }
-        public void Print() { }
-        public void Print(string printerName) { }
+        public void Print() => Print(null);
+        public void Print(string printerName) { EnsureDocument(); PrintingSystem.Print(printerName); }
         public void PrintDialog() { }
-        public void ShowPreview() => EnsureDocument();
-        public void ShowPreviewDialog() => EnsureDocument();
-        public void ShowRibbonPreview() => EnsureDocument();
-        public void ShowRibbonPreviewDialog() => EnsureDocument();
+        public void ShowPreview() { EnsureDocument(); PrintingSystem.ShowPreviewForm(PrintingSystem.PreviewFormEx, false); }
+        public void ShowPreviewDialog() { EnsureDocument(); PrintingSystem.ShowPreviewForm(PrintingSystem.PreviewFormEx, true); }
+        public void ShowRibbonPreview() { EnsureDocument(); PrintingSystem.ShowPreviewForm(PrintingSystem.PreviewRibbonFormEx, false); }
+        public void ShowRibbonPreviewDialog() { EnsureDocument(); PrintingSystem.ShowPreviewForm(PrintingSystem.PreviewRibbonFormEx, true); }
         public void ShowDesigner() { }
         public void ShowDesignerDialog() { }
         public void ShowRibbonDesigner() { }
@@ -854,7 +854,7 @@ namespace DevExpress.XtraReports.UI
         }
     }
 
-    /// <summary>Previews and prints a report (no print preview window in the stand-in: the document is created).</summary>
+    /// <summary>Previews and prints a report: the document is created and shown in the preview window.</summary>
     public class ReportPrintTool : IDisposable
     {
         public void ShowPageSetup() { }
@@ -865,15 +865,16 @@ namespace DevExpress.XtraReports.UI
         public DevExpress.XtraPrinting.Preview.PrintPreviewFormEx PreviewForm => (PrintingSystem as PrintingSystem)?.PreviewFormEx;
         public DevExpress.XtraPrinting.Preview.PrintPreviewRibbonFormEx PreviewRibbonForm => (PrintingSystem as PrintingSystem)?.PreviewRibbonFormEx;
         public bool AutoShowParametersPanel { get; set; }
-        public void ShowPreview() => Report.CreateDocument();
-        public void ShowPreviewDialog() => Report.CreateDocument();
-        public void ShowPreviewDialog(object lookAndFeel) => Report.CreateDocument();
-        public void ShowRibbonPreview() => Report.CreateDocument();
-        public void ShowRibbonPreview(object lookAndFeel) => Report.CreateDocument();
-        public void ShowRibbonPreviewDialog() => Report.CreateDocument();
-        public void ShowRibbonPreviewDialog(object lookAndFeel) => Report.CreateDocument();
-        public void Print() { }
-        public void Print(string printerName) { }
+        void Preview(bool ribbon, bool dialog) { Report.CreateDocument(); PrintingSystem.ShowPreviewForm(ribbon ? PrintingSystem.PreviewRibbonFormEx : PrintingSystem.PreviewFormEx, dialog); }
+        public void ShowPreview() => Preview(false, false);
+        public void ShowPreviewDialog() => Preview(false, true);
+        public void ShowPreviewDialog(object lookAndFeel) => Preview(false, true);
+        public void ShowRibbonPreview() => Preview(true, false);
+        public void ShowRibbonPreview(object lookAndFeel) => Preview(true, false);
+        public void ShowRibbonPreviewDialog() => Preview(true, true);
+        public void ShowRibbonPreviewDialog(object lookAndFeel) => Preview(true, true);
+        public void Print() => Print(null);
+        public void Print(string printerName) { if (PrintingSystem.Pages.Count == 0) Report.CreateDocument(); PrintingSystem.Print(printerName); }
         public bool? PrintDialog() => false;
         public void Dispose() { }
     }

@@ -453,7 +453,7 @@ namespace DevExpress.XtraTreeList.Columns
         public DevExpress.XtraTreeList.ShowButtonModeEnum ShowButtonMode { get; set; }
         bool visible; int visibleIndex = -1;
         public string Name { get; set; }
-        public string FieldName { get; set; }
+        public string FieldName { get => fieldName; set => fieldName = value ?? ""; } string fieldName = "";
         public string Caption { get; set; }
         public string CustomizationCaption { get; set; }
         public object Tag { get; set; }

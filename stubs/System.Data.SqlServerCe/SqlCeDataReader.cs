@@ -20,15 +20,19 @@ namespace System.Data.SqlServerCe
         }
 
         bool IsInt32(int i) => string.Equals(inner.GetDataTypeName(i), "INTEGER", StringComparison.OrdinalIgnoreCase);
+        // A computed column (no declared type, e.g. sum(a - b) of numeric columns) holding a real number is numeric in
+        // SQL Server Compact, so it is read as decimal, as the declared numeric columns are.
+        bool IsComputedReal(int i) => inner.GetDataTypeName(i) == "" && inner.GetFieldType(i) == typeof(double);
 
         public override object GetValue(int ordinal)
         {
             var v = inner.GetValue(ordinal);
             if (v is long l && l >= int.MinValue && l <= int.MaxValue && IsInt32(ordinal)) return (int)l;
+            if (v is double d && IsComputedReal(ordinal)) return (decimal)d;
             return v;
         }
 
-        public override Type GetFieldType(int ordinal) => IsInt32(ordinal) ? typeof(int) : inner.GetFieldType(ordinal);
+        public override Type GetFieldType(int ordinal) => IsInt32(ordinal) ? typeof(int) : IsComputedReal(ordinal) ? typeof(decimal) : inner.GetFieldType(ordinal);
         public override int GetValues(object[] values)
         {
             int n = Math.Min(values.Length, FieldCount);
@@ -50,7 +54,13 @@ namespace System.Data.SqlServerCe
         public override int GetOrdinal(string name) => inner.GetOrdinal(name);
         public override string GetDataTypeName(int ordinal) => IsInt32(ordinal) ? "int" : inner.GetDataTypeName(ordinal);
         public override bool IsDBNull(int ordinal) => inner.IsDBNull(ordinal);
-        public override DataTable GetSchemaTable() => inner.GetSchemaTable();
+        public override DataTable GetSchemaTable()
+        {
+            // The column types as GetFieldType gives them (DataTable.Load types its columns from here).
+            var t = inner.GetSchemaTable();
+            foreach (DataRow r in t.Rows) r[SchemaTableColumn.DataType] = GetFieldType((int)r[SchemaTableColumn.ColumnOrdinal]);
+            return t;
+        }
         public override IEnumerator GetEnumerator() => new DbEnumerator(this);
 
         public override bool GetBoolean(int ordinal) => Convert.ToBoolean(GetValue(ordinal), CultureInfo.InvariantCulture);

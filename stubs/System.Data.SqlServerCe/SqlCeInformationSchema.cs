@@ -108,6 +108,7 @@ CREATE TABLE INFORMATION_SCHEMA.REFERENTIAL_CONSTRAINTS (CONSTRAINT_CATALOG nvar
             if (!m.Success) return (declared ?? "", null, null, null);
             string type = m.Groups[1].Value.ToLowerInvariant();
             if (type == "integer") type = "int";
+            if (type == "decimal") type = "numeric"; // SQL CE reports its decimal columns as numeric
             if (type == "ntext" || type == "text" || type == "image") return (type, 536870911, null, null);
             if (!m.Groups[2].Success) return (type, null, null, null);
             if (type == "numeric" || type == "decimal") return (type, null, int.Parse(m.Groups[2].Value), m.Groups[3].Success ? int.Parse(m.Groups[3].Value) : 0);

@@ -32,8 +32,15 @@ public class IndexAdvisorTests
         var output = new StringWriter();
         var stdout = Console.Out;
         Console.SetOut(output);
+        // the advisor points the program's connection at its file: the other tests' database is put back after
+        var conn = tornevo.Core.Configuration.conn;
+        var (datasource, password) = (conn?.OtherDatasource, conn?.Password);
         try { tornevo.Core.Tools.Program.Main(new[] { $"Data Source={file};Password=advisor", query }); }
-        finally { Console.SetOut(stdout); }
+        finally
+        {
+            Console.SetOut(stdout);
+            if (conn != null) { conn.OtherDatasource = datasource; conn.Password = password; }
+        }
         return output.ToString();
     }
 

@@ -147,7 +147,8 @@ namespace DaltaVio
                 var classPairListType = this.ItemType == tornevo.Core.ActivityEnum.Sales ? tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.IncomeClassCategory : tornevo.Core.ORM.Model.myDATA.MyDataListTypesEnum.ExpensesClassCategory;
                 // The classification list depends on activity: income classifications for sales,
                 // expense classifications for purchases.
-                RepositoryItemTreeListLookUpEdit repoClassPair = DaltaVio.DX.Controls.DXLookup.CreateMyDataRepositoryItem(false, false);
+                // The pair's two columns (category, classification) are custom-field columns 01 and 02.
+                RepositoryItemTreeListLookUpEdit repoClassPair = DaltaVio.DX.Controls.DXLookup.CreateMyDataRepositoryItem(false, false, 2);
                 DaltaVio.DX.Modules.Reports.InvoiceDocReport.SetupEditorForClassificationPair(repoClassPair, classPairListType, true);
 
                 this.tlue_classification_pair.Properties.AutoHeight = false;

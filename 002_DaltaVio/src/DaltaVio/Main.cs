@@ -628,7 +628,8 @@ public class Main : MyRibbonForm
 
 	private void newInvoice_Click(object sender, EventArgs e)
 	{
-		MetaData.OpenUserControlInTab(typeof(InvoiceForm));
+		// -1: a new invoice (the parameterless constructor is the designer's and builds no MetaData).
+		MetaData.OpenUserControlInTab(typeof(InvoiceForm), null, -1);
 	}
 
 	private void newCostumer_Click(object sender, EventArgs e)

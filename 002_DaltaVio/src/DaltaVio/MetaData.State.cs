@@ -67,7 +67,11 @@ namespace DaltaVio
 
         public MyUserControl UserForm => userform;
 
-        public bool UserFormIsInitialized => userform == null || userform.IsInitialized;
+        /// <summary>
+        /// The screen has finished loading: EndInit for the screens that end it when their window is shown
+        /// (options, invoice); the others (customer, item) hide themselves while they load and are shown again at its end.
+        /// </summary>
+        public bool UserFormIsInitialized => userform == null || userform.IsInitialized || !userform.EndsInitOnFormShown && userform.Visible;
 
         /// <summary>
         /// The form that hosts the screen: the dialog it was opened in, else the window its

@@ -388,9 +388,13 @@ namespace DaltaVio
         /// Initialisation is completed only when the parent form is first shown; a null form is
         /// rejected at once.
         /// </summary>
+        /// <summary>The loading ends with EndInit when the host window is shown (SetEndInitOnFormShown).</summary>
+        public bool EndsInitOnFormShown { get; private set; }
+
         public virtual void SetEndInitOnFormShown(Form parentform)
         {
             if (parentform == null) throw new Exception();
+            EndsInitOnFormShown = true;
             parentform.Shown += (o, e) =>
             {
                 EndInit();

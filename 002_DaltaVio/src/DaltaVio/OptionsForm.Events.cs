@@ -103,7 +103,9 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 				optionsBindingSource.EndEdit();
 
 				// The company (the owner's customer record)
+				// Built from the edited row: every value of the row is written (the snapshot is empty).
 				var owner = new Individual(CustomersDataRow, null);
+				owner.AssignEmptyCurrent<Individual>(true);
 				var res_owner = Customers.Edit(new Provider<Individual>(owner, CurrentVersion), EditOptions.Default);
 				if (!res_owner.Finished && !res_owner.Handled)
 				{
@@ -113,6 +115,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 
 				// The options row
 				var opt = new Options(OptionsDataRow);
+				opt.AssignEmptyCurrent<Options>(true);
 				var provider = new Provider<Options>(opt);
 				var res_opt = OptionsAPI.ValidateEdit(provider);
 				if (res_opt.Finished)

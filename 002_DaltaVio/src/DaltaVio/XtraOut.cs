@@ -492,12 +492,6 @@ public class XtraOut : OutBase
         Application.UseWaitCursor = false;
     }
 
-    public bool Loaded
-    {
-        get;
-        set;
-    }
-
     public override bool IsInteractive => true;
 
     public override event IOut.LoadedChangedHandler LoadedChanged;

@@ -52,7 +52,9 @@ namespace DaltaVio
             Configuration.startup_filename = typeof(_Program).Assembly.Location;
             Configuration.startup_dir = Path.GetDirectoryName(Configuration.startup_filename);
             Configuration.Out = new XtraOut();
-            Configuration.Setup(DatabaseKindEnum.SqlCe, tornevo.Core.Properties.Settings.Default,
+            // The local single-file database unless a `dbkind:<kind>` switch names another connection.
+            Configuration.Setup(tornevo.Core.API.Utils.CommandLineUtils.HandleCommandLineArguments_DatabaseKind(args) ?? DatabaseKindEnum.SqlCe,
+                tornevo.Core.Properties.Settings.Default,
                 new[] { typeof(Configuration).Assembly.GetName().Name, typeof(_Program).Assembly.GetName().Name });
 
             // |DataDirectory| of the connection strings (DB_INIT, the database) is the program's data
@@ -64,10 +66,12 @@ namespace DaltaVio
             if (!admin.Finished) return -1;
             Configuration.AdminMethod = admin.Object;
 
+            // The licence library first: the command-line jobs (imports, owner switch) read the product key.
+            if (!tornevo.Core.Program.InitApi().Finished) return -1;
+
             var handled = tornevo.Program.CommandLineHandler.HandleArguments(false, args, out string login_owner);
             if (handled.HasValue) return handled.Value;
 
-            if (!tornevo.Core.Program.InitApi().Finished) return -1;
             tornevo.Core.Program.SetAppLockOrExit(FileLockTypeEnum.Global);
             tornevo.Core.Program.Start(login_owner);
 
@@ -79,8 +83,10 @@ namespace DaltaVio
             Application.Run(Splash);
 
             // The database is ready: the program's options and owner are read (Main's trial set-up
-            // names the owner through them).
+            // names the owner through them), with the shared lists every form reads
+            // (Configuration2.data: fields, countries, VAT rates, voucher types, categories).
             tornevo.Core.Program.Init();
+            Configuration.options?.UpdateOptionsObjects();
 
             // Main's Load runs the start-up sequence (owner, trial, first-run wizard, login). The
             // wizard may ask for a new start (Retry): Main closes itself and both forms are built
@@ -92,6 +98,14 @@ namespace DaltaVio
                 mainForm.Show();
             }
             while (mainForm.DialogResult == DialogResult.Retry && mainForm.IsDisposed);
+
+            // A command that needs the logged-in user (the data-migration flow) runs now and ends the program.
+            var afterlogin = tornevo.Program.CommandLineHandler.HandleArguments(true, args, out _);
+            if (afterlogin.HasValue)
+            {
+                tornevo.Core.Program.ReleaseResources();
+                return afterlogin.Value;
+            }
 
             Application.Run(mainFormNew);
 

@@ -110,8 +110,8 @@ namespace tornevo.Core.API
                 // Sets the protocol process-wide, affecting every later HTTPS request in the
                 // application, not only this one.
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                // The configured endpoint logged above is overridden here by a fixed URL.
-                RgWsPublic.Url = "https://www1.gsis.gr/webtax2/wsgsis/RgWsPublic/RgWsPublicPort";
+                // The endpoint is the configured one logged above (RgWsPublic takes it from the
+                // settings; its default is the service's address).
                
                 RgWsPublic.rgWsPublicAfmMethod(new RgWsPublicInputRtUser() { afmCalledFor = afm }, ref basic, ref firmact, ref todo1, ref error);
                 // The service reports business errors through the error out-parameter rather than

@@ -53,6 +53,13 @@ namespace tornevo.Core.Sql
             return dbType;
         }
 
+        /// <summary>
+        /// A SQL CE type is the SqlDbType of the same name; Numeric is Decimal and RowVersion is Timestamp.
+        /// </summary>
+        public override SqlDbType ConvertToSqlDbType<TDbType>(TDbType sqlCeDataType) => sqlCeDataType is DataType t
+            ? (t == DataType.Numeric ? SqlDbType.Decimal : t == DataType.RowVersion ? SqlDbType.Timestamp : (SqlDbType)Enum.Parse(typeof(SqlDbType), t.ToString()))
+            : base.ConvertToSqlDbType(sqlCeDataType);
+
         // Connection management with thread isolation
         public override DbConnection DbConnection(string connectionString, bool forcenew = false, SqlConnectionSettings? reliability = null)
         {

@@ -1066,7 +1066,9 @@ vtyp_code is not null AND   spde_visible = 1").ToList();
 
         static List<FPA> GetCurrentVATRates()
         {
-            return c.ORMListObject<FPA>("fpa_enabled = 1").ToList();
+            // Read afresh: the list is rebuilt after ResetCurrentVATRates (the VAT screen's save),
+            // when the query cache still holds the rates read before.
+            return c.ORMListObject<FPA>("fpa_enabled = 1", nocache: true).ToList();
         }
 
         static FPA zeroRate = null;

@@ -43,7 +43,7 @@ public class DbStatementTests
             var stats = Configuration.conn.DbStats;
             var (selects, inserts) = (stats.GetStats(DbOperationType.SelectQuery).Count, stats.GetStats(DbOperationType.InsertStatement).Count);
 
-            Configuration.conn.QueryScriptList("SELECT * FROM [Notes]", null, cs);
+            Configuration.conn.QueryScriptList("SELECT * FROM [Notes]", null, cs, nocache: true);
             Assert.True(alneria.Connectivity.ConnBase.TimeOperation(DbOperationType.InsertStatement, () => Thread.Sleep(20)).Object);
 
             Assert.Equal(selects + 1, stats.GetStats(DbOperationType.SelectQuery).Count);

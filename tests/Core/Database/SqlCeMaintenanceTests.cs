@@ -30,7 +30,7 @@ public class SqlCeMaintenanceTests
             Assert.Equal("new-pass", conn.Password);
             Assert.False(conn.CheckIfSQLDB(conn.GetCS("owner-pass"), silent: true).Result.isDB);
             Assert.True(conn.CheckIfSQLDB(conn.GetCS()).Result.isDB);
-            Assert.Single(conn.QueryScriptList("SELECT [item_code] FROM [Items]", null, conn.GetCS()));
+            Assert.Single(conn.QueryScriptList("SELECT [item_code] FROM [Items]", null, conn.GetCS(), nocache: true));
         }
         finally
         {

@@ -88,4 +88,18 @@ public class MyDataSendTests
         var error = r.Items.OfType<MyDataResultItem>().Single();
         Assert.Equal(("203", "Invalid VAT category", 2), (error.Code, error.Message, error.Index));
     }
+
+    [Fact] // a refused key (401) is a technical error of the send, shown with the 401 text
+    public void RefusedKey_IsATechnicalError()
+    {
+        TestDb.Start();
+        using var aade = new LocalHttp((_, _) => (401, "application/json", "{\"statusCode\":401,\"message\":\"Access denied\"}"));
+
+        var r = MyDataRequest.SendInvoices(new InvoicesDoc { invoice = new[] { Invoice("103") } }, creds: new MyDataCredentials("u", "wrong", aade.Url + "myDATA")).GetAwaiter().GetResult();
+
+        Assert.True(r.HasErrors);
+        var technical = MyDataRequest.GetTechnicalError(r);
+        Assert.Equal(System.Net.HttpStatusCode.Unauthorized, technical.StatusCode);
+        Assert.StartsWith(Resource1.MyData_TechnicalError_401, MyDataRequest.GetTechnicalErrorMessage(technical));
+    }
 }

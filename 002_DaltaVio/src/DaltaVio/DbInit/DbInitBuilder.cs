@@ -5,10 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Newtonsoft.Json.Linq;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.ORM;
 using tornevo.Core.ORM.Model;
+using alneria.API.DBTasks.Upgrade;
 
 namespace DaltaVio.DbInit
 {
@@ -17,9 +19,12 @@ namespace DaltaVio.DbInit
     /// shipped: one table per table named by the model classes (ClassAttributes.TableName), with
     /// the primary key as an identity column and one column per bound model field, typed from
     /// its property; each table with versions (TableVersions) also gets its versions table. The
-    /// first start copies this file into the user's data folder and the version upgrades then
-    /// run on it (Deployment.IsFirstRun). The file carries the trial password, as the shipped
-    /// DB_INIT did (Conn.GetCS_INIT).
+    /// first start copies this file into the user's data folder (Deployment.IsFirstRun). The file
+    /// carries the trial password, as the shipped DB_INIT did (Conn.GetCS_INIT). The base rows
+    /// that no step of the code makes (countries, VAT rates, categories, the internal customer,
+    /// the voucher types the code names) and the columns that only raw SQL names come from
+    /// Data/DB_INIT.json beside it; then the code's version steps run on the file, as they ran
+    /// on the shipped one (columns, indexes, lists of values, messages, flows, roles).
     /// </summary>
     public static class DbInitBuilder
     {
@@ -50,24 +55,138 @@ namespace DaltaVio.DbInit
         /// <summary>Creates the database file with every model table.</summary>
         public static void Build(string file, string password)
         {
+            Deployment.CreateDirectories(); // the build logs into the application's folder
             var cs = $"Data Source={file};Password={password};Persist Security Info=True";
             using (var engine = new SqlCeEngine(cs))
                 engine.CreateDatabase();
+            var seedfile = Path.Combine(Path.GetDirectoryName(file), SeedFilename);
+            var seed = File.Exists(seedfile) ? JObject.Parse(File.ReadAllText(seedfile)) : new JObject();
+            var steptables = (seed["stepTables"] as JArray)?.Select(t => (string)t).ToArray() ?? new string[0];
             using (var conn = new SqlCeConnection(cs))
             {
                 conn.Open();
-                foreach (var sql in SchemaScript())
+                foreach (var sql in SchemaScript(steptables))
+                    Execute(conn, sql);
+                Seed(conn, seed);
+            }
+            RunUpgradeSteps(file);
+        }
+
+        /// <summary>
+        /// The code's version steps (tornevo.Core.Upgrade and its classes), oldest version first: the
+        /// once-per-database steps (columns, indexes, fixes) and the global-data steps (the master rows
+        /// that the user databases copy from DB_INIT), then the steps after every upgrade. The user
+        /// database steps (UpgradeMasterSingleDb) copy from DB_INIT and are not run on it.
+        /// </summary>
+        static void RunUpgradeSteps(string file)
+        {
+            var steps = SafeTypes(typeof(Upgrade).Assembly).Where(t => typeof(Upgrade).IsAssignableFrom(t))
+                .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string))
+                .Select(m => (method: m, attr: m.GetCustomAttributes(typeof(UpgradeDbAttribute), true).Cast<UpgradeDbAttribute>().FirstOrDefault()))
+                .Where(m => m.attr != null && (m.attr.Kind & (UpgradeKind.OncePerDb | UpgradeKind.GlobalData | UpgradeKind.AfterUpgrade)) != 0)
+                .OrderBy(m => VersionKey(m.attr.Version))
+                .ThenBy(m => m.attr.Kind.HasFlag(UpgradeKind.OncePerDb) ? 0 : 1)
+                .ToList();
+            // The steps also reach the program's database and DB_INIT through the connection's
+            // defaults: the program's database is this file, and DB_INIT (what the user database
+            // steps copy from) a copy of its base rows.
+            var conn = Configuration.conn;
+            var settings = tornevo.Core.Properties.Settings.Default;
+            var (otherdatasource, init_cs, password) = (conn.OtherDatasource, settings.DB_INITConnectionString, conn.Password);
+            var source = file + ".base";
+            File.Copy(file, source, true);
+            conn.OtherDatasource = file;
+            conn.Password = ""; // the file has the trial password
+            settings[nameof(settings.DB_INITConnectionString)] = $"Data Source={source};Password=;Persist Security Info=True";
+            try
+            {
+                foreach (var (method, attr) in steps)
                 {
                     try
                     {
-                        using (var cmd = new SqlCeCommand(sql, conn))
-                            cmd.ExecuteNonQuery();
+                        Log.WriteLine($"DB_INIT: {attr.Version} {method.DeclaringType.Name}.{method.Name}");
+                        // Each step reads the rows the earlier ones wrote (a step checks for its
+                        // record before it adds it), not the query cache of before.
+                        tornevo.Core.Caching.CacheCommon.Clear();
+                        method.Invoke(null, new object[] { conn.GetCS() });
                     }
                     catch (Exception e)
                     {
-                        Log.WriteLine($"DB_INIT: {e.Message}\n{sql}");
+                        Log.WriteLine($"DB_INIT: {method.Name} failed: {e.InnerException ?? e}");
                     }
                 }
+                // A later step's text of a key replaces the earlier one (the step updates the row
+                // it finds; run back to back here, some steps add a second row instead).
+                conn.ExecuteScript("DELETE FROM [Messages] WHERE mess_code NOT IN (SELECT MAX(mess_code) FROM [Messages] GROUP BY mess_name, mess_lang)", conn.GetCS());
+            }
+            finally
+            {
+                conn.OtherDatasource = otherdatasource;
+                conn.Password = password;
+                settings[nameof(settings.DB_INITConnectionString)] = init_cs;
+                File.Delete(source);
+                // The lists the steps read are of DB_INIT: the program reads them again from its own database.
+                alneria.Connectivity.ConnBase.schemas.Clear();
+                tornevo.Core.Caching.CacheCommon.Clear();
+                tornevo.Core.PersistentData.CommonLists.ResetRoles();
+                tornevo.Core.PersistentData.CommonLists.ResetRoleCapabilities();
+                tornevo.Core.PersistentData.CommonLists.ResetCustomFields();
+                tornevo.Core.PersistentData.ObjectLists.ResetListOfValues();
+                tornevo.Core.PersistentData.CommonLists.ResetMessages();
+                tornevo.Core.PersistentData.ObjectLists.ResetVoucherTypes();
+                tornevo.Core.PersistentData.ObjectLists.ResetVoucherTypeRelated();
+                tornevo.Core.PersistentData.ObjectLists.ResetItems();
+                tornevo.Core.PersistentData.ObjectLists.ResetInvoiceTypeItems();
+            }
+        }
+
+        /// <summary>A version ("2.04.14b", "Master_2_01_25") as a sortable key.</summary>
+        static string VersionKey(string version)
+            => string.Join(".", System.Text.RegularExpressions.Regex.Matches(version ?? "", @"\d+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value.PadLeft(4, '0')));
+
+        /// <summary>The base rows beside the program (Data/DB_INIT.json): tables without a model class and columns, then rows.</summary>
+        public const string SeedFilename = "DB_INIT.json";
+
+        static void Seed(SqlCeConnection conn, JObject seed)
+        {
+            foreach (var t in (seed["schema"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            {
+                var columns = ((JObject)t.Value["columns"]).Properties().Select(c => new KeyValuePair<string, string>(c.Name, (string)c.Value)).ToList();
+                if (t.Value["key"] != null)
+                    Execute(conn, CreateTable(t.Name, (string)t.Value["key"], columns, null));
+                else // a model table: the columns its raw SQL reads
+                    foreach (var c in columns)
+                        Execute(conn, $"ALTER TABLE [{t.Name}] ADD {ColumnDecl(c)}");
+            }
+            foreach (var t in (seed["rows"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            {
+                // The rows keep their codes (the lists and voucher types name each other by code).
+                Execute(conn, $"SET IDENTITY_INSERT [{t.Name}] ON");
+                foreach (JObject row in t.Value)
+                {
+                    var cols = row.Properties().ToList();
+                    Execute(conn, $"INSERT INTO [{t.Name}] ({string.Join(", ", cols.Select(c => "[" + c.Name + "]"))}) VALUES ({string.Join(", ", cols.Select((c, i) => "@p" + i))})",
+                        cols.Select(c => (c.Value as JValue)?.Value ?? DBNull.Value).ToArray());
+                }
+                Execute(conn, $"SET IDENTITY_INSERT [{t.Name}] OFF");
+            }
+        }
+
+        static void Execute(SqlCeConnection conn, string sql, object[] values = null)
+        {
+            try
+            {
+                using (var cmd = new SqlCeCommand(sql, conn))
+                {
+                    for (int i = 0; i < (values?.Length ?? 0); i++)
+                        cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                    cmd.ExecuteNonQuery();
+                }
+            }
+            catch (Exception e)
+            {
+                Log.WriteLine($"DB_INIT: {e.Message}\n{sql}");
             }
         }
 
@@ -75,7 +194,7 @@ namespace DaltaVio.DbInit
         /// The CREATE TABLE statements of the model: the model classes of the core and of the
         /// program, grouped by table (a table's columns are those of every class stored in it).
         /// </summary>
-        public static List<string> SchemaScript()
+        public static List<string> SchemaScript(string[] steptables = null)
         {
             var assemblies = new[] { typeof(ORMObject).Assembly, typeof(DbInitBuilder).Assembly }.Distinct();
             var tables = new Dictionary<string, (string key, Dictionary<string, string> columns, string versions)>(StringComparer.OrdinalIgnoreCase);
@@ -90,6 +209,9 @@ namespace DaltaVio.DbInit
                 catch (Exception) { continue; }
                 if (string.IsNullOrEmpty(meta?.Table) || meta.TableType == alneria.Connectivity.TableTypeEnum.View || !string.IsNullOrEmpty(meta.IsTableVersionsOf))
                     continue;
+                // A class that takes its table from its base class (a report row, a user account)
+                // adds only the table's own fields; the others come from the joins that read it.
+                var own = Attribute.GetCustomAttribute(type, typeof(ClassAttributes), false) != null;
                 if (!tables.TryGetValue(meta.Table, out var t))
                 {
                     t = (meta.PrimaryKeyField, new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase), meta.TableVersions);
@@ -106,9 +228,12 @@ namespace DaltaVio.DbInit
                 foreach (var kv in props)
                 {
                     var ma = kv.Value?.ModelAttr;
-                    if (ma == null || string.IsNullOrWhiteSpace(ma.Field) || ma.IsCustomField || ma.UnboundFunction != null || !string.IsNullOrEmpty(ma.ExtraTable))
+                    if (ma == null || string.IsNullOrWhiteSpace(ma.Field) || ma.IsCustomField || ma.UnboundFunction != null || !string.IsNullOrEmpty(ma.ExtraTable) || ma.NonUpdatable)
                         continue;
                     var field = ma.Field.Trim('[', ']');
+                    var prefix = (t.key ?? meta.PrimaryKeyField)?.Split('_')[0] + "_";
+                    if (!own && prefix != "_" && !field.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                        continue;
                     if (field.Contains(" ") || field.Contains("(") || field.Contains("."))
                         continue;
                     if (!t.columns.ContainsKey(field))
@@ -116,8 +241,14 @@ namespace DaltaVio.DbInit
                 }
             }
 
+            // Columns the code keeps per user on the master tables (read by raw SQL and the upgrade
+            // steps, no model field of their own).
+            foreach (var (table, field) in alneria.Connectivity.ConnBase.UserEditableColumns)
+                if (tables.TryGetValue(table, out var t) && !t.columns.ContainsKey(field))
+                    t.columns[field] = field.Contains("favourite") ? "int" : field.Contains("machine_sign") || field.Contains("notactive") ? "bit" : "nvarchar(4000)";
+
             var script = new List<string>();
-            foreach (var kv in tables.Where(x => !x.Key.Contains(".")).OrderBy(x => x.Key))
+            foreach (var kv in tables.Where(x => !x.Key.Contains(".") && steptables?.Contains(x.Key, StringComparer.OrdinalIgnoreCase) != true).OrderBy(x => x.Key))
             {
                 var key = kv.Value.key;
                 // A table whose classes name no key field: its "<prefix>_code" column is the key.
@@ -166,15 +297,17 @@ namespace DaltaVio.DbInit
             sb.Append("CREATE TABLE [").Append(table).Append("] (");
             var parts = new List<string>();
             if (key != null)
-                parts.Add($"[{key}] int IDENTITY(1,1) NOT NULL PRIMARY KEY");
+                parts.Add($"[{key}] int IDENTITY({alneria.Connectivity.ConnBase.GetMaxInternalCode(table)},1) NOT NULL PRIMARY KEY"); // codes below the seed are the shipped rows
             // A new record is visible, and a flag is off, until a value is given: the start inserts
             // the owner and its options with only a key and reads them back as visible ones
             // (Deployment.CreateNewOwnerRecord), and the model unboxes flags as bool.
-            foreach (var c in columns)
-                parts.Add($"[{c.Key}] {c.Value} NULL" + (c.Value != "bit" ? "" : c.Key.EndsWith("_visible", StringComparison.OrdinalIgnoreCase) ? " DEFAULT 1" : " DEFAULT 0"));
+            parts.AddRange(columns.Select(ColumnDecl));
             sb.Append(string.Join(", ", parts)).Append(")");
             return sb.ToString();
         }
+
+        static string ColumnDecl(KeyValuePair<string, string> c)
+            => $"[{c.Key}] {c.Value} NULL" + (c.Value != "bit" ? "" : c.Key.EndsWith("_visible", StringComparison.OrdinalIgnoreCase) ? " DEFAULT 1" : " DEFAULT 0");
 
         /// <summary>
         /// The column type of a property (enums as integers unless stored by name; their first

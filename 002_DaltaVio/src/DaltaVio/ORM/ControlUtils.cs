@@ -8,7 +8,11 @@ namespace DaltaVio.ORM {
     /// Binds the non-public Control.CreateControl(bool) once; the true argument forces creation
     /// even for controls that are not visible.
     /// </summary>
-    static readonly Action<Control, bool> CreateControlFunc = (Action<Control, bool>)Delegate.CreateDelegate(typeof(Action<Control, bool>), typeof(Control).GetMethod("CreateControl", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(bool) }, null));
+    static readonly MethodInfo CreateControlMethod = typeof(Control).GetMethod("CreateControl", BindingFlags.NonPublic | BindingFlags.Instance, null, new Type[] { typeof(bool) }, null);
+    // Mono's Control has no CreateControl(bool): there reading Handle creates the window, also of a hidden control.
+    static readonly Action<Control, bool> CreateControlFunc = CreateControlMethod != null
+      ? (Action<Control, bool>)Delegate.CreateDelegate(typeof(Action<Control, bool>), CreateControlMethod)
+      : (c, all) => { var handle = c.Handle; foreach (Control child in c.Controls) CreateControls(child); };
 
     /// <summary>
     /// Creates handles for a control tree: an uncreated control is created whole, while an already

@@ -87,7 +87,7 @@ namespace tornevo.Core.ORM.Model
             set;
         }
 
-        [ModelAttributes(Field = "ttac_vatamoundkind")]
+        [ModelAttributes(Field = "ttac_vatamountkind")]
         public VatAmountKind VatAmountKind
         {
             get;

@@ -345,7 +345,7 @@ namespace tornevo.Core.ORM.Model
 
         public bool AllowsSelfPricingNonEu => MyDataInvoiceTypeNonEU != null && PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceTypeNonEU.Value, EntityEnum.SelfPricing).Condition != RuleEnum.Empty;
 
-        public bool AllowsNegativeValuesInLines => MyDataInvoiceType != null && PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceType.Value, EntityEnum.AllowsNegativeValuesInLines).Condition != RuleEnum.Empty;
+        public bool AllowsNegativeValuesInLines => MyDataInvoiceType != null && (PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceType.Value, EntityEnum.AllowsNegativeValuesInLines)?.Condition ?? RuleEnum.Empty) != RuleEnum.Empty;
         
         public RuleEnum MyDataRule_PaymentMethods()
         {

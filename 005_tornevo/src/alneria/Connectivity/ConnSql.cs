@@ -1432,7 +1432,7 @@ WHERE       1 = 1 " +
                     source.Open();
 
                 var columns = conn_target.GetTableFields(table, cs_target).Select(x => x["COLUMN_NAME"].ToString()).ToArray();
-                var where = new[] { where_condition, internal_records_condition }.ToText(" AND ");
+                var where = new[] { where_condition, internal_records_condition }.ToText(" AND ", removeempty: true);
 
                 using (DbCommand SelectCommand = source.CreateCommand())
                 {

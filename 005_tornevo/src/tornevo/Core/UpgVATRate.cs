@@ -32,7 +32,7 @@ public class UpgVATRate : UpgradeStep<FPA>
                                             {
                                                 !countryname.IsEmpty() ? "cntr_name = @cntr_name" : null!, !iso2code.IsEmpty() ? "cntr_iso3166_2 = @cntr_iso3166_2" : null!
                                             }
-                                               .ToText(" AND "),
+                                               .ToText(" AND ", removeempty: true),
                                             new()
                                             {
                                                 {

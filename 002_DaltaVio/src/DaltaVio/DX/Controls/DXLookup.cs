@@ -306,7 +306,9 @@ namespace DaltaVio.DX.Controls
             // is 01, giving FieldName CustomField01.
             for (int i = 0; i < number_customfields; i++)//for deep switch category, add custom fields, defaulting as invisible
             {
-                var copy = cat_name.Copy();
+                // A shallow copy: the column already belongs to the tree list, and the deep copy also
+                // cloned the tree control and its native drawing objects (freed twice, a crash under Mono).
+                var copy = cat_name.Copy(false);
                 var suffix = (i + 1).ToString("D2");
                 copy.Name = "tlc_customfield" + suffix;
                 copy.FieldName = "CustomField" + suffix;

@@ -29,7 +29,11 @@ namespace DevExpress.MailClient.Win {
         /// </summary>
         public static bool UpdateDatasources = false;
 
-        protected internal MetaData metadata { get => Metadata; set => Metadata = value; }
+        /// <summary>
+        /// The module's ribbon commands (its own MetaData; the list of a CollectionView keeps the
+        /// editing MetaData its Init receives in Metadata).
+        /// </summary>
+        protected internal MetaData metadata;
         /// <summary>The filter of the module's list (date range and the ribbon's filter buttons).</summary>
         public FilterCriteriaManager FilterCriteriaManager { get; set; }
         /// <summary>The module is shown without the navigator's transition.</summary>

@@ -163,6 +163,7 @@ namespace DevExpress.MailClient.Win {
             AddItem(rbgFiles, "PivotSave", "Αποθήκευση", "save/save.svg");
             AddItem(rbgFiles, "PivotLoad", "Άνοιγμα", "actions/open.svg");
 
+            AddGroup(homePage, "rpgInvoicesFilterData", "Φίλτρα"); // the invoices' filter group (Invoices hides it)
             var rpgFilterData = AddGroup(homePage, "rpgFilterData", "Περίοδος");
             AddDateItem(rpgFilterData, "datefrom", "Από");
             AddDateItem(rpgFilterData, "dateto", "Έως");
@@ -184,8 +185,10 @@ namespace DevExpress.MailClient.Win {
                 AddItem(rpgImport, tag, Caption(tag), null);
 
             var rpgLayout = AddGroup(viewPage, "rpgLayout", "Προβολή");
-            foreach (var tag in new[] { "columnchooser", "selectlayout", "restorelayout", "expandcollapsegroup", "invokefilter", "reload" })
+            foreach (var tag in new[] { "columnchooser", "restorelayout", "expandcollapsegroup", "invokefilter", "reload" })
                 AddItem(rpgLayout, tag, Caption(tag), null);
+            // The saved layouts of the list (ListPresenter.UpdateSelectedLayouts fills its editor).
+            AddEditItem(rpgLayout, "selectlayout", Caption("selectlayout"), new RepositoryItemComboBox());
             bbiShowPreview = AddItem(rpgLayout, "ShowPreview", "Προεπισκόπηση", null);
             bbiShowPreview.ButtonStyle = BarButtonStyle.Check;
             foreach (var tag in new[] { "rightpanel", "FlipLayout", "RotateLayout", "GroupingSummaries", "ResetColumns" }) {
@@ -246,14 +249,17 @@ namespace DevExpress.MailClient.Win {
         BarButtonItem AddItem(RibbonPageGroup group, string tag, string caption, string svg) {
             var item = new BarButtonItem(ribbonControl.Manager, string.IsNullOrEmpty(caption) ? tag : caption) { Name = tag, Tag = tag };
             if (svg != null) item.ImageOptions.ImageUri.Uri = svg;
+            ribbonControl.Items.Add(item);
             group.ItemLinks.Add(item);
             return item;
         }
 
-        BarEditItem AddDateItem(RibbonPageGroup group, string tag, string caption) {
-            var edit = new RepositoryItemDateEdit();
+        BarEditItem AddDateItem(RibbonPageGroup group, string tag, string caption) => AddEditItem(group, tag, caption, new RepositoryItemDateEdit());
+
+        BarEditItem AddEditItem(RibbonPageGroup group, string tag, string caption, RepositoryItem edit) {
             ribbonControl.RepositoryItems.Add(edit);
             var item = new BarEditItem(ribbonControl.Manager, edit) { Name = tag, Tag = tag, Caption = caption, EditWidth = 100 };
+            ribbonControl.Items.Add(item);
             group.ItemLinks.Add(item);
             return item;
         }
@@ -405,6 +411,7 @@ namespace DevExpress.MailClient.Win {
                     tag.Module.Visible = false;
                     container.Controls.Add(tag.Module);
                     tag.Module.InitModule(ribbon, group);
+                    (tag.Module as VoucherTypes_UI)?.Init(0); // the list of all voucher types
                     OpenModules.Add(tag.Module);
                 }
                 if (CurrentModule != null && CurrentModule != tag.Module) {

@@ -107,7 +107,7 @@ namespace tornevo.Core.API
         fpa_code <> {vts.Code}    
 AND     COALESCE(cntr_code,1) = {vts.CountryCode}
 AND     fpa_type = {vts.RateCategory}
-AND     fpa_enabled = 0"
+AND     fpa_enabled = 0", nocache: true
             );
 
             if (all.Any())
@@ -181,7 +181,7 @@ AND     fpa_enabled = 0"
             var list2 = Configuration.conn.ORMListObject<FPA>(
                 $@"
         fpa_code <> {obj.Code}    
-AND     COALESCE(cntr_code,1) = {obj.CountryCode}"
+AND     COALESCE(cntr_code,1) = {obj.CountryCode}", nocache: true   // the rates just saved, not the cached list of the first check
             );
 
             // Only one enabled rate per country and category.

@@ -19,7 +19,7 @@ namespace DaltaVio.DX.Modules.Reports
 {
     class InvoiceDocFromOtherReport : InvoiceDocReport
     {
-        internal InvoiceDocFromOtherReport() : base(DataEntityEnum.invoicerowtype)
+        internal InvoiceDocFromOtherReport() : base(DataEntityEnum.InvoiceDocFromOtherReport)
         {
             // When base initialization did not finish, Columns and Fields are left as the base set
             // them and none of the setup below runs.

@@ -853,9 +853,10 @@ namespace DaltaVio.DX.Modules.Reports
 
 		public override void Init(MetaData metadata, GridControl gc, PivotGridControl pc)
 		{
-			// Init returns at once and setup runs on a thread-pool task; the await at the end only
-			// makes the method async.
-			_ = Task.Run(() => InitAsync(metadata, gc, pc));
+			// The setup binds ribbon buttons and reads their controls, so it runs on the UI thread
+			// (beside the other reports' Init, which bind to the same MetaData); the await at the
+			// end only makes the method async.
+			_ = InitAsync(metadata, gc, pc);
 		}
 
 		public async Task InitAsync(MetaData metadata, GridControl gc, PivotGridControl pc)

@@ -352,9 +352,11 @@ namespace tornevo.Core.ORM.Model
                             {
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }
-                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it).
-                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType);
-                            p.SetValue(this, enumtype != null && enumtype.IsEnum && !(row[ma.Field] is Enum) ? Enum.ToObject(enumtype, row[ma.Field]) : row[ma.Field], null);
+                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it);
+                            // an enum saved by name (SaveEnumAsString) takes it back from the name.
+                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                            p.SetValue(this, !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
+                                : row[ma.Field] is string name ? Enum.Parse(enumtype, name) : Enum.ToObject(enumtype, row[ma.Field]), null);
                         }
                     }
                 }
@@ -440,9 +442,11 @@ namespace tornevo.Core.ORM.Model
                                 // as Modified.
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }                                
-                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it).
-                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType);
-                            p.SetValue(this, enumtype != null && enumtype.IsEnum && !(row[ma.Field] is Enum) ? Enum.ToObject(enumtype, row[ma.Field]) : row[ma.Field], null);
+                            // A nullable enum takes the stored number as the enum (as the CLR unboxes it);
+                            // an enum saved by name (SaveEnumAsString) takes it back from the name.
+                            var enumtype = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+                            p.SetValue(this, !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
+                                : row[ma.Field] is string name ? Enum.Parse(enumtype, name) : Enum.ToObject(enumtype, row[ma.Field]), null);
                         }
                     }
                 }
@@ -586,14 +590,16 @@ namespace tornevo.Core.ORM.Model
         /// The value of this record for the custom field named cufi_name (null when the entity has
         /// no such field).
         /// </summary>
-        public object GetCustomFieldValue(string cufi_name)
+        public object GetCustomFieldValue(string cufi_name) => CustomFieldProperty(cufi_name)?.GetValue(this, null);
+
+        /// <summary>The slot (_custom00..) that holds the custom field named cufi_name, null when the entity has none.</summary>
+        PropertyInfo CustomFieldProperty(string cufi_name)
         {
             var defs = DBMetaData.Table == null ? null : GetSortedcustomfields_ForEntity(DBMetaData.Table);
             int ind = defs == null ? -1 : Array.FindIndex(defs, d => d.cufi_name == cufi_name);
             if (ind < 0) return null;
-            var prop = GetOrderedProps().FirstOrDefault(p => p.Name.StartsWith("_custom")
+            return GetOrderedProps().FirstOrDefault(p => p.Name.StartsWith("_custom")
                         && int.TryParse(ModelAttributes[GetType()][p].Field, out int i) && i == ind);
-            return prop?.GetValue(this, null);
         }
 
         /// <summary>
@@ -667,7 +673,7 @@ namespace tornevo.Core.ORM.Model
                 {
                     this_prop.Key.SetValue(to, from_ref.GetValue(@from, null), null);
                 }
-                else if (overwrite)
+                else if (overwrite && this_prop.Key.CanWrite) // computed properties (IsPrivateIndividual) have no setter
                 {
                     if (this_prop.Key.DeclaringType.IsValueType)
                         this_prop.Key.SetValue(to, Activator.CreateInstance(this_prop.Key.DeclaringType), null);
@@ -857,12 +863,12 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// An unknown name makes FirstOrDefault return null, and the call then throws
-        /// NullReferenceException.
+        /// name is a slot (_custom02) or, as Invoices.CalculateDefaultCustomFields passes it, a custom field's name;
+        /// an entity without that custom field has nothing to set.
         /// </summary>
         public void SetCustomFieldValue(string name, object value)
         {
-            GetOrderedProps().FirstOrDefault(p => p.Name == name).SetValue(this, value);
+            (GetOrderedProps().FirstOrDefault(p => p.Name == name) ?? CustomFieldProperty(name))?.SetValue(this, value);
         }
 
         public virtual void LoadForeignKeyObjects(bool ondemand = true)
@@ -914,12 +920,10 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// A new record (Code below 1) also counts as internal.
+        /// A built-in record (stored, code below 1000). A new record (Code below 1) is not one: its
+        /// callers refuse to change internal records (CountryVATAPI, ReportsAPI, ItemForm).
         /// </summary>
-        /// <summary>
-        /// The opposite of IsUserRecord: a built-in record (code below 1000), or a new one.
-        /// </summary>
-        public bool IsInternalRecord => !IsUserRecord();
+        public bool IsInternalRecord => Code > 0 && !IsUserRecord();
 
         public bool IsUserRecord()
         {

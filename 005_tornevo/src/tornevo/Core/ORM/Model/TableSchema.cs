@@ -246,7 +246,7 @@ namespace tornevo.Core.ORM.Model
       // The visibility filter is added only when a visible value is asked for and the metadata
       // names a visible key; otherwise the count takes no visibility condition, but the result is
       // still stored in the visible or hidden slot.
-      if (visibleValue != null && DBMetaData.VisibleKey != null)
+      if (visibleValue != null && DBMetaData?.VisibleKeyField != null)
       {
         dbparams = dbparams ?? new DBParameters(Db);
         var visibleParam = Db.SetDbParameter<bool>(DBMetaData.VisibleKey, visibleValue.Value);
@@ -254,9 +254,7 @@ namespace tornevo.Core.ORM.Model
         visibleWhere = Db.ToSqlWhereClause(new DbParameter[] { visibleParam });
       }
 
-      // dbparams is dereferenced here, so a call without a visibility filter must pass parameters
-      // of its own.
-      var ret = CountRecordsBase(cstring, dbparams.ToArray(), where, visibleWhere);
+      var ret = CountRecordsBase(cstring, dbparams?.ToArray(), where, visibleWhere);
 
       if (visibleValue == null)
         LastCountedNoRecords = ret;

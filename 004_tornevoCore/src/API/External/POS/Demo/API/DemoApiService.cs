@@ -135,7 +135,8 @@ namespace tornevo.Core.API.External.POS.Demo.API
             // With no demo manager no error is added and Object stays null, unlike GetSessionById.
             if (manager is DemoTransactionManager demoManager)
             {
-                var sessions = demoManager.Sessions.GetAll("PaymentsSessions");
+                // "PaymentsSessions" is the store's name, not the sessions': no name filter.
+                var sessions = demoManager.Sessions.GetAll(null);
                 result.Object = sessions;
             }
 

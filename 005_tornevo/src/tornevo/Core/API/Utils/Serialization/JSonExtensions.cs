@@ -21,7 +21,7 @@ public static class JSonExtensions
 
         try
         {
-            var json = obj.ToDefaultString();
+            var json = obj.ToDefaultString(tojson: true);
             if (json != null)
             {
                 result.Object = json;
@@ -40,7 +40,7 @@ public static class JSonExtensions
                     var back = JsonConvert.DeserializeObject<T>(json, settings.Get());
                     // Compares the text of a second serialization, so differences in property
                     // order or formatting also count as a mismatch.
-                    if (back == null || back.ToDefaultString() is { } backJson && backJson != json)
+                    if (back == null || back.ToDefaultString(tojson: true) is { } backJson && backJson != json)
                     {
                         result.AddWarning("Validation failed: deserialized object does not match original.");
                     }

@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using System.Linq;
+using Core.Tests;
+using Spectre.Console;
+using Spectre.Console.Testing;
+using tornevo.Core;
+using tornevo.Program;
+using Xunit;
+
+namespace DaltaVio.Tests;
+
+/// <summary>
+/// A4-A10: the command-line jobs, through CommandLineHandler.HandleArguments as _Program.Main calls it (after the
+/// licence library is started, on the program's database): a value ends the program with that exit code, null lets the
+/// start go on. The licence stand-in refuses, so the jobs that need a product key stop at the licence check.
+/// </summary>
+[Collection("AnsiConsole")]
+public class CommandLineHandlerTests
+{
+    static (int? exit, string login, ScriptedOut io, string console) Run(bool loggedIn, OutResult[] answers, params string[] args)
+    {
+        TestDb.Start();
+        Configuration.startup_filename ??= typeof(_Program).Assembly.Location;
+        tornevo.Core.Program.InitApi();
+        var io = new ScriptedOut(answers);
+        var (previousOut, previousConsoleOut, previousConsole) = (Configuration.Out, Configuration.ConsoleOut, AnsiConsole.Console);
+        // The switches set process-wide state (query log, safe mode, sign box): put back for the other tests.
+        var state = (Configuration.DebugLevel, Configuration.LogQueriesForScript, Configuration.InSafeMode, Configuration.SIGNBOX);
+        var console = new TestConsole();
+        AnsiConsole.Console = console;
+        Configuration.Out = io;
+        try
+        {
+            var exit = CommandLineHandler.HandleArguments(loggedIn, args, out var login);
+            Probe?.Invoke();
+            return (exit, login, io, console.Output);
+        }
+        finally
+        {
+            Probe = null;
+            (Configuration.Out, Configuration.ConsoleOut, AnsiConsole.Console) = (previousOut, previousConsoleOut, previousConsole);
+            (Configuration.DebugLevel, Configuration.LogQueriesForScript, Configuration.InSafeMode, Configuration.SIGNBOX) = state;
+        }
+    }
+
+    /// <summary>Reads the process-wide state a switch set, before Run puts it back.</summary>
+    static Action Probe;
+
+    static int Customers() => Configuration.conn.QueryScriptList("SELECT * FROM [Customers]").Count();
+
+    [Theory]
+    [InlineData("import_customers")] // A4
+    [InlineData("import_items")]     // A5
+    public void AnImportAsksFirstThenStopsAtTheLicenceCheck(string job)
+    {
+        var before = Customers();
+
+        var error = Record.Exception(() => Run(false, new[] { OutResult.Yes }, job, "/tmp/none.xlsx"));
+
+        Assert.IsAssignableFrom<wyDay.TurboActivate.TurboActivateException>(error?.GetBaseException());
+        Assert.Equal(before, Customers());
+    }
+
+    [Fact]
+    public void AnImportTheUserDeclinesEndsTheProgramWithNothingImported()
+    {
+        var (exit, _, io, _) = Run(false, new[] { OutResult.Cancel }, "IMPORT_CUSTOMERS", "/tmp/none.xlsx");
+
+        Assert.Equal(0, exit);
+        Assert.Contains(io.Shown, s => s.text.Contains("/tmp/none.xlsx"));
+    }
+
+    [Fact]
+    public void AnImportWithoutAFileIsNoImport()
+    {
+        Assert.Null(Run(false, new OutResult[0], "import_customers").exit);
+    }
+
+    [Fact]
+    public void OfflineActivationStopsAtTheLicenceLibrary()
+    {
+        // A6: the key is checked (refused: shown, the request goes on), then the licence library refuses to write the
+        // activation request and the job stops there; Cancel ends the program at once.
+        var error = Record.Exception(() => Run(false, new[] { OutResult.Yes }, "offline_request", "KEY-1"));
+
+        Assert.IsAssignableFrom<wyDay.TurboActivate.TurboActivateException>(error);
+        Assert.Equal(0, Run(false, new[] { OutResult.No }, "offline_request").exit);
+    }
+
+    [Fact]
+    public void DeactivationAsksAndEndsTheProgram()
+    {
+        // A7: OK deactivates (the licence library has no key to deactivate), Cancel does nothing; 0 either way.
+        var cancelled = Run(false, new[] { OutResult.Cancel }, "deactivate");
+        Assert.Equal(0, cancelled.exit);
+        Assert.Single(cancelled.io.Shown);
+
+        Assert.Equal(0, Run(false, new[] { OutResult.OK }, "deactivate").exit);
+    }
+
+    [Fact]
+    public void StartSwitchesSetTheLoginOwnerAndTheSignBoxAndTheStartGoesOn()
+    {
+        // A8: login:<owner> is the first argument; box:<name> may stand anywhere.
+        string box = null;
+        var safe = false;
+        Probe = () => (box, safe) = (Configuration.SIGNBOX, Configuration.InSafeMode);
+        var (exit, login, _, _) = Run(false, new OutResult[0], "login:owner2", "box:ALGOBOX");
+        Assert.Null(exit);
+        Assert.Equal("owner2", login);
+        Assert.Equal("AlgoBox", box);
+
+        Probe = () => safe = Configuration.InSafeMode;
+        Assert.Null(Run(false, new OutResult[0], "SafeMode").exit);
+        Assert.True(safe);
+    }
+
+    [Fact]
+    public void DebugModeStartAndStopKeepTheMarkerFileAcrossStarts()
+    {
+        var marker = Path.Combine(Configuration.app_dir ?? "", "debugmode");
+        try
+        {
+            Assert.Equal(0, Run(false, new[] { OutResult.OK }, "debugmode-start").exit);
+            Assert.True(File.Exists(marker));
+
+            Assert.Equal(0, Run(false, new[] { OutResult.Cancel }, "debugmode-stop").exit);
+            Assert.True(File.Exists(marker));
+
+            Assert.Equal(0, Run(false, new[] { OutResult.OK }, "debugmode-stop").exit);
+            Assert.False(File.Exists(marker));
+        }
+        finally { File.Delete(marker); }
+    }
+
+    [Fact]
+    public void TheDatabaseKindSwitchNamesTheConnection()
+    {
+        // A8 `dbkind:` (read by _Program.Main before Configuration.Setup): any position, case ignored, one colon only.
+        Assert.Equal(alneria.Connectivity.DatabaseKindEnum.Sqlite,
+            tornevo.Core.API.Utils.CommandLineUtils.HandleCommandLineArguments_DatabaseKind(new[] { "safemode", "dbkind:sqlite" }));
+        Assert.Null(tornevo.Core.API.Utils.CommandLineUtils.HandleCommandLineArguments_DatabaseKind(new[] { "dbkind:sqlite:x" }));
+        Assert.Null(tornevo.Core.API.Utils.CommandLineUtils.HandleCommandLineArguments_DatabaseKind(new[] { "dbkind:oracle" }));
+    }
+
+    [Fact]
+    public void SqlFromAMissingFileIsAnErrorAndEndsTheProgram()
+    {
+        // A9: the file is checked; the content of an existing one is only read and the start goes on.
+        var (exit, _, _, console) = Run(false, new OutResult[0], "exec_file", "/tmp/no_such_script.sql");
+        Assert.Equal(0, exit);
+        Assert.Contains("/tmp/no_such_script.sql", console);
+
+        Assert.Null(Run(false, new OutResult[0], "query_text", "SELECT 1").exit);
+    }
+
+    [Fact]
+    public void TheMigrationFlowWaitsForTheLoginThenNeedsTheUsersRemoteId()
+    {
+        // A10: before the login the start goes on; after it (_Program.Main's second call) the flow is prepared and
+        // stops with an error for a local user without a remote id.
+        Assert.Null(Run(false, new OutResult[0], "DataMigrationFlow").exit);
+
+        var (exit, _, _, console) = Run(true, new OutResult[0], "datamigrationflow");
+
+        Assert.Equal(-1, exit);
+        Assert.NotEqual("", console);
+    }
+
+    [Fact]
+    public void AfterTheLoginOtherArgumentsLeaveTheStartAlone()
+    {
+        Assert.Null(Run(true, new[] { OutResult.OK }, "deactivate").exit);
+        Assert.Null(Run(true, new OutResult[0], "owner:x", "datamigrationflow").exit);
+    }
+}

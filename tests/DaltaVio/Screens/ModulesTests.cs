@@ -1,0 +1,90 @@
+using System.IO;
+using System.Linq;
+using DaltaVio.DX.Modules;
+using DaltaVio.DX.Modules.Office;
+using DevExpress.MailClient.Win;
+using DevExpress.Spreadsheet;
+using tornevo.Core;
+using tornevo.Core.ORM.Model;
+using Xunit;
+
+namespace DaltaVio.Tests.Screens;
+
+/// <summary>The modules of the main window's navigator: the lists of invoices, contacts and voucher types, the office documents.</summary>
+[Collection("AnsiConsole")]
+public class ModulesTests
+{
+    [Fact] // B10: the invoices of the period, with the voucher-type commands of the ribbon
+    public void TheInvoicesModuleOpens() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var module = ScreenUi.Show(main, main.nbgInvoices);
+
+        Assert.IsType<Invoices>(module);
+        Assert.True(module.Visible);
+        Assert.Empty(ui.Dialogs);
+    });
+
+    [Fact] // B43: the digital client register opens from the invoices' ribbon on its dashboard of the stored records
+    public void TheDigitalClientRegisterOpensFromTheInvoices() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        ScreenUi.Show(main, main.nbgInvoices);
+
+        main.Getbbi("digitalclients").PerformClick();
+        ScreenUi.Pump(1000);
+
+        var register = System.Windows.Forms.Application.OpenForms.OfType<DaltaVio.Mod.DigitalClients.MainRibbonForm>().Single();
+        Assert.True(register.Visible);
+        Assert.Empty(ui.Dialogs);
+    });
+
+    [Fact] // B13: the customers list holds neither the program's owner nor the internal customer
+    public void ContactsListTheCustomersButNotTheOwner() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var rows = ScreenUi.Rows(ScreenUi.Show(main, main.nbgContacts)).Cast<Customer>().ToList();
+
+        Assert.DoesNotContain(rows, c => c.Code == Configuration.opt_cust_code);
+        Assert.DoesNotContain(rows, c => c.Code == Data.InternalCustomer.Code);
+        Assert.Empty(ui.Dialogs);
+    });
+
+    [Fact] // B20: every enabled voucher type is listed
+    public void VoucherTypesListTheEnabledTypes() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var rows = ScreenUi.Rows(ScreenUi.Show(main, main.VoucherTypesGroup)).Cast<VoucherType>().ToList();
+
+        var enabled = Configuration.conn.QueryScriptList("select vtyp_code from VoucherTypes where vtyp_isleaf = 1 and vtyp_enabled = 1 and vtyp_visible = 1 and vtyp_relative is null");
+        Assert.NotEmpty(rows);
+        Assert.Equal(enabled.Select(r => (int)r["vtyp_code"]).OrderBy(c => c), rows.Select(v => v.Code).OrderBy(c => c));
+    });
+
+    [Fact] // B45: the spreadsheet's default workbook is saved when the user leaves it, with what was typed
+    public void TheSpreadsheetKeepsWhatWasTyped() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var sheet = (OfficeSpreadsheet)ScreenUi.Show(main, main.SpreadsheetGroup);
+        sheet.SpreadsheetControl.Document.Worksheets[0]["B2"].Value = "Τεμάχια 12";
+
+        ScreenUi.Show(main, main.nbgDesktop);
+
+        using var saved = new Workbook();
+        saved.LoadDocument(Path.Combine(Configuration.app_data_dir, "Default.xlsx"));
+        Assert.Equal("Τεμάχια 12", saved.Worksheets[0]["B2"].Value.TextValue);
+    });
+
+    [Fact] // B45: the word processor's default document is saved when the user leaves it, and opens again with its text
+    public void TheWordProcessorKeepsItsDocument() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var word = (OfficeWordProcessing)ScreenUi.Show(main, main.WordProcessingGroup);
+        word.RichEditControl.Text = "Σημείωμα προς τον λογιστή";
+
+        ScreenUi.Show(main, main.nbgDesktop);
+
+        using var reopened = new OfficeWordProcessing();
+        Assert.Contains("Σημείωμα προς τον λογιστή", reopened.RichEditControl.Text);
+    });
+}
