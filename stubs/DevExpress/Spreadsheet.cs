@@ -393,7 +393,9 @@ namespace DevExpress.Spreadsheet
             }
             else
             {
-                var book = new XLWorkbook(stream);
+                // ClosedXML reads the loaded package again when it saves: it keeps a copy of its own (the caller closes its stream).
+                var copy = new MemoryStream(); stream.CopyTo(copy); copy.Position = 0;
+                var book = new XLWorkbook(copy);
                 xl.Dispose(); xl = book;
             }
             activeIndex = 0;

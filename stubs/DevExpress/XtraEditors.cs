@@ -113,6 +113,16 @@ namespace DevExpress.XtraEditors
             }
         }
         protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
+        /// <summary>A grid cell's editor: its Properties are the column's repository item itself (the item's events see it
+        /// as sender), its value the cell's, set without events.</summary>
+        internal static BaseEdit CreateInPlace(RepositoryItem item, object value)
+        {
+            var edit = item == null ? new TextEdit() : CreateFor(item);
+            if (item != null) edit.properties = item;
+            edit.editValue = value;
+            if (item is RepositoryItemGridLookUpEditBase g) g.View.RefreshData();
+            return edit;
+        }
         internal static BaseEdit CreateFor(RepositoryItem item) => item switch
         {
             RepositoryItemToggleSwitch => new ToggleSwitch(),
@@ -160,7 +170,6 @@ namespace DevExpress.XtraEditors
         /// <summary>Sets the value (from code when fromCode, else from the control underneath) and raises the events.</summary>
         protected internal bool SetEditValue(object value, bool fromCode)
         {
-            if (value is DBNull) value = null;
             if (Equals(editValue, value) && !(value is IList)) { if (fromCode) UpdateInnerFromValue(); return false; }
             var changing = new ChangingEventArgs(editValue, value);
             EditValueChanging?.Invoke(this, changing);
@@ -170,17 +179,25 @@ namespace DevExpress.XtraEditors
             if (fromCode) UpdateInnerFromValue();
             if (!fromCode) { IsModified = true; Properties.RaiseModified(this); Modified?.Invoke(this, EventArgs.Empty); }
             OnEditValueChanged();
-            if (!fromCode) WriteBindings();
+            WriteBindings();
             return true;
         }
-        /// <summary>What the user enters reaches the bound data source at once: Mono's ContainerControl.Validate does
-        /// nothing, so a value still in the focused editor when a ribbon command saves (no focus change, no Validating)
-        /// would never be written by an OnValidation binding.</summary>
+        /// <summary>A changed value (entered or set by code) reaches the bound data source at once: Mono's
+        /// ContainerControl.Validate does nothing and its EndCurrentEdit pulls nothing, so a value still in the editor when
+        /// a command saves would never be written by an OnValidation binding. The binding's own push (the source's value
+        /// already) writes nothing.</summary>
         void WriteBindings()
         {
             foreach (Binding b in DataBindings)
                 if (b.PropertyName == nameof(EditValue) && b.DataSourceUpdateMode != DataSourceUpdateMode.Never)
-                    try { b.WriteValue(); } catch (Exception) { }
+                    try
+                    {
+                        var row = b.BindingManagerBase?.Current;
+                        var pd = row == null ? null : TypeDescriptor.GetProperties(row).Find(b.BindingMemberInfo.BindingField, true);
+                        if (pd != null && Repository.LookUpRows.KeyEquals(pd.GetValue(row), editValue)) continue;
+                        b.WriteValue();
+                    }
+                    catch (Exception) { }
         }
         protected void UpdateInnerFromValue()
         {
@@ -264,7 +281,7 @@ namespace DevExpress.XtraEditors
             var mask = Properties.Mask;
             if (mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.Numeric) value = decimal.TryParse(text, NumberStyles.Any, mask.Culture ?? CultureInfo.CurrentCulture, out var d) ? d : string.IsNullOrEmpty(text) ? null : (object)text;
             else if (mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.DateTime || mask.MaskType == DevExpress.XtraEditors.Mask.MaskType.DateOnly) value = DateTime.TryParse(text, mask.Culture ?? CultureInfo.CurrentCulture, DateTimeStyles.None, out var dt) ? dt : string.IsNullOrEmpty(text) ? null : (object)text;
-            else if (text.Length == 0 && EditValue == null) value = null;
+            else if (text.Length == 0 && EditValue is null or DBNull) value = EditValue;
             return Properties.RaiseParseEditValue(this, value);
         }
         protected override void UpdateInner(object value)
@@ -380,6 +397,7 @@ namespace DevExpress.XtraEditors
             var c = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown, FlatStyle = FlatStyle.Standard };
             c.SelectedIndexChanged += (s, e) => { if (IsUpdatingInner) return; var it = ItemAt(c.SelectedIndex); if (c.SelectedIndex >= 0) SetEditValue(ValueOfItem(it), false); OnSelectedIndexChanged(); };
             c.TextChanged += (s, e) => { if (!IsUpdatingInner && c.DropDownStyle == ComboBoxStyle.DropDown && c.SelectedIndex < 0) SetEditValue(c.Text.Length == 0 ? null : c.Text, false); };
+            c.DropDown += (s, e) => { if (ItemsList.Count != c.Items.Count) RefillItems(); }; // (a list that tells no changes)
             HookComboPopup(c);
             return c;
         }
@@ -473,6 +491,15 @@ namespace DevExpress.XtraEditors
         public object GetColumnValue(string fieldName) => Repository.LookUpRows.Value(GetSelectedDataRow(), fieldName);
         public object GetColumnValue(LookUpColumnInfo column) => GetColumnValue(column?.FieldName);
         public void RefreshEditValue3() => RefillItems();
+        IBindingList watched;
+        /// <summary>Rows added to or removed from the data source after binding show in the list.</summary>
+        protected override void OnPropertiesChanged()
+        {
+            var list = ((Properties.DataSource as IListSource)?.GetList() ?? Properties.DataSource) as IBindingList;
+            if (list != watched) { if (watched != null) watched.ListChanged -= DataSourceListChanged; watched = list; if (list != null) list.ListChanged += DataSourceListChanged; }
+            base.OnPropertiesChanged();
+        }
+        void DataSourceListChanged(object sender, ListChangedEventArgs e) { if (IsDisposed) watched.ListChanged -= DataSourceListChanged; else RefillItems(); }
         public event ProcessNewValueEventHandler ProcessNewValue;
         public event EventHandler<EventArgs> AutoSearch;
     }
@@ -643,7 +670,7 @@ namespace DevExpress.XtraEditors
             try { v = value == null ? 0 : Convert.ToDecimal(value); } catch (Exception) { }
             n.Value = Math.Max(n.Minimum, Math.Min(n.Maximum, v));
         }
-        public decimal Value { get => EditValue == null ? 0 : Convert.ToDecimal(EditValue); set => EditValue = value; }
+        public decimal Value { get => EditValue is null or DBNull ? 0 : Convert.ToDecimal(EditValue); set => EditValue = value; }
         public event SpinEventHandler Spin;
     }
     public class SpinEventArgs : HandledEventArgs { public bool IsSpinUp { get; set; } }
@@ -882,7 +909,7 @@ namespace DevExpress.XtraEditors
         ProgressBar Bar => (ProgressBar)inner;
         protected override void OnPropertiesChanged() { base.OnPropertiesChanged(); if (inner is ProgressBar b) { b.Minimum = Properties.Minimum; b.Maximum = Math.Max(Properties.Minimum, Properties.Maximum); b.Step = Properties.Step; } }
         protected override void UpdateInner(object value) { if (inner is ProgressBar b) { int v = 0; try { v = Convert.ToInt32(value ?? 0); } catch (Exception) { } b.Value = Math.Max(b.Minimum, Math.Min(b.Maximum, v)); } }
-        public int Position { get => EditValue == null ? 0 : Convert.ToInt32(EditValue); set => EditValue = value; }
+        public int Position { get => EditValue is null or DBNull ? 0 : Convert.ToInt32(EditValue); set => EditValue = value; }
         public void PerformStep() => Position = Math.Min(Properties.Maximum, Position + Properties.Step);
         public void Increment(int value) => Position = Math.Min(Properties.Maximum, Position + value);
         public void ResetProgress() => Position = Properties.Minimum;
@@ -908,7 +935,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemTrackBar Properties => (RepositoryItemTrackBar)base.Properties;
         protected override void OnPropertiesChanged() { base.OnPropertiesChanged(); if (inner is TrackBar t) { t.Minimum = Properties.Minimum; t.Maximum = Math.Max(Properties.Minimum, Properties.Maximum); t.SmallChange = Properties.SmallChange; t.LargeChange = Properties.LargeChange; t.TickFrequency = Properties.TickFrequency; } }
         protected override void UpdateInner(object value) { if (inner is TrackBar t) { int v = 0; try { v = Convert.ToInt32(value ?? 0); } catch (Exception) { } t.Value = Math.Max(t.Minimum, Math.Min(t.Maximum, v)); } }
-        public int Value { get => EditValue == null ? 0 : Convert.ToInt32(EditValue); set => EditValue = value; }
+        public int Value { get => EditValue is null or DBNull ? 0 : Convert.ToInt32(EditValue); set => EditValue = value; }
         public event EventHandler ValueChanged;
     }
     public class ZoomTrackBarControl : TrackBarControl { public override string EditorTypeName => "ZoomTrackBarControl"; }

@@ -466,7 +466,7 @@ namespace DevExpress.XtraEditors
             base.ItemCheck += (s, e) =>
             {
                 if (filling) return;
-                if (e.Index >= 0 && e.Index < items.Count) items[e.Index].CheckState = e.NewValue;
+                if (e.Index >= 0 && e.Index < items.Count) ((List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>)items)[e.Index].CheckState = e.NewValue;
                 BeginInvokeSafe(() => ItemCheck?.Invoke(this, new DevExpress.XtraEditors.Controls.ItemCheckEventArgs(e.Index, e.NewValue)));
             };
         }
@@ -489,9 +489,9 @@ namespace DevExpress.XtraEditors
         public void CheckAll() { foreach (var i in items) i.CheckState = CheckState.Checked; Refill(); }
         public void UnCheckAll() { foreach (var i in items) i.CheckState = CheckState.Unchecked; Refill(); }
         public void SetItemChecked2(int index, bool value) { }
-        public new void SetItemChecked(int index, bool value) { if (index >= 0 && index < items.Count) { items[index].CheckState = value ? CheckState.Checked : CheckState.Unchecked; Refill(); } }
-        public new bool GetItemChecked(int index) => index >= 0 && index < items.Count && items[index].CheckState == CheckState.Checked;
-        public object GetItemValue(int index) => index >= 0 && index < items.Count ? items[index].Value : null;
+        public new void SetItemChecked(int index, bool value) { if (index >= 0 && index < items.Count) { ((List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>)items)[index].CheckState = value ? CheckState.Checked : CheckState.Unchecked; Refill(); } }
+        public new bool GetItemChecked(int index) => index >= 0 && index < items.Count && ((List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>)items)[index].CheckState == CheckState.Checked;
+        public object GetItemValue(int index) => index >= 0 && index < items.Count ? ((List<DevExpress.XtraEditors.Controls.CheckedListBoxItem>)items)[index].Value : null;
         public string GetItemText2(int index) => null;
      public void BeginInit() { } public void EndInit() { } }
 

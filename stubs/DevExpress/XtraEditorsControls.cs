@@ -245,7 +245,7 @@ namespace DevExpress.XtraEditors.Controls
         public new void Clear() { base.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
         public void BeginUpdate() { }
         public void EndUpdate() => Changed?.Invoke(this, EventArgs.Empty);
-        public string GetCheckedValues(string separator = ", ") => string.Join(separator, this.Where(i => i.CheckState == CheckState.Checked).Select(i => i.Value));
+        public List<object> GetCheckedValues() => this.Where(i => i.CheckState == CheckState.Checked).Select(i => i.Value).ToList();
         public void AddEnum(Type enumType) { foreach (var v in Enum.GetValues(enumType)) Add(v, v.ToString()); }
     }
 

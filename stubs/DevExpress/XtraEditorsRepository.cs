@@ -352,7 +352,8 @@ namespace DevExpress.XtraEditors.Repository
         public void PopulateViewColumns() { View.Columns.Clear(); foreach (PropertyDescriptor p in LookUpRows.Properties(DataSource)) View.Columns.AddVisible(p.Name); }
         DevExpress.XtraGrid.Views.Base.ColumnView view;
         public override string EditorTypeName => "GridLookUpEditBase";
-        public DevExpress.XtraGrid.Views.Base.ColumnView View { get => view ??= CreateViewInstance(); set => view = value; }
+        public DevExpress.XtraGrid.Views.Base.ColumnView View { get => view ??= Own(CreateViewInstance()); set => view = Own(value); }
+        DevExpress.XtraGrid.Views.Base.ColumnView Own(DevExpress.XtraGrid.Views.Base.ColumnView v) { if (v != null) v.LookUpOwner = this; return v; }
         public DevExpress.XtraGrid.Views.Base.ColumnView PopupView { get => View; set => View = value; }
         protected virtual DevExpress.XtraGrid.Views.Base.ColumnView CreateViewInstance() => new DevExpress.XtraGrid.Views.Grid.GridView();
         public bool AutoComplete { get; set; }

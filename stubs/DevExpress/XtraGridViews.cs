@@ -382,7 +382,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void Print() { }
         public void PrintDialog() { }
         public bool CanShowEditor => true;
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        /// <summary>The editor of the cell being edited (made from the column's repository item; the grid's text box takes the typing).</summary>
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor { get; internal set; }
         public bool IsEditing => GridControl?.InnerGrid.IsCurrentCellInEditMode ?? false;
     }
 
@@ -499,6 +500,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void PopulateColumns(object dataSource) { props = DevExpress.XtraEditors.Repository.LookUpRows.Properties(dataSource); PopulateColumns(); }
         public void PopulateColumns(Type type) { props = TypeDescriptor.GetProperties(type); PopulateColumns(); }
         bool IsMain => GridControl != null && GridControl.MainView == this;
+        internal RepositoryItemLookUpEditBase LookUpOwner;
         void BuildGridColumns()
         {
             if (!IsMain) return;
@@ -523,10 +525,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void RefreshData()
         {
             var gc = GridControl;
-            if (gc == null) return;
+            if (gc == null && LookUpOwner == null) return;
             var focusedRow = GetRow(focusedRowHandle);
-            var all = DevExpress.XtraEditors.Repository.LookUpRows.Of(gc.DataSource, gc.DataMember);
-            props = DevExpress.XtraEditors.Repository.LookUpRows.Properties(gc.DataSource, gc.DataMember);
+            // (a grid look-up's popup view shows the look-up's rows)
+            var source = gc != null ? gc.DataSource : LookUpOwner.DataSource;
+            var all = DevExpress.XtraEditors.Repository.LookUpRows.Of(source, gc?.DataMember);
+            props = DevExpress.XtraEditors.Repository.LookUpRows.Properties(source, gc?.DataMember);
             IEnumerable<object> list = all;
             var filters = new List<CriteriaOperator>();
             if (ActiveFilterEnabled && activeFilter is not null) filters.Add(activeFilter);
@@ -617,6 +621,14 @@ namespace DevExpress.XtraGrid.Views.Base
             if (col.ColumnEdit is RepositoryItemLookUpEditBase lk) value = lk.Rows.FirstOrDefault(r => lk.GetRowDisplayText(r) == Convert.ToString(value)) is object picked ? LookUpRows.Value(picked, lk.ValueMember) : lk.GetKeyValueByDisplayValue(value) ?? value;
             else if (col.ColumnEdit is RepositoryItemImageComboBox ic) value = ic.Items.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().FirstOrDefault(i => i.Description == Convert.ToString(value)) is DevExpress.XtraEditors.Controls.ImageComboBoxItem item ? item.Value : value;
             else if (col.ColumnEdit is RepositoryItemCheckEdit ck) value = string.Equals(Convert.ToString(value), "true", StringComparison.OrdinalIgnoreCase) || Convert.ToString(value) == "✔" ? ck.ValueChecked : ck.ValueUnchecked;
+            if (ActiveEditor != null && col.ColumnEdit != null)
+            {
+                // the cell's editor takes the value and validates it (its repository item's Validating) before the row gets it
+                ActiveEditor.EditValue = ActiveEditor is DevExpress.XtraEditors.BaseSpinEdit && value is string text && decimal.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out var number) ? number : value;
+                var v = new CancelEventArgs(); col.ColumnEdit.RaiseValidating(ActiveEditor, v);
+                if (v.Cancel) return;
+                value = ActiveEditor.EditValue;
+            }
             SetRowCellValue(e.RowIndex, col, value);
         }
         /// <summary>The texts a look-up or combo cell offers: its rows' or items' display texts.</summary>
@@ -634,6 +646,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var dgv = GridControl.InnerGrid;
             choicesDrop?.Close();
+            var edited = dgv.CurrentCell == null ? null : ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex);
+            if (edited != null) ActiveEditor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(edited.ColumnEdit, GetRowCellValue(dgv.CurrentCell.RowIndex, edited));
             if (!(e.Control is TextBox tb) || dgv.CurrentCell == null) return;
             var choices = ChoicesOf(ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex)?.ColumnEdit);
             tb.AutoCompleteMode = AutoCompleteMode.None;
@@ -650,7 +664,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var r = dgv.GetCellDisplayRectangle(dgv.CurrentCell.ColumnIndex, dgv.CurrentCell.RowIndex, false);
             dgv.BeginInvoke((Action)(() => { if (dgv.IsCurrentCellInEditMode && choicesDrop == drop) drop.Show(dgv, new Point(r.Left, r.Bottom)); }));
         }
-        internal void OnGridCellEndEdit() { choicesDrop?.Close(); choicesDrop = null; }
+        internal void OnGridCellEndEdit() { choicesDrop?.Close(); choicesDrop = null; ActiveEditor?.Dispose(); ActiveEditor = null; }
         internal void OnGridCurrentCellChanged()
         {
             if (filling) return;
@@ -806,10 +820,14 @@ namespace DevExpress.XtraGrid.Views.Base
             var list = ListBindingHelper.GetList(GridControl?.DataSource, GridControl?.DataMember ?? "") as IBindingList;
             if (list == null || !list.AllowNew) return;
             var row = list.AddNew();
-            (row as IEditableObject)?.EndEdit();
+            // The new row is initialized before it is added (InitNewRow may set what a filter of the list asks for).
             RefreshData();
             int h = rows.IndexOf(row);
             if (h >= 0) { FocusedRowHandle = h; InitNewRow?.Invoke(this, new DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs(h)); }
+            (row as IEditableObject)?.EndEdit();
+            RefreshData();
+            h = rows.IndexOf(row);
+            if (h >= 0) FocusedRowHandle = h;
         }
         public void DeleteRow(int rowHandle)
         {

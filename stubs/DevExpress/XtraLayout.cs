@@ -592,7 +592,7 @@ namespace DevExpress.XtraLayout
             base.OnPaint(e);
             using var pen = new Pen(SystemColors.ControlDark);
             using var bold = new Font(Font, FontStyle.Bold);
-            foreach (var (rect, group) in captions)
+            foreach (var (rect, group) in captions.ToList())     // (a layout pass run while painting refills the lists)
             {
                 if (group == null) { e.Graphics.DrawLine(pen, rect.Left, rect.Top, rect.Right, rect.Top); continue; }
                 var r = Rectangle.Inflate(rect, -1, -1);
@@ -600,7 +600,7 @@ namespace DevExpress.XtraLayout
                 e.Graphics.FillRectangle(SystemBrushes.ControlLight, r.X + 1, r.Y + 1, r.Width - 1, 19);
                 TextRenderer.DrawText(e.Graphics, group.Text ?? "", bold, new Rectangle(r.X + 6, r.Y + 1, r.Width - 8, 19), ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
             }
-            foreach (var (rect, tabs, index) in tabHeaders)
+            foreach (var (rect, tabs, index) in tabHeaders.ToList())
             {
                 bool sel = tabs.SelectedTabPageIndex == index;
                 e.Graphics.FillRectangle(sel ? SystemBrushes.Window : SystemBrushes.ControlLight, rect);

@@ -176,53 +176,38 @@ namespace DevExpress.XtraWizard
     public delegate void WizardPageValidatingEventHandler(object sender, WizardPageValidatingEventArgs e);
     public delegate void WizardPageCommitEventHandler(object sender, EventArgs e);
     public class WizardPage : BaseWizardPage { }
-    /// <summary>The texts of a welcome or completion page: its title and introduction above the page's own controls,
+    /// <summary>Welcome and completion pages: their title and introduction (or finish) text above the page's own controls,
     /// the proceed text below them. The labels stay outermost whatever the code adds to the page.</summary>
-    internal sealed class ExteriorTexts
+    public abstract class ExteriorWizardPage : BaseWizardPage
     {
-        readonly BaseWizardPage page;
         internal readonly Label Title = new Label { Dock = DockStyle.Top, Padding = new Padding(8, 12, 8, 4) };
         internal readonly Label Intro = new Label { Dock = DockStyle.Top, Padding = new Padding(8, 4, 8, 8) };
         internal readonly Label Proceed = new Label { Dock = DockStyle.Bottom, Padding = new Padding(8, 4, 8, 8) };
-        internal ExteriorTexts(BaseWizardPage page)
+        protected ExteriorWizardPage()
         {
-            this.page = page;
             Title.Font = new Font(SystemFonts.DefaultFont.FontFamily, 14, FontStyle.Bold);
-            page.Controls.Add(Proceed); page.Controls.Add(Intro); page.Controls.Add(Title);
+            Controls.Add(Proceed); Controls.Add(Intro); Controls.Add(Title);
             foreach (var l in new[] { Title, Intro, Proceed }) l.TextChanged += (s, e) => Fit();
-            page.Resize += (s, e) => Fit();
-            page.ControlAdded += (s, e) => { if (e.Control != Title && e.Control != Intro && e.Control != Proceed) KeepOutside(); };
+            Resize += (s, e) => Fit();
+            ControlAdded += (s, e) => { if (e.Control != Title && e.Control != Intro && e.Control != Proceed) KeepOutside(); };
         }
+        public string ProceedText { get => Proceed.Text; set => Proceed.Text = value; }
+        protected override void OnTextChanged(EventArgs e) { Title.Text = Text; base.OnTextChanged(e); }
+        internal override bool IsExterior => true;
         /// <summary>Docking starts from the last control: the labels go last, so they take their edges before the page's controls.</summary>
-        void KeepOutside() { int n = page.Controls.Count; page.Controls.SetChildIndex(Proceed, n - 1); page.Controls.SetChildIndex(Intro, n - 1); page.Controls.SetChildIndex(Title, n - 1); }
-        internal void Fit()
+        void KeepOutside() { int n = Controls.Count; Controls.SetChildIndex(Proceed, n - 1); Controls.SetChildIndex(Intro, n - 1); Controls.SetChildIndex(Title, n - 1); }
+        void Fit()
         {
             foreach (var l in new[] { Title, Intro, Proceed })
             {
                 l.Visible = !string.IsNullOrEmpty(l.Text);
-                int w = Math.Max(50, page.ClientSize.Width - l.Padding.Horizontal);
+                int w = Math.Max(50, ClientSize.Width - l.Padding.Horizontal);
                 l.Height = TextRenderer.MeasureText(l.Text ?? "", l.Font, new Size(w, int.MaxValue), TextFormatFlags.WordBreak).Height + l.Padding.Vertical;
             }
         }
     }
-    public class WelcomeWizardPage : BaseWizardPage
-    {
-        readonly ExteriorTexts texts;
-        public WelcomeWizardPage() { texts = new ExteriorTexts(this); }
-        public string IntroductionText { get => texts.Intro.Text; set => texts.Intro.Text = value; }
-        public string ProceedText { get => texts.Proceed.Text; set => texts.Proceed.Text = value; }
-        protected override void OnTextChanged(EventArgs e) { texts.Title.Text = Text; base.OnTextChanged(e); }
-        internal override bool IsExterior => true;
-    }
-    public class CompletionWizardPage : BaseWizardPage
-    {
-        readonly ExteriorTexts texts;
-        public CompletionWizardPage() { texts = new ExteriorTexts(this); }
-        public string FinishText { get => texts.Intro.Text; set => texts.Intro.Text = value; }
-        public string ProceedText { get => texts.Proceed.Text; set => texts.Proceed.Text = value; }
-        protected override void OnTextChanged(EventArgs e) { texts.Title.Text = Text; base.OnTextChanged(e); }
-        internal override bool IsExterior => true;
-    }
+    public class WelcomeWizardPage : ExteriorWizardPage { public string IntroductionText { get => Intro.Text; set => Intro.Text = value; } }
+    public class CompletionWizardPage : ExteriorWizardPage { public string FinishText { get => Intro.Text; set => Intro.Text = value; } }
     public class WizardPageCollection : List<BaseWizardPage>
     {
         readonly WizardControl owner;

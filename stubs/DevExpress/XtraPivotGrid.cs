@@ -151,7 +151,7 @@ namespace DevExpress.XtraPivotGrid
             if (lockCount > 0) return;
             dgv.Columns.Clear(); dgv.Rows.Clear();
             var fields = Fields.Where(f => f.Visible && f.Area != PivotArea.FilterArea).OrderBy(f => f.Area == PivotArea.RowArea ? 0 : f.Area == PivotArea.ColumnArea ? 1 : 2).ThenBy(f => f.AreaIndex).ToList();
-            foreach (var f in fields) dgv.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = f.Caption ?? f.FieldName, Width = f.Width, Tag = f });
+            foreach (var f in fields) dgv.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = f.Caption ?? f.FieldName, Width = Math.Max(5, f.Width), Tag = f });
             if (fields.Count == 0) return;
             foreach (var r in Rows())
                 dgv.Rows.Add(fields.Select(f => { var v = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, (f.DataBinding as DataSourceColumnBinding)?.ColumnName ?? f.FieldName); var fmt = f.Area == PivotArea.DataArea ? f.CellFormat : f.ValueFormat; return (object)(fmt.IsEmpty ? Convert.ToString(v) : fmt.GetDisplayText(v)); }).ToArray());

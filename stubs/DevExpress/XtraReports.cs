@@ -189,7 +189,8 @@ namespace DevExpress.XtraReports.UI
         public PointF LocationF { get => LocationFloat; set => LocationFloat = value; }
         public XRControl() { Controls = new XRControlCollection(this); }
         public string Name { get; set; }
-        public virtual string Text { get; set; }
+        string text = string.Empty;
+        public virtual string Text { get => text; set => text = value ?? string.Empty; } // never null, as the report controls' text
         public object Tag { get; set; }
         public bool Visible { get; set; } = true;
         public PointFloat LocationFloat { get; set; }
@@ -319,9 +320,12 @@ namespace DevExpress.XtraReports.UI
             if (string.IsNullOrEmpty(text) || row == null || !text.Contains("[")) return text;
             return System.Text.RegularExpressions.Regex.Replace(text, @"\[([^\[\]]+)\]", m =>
             {
-                var pd = row is IDictionary ? null : TypeDescriptor.GetProperties(row).Find(m.Groups[1].Value, true);
-                if (pd == null && !(row is IDictionary dd && dd.Contains(m.Groups[1].Value))) return m.Value;
-                return Format(Value(row, m.Groups[1].Value), format);
+                // [Field!format] carries its own format string; [Items.Field] in the Items detail band is the item's Field.
+                var parts = m.Groups[1].Value.Split(new[] { '!' }, 2);
+                var name = parts[0].Contains('.') ? parts[0].Substring(parts[0].LastIndexOf('.') + 1) : parts[0];
+                var pd = row is IDictionary ? null : TypeDescriptor.GetProperties(row).Find(name, true);
+                if (pd == null && !(row is IDictionary dd && dd.Contains(name))) return m.Value;
+                return Format(Value(row, name), parts.Length > 1 ? parts[1] : format);
             });
         }
         public static object Evaluate(string expression, object row)
@@ -649,7 +653,8 @@ namespace DevExpress.XtraReports.UI
                 if (filter is not null && row != null && !new DevExpress.Data.Filtering.ExpressionEvaluator(TypeDescriptor.GetProperties(row), filter).Fit(row)) continue;
                 CurrentRow = row; CurrentRowIndex = index++;
                 foreach (var b in detail) lines.AddRange(b.BandLines(row));
-                foreach (var d in details) { if (d.DataSource == null && d.DataMember != null && row != null) d.DataSource = ReportData.Value(row, d.DataMember); lines.AddRange(d.BuildLines()); }
+                // A detail report on the report's own source (or the designer's type-only object source) lists the row's member.
+                foreach (var d in details) { if ((d.DataSource == null || d.DataSource == DataSource || d.DataSource is DevExpress.DataAccess.ObjectBinding.ObjectDataSource { DataSource: Type }) && d.DataMember != null && row != null) d.DataSource = ReportData.Value(row, d.DataMember); lines.AddRange(d.BuildLines()); }
             }
             CurrentRow = first;
             Emit(BandKind.ReportFooter, first); Emit(BandKind.PageFooter, first); Emit(BandKind.BottomMargin, first);

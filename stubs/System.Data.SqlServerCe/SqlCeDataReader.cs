@@ -5,6 +5,7 @@ using System.Collections;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace System.Data.SqlServerCe
 {
@@ -22,13 +23,20 @@ namespace System.Data.SqlServerCe
         bool IsInt32(int i) => string.Equals(inner.GetDataTypeName(i), "INTEGER", StringComparison.OrdinalIgnoreCase);
         // A computed column (no declared type, e.g. sum(a - b) of numeric columns) holding a real number is numeric in
         // SQL Server Compact, so it is read as decimal, as the declared numeric columns are.
-        bool IsComputedReal(int i) => inner.GetDataTypeName(i) == "" && inner.GetFieldType(i) == typeof(double);
+        // A SUM/AVG (of the numeric amounts and quantities) is numeric too, also where SQLite gives a whole number as an
+        // integer (a numeric(18,2) column stores 40.00 as 40; `else 0` is an integer).
+        bool IsComputedReal(int i) => inner.GetDataTypeName(i) == "" && (inner.GetFieldType(i) == typeof(double) || SumColumns.Contains(inner.GetName(i)));
+        HashSet<string> sumColumns;
+        HashSet<string> SumColumns => sumColumns ??= new HashSet<string>(Regex.Matches(command?.CommandText ?? "",
+            @"\b(?:sum|avg)\s*\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)\s*(?:as\s+)?\[?(\w+)", RegexOptions.IgnoreCase)
+            .Cast<Match>().Select(m => m.Groups[1].Value), StringComparer.OrdinalIgnoreCase);
 
         public override object GetValue(int ordinal)
         {
             var v = inner.GetValue(ordinal);
             if (v is long l && l >= int.MinValue && l <= int.MaxValue && IsInt32(ordinal)) return (int)l;
             if (v is double d && IsComputedReal(ordinal)) return (decimal)d;
+            if (v is long n && IsComputedReal(ordinal)) return (decimal)n;
             return v;
         }
 

@@ -39,7 +39,7 @@ namespace DaltaVio
         }
 
         /// <summary>The invoice (new, with its voucher type chosen, or stored) in the invoice editor.</summary>
-        public InvoiceForm(Invoice invoice, Form parentform) : this(invoice, parentform, ActivityEnum.Normal) { }
+        public InvoiceForm(Invoice invoice, Form parentform) : this(invoice, parentform, invoice?.IsSales == false ? ActivityEnum.Purchases : ActivityEnum.Sales) { }
 
         InvoiceForm(Invoice invoice, Form parentform, ActivityEnum activity) : this()
         {
@@ -59,7 +59,15 @@ namespace DaltaVio
 
             if (parentform != null)
                 SetEndInitOnFormShown(parentform);
+            Load += (s, e) => BindLookupLists();
             Load += _InvoiceForm_Load;
+        }
+
+        /// <summary>The lists the customer and line editors offer: the contacts, and the items the voucher type takes.</summary>
+        void BindLookupLists()
+        {
+            customersBindingSource.DataSource = ObjectLists.Customers.ToList();
+            SetItemsBindDataSource();
         }
 
         #region Payments and totals
@@ -144,7 +152,7 @@ namespace DaltaVio
             if (Equals(lastcust, cust_codeGridLookup.EditValue)) return;
             lastcust = cust_codeGridLookup.EditValue;
             FillBillTo();
-            ShipTo();
+            if (cust_codeGridLookup.EditValue is int) ShipTo();
             UpdateDispatchCountriesList();
             updateTotalAmount();
         }

@@ -85,6 +85,7 @@ namespace DaltaVio
                 
                 BindFormControls(ref itemsBindingSource);
                 ItemType = itemenum;
+                Activity = itemenum;    // the title and the list refreshed after a save follow the item's side
 
                 // Setup FPA's edit combobox
                 this.item_fpaLookUpEdit.Properties.Columns.Clear();
@@ -499,7 +500,7 @@ namespace DaltaVio
                 {
                     Metadata.PreFillValues(this);
 
-                    if (Metadata.FillFields != null && Metadata.FillFields["invoicetypesItemsCheckedListBoxEdit"] is List<int>)
+                    if (Metadata.FillFields != null && Metadata.FillFields.TryGetValue("invoicetypesItemsCheckedListBoxEdit", out var prefilledtypes) && prefilledtypes is List<int>)
                     {
                         var idx = invoicetypesItemsCheckedListBoxEdit.Items.IndexOf((Metadata.FillFields["invoicetypesItemsCheckedListBoxEdit"] as List<int>)[0]);
                         if (idx > -1) invoicetypesItemsCheckedListBoxEdit.SetItemChecked(idx, true);
@@ -603,10 +604,14 @@ namespace DaltaVio
                     invoicetypesItemsCheckedListBoxEdit.Enabled = true;
                 }
                 DevExpress.XtraBars.BarItem bi_delete = Metadata.GetFormButton("Delete");
+                // As the customer form does: the bar item exists once a ribbon has bound it (a tab: when it is activated).
+                if (bi_delete != null)
+                {
                 CheckItemInternalForDelete(bi_delete);
                 // Delete stays enabled only when the internal-item rule allows it and the item has
                 // no inventory pair, or when the record is new (SelectedCode <= -1).
                 Metadata.EnableBarItem(bi_delete, (bi_delete.Enabled && (this.Metadata.SelectedCode <= -1 || CheckInventoryPair(Metadata.SelectedCode).Object == null)));
+                }
 
                 Metadata.SetModifiedIfNotDisabled(ModifiedEnum.MODIFIED_NO);
             }

@@ -628,8 +628,15 @@ public class Main : MyRibbonForm
 
 	private void newInvoice_Click(object sender, EventArgs e)
 	{
-		// -1: a new invoice (the parameterless constructor is the designer's and builds no MetaData).
-		MetaData.OpenUserControlInTab(typeof(InvoiceForm), null, -1);
+		// As the invoices list makes a new invoice: the user picks its voucher type first.
+		Invoice invoice = new Invoice();
+		using (MyNotDirectXForm dialog = DevExpress.MailClient.Win.Invoices.GetPreferredDialog())
+		{
+			if (dialog.ShowDialog(this) != DialogResult.OK || (invoice.VoucherType = ((ICaption<int>)dialog).Code) == 0)
+				return;
+		}
+		invoice.IsSales = tornevo.Core.PersistentData.ObjectLists.GetVoucherType(invoice.VoucherType).IsSales;
+		MetaData.OpenUserControlInTab(typeof(InvoiceForm), null, invoice, null);
 	}
 
 	private void newCostumer_Click(object sender, EventArgs e)
@@ -640,12 +647,15 @@ public class Main : MyRibbonForm
 
 	private void newItem_Click(object sender, EventArgs e)
 	{
-		MetaData.OpenUserControlInTab(typeof(ItemForm), null, ActivityEnum.Activity_Empty, -1);
+		// A new item is a sales item, as the items list makes it when no side is chosen.
+		MetaData.OpenUserControlInTab(typeof(ItemForm), null, ActivityEnum.Sales, -1);
 	}
 
 	private void options_Click(object sender, EventArgs e)
 	{
-		MetaData.OpenUserControlInTab(typeof(OptionsForm), null, 0, false);
+		// The options form needs the window it is shown in (its parentform): a modal form, as the vouchers command opens it.
+		MySimpleForm myForm = MetaData.CreateModalForm(metadata);
+		MetaData.OpenUserControlInModal(typeof(OptionsForm), myForm.MyPanel, null, 0, false, myForm);
 	}
 
 	private void newInvoiceRButton_ItemClick(object sender, ItemClickEventArgs e)
@@ -672,7 +682,7 @@ public class Main : MyRibbonForm
 	{
 		MySimpleForm myForm = MetaData.CreateModalForm(metadata);
 		// The options form opens limited to the vouchers tab, inside its own modal form.
-		MetaData.OpenUserControlInModal(typeof(OptionsForm), myForm.MyPanel, null, Configuration.opt_code, myForm, "tabonly=VouchersTabPage");
+		MetaData.OpenUserControlInModal(typeof(OptionsForm), myForm.MyPanel, null, Configuration.opt_code, false, myForm, "tabonly=VouchersTabPage");
 	}
 
 	private void Options_ItemClick(object sender, ItemClickEventArgs e)

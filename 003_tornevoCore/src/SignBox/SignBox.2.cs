@@ -654,6 +654,8 @@ public partial class SignBox<T> : ISignBox where T : IBox, new()
 
             var httpClient = tornevo.Core.Configuration.HttpClient;
             var client = new DeviceApiClient(httpClient);
+            // The device API of a box on the network answers at the probed address.
+            if (ORM.Model.BoxDetails.DecideConnectionType(p) == ORM.Model.ConnectionTypeEnum.Ethernet) client.DeviceUrl = "http://" + p + "/";
             // Each probed port replaces the shared API client, so after the loop the client
             // belongs to the last port tried.
             Configuration.APIClient = client;

@@ -181,6 +181,7 @@ namespace tornevo.Core.API
             // res must have Object to be an IPosTransactionManagerCore, otherwise any f() calling this function will be futile!
             var res_val = res.CheckValue(await ValidatePOSManager(posTerminal, stage, credsStore, validateIp));
             if (res_val.HasErrors) return res;
+            res.Object = res_val.Object;
             return res;
         }
 

@@ -38,7 +38,7 @@ static class TestDb
         if (!first.Finished || !first.Object) throw new InvalidOperationException(first.GetFirstError?.Message ?? "database not ready");
         conn = Configuration.conn;
         // The licence library's keys (_Program.Main: InitApi, which takes the start folder from the program's file).
-        Configuration.startup_filename ??= Path.Combine(Configuration.startup_dir, "DaltaVio.exe");
+        Configuration.startup_filename = Path.Combine(Configuration.startup_dir, "DaltaVio.exe"); // (the default is the runtime's file)
         tornevo.Core.Program.InitApi();
         tornevo.Core.Program.Init();                    // the owner's options and the shared lists, as _Program.Main does
         Configuration.options?.UpdateOptionsObjects();

@@ -31,7 +31,7 @@ public class VoucherTypeSeriesTests
     public void Series_RulesOfNameStartNumberAndSource()
     {
         TestDb.Start();
-        var vt = ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == InvoiceType.Item11 && !v.HasMachine);
+        var vt = ObjectLists.VoucherTypes.First(v => !v.HasMachine);
         var badnumber = Series(vt, "Γ");
         badnumber.StartNumber = "12α";
 

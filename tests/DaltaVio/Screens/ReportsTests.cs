@@ -85,10 +85,15 @@ public class ReportsTests
     [Fact] // B29, B30 [LIC]: the books and the general accounts need their licensed module; unlicensed, the report is refused
     public void BooksAreRefusedWithoutTheirModule() => ScreenUi.Run(ui =>
     {
-        var hub = Report(ui, "SalesBookReport");
+        tornevo.Core.ModulesAccess.Init("Commercial");     // an edition without the books' modules (FPAReports, Fees)
+        try
+        {
+            var hub = Report(ui, "SalesBookReport");
 
-        Assert.Contains(ui.Dialogs, d => d.Contains("Not Enabled In Product"));
-        Assert.NotEqual(DataEntityEnum.Book, hub.Listview?.DataEntity);
+            Assert.Contains(ui.Dialogs, d => d.Contains("Not Enabled In Product"));
+            Assert.NotEqual(DataEntityEnum.Book, hub.Listview?.DataEntity);
+        }
+        finally { tornevo.Core.ModulesAccess.Init(null, isdemo: true); }      // the unregistered start's modules
     });
 
     [Fact] // B35: the myDATA documents list; without credentials the user is told first

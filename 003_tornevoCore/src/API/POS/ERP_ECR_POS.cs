@@ -81,12 +81,12 @@ namespace tornevo.Core.API.POS
       }
 
       /// <summary>
-      /// Results are cast to K with "as", so a K that differs from the actual response type yields
-      /// null, not an exception.
+      /// The payment's results are cast to K with "as", so a K that differs from the actual response
+      /// type yields null, not an exception. An early stop returns its errors in a new K.
       /// </summary>
-      public async Task<K> ExecuteInner<T,K>(T invdoc, TransmissionTypes requestType) where T : class where K : class, tornevo.Core.WebRequests.Parochos.ISignProviderResponse
+      public async Task<K> ExecuteInner<T,K>(T invdoc, TransmissionTypes requestType) where T : class where K : Result, tornevo.Core.WebRequests.Parochos.ISignProviderResponse, new()
       {
-         ParochosResultResponse r = new ParochosResultResponse();
+         K r = new K();
 
          // Sets a process-wide flag before validating, so it stays set even when validation fails.
          Configuration.EnablePOSProcessing = true;

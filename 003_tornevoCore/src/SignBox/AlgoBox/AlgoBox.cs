@@ -257,14 +257,15 @@ namespace tornevo.Core.SignBox.AlgoBox
             set_sendTaxFiles(null);
             var res = new API.Result<BoxAttempt>();
 
-            var tryParse = API.Networking.NetworkEndPoint.Validate(boxip);
+            // A serial port name (com1) is no endpoint: it is not parsed.
+            var isSerial = ORM.Model.BoxDetails.DecideConnectionType(boxip) == ORM.Model.ConnectionTypeEnum.Serial;
+            var tryParse = isSerial ? new API.Result<API.Networking.NetworkEndPoint>() : API.Networking.NetworkEndPoint.Validate(boxip);
             if (res.Check(tryParse).HasErrors)
                 return res;
 
             // When boxip parses as an endpoint, only the address goes to the driver and the port
-            // is dropped. A string that does not parse, such as a serial port name, goes through
-            // as it is.
-            var np = API.Networking.NetworkEndPoint.ParseIP_Port(boxip);
+            // is dropped. A serial port name goes through as it is.
+            var np = tryParse.Object;
             if (np != null)
                 boxip = np.Address.ToString();
 
@@ -360,13 +361,13 @@ namespace tornevo.Core.SignBox.AlgoBox
         }
 
         /// <summary>
-        /// On success this returns null. On failure the numeric code becomes the message and
-        /// exResult the item text.
+        /// On success this returns null. On failure the driver's text becomes the message and the
+        /// numeric code the item's code, as the other driver calls here report it.
         /// </summary>
         private API.ResultItem FromResults(short result, string exResult)
         {
             if (result != 0)
-                return new API.ResultItem(result.ToString(), message2: exResult);
+                return new API.ResultItem(exResult, code: result.ToString());
             return null;
         }
 

@@ -731,13 +731,21 @@ namespace tornevo.Core.ORM.Model
     /// </summary>
     public enum PaymentMethodTypesEnum
     {
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_ACCOUNT_DOMESTIC, "Domestic payment account", "Λογαριασμός πληρωμών ημεδαπής")]
         PAYMENT_TYPE_ACCOUNT_DOMESTIC = 1,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_ACCOUNT_FOREIGN, "Foreign payment account", "Λογαριασμός πληρωμών αλλοδαπής")]
         PAYMENT_TYPE_ACCOUNT_FOREIGN = 2,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_CASH, "Cash", "Μετρητά")]
         PAYMENT_TYPE_CASH = 3,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_MONEYORDER, "Money order", "Επιταγή")]
         PAYMENT_TYPE_MONEYORDER = 4,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_ONCREDIT, "On credit", "Επί πιστώσει")]
         PAYMENT_TYPE_ONCREDIT = 5,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_WEBBANKING, "Web banking", "Web banking")]
         PAYMENT_TYPE_WEBBANKING = 6,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_POS, "POS / e-POS", "POS / e-POS", IsPOSPaymentType = true)]
         PAYMENT_TYPE_POS = 7,
+        [PaymentTypeEnum<PaymentTypesEnum>(PaymentTypesEnum.PAYMENT_TYPE_IRIS, "IRIS instant payments", "Άμεσες πληρωμές IRIS", IsPOSPaymentType = true)]
         PAYMENT_TYPE_IRIS = 8
     }
 

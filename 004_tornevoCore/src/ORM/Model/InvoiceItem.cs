@@ -950,7 +950,7 @@ VTS.vtse_name as seriesname,
 M2.mess_descr as shippingpurpose,
 {{12}}M.mess_descr as vouchertype,
 Mshort.mess_descr as vouchertypeshort,
-S.sale_name as salesperson,
+{{0}}S.sale_name as salesperson,
 
 case when (VT.vtyp_issales = 1 AND VT.vtyp_transactiontype in (1,2) OR VT.vtyp_issales = 0 AND VT.vtyp_transactiontype in (0,3)) then -1 * i.invi_net else i.invi_net end as InvoiceNet,  -- kathari axia
 case when (VT.vtyp_issales = 1 AND VT.vtyp_transactiontype in (1,2) OR VT.vtyp_issales = 0 AND VT.vtyp_transactiontype in (0,3)) then -1 * i.invi_totaltax else i.invi_totaltax end as InvoiceNetTotalTax,

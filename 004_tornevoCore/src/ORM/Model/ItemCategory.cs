@@ -50,13 +50,12 @@ public class ItemCategory : ORMObject
     }
     /// <summary>
     /// For each code, takes only the first category whose ParentCode matches it, so further
-    /// children are not returned. With no match, FirstOrDefault gives null and reading Code throws
-    /// NullReferenceException.
+    /// children are not returned. A code without child categories gives 0 (no category).
     /// </summary>
     private int[] GetParentsOf(int[] categories)
     {
         var categories_list = ObjectLists.ItemCategories;
-        return categories.Select(x => categories_list.FirstOrDefault(c => c.ParentCode == x).Code).ToArray();
+        return categories.Select(x => categories_list.FirstOrDefault(c => c.ParentCode == x)?.Code ?? 0).ToArray();
     }
     
     #endregion

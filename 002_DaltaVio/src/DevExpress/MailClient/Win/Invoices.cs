@@ -1024,7 +1024,7 @@ namespace DevExpress.MailClient.Win {
             current.IsSales = vtype.IsSales;
             return true;
         }
-        MyNotDirectXForm GetPreferredDialog() {
+        internal static MyNotDirectXForm GetPreferredDialog() {
             // Option value 1 selects the flat type list. Any other value, or unset, selects the
             // tree.
             if (tornevo.Core.Configuration2.options.GetItemValueInt(OptItems.UI_Dialogs_VoucherTypes).GetValueOrDefault() == 1) return new frmVoucherTypesSelect();

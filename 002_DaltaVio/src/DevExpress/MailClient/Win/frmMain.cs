@@ -352,7 +352,7 @@ namespace DevExpress.MailClient.Win {
                 var box = SignBox.CreateSignBox(SignBox.BoxDetails.box_model, Configuration.startup_dir);
                 Configuration2.ActiveSignBox = box;
                 if (box != null)
-                    ThreadPool.QueueUserWorkItem(_ => box.CheckStatus(true));
+                    ThreadPool.QueueUserWorkItem(_ => box.CheckStatus(true, SignBox.BoxDetails.box_hostip)); // the address set on the box screen
             } else {
                 SignBox.ActiveSignBox?.RequestStop();
                 Configuration2.ActiveSignBox = null;

@@ -142,8 +142,8 @@ namespace DaltaVio.DX.Modules.Reports
       to = to ?? System.Data.SqlTypes.SqlDateTime.MaxValue.Value.AddDays(-1);
 
       return Configuration.conn.QueryScriptToDataRows(string.Format(query,
-        activity == ActivityEnum.Purchases ? "" : "-- ",// 0
-        activity == ActivityEnum.Sales ? "" : "-- ",// 1
+        activity == ActivityEnum.Sales ? "" : "-- ",// 0 (cust_issales = 1)
+        activity == ActivityEnum.Purchases ? "" : "-- ",// 1 (cust_issales = 0)
         "",
         from.Value.ToString("yyyy-MM-dd 00:00:00"),// 3
         to.Value.AddDays(1).ToString("yyyy-MM-dd 00:00:00"),// 4

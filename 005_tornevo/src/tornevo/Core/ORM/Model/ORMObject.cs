@@ -662,7 +662,8 @@ namespace tornevo.Core.ORM.Model
 
                 if (from_prop.Value != null &&
                     from_prop.Value.Field != null &&
-                    from_prop.Value.Field == this_prop.Value.Field
+                    from_prop.Value.Field == this_prop.Value.Field &&
+                    this_prop.Key.CanWrite      // a value computed from others (TotalBeforeDiscount) has no setter
                     )
                 {
                     this_prop.Key.SetValue(to, from_prop.Key.GetValue(@from, null), null);
@@ -1135,6 +1136,9 @@ namespace tornevo.Core.ORM.Model
             else
             {
                 change.ExecutionType = TypeOfChange.Update;
+                // The changed fields, new and previous value (the import's change log lists them; none when nothing changed).
+                change.Object.ORMFields = pparameters_propsvalues.Any() ? GetChangedProperties().Select(p => DBMetaData.GetField(p.Key.Name, this)).Where(f => f != null)
+                    .Select(f => { f.OrigValue = current == null ? null : f.PropertyInfo.GetValue(current, null); return f; }).ToArray() : new ORMField[0];
                 // When nothing changed, no statement runs, NumberOfAffected stays 0 and the
                 // snapshot is kept.
                 if (pparameters_propsvalues.Any())
