@@ -504,11 +504,10 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
 
         public void tool_createinvoice(object sender, EventArgs e)
         {
-            MetaData.OpenUserControlInTab(typeof(InvoiceForm), new Dictionary<string, object>
+            Main.NewInvoice(this, new Dictionary<string, object>
             {
                 { "cust_code", Metadata.SelectedCode }
-            }, new object[] { -1
-            }); ;
+            });
         }
 
         public void CreateRelativeVoucher(object sender, DevExpress.XtraBars.ItemClickEventArgs e)

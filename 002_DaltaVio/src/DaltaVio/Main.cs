@@ -628,15 +628,20 @@ public class Main : MyRibbonForm
 
 	private void newInvoice_Click(object sender, EventArgs e)
 	{
-		// As the invoices list makes a new invoice: the user picks its voucher type first.
+		NewInvoice(this, null);
+	}
+
+	/// <summary>As the invoices list makes a new invoice: the user picks its voucher type first (also the customer form's create invoice).</summary>
+	internal static void NewInvoice(IWin32Window owner, Dictionary<string, object> prefilled)
+	{
 		Invoice invoice = new Invoice();
 		using (MyNotDirectXForm dialog = DevExpress.MailClient.Win.Invoices.GetPreferredDialog())
 		{
-			if (dialog.ShowDialog(this) != DialogResult.OK || (invoice.VoucherType = ((ICaption<int>)dialog).Code) == 0)
+			if (dialog.ShowDialog(owner) != DialogResult.OK || (invoice.VoucherType = ((ICaption<int>)dialog).Code) == 0)
 				return;
 		}
 		invoice.IsSales = tornevo.Core.PersistentData.ObjectLists.GetVoucherType(invoice.VoucherType).IsSales;
-		MetaData.OpenUserControlInTab(typeof(InvoiceForm), null, invoice, null);
+		MetaData.OpenUserControlInTab(typeof(InvoiceForm), prefilled, invoice, null);
 	}
 
 	private void newCostumer_Click(object sender, EventArgs e)

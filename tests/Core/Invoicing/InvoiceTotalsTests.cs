@@ -17,6 +17,7 @@ public class InvoiceTotalsTests
     {
         VoucherType = ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == type).Code,
         Date = DateTime.Today, IsSales = true, TaxType = (int)tornevo.Core.TaxTypeEnum.Basic, Items = items.ToList(),
+        IsNotDeliveryNote = true,                                       // the form's check box: not a delivery note (no move purpose)
     };
 
     internal static InvoiceItem Line(decimal quantity, decimal unit, decimal tax, decimal discount = 0) =>

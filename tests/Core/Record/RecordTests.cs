@@ -71,7 +71,7 @@ public class RecordTests
         Assert.True(back.IsFinal);
         Assert.False(string.IsNullOrEmpty(back.InternalCode));
         var debit = Configuration.conn.SelectLocalRecords("T_CustomersDebit", "invi_code = " + inv.Code, nocache: true);
-        Assert.NotEmpty(debit);                                          // the customer's transaction (Invoices.UpdateTransactions)
+        Assert.Equal(86.26m, debit.Sum(d => d["tcud_credit"] is DBNull or null ? 0 : Convert.ToDecimal(d["tcud_credit"])));   // a debit voucher posts to tcud_credit (Invoices.UpdateTransactions)
         var send = Invoices.SendInvoice(new Provider<Invoice>(back, 0), MyDATAProviders.Provider_IAPR).GetAwaiter().GetResult();
         Assert.Equal(Resource1.Common_NotSupportedInTrialMode, send.GetFirstError?.Message);
     }

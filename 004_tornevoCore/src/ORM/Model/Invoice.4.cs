@@ -518,8 +518,9 @@ namespace tornevo.Core.ORM.Model
         public string GetInvoiceShortName(bool useforfilename = false, bool trimintcode = true, bool includedate = true, string nextintcode = null, bool includeMyDataCode = false, bool includeTime = false)
         {
             // A passed nextintcode takes the place of the stored internal code, so a name can be
-            // built ahead for the next number.
-            string intcode = nextintcode ?? this.InternalCode;
+            // built ahead for the next number. A draft has no internal code yet (the invoice form
+            // shows a new invoice's myDATA status): it counts as empty.
+            string intcode = nextintcode ?? this.InternalCode ?? "";
             return GetVoucherType().GetInvoiceShortPreview(includedate ? this.Date : null, this.Series, trimintcode ? TrimIntCode(intcode) : intcode ,useforfilename, includeMyDataCode, includeMyDataCode ? this.DispatchCountry : null,includeTime);
         }
 

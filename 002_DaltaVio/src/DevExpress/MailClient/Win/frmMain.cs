@@ -84,6 +84,13 @@ namespace DevExpress.MailClient.Win {
             modulesNavigator = new ModulesNavigator(ribbonControl, modulePanel);
 
             spreadsheetBarController = new SpreadsheetBarController();
+            // The items/customers export opens its file in the spreadsheet module, shown as the desktop's Spreadsheet link shows it.
+            Configuration2.OpenSpreadsheetInApp = (filename, tag) => {
+                modulesNavigator.ChangeGroup(SpreadsheetGroup, "Spreadsheet", rb => rb.GetType().Assembly.FullName.Contains("XtraSpreadsheet"));
+                var sheet = (OfficeSpreadsheet)((NavBarGroupTagObject)SpreadsheetGroup.Tag).Module;
+                spreadsheetBarController.Control = sheet.SpreadsheetControl;
+                return sheet.LoadDocumentForItems(filename, tag);
+            };
             richEditBarController = new RichEditBarController();
             TaskbarAssistant = new TaskbarAssistant { ParentControl = this };
 
