@@ -16,6 +16,7 @@ public class CustomersImportTests
     {
         TestDb.Start();
         foreach (var f in Directory.GetFiles(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename + "-*.bak")) File.Delete(f);
+        if (Directory.Exists(Configuration.app_temp_dir)) foreach (var f in Directory.GetFiles(Configuration.app_temp_dir, "*#_*.sdf")) File.Delete(f);
         var saved = Configuration.Out;
         try
         {

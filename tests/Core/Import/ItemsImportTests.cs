@@ -12,8 +12,13 @@ namespace Core.Tests.Import;
 [Collection("AnsiConsole")]
 public class ItemsImportTests
 {
-    // The import keeps a copy of the database named by the second (DB.sdf-yyyyMMdd-HHmmss.bak): the other test's copy may have that name.
-    static void NoCopyOfTheDatabase() { foreach (var f in Directory.GetFiles(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename + "-*.bak")) File.Delete(f); }
+    // The import keeps copies of the database named by the second (DB.sdf-yyyyMMdd-HHmmss.bak, and DB#_yyyyMMdd_HHmmss_N.sdf in
+    // the temp folder): the other test's copies may have those names.
+    static void NoCopyOfTheDatabase()
+    {
+        foreach (var f in Directory.GetFiles(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename + "-*.bak")) File.Delete(f);
+        if (Directory.Exists(Configuration.app_temp_dir)) foreach (var f in Directory.GetFiles(Configuration.app_temp_dir, "*#_*.sdf")) File.Delete(f);
+    }
 
     [Fact] // C38: the items exported to the spreadsheet (as the items list exports them), edited and a row added, are imported back
     public void ExportedItems_EditedInTheSheet_AreImported()
