@@ -11,7 +11,7 @@ namespace Core.Tests.Network;
 public class AwsServicesTests
 {
     // The program's DynamoDB wrapper, its client pointed at a local endpoint.
-    static AwsDynamoDB LocalDynamoDB(LocalHttpServer server)
+    static AwsDynamoDB LocalDynamoDB(LocalHttp server)
     {
         ProgramSetup.Console();
         var dynamo = new AwsDynamoDB("AKIDEXAMPLE", "secret", null);
@@ -39,8 +39,8 @@ public class AwsServicesTests
     [Fact] // C65: waiting for the result another app posted for the session: the newest item of user#session after the start, its JSON read
     public void CrossAppWorkflow_ReadsTheTextExtractionPostedForTheSession()
     {
-        using var server = new LocalHttpServer(200, "{\"Count\":1,\"Items\":[{\"userSession\":{\"S\":\"u1#s1\"},\"timestamp\":{\"N\":\"1700000000123\"}," +
-            "\"requestType\":{\"S\":\"TEXT_EXTRACTION\"},\"result\":{\"S\":\"{\\\"Status\\\":\\\"ok\\\",\\\"ExtractedText\\\":\\\"ΑΦΜ 123\\\",\\\"Confidence\\\":0.9}\"}}]}");
+        using var server = new LocalHttp((_, _) => (200, "application/json", "{\"Count\":1,\"Items\":[{\"userSession\":{\"S\":\"u1#s1\"},\"timestamp\":{\"N\":\"1700000000123\"}," +
+            "\"requestType\":{\"S\":\"TEXT_EXTRACTION\"},\"result\":{\"S\":\"{\\\"Status\\\":\\\"ok\\\",\\\"ExtractedText\\\":\\\"ΑΦΜ 123\\\",\\\"Confidence\\\":0.9}\"}}]}"));
         var service = new CrossAppWorkflowService(LocalDynamoDB(server));
 
         var res = service.WaitForProcessedResult<TextExtractionResult>("workflow", "u1", "s1", CrossAppRequestType.TEXT_EXTRACTION, 1700000000000, 5).Result;
@@ -48,8 +48,8 @@ public class AwsServicesTests
         Assert.False(res.HasErrors, res.ToString());
         Assert.Equal(("ΑΦΜ 123", 0.9), (res.Object.ExtractedText, res.Object.Confidence));
         Assert.Null(service.Timer);
-        Assert.Equal("DynamoDB_20120810.Query", server.Request.Headers["X-Amz-Target"]);
-        Assert.Contains("\":userSession\":{\"S\":\"u1#s1\"},\":timestamp\":{\"N\":\"1700000000000\"},\":requestType\":{\"S\":\"TEXT_EXTRACTION\"}", server.Body);
-        Assert.Contains("\"Limit\":1,\"ScanIndexForward\":false,\"TableName\":\"workflow\"", server.Body);
+        Assert.Equal("DynamoDB_20120810.Query", server.Requests.Single().headers["X-Amz-Target"]);
+        Assert.Contains("\":userSession\":{\"S\":\"u1#s1\"},\":timestamp\":{\"N\":\"1700000000000\"},\":requestType\":{\"S\":\"TEXT_EXTRACTION\"}", server.Requests.Single().body);
+        Assert.Contains("\"Limit\":1,\"ScanIndexForward\":false,\"TableName\":\"workflow\"", server.Requests.Single().body);
     }
 }
