@@ -15,8 +15,7 @@ public class CustomersImportTests
     public void ACustomerOfTheSheet_IsImported()
     {
         TestDb.Start();
-        foreach (var f in Directory.GetFiles(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename + "-*.bak")) File.Delete(f);
-        if (Directory.Exists(Configuration.app_temp_dir)) foreach (var f in Directory.GetFiles(Configuration.app_temp_dir, "*#_*.sdf")) File.Delete(f);
+        ItemsImportTests.NoCopyOfTheDatabase();
         var saved = Configuration.Out;
         try
         {

@@ -14,7 +14,7 @@ public class ItemsImportTests
 {
     // The import keeps copies of the database named by the second (DB.sdf-yyyyMMdd-HHmmss.bak, and DB#_yyyyMMdd_HHmmss_N.sdf in
     // the temp folder): the other test's copies may have those names.
-    static void NoCopyOfTheDatabase()
+    internal static void NoCopyOfTheDatabase()
     {
         foreach (var f in Directory.GetFiles(Configuration.app_data_dir, Configuration.conn_singlefile.DBFilename + "-*.bak")) File.Delete(f);
         if (Directory.Exists(Configuration.app_temp_dir)) foreach (var f in Directory.GetFiles(Configuration.app_temp_dir, "*#_*.sdf")) File.Delete(f);
