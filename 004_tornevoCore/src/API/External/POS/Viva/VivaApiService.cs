@@ -38,11 +38,15 @@ namespace tornevo.Core.API.External.POS.Viva
         public override async Task<PosResult<IPosTransactionResponse>> SaleRequest(PosTransactionRequestBase saleRequest)
         {
             var r = new PosResult<IPosTransactionResponse>();
-            var res_sale = await CommonRequest<PosTransactionRequestBase, VivaEmptyResponse>(
+            // The body is Viva's own sale request, as the transaction manager hands it on (a copy
+            // of the generic request when another caller gives that).
+            var request = saleRequest as VivaTransactionRequest
+                ?? ORM.Model.myDATA.PosRequest.CopyProperties<PosTransactionRequestBase, VivaTransactionRequest>(saleRequest);
+            var res_sale = await CommonRequest<VivaTransactionRequest, VivaEmptyResponse>(
                 EndpointAPI,
                 "ecr/v1/transactions:sale",
                 HttpMethods.POST,
-                saleRequest,
+                request,
                 MediaTypes.ApplicationJson);
             // The terminal answers through the session: the response only says which session was
             // started; the result and status stay Unknown until the session is read.

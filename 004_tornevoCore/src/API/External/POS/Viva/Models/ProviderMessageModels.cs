@@ -89,7 +89,9 @@ namespace tornevo.Core.API.External.POS.Viva.Models
             AadeProviderId = (int)InvoicingProvider;
             return r;
         }
+        [ORM.Model.ModelProperty("sessionId")]
         public override string RequestId { get; set; }
+        [ORM.Model.ModelProperty("terminalId")]
         public override string TerminalId { get; set; }
 
         /// <summary>
@@ -97,7 +99,10 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         /// rest covers the integral part.
         /// 
         /// For example: 1.23 EUR should be passed as 000000000123.
+        /// Sent as the sale's amount, a number in cents as the signature settings encode it (12.40 EUR: 1240).
         /// </summary>
+        [ORM.Model.ModelProperty("amount")]
+        [Newtonsoft.Json.JsonConverter(typeof(API.Utils.Serialization.StringAsNumberConverter))]
         public override string AmountEncoded { get; set; }
         public override decimal Amount { get; set; }
 
@@ -105,8 +110,11 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         /// The ISO 4217 currency code.
         /// For euro, it is code 978.
         /// </summary>
+        [ORM.Model.ModelProperty("currencyCode")]
         public override int CurrencyCode { get; set; }
+        [ORM.Model.ModelProperty("merchantReference")]
         public override string MerchantReference { get; set; }
+        [ORM.Model.ModelProperty("cashRegisterId")]
         public override string? CashRegisterId { get; set; }
         public override bool IsPreloaded { get; set; }
         public override int? PreloadedDuration { get; set; }
@@ -164,13 +172,14 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         {
             // The attribute table is built once, on first use, and shared across all instances.
             allPosPaymentTypeAttrs ??= API.Utils.EnumUtils.GetAllEnumAttrs<PaymentMethodVIVA, EnumAttribute<POSPaymentType>>();
-            PaymentMethodVIVA matchPaymentType = allPosPaymentTypeAttrs.FirstOrDefault(x => x.attr.MapTo == posPaymentType).e;
+            PaymentMethodVIVA matchPaymentType = allPosPaymentTypeAttrs.FirstOrDefault(x => x.attr?.MapTo == posPaymentType).e;
             PaymentMethod = matchPaymentType.ToString();
             return (int)matchPaymentType;
         }
         private static (PaymentMethodVIVA e, EnumAttribute<POSPaymentType> attr)[] allPosPaymentTypeAttrs;
 
         [ORM.Model.ModelProperty("tipAmount")]
+        [Newtonsoft.Json.JsonConverter(typeof(API.Utils.Serialization.StringAsNumberConverter))]
         public override string? TipAmountEncoded { get; set; }
         public override decimal? TipAmount { get; set; }
 

@@ -41,7 +41,8 @@ namespace tornevo.Core.API.Utils.Serialization
       bool ignoreImageProperties = true, Type attribute = null,
       DecideFieldSource? fieldSource = null,
       MessageVisibility visibility = MessageVisibility.Internal,
-      Func<PropertyInfoExt, bool, Required> customRequiredHandling = null
+      Func<PropertyInfoExt, bool, Required> customRequiredHandling = null,
+      bool includeNotApiReadyObjects = true
     ) : this()
     {
       Include_codes = include_codes;
@@ -54,6 +55,7 @@ namespace tornevo.Core.API.Utils.Serialization
       FieldSource = fieldSource;
       Visibility = visibility;
       CustomRequiredHandling = customRequiredHandling;
+      IncludeNotApiReadyObjects = includeNotApiReadyObjects;
     }
 
     public bool Include_codes { get; set; }
@@ -67,6 +69,7 @@ namespace tornevo.Core.API.Utils.Serialization
     public DecideFieldSource? FieldSource { get; set; }
     public MessageVisibility Visibility { get; set; }
     public bool KeepNullsWhenSerializing { get; internal set; }
+    public bool IncludeNotApiReadyObjects { get; } = true;
 
     protected override List<MemberInfo> GetSerializableMembers(Type objectType)
     {
@@ -99,9 +102,11 @@ namespace tornevo.Core.API.Utils.Serialization
           allowedAttributes = allowedAttributes.Concat(new Type[] { Attribute }).ToArray();
         
         var v = join_data.PropertyAttributesMany;
-        // A class without any model attribute (a provider's or device's reply or request object)
-        // has nothing to choose by: it keeps all its properties.
-        if (!v.Any(x => x.Value.ModelAttrs.Any())) return all_props;
+        // A class not made ready for the API (a provider's or device's reply or request object:
+        // not an ORM object, and no property carries an API attribute) has nothing to choose by:
+        // it keeps all its properties when such objects are included.
+        if (IncludeNotApiReadyObjects && !typeof(ORMObject).IsAssignableFrom(type)
+          && !v.Any(x => APIContractResolverUtils.IsAllowed(x.Key, x.Value.ModelAttrs?.ToArray(), allowedAttributes, AcceptAdditionalFlags) != null)) return all_props;
         var calc_props =
           from x in v.Select(x => APIContractResolverUtils.GetModelAttribute(x.Key, x.Value, allowedAttributes, AcceptAdditionalFlags, FieldSource)).Where(x=>x.Finished)
           select x.Object;

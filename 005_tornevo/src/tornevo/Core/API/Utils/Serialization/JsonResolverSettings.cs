@@ -51,6 +51,12 @@ namespace tornevo.Core.API.Utils.Serialization
         /// </summary>
         public APIProviderEnum[] AcceptAdditionalFlags { get; }
 
+        /// <summary>
+        /// Include objects not made ready for the API (a provider's or device's reply or request, whose properties carry
+        /// no API attribute) whole, with all their properties.
+        /// </summary>
+        public bool IncludeNotApiReadyObjects { get; }
+
         ///<summary>
         ///Attribute to look on for Data Source. 
         ///</summary>
@@ -92,7 +98,8 @@ namespace tornevo.Core.API.Utils.Serialization
             Type attribute = null,
             DecideFieldSource? fieldSource = null,
             MessageVisibility visibility = MessageVisibility.Internal,
-            Func<PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null
+            Func<PropertyInfoExt, bool, Newtonsoft.Json.Required> customRequiredHandling = null,
+            bool includeNotApiReadyObjects = true
         )
         {
             AllowNulls = allowNulls;
@@ -109,6 +116,7 @@ namespace tornevo.Core.API.Utils.Serialization
             FieldSource = fieldSource;
             Visibility = visibility;
             CustomRequiredHandling = customRequiredHandling;
+            IncludeNotApiReadyObjects = includeNotApiReadyObjects;
         }
 
         /// <summary>
@@ -223,8 +231,8 @@ namespace tornevo.Core.API.Utils.Serialization
             if (!resolverSettings.IgnoreApiResolver)
             {
                 contractResolver.Add(new APIContractResolver(resolverSettings.IncludeCodes, resolverSettings.IncludeReadonly, resolverSettings.AllowNulls, resolverSettings.KeepNullsWhenSerializing, resolverSettings.AcceptAdditionalFlags, true,
-                    resolverSettings.Attribute, resolverSettings.FieldSource , resolverSettings.Visibility, resolverSettings.CustomRequiredHandling
-                    ));
+                    resolverSettings.Attribute, resolverSettings.FieldSource , resolverSettings.Visibility, resolverSettings.CustomRequiredHandling,
+                    resolverSettings.IncludeNotApiReadyObjects));
             }
 
             settings.ContractResolver = contractResolver;

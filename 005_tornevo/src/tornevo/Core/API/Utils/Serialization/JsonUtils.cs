@@ -62,6 +62,7 @@ public class JsonUtils
 				settings: new JsonResolverSettings(
 					includeCodes: include_codes,
 					includeReadonly: include_readonly,
+					includeNotApiReadyObjects: false,
 					keepNullsWhenSerializing: keepNullsWhenSerializing,
 					acceptAdditionalFlags: acceptAdditionalFlags)
 				);
