@@ -14,7 +14,7 @@ public class NewFromMainTests
     /// Runs Main's click handler; the form it makes (type and arguments) is shown in a window as Main's tabbed view shows
     /// its documents (Main itself is not shown: its Load is the start-up sequence).
     /// </summary>
-    static T Open<T>(string handler) where T : MyUserControl
+    internal static T Open<T>(string handler) where T : MyUserControl
     {
         AwaitsResumeHere();
         var main = _Program.mainForm = new Main();
@@ -47,7 +47,7 @@ public class NewFromMainTests
     /// Mono's WindowsFormsSynchronizationContext posts every continuation (an await in a form's Load) to one control made on
     /// the first UI thread of the process; each screen test has a thread of its own, so the control is made on this one.
     /// </summary>
-    static void AwaitsResumeHere()
+    internal static void AwaitsResumeHere()
     {
         var control = new Control();
         control.CreateControl();
@@ -65,7 +65,8 @@ public class NewFromMainTests
         var category = (DevExpress.XtraEditors.TreeListLookUpEdit)Editor(form, "item_categoryTreeListLookUpEdit");
         category.RefreshEditValue3();   // the list as the drop-down shows it
         var combo = ScreenUi.All(category).OfType<ComboBox>().First();
-        combo.SelectedIndex = combo.Items.IndexOf("224");
+        var rows = DevExpress.XtraEditors.Repository.LookUpRows.Of(category.Properties.DataSource).ToList();   // the combo lists them by name
+        combo.SelectedIndex = rows.FindIndex(r => System.Convert.ToInt32(DevExpress.XtraEditors.Repository.LookUpRows.Value(r, "icat_code")) == 224);
         ((CheckedListBox)Editor(form, "invoicetypesItemsCheckedListBoxEdit")).SetItemChecked(0, true);
         ScreenUi.Pump();
         form.Metadata.toolsave_Click(null, null);
