@@ -386,6 +386,8 @@ namespace DevExpress.XtraEditors
         }
         public object GetPopupEditForm() => null;
         public void RefreshEditValue2() { }
+        /// <summary>Asks QueryCloseUp whether the drop-down may close on the row picked; false when refused.</summary>
+        protected bool RaiseQueryCloseUp() { var e = new CancelEventArgs(); QueryCloseUp?.Invoke(this, e); return !e.Cancel; }
     }
 
     /// <summary>The editors with a drop-down list (combo boxes and lookups): a WinForms ComboBox underneath.</summary>
@@ -395,7 +397,7 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInnerControl()
         {
             var c = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown, FlatStyle = FlatStyle.Standard };
-            c.SelectedIndexChanged += (s, e) => { if (IsUpdatingInner) return; var it = ItemAt(c.SelectedIndex); if (c.SelectedIndex >= 0) SetEditValue(ValueOfItem(it), false); OnSelectedIndexChanged(); };
+            c.SelectedIndexChanged += (s, e) => { if (IsUpdatingInner) return; var it = ItemAt(c.SelectedIndex); if (c.SelectedIndex >= 0 && !AcceptItem(it)) { UpdateInnerFromValue(); return; } if (c.SelectedIndex >= 0) SetEditValue(ValueOfItem(it), false); OnSelectedIndexChanged(); };
             c.TextChanged += (s, e) => { if (!IsUpdatingInner && c.DropDownStyle == ComboBoxStyle.DropDown && c.SelectedIndex < 0) SetEditValue(c.Text.Length == 0 ? null : c.Text, false); };
             c.DropDown += (s, e) => { if (ItemsList.Count != c.Items.Count) RefillItems(); }; // (a list that tells no changes)
             HookComboPopup(c);
@@ -409,6 +411,8 @@ namespace DevExpress.XtraEditors
         protected virtual object ValueOfItem(object item) => item;
         protected virtual string TextOfItem(object item) => Convert.ToString(item);
         protected virtual bool ListOnly => false;
+        /// <summary>A row the user picks is taken unless the editor refuses it (the tree lookup asks QueryCloseUp).</summary>
+        protected virtual bool AcceptItem(object item) => true;
         protected virtual int IndexOfValue(object value) { var l = ItemsList; for (int i = 0; i < l.Count; i++) if (Repository.LookUpRows.KeyEquals(ValueOfItem(l[i]), value)) return i; return -1; }
         protected override void OnPropertiesChanged()
         {
@@ -537,6 +541,14 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTreeListLookUpEdit();
         public new RepositoryItemTreeListLookUpEdit Properties => (RepositoryItemTreeListLookUpEdit)base.Properties;
         protected override IList ItemsList => Repository.LookUpRows.Of(Properties.DataSource ?? Properties.TreeList.DataSource).ToList();
+        /// <summary>The row picked is the tree's focused node when the drop-down asks QueryCloseUp (the form may refuse a group node).</summary>
+        protected override bool AcceptItem(object item)
+        {
+            var tree = Properties.TreeList;
+            if (Properties.DataSource != null) tree.DataSource = Properties.DataSource;     // (the tree of the rows as they are now)
+            tree.FocusedNode = tree.FindNodeByKeyID(Repository.LookUpRows.Value(item, tree.KeyFieldName));
+            return RaiseQueryCloseUp();
+        }
     }
 
     /// <summary>A combo box with check boxes: EditValue is the checked values joined by the separator.</summary>

@@ -10,8 +10,8 @@ namespace DaltaVio.Tests;
 [Collection("AnsiConsole")]
 public class CustomerFormTests
 {
-    [Theory] // B13: the user picks the customer type, types the details and saves: the new row holds them
-    [InlineData("Φυσικό πρόσωπο - Ιδιώτης", 2, "076543219")]
+    [Theory] // B13: the user picks the customer type, types the details and saves: the new row holds them, a customer (sales side)
+    [InlineData("Φυσικό πρόσωπο - Ιδιώτης", 2, "")]    // a private individual may have no AFM
     [InlineData("Νομικό πρόσωπο", 0, "094014201")]
     public void NewCustomerIsSavedAsTyped(string type, int stored, string afm) => ScreenUi.Run(ui =>
     {
@@ -42,9 +42,10 @@ public class CustomerFormTests
         ScreenUi.Pump();
         Assert.Empty(ui.Dialogs);
 
-        var rows = Configuration.conn.QueryScriptList("SELECT cust_isindividual, cust_priority FROM Customers WHERE cust_lastname = @last OR cust_name = @last",
+        var rows = Configuration.conn.QueryScriptList("SELECT cust_isindividual, cust_issales FROM Customers WHERE cust_lastname = @last OR cust_name = @last",
             new[] { Configuration.conn.Db.DbParameter("@last", last) }, nocache: true);
         var row = Assert.Single(rows);
         Assert.Equal(stored, System.Convert.ToInt32(row["cust_isindividual"]));
+        Assert.Equal(1, System.Convert.ToInt32(row["cust_issales"]));
     });
 }

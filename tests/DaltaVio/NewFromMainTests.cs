@@ -65,6 +65,8 @@ public class NewFromMainTests
         var category = (DevExpress.XtraEditors.TreeListLookUpEdit)Editor(form, "item_categoryTreeListLookUpEdit");
         category.RefreshEditValue3();   // the list as the drop-down shows it
         var combo = ScreenUi.All(category).OfType<ComboBox>().First();
+        combo.SelectedIndex = combo.Items.IndexOf("3");     // a group of categories: the list refuses it (only a category is an item's)
+        Assert.IsNotType<int>(category.EditValue);
         combo.SelectedIndex = combo.Items.IndexOf("224");
         ((CheckedListBox)Editor(form, "invoicetypesItemsCheckedListBoxEdit")).SetItemChecked(0, true);
         ScreenUi.Pump();
@@ -76,6 +78,36 @@ public class NewFromMainTests
             new[] { Configuration.conn.Db.DbParameter("@d", "Καφές φίλτρου") }, nocache: true));
         Assert.Equal(1, System.Convert.ToInt32(row["item_issales"]));
         Assert.Equal(224, System.Convert.ToInt32(row["item_category_books"]));
+    });
+
+    [Fact] // B15: after a save, New item opens a new form: the tab of the item saved holds that item now, not a blank form
+    public void NewItemAfterASaveOpensANewForm() => ScreenUi.Run(ui =>
+    {
+        AwaitsResumeHere();
+        var main = _Program.mainForm = new Main();
+        _ = main.Handle;
+        Configuration.Out.RestoreApp();
+        ModulesAccess.Init(null, isdemo: true);
+        ItemForm[] NewItem()
+        {
+            typeof(Main).GetMethod("newItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
+            var before = main.DocManager.View.Documents.Count;
+            for (int i = 0; i < 100 && Application.OpenForms.OfType<UserContainer>().Count(c => c.GetMyUserControl is ItemForm) == before; i++)
+                ScreenUi.Pump(100);
+            // the main window's tabs hold each form it opens (they take them when the main window is shown)
+            foreach (var made in Application.OpenForms.OfType<UserContainer>().Where(c => c.GetMyUserControl is ItemForm && main.DocManager.View.Documents.All(d => d.Control != c)))
+                main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
+            return main.DocManager.View.Documents.Select(d => ((UserContainer)d.Control).GetMyUserControl).OfType<ItemForm>().ToArray();
+        }
+        var first = Assert.Single(NewItem());
+        first.Metadata.SelectedCode = 7;    // as its save leaves it: the code of the item saved
+
+        var forms = NewItem();
+        main.Dispose();
+        _Program.mainForm = null;
+
+        Assert.Equal(2, forms.Length);
+        Assert.Equal(-1, forms.Last().Metadata.SelectedCode);
     });
 
     [Fact] // B5: New invoice asks the voucher type first, as the invoices list does; the invoice form opens with it and lists the customers

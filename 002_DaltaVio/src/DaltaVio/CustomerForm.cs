@@ -267,6 +267,9 @@ WHERE     [cust_code] = " + default(int).ToString());
 
         public CustomerForm(tornevo.Core.ActivityEnum activity, int code, Form parentform)
         {
+            // An empty activity (Main's New customer) is the sales side, as the contacts list makes a
+            // new contact when no side is chosen.
+            if (activity == tornevo.Core.ActivityEnum.Activity_Empty) activity = tornevo.Core.ActivityEnum.Sales;
             InitializeComponent();
 
             // This must run before Metadata is created below, because MetaData receives this form

@@ -358,7 +358,10 @@ namespace DaltaVio
                        // args is also found in its Args, using ObjectComparer. Extra Args on the
                        // open control are ignored, and an empty args matches any open control of
                        // that type.
-                       if (myuc.GetType() == uc && (args.Except(myuc.Args, new ObjectComparer()).Count() == 0))
+                       // A tab opened for a new record (-1) that has since been saved holds that record:
+                       // it is no longer the blank form asked for.
+                       if (myuc.GetType() == uc && (args.Except(myuc.Args, new ObjectComparer()).Count() == 0)
+                           && !(args.Contains(-1) && myuc.Metadata != null && myuc.Metadata.SelectedCode != -1))
                            return true;
                        return false;
                    });

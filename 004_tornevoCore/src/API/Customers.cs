@@ -280,7 +280,7 @@ public class Customers : API.APIClass
         if (!string.IsNullOrWhiteSpace(provider.Object.Email) && !res.Check(EmailClient.ValidateEmailAddresses(provider, "Email")))
             return res;
 
-        if (provider.Object.CountryCode == 1 && !res.Check(CustomersCore.ValidateGreekAFM(provider, "AFM", false)))
+        if (provider.Object.CountryCode == 1 && !res.Check(CustomersCore.ValidateGreekAFM(provider, "AFM", checkTaxAuthority: true)))
             return res;
 
 

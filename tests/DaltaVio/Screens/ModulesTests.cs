@@ -25,6 +25,25 @@ public class ModulesTests
         Assert.Empty(ui.Dialogs);
     });
 
+    [Fact] // B10: the invoices' New asks the voucher type, then opens the invoice form with it
+    public void TheInvoicesNewAsksTheVoucherTypeThenOpensTheInvoice() => ScreenUi.Run(ui =>
+    {
+        ui.OnModal = f =>
+        {
+            if (ui.Dialogs.Count > 1) return false;     // the invoice form: seen, then closed
+            var list = ScreenUi.All(f).OfType<System.Windows.Forms.ListBox>().First();
+            list.SelectedItem = list.Items.Cast<VoucherType>().First(v => v.Code == 505);
+            ScreenUi.All(f).OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == System.Windows.Forms.DialogResult.OK).PerformClick();
+            return true;
+        };
+        var main = ScreenUi.MainWindow();
+        ScreenUi.Show(main, main.nbgInvoices);
+
+        main.Getbbi("NewMail").PerformClick();
+
+        Assert.Equal(2, ui.Dialogs.Count);      // the voucher types, then the invoice form
+    });
+
     [Fact] // B43: the digital client register opens from the invoices' ribbon on its dashboard of the stored records
     public void TheDigitalClientRegisterOpensFromTheInvoices() => ScreenUi.Run(ui =>
     {
@@ -48,6 +67,22 @@ public class ModulesTests
         Assert.DoesNotContain(rows, c => c.Code == Configuration.opt_cust_code);
         Assert.DoesNotContain(rows, c => c.Code == Data.InternalCustomer.Code);
         Assert.Empty(ui.Dialogs);
+    });
+
+    [Fact] // B13: the contacts list shows a few readable columns, and the ribbon's Edit opens the focused contact
+    public void ContactsShowReadableColumnsAndEditOpensTheContact() => ScreenUi.Run(ui =>
+    {
+        var saved = Core.Tests.MasterData.CustomerEditTests.Saved(Core.Tests.MasterData.CustomerEditTests.Company("123456783"));
+        var main = ScreenUi.MainWindow();
+        var module = ScreenUi.Show(main, main.nbgContacts);
+        var view = (DevExpress.XtraGrid.Views.Grid.GridView)ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
+        view.FocusedRowHandle = view.GetRowHandle(ScreenUi.Rows(module).Cast<Customer>().ToList().FindIndex(c => c.Code == saved.Code));
+
+        main.Getbbi("EditMail").PerformClick();
+
+        Assert.InRange(view.VisibleColumns.Count, 1, 8);
+        Assert.Equal(saved.Name, view.GetRowCellValue(view.FocusedRowHandle, nameof(Customer.FullName)));
+        Assert.Contains(saved.Name, Assert.Single(ui.Dialogs));     // the customer's dialog
     });
 
     [Fact] // B20: every enabled voucher type is listed

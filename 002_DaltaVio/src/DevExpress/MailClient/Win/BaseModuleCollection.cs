@@ -224,7 +224,8 @@ namespace DevExpress.MailClient.Win {
 
                         break;
                     }
-                case "EditTask": {
+                case "EditTask":
+                case "EditMail": {     // the ribbon's Edit (frmMain names it as the invoices do)
 
                         EditObject(CurrentItem, OwnerForm, this);
 

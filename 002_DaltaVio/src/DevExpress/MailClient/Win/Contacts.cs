@@ -24,6 +24,14 @@ namespace DevExpress.MailClient.Win {
             gridControl = new GridControl { Dock = DockStyle.Fill };
             gridView = new GridView(gridControl);
             gridControl.MainView = gridView;
+            // The list's columns: who the contact is and how to reach them (without columns of its
+            // own the grid would show every property of the record).
+            gridView.Columns.AddVisible(nameof(Individual.IntCode), "Κωδικός");
+            gridView.Columns.AddVisible(nameof(Individual.FullName), "Επωνυμία");
+            gridView.Columns.AddVisible(nameof(Individual.AFM), Resource1.AFM);
+            gridView.Columns.AddVisible(nameof(Individual.Phone1), "Τηλέφωνο");
+            gridView.Columns.AddVisible(nameof(Individual.Email), "Email");
+            gridView.Columns.AddVisible(nameof(Individual.Area), "Πόλη");
             Controls.Add(gridControl);
         }
 

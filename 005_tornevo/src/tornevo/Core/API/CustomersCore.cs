@@ -63,12 +63,15 @@ namespace tornevo.Core.API
 
         /// <summary>
         /// Runs the string check on the named field and tags any error with the property and its
-        /// field name.
+        /// field name. checkTaxAuthority checks the number by the tax authority's own rule (nine
+        /// digits and the check digit) alone: nine zeros, which that rule accepts, stand for a
+        /// person the tax authority gave no AFM (as ValidateEdit fills in for a private individual).
         /// </summary>
-        public static ResultItem ValidateGreekAFM<T>(Provider<T> provider, string propertyname, bool allowallzero) where T : ORMObject, new()
+        public static ResultItem ValidateGreekAFM<T>(Provider<T> provider, string propertyname, bool allowallzero = false, bool checkTaxAuthority = false) where T : ORMObject, new()
         {
             var fieldInfo = provider.GetField(propertyname);
             dynamic obj = fieldInfo.Value;
+            allowallzero |= checkTaxAuthority;
 
             if (ValidateGreekAFM(obj, allowallzero) != null)
             {

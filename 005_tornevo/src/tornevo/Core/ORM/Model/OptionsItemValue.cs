@@ -127,7 +127,9 @@ namespace tornevo.Core.ORM.Model
                 return val != null ? (val == "1") : (bool?)null;
             }
         }
-        public TEnum ValueEnum<TEnum>() => !ValueInt.HasValue ? default : ValueInt.Value.ToEnum<TEnum>();
+        // A value that is no number reads as the enum's name: the language option's default is the
+        // LANGUAGE setting ("el", or empty as Mono saves an unset setting), which a fresh database holds.
+        public TEnum ValueEnum<TEnum>() => int.TryParse(Value, out int v) ? v.ToEnum<TEnum>() : Enum.IsDefined(typeof(TEnum), Value ?? "") ? (TEnum)Enum.Parse(typeof(TEnum), Value) : default;
         /// <summary>
         /// Throws when no OptionsItem matches OptionsItemId, because Item is then null.
         /// </summary>
