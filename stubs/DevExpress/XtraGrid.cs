@@ -380,7 +380,7 @@ namespace DevExpress.XtraGrid.Columns
         public int Add(GridColumn column) { column.View = view; var i = List.Add(column); view?.ColumnsChanged(); return i; }
         public GridColumn AddField(string fieldName) { var c = view?.CreateColumn() ?? new GridColumn(); c.FieldName = fieldName; c.Name = "col" + fieldName; Add(c); return c; }
         public GridColumn AddVisible(string fieldName) { var c = AddField(fieldName); c.Visible = true; return c; }
-        public GridColumn AddVisible(string fieldName, string caption) { var c = AddVisible(fieldName); c.Caption = caption; return c; }
+        public GridColumn AddVisible(string fieldName, string caption) { var c = AddField(fieldName); c.Caption = caption; c.Visible = true; return c; }
         public void AddRange(GridColumn[] columns) { foreach (var c in columns) { c.View = view; List.Add(c); } view?.ColumnsChanged(); }
         public void Remove(GridColumn column) { List.Remove(column); view?.ColumnsChanged(); }
         public void Insert(int index, GridColumn column) { column.View = view; List.Insert(index, column); view?.ColumnsChanged(); }

@@ -88,26 +88,31 @@ public class NewFromMainTests
         _ = main.Handle;
         Configuration.Out.RestoreApp();
         ModulesAccess.Init(null, isdemo: true);
-        ItemForm[] NewItem()
+        var before = Application.OpenForms.OfType<UserContainer>().ToList();
+        ItemForm NewItem()
         {
             typeof(Main).GetMethod("newItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
-            var before = main.DocManager.View.Documents.Count;
-            for (int i = 0; i < 100 && Application.OpenForms.OfType<UserContainer>().Count(c => c.GetMyUserControl is ItemForm) == before; i++)
+            UserContainer made = null;
+            for (int i = 0; i < 50 && made == null; i++)
+            {
                 ScreenUi.Pump(100);
+                made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is ItemForm);
+            }
+            if (made == null) return null;
+            before.Add(made);
             // the main window's tabs hold each form it opens (they take them when the main window is shown)
-            foreach (var made in Application.OpenForms.OfType<UserContainer>().Where(c => c.GetMyUserControl is ItemForm && main.DocManager.View.Documents.All(d => d.Control != c)))
-                main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
-            return main.DocManager.View.Documents.Select(d => ((UserContainer)d.Control).GetMyUserControl).OfType<ItemForm>().ToArray();
+            main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
+            return (ItemForm)made.GetMyUserControl;
         }
-        var first = Assert.Single(NewItem());
+        var first = NewItem();
         first.Metadata.SelectedCode = 7;    // as its save leaves it: the code of the item saved
 
-        var forms = NewItem();
+        var second = NewItem();
         main.Dispose();
         _Program.mainForm = null;
 
-        Assert.Equal(2, forms.Length);
-        Assert.Equal(-1, forms.Last().Metadata.SelectedCode);
+        Assert.NotNull(second);
+        Assert.Equal(-1, second.Metadata.SelectedCode);
     });
 
     [Fact] // B5: New invoice asks the voucher type first, as the invoices list does; the invoice form opens with it and lists the customers

@@ -28,9 +28,14 @@ public class ModulesTests
     [Fact] // B10: the invoices' New asks the voucher type, then opens the invoice form with it
     public void TheInvoicesNewAsksTheVoucherTypeThenOpensTheInvoice() => ScreenUi.Run(ui =>
     {
+        var item = new Item { Visible = true, IsSales = true, CodeName = "ΤΙΜ-1", Description = "Είδος ΤΙΜ-1", CategoryBooks = 224,
+            IncludeinInvoices = tornevo.Core.PersistentData.ObjectLists.VoucherTypes.First(v => v.Code == 505).lval_code.ToString() };
+        Assert.True(tornevo.Core.API.Items.Edit(new tornevo.Core.API.Provider<Item>(item, 0), false).Finished);     // the invoice has an item to sell
+        frmEditInvoice invoice = null;
         ui.OnModal = f =>
         {
-            if (ui.Dialogs.Count > 1) return false;     // the invoice form: seen, then closed
+            invoice = f as frmEditInvoice;
+            if (invoice != null) return false;      // seen, then closed
             var list = ScreenUi.All(f).OfType<System.Windows.Forms.ListBox>().First();
             list.SelectedItem = list.Items.Cast<VoucherType>().First(v => v.Code == 505);
             ScreenUi.All(f).OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == System.Windows.Forms.DialogResult.OK).PerformClick();
@@ -42,6 +47,7 @@ public class ModulesTests
         main.Getbbi("NewMail").PerformClick();
 
         Assert.Equal(2, ui.Dialogs.Count);      // the voucher types, then the invoice form
+        Assert.NotNull(invoice);
     });
 
     [Fact] // B43: the digital client register opens from the invoices' ribbon on its dashboard of the stored records

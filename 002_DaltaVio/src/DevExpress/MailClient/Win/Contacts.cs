@@ -38,6 +38,7 @@ namespace DevExpress.MailClient.Win {
         protected override GridControl Grid { get { return gridControl; } }
 
         protected override List<Individual> GetData(bool issales) {
+            ObjectLists.ResetContacts();    // the customers as saved now (a customer saved from its form since the list was read)
             return ObjectLists.Customers.Where(c => (c.IsSales ?? true) == issales).ToList();
         }
 
