@@ -47,5 +47,6 @@ public class CustomerFormTests
         var row = Assert.Single(rows);
         Assert.Equal(stored, System.Convert.ToInt32(row["cust_isindividual"]));
         Assert.Equal(1, System.Convert.ToInt32(row["cust_issales"]));
+        Assert.Equal(ActivityEnum.Sales, form.Activity);    // a customer's form (its title), not a supplier's
     });
 }

@@ -78,7 +78,7 @@ public class ModulesTests
     [Fact] // B13: the contacts list shows a few readable columns, and the ribbon's Edit opens the focused contact
     public void ContactsShowReadableColumnsAndEditOpensTheContact() => ScreenUi.Run(ui =>
     {
-        var saved = Core.Tests.MasterData.CustomerEditTests.Saved(Core.Tests.MasterData.CustomerEditTests.Company("123456783"));
+        var saved = Core.Tests.MasterData.CustomerEditTests.Saved(Core.Tests.MasterData.CustomerEditTests.Company("876543210"));
         var main = ScreenUi.MainWindow();
         var module = ScreenUi.Show(main, main.nbgContacts);
         var view = (DevExpress.XtraGrid.Views.Grid.GridView)ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
