@@ -66,7 +66,10 @@ public class NewFromMainTests
         category.RefreshEditValue3();   // the list as the drop-down shows it
         var combo = ScreenUi.All(category).OfType<ComboBox>().First();
         var rows = DevExpress.XtraEditors.Repository.LookUpRows.Of(category.Properties.DataSource).ToList();   // the combo lists them by name
-        combo.SelectedIndex = rows.FindIndex(r => System.Convert.ToInt32(DevExpress.XtraEditors.Repository.LookUpRows.Value(r, "icat_code")) == 224);
+        int Row(int code) => rows.FindIndex(r => System.Convert.ToInt32(DevExpress.XtraEditors.Repository.LookUpRows.Value(r, "icat_code")) == code);
+        combo.SelectedIndex = Row(3);     // a group of categories: the list refuses it (only a category is an item's)
+        Assert.IsNotType<int>(category.EditValue);
+        combo.SelectedIndex = Row(224);
         ((CheckedListBox)Editor(form, "invoicetypesItemsCheckedListBoxEdit")).SetItemChecked(0, true);
         ScreenUi.Pump();
         form.Metadata.toolsave_Click(null, null);
@@ -77,6 +80,41 @@ public class NewFromMainTests
             new[] { Configuration.conn.Db.DbParameter("@d", "Καφές φίλτρου") }, nocache: true));
         Assert.Equal(1, System.Convert.ToInt32(row["item_issales"]));
         Assert.Equal(224, System.Convert.ToInt32(row["item_category_books"]));
+    });
+
+    [Fact] // B15: after a save, New item opens a new form: the tab of the item saved holds that item now, not a blank form
+    public void NewItemAfterASaveOpensANewForm() => ScreenUi.Run(ui =>
+    {
+        AwaitsResumeHere();
+        var main = _Program.mainForm = new Main();
+        _ = main.Handle;
+        Configuration.Out.RestoreApp();
+        ModulesAccess.Init(null, isdemo: true);
+        var before = Application.OpenForms.OfType<UserContainer>().ToList();
+        ItemForm NewItem()
+        {
+            typeof(Main).GetMethod("newItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
+            UserContainer made = null;
+            for (int i = 0; i < 50 && made == null; i++)
+            {
+                ScreenUi.Pump(100);
+                made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is ItemForm);
+            }
+            if (made == null) return null;
+            before.Add(made);
+            // the main window's tabs hold each form it opens (they take them when the main window is shown)
+            main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
+            return (ItemForm)made.GetMyUserControl;
+        }
+        var first = NewItem();
+        first.Metadata.SelectedCode = 7;    // as its save leaves it: the code of the item saved
+
+        var second = NewItem();
+        main.Dispose();
+        _Program.mainForm = null;
+
+        Assert.NotNull(second);
+        Assert.Equal(-1, second.Metadata.SelectedCode);
     });
 
     [Fact] // B5: New invoice asks the voucher type first, as the invoices list does; the invoice form opens with it and lists the customers

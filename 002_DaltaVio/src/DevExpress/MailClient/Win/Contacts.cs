@@ -24,12 +24,21 @@ namespace DevExpress.MailClient.Win {
             gridControl = new GridControl { Dock = DockStyle.Fill };
             gridView = new GridView(gridControl);
             gridControl.MainView = gridView;
+            // The list's columns: who the contact is and how to reach them (without columns of its
+            // own the grid would show every property of the record).
+            gridView.Columns.AddVisible(nameof(Individual.IntCode), "Κωδικός");
+            gridView.Columns.AddVisible(nameof(Individual.FullName), "Επωνυμία");
+            gridView.Columns.AddVisible(nameof(Individual.AFM), Resource1.AFM);
+            gridView.Columns.AddVisible(nameof(Individual.Phone1), "Τηλέφωνο");
+            gridView.Columns.AddVisible(nameof(Individual.Email), "Email");
+            gridView.Columns.AddVisible(nameof(Individual.Area), "Πόλη");
             Controls.Add(gridControl);
         }
 
         protected override GridControl Grid { get { return gridControl; } }
 
         protected override List<Individual> GetData(bool issales) {
+            ObjectLists.ResetContacts();    // the customers as saved now (a customer saved from its form since the list was read)
             return ObjectLists.Customers.Where(c => (c.IsSales ?? true) == issales).ToList();
         }
 
