@@ -59,6 +59,15 @@ namespace DevExpress.XtraEditors
         /// shown again all the same: the document manager takes an MDI child as a document when it is shown.</summary>
         public new void Show() { base.Show(); ShowCalled?.Invoke(this, EventArgs.Empty); }
         internal event EventHandler ShowCalled;
+        /// <summary>Under Mono, ShowDialog disables every open form that has a handle before its loop, the forms placed inside
+        /// this dialog (TopLevel = false: a UserContainer) too; they are part of the dialog and take input with it.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible && Modal)
+                foreach (var inner in Application.OpenForms.Cast<Form>().Where(f => !f.TopLevel && !f.Enabled && f.TopLevelControl == this).ToList())
+                    inner.Enabled = true;
+            base.OnVisibleChanged(e);
+        }
         public override Font Font { get => base.Font; set => base.Font = WindowsFormsSettings.FitSubstitute(value); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -90,27 +99,49 @@ namespace DevExpress.XtraEditors
     /// <summary>Builds a dialog window: buttons along the bottom, the message text or content above.</summary>
     static class DialogLayout
     {
-        internal static FlowLayoutPanel Buttons(Form f, DialogResult[] results, int defaultIndex)
+        /// <summary>The buttons are the form's own controls (as in DevExpress: the program looks them up in Form.Controls to
+        /// caption and colour them), placed right to left over the strip along the bottom.</summary>
+        internal static ButtonBar Buttons(Form f, DialogResult[] results, int defaultIndex)
         {
-            var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true, Padding = new Padding(6) };
+            var bar = new ButtonBar { Dock = DockStyle.Bottom };
             results = results == null || results.Length == 0 ? new[] { DialogResult.OK } : results;
-            for (int i = results.Length - 1; i >= 0; i--)
+            f.Controls.Add(bar);
+            for (int i = 0; i < results.Length; i++)
             {
                 var b = new SimpleButton { Text = results[i].ToString(), DialogResult = results[i], Width = 90 };
-                bar.Controls.Add(b);
+                bar.Buttons.Add(b);
+                f.Controls.Add(b);
+                b.BringToFront();
+                b.SizeChanged += (s, e) => { if (bar.IsHandleCreated) bar.BeginInvoke((Action)bar.Place); else bar.Place(); };   // (once the resize is done)
                 if (i == defaultIndex) f.AcceptButton = b;
                 if (results[i] == DialogResult.Cancel || results[i] == DialogResult.No || results.Length == 1) f.CancelButton = b;
             }
-            f.Controls.Add(bar);
+            bar.Place();
             return bar;
         }
         internal static string Plain(string html) => System.Text.RegularExpressions.Regex.Replace((html ?? "").Replace("<br>", "\n").Replace("<br/>", "\n").Replace("<br />", "\n"), "<[^>]+>", "");
+    }
+    /// <summary>The strip along the bottom of a dialog that its buttons stand on.</summary>
+    sealed class ButtonBar : Panel
+    {
+        internal readonly List<SimpleButton> Buttons = new List<SimpleButton>();
+        public override Size GetPreferredSize(Size proposedSize) => new Size(Buttons.Sum(b => b.Width + 6) + 6, (Buttons.Count == 0 ? 23 : Buttons.Max(b => b.Height)) + 12);
+        /// <summary>Right to left along the bottom of the form, anchored there; the form is made as wide as its buttons need.</summary>
+        internal void Place()
+        {
+            if (Parent == null) return;
+            var need = GetPreferredSize(Size.Empty);
+            Height = need.Height;
+            if (Parent.ClientSize.Width < need.Width) Parent.ClientSize = new Size(need.Width, Parent.ClientSize.Height);
+            int x = Parent.ClientSize.Width - 6;
+            foreach (var b in Enumerable.Reverse(Buttons)) { x -= b.Width; b.Location = new Point(x, Parent.ClientSize.Height - 6 - b.Height); b.Anchor = AnchorStyles.Bottom | AnchorStyles.Right; x -= 6; }
+        }
     }
 
     /// <summary>A dialog showing XtraDialogArgs.Content above its buttons.</summary>
     public class XtraDialogForm : XtraForm
     {
-        FlowLayoutPanel bar;
+        ButtonBar bar;
         public XtraDialogArgs Message { get; set; }
         protected Size ButtonsAreaMinimumSize => bar?.PreferredSize ?? new Size(200, 40);
         protected Size GetBordersSizes() => new Size(Width - ClientSize.Width, Height - ClientSize.Height);
@@ -241,7 +272,9 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new LabelAppearance();
         public LabelAutoSizeMode AutoSizeMode { get => autoSizeMode; set { autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None && value != LabelAutoSizeMode.Vertical; } }
         LabelAutoSizeMode autoSizeMode;
-        public bool AllowHtmlString { get; set; }
+        /// <summary>The text is HTML-formatted (&lt;br&gt;, &lt;b&gt;, &lt;size=+2&gt;...): the label shows it as text, also when this is set after the text.</summary>
+        public bool AllowHtmlString { get => allowHtmlString; set { allowHtmlString = value; if (rawText != null) Text = rawText; } }
+        bool allowHtmlString; string rawText;
         public bool AutoSizeInLayoutControl { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get => borderStyle; set { borderStyle = value; base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder || value == DevExpress.XtraEditors.Controls.BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
         DevExpress.XtraEditors.Controls.BorderStyles borderStyle;
@@ -261,8 +294,11 @@ namespace DevExpress.XtraEditors
         public ToolTipController ToolTipController { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;
         public event HyperlinkClickEventHandler HyperlinkClick;
-        public override string Text { get => base.Text; set => base.Text = AllowHtmlString && value != null ? System.Text.RegularExpressions.Regex.Replace(value, "<[^>]+>", "") : value; }
+        public override string Text { get => base.Text; set { rawText = value; base.Text = AllowHtmlString && value != null ? DialogLayout.Plain(value) : value; } }
         public new Image Image { get => base.Image; set => base.Image = value; }
+        /// <summary>AutoSizeMode Vertical: the label keeps the width it is given and is as high as its text wrapped in it.</summary>
+        public override Size GetPreferredSize(Size proposedSize) => autoSizeMode != LabelAutoSizeMode.Vertical ? base.GetPreferredSize(proposedSize)
+            : new Size(Width, TextRenderer.MeasureText(Text ?? "", Appearance.Options.UseFont && Appearance.Font != null ? Appearance.Font : Font, new Size(proposedSize.Width > 0 ? proposedSize.Width : Width, 0), TextFormatFlags.WordBreak).Height + Padding.Vertical + 4);
         protected override void OnPaint(PaintEventArgs e)
         {
             var a = Appearance;

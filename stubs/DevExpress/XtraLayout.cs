@@ -240,10 +240,34 @@ namespace DevExpress.XtraLayout
         {
             Items.Add(item);
             if (baseItem == null || baseItem.Parent != this) return;
+            if (baseItem.locationSet) { PlaceBeside(item, baseItem, insertType); return; }
             if (baseItem.row < 0) baseItem.row = 0;
             if (insertType == InsertType.Left || insertType == InsertType.Right) item.row = baseItem.row;
             else if (insertType == InsertType.Top) { foreach (var i in Items) if (i != item && i.row >= baseItem.row) i.row++; item.row = baseItem.row - 1 < 0 ? 0 : baseItem.row - 1; if (item.row == baseItem.row) baseItem.row++; }
             else { foreach (var i in Items) if (i != item && i.row > baseItem.row) i.row++; item.row = baseItem.row + 1; }
+        }
+        /// <summary>In a layout of given locations (the designer's), the item goes beside the base item, as wide (above or below)
+        /// or as high (left or right) as it and as its control needs, and the items on that side move out of its way.</summary>
+        void PlaceBeside(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType insertType)
+        {
+            var b = baseItem.Bounds;
+            var control = (item as LayoutControlItem)?.Control;
+            if (insertType == InsertType.Top || insertType == InsertType.Bottom)
+            {
+                int h = control is DevExpress.XtraEditors.LabelControl ? control.GetPreferredSize(new Size(b.Width - item.Padding.Width, 0)).Height + item.Padding.Height
+                    : control != null ? control.Height + item.Padding.Height : item.Size.Height;
+                int y = insertType == InsertType.Top ? b.Y : b.Bottom;
+                foreach (var i in Items) if (i != item && i.Location.Y >= y) i.Location = new Point(i.Location.X, i.Location.Y + h);
+                item.Size = new Size(b.Width, h);
+                item.Location = new Point(b.X, y);
+            }
+            else
+            {
+                int w = item.Size.Width, x = insertType == InsertType.Left ? b.X : b.Right;
+                foreach (var i in Items) if (i != item && i.Location.X >= x && i.Location.Y < b.Bottom && i.Bounds.Bottom > b.Y) i.Location = new Point(i.Location.X + w, i.Location.Y);
+                item.Size = new Size(w, b.Height);
+                item.Location = new Point(x, b.Y);
+            }
         }
         public IEnumerable<BaseLayoutItem> AllItems() { foreach (var i in Items) { yield return i; if (i is LayoutGroup g) foreach (var c in g.AllItems()) yield return c; if (i is TabbedGroup t) foreach (var p in t.TabPages) { yield return p; foreach (var c in p.AllItems()) yield return c; } } }
     }
@@ -462,9 +486,17 @@ namespace DevExpress.XtraLayout
             {
                 var off = ClientOffset(g, kids, out var cs);
                 if (hasCaption && off.Height < 20) off.Height = 22;
-                foreach (var k in kids)
+                // a label that sizes itself vertically (AutoSizeMode Vertical) grows its item to its text, and the items below it move down
+                var grown = new List<(int bottom, int extra)>();
+                foreach (var k in kids.OrderBy(k => k.Location.Y))
                 {
-                    var r = new Rectangle(bounds.X + (int)((off.Width + k.Location.X) * sx), bounds.Y + off.Height + k.Location.Y, (int)(k.Size.Width * sx), k.Size.Height);
+                    int dy = grown.Where(g => k.Location.Y >= g.bottom).Sum(g => g.extra);
+                    var r = new Rectangle(bounds.X + (int)((off.Width + k.Location.X) * sx), bounds.Y + off.Height + k.Location.Y + dy, (int)(k.Size.Width * sx), k.Size.Height);
+                    if (k is LayoutControlItem li && li.Control is DevExpress.XtraEditors.LabelControl label && label.AutoSizeMode == DevExpress.XtraEditors.LabelAutoSizeMode.Vertical)
+                    {
+                        int need = label.GetPreferredSize(new Size(r.Width - li.Padding.Width, 0)).Height + li.Padding.Height;
+                        if (need > r.Height) { grown.Add((k.Location.Y + k.Size.Height, need - r.Height)); r.Height = need; }
+                    }
                     PlaceItem(k, r, sx, shown, shownLabels);
                 }
             }

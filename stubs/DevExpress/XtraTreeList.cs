@@ -96,7 +96,9 @@ namespace DevExpress.XtraTreeList
         public TreeListColumnCollection Columns { get; }
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
-        public object DataSource { get => dataSource; set { dataSource = value; if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns(); LoadFromDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
+        public object DataSource { get => dataSource; set { if (dataSource is IBindingList old) old.ListChanged -= DataSourceReset; dataSource = value; if (value is IBindingList list) list.ListChanged += DataSourceReset; if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns(); LoadFromDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
+        /// <summary>A list whose content is replaced (a BindingSource given its data after the tree was bound to it) is loaded again.</summary>
+        void DataSourceReset(object sender, ListChangedEventArgs e) { if (e.ListChangedType == ListChangedType.Reset) LoadFromDataSource(); }
         public string DataMember { get; set; }
         public string KeyFieldName { get; set; } = "ID";
         public string ParentFieldName { get; set; } = "ParentID";

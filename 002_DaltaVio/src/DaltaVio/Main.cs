@@ -132,6 +132,20 @@ public class Main : MyRibbonForm
 		dockManager = new DockManager();
 		
 		InitializeComponent();
+		// The commands tagged "debug" (deactivate the key, remove the data, read-only mode) and the panel that shows the active
+		// object are for debug mode (logging on, as FormUtils.SetDebugMode reads it): then they stand in a strip along the
+		// bottom of the window, where they cover no command; otherwise they are not shown.
+		panelControl1.Dock = DockStyle.Bottom;
+		panelControl1.Height = 30;
+		panelControl1.Visible = Configuration.LogQueries || Configuration.LogOther;
+		foreach (Control debugcontrol in Controls.Cast<Control>().Where(c => "debug".Equals(c.Tag)).ToList())
+		{
+			debugcontrol.Parent = panelControl1;
+			debugcontrol.Dock = DockStyle.Left;
+		}
+		// The documents show in the window's MDI area (documentManager1); the tab control behind the ribbon pages holds only the
+		// empty welcome page and the page of the first-run wizard, which HandleWizardProcess shows in a window of its own.
+		MainTabControl.Visible = false;
 		Rectangle screen = System.Windows.Forms.Screen.FromControl(this).WorkingArea;
 		Screen = screen;
 		// A zero width or height means no size was ever saved, so the window fills the working

@@ -440,6 +440,7 @@ namespace DaltaVio
                     Out.Loaded = true;
                     Out.RestoreApp();
                     Form parent = FormUtils.GetTopForm();
+                    uc_cont.ShowModalCommands(form.Metadata);
 
                     // ShowDialog blocks, so the control is returned only after the dialog closes.
                     // If the form is reused or missing, the control is returned right away.

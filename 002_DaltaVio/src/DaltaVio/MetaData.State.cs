@@ -179,6 +179,14 @@ namespace DaltaVio
         {
             edata = extradata ?? "";
             if (edata.Contains("selectrow")) ReturnType = CLOSEONSELECT;
+            // "tabonly=NAME": of the screen's tab pages only the named one is shown (the vouchers command opens the options on
+            // their vouchers page).
+            var tabonly = edata.Split(';', ',', ' ').FirstOrDefault(p => p.StartsWith("tabonly="))?.Substring("tabonly=".Length);
+            if (tabonly != null && TabControl != null)
+            {
+                foreach (XtraTabPage page in TabControl.TabPages) page.PageVisible = page.Name == tabonly;
+                TabControl.SelectedTabPage = TabControl.TabPages.Cast<XtraTabPage>().FirstOrDefault(p => p.Name == tabonly) ?? TabControl.SelectedTabPage;
+            }
         }
 
         #region modified state

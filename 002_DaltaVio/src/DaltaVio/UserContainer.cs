@@ -34,6 +34,24 @@ namespace DaltaVio
         public MyUserControl GetMyUserControl => Controls["MainPanelControl"].Controls.OfType<MyUserControl>().FirstOrDefault();
 
         /// <summary>
+        /// In a dialog the main window's ribbon, where a screen's commands go, is blocked: the top bar offers the commands that
+        /// the screen's MetaData gives a modal top bar (FormButton.ShowOnModalTopBar: Save, Save and close), captioned as the
+        /// ribbon's items of the same tag.
+        /// </summary>
+        public void ShowModalCommands(MetaData metadata)
+        {
+            foreach (var fb in metadata.FormButtons.Where(b => b.ShowOnModalTopBar && b.postevent != null && !TopBar.Controls.ContainsKey("TopBar_" + b.name)))
+            {
+                var command = fb.postevent;
+                var button = new SimpleButton { Name = "TopBar_" + fb.name, Text = tornevo.Core.Translations.S("BarItem_" + fb.name.ToLower()) ?? fb.name, Dock = DockStyle.Left, Width = 150 };
+                button.Click += (s, e) => command(button, null);
+                TopBar.Controls.Add(button);
+                button.BringToFront();
+            }
+            TopBar.Visible = TopBar.Controls.OfType<SimpleButton>().Any();
+        }
+
+        /// <summary>
         /// The label of the top bar that shows whether the content has unsaved changes.
         /// </summary>
         public LabelControl InitModifiedLabel()

@@ -55,6 +55,8 @@ namespace DaltaVio.Mod.Registration
             this.optiontosave = optiontosave;
             BuildLayout(description, group_title);
             Metadata = new MetaData(this, parentform, false, false);
+            // The window is titled with the group title, else with what is asked.
+            Title = group_title ?? System.Text.RegularExpressions.Regex.Replace(description ?? "", "<[^>]+>", "");
             this.Load += AuthenticationDialog_Load;
         }
 
@@ -141,7 +143,8 @@ namespace DaltaVio.Mod.Registration
         {
             Cancelled = cancelled;
             if (!cancelled) StoreCredentials();
-            var form = FindForm();
+            // The dialog window, not the container the control sits in (a form itself, TopLevel = false).
+            var form = TopLevelControl as Form;
             if (form != null)
             {
                 form.DialogResult = cancelled ? DialogResult.Cancel : DialogResult.OK;
