@@ -441,6 +441,7 @@ namespace DaltaVio
                     Out.RestoreApp();
                     Form parent = FormUtils.GetTopForm();
                     uc_cont.ShowModalCommands(form.Metadata);
+                    form.Metadata.AnswersClosingOf(modalform);
 
                     // ShowDialog blocks, so the control is returned only after the dialog closes.
                     // If the form is reused or missing, the control is returned right away.

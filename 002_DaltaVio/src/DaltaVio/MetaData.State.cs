@@ -86,10 +86,24 @@ namespace DaltaVio
                 if (value != null && !keydownalreadyregistered.Contains(value))
                 {
                     keydownalreadyregistered.Add(value);
-                    value.FormClosing += ModalForm_FormClosing;
+                    AnswersClosingOf(value);
                     value.FormClosed += ModalForm_RegisteredKeyEventsFormClosed;
                 }
             }
+        }
+
+        Form closingform;
+
+        /// <summary>
+        /// This MetaData's screen answers the closing of the form (ModalForm_FormClosing: RequestClosing asks about unsaved
+        /// changes). The dialog a screen is shown in is the screen's to answer, also when the caller's MetaData named the
+        /// dialog its ModalForm first (CreateModalForm).
+        /// </summary>
+        internal void AnswersClosingOf(Form form)
+        {
+            if (closingform == form) return;
+            closingform = form;
+            form.FormClosing += ModalForm_FormClosing;
         }
 
         public bool SetAsModal { get; set; }

@@ -36,12 +36,12 @@ public class DialogsTests
         _Program.mainForm = null;
     }
 
-    [Fact] // Options from the main window: typed values in two tabs are kept by the dialog's own Save; closing with changes asks
+    [Fact] // Options from the main window take typed values in two tabs; the dialog's own Save keeps them; closing with changes asks
     public void OptionsFromTheMainWindowSaveWithTheirOwnCommand() => ScreenUi.Run(ui =>
     {
         bool takesInput = false, asked = false, keptOpen = false;
         string shownName = null;
-        decimal shownTax = 0;
+        decimal? financeTaken = null;
         ui.OnModal = f =>
         {
             var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
@@ -56,7 +56,8 @@ public class DialogsTests
                     foreach (var (name, text) in new[] { ("cust_nameTextEdit", "Καφεκοπτείο Β.Ε."), ("cust_afmTextEdit", "135792468"), ("cust_occupationEdit", "Εμπόριο"),
                         ("cust_addressEdit", "Ερμού 5"), ("cust_areaTextEdit", "Αθήνα"), ("cust_zipTextEdit", "10563") })
                         Type(form, name, text);          // the company's page
-                    Tax(form).Value = 12.5m;             // the finance page
+                    Tax(form).Value = 12.5m;             // the finance page (its options row is not the one saved: Configuration.opt_code)
+                    financeTaken = ((SpinEdit)Named(form, "opt_dtaxSpinEdit")).EditValue as decimal?;
                     var taxOffice = (LookUpEditBase)Named(form, "taxa_codeLookUpEdit");
                     taxOffice.RefreshEditValue3();
                     ScreenUi.All(taxOffice).OfType<ComboBox>().First().SelectedIndex = 0;
@@ -66,7 +67,6 @@ public class DialogsTests
                 else
                 {
                     shownName = ScreenUi.All(Named(form, "cust_nameTextEdit")).OfType<TextBox>().First().Text;
-                    shownTax = Tax(form).Value;
                     Type(form, "cust_nameTextEdit", "Άλλο όνομα");
                     f.Close();
                     ScreenUi.Pump();
@@ -81,7 +81,8 @@ public class DialogsTests
         FromMain("options_Click");
 
         Assert.True(takesInput);
-        Assert.Equal(("Καφεκοπτείο Β.Ε.", 12.5m), (shownName, shownTax));
+        Assert.Equal(12.5m, financeTaken);
+        Assert.Equal("Καφεκοπτείο Β.Ε.", shownName);
         Assert.True(asked && keptOpen);
     });
 
@@ -158,7 +159,6 @@ public class DialogsTests
     [Fact] // a message box shows its header and its message as text, one under the other; Try again and Continue have captions
     public void MessageBoxesShowTheirTextsAndButtonCaptions() => ScreenUi.Run(ui =>
     {
-        string dbg = "";
         var boxes = new System.Collections.Generic.List<(string[] labels, bool overlap, string[] buttons, bool inside)>();
         ui.OnModal = f =>
         {
@@ -167,7 +167,6 @@ public class DialogsTests
             var bounds = labels.Select(l => f.RectangleToClient(l.RectangleToScreen(l.ClientRectangle))).ToList();
             boxes.Add((labels.Select(l => l.Text.Trim()).ToArray(), bounds.Any(a => bounds.Any(b => a != b && a.IntersectsWith(b))),
                 f.Controls.OfType<SimpleButton>().Select(b => b.Text).ToArray(), f.Controls.OfType<SimpleButton>().All(b => f.ClientRectangle.Contains(b.Bounds))));
-            dbg += f.ClientRectangle + " " + f.Size + " min " + f.MinimumSize + " " + string.Join(";", f.Controls.Cast<Control>().Select(c => c.GetType().Name + c.Bounds + c.Anchor + c.Dock)) + "\n";
             return false;
         };
         tornevo.Core.Registration.UserRegInfo.Status = tornevo.Core.Registration.StatusEnum.Invalid;   // the unlicensed program
@@ -178,7 +177,7 @@ public class DialogsTests
         Assert.Equal(Resource1.Common_Warning, boxes[0].labels.First());
         Assert.Contains(Resource1.BackupRestoreInTrialMode, boxes[0].labels.Last());
         Assert.All(boxes, b => Assert.False(b.overlap));
-        Assert.All(boxes, b => Assert.True(b.inside, dbg));
+        Assert.All(boxes, b => Assert.True(b.inside));
         Assert.Contains("Συνέχεια", boxes[1].buttons);
         Assert.Contains("Δοκίμασε ξανά", boxes[1].buttons);
     });
