@@ -490,7 +490,7 @@ namespace DevExpress.XtraLayout
                 var grown = new List<(int bottom, int extra)>();
                 foreach (var k in kids.OrderBy(k => k.Location.Y))
                 {
-                    int dy = grown.Where(g => k.Location.Y >= g.bottom).Sum(g => g.extra);
+                    int dy = grown.Where(x => k.Location.Y >= x.bottom).Sum(x => x.extra);
                     var r = new Rectangle(bounds.X + (int)((off.Width + k.Location.X) * sx), bounds.Y + off.Height + k.Location.Y + dy, (int)(k.Size.Width * sx), k.Size.Height);
                     if (k is LayoutControlItem li && li.Control is DevExpress.XtraEditors.LabelControl label && label.AutoSizeMode == DevExpress.XtraEditors.LabelAutoSizeMode.Vertical)
                     {
