@@ -393,6 +393,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public event DevExpress.XtraGrid.Views.Base.CustomDrawEventHandler CustomDrawEmptyForeground;
         List<object> rows = new List<object>(); PropertyDescriptorCollection props = PropertyDescriptorCollection.Empty;
         int focusedRowHandle = GridControl.InvalidRowHandle; bool filling; CriteriaOperator activeFilter;
+        // the row the user adds in the new-item row (the list's AddNew), shown there until it is committed
+        object newRow; bool addingNew;
         readonly Dictionary<(object, string), object> unbound = new();
         public ColumnView() { Columns = new GridColumnCollection(this); SortInfo.View = this; }
         public ColumnView(GridControl grid) : this() { GridControl = grid; }
@@ -517,15 +519,51 @@ namespace DevExpress.XtraGrid.Views.Base
             dgv.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
-            if (dgv.Columns.Count > 0 && rows != null && dgv.RowCount != rows.Count) { bool was = filling; filling = true; try { dgv.RowCount = rows.Count; } finally { filling = was; } }
+            if (dgv.Columns.Count > 0 && rows != null && dgv.RowCount != GridRowCount) { bool was = filling; filling = true; try { dgv.RowCount = GridRowCount; } finally { filling = was; } }
             dgv.Invalidate();
         }
         bool CanEdit(GridColumn c) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly;
+        IBindingList DataList => ListBindingHelper.GetList(GridControl?.DataSource, GridControl?.DataMember ?? "") as IBindingList;
+        /// <summary>The grid shows a new-item row when the view asks for one (Top or Bottom: it stands below the rows) and
+        /// its list takes new rows; while a row is being added there, a blank row follows it (the next new-item row).</summary>
+        bool ShowsNewItemRow => IsMain && this is DevExpress.XtraGrid.Views.Grid.GridView && OptionsView.NewItemRowPosition != DevExpress.XtraGrid.Views.Grid.NewItemRowPosition.None
+            && OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && DataList?.AllowNew == true;
+        int GridRowCount => rows.Count + (ShowsNewItemRow ? (newRow != null ? 2 : 1) : 0);
+        int HandleOfIndex(int index) => index >= 0 && index < rows.Count ? index : index >= rows.Count && ShowsNewItemRow ? GridControl.NewItemRowHandle : GridControl.InvalidRowHandle;
+        int IndexOfHandle(int handle) => handle == GridControl.NewItemRowHandle ? rows.Count : handle;
+        /// <summary>A value typed into the new-item row adds a row to the list (InitNewRow); it stays out of the rows until committed.</summary>
+        void StartNewRow()
+        {
+            addingNew = true;
+            try { newRow = DataList.AddNew(); } finally { addingNew = false; }
+            var dgv = GridControl.InnerGrid;
+            filling = true;
+            try { dgv.RowCount = GridRowCount; } finally { filling = false; }
+            focusedRowHandle = GridControl.NewItemRowHandle;
+            InitNewRow?.Invoke(this, new DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs(GridControl.NewItemRowHandle));
+        }
+        /// <summary>Leaving the row being added: ValidateRow, then the list commits it and it joins the rows where it stands.</summary>
+        bool CommitNewRow()
+        {
+            if (newRow == null) return true;
+            if (!ValidateRowAt(GridControl.NewItemRowHandle)) return false;
+            var row = newRow;
+            newRow = null;
+            var list = DataList;
+            addingNew = true;
+            try { (list as ICancelAddNew)?.EndNew(list.IndexOf(row)); (row as IEditableObject)?.EndEdit(); } finally { addingNew = false; }
+            rows = rows.Concat(new[] { row }).ToList();
+            if (focusedRowHandle == GridControl.NewItemRowHandle) focusedRowHandle = rows.Count - 1;
+            RowCountChanged?.Invoke(this, EventArgs.Empty);
+            GridControl.InnerGrid.Invalidate();
+            return true;
+        }
         /// <summary>Reads the rows of the data source again, filters and sorts them, and shows them.</summary>
         public virtual void RefreshData()
         {
             var gc = GridControl;
-            if (gc == null && LookUpOwner == null) return;
+            if (gc == null && LookUpOwner == null || addingNew) return;
+            if (newRow is System.Data.DataRowView added && !added.IsNew) newRow = null;     // committed by its list (a binding source's EndEdit)
             var focusedRow = GetRow(focusedRowHandle);
             // (a grid look-up's popup view shows the look-up's rows)
             var source = gc != null ? gc.DataSource : LookUpOwner.DataSource;
@@ -540,6 +578,7 @@ namespace DevExpress.XtraGrid.Views.Base
             int listIndex = 0;
             foreach (var row in list)
             {
+                if (ReferenceEquals(row, newRow)) { listIndex++; continue; }
                 bool fit = crit is null || SafeFit(crit, row);
                 if (CustomRowFilter != null) { var e = new RowFilterEventArgs(listIndex) { Visible = fit }; CustomRowFilter(this, e); if (e.Handled) fit = e.Visible; }
                 if (fit) visible.Add(row);
@@ -567,13 +606,14 @@ namespace DevExpress.XtraGrid.Views.Base
                 var dgv = GridControl.InnerGrid;
                 filling = true;
                 // (Mono's grid takes no rows while it has no columns: they are shown once columns are visible)
-                try { dgv.RowCount = 0; if (dgv.Columns.Count > 0) dgv.RowCount = rows.Count; } finally { filling = false; }
+                try { dgv.RowCount = 0; if (dgv.Columns.Count > 0) dgv.RowCount = GridRowCount; } finally { filling = false; }
                 dgv.Invalidate();
             }
             RowCountChanged?.Invoke(this, EventArgs.Empty);
             int newHandle = focusedRow != null ? rows.IndexOf(focusedRow) : -1;
             if (newHandle < 0 && rows.Count > 0) newHandle = Math.Min(Math.Max(0, focusedRowHandle), rows.Count - 1);
-            SetFocusedRow(rows.Count == 0 ? GridControl.InvalidRowHandle : newHandle, true);
+            if (focusedRowHandle == GridControl.NewItemRowHandle && ShowsNewItemRow) newHandle = GridControl.NewItemRowHandle;
+            SetFocusedRow(rows.Count == 0 && newHandle != GridControl.NewItemRowHandle ? GridControl.InvalidRowHandle : newHandle, true);
         }
         bool SafeFit(CriteriaOperator c, object row) { try { return Equals(c.Accept(new EvalVisitorRow(this, row)), true); } catch (Exception) { return true; } }
         internal object GetValue(object row, GridColumn c)
@@ -610,13 +650,16 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void CellValueNeeded(DataGridViewCellValueEventArgs e)
         {
             var col = ColumnOfGridIndex(e.ColumnIndex);
-            if (col == null || e.RowIndex < 0 || e.RowIndex >= rows.Count) return;
-            e.Value = GetRowCellDisplayText(e.RowIndex, col);
+            int handle = HandleOfIndex(e.RowIndex);
+            if (col == null || e.RowIndex > rows.Count || GetRow(handle) == null) return;
+            e.Value = GetRowCellDisplayText(handle, col);
         }
         internal void CellValuePushed(DataGridViewCellValueEventArgs e)
         {
             var col = ColumnOfGridIndex(e.ColumnIndex);
-            if (col == null || e.RowIndex < 0 || e.RowIndex >= rows.Count) return;
+            int handle = HandleOfIndex(e.RowIndex);
+            if (col == null || handle == GridControl.InvalidRowHandle) return;
+            if (handle == GridControl.NewItemRowHandle && newRow == null) StartNewRow();
             object value = e.Value;
             if (col.ColumnEdit is RepositoryItemLookUpEditBase lk) value = lk.Rows.FirstOrDefault(r => lk.GetRowDisplayText(r) == Convert.ToString(value)) is object picked ? LookUpRows.Value(picked, lk.ValueMember) : lk.GetKeyValueByDisplayValue(value) ?? value;
             else if (col.ColumnEdit is RepositoryItemImageComboBox ic) value = ic.Items.OfType<DevExpress.XtraEditors.Controls.ImageComboBoxItem>().FirstOrDefault(i => i.Description == Convert.ToString(value)) is DevExpress.XtraEditors.Controls.ImageComboBoxItem item ? item.Value : value;
@@ -629,7 +672,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 if (v.Cancel) return;
                 value = ActiveEditor.EditValue;
             }
-            SetRowCellValue(e.RowIndex, col, value);
+            SetRowCellValue(handle, col, value);
         }
         /// <summary>The texts a look-up or combo cell offers: its rows' or items' display texts.</summary>
         static string[] ChoicesOf(RepositoryItem edit) => edit switch
@@ -647,7 +690,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var dgv = GridControl.InnerGrid;
             choicesDrop?.Close();
             var edited = dgv.CurrentCell == null ? null : ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex);
-            if (edited != null) ActiveEditor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(edited.ColumnEdit, GetRowCellValue(dgv.CurrentCell.RowIndex, edited));
+            if (edited != null) ActiveEditor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(edited.ColumnEdit, GetRowCellValue(HandleOfIndex(dgv.CurrentCell.RowIndex), edited));
             if (!(e.Control is TextBox tb) || dgv.CurrentCell == null) return;
             var choices = ChoicesOf(ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex)?.ColumnEdit);
             tb.AutoCompleteMode = AutoCompleteMode.None;
@@ -669,7 +712,8 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (filling) return;
             var cell = GridControl.InnerGrid.CurrentCell;
-            SetFocusedRow(cell == null ? GridControl.InvalidRowHandle : cell.RowIndex, false);
+            if (newRow != null && cell?.RowIndex != rows.Count) CommitNewRow();
+            SetFocusedRow(cell == null ? GridControl.InvalidRowHandle : HandleOfIndex(cell.RowIndex), false);
             var col = cell == null ? null : ColumnOfGridIndex(cell.ColumnIndex);
             if (col != focusedColumn) { var old = focusedColumn; focusedColumn = col; FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs(old, col)); }
         }
@@ -697,12 +741,15 @@ namespace DevExpress.XtraGrid.Views.Base
             if (!fromData || true)
             {
                 var dgv = GridControl?.InnerGrid;
-                if (dgv != null && IsMain && IsValidRowHandle(handle) && handle < dgv.RowCount && (dgv.CurrentCell == null || dgv.CurrentCell.RowIndex != handle) && dgv.ColumnCount > 0)
+                int index = IndexOfHandle(handle);
+                if (dgv != null && IsMain && (IsValidRowHandle(handle) || GetRow(handle) != null) && index < dgv.RowCount && (dgv.CurrentCell == null || dgv.CurrentCell.RowIndex != index) && dgv.ColumnCount > 0)
                 {
                     filling = true;
-                    try { dgv.CurrentCell = dgv.Rows[handle].Cells[Math.Max(0, dgv.CurrentCell?.ColumnIndex ?? 0)]; } catch (Exception) { } finally { filling = false; }
+                    try { dgv.CurrentCell = dgv.Rows[index].Cells[Math.Max(0, dgv.CurrentCell?.ColumnIndex ?? 0)]; } catch (Exception) { } finally { filling = false; }
                 }
             }
+            // a binding source's current row follows the focused row (as the grid's currency manager does)
+            if (GridControl?.DataSource is BindingSource bs && GetRow(handle) is object focused && !ReferenceEquals(bs.Current, focused) && bs.IndexOf(focused) is int at && at >= 0) bs.Position = at;
             if (old != handle)
             {
                 FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(old, handle));
@@ -720,7 +767,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
         public bool IsFilterRow(int rowHandle) => rowHandle == GridControl.AutoFilterRowHandle;
         public bool IsRowVisible2(int rowHandle) => IsValidRowHandle(rowHandle);
-        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? rows[rowHandle] : null;
+        public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? rows[rowHandle] : rowHandle == GridControl.NewItemRowHandle ? newRow : null;
         public object GetFocusedRow() => GetRow(focusedRowHandle);
         public System.Data.DataRow GetDataRow(int rowHandle) => (GetRow(rowHandle) as System.Data.DataRowView)?.Row ?? GetRow(rowHandle) as System.Data.DataRow;
         public System.Data.DataRow GetFocusedDataRow() => GetDataRow(focusedRowHandle);
@@ -805,14 +852,23 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate() => RefreshData();
         public void BeginSort() { }
         public void EndSort() => RefreshData();
-        public void CancelUpdateCurrentRow() { }
-        public bool UpdateCurrentRow() { CloseEditor(); return ValidateCurrentRow(); }
-        bool ValidateCurrentRow()
+        /// <summary>The row being added in the new-item row is dropped.</summary>
+        public void CancelUpdateCurrentRow()
         {
-            if (ValidateRow == null || !IsValidRowHandle(focusedRowHandle)) return true;
-            var e = new ValidateRowEventArgs(focusedRowHandle, GetRow(focusedRowHandle));
+            if (focusedRowHandle != GridControl.NewItemRowHandle || newRow == null) return;
+            var (row, list) = (newRow, DataList);
+            newRow = null;
+            addingNew = true;
+            try { (list as ICancelAddNew)?.CancelNew(list.IndexOf(row)); (row as IEditableObject)?.CancelEdit(); } finally { addingNew = false; }
+            RefreshData();
+        }
+        public bool UpdateCurrentRow() { CloseEditor(); return focusedRowHandle == GridControl.NewItemRowHandle ? CommitNewRow() : ValidateRowAt(focusedRowHandle); }
+        bool ValidateRowAt(int rowHandle)
+        {
+            if (ValidateRow == null || GetRow(rowHandle) == null) return true;
+            var e = new ValidateRowEventArgs(rowHandle, GetRow(rowHandle));
             ValidateRow(this, e);
-            if (!e.Valid) InvalidRowException?.Invoke(this, new InvalidRowExceptionEventArgs(null, e.ErrorText, focusedRowHandle, e.Row));
+            if (!e.Valid) InvalidRowException?.Invoke(this, new InvalidRowExceptionEventArgs(null, e.ErrorText, rowHandle, e.Row));
             return e.Valid;
         }
         public void AddNewRow()
@@ -851,10 +907,11 @@ namespace DevExpress.XtraGrid.Views.Base
         public void SetColumnError(GridColumn column, string errorText, DevExpress.XtraEditors.DXErrorProvider.ErrorType type)
         {
             var dgv = GridControl?.InnerGrid;
-            if (dgv == null || !IsValidRowHandle(focusedRowHandle) || focusedRowHandle >= dgv.RowCount) return;
-            if (column == null) dgv.Rows[focusedRowHandle].ErrorText = errorText ?? "";
-            else foreach (DataGridViewColumn c in dgv.Columns) if (c.Tag == column) dgv.Rows[focusedRowHandle].Cells[c.Index].ErrorText = errorText ?? "";
+            int index = IndexOfHandle(focusedRowHandle);
             columnErrors = columnErrors || !string.IsNullOrEmpty(errorText);
+            if (dgv == null || GetRow(focusedRowHandle) == null || index >= dgv.RowCount) return;
+            if (column == null) dgv.Rows[index].ErrorText = errorText ?? "";
+            else foreach (DataGridViewColumn c in dgv.Columns) if (c.Tag == column) dgv.Rows[index].Cells[c.Index].ErrorText = errorText ?? "";
         }
         bool columnErrors;
         public bool HasColumnErrors => columnErrors;

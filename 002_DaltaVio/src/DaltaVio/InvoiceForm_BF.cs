@@ -29,7 +29,7 @@ namespace DaltaVio
             TaxTypeEnum taxtype = invoice_taxtype > 0 ? (TaxTypeEnum)invoice_taxtype : TaxTypeEnum.Basic;
             var r_fpa = CheckFpaForCountry(item_code, taxtype, rate);
             SetMisssingVATRateError(r_fpa, row);
-            var fpa = r_fpa.Object;
+            var fpa = r_fpa.Object ?? PersistentData.ObjectLists.GetZeroVATRate();      // an item without a VAT rate: 0%
             // check if normal or reduced
             if (taxtype == TaxTypeEnum.Basic)
             {
@@ -203,6 +203,9 @@ namespace DaltaVio
             // Only these fields change the totals, so other edits skip the full recalculation.
             if ((e.Column.FieldName == "invt_quantity_dec" || e.Column.FieldName == "invt_uvalue" || e.Column.FieldName == "invt_tax" || e.Column.FieldName == "invt_discount" || e.Column.FieldName == "invt_total") || e.Column.FieldName == "invt_recordtype")
             {
+                // A new quantity, price, rate or discount prices the line again; a total typed in is kept.
+                if (e.Column.FieldName != "invt_total" && e.Column.FieldName != "invt_recordtype" && invoiceItemsGridView.GetDataRow(e.RowHandle) is DataRow line)
+                    line["invt_total"] = 0;
                 updateTotalAmount();
             }
         }

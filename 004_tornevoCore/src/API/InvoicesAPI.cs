@@ -120,8 +120,8 @@ AND         I.invi_visible = 1
 
             // Only sales types that show a customer and do not allow private individuals reject
             // customers whose tax-id status is Deactivated or Former.
-            if (vt.IsSales && (int)vt.AllowIndividualPrivate == 0 && !o.Manual && vt.ShowCustomer && (o.CustomerFK.StatusByGsis == CustomerStatusEnum.Deactivated
-                || o.CustomerFK.StatusByGsis == CustomerStatusEnum.Former)
+            if (vt.IsSales && (int)vt.AllowIndividualPrivate == 0 && !o.Manual && vt.ShowCustomer && (o.CustomerFK?.StatusByGsis == CustomerStatusEnum.Deactivated
+                || o.CustomerFK?.StatusByGsis == CustomerStatusEnum.Former)
                 ) return new ResultItem() {
                     Message = string.Format(Resource1.InvoiceEdit_AFMIsDeactivatedOrFormer, o.VDetail.GetNameGen()),
                     Field = "cust_code"
