@@ -125,7 +125,58 @@ namespace DevExpress.XtraGrid.Views.Grid
             return info;
         }
         public GridHitInfo CalcHitInfo(int x, int y) => CalcHitInfo(new Point(x, y));
-        public void ShowEditForm() { }
+        internal override DevExpress.XtraEditors.Repository.RepositoryItem CellEdit(int rowHandle, GridColumn column)
+        {
+            var e = new CustomRowCellEditEventArgs(rowHandle, column, column?.ColumnEdit);
+            CustomRowCellEdit?.Invoke(this, e);
+            return e.RepositoryItem;
+        }
+        /// <summary>
+        /// The focused row's edit form in a dialog: the custom layout (OptionsEditForm.CustomEditFormLayout) in an
+        /// EditFormContainer with a panel of Update and Cancel buttons; its bound editors show the row's values, Update writes
+        /// what they hold into the row's fields, Cancel puts the row back.
+        /// </summary>
+        public void ShowEditForm()
+        {
+            var layout = OptionsEditForm.CustomEditFormLayout;
+            int handle = FocusedRowHandle;
+            if (layout == null || GetRow(handle) == null) return;
+            var showing = new EditFormShowingEventArgs { RowHandle = handle };
+            EditFormShowing?.Invoke(this, showing);
+            if (!showing.Allow) return;
+            var row = GetRow(handle) as System.Data.DataRowView;
+            var before = row?.Row.ItemArray;
+            using var form = new EditFormPopup { Text = OptionsEditForm.FormCaptionFormat, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(layout.Width, layout.Height + 40) };
+            var panel = new DevExpress.XtraGrid.EditForm.Helpers.Controls.EditFormContainer { Dock = DockStyle.Fill };
+            var buttons = new DevExpress.XtraEditors.PanelControl { Dock = DockStyle.Bottom, Height = 40 };
+            var update = new DevExpress.XtraEditors.SimpleButton { Text = "Update", Location = new Point(form.ClientSize.Width - 180, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            var cancel = new DevExpress.XtraEditors.SimpleButton { Text = "Cancel", Location = new Point(form.ClientSize.Width - 90, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            // (the buttons end the form as the grid does, hiding it: what the form's own closing would ask is the grid's to answer)
+            var result = DialogResult.Cancel;
+            update.Click += (s, e) =>
+            {
+                foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
+                    if (row != null && row.Row.Table.Columns.Contains(layout.GetBoundFieldName(editor)) && !Equals(row[layout.GetBoundFieldName(editor)], editor.EditValue ?? DBNull.Value))
+                        row[layout.GetBoundFieldName(editor)] = editor.EditValue ?? DBNull.Value;
+                result = DialogResult.OK; form.Ending = true; form.Hide();
+            };
+            cancel.Click += (s, e) => { form.Ending = true; form.Hide(); };
+            buttons.Controls.Add(update);
+            buttons.Controls.Add(cancel);
+            layout.Dock = DockStyle.Fill;
+            panel.Controls.Add(layout);
+            panel.Controls.Add(buttons);
+            form.Controls.Add(panel);
+            foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
+                editor.EditValue = GetRowCellValue(handle, layout.GetBoundFieldName(editor));
+            EditFormPrepared?.Invoke(this, new EditFormPreparedEventArgs { Panel = panel, RowHandle = handle });
+            form.ShowDialog(GridControl?.FindForm());
+            if (result != DialogResult.OK && row != null) row.Row.ItemArray = before;
+            panel.Controls.Remove(layout);      // (the layout is shown again the next time)
+            EditFormHidden?.Invoke(this, new EditFormHiddenEventArgs { Result = result });
+            form.Ended();
+            RefreshRow(handle);
+        }
         public void HideEditForm() { }
         public void CloseEditForm() { }
         public void ShowPopupEditForm() { }
@@ -246,11 +297,21 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void CustomScrollAnnotationsEventHandler(object sender, CustomScrollAnnotationsEventArgs e);
     public class ContextButtonCustomizeEventArgs : EventArgs { public ContextItem Item { get; set; } public int RowHandle { get; set; } }
     public delegate void ContextButtonCustomizeEventHandler(object sender, ContextButtonCustomizeEventArgs e);
+    /// <summary>The window of a row's edit form: the grid ends it (hidden, then closed without asking its own closing).</summary>
+    class EditFormPopup : DevExpress.XtraEditors.XtraForm
+    {
+        internal bool Ending; bool closed;
+        protected override void OnFormClosing(FormClosingEventArgs e) { if (!Ending) base.OnFormClosing(e); }
+        protected override void OnFormClosed(FormClosedEventArgs e) { closed = true; base.OnFormClosed(e); }
+        internal void Ended() { if (!closed) OnFormClosed(new FormClosedEventArgs(CloseReason.None)); }
+    }
     public class EditFormUserControl : DevExpress.XtraEditors.XtraUserControl
     {
         readonly Dictionary<Control, string> bound = new();
         public void SetBoundFieldName(Control control, string fieldName) => bound[control] = fieldName;
         public string GetBoundFieldName(Control control) => bound.TryGetValue(control, out var f) ? f : null;
+        /// <summary>The editors bound to the row's fields (the grid's edit form fills them and takes their values).</summary>
+        internal IEnumerable<Control> BoundEditors => bound.Keys.ToList();
         public void SetBoundPropertyName(Control control, string propertyName) { }
     }
 

@@ -517,11 +517,18 @@ namespace DevExpress.XtraGrid.Views.Base
             dgv.ColumnHeadersVisible = (this as DevExpress.XtraGrid.Views.Grid.GridView)?.OptionsView.ShowColumnHeaders ?? true;
             dgv.RowHeadersVisible = OptionsView.ShowIndicator;
             dgv.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            // (columns that fill the width need no horizontal scroll bar; Mono's grid would show and hide it on every paint when their
+            // least widths pass the width)
+            dgv.ScrollBars = OptionsView.ColumnAutoWidth ? ScrollBars.Vertical : ScrollBars.Both;
             dgv.MultiSelect = OptionsSelection.MultiSelect;
             dgv.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
             if (dgv.Columns.Count > 0 && rows != null && dgv.RowCount != GridRowCount) { bool was = filling; filling = true; try { dgv.RowCount = GridRowCount; } finally { filling = was; } }
             dgv.Invalidate();
         }
+        /// <summary>A column of buttons only (as the "more" button of a line): its cells show "…", a click presses the button.</summary>
+        static bool IsButtonsOnly(GridColumn c) => c?.ColumnEdit is RepositoryItemButtonEdit be && be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+        /// <summary>The editor of a cell: the column's, or the one the view gives that row (GridView: CustomRowCellEdit).</summary>
+        internal virtual RepositoryItem CellEdit(int rowHandle, GridColumn column) => column?.ColumnEdit;
         bool CanEdit(GridColumn c) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly;
         IBindingList DataList => ListBindingHelper.GetList(GridControl?.DataSource, GridControl?.DataMember ?? "") as IBindingList;
         /// <summary>The grid shows a new-item row when the view asks for one (Top or Bottom: it stands below the rows) and
@@ -652,7 +659,7 @@ namespace DevExpress.XtraGrid.Views.Base
             var col = ColumnOfGridIndex(e.ColumnIndex);
             int handle = HandleOfIndex(e.RowIndex);
             if (col == null || e.RowIndex > rows.Count || GetRow(handle) == null) return;
-            e.Value = GetRowCellDisplayText(handle, col);
+            e.Value = IsButtonsOnly(col) ? "…" : GetRowCellDisplayText(handle, col);
         }
         internal void CellValuePushed(DataGridViewCellValueEventArgs e)
         {
@@ -724,6 +731,13 @@ namespace DevExpress.XtraGrid.Views.Base
             var col = ColumnOfGridIndex(e.ColumnIndex);
             if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && col?.ColumnEdit is RepositoryItemCheckEdit ck && CanEdit(col))
                 SetRowCellValue(e.RowIndex, col, Equals(GetRowCellValue(e.RowIndex, col), ck.ValueChecked) ? ck.ValueUnchecked : ck.ValueChecked);
+            // a click on a button cell presses the first button of the row's editor (CustomRowCellEdit may give each row its own)
+            if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && IsButtonsOnly(col)
+                && CellEdit(e.RowIndex, col) is RepositoryItemButtonEdit buttons && buttons.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible && b.Enabled) is DevExpress.XtraEditors.Controls.EditorButton pressed)
+            {
+                FocusedRowHandle = e.RowIndex;
+                buttons.RaiseButtonClick(DevExpress.XtraEditors.BaseEdit.CreateInPlace(buttons, GetRowCellValue(e.RowIndex, col)), new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(pressed));
+            }
             RaiseClick(doubleClick);
         }
         internal void OnGridHeaderClick(DataGridViewCellMouseEventArgs e)
@@ -735,6 +749,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         void SetFocusedRow(int handle, bool fromData)
         {
+            if (newRow != null && handle != GridControl.NewItemRowHandle && !fromData) CommitNewRow();    // (the focus leaves the row being added)
             if (handle == focusedRowHandle && !fromData) return;
             int old = focusedRowHandle;
             focusedRowHandle = handle;

@@ -14,7 +14,7 @@ public class NewFromMainTests
     /// Runs Main's click handler; the form it makes (type and arguments) is shown in a window as Main's tabbed view shows
     /// its documents (Main itself is not shown: its Load is the start-up sequence).
     /// </summary>
-    static T Open<T>(string handler) where T : MyUserControl
+    internal static T Open<T>(string handler) where T : MyUserControl
     {
         AwaitsResumeHere();
         var main = _Program.mainForm = new Main();

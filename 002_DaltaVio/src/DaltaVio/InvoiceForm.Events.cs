@@ -56,6 +56,7 @@ namespace DaltaVio
             Metadata.RowDelete += Metadata_RowDelete;
             Metadata.OnDataChanged += Metadata_OnDataChanged;
             Metadata.ApplyDefaultFormButtons("save");
+            Metadata.FormButtons.Add(new FormButton("Record", "record", true, true, RecordInvoice, o => !CheckForRecordedInvoice(), null));
 
             if (parentform != null)
                 SetEndInitOnFormShown(parentform);
@@ -310,6 +311,21 @@ namespace DaltaVio
         #endregion
 
         #region Recording and deletion
+
+        /// <summary>
+        /// Record (the voucher's "record" button): the invoice is saved, then issued through the channel of its voucher type
+        /// (Invoices.Record: numbered, final, sent); the form shows it as recorded.
+        /// </summary>
+        async void RecordInvoice(object sender, ItemClickEventArgs e)
+        {
+            if (!CheckForCustomerAFM(Current_ORMObject)) return;
+            if ((SelectedCode < 0 || Metadata.IsModified == ModifiedEnum.MODIFIED_YES) && (!SaveAll() || SelectedCode < 0 || !Metadata.IsReadyToSave)) return;
+            var channel = tornevo.Core.API.Invoices.ChooseMyDATAProvider(VoucherType, actualMydataProvider, true) ?? MyDATAProviders.Provider_IAPR;
+            var r = await tornevo.Core.API.Invoices.Record(new Provider<Invoice>(Current_ORMObject, CurrentVersion), channel,
+                after => { if (!after.Finished) Configuration.Out.ShowDialog(after.GetFirstError); }, forApi: false);
+            if (!r.Finished) Configuration.Out.ShowDialog(r.GetFirstError);
+            ReloadData();
+        }
 
         /// <summary>The invoice is recorded (final or manual), so it cannot change any more.</summary>
         bool CheckForRecordedInvoice() => IsFinal || (Current_ORMObject?.IsFinal ?? false);

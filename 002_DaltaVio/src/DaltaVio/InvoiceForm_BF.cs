@@ -123,9 +123,9 @@ namespace DaltaVio
             DataRow newrow = invoiceItemsGridView.GetDataRow(e.RowHandle);
 
             // New rows get a negative temporary key, so they cannot clash with stored positive
-            // codes.
+            // codes (a hash code may itself be negative: its sign bit is dropped first).
             if (newrow["invt_code"] is int code && code > 0)
-                newrow["invt_code"] = -newrow.GetHashCode();
+                newrow["invt_code"] = -(newrow.GetHashCode() & int.MaxValue);
 
             // The integer quantity is zeroed, and the decimal quantity defaults to 1 when it is
             // empty or zero.
@@ -152,7 +152,7 @@ namespace DaltaVio
             DataRow newrow = pmethods_gridView.GetDataRow(e.RowHandle);
 
             if (newrow["ipay_code"] is int code && code > 0)
-                newrow["ipay_code"] = -newrow.GetHashCode();
+                newrow["ipay_code"] = -(newrow.GetHashCode() & int.MaxValue);
 
             if (!(newrow["ipay_number"] is string))
                 newrow["ipay_number"] = string.Empty;

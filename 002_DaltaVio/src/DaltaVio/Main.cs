@@ -463,6 +463,9 @@ public class Main : MyRibbonForm
 
 	private void View_DocumentActivated(object sender, DocumentEventArgs e)
 	{
+		// the ribbon's items call the screen in front only
+		foreach (BaseDocument other in DocManager.View.Documents.Where(d => d != e.Document))
+			(other.Control as UserContainer)?.GetMyUserControl?.Metadata.ReleaseBarItems();
 		(e.Document.Control as UserContainer).GetMyUserControl.Metadata.PrepareBarItems();
 		(e.Document.Control as UserContainer).GetMyUserControl.Metadata.isdisabledevent?.Invoke(null, null);
 		(e.Document.Control as UserContainer).GetMyUserControl.Metadata.ProcessModifiedStatus();

@@ -237,6 +237,13 @@ namespace DaltaVio
             if (this.ModalForm is MyRibbonForm) this.SetupRibbonControls_New((this.ModalForm as MyRibbonForm).Ribbon);
         }
 
+        /// <summary>The shared ribbon's items stop calling this screen's buttons (another screen comes to the front).</summary>
+        public void ReleaseBarItems()
+        {
+            foreach (var fb in this.formButtons)
+                if (fb.control != null && fb.postevent != null) fb.control.ItemClick -= fb.postevent;
+        }
+
         public void ApplyDefaultFormButtons(params string[] fbs)
         {
             // When edata contains "selectrow", the requested list is ignored and only a Select

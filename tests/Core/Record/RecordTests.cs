@@ -14,7 +14,7 @@ namespace Core.Tests.Record;
 public class RecordTests
 {
     /// <summary>The company details the options screen saves (a fresh start leaves the owner blank: no issuer country), then the options reloaded.</summary>
-    static void Owner()
+    internal static void Owner()
     {
         if (Configuration2.options.Owner.CountryCode != null) return;
         var owner = Configuration.conn.ORMObject<Individual>(Configuration2.options.Owner.Code);
