@@ -149,8 +149,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             using var form = new EditFormPopup { Text = OptionsEditForm.FormCaptionFormat, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(layout.Width, layout.Height + 40) };
             var panel = new DevExpress.XtraGrid.EditForm.Helpers.Controls.EditFormContainer { Dock = DockStyle.Fill };
             var buttons = new DevExpress.XtraEditors.PanelControl { Dock = DockStyle.Bottom, Height = 40 };
-            var update = new DevExpress.XtraEditors.SimpleButton { Text = "Update", Location = new Point(form.ClientSize.Width - 180, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
-            var cancel = new DevExpress.XtraEditors.SimpleButton { Text = "Cancel", Location = new Point(form.ClientSize.Width - 90, 8), Anchor = AnchorStyles.Top | AnchorStyles.Right };
+            var update = new DevExpress.XtraEditors.SimpleButton { Text = "Update", Location = new Point(8, 8) };
+            var cancel = new DevExpress.XtraEditors.SimpleButton { Text = "Cancel", Location = new Point(98, 8) };
             // (the buttons end the form as the grid does, hiding it: what the form's own closing would ask is the grid's to answer)
             var result = DialogResult.Cancel;
             update.Click += (s, e) =>

@@ -88,5 +88,7 @@ public class InvoiceFormTests
         var recorded = Configuration.conn.ORMObject<Invoice>("invi_code = " + inv.Code);
         Assert.True(recorded.IsFinal);
         Assert.False(string.IsNullOrEmpty(recorded.InternalCode));
+        // (hidden again: the options screen previews the latest invoice, and a fresh database has no print layout for it)
+        Configuration.conn.ExecuteScript("UPDATE [Invoices] SET [invi_visible] = 0 WHERE [invi_code] = @c", Configuration.conn.GetCS(), dbparameters: new[] { Configuration.conn.Db.DbParameter("@c", inv.Code) });
     });
 }

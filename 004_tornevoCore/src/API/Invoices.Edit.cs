@@ -115,9 +115,9 @@ namespace tornevo.Core.API
             // day D and SignDate at 14:30 on another day gives day D at 14:30.
             provider.Object.SignDate = provider.Object.Date.Date.Add(provider.Object.SignDate.TimeOfDay);
 
-            // A tax type of 0 is treated as not set and replaced by the default 10 before loading
+            // A tax type of 0 (or none) is treated as not set and replaced by the default 10 before loading
             // and validating.
-            if (provider.Object.TaxType == 0)
+            if ((provider.Object.TaxType ?? 0) == 0)
                 provider.Object.TaxType = 10;
 
             // Foreign key objects are loaded before the totals are calculated and validated, since
