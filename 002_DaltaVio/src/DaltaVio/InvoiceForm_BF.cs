@@ -29,7 +29,7 @@ namespace DaltaVio
             TaxTypeEnum taxtype = invoice_taxtype > 0 ? (TaxTypeEnum)invoice_taxtype : TaxTypeEnum.Basic;
             var r_fpa = CheckFpaForCountry(item_code, taxtype, rate);
             SetMisssingVATRateError(r_fpa, row);
-            var fpa = r_fpa.Object;
+            var fpa = r_fpa.Object ?? PersistentData.ObjectLists.GetZeroVATRate();      // an item without a VAT rate: 0%
             // check if normal or reduced
             if (taxtype == TaxTypeEnum.Basic)
             {
@@ -123,9 +123,9 @@ namespace DaltaVio
             DataRow newrow = invoiceItemsGridView.GetDataRow(e.RowHandle);
 
             // New rows get a negative temporary key, so they cannot clash with stored positive
-            // codes.
+            // codes (a hash code may itself be negative: its sign bit is dropped first).
             if (newrow["invt_code"] is int code && code > 0)
-                newrow["invt_code"] = -newrow.GetHashCode();
+                newrow["invt_code"] = -(newrow.GetHashCode() & int.MaxValue);
 
             // The integer quantity is zeroed, and the decimal quantity defaults to 1 when it is
             // empty or zero.
@@ -152,7 +152,7 @@ namespace DaltaVio
             DataRow newrow = pmethods_gridView.GetDataRow(e.RowHandle);
 
             if (newrow["ipay_code"] is int code && code > 0)
-                newrow["ipay_code"] = -newrow.GetHashCode();
+                newrow["ipay_code"] = -(newrow.GetHashCode() & int.MaxValue);
 
             if (!(newrow["ipay_number"] is string))
                 newrow["ipay_number"] = string.Empty;
@@ -203,6 +203,9 @@ namespace DaltaVio
             // Only these fields change the totals, so other edits skip the full recalculation.
             if ((e.Column.FieldName == "invt_quantity_dec" || e.Column.FieldName == "invt_uvalue" || e.Column.FieldName == "invt_tax" || e.Column.FieldName == "invt_discount" || e.Column.FieldName == "invt_total") || e.Column.FieldName == "invt_recordtype")
             {
+                // A new quantity, price, rate or discount prices the line again; a total typed in is kept.
+                if (e.Column.FieldName != "invt_total" && e.Column.FieldName != "invt_recordtype" && invoiceItemsGridView.GetDataRow(e.RowHandle) is DataRow line)
+                    line["invt_total"] = 0;
                 updateTotalAmount();
             }
         }
