@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using Core.Tests;
+using DevExpress.Spreadsheet;
 using Spectre.Console;
 using Spectre.Console.Testing;
 using tornevo.Core;
+using tornevo.Core.API.Admin;
 using tornevo.Program;
 using Xunit;
 
@@ -60,6 +62,47 @@ public class CommandLineHandlerTests
 
         Assert.IsAssignableFrom<wyDay.TurboActivate.TurboActivateException>(error?.GetBaseException());
         Assert.Equal(before, Customers());
+    }
+
+    [Theory] // A4, A5 behind the licence line: the import the console job runs after the product key, on the command line's start
+    [InlineData("import_items")]
+    [InlineData("import_customers")]
+    public void AnImportOnTheCommandLinesStart_LandsTheGoodRowsAndRefusesTheBadOne(string job)
+    {
+        TestDb.Start();
+        Core.Tests.Import.ItemsImportTests.NoCopyOfTheDatabase();
+        var items = job == "import_items";
+        var info = items ? SupportImport_Items.ImportXlsXFileInfoForItems : SupportImport_Customers.ImportXlsXFileInfoForCustomers;
+        var vtype = tornevo.Core.PersistentData.ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == tornevo.Core.ORM.Model.myDATA.InvoiceType.Item11).lval_code.ToString();
+        // three rows, the last missing a value the import requires (an item's books category, a company's address)
+        var rows = items
+            ? new[] { "ΓΡΑ-1|224", "ΓΡΑ-2|224", "ΓΡΑ-3|0" }.Select(r => r.Split('|')).Select(v => new[] { ("IsSales", "1"), ("CodeName", v[0]), ("Description", v[0]), ("CategoryBooks", v[1]), ("IncludeinInvoices", vtype) })
+            : new[] { "994567894|Α.Ε. Ένα|Σταδίου 1", "094123454|Α.Ε. Δύο|Σταδίου 2", "123456783|Α.Ε. Τρία|" }.Select(r => r.Split('|')).Select(v => new[] { ("IsSales", "1"), ("CustomerType", "Corporate"),
+                ("Name", v[1]), ("VatNumber", v[0]), ("Occupation", "Εμπόριο"), ("Address", v[2]), ("Area", "Αθήνα"), ("PostalCode", "10564"), ("CountryCode", "1") });
+        var wb = new Workbook();
+        Assert.True(wb.LoadDocument(Path.Combine(Configuration.startup_dir, info.TemplateFilePath)));
+        foreach (var (row, i) in rows.Select((r, i) => (r, i)))
+            foreach (var (name, value) in row)
+                wb.Worksheets[0][info.Idx_FirstDataRow + i, info.Fieldnames.IndexOf(name)].SetValue(value);
+        var file = Path.Combine(Configuration.app_temp_dir, job + ".xlsx");
+        wb.SaveDocument(file, DocumentFormat.Xlsx);
+        var saved = Configuration.Out;
+        var io = new ScriptedOut(OutResult.Yes, OutResult.Yes, OutResult.Yes); // commit despite the refused row
+        (Configuration2.data, tornevo.Core.Data.InternalCustomer) = (null, null); // a new process: nothing loaded yet
+        try
+        {
+            Assert.True(_Program.StartForCommandLine().Finished);
+            Configuration.Out = io;
+            var error = Record.Exception(() => (items ? SupportImport_Items.ItemsImportFile(info, file, null, null, true) : SupportImport_Customers.CustomersImportFile(info, file, null, null, true)).Wait());
+
+            // committed; then the ready copy of the database stops at the licence check
+            Assert.IsAssignableFrom<wyDay.TurboActivate.TurboActivateException>(error?.GetBaseException());
+        }
+        finally { Configuration.Out = saved; }
+        var landed = items ? Configuration.conn.QueryScriptList("SELECT item_codename AS c FROM Items WHERE item_codename LIKE 'ΓΡΑ-%'", nocache: true)
+            : Configuration.conn.QueryScriptList("SELECT cust_afm AS c FROM Customers WHERE cust_afm IN ('994567894', '094123454', '123456783')", nocache: true);
+        Assert.Equal(items ? new[] { "ΓΡΑ-1", "ΓΡΑ-2" } : new[] { "094123454", "994567894" }, landed.Select(r => (string)r["c"]).OrderBy(c => c));
+        Assert.Contains(io.Shown, s => s.type == DialogType.Error && s.text.StartsWith(tornevo.Core.API.Resource1.Import_ErrorsFound.Split('{')[0]));
     }
 
     [Fact]
@@ -147,12 +190,23 @@ public class CommandLineHandlerTests
     [Fact]
     public void SqlFromAMissingFileIsAnErrorAndEndsTheProgram()
     {
-        // A9: the file is checked; the content of an existing one is only read and the start goes on.
+        // A9: the file is checked
         var (exit, _, _, console) = Run(false, new OutResult[0], "exec_file", "/tmp/no_such_script.sql");
         Assert.Equal(0, exit);
         Assert.Contains("/tmp/no_such_script.sql", console);
+    }
 
-        Assert.Null(Run(false, new OutResult[0], "query_text", "SELECT 1").exit);
+    [Fact]
+    public void SqlTextRunsOnTheProgramsDatabase_AQueryPrintsItsRows_AStatementTheRowsChanged()
+    {
+        // A9: one statement through SQLTerminal.CallDbStatement, then the program ends
+        var (exit, _, _, console) = Run(false, new OutResult[0], "exec_text", "UPDATE [Customers] SET [cust_area] = 'Λάρισα' WHERE [cust_internal] = 1");
+        Assert.Equal(0, exit);
+        Assert.Contains("1 rows affected", console);
+
+        (exit, _, _, console) = Run(false, new OutResult[0], "query_text", "SELECT [cust_code], [cust_area] FROM [Customers] WHERE [cust_internal] = 1");
+        Assert.Equal(0, exit);
+        Assert.Contains("Λάρισα", console);
     }
 
     [Fact]

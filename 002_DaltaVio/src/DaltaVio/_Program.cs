@@ -125,6 +125,24 @@ namespace DaltaVio
         }
 
         /// <summary>
+        /// What the start sets up before a command-line job works on the program's database (the
+        /// imports, the SQL modes), without the splash: the database brought to the current version
+        /// (the splash's CheckDB, with the owner's key when the licence is active), then the
+        /// options and the shared lists (Configuration2.data, the internal customer among them).
+        /// </summary>
+        public static Result<bool> StartForCommandLine()
+        {
+            DbInit.DbInitBuilder.EnsureDbInit().CheckAndShow();
+            if (tornevo.Core.Registration.UserRegInfo.IsActivated())
+                Configuration.conn.Password = tornevo.Core.Registration.UserRegInfo.GetPKey();
+            var db = tornevo.Core.API.Utils.AsyncHelper.BlockUntilCompletion(() => CheckDB());
+            if (!db.Finished || !db.Object) return db;
+            tornevo.Core.Program.Init();
+            Configuration.options?.UpdateOptionsObjects();
+            return db;
+        }
+
+        /// <summary>
         /// Runs func on the UI thread (through the first form whose window exists) and returns
         /// its value.
         /// </summary>

@@ -594,6 +594,7 @@ namespace tornevo.Core.API
                             confirmcommit = APIClass.Out.ShowWarning(text, OutChoices.YesNo) == OutResult.Yes;
                         }
 					}
+				}
 
 					// Commit needs a real import, the user's confirmation and an open transaction.
 					// All three are checked because BeginTransaction depended on usetransaction.
@@ -605,7 +606,6 @@ namespace tornevo.Core.API
 					{
 						result.UserCancelled = true;
 					}
-				}
 
 
               

@@ -62,6 +62,7 @@ namespace tornevo.Program
 						ConsoleOut.AttachParentConsole();
 						Configuration.LogQueriesForScript = true;
 						Configuration.SetLogQueries(true);
+						if (!_Program.StartForCommandLine().CheckAndShow()) return 0;
 						var xlsx_filename = clargs[1].Trim();
 						var userpassword = clargs.Length > 2 ? clargs[2].Trim() : null;
 						var origfile = clargs.Length > 3 ? clargs[3].Trim() : "";
@@ -76,6 +77,7 @@ namespace tornevo.Program
 						ConsoleOut.AttachParentConsole();
 						Configuration.LogQueriesForScript = true;
 						Configuration.SetLogQueries(true);
+						if (!_Program.StartForCommandLine().CheckAndShow()) return 0;
 						var xlsx_filename = clargs[1].Trim();
 						var userpassword = clargs.Length > 2 ? clargs[2].Trim() : null;
 						var origfile = clargs.Length > 3 ? clargs[3].Trim() : "";
@@ -87,8 +89,7 @@ namespace tornevo.Program
 					if (clargs.Length > 1 && clargs[0]?.ToLower() is "exec_file" or "exec_text" or "query_file" or "query_text") {
 						ConsoleOut.AttachParentConsole();
 						Configuration.Out = new AnsiConsoleOut();
-						// Content is only read here, and the branch falls through to the checks
-						// that follow without returning.
+						// The SQL comes from the file or is the argument itself.
 						var content = (string)null;
 						if(clargs[0].ToLower().EndsWith("_file")) {
 							var filename = clargs[1].Trim();
@@ -103,7 +104,14 @@ namespace tornevo.Program
 							content = clargs[1].Trim();
 						}
 
-						
+						// One statement on the program's database: a query prints its rows, any other its count of rows changed.
+						if (!_Program.StartForCommandLine().CheckAndShow()) return 0;
+						var query = clargs[0].ToLower().StartsWith("query");
+						var res = AsyncHelper.BlockUntilCompletion(() => tornevo.Core.API.DBTasks.SQLTerminal.CallDbStatement(query, content, null, Configuration.conn.GetCS(false, null)));
+						if (!res.Finished) Configuration.Out.ShowError(res.GetFirstError.Message);
+						else if (query && AnsiConsoleTableExtensions.AnsiSQLTable(res.Object, null, content, 15) is { } table) AnsiConsole.Write(table);
+						else Configuration.Out.ShowInfo($"{res.Number} rows affected");
+						return 0;
 					}
 				}
 
