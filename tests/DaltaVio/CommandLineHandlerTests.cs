@@ -7,6 +7,7 @@ using Spectre.Console;
 using Spectre.Console.Testing;
 using tornevo.Core;
 using tornevo.Core.API.Admin;
+using tornevo.Core.DataTypes.Infrastructure.Database;
 using tornevo.Program;
 using Xunit;
 
@@ -220,6 +221,38 @@ public class CommandLineHandlerTests
 
         Assert.Equal(-1, exit);
         Assert.NotEqual("", console);
+    }
+
+    /// <summary>The flow's overview answered with Enter (its reporters read the terminal's keys).</summary>
+    class Enter : tornevo.Core.API.Admin.SimpleConsoleFlowProgressReporter<TLK_DataMigration>, tornevo.Core.API.Admin.IFlowProgressReporter<TLK_DataMigration>
+    {
+        public new System.Threading.Tasks.Task<bool> WaitForUserInput(System.Threading.CancellationToken token) => System.Threading.Tasks.Task.FromResult(true);
+    }
+
+    [Fact]
+    public void TheMigrationFlowsConsole_AfterEnter_PromptsForItsValues()
+    {
+        // A10 behind PrepareFlow's licence refusal: the console the migration job shows (custom fields exist); Cancel at Continue
+        TestDb.Start();
+        Assert.NotEmpty(tornevo.Core.ORM.Model.ORMObject.CustomFields);
+        var console = new TestConsole().Width(120);
+        console.Interactive();
+        foreach (var text in new[] { "42", "", "y", "Μαρία", "Παππά", "Cancel" })
+        {
+            foreach (var ch in text) console.Input.PushKey(new ConsoleKeyInfo(ch, 0, false, false, false));
+            console.Input.PushKey(ConsoleKey.Enter);
+        }
+        var saved = (AnsiConsole.Console, Configuration.ConsoleOut);
+        (AnsiConsole.Console, Configuration.ConsoleOut) = (console, new AnsiConsoleOut());
+        var migration = new TLK_DataMigration();
+        try
+        {
+            var view = new tornevo.Core.API.Admin.FlowProgressConsole<TLK_DataMigration>(new Enter(), false);
+            view.SetFlow(new tornevo.Core.ORM.Model.FlowProcess<TLK_DataMigration> { FlowSteps = new tornevo.Core.ORM.Model.FlowStepProcess<TLK_DataMigration>[0] }, migration);
+            view.Show().GetAwaiter().GetResult();
+        }
+        finally { (AnsiConsole.Console, Configuration.ConsoleOut) = saved; }
+        Assert.Equal(("42", true, "Μαρία", "Παππά"), (migration.ReferenceIssue, migration.SaveCustomerBalances, migration.FirstName, migration.LastName));
     }
 
     [Fact]

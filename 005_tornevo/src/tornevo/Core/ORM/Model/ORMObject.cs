@@ -691,7 +691,7 @@ namespace tornevo.Core.ORM.Model
         /// </summary>
         internal static IEnumerable<PropertyInfo> GetFieldsForLayoutItems(Type type, string entity, FieldTypesEnum fieldstype)
         {
-            int cnt_cf_for_entity = CustomFields.Count(k => k.Key.ToLower() == entity.ToLower());
+            int cnt_cf_for_entity = CustomFields.Count(k => k.Key.ToLower() == entity?.ToLower());
 
             if (!ModelAttributes.ContainsKey(type))
             {
