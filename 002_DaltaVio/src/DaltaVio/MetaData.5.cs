@@ -226,8 +226,8 @@ namespace DaltaVio
         }
 
         dda.SelectCommand?.Parameters?.Clear();
-        dda.SelectCommand?.Dispose();
         conn.CloseConnection(dda.SelectCommand.Connection);
+        dda.SelectCommand?.Dispose();
 
         // 4. Setze die Daten als Datenquelle für die BindingSource
         source.DataSource = dt.DefaultView;

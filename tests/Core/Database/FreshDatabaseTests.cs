@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using tornevo.Core;
 using tornevo.Core.ORM.Model;
@@ -35,5 +37,47 @@ public class FreshDatabaseTests
         Assert.NotNull(ObjectLists.Items);
         // the customer balance the customer and invoice saves write
         Configuration.conn.QueryScriptList("SELECT cust_code, invi_code, tcud_debit, tcud_credit, tcud_date FROM T_CustomersDebit", null, null, true);
+    }
+
+    static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)
+        .Where(t => !t.Name.StartsWith("sqlite_")).Select(t => t.Name + ": " + string.Join(", ", t.TableFields.Select(f => f.NAME).OrderBy(n => n))).OrderBy(t => t).ToArray();
+
+    [Fact] // A8 `dbkind:Sqlite`: a new data folder's first start builds the SQLite database with the SQL CE kind's tables, and opens it
+    public void FirstStart_OfTheSqliteKind_HasTheTablesOfTheSqlCeKind_AndOpens()
+    {
+        TestDb.Start();
+        var sqlce = Tables(Configuration.conn, Configuration.conn.GetCS_INIT());
+        Func<string, int> values = cs => Configuration.conn.QueryScriptList("SELECT lval_code FROM ListOfValues", null, cs, true).Count(); // rows the version steps copy
+        var sqlcevalues = values(Configuration.conn.GetCS_INIT());
+        var saved = (Configuration.Out, Configuration.options);
+        var io = new ScriptedOut();
+        try
+        {
+            // _Program.Main: the connection the switch names, the data folder, the base database, the splash's CheckDB and login check
+            Configuration.Setup(alneria.Connectivity.DatabaseKindEnum.Sqlite, tornevo.Core.Properties.Settings.Default,
+                new[] { typeof(Configuration).Assembly.GetName().Name, typeof(DaltaVio._Program).Assembly.GetName().Name });
+            Configuration.SetCommonAppData(Path.Combine(Path.GetTempPath(), "lite_" + Guid.NewGuid().ToString("N")));
+            AppDomain.CurrentDomain.SetData("DataDirectory", Configuration.app_dir);
+            Configuration.Out = io;
+            File.Delete(Path.Combine(Configuration.startup_dir, "Data", Configuration.ConnDefaultDB_INITFilename));
+            Assert.True(DaltaVio.DbInit.DbInitBuilder.EnsureDbInit().Finished);
+
+            var first = Deployment.IsFirstRun().GetAwaiter().GetResult();
+
+            Assert.True(first.Finished && first.Object, first.ToString());
+            Assert.True(Configuration.conn_singlefile.CheckIfSQLDB(Configuration.conn.GetCS()).GetAwaiter().GetResult().isDB);
+            Assert.Empty(io.Shown);
+            Assert.Equal(sqlce, Tables(Configuration.conn, Configuration.conn.GetCS()));
+            Assert.Equal(sqlcevalues, values(Configuration.conn.GetCS()));
+            Assert.True(File.Exists(Path.Combine(Configuration.app_data_dir, "glschema_01.csv")));
+            // a value that must be unique (the first-run wizard's company details)
+            Assert.True(new Individual { AFM = "800999990" }.IsUnique("AFM", null).Is);
+        }
+        finally
+        {
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            (Configuration.Out, Configuration.options) = saved;
+            TestDb.Start(); // the SQL CE connection and data folder of the other tests
+        }
     }
 }

@@ -93,9 +93,12 @@ namespace DaltaVio.DbInit
             // steps copy from) a copy of its base rows.
             var conn = Configuration.conn;
             var settings = tornevo.Core.Properties.Settings.Default;
-            var (otherdatasource, init_cs, password) = (conn.OtherDatasource, settings.DB_INITConnectionString, conn.Password);
-            var source = file + ".base";
+            var (otherdatasource, init_cs, password, datadirectory) = (conn.OtherDatasource, settings.DB_INITConnectionString, conn.Password, AppDomain.CurrentDomain.GetData("DataDirectory"));
+            // The SQLite connection reads DB_INIT from the data folder (<DataDirectory>/Data): the copy goes in one of its own.
+            var root = Path.Combine(Path.GetTempPath(), "DB_INIT_" + Guid.NewGuid().ToString("N"));
+            var source = Path.Combine(Directory.CreateDirectory(Path.Combine(root, "Data")).FullName, Path.GetFileName(file));
             File.Copy(file, source, true);
+            AppDomain.CurrentDomain.SetData("DataDirectory", root);
             conn.OtherDatasource = file;
             conn.Password = ""; // the file has the trial password
             settings[nameof(settings.DB_INITConnectionString)] = $"Data Source={source};Password=;Persist Security Info=True";
@@ -125,7 +128,8 @@ namespace DaltaVio.DbInit
                 conn.OtherDatasource = otherdatasource;
                 conn.Password = password;
                 settings[nameof(settings.DB_INITConnectionString)] = init_cs;
-                File.Delete(source);
+                AppDomain.CurrentDomain.SetData("DataDirectory", datadirectory);
+                Directory.Delete(root, true);
                 // The lists the steps read are of DB_INIT: the program reads them again from its own database.
                 alneria.Connectivity.ConnBase.schemas.Clear();
                 tornevo.Core.Caching.CacheCommon.Clear();

@@ -525,8 +525,9 @@ AND         name = '{indexname}'", cstring: cstring);
                 // Running VACUUM doubles as an open-and-read test. Any exception falls through to
                 // the outer catch and returns false.
                 CompactDB(cstring, true);
-                // An empty or null global password counts as not verified.
-                if (!verify || string.IsNullOrEmpty(Configuration.conn.Password))
+                // SQLite keeps no password: the compact above, which read the file, verifies it with
+                // the trial's empty password too (as SQL CE's trial password verifies its file).
+                if (!verify)
                 {
                     verify = false;
                 }

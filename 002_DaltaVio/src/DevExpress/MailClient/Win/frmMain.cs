@@ -156,7 +156,9 @@ namespace DevExpress.MailClient.Win {
             AddItem(rpgAreas, "pivotbutton", "Pivot", "grid/pivot.svg");
             AddItem(rpgAreas, "exportedcolumns", "Εξαγωγή", "export/export.svg");
             AddItem(rpgAreas, "reportpreview", "Προεπισκόπηση", "print/preview.svg");
-            AddItem(rpgAreas, "GLSchemas", "GL", null).ButtonStyle = BarButtonStyle.DropDown;
+            var glschemas = AddItem(rpgAreas, "GLSchemas", "GL", null);
+            glschemas.ButtonStyle = BarButtonStyle.DropDown;
+            glschemas.DropDownControl = new PopupMenu(ribbonControl.Manager); // the general-accounts schemas (GeneralAccountsReport fills it)
 
             var rpgTotals = AddGroup(homePage, "rpgTotals", "Σύνολα");
             foreach (var tag in new[] { "PivotHeaderArea", "PivotColumnGrandTotals", "PivotColumnTotals", "PivotRowGrandTotals", "PivotRowTotals" })

@@ -458,7 +458,7 @@ namespace tornevo.Core.API.Utils
                     // value like "dbkind:1" parses too.
                     if (Enum.TryParse(dbkindEnumValue, true, out resultDbKind))
                     {
-                        Log.WriteLine("DatabaseKind: ", resultDbKind.ToString());
+                        Log.WriteLine("DatabaseKind: " + resultDbKind.ToString());
                         return resultDbKind;
                     }
                 }

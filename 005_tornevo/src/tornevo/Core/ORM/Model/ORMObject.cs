@@ -950,7 +950,8 @@ namespace tornevo.Core.ORM.Model
             // item_visible, this gives "select top(1) item_code from [Items] where item_visible =
             // 1 and item_name = @item_name and item_code <> @item_code". Only visible rows count,
             // and whereclause is inserted as raw SQL text.
-            string query = string.Format("select top(1) {1} from [{0}] where {3} = 1 and {2} = @{2}" + (!string.IsNullOrWhiteSpace(whereclause) ? " and " + whereclause : ""),
+            var (top, limit) = Configuration.conn.LimitRecordsSQLText(1); // TOP(1) on SQL CE, LIMIT 1 on SQLite and MySQL
+            string query = string.Format("select " + top + "{1} from [{0}] where {3} = 1 and {2} = @{2}" + (!string.IsNullOrWhiteSpace(whereclause) ? " and " + whereclause : "") + limit,
                 dbm.Table, dbm.PrimaryKeyField, entityfieldname, dbm.VisibleKeyField);
             
             var Db = Configuration.conn.Db;

@@ -87,7 +87,9 @@ namespace tornevo.Core.ORM.Model
       {
         Log.WriteLine("Loading fields for table " + Name, false, Log.DefaultLogFile);
         // A forced reload also skips the query cache (whose entries do not tell databases apart).
-        TableFields = conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring, nocache: forcereload).ToArray();
+        // SQLite has no INFORMATION_SCHEMA: its connection reads the fields from the table itself.
+        TableFields = conn is alneria.Connectivity.ConnSqlite ? conn.GetTable(Name, cstring, true)?.TableFields
+          : conn.ORMListObject<TableField>(conn.GetTableWhereClause(cstring, Schema, table_type: null, tablename: Name), cstring: cstring, nocache: forcereload).ToArray();
       }
 
       if (TableFields != null && TableFieldsCharacterMaxLength == null)
