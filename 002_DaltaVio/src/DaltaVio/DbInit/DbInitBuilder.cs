@@ -68,6 +68,7 @@ namespace DaltaVio.DbInit
                 foreach (var sql in SchemaScript(steptables))
                     Execute(conn, sql);
                 Seed(conn, seed);
+                StoreLayouts(conn);
             }
             RunUpgradeSteps(file);
         }
@@ -171,6 +172,38 @@ namespace DaltaVio.DbInit
                 }
                 Execute(conn, $"SET IDENTITY_INSERT [{t.Name}] OFF");
             }
+        }
+
+        /// <summary>
+        /// The print layouts the code defines (004 API/Reports, 003 Header0_80), stored as the report
+        /// designer stores a layout (SaveLayoutToXml, ORMReportStorage.SetData) in the Reports rows of the
+        /// codes the program names them by (InvoiceFormEnum, InvoiceHeaderEnum): the A4 invoice and the
+        /// 80mm header are the selected ones, which a new invoice prints on.
+        /// </summary>
+        static void StoreLayouts(SqlCeConnection conn)
+        {
+            var layouts = new (Enum code, ReportTypeEnum type, ReportPaperKindEnum kind, Func<DevExpress.XtraReports.UI.XtraReport> make)[] {
+                (InvoiceFormEnum.FormA, ReportTypeEnum.Invoice, ReportPaperKindEnum.A4, () => new tornevo.Core.API.Reports.InvoiceReport()),
+                (InvoiceFormEnum.FormB, ReportTypeEnum.Invoice, ReportPaperKindEnum.A5, () => new tornevo.Core.API.Reports.InvoiceReport_a5()),
+                (InvoiceFormEnum.Form40mm, ReportTypeEnum.Invoice, ReportPaperKindEnum.Receipt40mm, () => new tornevo.Core.API.Reports.InvoiceReport_40()),
+                (InvoiceHeaderEnum.Header80mm, ReportTypeEnum.Header, ReportPaperKindEnum.Receipt80mm, () => new tornevo.Core.API.Reports.Header0_80()),
+                (InvoiceHeaderEnum.Header40mm, ReportTypeEnum.Header, ReportPaperKindEnum.Receipt40mm, () => new tornevo.Core.API.Reports.Header0_40()),
+            };
+            Execute(conn, "SET IDENTITY_INSERT [Reports] ON");
+            foreach (var (code, type, kind, make) in layouts)
+            {
+                byte[] data;
+                using (var report = make())
+                using (var stream = new MemoryStream())
+                {
+                    report.SaveLayoutToXml(stream);
+                    data = stream.ToArray();
+                }
+                var name = (code.GetType().GetField(code.ToString()).GetCustomAttribute(typeof(tornevo.Core.ORM.Model.Attributes.CommonAttribute)) as tornevo.Core.ORM.Model.Attributes.CommonAttribute)?.ShortDescription;
+                Execute(conn, "INSERT INTO [Reports] ([repo_code], [repo_visible], [repo_type], [repo_paperkind], [repo_name], [repo_guid], [repo_data], [repo_selected]) VALUES (@p0, 1, @p1, @p2, @p3, @p4, @p5, @p6)",
+                    new object[] { Convert.ToInt32(code), (int)type, (int)kind, name, Guid.NewGuid(), data, code.Equals(InvoiceFormEnum.FormA) || code.Equals(InvoiceHeaderEnum.Header80mm) });
+            }
+            Execute(conn, "SET IDENTITY_INSERT [Reports] OFF");
         }
 
         static void Execute(SqlCeConnection conn, string sql, object[] values = null)

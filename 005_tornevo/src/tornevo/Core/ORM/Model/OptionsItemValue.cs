@@ -127,7 +127,8 @@ namespace tornevo.Core.ORM.Model
                 return val != null ? (val == "1") : (bool?)null;
             }
         }
-        public TEnum ValueEnum<TEnum>() => !ValueInt.HasValue ? default : ValueInt.Value.ToEnum<TEnum>();
+        // A value saved as the member's name (the language's default "el") is that member; an empty one is not set.
+        public TEnum ValueEnum<TEnum>() => Value is string v && Enum.IsDefined(typeof(TEnum), v) ? (TEnum)Enum.Parse(typeof(TEnum), v) : string.IsNullOrEmpty(Value) ? default : ValueInt.Value.ToEnum<TEnum>();
         /// <summary>
         /// Throws when no OptionsItem matches OptionsItemId, because Item is then null.
         /// </summary>
