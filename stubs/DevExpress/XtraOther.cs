@@ -599,15 +599,28 @@ namespace DevExpress.XtraNavBar
     public delegate void NavBarGroupCancelEventHandler(object sender, NavBarGroupCancelEventArgs e);
     public class NavBarOptionsNavPane { public NavPaneState NavPaneState { get; set; } public bool ShowExpandButton { get; set; } = true; public bool ShowOverflowPanel { get; set; } = true; public bool ShowSplitter { get; set; } = true; public int ExpandedWidth { get; set; } public bool ShowGroupImageInHeader { get; set; } public bool AllowOptionsMenuItem { get; set; } = true; public bool ShowOverflowButton { get; set; } = true; public int CollapsedWidth { get; set; }  }
 
-    /// <summary>A navigation bar over a TreeView: groups are root nodes, item links their children.</summary>
+    /// <summary>
+    /// A navigation bar over a TreeView: groups are root nodes, item links their children. The active group of the
+    /// ControlContainer style shows its container above the tree, which then keeps the height of its nodes.
+    /// </summary>
     public class NavBarControl : UserControl, ISupportInitialize
     {
         readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, ShowLines = false, FullRowSelect = true };
+        readonly Panel host = new Panel { Dock = DockStyle.Fill, Visible = false };
         NavBarGroup active;
-        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (e.Node?.Tag is NavBarItemLink l) { SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
+        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(host); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (e.Node?.Tag is NavBarItemLink l) { SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
         public NavBarGroupCollection Groups { get; }
         public List<NavBarItem> Items { get; } = new List<NavBarItem>();
-        public NavBarGroup ActiveGroup { get => active ?? Groups.FirstOrDefault(); set { if (active == value) return; var e = new NavBarGroupCancelEventArgs(value); ActiveGroupChanging?.Invoke(this, e); if (e.Cancel) return; active = value; ActiveGroupChanged?.Invoke(this, new NavBarGroupEventArgs(value)); } }
+        public NavBarGroup ActiveGroup { get => active ?? Groups.FirstOrDefault(); set { if (active == value) return; var e = new NavBarGroupCancelEventArgs(value); ActiveGroupChanging?.Invoke(this, e); if (e.Cancel) return; active = value; ShowContainer(); ActiveGroupChanged?.Invoke(this, new NavBarGroupEventArgs(value)); } }
+        void ShowContainer()
+        {
+            var container = active?.GroupStyle == NavBarGroupStyle.ControlContainer ? active.ControlContainer : null;
+            if (container != null && container.Parent != host) { host.Controls.Clear(); container.Dock = DockStyle.Fill; host.Controls.Add(container); }
+            host.Visible = container != null;
+            tree.Dock = container != null ? DockStyle.Bottom : DockStyle.Fill;
+            if (container != null) tree.Height = Math.Min(Height / 2, (tree.GetNodeCount(true) + 1) * tree.ItemHeight);
+        }
+        protected override void OnResize(EventArgs e) { base.OnResize(e); if (host.Visible) ShowContainer(); }
         public NavBarItemLink SelectedLink { get; set; }
         public NavBarOptionsNavPane OptionsNavPane { get; } = new NavBarOptionsNavPane();
         public object View { get; set; }

@@ -35,6 +35,8 @@ namespace DevExpress.MailClient.Win {
         public ModulesNavigator modulesNavigator;
         public NavBarControl navBarControl;
         public NavBarGroup nbgDesktop, nbgInvoices, nbgContacts, nbgItems, nbgReports;
+        /// <summary>The voucher types of the invoices' group: the type chosen lists its invoices in the Invoices module.</summary>
+        public ucInvoicesTree ucInvoicesTree;
         public NavBarGroup SpreadsheetGroup, WordProcessingGroup, VoucherTypesGroup, FileManagerGroup;
         public SpreadsheetBarController spreadsheetBarController;
         public RichEditBarController richEditBarController;
@@ -71,6 +73,11 @@ namespace DevExpress.MailClient.Win {
             navBarControl = new NavBarControl { Dock = DockStyle.Left, Width = 230, PaintStyleKind = NavBarViewKind.NavigationPane };
             nbgDesktop = AddGroup(DaltaVio.Properties.Resources.DashboardWidgets, typeof(DashboardWidgets), true);
             nbgInvoices = AddGroup(DaltaVio.Properties.Resources.InvoicesName, typeof(Invoices), true);
+            ucInvoicesTree = new ucInvoicesTree { Dock = DockStyle.Fill };
+            nbgInvoices.GroupStyle = NavBarGroupStyle.ControlContainer;
+            nbgInvoices.ControlContainer = new NavBarGroupControlContainer();
+            nbgInvoices.ControlContainer.Controls.Add(ucInvoicesTree);
+            ucInvoicesTree.DataSourceChanged += (s, e) => ((NavBarGroupTagObject)nbgInvoices.Tag).Module?.RecordsDataChanged(ucInvoicesTree, e);
             nbgContacts = AddGroup(DaltaVio.Resource1.Customer, typeof(Contacts), true);
             nbgItems = AddGroup(DaltaVio.Resource1.Item, typeof(Items), true);
             nbgReports = AddGroup("Αναφορές", typeof(ucPivotGrid), true);
@@ -305,6 +312,7 @@ namespace DevExpress.MailClient.Win {
 
         public void UpdateTreeViewMessages() {
             SetStatusInfo(modulesNavigator.CurrentModule?.ModuleName);
+            if (modulesNavigator.CurrentModule is Invoices) ucInvoicesTree.UpdateTreeViewInvoices();
         }
 
         public void ReadMessagesChanged() {
