@@ -460,11 +460,17 @@ namespace DevExpress.XtraLayout
             bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0);
             if (explicitLayout)
             {
-                var off = ClientOffset(g, kids, out var cs);
+                var hidden = kids.Count < g.Items.Count;
+                var place = Designed(g, kids);
+                var off = ClientOffset(g, hidden ? g.Items.ToList() : kids, out var cs);
                 if (hasCaption && off.Height < 20) off.Height = 22;
-                foreach (var k in kids)
+                // A list on the bottom edge of the design takes the height the group has beyond it.
+                int extra = bounds.Height - Math.Max(g.Size.Height, off.Height + cs.Height + (isRoot ? g.Padding.Bottom : 0));
+                foreach (var k in place.Keys)
                 {
-                    var r = new Rectangle(bounds.X + (int)((off.Width + k.Location.X) * sx), bounds.Y + off.Height + k.Location.Y, (int)(k.Size.Width * sx), k.Size.Height);
+                    var d = place[k];
+                    int h = d.Height + (extra > 0 && d.Bottom >= cs.Height && (k as LayoutControlItem)?.Control is DevExpress.XtraGrid.GridControl or DevExpress.XtraPivotGrid.PivotGridControl or DevExpress.XtraTreeList.TreeList or DevExpress.XtraEditors.MemoEdit ? extra : 0);
+                    var r = new Rectangle(bounds.X + (int)((off.Width + d.X) * sx), bounds.Y + off.Height + d.Y, (int)(d.Width * sx), h);
                     PlaceItem(k, r, sx, shown, shownLabels);
                 }
             }
@@ -482,6 +488,34 @@ namespace DevExpress.XtraLayout
                     y += h;
                 }
             }
+        }
+        /// <summary>
+        /// The design rectangles of a group's shown items. A hidden item leaves its space to its neighbours: each shown
+        /// item reaches down, then up, to the next shown item (or the group's edge) that it overlaps, then right and left
+        /// likewise; a splitter with nothing shown on one side is hidden with it.
+        /// </summary>
+        static Dictionary<BaseLayoutItem, Rectangle> Designed(LayoutGroup g, List<BaseLayoutItem> kids)
+        {
+            var all = g.Items.ToList();
+            var r = kids.ToDictionary(k => k, k => new Rectangle(k.Location, k.Size));
+            if (kids.Count == all.Count) return r;
+            bool Shown(BaseLayoutItem o, Func<Rectangle, bool> at) => kids.Any(k => k != o && !(k is SplitterItem) && at(r[k]));
+            foreach (var sp in kids.OfType<SplitterItem>().ToList())
+            {
+                var a = r[sp];
+                bool vertical = a.Height >= a.Width;
+                if (vertical ? !Shown(sp, x => x.Right == a.Left && x.Top < a.Bottom && x.Bottom > a.Top) || !Shown(sp, x => x.Left == a.Right && x.Top < a.Bottom && x.Bottom > a.Top)
+                             : !Shown(sp, x => x.Bottom == a.Top && x.Left < a.Right && x.Right > a.Left) || !Shown(sp, x => x.Top == a.Bottom && x.Left < a.Right && x.Right > a.Left))
+                    r.Remove(sp);
+            }
+            int left = all.Min(i => i.Location.X), top = all.Min(i => i.Location.Y), right = all.Max(i => i.Location.X + i.Size.Width), bottom = all.Max(i => i.Location.Y + i.Size.Height);
+            bool OverX(Rectangle a, Rectangle b) => a.Left < b.Right && b.Left < a.Right;
+            bool OverY(Rectangle a, Rectangle b) => a.Top < b.Bottom && b.Top < a.Bottom;
+            foreach (var k in r.Keys.ToList()) { var a = r[k]; var b = r.Where(o => o.Key != k && OverX(o.Value, a) && o.Value.Top >= a.Bottom).Select(o => o.Value.Top).DefaultIfEmpty(bottom).Min(); r[k] = Rectangle.FromLTRB(a.Left, a.Top, a.Right, b); }
+            foreach (var k in r.Keys.ToList()) { var a = r[k]; var t = r.Where(o => o.Key != k && OverX(o.Value, a) && o.Value.Bottom <= a.Top).Select(o => o.Value.Bottom).DefaultIfEmpty(top).Max(); r[k] = Rectangle.FromLTRB(a.Left, t, a.Right, a.Bottom); }
+            foreach (var k in r.Keys.ToList()) { var a = r[k]; var x = r.Where(o => o.Key != k && OverY(o.Value, a) && o.Value.Left >= a.Right).Select(o => o.Value.Left).DefaultIfEmpty(right).Min(); r[k] = Rectangle.FromLTRB(a.Left, a.Top, x, a.Bottom); }
+            foreach (var k in r.Keys.ToList()) { var a = r[k]; var x = r.Where(o => o.Key != k && OverY(o.Value, a) && o.Value.Right <= a.Left).Select(o => o.Value.Right).DefaultIfEmpty(left).Max(); r[k] = Rectangle.FromLTRB(x, a.Top, a.Right, a.Bottom); }
+            return r;
         }
         int PreferredHeight(BaseLayoutItem k)
         {

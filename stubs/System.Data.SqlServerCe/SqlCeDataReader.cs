@@ -2,6 +2,7 @@
 // reader. Columns declared INTEGER (the identity columns, and SQL Server Compact's integer type)
 // are read as Int32 as SQL Server Compact returns them; typed getters convert the stored value.
 using System.Collections;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Globalization;
@@ -25,7 +26,47 @@ namespace System.Data.SqlServerCe
         // SQL Server Compact, so it is read as decimal, as the declared numeric columns are.
         // A SUM/AVG (of the numeric amounts and quantities) is numeric too, also where SQLite gives a whole number as an
         // integer (a numeric(18,2) column stores 40.00 as 40; `else 0` is an integer).
-        bool IsComputedReal(int i) => inner.GetDataTypeName(i) == "" && (inner.GetFieldType(i) == typeof(double) || SumColumns.Contains(inner.GetName(i)));
+        // So is one that reads a numeric, float or money column (an amount: -1 * i.invi_net, coalesce(x, 0) + y), where
+        // SQLite gives a whole amount as an integer; any other computed column holding a whole number is an int there
+        // (coalesce(cntr_code_vat, 1), case ... then 1 else cntr_code end, count(*)), as its operands are.
+        bool IsComputedReal(int i) => inner.GetDataTypeName(i) == "" && (inner.GetFieldType(i) == typeof(double) || SumColumns.Contains(inner.GetName(i)) || ReadsNumeric(i));
+        bool IsComputedInt(int i) => inner.GetDataTypeName(i) == "" && inner.GetFieldType(i) == typeof(long) && !IsComputedReal(i);
+        readonly Dictionary<int, bool> readsNumeric = new Dictionary<int, bool>();
+        bool ReadsNumeric(int i)
+        {
+            if (readsNumeric.TryGetValue(i, out var r)) return r;
+            // The column's expressions (one per part of a union): the select-list text before "as <name>", back to its
+            // comma or opening parenthesis.
+            var sql = command?.CommandText ?? "";
+            var numeric = NumericColumns(command?.Connection);
+            r = false;
+            foreach (Match m in Regex.Matches(sql, @"\bas\s+\[?" + Regex.Escape(inner.GetName(i)) + @"\]?(?!\w)", RegexOptions.IgnoreCase))
+            {
+                int start = m.Index - 1;
+                for (int depth = 0; start >= 0 && !(depth == 0 && (sql[start] == ',' || sql[start] == '(')); start--)
+                    depth += sql[start] == ')' ? 1 : sql[start] == '(' ? -1 : 0;
+                r |= Regex.Matches(sql.Substring(start + 1, m.Index - start - 1), @"\w+").Cast<Match>().Any(w => numeric.Contains(w.Value));
+            }
+            return readsNumeric[i] = r;
+        }
+        static readonly Dictionary<string, (long version, HashSet<string> columns)> numericColumns = new Dictionary<string, (long, HashSet<string>)>();
+        /// <summary>The columns declared numeric, float or money in the database's tables (read again when its schema changes).</summary>
+        static HashSet<string> NumericColumns(SQLiteConnection c)
+        {
+            if (c == null) return new HashSet<string>();
+            long version;
+            using (var cmd = new SQLiteCommand("PRAGMA main.schema_version", c)) version = Convert.ToInt64(cmd.ExecuteScalar());
+            lock (numericColumns)
+            {
+                if (numericColumns.TryGetValue(c.FileName ?? "", out var known) && known.version == version) return known.columns;
+                var set = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                using (var cmd = new SQLiteCommand("SELECT p.name FROM sqlite_master AS m JOIN pragma_table_info(m.name) AS p WHERE m.type = 'table' AND (p.type LIKE '%numeric%' OR p.type LIKE '%decimal%' OR p.type LIKE '%float%' OR p.type LIKE '%real%' OR p.type LIKE '%money%')", c))
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read()) set.Add(r.GetString(0));
+                numericColumns[c.FileName ?? ""] = (version, set);
+                return set;
+            }
+        }
         HashSet<string> sumColumns;
         HashSet<string> SumColumns => sumColumns ??= new HashSet<string>(Regex.Matches(command?.CommandText ?? "",
             @"\b(?:sum|avg)\s*\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\)\s*(?:as\s+)?\[?(\w+)", RegexOptions.IgnoreCase)
@@ -34,13 +75,13 @@ namespace System.Data.SqlServerCe
         public override object GetValue(int ordinal)
         {
             var v = inner.GetValue(ordinal);
-            if (v is long l && l >= int.MinValue && l <= int.MaxValue && IsInt32(ordinal)) return (int)l;
+            if (v is long l && l >= int.MinValue && l <= int.MaxValue && (IsInt32(ordinal) || IsComputedInt(ordinal))) return (int)l;
             if (v is double d && IsComputedReal(ordinal)) return (decimal)d;
             if (v is long n && IsComputedReal(ordinal)) return (decimal)n;
             return v;
         }
 
-        public override Type GetFieldType(int ordinal) => IsInt32(ordinal) ? typeof(int) : IsComputedReal(ordinal) ? typeof(decimal) : inner.GetFieldType(ordinal);
+        public override Type GetFieldType(int ordinal) => IsInt32(ordinal) || IsComputedInt(ordinal) ? typeof(int) : IsComputedReal(ordinal) ? typeof(decimal) : inner.GetFieldType(ordinal);
         public override int GetValues(object[] values)
         {
             int n = Math.Min(values.Length, FieldCount);

@@ -74,7 +74,8 @@ namespace DaltaVio.DX.Modules
 			{
 				if (Listview == null) return null;
 				
-				if (Listview.DefaultGridType == GridTypeEnum.Grid) return GridView;
+				// A dynamic list (the general accounts: columns of the chosen schema) is a grid too.
+				if (Listview.DefaultGridType == GridTypeEnum.Grid || Listview.DefaultGridType == GridTypeEnum.Dynamic) return GridView;
 				else if (Listview.DefaultGridType == GridTypeEnum.Tiles) return TileView;
 				else return null;
 			}
@@ -261,8 +262,9 @@ namespace DaltaVio.DX.Modules
 			}
 			
 			// Records hidden through Visible = false, as DeleteRecord does, are filtered out. The
-			// filter panel is hidden so users cannot clear that filter.
-			if (this.GridView.Columns.Any(x => x.FieldName == "Visible"))
+			// filter panel is hidden so users cannot clear that filter. A report's rows
+			// (BaseDataObject) are no such records: they carry no Visible of their own.
+			if (this.GridView.Columns.Any(x => x.FieldName == "Visible") && !typeof(BaseDataObject).IsAssignableFrom(typeof(T)))
 			{
 				// The filter is only reassigned when it differs, to avoid a needless refilter of
 				// the grid.

@@ -64,7 +64,9 @@ internal class GeneralAccountsReport01 : GeneralAccountsReport
                         // Separator rows are inserted into this list itself, so they show up in
                         // the grid until the cleanup pass below removes them.
                         var list = GridControl.DataSource as System.Collections.Generic.IList<tornevo.Core.ORM.Model.GeneralAccountsDataObject>;
-                        if (list == null || list.Count == 0) return false;
+                        // The hub's export button serves every report: another report's list is written as its grid shows it.
+                        if (list == null) { DevExpress.MailClient.Win.Controls.ExportControl.ExportTo("XLS", dialog.FileName, null, null, view); return true; }
+                        if (list.Count == 0) return false;
                         // Grouping and sorting are cleared so grid rows follow list order and each
                         // separator stays between its groups.
                         view.ClearGrouping();

@@ -1669,7 +1669,7 @@ namespace DaltaVio.DX.Modules.Reports
             
             task.AddConfig("DatesRange (days)", Convert.ToInt32(GetDateTimeRange().Item3.TotalDays));
 
-            if (GridType == GridTypeEnum.Grid) 
+            if (GridType == GridTypeEnum.Grid || GridType == GridTypeEnum.Dynamic) 
             {
                 SetupTableGrid();
             }
