@@ -25,6 +25,29 @@ public class ModulesTests
         Assert.Empty(ui.Dialogs);
     });
 
+    [Fact] // B10, B12, C40: an issued invoice is listed under its voucher type (the navigator's tree), in the list's columns and period; the preview shows it with its line on the default (A4) layout, and its printed copy is a PDF holding the line
+    public void AnIssuedInvoice_IsListedPreviewedAndPrinted()
+    {
+        var inv = DaltaVio.Tests.Screens.ReportsTests.Issued("300000300", "INV-LIST");
+        ScreenUi.Run(ui =>
+        {
+            var main = ScreenUi.MainWindow();
+            var module = ScreenUi.Show(main, main.nbgInvoices);
+            ScreenUi.Pump(500);
+
+            Assert.True(main.ucInvoicesTree.Visible);
+            Assert.Contains(ScreenUi.Rows(module).Cast<Invoice>(), i => i.Code == inv.Code);
+            Assert.True(ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView is DevExpress.XtraGrid.Views.Grid.GridView view && view.VisibleColumns.Count > 10);
+            Assert.NotNull(((DevExpress.XtraBars.BarEditItem)main.Getbbi("datefrom")).EditValue);
+            var preview = ScreenUi.All(module).OfType<DevExpress.XtraPrinting.Preview.DocumentViewer>().Single();
+            Assert.Contains("INV-LIST", preview.PrintingSystem.GetText());
+            Assert.Empty(ui.Dialogs);
+        });
+        // the list's "print copy" (PrintCopy): one PDF of the selected invoices (awaited off the screen's thread)
+        var pdf = InvoiceForm.ExportAllInvoices(new[] { inv }, tornevo.Core.API.CombinationMethod.MergeContents).GetAwaiter().GetResult().Object.Single().Item1;
+        Assert.Contains("INV-LIST", File.ReadAllText(pdf));
+    }
+
     [Fact] // B43: the digital client register opens from the invoices' ribbon on its dashboard of the stored records
     public void TheDigitalClientRegisterOpensFromTheInvoices() => ScreenUi.Run(ui =>
     {

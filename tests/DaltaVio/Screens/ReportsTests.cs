@@ -1,7 +1,15 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using Core.Tests;
+using Core.Tests.Record;
 using DaltaVio.DX.Modules.Reports;
 using DevExpress.MailClient.Win;
+using tornevo.Core;
+using tornevo.Core.API;
 using tornevo.Core.ORM.ListViews;
+using tornevo.Core.ORM.Model;
 using Xunit;
 
 namespace DaltaVio.Tests.Screens;
@@ -18,6 +26,69 @@ public class ReportsTests
         ScreenUi.Click(main.nbgReports, key);
         return hub;
     }
+
+    /// <summary>A sales invoice of one line of a new item (its code in Latin letters, which the PDF keeps), issued as RecordTests issues one.</summary>
+    internal static Invoice Issued(string afm, string code)
+    {
+        TestDb.Start();
+        var item = new Item { Visible = true, IsSales = true, CodeName = code, Description = "Είδος " + code, CategoryBooks = 224,
+            IncludeinInvoices = tornevo.Core.PersistentData.ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == tornevo.Core.ORM.Model.myDATA.InvoiceType.Item11).lval_code.ToString() };
+        var saved = tornevo.Core.API.Items.Edit(new Provider<Item>(item, 0), false);
+        Assert.True(saved.Finished, saved.ErrorsToString);
+        var line = Core.Tests.Invoicing.InvoiceTotalsTests.Line(2, 25, 0.24m);
+        line.ItemCode = item.Code;
+        var inv = RecordTests.Draft(afm, line);
+        var recorded = RecordTests.Record(inv).result;
+        Assert.True(recorded.Finished, recorded.ErrorsToString);
+        return inv;
+    }
+
+    [Fact] // B24, B25: the Sales report lists the invoices of the period chosen in the ribbon, in a grid that fills the hub; the ribbon's export writes them to a file
+    public void SalesReport_ListsThePeriodsInvoices_AndExportsThem()
+    {
+        var (a, b) = (Issued("300000102", "RPT-A"), Issued("300000206", "RPT-B"));
+        var file = Path.Combine(Configuration.app_temp_dir, "sales-report.xlsx");
+        ScreenUi.Run(ui =>
+        {
+            var hub = Report(ui, "SalesReport");
+            var main = _Program.mainFormNew;
+            ((DevExpress.XtraBars.BarEditItem)main.Getbbi("datefrom")).EditValue = DateTime.Today.AddDays(-1);
+            ((DevExpress.XtraBars.BarEditItem)main.Getbbi("dateto")).EditValue = DateTime.Today;
+            ScreenUi.Pump();
+
+            var codes = ScreenUi.Rows(hub).Cast<ReportDataObject>().Select(r => r.InvoiceORMCode).ToList();
+            Assert.Contains(a.Code, codes);
+            Assert.Contains(b.Code, codes);
+            var grid = ScreenUi.All(hub).OfType<DevExpress.XtraGrid.GridControl>().First();
+            Assert.True(grid.Width > hub.Width * 0.9 && grid.Height > hub.Height * 0.8, $"{grid.Size} in {hub.Size}");
+            ui.OnModal = f => { SaveAs(f, file); return true; };
+            main.Getbbi("exportedcolumns").PerformClick();
+            ScreenUi.Pump();
+        });
+        using var saved = new DevExpress.Spreadsheet.Workbook();
+        saved.LoadDocument(file);
+        var cells = Enumerable.Range(0, 10).SelectMany(r => Enumerable.Range(0, 40).Select(c => saved.Worksheets[0][r, c].Value.ToString())).ToList();
+        Assert.Contains(cells, c => c.Contains("300000102"));     // the customers' tax numbers
+        Assert.Contains(cells, c => c.Contains("300000206"));
+    }
+
+    /// <summary>Answers a save dialog with the file, as a user typing its name and pressing Save.</summary>
+    static void SaveAs(Form dialog, string file)
+    {
+        ScreenUi.All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+        ScreenUi.All(dialog).OfType<Button>().First(x => x == dialog.AcceptButton).PerformClick();
+    }
+
+    [Fact] // B30: with the unregistered start's modules the general accounts open (their list is a dynamic grid); without a schema the user is asked for one
+    public void GeneralAccountsOpen() => ScreenUi.Run(ui =>
+    {
+        tornevo.Core.ModulesAccess.Init(null, isdemo: true);
+
+        var hub = Report(ui, "SalesGeneralAccountsReport");
+
+        Assert.IsType<GeneralAccountsReport01>(hub.Listview);
+        Assert.Contains(ui.Dialogs, d => d.Contains("λογιστικό σχέδιο"));
+    });
 
     [Fact] // B24, B25: the hub opens on the sales invoices of the month
     public void TheHubOpensOnTheSalesInvoices() => ScreenUi.Run(ui =>
