@@ -79,7 +79,7 @@ public class ReportsTests
         ScreenUi.All(dialog).OfType<Button>().First(x => x == dialog.AcceptButton).PerformClick();
     }
 
-    [Fact] // B30: with the unregistered start's modules the general accounts open (their list is a dynamic grid); without a schema the user is asked for one
+    [Fact] // B30: with the unregistered start's modules the general accounts open (their list is a dynamic grid) on the shipped accounting plan
     public void GeneralAccountsOpen() => ScreenUi.Run(ui =>
     {
         tornevo.Core.ModulesAccess.Init(null, isdemo: true);
@@ -87,7 +87,7 @@ public class ReportsTests
         var hub = Report(ui, "SalesGeneralAccountsReport");
 
         Assert.IsType<GeneralAccountsReport01>(hub.Listview);
-        Assert.Contains(ui.Dialogs, d => d.Contains("λογιστικό σχέδιο"));
+        Assert.Empty(ui.Dialogs);
     });
 
     [Fact] // B24, B25: the hub opens on the sales invoices of the month
