@@ -366,9 +366,10 @@ namespace DevExpress.XtraLayout
         public void EndUpdate() { if (lockCount > 0) lockCount--; if (lockCount == 0) RequestLayout(); }
         public void BeginInit() => BeginUpdate();
         public void EndInit() => EndUpdate();
-        public new void SuspendLayout() { lockCount++; base.SuspendLayout(); }
+        // (the layout suspension is Control's own: designer code may resume it through a Control reference, which these don't see)
+        public new void SuspendLayout() => base.SuspendLayout();
         public new void ResumeLayout() => ResumeLayout(true);
-        public new void ResumeLayout(bool performLayout) { if (lockCount > 0) lockCount--; base.ResumeLayout(performLayout); if (lockCount == 0) RequestLayout(); }
+        public new void ResumeLayout(bool performLayout) { base.ResumeLayout(performLayout); RequestLayout(); }
         internal void ItemAdded(BaseLayoutItem item) { if (item is LayoutControlItem li && li.Control != null && li.Control.Parent != this) Controls.Add(li.Control); RequestLayout(); }
         internal void RequestLayout() { if (lockCount > 0) { layoutPending = true; return; } Arrange(); }
         public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
