@@ -68,6 +68,8 @@ SELECT    *
 FROM      [Options]
 WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 
+			// The name column shows each voucher type's lval_code by the voucher type's name.
+			repositoryItemLookUpEdit3.DataSource = ObjectLists.VoucherTypes.Select(p => new { p.lval_code, lval_name = p.Name }).ToList();
 			voucherTypesBindingSource.DataSource = ObjectLists.VoucherTypes;
 			treeListVoucherTypes.ExpandAll();
 
@@ -130,7 +132,15 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 				options.GetItem(OptItems.InventoryItemsPeriodResolution).SetValue(lue_invperiodresolution.EditValue);
 				GetOptItem_Inventory_SalesPrefix.SetValue(te_invitem_salesprefix.EditValue as string);
 				GetOptItem_Inventory_PurchasesPrefix.SetValue(te_invitem_purchprefix.EditValue as string);
-				options.SaveChanges();
+				foreach (var item in new[] { options.GetItem(OptItems.InventoryItemsPeriodResolution), GetOptItem_Inventory_SalesPrefix, GetOptItem_Inventory_PurchasesPrefix })
+				{
+					var r = item.SaveChanges();
+					if (!r.Finished)
+					{
+						Metadata.Validate(r);
+						return true;
+					}
+				}
 
 				// Voucher types (their series start numbers and per-user settings)
 				treeListVoucherTypes.PostEditor();
@@ -300,14 +310,14 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			lue_mydata_graceperiod.EditValueChanged += (o, e) =>
 			{
 				options.GetItem(OptItems.InvoicemyDATASendGracePeriod).SetValue(lue_mydata_graceperiod.EditValue);
-				options.SaveChanges();
+				options.GetItem(OptItems.InvoicemyDATASendGracePeriod).SaveChanges();
 			};
 
 			ts_record_otheramountvat.IsOn = options.GetItem(OptItems.InvoicemyDATAUseRecordForOtherAmountVat).ValueInt == 1;
 			ts_record_otheramountvat.EditValueChanged += (o, e) =>
 			{
 				options.GetItem(OptItems.InvoicemyDATAUseRecordForOtherAmountVat).SetValue(ts_record_otheramountvat.IsOn ? 1 : 0);
-				options.SaveChanges();
+				options.GetItem(OptItems.InvoicemyDATAUseRecordForOtherAmountVat).SaveChanges();
 			};
 
 			sb_mydata_credentials.Click += (o, e) =>
@@ -342,7 +352,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			lue_prov_sendmethod.EditValueChanged += (o, e) =>
 			{
 				options.GetItem(OptItems.MyDataProvider_tornevo_SendMethod).SetValue(lue_prov_sendmethod.EditValue);
-				options.SaveChanges();
+				options.GetItem(OptItems.MyDataProvider_tornevo_SendMethod).SaveChanges();
 			};
 
 			sb_prov_credentials.Click += (o, e) =>
