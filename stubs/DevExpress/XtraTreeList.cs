@@ -1,6 +1,6 @@
 // Stand-in for DevExpress (v24.2 API): DevExpress.XtraTreeList. The TreeList is a WinForms TreeView underneath: its
 // nodes come from the DataSource (KeyFieldName/ParentFieldName) or are appended from code; a node shows the values
-// of the visible columns; the focused node follows the user's pick.
+// of the visible columns, under their captions (OptionsView.ShowColumns); the focused node follows the user's pick.
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
@@ -92,7 +92,7 @@ namespace DevExpress.XtraTreeList
         public object GetRow(int nodeId) => FindNodeByID(nodeId)?.Data;
         internal readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true };
         object dataSource; bool filling; TreeListNode focused;
-        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); }
+        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); }
         public TreeListColumnCollection Columns { get; }
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
@@ -206,6 +206,7 @@ namespace DevExpress.XtraTreeList
                 tree.CheckBoxes = OptionsView.ShowCheckBoxes;
                 foreach (var n in Nodes) tree.Nodes.Add(BuildTv(n));
                 if (focused?.tvNode != null) tree.SelectedNode = focused.tvNode;
+                ShowHeaders();
                 tree.EndUpdate();
             }
             finally { filling = false; }
@@ -217,6 +218,70 @@ namespace DevExpress.XtraTreeList
             foreach (var c in n.Nodes) t.Nodes.Add(BuildTv(c));
             if (n.Expanded) t.Expand();
             return t;
+        }
+        readonly ColumnHeaders headers;
+        /// <summary>The visible columns in their order, each with its place (x, width) across the nodes: the widths as set,
+        /// or (OptionsView.AutoWidth) stretched in proportion to fill the width.</summary>
+        internal List<(TreeListColumn column, int x, int width)> ColumnPlaces()
+        {
+            var cols = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            int total = cols.Sum(c => Math.Max(c.MinWidth, c.Width)), room = tree.ClientSize.Width, x = 0;
+            var places = new List<(TreeListColumn, int, int)>();
+            for (int i = 0; i < cols.Count; i++)
+            {
+                int w = Math.Max(cols[i].MinWidth, cols[i].Width);
+                if (OptionsView.AutoWidth && total > 0 && room > 0) w = i == cols.Count - 1 ? Math.Max(room - x, 1) : w * room / total;
+                places.Add((cols[i], x, w));
+                x += w;
+            }
+            return places;
+        }
+        /// <summary>Column headers are shown (over nodes drawn cell by cell under them) while OptionsView.ShowColumns and a column is visible.</summary>
+        void ShowHeaders()
+        {
+            bool show = OptionsView.ShowColumns && Columns.Any(c => c.Visible);
+            var mode = show ? TreeViewDrawMode.OwnerDrawText : TreeViewDrawMode.Normal;
+            if (tree.DrawMode != mode) tree.DrawMode = mode;
+            headers.Visible = show;
+            if (show) headers.Height = headers.NeededHeight();
+            headers.Invalidate();
+        }
+        static TextFormatFlags Align(AppearanceObject a) => a.TextOptions.HAlignment == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : a.TextOptions.HAlignment == HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
+        /// <summary>A node's row: the display text of each visible column in the column's place (the first after the tree's indent).</summary>
+        void DrawNodeCells(object sender, DrawTreeNodeEventArgs e)
+        {
+            if (!headers.Visible || !(e.Node?.Tag is TreeListNode n) || e.Bounds.IsEmpty) { e.DrawDefault = true; return; }
+            bool selected = (e.State & TreeNodeStates.Selected) != 0;
+            var places = ColumnPlaces();
+            int right = places.Count > 0 ? places[places.Count - 1].x + places[places.Count - 1].width : e.Bounds.Right;
+            using (var back = new SolidBrush(selected ? SystemColors.Highlight : tree.BackColor))
+                e.Graphics.FillRectangle(back, Rectangle.FromLTRB(e.Bounds.X, e.Bounds.Y, Math.Max(right, e.Bounds.Right), e.Bounds.Bottom));
+            foreach (var (c, x, w) in places)
+            {
+                int left = Math.Max(x, e.Bounds.X) + 2, end = x + w - 2;
+                if (end <= left) continue;
+                TextRenderer.DrawText(e.Graphics, n.GetDisplayText(c), e.Node.NodeFont ?? tree.Font, Rectangle.FromLTRB(left, e.Bounds.Y, end, e.Bounds.Bottom),
+                    selected ? SystemColors.HighlightText : tree.ForeColor, Align(c.AppearanceCell) | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            }
+        }
+        /// <summary>The strip of column captions over the nodes, each caption in its column's place.</summary>
+        sealed class ColumnHeaders : Control
+        {
+            readonly TreeList owner;
+            const TextFormatFlags Wrap = TextFormatFlags.WordBreak | TextFormatFlags.NoPrefix;
+            public ColumnHeaders(TreeList owner) { this.owner = owner; Dock = DockStyle.Top; Visible = false; DoubleBuffered = true; }
+            /// <summary>Tall enough for the longest caption wrapped in its column.</summary>
+            public int NeededHeight() => owner.ColumnPlaces().Select(p => TextRenderer.MeasureText(p.column.GetCaption() ?? "", Font, new Size(Math.Max(p.width - 4, 1), 0), Wrap).Height)
+                .DefaultIfEmpty(0).Max() + 6;
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                foreach (var (c, x, w) in owner.ColumnPlaces())
+                {
+                    var r = new Rectangle(x, 0, w - 1, Height - 1);
+                    e.Graphics.DrawRectangle(SystemPens.ControlDark, r);
+                    TextRenderer.DrawText(e.Graphics, c.GetCaption() ?? "", Font, Rectangle.Inflate(r, -2, -1), ForeColor, Wrap | TextFormatFlags.VerticalCenter | Align(c.AppearanceHeader));
+                }
+            }
         }
         internal string NodeText(TreeListNode n) => string.Join("   ", Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).Select(c => n.GetDisplayText(c)).Where(s => !string.IsNullOrEmpty(s)));
         int unboundLoad;
@@ -269,7 +334,7 @@ namespace DevExpress.XtraTreeList
         public void UncheckAll() { GetNodeList().ForEach(n => n.Checked = false); Rebuild(); }
         public List<TreeListNode> GetAllCheckedNodes() => GetNodeList().Where(n => n.Checked).ToList();
         public void RefreshDataSource() => LoadFromDataSource();
-        public void RefreshNode(TreeListNode node) { if (node?.tvNode != null) node.tvNode.Text = NodeText(node); }
+        public void RefreshNode(TreeListNode node) { if (node?.tvNode != null) node.tvNode.Text = NodeText(node); if (headers.Visible) tree.Invalidate(); }
         public void LayoutChanged() => Rebuild();
         public void BestFitColumns() { }
         public void BestFitColumns(bool applyAutoWidth) { }
