@@ -21,8 +21,6 @@ public class DialogsTests
 
     static void Type(Control form, string name, string text) { ScreenUi.All(Named(form, name)).OfType<TextBox>().First().Text = text; ScreenUi.Pump(50); }
 
-    static NumericUpDown Tax(Control form) => ScreenUi.All(Named(form, "opt_dtaxSpinEdit")).OfType<NumericUpDown>().First();
-
     /// <summary>Every form the dialog holds (its UserContainer) takes input: Mono's modal loop left none of them disabled.</summary>
     static bool TakesInput(Form dialog) => ScreenUi.All(dialog).OfType<Form>().All(c => c.Enabled);
 
@@ -36,12 +34,11 @@ public class DialogsTests
         _Program.mainForm = null;
     }
 
-    [Fact] // Options from the main window take typed values in two tabs; the dialog's own Save keeps them; closing with changes asks
+    [Fact] // Options from the main window take typed values in two tabs; the dialog's own Save keeps them (reopened, they are there); closing with changes asks
     public void OptionsFromTheMainWindowSaveWithTheirOwnCommand() => ScreenUi.Run(ui =>
     {
         bool takesInput = false, asked = false, keptOpen = false;
-        string shownName = null;
-        decimal? financeTaken = null;
+        string shownName = null, shownPrefix = null;
         ui.OnModal = f =>
         {
             var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
@@ -56,8 +53,7 @@ public class DialogsTests
                     foreach (var (name, text) in new[] { ("cust_nameTextEdit", "Καφεκοπτείο Β.Ε."), ("cust_afmTextEdit", "135792468"), ("cust_occupationEdit", "Εμπόριο"),
                         ("cust_addressEdit", "Ερμού 5"), ("cust_areaTextEdit", "Αθήνα"), ("cust_zipTextEdit", "10563") })
                         Type(form, name, text);          // the company's page
-                    Tax(form).Value = 12.5m;             // the finance page (its options row is not the one saved: Configuration.opt_code)
-                    financeTaken = ((SpinEdit)Named(form, "opt_dtaxSpinEdit")).EditValue as decimal?;
+                    Type(form, "te_invitem_salesprefix", "995-");   // the finance page: an option item (saved by its own SaveChanges)
                     var taxOffice = (LookUpEditBase)Named(form, "taxa_codeLookUpEdit");
                     taxOffice.RefreshEditValue3();
                     ScreenUi.All(taxOffice).OfType<ComboBox>().First().SelectedIndex = 0;
@@ -67,6 +63,7 @@ public class DialogsTests
                 else
                 {
                     shownName = ScreenUi.All(Named(form, "cust_nameTextEdit")).OfType<TextBox>().First().Text;
+                    shownPrefix = ScreenUi.All(Named(form, "te_invitem_salesprefix")).OfType<TextBox>().First().Text;
                     Type(form, "cust_nameTextEdit", "Άλλο όνομα");
                     f.Close();
                     ScreenUi.Pump();
@@ -81,16 +78,17 @@ public class DialogsTests
         FromMain("options_Click");
 
         Assert.True(takesInput);
-        Assert.Equal(12.5m, financeTaken);
         Assert.Equal("Καφεκοπτείο Β.Ε.", shownName);
+        Assert.Equal("995-", shownPrefix);
         Assert.True(asked && keptOpen);
     });
 
-    [Fact] // "Voucher series" opens the options on their vouchers page alone, which lists the voucher types
+    [Fact] // "Voucher series" opens the options on their vouchers page alone, which lists the voucher types by name
     public void VoucherSeriesOpenOnTheVouchersPageWithTheVoucherTypes() => ScreenUi.Run(ui =>
     {
-        string[] pages = null;
-        int listed = 0;
+        tornevo.Core.PersistentData.CommonLists.PopulateMessages(true);   // the names, as the program's start (splash) reads them, before the
+        tornevo.Core.PersistentData.ObjectLists.ResetVoucherTypes();      // voucher types name themselves
+        string[] pages = null, names = null;
         ui.OnModal = f =>
         {
             var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
@@ -98,15 +96,15 @@ public class DialogsTests
             ScreenUi.Pump(1000);
             pages = form.Metadata.TabControl.TabPages.Where(p => p.PageVisible).Select(p => p.Name).Append(form.Metadata.TabControl.SelectedTabPage.Name).ToArray();
             var tree = (DevExpress.XtraTreeList.TreeList)Named(form, "treeListVoucherTypes");
-            listed = tree.Columns.Any(c => c.Visible) ? tree.AllNodesCount : 0;
+            names = tree.GetNodeList().Select(n => n.GetDisplayText(tree.Columns["lval_code"])).ToArray();
             f.Close();
             return true;
         };
         FromMain("voucherStartRBItem_ItemClick");
 
         Assert.Equal(new[] { "VouchersTabPage", "VouchersTabPage" }, pages);
-        Assert.Equal(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Count, listed);
-        Assert.NotEqual(0, listed);
+        Assert.Equal(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Select(v => v.Name), names);
+        Assert.Contains("Τιμολόγιο Πώλησης", names);
     });
 
     [Fact] // the registration key dialog of the start takes the typed key; the licence refuses it in a readable message
