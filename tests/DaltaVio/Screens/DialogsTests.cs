@@ -103,7 +103,7 @@ public class DialogsTests
         FromMain("voucherStartRBItem_ItemClick");
 
         Assert.Equal(new[] { "VouchersTabPage", "VouchersTabPage" }, pages);
-        Assert.Equal(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Select(v => v.Name), names);
+        Assert.Empty(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Select(v => v.Name).Except(names));   // under their groups
         Assert.Contains("Τιμολόγιο Πώλησης", names);
     });
 
