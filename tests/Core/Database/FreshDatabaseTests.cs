@@ -70,6 +70,7 @@ public class FreshDatabaseTests
             Assert.Equal(sqlce, Tables(Configuration.conn, Configuration.conn.GetCS()));
             Assert.Equal(sqlcevalues, values(Configuration.conn.GetCS()));
             Assert.True(File.Exists(Path.Combine(Configuration.app_data_dir, "glschema_01.csv")));
+            Assert.IsType<int>(Configuration.conn.QueryScriptList("SELECT vtyp_code FROM VoucherTypes", null, Configuration.conn.GetCS(), true)[0]["vtyp_code"]); // the main window's voucher tree reads its codes as int
             // a value that must be unique (the first-run wizard's company details)
             Assert.True(new Individual { AFM = "800999990" }.IsUnique("AFM", null).Is);
         }

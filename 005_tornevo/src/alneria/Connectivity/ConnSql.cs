@@ -656,7 +656,7 @@ namespace alneria.Connectivity
                 else if (type == typeof(System.Boolean))
                     return (type, reader.GetBoolean(ordinal));
                 else
-                    return (type, reader.GetValue(ordinal));
+                    return ConvertColumnValue(reader, ordinal); // the kind's own conversion (SQLite: in-range integers as int)
             }
         }
         
