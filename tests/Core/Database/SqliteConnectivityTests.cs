@@ -36,4 +36,29 @@ public class SqliteConnectivityTests
             try { File.Delete(file); } catch (IOException) { }
         }
     }
+
+    [Fact] // A8: a version step rebuilds a column (Upgrade_2_01_34) right after an insert that numbers its record on a second connection; the column is there again
+    public void ConnSqlite_ColumnDroppedAndAddedAgain_AfterANumberedInsert()
+    {
+        var file = Path.Combine(Path.GetTempPath(), "lite_" + Guid.NewGuid().ToString("N") + ".db");
+        var conn = (ConnSqlite)ConnSqlite.Create();
+        conn.OtherDatasource = file;
+        Configuration.conn = conn;
+        try
+        {
+            var cs = conn.GetCS();
+            conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+            conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 2m) }, IdentityInsert.IncludePrimaryKey, usecreated: false);
+            foreach (var sql in new[] { "ALTER TABLE [Notes] ADD COLUMN [note_tmp] money NULL", "UPDATE [Notes] SET [note_tmp] = [note_amount]", "ALTER TABLE [Notes] DROP COLUMN [note_amount]",
+                "ALTER TABLE [Notes] ADD COLUMN [note_amount] money NULL", "UPDATE [Notes] SET [note_amount] = [note_tmp]", "ALTER TABLE [Notes] DROP COLUMN [note_tmp]" })
+                conn.ExecuteScript(sql, cs);
+            Assert.Equal(2m, Convert.ToDecimal(conn.SelectLocalRecords("Notes", null, null, null, cs)[0]["note_amount"]));
+        }
+        finally
+        {
+            Configuration.conn = null;
+            System.Data.SQLite.SQLiteConnection.ClearAllPools();
+            try { File.Delete(file); } catch (IOException) { }
+        }
+    }
 }

@@ -85,7 +85,11 @@ namespace alneria.Connectivity
         public override string GetCS(string password, bool usetrialpass = false, string datasource = null, string trialpassword = "<trial-password>")
         {
             SQLiteConnectionStringBuilder connectionStringBuilder = new SQLiteConnectionStringBuilder();
-            connectionStringBuilder.Pooling = true;
+            // Not pooled: a pooled connection left idle keeps the schema it read before another
+            // connection's ALTER TABLE, and SQLite parses the next ALTER on it against that schema
+            // ("duplicate column name" for a column dropped meanwhile). The code opens a second
+            // connection while one is open (InsertRecord's GetNextInternalCode), so the pool holds several.
+            connectionStringBuilder.Pooling = false;
             // An explicit datasource argument takes precedence over OtherDatasource;
             // OtherDatasource fills in only when none is passed.
             if(OtherDatasource != null && datasource == null) datasource = OtherDatasource;
