@@ -749,6 +749,7 @@ namespace DevExpress.XtraEditors
             drop.Items.Clear();
             pc.OwnerEdit = this;
             drop.Items.Add(new ToolStripControlHost(pc) { AutoSize = false, Size = pc.Size });
+            pc.Visible = true;
             drop.Closed += (s, e) => { var r = new QueryResultValueEventArgs { Value = EditValue }; QueryResultValue?.Invoke(this, r); r.Value = Properties.RaiseQueryResultValue(this, r.Value); EditValue = r.Value; RaiseClosed(PopupCloseMode.Normal); };
             drop.Show(this, new Point(0, Height));
         }
@@ -757,6 +758,8 @@ namespace DevExpress.XtraEditors
     public class PopupContainerControl : PanelControl
     {
         public PopupContainerEdit OwnerEdit { get; internal set; }
+        /// <summary>Hidden where the designer placed it: it shows only in its editor's drop-down.</summary>
+        public PopupContainerControl() { Visible = false; }
 
     }
 

@@ -1094,7 +1094,7 @@ public class Main : MyRibbonForm
 		// 
 		this.rpgDocuments.Name = "rpgDocuments";
 		this.rpgDocuments.Text = "Ενέργειες";
-		foreach (var tag in new[] { "new", "edit", "delete", "save", "saveclose", "preview", "ExportPreview", "select", "Daterange" })
+		foreach (var tag in new[] { "new", "edit", "delete", "save", "saveclose", "record", "preview", "ExportPreview", "select", "Daterange" })
 		{
 			var item = new DevExpress.XtraBars.BarButtonItem(this.ribbon.Manager, tornevo.Core.Translations.S("BarItem_" + tag)) { Name = "bbi_" + tag, Tag = tag };
 			this.rpgDocuments.ItemLinks.Add(item);
