@@ -147,6 +147,7 @@ AND       lval_typename = '{0}'";
 
                     // invi_manual is 1 only when the voucher type has no machine numbering. A
                     // machine invoice then gets next_intcode and a locked number field.
+                    invbs.GetDataRow()["invi_date"] = Configuration.Now;     // (the date of issue: the list shows it in its period)
                     invbs.GetDataRow()["invi_manual"] = (VoucherType.HasMachine ? 0 : 1);
                     invbs.GetDataRow()["invi_variationtype"] = rg_transbyrecipient.EditValue is int outValue ? outValue : 0;
                     if (!invbs.GetDataRowValue<bool>("invi_manual"))
