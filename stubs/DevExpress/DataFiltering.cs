@@ -639,7 +639,7 @@ namespace DevExpress.Xpo.DB.Helpers
     /// </summary>
     public class BaseWhereGenerator : ICriteriaVisitor<string>
     {
-        public string Process(CriteriaOperator operand) => operand is null ? null : operand.Accept(this);
+        public string Process(CriteriaOperator operand) => operand is null ? string.Empty : operand.Accept(this);     // (no criteria: an empty clause, as the callers take it)
         protected virtual string FormatOperandProperty(OperandProperty operand) => "[" + (operand.PropertyName ?? "").Replace("]", "]]") + "]";
         protected virtual string FormatConstant(object value) => value switch
         {
