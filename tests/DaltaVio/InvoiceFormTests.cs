@@ -79,7 +79,7 @@ public class InvoiceFormTests
         form.Metadata.toolsave_Click(null, null);
         ScreenUi.Pump();
         var inv = Configuration.conn.ORMObject<Invoice>("invi_code = " + form.Metadata.SelectedCode);
-        Assert.Equal((127.60m, 122.60m), (inv.TotalBeforeDtax, inv.TotalAfterDTax));
+        Assert.Equal((127.60m, 122.60m, Configuration.Now.Date), (inv.TotalBeforeDtax, inv.TotalAfterDTax, inv.Date.Date));     // (dated today: the list shows it in its period)
         var lines = Configuration.conn.QueryScriptList("SELECT invt_quantity_dec, invt_uvalue, invt_tax FROM InvoiceItems WHERE invt_visible = 1 AND invi_code = " + inv.Code, null, nocache: true);
         Assert.Equal(new[] { (3m, 10m, 0.24m), (2m, 40m, 0.13m) }, lines.Select(l => (Convert.ToDecimal(l["invt_quantity_dec"]), Convert.ToDecimal(l["invt_uvalue"]), Convert.ToDecimal(l["invt_tax"]))).OrderByDescending(l => l.Item3));
 

@@ -59,6 +59,7 @@ public class ModulesTests
             var main = ScreenUi.MainWindow();
             var module = ScreenUi.Show(main, main.nbgInvoices);
             ScreenUi.Pump(500);
+            module.ReloadViewAndRefocus(new[] { ActivityEnum.Sales, ActivityEnum.Purchases });     // (its Refresh, with no date filter set)
 
             Assert.True(main.ucInvoicesTree.Visible);
             Assert.Contains(ScreenUi.Rows(module).Cast<Invoice>(), i => i.Code == inv.Code);
