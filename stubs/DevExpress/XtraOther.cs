@@ -608,7 +608,8 @@ namespace DevExpress.XtraNavBar
         readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, ShowLines = false, FullRowSelect = true };
         readonly Panel host = new Panel { Dock = DockStyle.Fill, Visible = false };
         NavBarGroup active;
-        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(host); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (e.Node?.Tag is NavBarItemLink l) { SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
+        bool rebuilding;    // the tree's own selection moves while its nodes are cleared: no click of the user
+        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(host); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (rebuilding) return; if (e.Node?.Tag is NavBarItemLink l) { SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
         public NavBarGroupCollection Groups { get; }
         public List<NavBarItem> Items { get; } = new List<NavBarItem>();
         public NavBarGroup ActiveGroup { get => active ?? Groups.FirstOrDefault(); set { if (active == value) return; var e = new NavBarGroupCancelEventArgs(value); ActiveGroupChanging?.Invoke(this, e); if (e.Cancel) return; active = value; ShowContainer(); ActiveGroupChanged?.Invoke(this, new NavBarGroupEventArgs(value)); } }
@@ -648,6 +649,7 @@ namespace DevExpress.XtraNavBar
         public event EventHandler<EventArgs> CustomDrawLink2;
         internal void Rebuild()
         {
+            rebuilding = true;
             tree.BeginUpdate(); tree.Nodes.Clear();
             foreach (var g in Groups.Where(g => g.Visible))
             {
@@ -657,6 +659,7 @@ namespace DevExpress.XtraNavBar
                 if (g.Expanded) gn.Expand();
             }
             tree.EndUpdate();
+            rebuilding = false;
         }
         public NavBarGroup AddGroup() => Groups.Add();
         public NavBarItem AddItem() { var i = new NavBarItem(); Items.Add(i); return i; }

@@ -87,6 +87,18 @@ public class ModulesTests
         Assert.Empty(ui.Dialogs);
     });
 
+    [Fact] // a click on a group of the navigator opens that group's module alone
+    public void ANavigatorClickOpensOnlyItsModule() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var tree = ScreenUi.All(main.navBarControl).OfType<System.Windows.Forms.TreeView>().Single();
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgContacts);
+        ScreenUi.Pump();
+
+        Assert.Equal(new[] { typeof(DevExpress.ApplicationUI.Demos.DashboardWidgets), typeof(Contacts) }, main.modulesNavigator.OpenModules.Select(m => m.GetType()));
+        Assert.IsType<Contacts>(main.modulesNavigator.CurrentModule);
+    });
+
     [Fact] // B13: the customers list holds neither the program's owner nor the internal customer
     public void ContactsListTheCustomersButNotTheOwner() => ScreenUi.Run(ui =>
     {

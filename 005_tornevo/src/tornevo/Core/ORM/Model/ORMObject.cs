@@ -674,7 +674,7 @@ namespace tornevo.Core.ORM.Model
                 {
                     this_prop.Key.SetValue(to, from_ref.GetValue(@from, null), null);
                 }
-                else if (overwrite && this_prop.Key.CanWrite) // computed properties (IsPrivateIndividual) have no setter
+                else if (overwrite && this_prop.Key.CanWrite && this_prop.Value.ModelAttr != null) // computed properties (IsPrivateIndividual) have no setter; an alias (taxa_code) is no field of its own
                 {
                     if (this_prop.Key.DeclaringType.IsValueType)
                         this_prop.Key.SetValue(to, Activator.CreateInstance(this_prop.Key.DeclaringType), null);
