@@ -38,15 +38,18 @@ public class CustomerFormTests
         Type("cust_addressTextEdit", "Οδός 1");
         Type("cust_areaTextEdit", "Αθήνα");
         Type("cust_zipTextEdit", "10431");
+        var doy = Data.TaxAuthorities.First(t => t.Visible).Code;
+        ((DevExpress.XtraEditors.BaseEdit)Editor("taxa_codeLookUpEdit")).EditValue = doy;   // the tax office (ΔΟΥ) picked
         form.SaveAll();
         ScreenUi.Pump();
         Assert.Empty(ui.Dialogs);
 
-        var rows = Configuration.conn.QueryScriptList("SELECT cust_isindividual, cust_issales FROM Customers WHERE cust_lastname = @last OR cust_name = @last",
+        var rows = Configuration.conn.QueryScriptList("SELECT cust_isindividual, cust_issales, taxa_code FROM Customers WHERE cust_lastname = @last OR cust_name = @last",
             new[] { Configuration.conn.Db.DbParameter("@last", last) }, nocache: true);
         var row = Assert.Single(rows);
         Assert.Equal(stored, System.Convert.ToInt32(row["cust_isindividual"]));
         Assert.Equal(1, System.Convert.ToInt32(row["cust_issales"]));
+        Assert.Equal(doy, System.Convert.ToInt32(row["taxa_code"]));
         Assert.Equal(ActivityEnum.Sales, form.Activity);    // a customer's form (its title), not a supplier's
     });
 }
