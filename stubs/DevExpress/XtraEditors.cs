@@ -540,7 +540,27 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "TreeListLookUpEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTreeListLookUpEdit();
         public new RepositoryItemTreeListLookUpEdit Properties => (RepositoryItemTreeListLookUpEdit)base.Properties;
-        protected override IList ItemsList => Repository.LookUpRows.Of(Properties.DataSource ?? Properties.TreeList.DataSource).ToList();
+        /// <summary>The rows as the tree shows them: each under its parent (ParentFieldName), in the data source's order.</summary>
+        protected override IList ItemsList
+        {
+            get
+            {
+                var rows = Repository.LookUpRows.Of(Properties.DataSource ?? Properties.TreeList.DataSource).ToList();
+                var ordered = new List<object>();
+                void Add(object r) { if (ordered.Contains(r)) return; ordered.Add(r); foreach (var c in rows.Where(c => IsParent(r, c))) Add(c); }
+                foreach (var r in rows.Where(r => !rows.Any(p => IsParent(p, r)))) Add(r);
+                return ordered;
+            }
+        }
+        bool IsParent(object parent, object row) => Repository.LookUpRows.Value(parent, Properties.TreeList.KeyFieldName) is object key && Repository.LookUpRows.KeyEquals(Repository.LookUpRows.Value(row, Properties.TreeList.ParentFieldName), key);
+        /// <summary>A row is indented by its depth in the tree, so that a group and its category of the same name can be told apart.</summary>
+        protected override string TextOfItem(object row)
+        {
+            var rows = ItemsList.Cast<object>().ToList();
+            int level = 0;
+            for (var r = rows.FirstOrDefault(p => IsParent(p, row)); r != null && level < rows.Count; r = rows.FirstOrDefault(p => IsParent(p, r))) level++;
+            return new string(' ', 4 * level) + base.TextOfItem(row);
+        }
         /// <summary>The row picked is the tree's focused node when the drop-down asks QueryCloseUp (the form may refuse a group node).</summary>
         protected override bool AcceptItem(object item)
         {

@@ -609,7 +609,7 @@ namespace DevExpress.XtraNavBar
         readonly Panel host = new Panel { Dock = DockStyle.Fill, Visible = false };
         NavBarGroup active;
         bool rebuilding;    // the tree's own selection moves while its nodes are cleared: no click of the user
-        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(host); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (rebuilding) return; if (e.Node?.Tag is NavBarItemLink l) { SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
+        public NavBarControl() { Groups = new NavBarGroupCollection(this); Controls.Add(host); Controls.Add(tree); tree.AfterSelect += (s, e) => { if (rebuilding) return; if (e.Node?.Tag is NavBarItemLink l) { ActiveGroup = l.Group; SelectedLink = l; l.Item.RaiseClicked(l); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(l)); } else if (e.Node?.Tag is NavBarGroup g) ActiveGroup = g; }; }
         public NavBarGroupCollection Groups { get; }
         public List<NavBarItem> Items { get; } = new List<NavBarItem>();
         public NavBarGroup ActiveGroup { get => active ?? Groups.FirstOrDefault(); set { if (active == value) return; var e = new NavBarGroupCancelEventArgs(value); ActiveGroupChanging?.Invoke(this, e); if (e.Cancel) return; active = value; ShowContainer(); ActiveGroupChanged?.Invoke(this, new NavBarGroupEventArgs(value)); } }

@@ -65,11 +65,9 @@ public class NewFromMainTests
         var category = (DevExpress.XtraEditors.TreeListLookUpEdit)Editor(form, "item_categoryTreeListLookUpEdit");
         category.RefreshEditValue3();   // the list as the drop-down shows it
         var combo = ScreenUi.All(category).OfType<ComboBox>().First();
-        var rows = DevExpress.XtraEditors.Repository.LookUpRows.Of(category.Properties.DataSource).ToList();   // the combo lists them by name
-        int Row(int code) => rows.FindIndex(r => System.Convert.ToInt32(DevExpress.XtraEditors.Repository.LookUpRows.Value(r, "icat_code")) == code);
-        combo.SelectedIndex = Row(3);     // a group of categories: the list refuses it (only a category is an item's)
+        combo.SelectedIndex = combo.Items.IndexOf("Πωλήσεις εμπορευμάτων");     // a group of categories (3): the list refuses it (only a category is an item's)
         Assert.IsNotType<int>(category.EditValue);
-        combo.SelectedIndex = Row(224);
+        combo.SelectedIndex = combo.Items.IndexOf("    Πωλήσεις εμπορευμάτων");     // the category of that name (224), shown under its group
         ((CheckedListBox)Editor(form, "invoicetypesItemsCheckedListBoxEdit")).SetItemChecked(0, true);
         ScreenUi.Pump();
         form.Metadata.toolsave_Click(null, null);

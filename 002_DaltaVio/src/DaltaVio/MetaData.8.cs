@@ -454,6 +454,7 @@ namespace DaltaVio
                     // If the form is reused or missing, the control is returned right away.
                     modalform.ShowDialog();
                 }
+                else Out.RestoreApp();     // the caller shows its own dialog (frmEditCustomer): the loading has ended, the commands open forms again
             }
 
             return form;

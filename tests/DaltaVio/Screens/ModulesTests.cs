@@ -97,6 +97,10 @@ public class ModulesTests
 
         Assert.Equal(new[] { typeof(DevExpress.ApplicationUI.Demos.DashboardWidgets), typeof(Contacts) }, main.modulesNavigator.OpenModules.Select(m => m.GetType()));
         Assert.IsType<Contacts>(main.modulesNavigator.CurrentModule);
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgDesktop);
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgContacts).Nodes[0];   // a link of another group: its module shows
+        ScreenUi.Pump();
+        Assert.IsType<Contacts>(main.modulesNavigator.CurrentModule);
     });
 
     [Fact] // B13: the customers list holds neither the program's owner nor the internal customer
@@ -124,6 +128,7 @@ public class ModulesTests
         Assert.InRange(view.VisibleColumns.Count, 1, 8);
         Assert.Equal(saved.Name, view.GetRowCellValue(view.FocusedRowHandle, nameof(Customer.FullName)));
         Assert.Contains(saved.Name, Assert.Single(ui.Dialogs));     // the customer's dialog
+        Assert.True(Configuration.Out.Loaded);      // closed, it leaves the program taking commands (New customer, New item)
     });
 
     [Fact] // B20: every enabled voucher type is listed
