@@ -91,6 +91,7 @@ public class NewFromMainTests
         var before = Application.OpenForms.OfType<UserContainer>().ToList();
         ItemForm NewItem()
         {
+            for (int i = 0; i < 50 && !Configuration.Out.Loaded; i++) ScreenUi.Pump(100);    // as the user waits for the form before: a command while loading is ignored
             typeof(Main).GetMethod("newItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
             UserContainer made = null;
             for (int i = 0; i < 50 && made == null; i++)
