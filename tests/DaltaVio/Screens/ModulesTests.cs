@@ -88,6 +88,22 @@ public class ModulesTests
         Assert.Empty(ui.Dialogs);
     });
 
+    [Fact] // a click on a group of the navigator opens that group's module alone
+    public void ANavigatorClickOpensOnlyItsModule() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var tree = ScreenUi.All(main.navBarControl).OfType<System.Windows.Forms.TreeView>().Single();
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgContacts);
+        ScreenUi.Pump();
+
+        Assert.Equal(new[] { typeof(DevExpress.ApplicationUI.Demos.DashboardWidgets), typeof(Contacts) }, main.modulesNavigator.OpenModules.Select(m => m.GetType()));
+        Assert.IsType<Contacts>(main.modulesNavigator.CurrentModule);
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgDesktop);
+        tree.SelectedNode = tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(n => n.Tag == main.nbgContacts).Nodes[0];   // a link of another group: its module shows
+        ScreenUi.Pump();
+        Assert.IsType<Contacts>(main.modulesNavigator.CurrentModule);
+    });
+
     [Fact] // B13: the customers list holds neither the program's owner nor the internal customer
     public void ContactsListTheCustomersButNotTheOwner() => ScreenUi.Run(ui =>
     {
@@ -113,6 +129,7 @@ public class ModulesTests
         Assert.InRange(view.VisibleColumns.Count, 1, 8);
         Assert.Equal(saved.Name, view.GetRowCellValue(view.FocusedRowHandle, nameof(Customer.FullName)));
         Assert.Contains(saved.Name, Assert.Single(ui.Dialogs));     // the customer's dialog
+        Assert.True(Configuration.Out.Loaded);      // closed, it leaves the program taking commands (New customer, New item)
     });
 
     [Fact] // B20: every enabled voucher type is listed
