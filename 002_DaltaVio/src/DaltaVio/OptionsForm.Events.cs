@@ -339,7 +339,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 		{
 			lu_providers.Properties.DataSource = EnumUtils.GetAllValues<MyDATAProviders>()
 				.Where(p => p != MyDATAProviders.Provider_None && p != MyDATAProviders.Provider_SignBox)
-				.Select(p => new { value = p, caption = p.ToString() }).ToList();
+				.Select(p => new { value = p, caption = Translations.S(p.ToString() + "_Caption") }).ToList();
 			lu_providers.Properties.ValueMember = "value";
 			lu_providers.Properties.DisplayMember = "caption";
 			lu_providers.EditValue = Invoices._UseMyDATAProvider;
