@@ -65,7 +65,7 @@ namespace DevExpress.XtraLayout
         internal bool locationSet; internal int row = -1;
         public BaseLayoutItem() { }
         public string Name { get; set; }
-        public virtual string Text { get => text ?? ""; set { text = value; Changed(); } }
+        public virtual string Text { get => text ?? Name ?? ""; set { text = value; Changed(); } }   // as DevExpress: an item given no text is captioned by its name
         public string CustomizationFormText { get; set; }
         public object Tag { get; set; }
         public Point Location { get => location; set { location = value; locationSet = true; Changed(); } }

@@ -11,11 +11,11 @@ namespace DaltaVio.Tests.Screens;
 [Collection("AnsiConsole")]
 public class CaptionsTests
 {
-    /// <summary>Shown fields whose caption is blank (the mandatory mark aside), and shown columns with no caption.</summary>
+    /// <summary>Shown fields whose caption is blank (the mandatory mark aside) or their code name, and shown columns with no caption.</summary>
     static List<string> Uncaptioned(Control form) =>
         ScreenUi.All(form).OfType<LayoutControl>().SelectMany(lc => lc.Items).OfType<LayoutControlItem>()
-            .Where(i => i.Visible && i.TextVisible && i.Control is DevExpress.XtraEditors.BaseEdit && string.IsNullOrWhiteSpace(i.Text.Replace("<b>*</b>", "")))
-            .Where(i => i.Name != "Σειρά")      // the invoice's series: its designer names the item so and gives it no resource text
+            .Where(i => i.Visible && i.TextVisible && i.Control is DevExpress.XtraEditors.BaseEdit
+                && (string.IsNullOrWhiteSpace(i.Text.Replace("<b>*</b>", "")) || i.Text == i.Name && i.Name.All(c => c < 128)))   // blank, or its code name
             .Select(i => i.Name)
         .Concat(ScreenUi.All(form).OfType<DevExpress.XtraGrid.GridControl>().SelectMany(g => g.ViewCollection.OfType<DevExpress.XtraGrid.Views.Base.ColumnView>())
             .SelectMany(v => v.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>()).Where(c => c.Visible && c.FieldName != "" && string.IsNullOrEmpty(c.Caption)).Select(c => c.Name))
