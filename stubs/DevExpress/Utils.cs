@@ -300,6 +300,8 @@ namespace DevExpress.Utils
         public void Assign(DxImageUri uri) => Uri = uri?.Uri;
         public static implicit operator DxImageUri(string uri) => new DxImageUri(uri);
         public override string ToString() => Uri;
+        /// <summary>What a button showing only this image reads (no gallery images are drawn): the refresh arrow, else the image's name.</summary>
+        public string Symbol => Uri?.Split(';')[0] is "Refresh" ? "⟳" : Uri?.Split(';')[0];
     }
 
     /// <summary>Images of a control or item: Image, ImageIndex/ImageList, SvgImage, ImageUri.</summary>

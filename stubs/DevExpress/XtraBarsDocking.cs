@@ -424,7 +424,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Widget
                 {
                     var bb = hb as DevExpress.XtraEditors.ButtonPanel.BaseButton;
                     var text = hb.Caption;
-                    if (bb != null && (!bb.UseCaption || string.IsNullOrEmpty(text))) text = bb.ImageOptions.ImageUri?.Uri?.Split(';')[0] ?? text;
+                    if (bb != null && (!bb.UseCaption || string.IsNullOrEmpty(text))) text = bb.ImageOptions.ImageUri?.Symbol ?? text;
                     var b = new Button { Text = text ?? "", Dock = DockStyle.Right, AutoSize = true, FlatStyle = FlatStyle.Flat, Visible = hb.Visible, Enabled = hb.Enabled };
                     var props = hb.Properties;
                     props.Changed += (s, e) => { b.Enabled = props.Enabled; b.Visible = props.Visible; };

@@ -466,11 +466,11 @@ namespace DevExpress.XtraLayout
                 }
                 var bb = hb as DevExpress.XtraEditors.ButtonPanel.BaseButton;
                 b.Text = bb != null && bb.UseCaption && !string.IsNullOrEmpty(hb.Caption) ? hb.Caption : !string.IsNullOrEmpty(hb.ToolTip) ? hb.ToolTip
-                    : bb?.ImageOptions.ImageUri?.Uri?.Split(';')[0] is string img && img.Length > 0 ? img : hb.Caption ?? "…";
+                    : bb?.ImageOptions.ImageUri?.Symbol is string img && img.Length > 0 ? img : hb.Caption ?? "…";
                 b.Enabled = hb.Enabled;
                 int w = Math.Max(22, TextRenderer.MeasureText(b.Text, Font).Width + 10);
                 x -= w;
-                b.Bounds = new Rectangle(x, bounds.Y + 2, w, 18);
+                b.Bounds = new Rectangle(x, bounds.Y, w, 22);   // Mono draws no text on a button lower than 22
                 x -= 2;
                 b.Visible = true; b.BringToFront();
                 shown.Add(b);
