@@ -532,7 +532,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			DXEditorButton.SetupCustomHeaderOptions(lcgheader,
 				new ButtonOptions(IconType.Add_32x32, ImageType.Colored, null)
 				{
-					Caption = Resource1.CustomFields_New,
+					Caption = Translations.S("BarItem_new"),
 					Enabled = o => !UserRegInfo.IsTrial(),
 					PushAction = o =>
 					{
@@ -542,7 +542,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 				},
 				new ButtonOptions(IconType.Remove_32x32, ImageType.GrayScaled, null)
 				{
-					Caption = Resource1.CONFIRM_DELETE,
+					Caption = Translations.S("BarItem_delete"),
 					Enabled = o => tlResources.FocusedNode != null,
 					PushAction = o =>
 					{
