@@ -339,7 +339,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 		{
 			lu_providers.Properties.DataSource = EnumUtils.GetAllValues<MyDATAProviders>()
 				.Where(p => p != MyDATAProviders.Provider_None && p != MyDATAProviders.Provider_SignBox)
-				.Select(p => new { value = p, caption = p.ToString() }).ToList();
+				.Select(p => new { value = p, caption = Translations.S(p.ToString() + "_Caption") }).ToList();
 			lu_providers.Properties.ValueMember = "value";
 			lu_providers.Properties.DisplayMember = "caption";
 			lu_providers.EditValue = Invoices._UseMyDATAProvider;
@@ -532,7 +532,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			DXEditorButton.SetupCustomHeaderOptions(lcgheader,
 				new ButtonOptions(IconType.Add_32x32, ImageType.Colored, null)
 				{
-					Caption = Resource1.CustomFields_New,
+					Caption = Translations.S("BarItem_new"),
 					Enabled = o => !UserRegInfo.IsTrial(),
 					PushAction = o =>
 					{
@@ -542,7 +542,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 				},
 				new ButtonOptions(IconType.Remove_32x32, ImageType.GrayScaled, null)
 				{
-					Caption = Resource1.CONFIRM_DELETE,
+					Caption = Translations.S("BarItem_delete"),
 					Enabled = o => tlResources.FocusedNode != null,
 					PushAction = o =>
 					{
