@@ -140,9 +140,10 @@ namespace DaltaVio {
         e.Cancel = false;
         return;
       }
-      // Setting a tax type for the first time from DBNull is always accepted. Later changes need
-      // CheckInvoiceTaxType to agree and then mark the form modified.
-      if (e.OldValue == ((object)System.DBNull.Value)) {
+      // Setting a tax type for the first time from DBNull (or the still empty editor, as a saved
+      // invoice's row binds) is always accepted. Later changes need CheckInvoiceTaxType to agree
+      // and then mark the form modified.
+      if (e.OldValue == null || e.OldValue == ((object)System.DBNull.Value)) {
         e.Cancel = false;
       } else {
         if (e.NewValue != e.OldValue) if (CheckInvoiceTaxType(e.NewValue, e.OldValue)) {
