@@ -246,6 +246,15 @@ namespace DevExpress.XtraBars
     {
         public DevExpress.XtraBars.Ribbon.RibbonGalleryBarItemGallery Gallery { get; } = new DevExpress.XtraBars.Ribbon.RibbonGalleryBarItemGallery();
         public event DevExpress.XtraBars.Ribbon.GalleryItemClickEventHandler GalleryItemClick;
+        /// <summary>A gallery shows its items, not its name: one without a caption or items (the theme gallery: this stand-in has no skins) shows nothing.</summary>
+        public override ToolStripItem CreateToolStripItem(BarItemLink link)
+        {
+            var b = base.CreateToolStripItem(link);
+            EventHandler shown = (s, e) => { b.Text = Caption; b.Visible &= Caption != null || Gallery.Groups.Count > 0; };
+            shown(null, null);
+            ItemChanged += shown;
+            return b;
+        }
     }
     public class SkinRibbonGalleryBarItem : RibbonGalleryBarItem { public SkinRibbonGalleryBarItem() { } public SkinRibbonGalleryBarItem(BarManager manager) { Manager = manager; } }
 
