@@ -247,10 +247,12 @@ namespace DevExpress.XtraLayout
             else { foreach (var i in Items) if (i != item && i.row > baseItem.row) i.row++; item.row = baseItem.row + 1; }
         }
         /// <summary>In a layout of given locations (the designer's), the item goes beside the base item, as wide (above or below)
-        /// or as high (left or right) as it and as its control needs, and the items on that side move out of its way.</summary>
+        /// or as high (left or right) as it and as its control needs, and the items on that side move out of its way; beside an
+        /// empty space it takes the space's area instead.</summary>
         void PlaceBeside(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType insertType)
         {
             var b = baseItem.Bounds;
+            if (baseItem is EmptySpaceItem) { item.Size = b.Size; item.Location = b.Location; baseItem.Size = Size.Empty; return; }   // an empty space is room kept: the item put beside it takes its area
             var control = (item as LayoutControlItem)?.Control;
             if (insertType == InsertType.Top || insertType == InsertType.Bottom)
             {

@@ -71,10 +71,11 @@ public class ModulesTests
             // the ribbon's Edit (Επεξεργασία) on the invoice's row opens it with its line and asks nothing
             var rows = ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView as DevExpress.XtraGrid.Views.Grid.GridView;
             rows.FocusedRowHandle = rows.GetRowHandle(ScreenUi.Rows(module).Cast<Invoice>().ToList().FindIndex(i => i.Code == inv.Code));
-            int lines = -1;
-            ui.OnModal = f => { if (f is frmEditInvoice e) lines = ScreenUi.All(e).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "invoiceItemsGridControl").MainView is DevExpress.XtraGrid.Views.Base.ColumnView v ? v.DataRowCount : -2; return false; };
+            int lines = -1, formHeight = 0;
+            ui.OnModal = f => { if (f is frmEditInvoice e) { formHeight = ScreenUi.All(e).OfType<InvoiceForm>().Single().Height; lines = ScreenUi.All(e).OfType<DevExpress.XtraGrid.GridControl>().Single(g => g.Name == "invoiceItemsGridControl").MainView is DevExpress.XtraGrid.Views.Base.ColumnView v ? v.DataRowCount : -2; } return false; };
             main.Getbbi("EditMail").PerformClick();     // returns once the edit window is closed
             Assert.Equal(1, lines);
+            Assert.True(formHeight > 400);     // the invoice form fills the edit window's placeholder
             Assert.Single(ui.Dialogs);      // the edit window only (closed again), no question on the tax type
         });
         // the list's "print copy" (PrintCopy): one PDF of the selected invoices (awaited off the screen's thread)
