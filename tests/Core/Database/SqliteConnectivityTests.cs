@@ -9,8 +9,8 @@ namespace Core.Tests.Database;
 [Collection("AnsiConsole")]
 public class SqliteConnectivityTests
 {
-    [Fact] // C42: the SQLite connection creates a table with its identity seed, inserts with parameters and selects with a generated WHERE and ORDER BY
-    public void ConnSqlite_CreateTable_Insert_Select()
+    /// <summary>Runs the body on a SQLite connection to a new database file, the program's connection meanwhile.</summary>
+    static void OnANewFile(Action<ConnSqlite, string> body)
     {
         var file = Path.Combine(Path.GetTempPath(), "lite_" + Guid.NewGuid().ToString("N") + ".db");
         var conn = (ConnSqlite)ConnSqlite.Create();
@@ -19,15 +19,7 @@ public class SqliteConnectivityTests
         try
         {
             var cs = conn.GetCS();
-            Assert.False(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL"), ("[note_amount]", "money NULL") }, null, 1000, cs).HasErrors);
-            Assert.True(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL") }, null, 1000, cs).HasErrors); // exists already
-
-            foreach (var (text, amount) in new[] { ("β", 2m), ("α", 1m), ("γ", 3m) })
-                conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", text), conn.Db.DbParameter("@note_amount", amount) }, IdentityInsert.No, usecreated: false);
-
-            var rows = conn.SelectLocalRecords("Notes", "note_amount < @max", new Dict { ["max"] = 3m }, new[] { "note_text" }, cs);
-            Assert.Equal(new object[] { "α", "β" }, Array.ConvertAll(rows, r => r["note_text"]));
-            Assert.Equal(1002, Convert.ToInt32(rows[0]["note_code"])); // numbered after the seed 1000
+            body(conn, cs);
         }
         finally
         {
@@ -36,29 +28,29 @@ public class SqliteConnectivityTests
             try { File.Delete(file); } catch (IOException) { }
         }
     }
+
+    [Fact] // C42: the SQLite connection creates a table with its identity seed, inserts with parameters and selects with a generated WHERE and ORDER BY
+    public void ConnSqlite_CreateTable_Insert_Select() => OnANewFile((conn, cs) =>
+    {
+        Assert.False(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL"), ("[note_amount]", "money NULL") }, null, 1000, cs).HasErrors);
+        Assert.True(conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(100) NULL") }, null, 1000, cs).HasErrors); // exists already
+
+        foreach (var (text, amount) in new[] { ("β", 2m), ("α", 1m), ("γ", 3m) })
+            conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", text), conn.Db.DbParameter("@note_amount", amount) }, IdentityInsert.No, usecreated: false);
+
+        var rows = conn.SelectLocalRecords("Notes", "note_amount < @max", new Dict { ["max"] = 3m }, new[] { "note_text" }, cs);
+        Assert.Equal(new object[] { "α", "β" }, Array.ConvertAll(rows, r => r["note_text"]));
+        Assert.Equal(1002, Convert.ToInt32(rows[0]["note_code"])); // numbered after the seed 1000
+    });
 
     [Fact] // A8: a version step rebuilds a column (Upgrade_2_01_34) right after an insert that numbers its record on a second connection; the column is there again
-    public void ConnSqlite_ColumnDroppedAndAddedAgain_AfterANumberedInsert()
+    public void ConnSqlite_ColumnDroppedAndAddedAgain_AfterANumberedInsert() => OnANewFile((conn, cs) =>
     {
-        var file = Path.Combine(Path.GetTempPath(), "lite_" + Guid.NewGuid().ToString("N") + ".db");
-        var conn = (ConnSqlite)ConnSqlite.Create();
-        conn.OtherDatasource = file;
-        Configuration.conn = conn;
-        try
-        {
-            var cs = conn.GetCS();
-            conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
-            conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 2m) }, IdentityInsert.IncludePrimaryKey, usecreated: false);
-            foreach (var sql in new[] { "ALTER TABLE [Notes] ADD COLUMN [note_tmp] money NULL", "UPDATE [Notes] SET [note_tmp] = [note_amount]", "ALTER TABLE [Notes] DROP COLUMN [note_amount]",
-                "ALTER TABLE [Notes] ADD COLUMN [note_amount] money NULL", "UPDATE [Notes] SET [note_amount] = [note_tmp]", "ALTER TABLE [Notes] DROP COLUMN [note_tmp]" })
-                conn.ExecuteScript(sql, cs);
-            Assert.Equal(2m, Convert.ToDecimal(conn.SelectLocalRecords("Notes", null, null, null, cs)[0]["note_amount"]));
-        }
-        finally
-        {
-            Configuration.conn = null;
-            System.Data.SQLite.SQLiteConnection.ClearAllPools();
-            try { File.Delete(file); } catch (IOException) { }
-        }
-    }
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 2m) }, IdentityInsert.IncludePrimaryKey, usecreated: false);
+        foreach (var sql in new[] { "ALTER TABLE [Notes] ADD COLUMN [note_tmp] money NULL", "UPDATE [Notes] SET [note_tmp] = [note_amount]", "ALTER TABLE [Notes] DROP COLUMN [note_amount]",
+            "ALTER TABLE [Notes] ADD COLUMN [note_amount] money NULL", "UPDATE [Notes] SET [note_amount] = [note_tmp]", "ALTER TABLE [Notes] DROP COLUMN [note_tmp]" })
+            conn.ExecuteScript(sql, cs);
+        Assert.Equal(2m, Convert.ToDecimal(conn.SelectLocalRecords("Notes", null, null, null, cs)[0]["note_amount"]));
+    });
 }
