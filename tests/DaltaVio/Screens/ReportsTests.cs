@@ -161,7 +161,7 @@ public class ReportsTests
         {
             var hub = Report(ui, "SalesBookReport");
 
-            Assert.Contains(ui.Dialogs, d => d.Contains("Not Enabled In Product"));
+            Assert.Contains(ui.Dialogs, d => d.Contains(ModulesAccess.CommonMissingModule_Message));
             Assert.NotEqual(DataEntityEnum.Book, hub.Listview?.DataEntity);
         }
         finally { tornevo.Core.ModulesAccess.Init(null, isdemo: true); }      // the unregistered start's modules
@@ -176,7 +176,7 @@ public class ReportsTests
         ScreenUi.Pump();
 
         Assert.IsType<InvoiceDocReport>(hub.Listview);
-        Assert.Contains(ui.Dialogs, d => d.Contains("Credentials"));
+        Assert.Contains(ui.Dialogs, d => d.Contains(tornevo.Core.API.Resource1.MyData_CredentialsNotAvailable));
         Assert.NotNull(ScreenUi.Rows(hub));
     });
 
