@@ -61,4 +61,16 @@ public class CaptionsTests
         Assert.NotNull(missing);
         Assert.Empty(missing);
     });
+
+    [Fact] // the Items list shows a few captioned columns, not the record's properties under their code names
+    public void TheItemsListCaptionsItsColumns() => ScreenUi.Run(ui =>
+    {
+        var main = ScreenUi.MainWindow();
+        var module = ScreenUi.Show(main, main.nbgItems);
+        var view = (DevExpress.XtraGrid.Views.Grid.GridView)ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
+
+        Assert.InRange(view.VisibleColumns.Count, 1, 8);
+        Assert.Empty(Uncaptioned(module));
+        Assert.DoesNotContain(view.VisibleColumns.Cast<DevExpress.XtraGrid.Columns.GridColumn>(), c => c.Caption == c.FieldName);
+    });
 }

@@ -24,6 +24,13 @@ namespace DevExpress.MailClient.Win {
             gridControl = new GridControl { Dock = DockStyle.Fill };
             gridView = new GridView(gridControl);
             gridControl.MainView = gridView;
+            // The list's columns, captioned as the item dialog captions them (without columns of
+            // its own the grid would show every property of the record under its code name).
+            gridView.Columns.AddVisible(nameof(Item.CodeName), "Κωδικός");
+            gridView.Columns.AddVisible(nameof(Item.Description), "Περιγραφή");
+            gridView.Columns.AddVisible(nameof(Item.ItemCategoryFullPath), "Κατηγορία");
+            gridView.Columns.AddVisible(nameof(Item.UnitMeasurementName), "Μονάδα μέτρησης");
+            gridView.Columns.AddVisible(nameof(Item.Unitvalue), "Τιμή μονάδας");
             Controls.Add(gridControl);
         }
 
