@@ -587,6 +587,21 @@ namespace DevExpress.XtraGrid.Views.Tile
         public TileViewOptionsKanban OptionsKanban { get; } = new TileViewOptionsKanban();
         public TileViewElementCollection TileTemplate { get; } = new TileViewElementCollection();
         public TileViewColumns ColumnSet { get; } = new TileViewColumns();
+        /// <summary>A tile shows the columns of its tile template, or else the fields its HTML template shows as text (${Field} outside
+        /// tags and sub-templates), or else the visible columns.</summary>
+        internal override List<GridColumn> ShownColumns
+        {
+            get
+            {
+                var shown = TileTemplate.Select(e => e.Column).Where(c => c != null).Distinct().ToList();
+                if (shown.Count == 0 && !string.IsNullOrEmpty(TileHtmlTemplate.Template))
+                {
+                    var text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(TileHtmlTemplate.Template, @"<template[\s\S]*?</template>", ""), "<[^>]*>", "");
+                    shown = System.Text.RegularExpressions.Regex.Matches(text, @"\$\{(\w+)\}").Cast<System.Text.RegularExpressions.Match>().Select(m => Columns.ColumnByFieldName(m.Groups[1].Value)).Where(c => c != null).Distinct().ToList();
+                }
+                return shown.Count > 0 ? shown : base.ShownColumns;
+            }
+        }
 
         public event TileViewItemCustomizeEventHandler ItemCustomize;
         public new event TileViewContextButtonCustomizeEventHandler ContextButtonCustomize;

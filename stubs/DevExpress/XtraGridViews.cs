@@ -403,7 +403,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public GridColumnReadOnlyCollection VisibleColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex));
         /// <summary>The columns the grid shows: the grouped columns first (a plain grid has no group rows, so their values show
         /// as the first columns), then the visible ones.</summary>
-        internal List<GridColumn> ShownColumns => GroupedColumns.Where(c => !c.Visible || c.VisibleIndex < 0).Concat(VisibleColumns).Distinct().ToList();
+        internal virtual List<GridColumn> ShownColumns => GroupedColumns.Where(c => !c.Visible || c.VisibleIndex < 0).Concat(VisibleColumns).Distinct().ToList();
         public GridColumnReadOnlyCollection GroupedColumns => new GridColumnReadOnlyCollection(Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex));
         public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
         /// <summary>The number of grouped columns (set by designers together with the columns' GroupIndex, which decides).</summary>
@@ -514,7 +514,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 gc.ReadOnly = !CanEdit(c);
                 dgv.Columns.Add(gc);
             }
-            dgv.ColumnHeadersVisible = (this as DevExpress.XtraGrid.Views.Grid.GridView)?.OptionsView.ShowColumnHeaders ?? true;
+            dgv.ColumnHeadersVisible = (this as DevExpress.XtraGrid.Views.Grid.GridView)?.OptionsView.ShowColumnHeaders ?? this is not DevExpress.XtraGrid.Views.Tile.TileView;     // (tiles have no column headers)
             dgv.RowHeadersVisible = OptionsView.ShowIndicator;
             dgv.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             // (columns that fill the width need no horizontal scroll bar; Mono's grid would show and hide it on every paint when their
