@@ -603,8 +603,9 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemBaseToggleSwitch : RepositoryItemCheckEdit { }
     public class RepositoryItemToggleSwitch : RepositoryItemBaseToggleSwitch
     {
-        public int ValueOn { get; set; }
-        public int ValueOff { get; set; }
+        /// <summary>The values of on and off (the check edit's checked and unchecked values).</summary>
+        public object ValueOn { get => ValueChecked; set => ValueChecked = value; }
+        public object ValueOff { get => ValueUnchecked; set => ValueUnchecked = value; }
         public DevExpress.Utils.HorzAlignment ContentAlignment { get; set; }
         public bool AutoWidth { get; set; }
         string onText = "On", offText = "Off";

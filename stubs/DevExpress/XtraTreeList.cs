@@ -260,6 +260,14 @@ namespace DevExpress.XtraTreeList
             {
                 int left = Math.Max(x, e.Bounds.X) + 2, end = x + w - 2;
                 if (end <= left) continue;
+                // (a check or toggle column shows a check box)
+                if (c.ColumnEdit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit ck)
+                {
+                    var v = n.GetValue(c);
+                    int bx = (Align(c.AppearanceCell) & TextFormatFlags.Right) != 0 ? end - 13 : (Align(c.AppearanceCell) & TextFormatFlags.HorizontalCenter) != 0 ? (left + end - 13) / 2 : left;
+                    ControlPaint.DrawCheckBox(e.Graphics, new Rectangle(bx, e.Bounds.Y + (e.Bounds.Height - 13) / 2, 13, 13), Equals(v, ck.ValueChecked) || v is true ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
+                    continue;
+                }
                 TextRenderer.DrawText(e.Graphics, n.GetDisplayText(c), e.Node.NodeFont ?? tree.Font, Rectangle.FromLTRB(left, e.Bounds.Y, end, e.Bounds.Bottom),
                     selected ? SystemColors.HighlightText : tree.ForeColor, Align(c.AppearanceCell) | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             }
