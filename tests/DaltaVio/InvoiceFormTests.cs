@@ -50,6 +50,10 @@ public class InvoiceFormTests
         };
         var form = NewFromMainTests.Open<InvoiceForm>("newInvoice_Click");
         ((DevExpress.XtraEditors.BaseEdit)ScreenUi.All(form).Single(c => c.Name == "cust_codeGridLookup")).EditValue = customer.Code;
+        // (the sales invoice starts as a delivery note, for a sale: its purpose is picked from the purposes listed)
+        var purpose = ScreenUi.All(form).Single(c => c.Name == "lue_shippingpurpose");
+        Assert.Equal(Configuration.conn.ORMObject<LOVValue>("lval_typename = 'shipping_purpose' AND lval_name = 'sale'")?.Code, ((DevExpress.XtraEditors.BaseEdit)purpose).EditValue);
+        Assert.True(ScreenUi.All(purpose).OfType<ComboBox>().Single().Items.Count > 1);
         ((DevExpress.XtraEditors.CheckEdit)ScreenUi.All(form).Single(c => c.Name == "ce_isDeliveryNote")).Checked = false;
         form.Metadata.toolsave_Click(null, null);
         ScreenUi.Pump();
@@ -88,6 +92,7 @@ public class InvoiceFormTests
         var recorded = Configuration.conn.ORMObject<Invoice>("invi_code = " + inv.Code);
         Assert.True(recorded.IsFinal);
         Assert.False(string.IsNullOrEmpty(recorded.InternalCode));
+        Assert.Equal(recorded.InternalCode, ((DevExpress.XtraEditors.BaseEdit)ScreenUi.All(form).Single(c => c.Name == "invi_intcodeTextEdit")).EditValue);   // (the form shows it)
         // (hidden again: the options screen previews the latest invoice, and a fresh database has no print layout for it)
         Configuration.conn.ExecuteScript("UPDATE [Invoices] SET [invi_visible] = 0 WHERE [invi_code] = @c", Configuration.conn.GetCS(), dbparameters: new[] { Configuration.conn.Db.DbParameter("@c", inv.Code) });
     });

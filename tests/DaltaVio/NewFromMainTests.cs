@@ -78,6 +78,7 @@ public class NewFromMainTests
             new[] { Configuration.conn.Db.DbParameter("@d", "Καφές φίλτρου") }, nocache: true));
         Assert.Equal(1, System.Convert.ToInt32(row["item_issales"]));
         Assert.Equal(224, System.Convert.ToInt32(row["item_category_books"]));
+        Assert.StartsWith(Resource1.Item + ": ", form.Title);     // (its tab: the item, no longer a new one)
     });
 
     [Fact] // B15: after a save, New item opens a new form: the tab of the item saved holds that item now, not a blank form

@@ -64,11 +64,14 @@ namespace DaltaVio
             Load += _InvoiceForm_Load;
         }
 
-        /// <summary>The lists the customer and line editors offer: the contacts, and the items the voucher type takes.</summary>
+        /// <summary>The lists the customer and line editors offer: the contacts, the items the voucher type takes and the units
+        /// of measurement; and the shipping purposes of a delivery note.</summary>
         void BindLookupLists()
         {
             customersBindingSource.DataSource = ObjectLists.Customers.ToList();
             SetItemsBindDataSource();
+            UnitMeasurementsUI.SetupLookupEdit(rlue_unitmeasurement, false, null);
+            ShippingPurposeUI.SetupLookupEdit(lue_shippingpurpose.Properties, true, null);
         }
 
         #region Payments and totals
@@ -325,6 +328,15 @@ namespace DaltaVio
                 after => { if (!after.Finished) Configuration.Out.ShowDialog(after.GetFirstError); }, forApi: false);
             if (!r.Finished) Configuration.Out.ShowDialog(r.GetFirstError);
             ReloadData();
+        }
+
+        /// <summary>The form is loaded again from the stored invoice (after a save, a record or a send): number, state, lines.</summary>
+        public override void ReloadData()
+        {
+            base.ReloadData();
+            Metadata.SetModifyDisabled();     // (a load: the editors take the stored values, no user change is checked)
+            _InvoiceForm_Load(this, EventArgs.Empty);
+            Metadata.SetModified(ModifiedEnum.MODIFIED_NO);
         }
 
         /// <summary>The invoice is recorded (final or manual), so it cannot change any more.</summary>

@@ -415,6 +415,7 @@ namespace DaltaVio
                     Metadata.SelectedCode = Current_ORMObject.Code;
                     tornevo.Core.PersistentData.ObjectLists.ResetItems();
                     ReloadData();
+                    TitleChanged(null, null);
 
                     if (modifiedFlag) Metadata.SetModifiedIfNotDisabled(ModifiedEnum.MODIFIED_SAVED);
                     if (Metadata.ReturnType == MetaData.CLOSEONOK)
