@@ -23,7 +23,7 @@ public class DigitalClientTests
         var r = new DigitalClientService().CreateClient(Garage("ΙΚΑ1234"), User).GetAwaiter().GetResult();   // as the DCL screens make it
 
         Assert.True(r.HasErrors);
-        Assert.Contains("Trial", r.ErrorsToString);
+        Assert.Contains(tornevo.Core.API.Resource1.Common_NotSupportedInTrialMode, r.ErrorsToString);
         Assert.Null(r.Object);
     }
 
@@ -34,6 +34,6 @@ public class DigitalClientTests
         var r = new DigitalClientService().CreateClient(Garage(null), User).GetAwaiter().GetResult();
 
         Assert.True(r.HasErrors);
-        Assert.DoesNotContain("Trial", r.ErrorsToString);
+        Assert.DoesNotContain(tornevo.Core.API.Resource1.Common_NotSupportedInTrialMode, r.ErrorsToString);
     }
 }
