@@ -731,6 +731,9 @@ namespace DevExpress.XtraGrid.Views.Base
             var col = ColumnOfGridIndex(e.ColumnIndex);
             if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && col?.ColumnEdit is RepositoryItemCheckEdit ck && CanEdit(col))
                 SetRowCellValue(e.RowIndex, col, Equals(GetRowCellValue(e.RowIndex, col), ck.ValueChecked) ? ck.ValueUnchecked : ck.ValueChecked);
+            // a click on a hyperlink cell opens its link: OpenLink gets the cell's value
+            else if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && col != null && CellEdit(e.RowIndex, col) is RepositoryItemHyperLinkEdit link)
+                link.RaiseOpenLink(DevExpress.XtraEditors.BaseEdit.CreateInPlace(link, GetRowCellValue(e.RowIndex, col)), new DevExpress.XtraEditors.Controls.OpenLinkEventArgs(GetRowCellValue(e.RowIndex, col)));
             // a click on a button cell presses the first button of the row's editor (CustomRowCellEdit may give each row its own)
             if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && IsButtonsOnly(col)
                 && CellEdit(e.RowIndex, col) is RepositoryItemButtonEdit buttons && buttons.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible && b.Enabled) is DevExpress.XtraEditors.Controls.EditorButton pressed)

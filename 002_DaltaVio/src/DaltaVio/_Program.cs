@@ -48,6 +48,7 @@ namespace DaltaVio
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            AppAppearance.InitFonts();      // the fonts the forms and the reports (ReportsHelper) take
 
             Configuration.startup_filename = typeof(_Program).Assembly.Location;
             Configuration.startup_dir = Path.GetDirectoryName(Configuration.startup_filename);
