@@ -65,14 +65,13 @@ namespace DaltaVio
         }
 
         /// <summary>The lists the customer and line editors offer: the contacts, the items the voucher type takes and the units
-        /// of measurement; the shipping purposes of a delivery note and the tax types.</summary>
+        /// of measurement; and the shipping purposes of a delivery note.</summary>
         void BindLookupLists()
         {
             customersBindingSource.DataSource = ObjectLists.Customers.ToList();
             SetItemsBindDataSource();
             UnitMeasurementsUI.SetupLookupEdit(rlue_unitmeasurement, false, null);
             ShippingPurposeUI.SetupLookupEdit(lue_shippingpurpose.Properties, true, null);
-            DaltaVio.ORM.LOVValue_UI<LOVValue>.BindLOVCaption(invi_taxtypeLookUpEdit.Properties, ObjectLists.GetListOfValues("taxtype"));
         }
 
         #region Payments and totals

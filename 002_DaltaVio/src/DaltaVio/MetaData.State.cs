@@ -471,10 +471,12 @@ namespace DaltaVio
         {
             var table = (source?.DataSource as DataView)?.Table ?? source?.DataSource as DataTable;
             if (table == null || !table.Columns.Contains(field)) return;
+            bool lov = table.Columns.Contains("lval_typename");
             foreach (DataRow row in table.Rows)
             {
+                // a list-of-values row reads as the list's value does (its caption key, e.g. TaxTypeEnum_<name>), other rows by their text
                 if (row[field] is string s && !string.IsNullOrEmpty(s))
-                    row[field] = Translations.S(s) ?? s;
+                    row[field] = (lov ? tornevo.Core.PersistentData.ObjectLists.GetListOfValues(row["lval_typename"] as string, s).FirstOrDefault()?.TranslatedCaption : null) ?? Translations.S(s) ?? s;
             }
             table.AcceptChanges();
         }
