@@ -390,7 +390,13 @@ namespace DevExpress.XtraEditors
         protected void SetFlat(bool flat) => inner.FlatStyle = flat ? FlatStyle.Flat : FlatStyle.Standard;
         void ApplyLook()
         {
-            if (inner.Image != ImageOptions.Image) { inner.Image = ImageOptions.Image; inner.TextImageRelation = string.IsNullOrEmpty(Text) ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText; }
+            // text and image are both shown (the image before the text); a button lower than two lines of its text lays the text out at
+            // its own size: Mono's button draws no text laid over the whole face (Overlay) when the face, less its borders, is lower
+            // than a line, as a 20-pixel-high button in a layout is
+            if (inner.Image != ImageOptions.Image) inner.Image = ImageOptions.Image;
+            var relation = inner.Image != null ? (string.IsNullOrEmpty(Text) ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText)
+                : inner.Height < 2 * inner.Font.Height ? TextImageRelation.ImageAboveText : TextImageRelation.Overlay;
+            if (inner.TextImageRelation != relation) inner.TextImageRelation = relation;
             var a = Appearance;
             if (a.Options.UseBackColor && !a.BackColor.IsEmpty && inner.BackColor != a.BackColor) inner.BackColor = a.BackColor;
             if (a.Options.UseForeColor && !a.ForeColor.IsEmpty && inner.ForeColor != a.ForeColor) inner.ForeColor = a.ForeColor;
