@@ -355,6 +355,8 @@ namespace DevExpress.XtraReports.UI
     {
         public Font GetEffectiveFont() => (Font ?? Parent?.Font ?? new DXFont("Arial", 9)).ToFont();
         public bool AllowMarkupText { get; set; }
+        /// <summary>Markup text (&lt;b&gt;, &lt;size=+1&gt;, &lt;color=...&gt;, &lt;br&gt;) prints as its text: the page holds plain lines.</summary>
+        internal override IEnumerable<string> PrintLines(object row) => AllowMarkupText ? base.PrintLines(row).Select(DevExpress.XtraEditors.DialogLayout.Plain) : base.PrintLines(row);
         public float WidthFForText { get; set; }
         public event EventHandler SummaryGetResult, SummaryReset, SummaryRowChanged;
         public event EventHandler<TextFormatEventArgs> SummaryCalculated;
