@@ -512,6 +512,8 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 var gc = new DataGridViewTextBoxColumn { Name = c.Name ?? c.FieldName ?? "col", HeaderText = c.GetCaption(), Width = Math.Max(c.MinWidth, c.Width), MinimumWidth = Math.Max(2, c.MinWidth), Tag = c, SortMode = DataGridViewColumnSortMode.Programmatic };
                 gc.ReadOnly = !CanEdit(c);
+                // a hyperlink column shows its text as a link, in the editor's link colour
+                if (c.ColumnEdit is RepositoryItemHyperLinkEdit link) gc.DefaultCellStyle.ForeColor = link.LinkColor.IsEmpty ? Color.Blue : link.LinkColor;
                 dgv.Columns.Add(gc);
             }
             dgv.ColumnHeadersVisible = (this as DevExpress.XtraGrid.Views.Grid.GridView)?.OptionsView.ShowColumnHeaders ?? this is not DevExpress.XtraGrid.Views.Tile.TileView;     // (tiles have no column headers)
@@ -660,6 +662,8 @@ namespace DevExpress.XtraGrid.Views.Base
             int handle = HandleOfIndex(e.RowIndex);
             if (col == null || e.RowIndex > rows.Count || GetRow(handle) == null) return;
             e.Value = IsButtonsOnly(col) ? "…" : GetRowCellDisplayText(handle, col);
+            // an editor that draws HTML (a hyperlink's <a href=...>text</a>) shows the text without its tags, on the cell's one line
+            if (CellEdit(handle, col)?.AllowHtmlDraw == DefaultBoolean.True && e.Value is string html) e.Value = DevExpress.XtraEditors.DialogLayout.Plain(html).Replace("\n", " ");
         }
         internal void CellValuePushed(DataGridViewCellValueEventArgs e)
         {
