@@ -266,7 +266,7 @@ namespace DevExpress.XtraEditors
         protected override Control CreateInnerControl()
         {
             var t = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
-            t.TextChanged += (s, e) => { if (!IsUpdatingInner) SetEditValue(ParseText(t.Text), false); };
+            t.TextChanged += (s, e) => { if (!IsUpdatingInner) { SetEditValue(ParseText(t.Text), false); if (!t.Focused && DrawsHtml) UpdateInnerFromValue(); } };
             return t;
         }
         public override string EditorTypeName => "TextEdit";
@@ -287,9 +287,12 @@ namespace DevExpress.XtraEditors
         protected override void UpdateInner(object value)
         {
             if (inner == null) return;
-            var text = Focused || ContainsFocus ? EditTextOf(value) : DisplayTextOf(value);
+            var text = Focused || ContainsFocus ? EditTextOf(value) : DrawsHtml ? DialogLayout.Plain(DisplayTextOf(value)).Replace("\n", " ") : DisplayTextOf(value);
             if (inner.Text != text) inner.Text = text;
         }
+        /// <summary>AllowHtmlDraw: the text's HTML (&lt;b&gt;, &lt;size=-1&gt;, &lt;p align=center&gt;, &lt;a href=#&gt;...) is shown, while not
+        /// focused, as its text without the tags, on the box's one line (set as Text or EditValue).</summary>
+        bool DrawsHtml => Properties.AllowHtmlDraw == DefaultBoolean.True;
         string EditTextOf(object value) => value == null ? "" : Properties.EditFormat.IsEmpty ? Convert.ToString(value) : Properties.EditFormat.GetDisplayText(value);
         protected override void OnPropertiesChanged()
         {

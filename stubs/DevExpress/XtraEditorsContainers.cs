@@ -119,7 +119,7 @@ namespace DevExpress.XtraEditors
             bar.Place();
             return bar;
         }
-        internal static string Plain(string html) => System.Text.RegularExpressions.Regex.Replace((html ?? "").Replace("<br>", "\n").Replace("<br/>", "\n").Replace("<br />", "\n"), "<[^>]+>", "");
+        internal static string Plain(string html) => System.Text.RegularExpressions.Regex.Replace((html ?? "").Replace("<br>", "\n").Replace("<br/>", "\n").Replace("<br />", "\n").Replace("</p><p", "\n<p"), "<[^>]+>", "");
     }
     /// <summary>The strip along the bottom of a dialog that its buttons stand on.</summary>
     sealed class ButtonBar : Panel
