@@ -308,6 +308,7 @@ AND       lval_typename = '{0}'";
 
                 if (me_mydata_status.Properties.HtmlImages == null)
                     me_mydata_status.Properties.HtmlImages = DX.Controls.DXImage.Status_ImageCollection;
+                me_mydata_status.Properties.AllowHtmlDraw = DevExpress.Utils.DefaultBoolean.True;
 
                 UpdateMyDATAInfo();
                 invi_relativePopupContainerEdit.Text = Current_ORMObject.RelativeVoucherTypeNameAndIntCode();
