@@ -115,7 +115,7 @@ namespace DaltaVio
                 return true;
             if (invoiceItemsBindingSource.List.OfType<DataRowView>().Any(r => r["item_code"] is int c && ItemIsTaxCategory(c)))
                 return false;
-            return Out.ShowQuestion(Resource1.ItemForm_UpdateInvoiceTypesFromCategory) == OutResult.Yes;
+            return Out.ShowQuestion(Resource1.InvoiceForm_UpdateTaxForItems) == OutResult.Yes;
         }
 
         /// <summary>

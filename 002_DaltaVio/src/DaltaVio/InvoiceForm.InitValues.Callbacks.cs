@@ -137,6 +137,7 @@ AND       lval_typename = '{0}'";
                 }
 
                 ORMObject_UI<LOVValue_MyData>.BindPaymentMethdodsLOVCaption(ipay_typeLookUpEdit, CultureNamesEnum.GreekUILanguage, false);
+                PrepareDeviationTypesControl();
 
                 
                 if (SelectedCode <= 0)

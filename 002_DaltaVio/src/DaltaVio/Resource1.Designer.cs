@@ -957,6 +957,15 @@ namespace DaltaVio {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Ο ΦΠΑ των γραμμών θα ακολουθήσει το νέο καθεστώς ΦΠΑ. Να γίνει η αλλαγή;.
+        /// </summary>
+        internal static string InvoiceForm_UpdateTaxForItems {
+            get {
+                return ResourceManager.GetString("InvoiceForm_UpdateTaxForItems", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Να συμπληρωθεί η κατηγορία εξαίρεσης όπου λείπει;.
         /// </summary>
         internal static string InvoiceForm_VATExemption_ConfirmSetMissing {
