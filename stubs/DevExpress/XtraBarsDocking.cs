@@ -345,7 +345,9 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
 namespace DevExpress.XtraBars.Docking2010.Views.Widget
 {
 
-    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();  public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick; public void LayoutChanged() { } internal void RaiseCustomButtonClick(DevExpress.XtraEditors.ButtonPanel.IBaseButton b) => CustomButtonClick?.Invoke(this, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(b)); }
+    public class Document : DevExpress.XtraBars.Docking2010.Views.BaseDocument { public Document() { } public Document(IContainer container) { container?.Add(this); } public int ColumnIndex { get; set; } public int RowIndex { get; set; } public int ColumnSpan { get; set; } = 1; public int RowSpan { get; set; } = 1; public int Height { get; set; } public int Width { get; set; } public bool Maximized { get; set; } public AppearanceObject AppearanceCaption { get; } = new AppearanceObject();  public DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraEditors.ButtonsPanelControl.BaseButtonCollection(); public event DevExpress.XtraBars.Docking2010.ButtonEventHandler CustomButtonClick;
+        // the widget's container takes the document's new height (its caption strip above it)
+        internal Control Container; internal int CaptionHeight; public void LayoutChanged() { if (Container != null && Height > 0) Container.Height = Height + CaptionHeight; } internal void RaiseCustomButtonClick(DevExpress.XtraEditors.ButtonPanel.IBaseButton b) => CustomButtonClick?.Invoke(this, new DevExpress.XtraBars.Docking2010.ButtonEventArgs(b)); }
     public class StackGroup : Component, ISupportInitialize
     {
         public StackGroup() { }
@@ -432,10 +434,12 @@ namespace DevExpress.XtraBars.Docking2010.Views.Widget
                     b.Click += (s, e) => doc.RaiseCustomButtonClick(button);
                     caption.Controls.Add(b);
                 }
-            var panel = new Panel { Tag = d, BorderStyle = BorderStyle.FixedSingle, Height = (doc?.Height > 0 ? doc.Height : d.Control.Height) + caption.Height, Width = Math.Max(50, col.ClientSize.Width - 8), Margin = new Padding(4) };
+            // the widget's control stands in a WidgetContainer that knows its document (the widgets resize themselves through it)
+            var panel = new WidgetContainer { Document = doc, Tag = d, BorderStyle = BorderStyle.FixedSingle, Height = (doc?.Height > 0 ? doc.Height : d.Control.Height) + caption.Height, Width = Math.Max(50, col.ClientSize.Width - 8), Margin = new Padding(4) };
             if (d.Control is Form f) { f.TopLevel = false; f.FormBorderStyle = FormBorderStyle.None; f.Visible = true; }
             d.Control.Dock = DockStyle.Fill;
             panel.Controls.Add(d.Control); panel.Controls.Add(caption);
+            if (doc != null) { doc.Container = panel; doc.CaptionHeight = caption.Height; }
             col.Controls.Add(panel);
             d.View = this;
             RaiseControlShown(d);

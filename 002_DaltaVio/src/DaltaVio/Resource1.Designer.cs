@@ -192,7 +192,7 @@ namespace DaltaVio {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Εμφάνιση αλλαγών.
+        ///   Looks up a localized string similar to Εμφάνιση / αλλαγή.
         /// </summary>
         internal static string BoxDetailsButton_ShowChange {
             get {
@@ -1722,7 +1722,7 @@ namespace DaltaVio {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Η εγγραφή σας έχει λήξει από {0} ({1}).
+        ///   Looks up a localized string similar to Η εγγραφή {0} έχει λήξει από {1}.
         /// </summary>
         internal static string Your_registration_has_been_expired_since {
             get {

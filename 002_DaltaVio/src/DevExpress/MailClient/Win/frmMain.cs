@@ -186,7 +186,7 @@ namespace DevExpress.MailClient.Win {
             foreach (var tag in new[] { "includecancelled", "includedispatch", BarButtonItem_tag.bbiEkMetaforas, BarButtonItem_tag.bbiCustomerBalancesEkMetaforas, BarButtonItem_tag.bbiZeroBalances })
                 AddItem(rpgFilterData, tag, Caption(tag), null).ButtonStyle = BarButtonStyle.Check;
             bbiDateFilter = AddItem(rpgFilterData, "DateFilter", "Περίοδος", null);
-            bbiPriority = AddItem(rpgFilterData, "Priority", "Priority", null);
+            bbiPriority = AddItem(rpgFilterData, "Priority", "Προτεραιότητα", null);
             ShowDraftInvoices = AddItem(rpgFilterData, "ShowDraftInvoices", DaltaVio.Resource1.DraftInvoice, null);
             ((BarButtonItem)ShowDraftInvoices).ButtonStyle = BarButtonStyle.Check;
             IsManualInvoices = AddItem(rpgFilterData, "IsManualInvoices", DaltaVio.Resource1.Manual_Invoice, null);
