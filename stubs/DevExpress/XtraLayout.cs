@@ -153,7 +153,8 @@ namespace DevExpress.XtraLayout
         public ContentAlignment ControlAlignment { get; set; }
         public HorzAlignment ContentHorzAlignment { get; set; }
         public VertAlignment ContentVertAlignment { get; set; }
-        public bool ContentVisible { get; set; } = true;
+        public bool ContentVisible { get => contentVisible; set { contentVisible = value; Changed(); } }
+        bool contentVisible = true;
         public bool FillControlToClientArea { get; set; } = true;
 
         public Size ControlMaxSize { get; set; }
@@ -412,7 +413,22 @@ namespace DevExpress.XtraLayout
         }
         public List<Control> GetAllControlsWithParentContainers() => Controls.Cast<Control>().ToList();
 
-        protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); if (!(e.Control is Label l && labels.ContainsValue(l))) RequestLayout(); }
+        protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); e.Control.VisibleChanged += ControlVisibleChanged; if (!(e.Control is Label l && labels.ContainsValue(l))) RequestLayout(); }
+        protected override void OnControlRemoved(ControlEventArgs e) { base.OnControlRemoved(e); e.Control.VisibleChanged -= ControlVisibleChanged; hiddenControls.Remove(e.Control); }
+        /// <summary>As DevExpress: an item's control that the program hides (Visible = false) hides its item, caption and all,
+        /// and its neighbours take the space; shown again, the item comes back. (The layout's own showing and hiding, and a
+        /// parent shown or hidden, change nothing; while this is hidden, a change of the control's own Visible is a toggle.)</summary>
+        readonly HashSet<Control> hiddenControls = new(), laidVisible = new();
+        bool cascading;
+        void ControlVisibleChanged(object sender, EventArgs e)
+        {
+            if (arranging || cascading || !(sender is Control c) || GetItemByControl(c) == null) return;
+            bool hide = Visible ? !c.Visible : !hiddenControls.Contains(c) && laidVisible.Contains(c);
+            if (hide ? hiddenControls.Add(c) : hiddenControls.Remove(c)) RequestLayout();
+        }
+        protected override void OnVisibleChanged(EventArgs e) { cascading = true; try { base.OnVisibleChanged(e); } finally { cascading = false; } }
+        protected override void OnParentVisibleChanged(EventArgs e) { cascading = true; try { base.OnParentVisibleChanged(e); } finally { cascading = false; } }
+        bool Shows(BaseLayoutItem i) => i.Visible && !(i is LayoutControlItem li && li.Control != null && hiddenControls.Contains(li.Control));
         protected override void OnLayout(LayoutEventArgs levent) { base.OnLayout(levent); if (lockCount == 0) Arrange(); }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Arrange(); }
 
@@ -424,7 +440,7 @@ namespace DevExpress.XtraLayout
             layoutPending = false;
             try
             {
-                captions.Clear(); tabHeaders.Clear();
+                captions.Clear(); tabHeaders.Clear(); laidVisible.Clear();
                 var shown = new HashSet<Control>();
                 var shownLabels = new HashSet<Label>();
                 int rootW = root.Size.Width > 0 && root.locationSet || root.Size.Width > 100 ? root.Size.Width : ClientSize.Width;
@@ -480,7 +496,7 @@ namespace DevExpress.XtraLayout
         }
         void PlaceGroup(LayoutGroup g, Rectangle bounds, float sx, HashSet<Control> shown, HashSet<Label> shownLabels, bool isRoot)
         {
-            var kids = g.Items.Where(i => i.Visible).ToList();
+            var kids = g.Items.Where(Shows).ToList();
             bool hasCaption = g.TextVisible && g.GroupBordersVisible && !isRoot && g.tabOwner == null;
             if (hasCaption) { captions.Add((bounds, g)); PlaceHeaderButtons(g, bounds, shown); }
             if (!g.Expanded) return;
@@ -581,7 +597,7 @@ namespace DevExpress.XtraLayout
                         if (page != null)
                         {
                             var pr = new Rectangle(r.X, r.Y + 24, r.Width, Math.Max(0, r.Height - 24));
-                            var pageKids = page.Items.Where(i => i.Visible).ToList();
+                            var pageKids = page.Items.Where(Shows).ToList();
                             if (pageKids.Any(p => p.locationSet))
                             {
                                 var off = ClientOffset(page, pageKids, out var cs);
@@ -603,7 +619,7 @@ namespace DevExpress.XtraLayout
                 case LayoutControlItem li:
                     {
                         var inner = new Rectangle(r.X + li.Padding.Left + li.Spacing.Left, r.Y + li.Padding.Top + li.Spacing.Top, Math.Max(1, r.Width - li.Padding.Width - li.Spacing.Width), Math.Max(1, r.Height - li.Padding.Height - li.Spacing.Height));
-                        if (li.TextVisible && !string.IsNullOrEmpty(li.Text))
+                        if (li.TextVisible && li.ContentVisible && !string.IsNullOrEmpty(li.Text))   // (ContentVisible false hides the control and its caption; the item keeps its space)
                         {
                             var lbl = LabelOf(li);
                             var textSize = li.TextSize.Width > 0 && li.TextAlignMode != TextAlignModeItem.AutoSize ? li.TextSize : TextRenderer.MeasureText(lbl.Text, lbl.Font);
@@ -632,6 +648,7 @@ namespace DevExpress.XtraLayout
                             if (li.Control.Parent != this) Controls.Add(li.Control);
                             li.Control.Bounds = inner;
                             li.Control.Visible = li.ContentVisible;
+                            if (li.ContentVisible) laidVisible.Add(li.Control);
                             shown.Add(li.Control);
                         }
                         break;
