@@ -505,6 +505,23 @@ namespace DevExpress.XtraLayout
             {
                 var hidden = kids.Count < g.Items.Count;
                 var place = Designed(g, kids);
+                // a check box item narrower than its caption (the designer's 25 px "Χειροκίνητα" beside the invoice totals) is
+                // widened to it, as the layout sizes a CheckEdit to its text: the items right of it move over, and those on the
+                // group's right edge give up the width
+                foreach (var k in place.Keys.ToList())
+                {
+                    if (!(k is LayoutControlItem ci && ci.Control is DevExpress.XtraEditors.CheckEdit ce && !string.IsNullOrEmpty(ce.Properties.Caption))) continue;
+                    var a = place[k];
+                    int need = (int)Math.Ceiling((TextRenderer.MeasureText(ce.Properties.Caption, ce.Font).Width + 24 + ci.Padding.Width
+                        + (ci.TextVisible && !string.IsNullOrEmpty(ci.Text) && ci.TextLocation != Locations.Top ? TextRenderer.MeasureText(ci.Text, Font).Width + ci.TextToControlDistance : 0)) / sx);
+                    if (need <= a.Width) continue;
+                    int edge = place.Values.Max(r => r.Right);
+                    int next = place.Where(o => o.Key != k && o.Value.Left >= a.Right && o.Value.Top < a.Bottom && a.Top < o.Value.Bottom).Select(o => o.Value.Left).DefaultIfEmpty(edge).Min();
+                    int d = a.X + need - next;
+                    if (d > 0)
+                        foreach (var o in place.Keys.ToList()) { var r = place[o]; if (o != k && r.Left >= a.Right) place[o] = r.Right >= edge ? Rectangle.FromLTRB(Math.Min(r.Left + d, r.Right - 1), r.Top, r.Right, r.Bottom) : new Rectangle(r.X + d, r.Y, r.Width, r.Height); }
+                    place[k] = new Rectangle(a.X, a.Y, need, a.Height);
+                }
                 var off = ClientOffset(g, hidden ? g.Items.ToList() : kids, out var cs);
                 if (hasCaption && off.Height < 20) off.Height = 22;
                 // A list on the bottom edge of the design takes the height the group has beyond it.
