@@ -187,7 +187,9 @@ namespace DevExpress.XtraBars
         public ToolStripItemGroup(string caption, ToolStripControlHost host) : base(Wrap(caption, host.Control)) { }
         static Control Wrap(string caption, Control c)
         {
-            var p = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty, BackColor = Color.Transparent };
+            // (the bar's own colour, not Transparent: Mono paints a transparent child with its parent's picture unshifted, which
+            // drew the ribbon page's first items a second time under the caption and the box)
+            var p = new FlowLayoutPanel { AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
             if (!string.IsNullOrEmpty(caption)) p.Controls.Add(new Label { Text = caption, AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(2, 5, 2, 0) });
             p.Controls.Add(c);
             return p;
