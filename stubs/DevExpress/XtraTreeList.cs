@@ -92,7 +92,7 @@ namespace DevExpress.XtraTreeList
         public object GetRow(int nodeId) => FindNodeByID(nodeId)?.Data;
         internal readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true };
         object dataSource; bool filling; TreeListNode focused;
-        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); }
+        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); tree.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) PressCellButton(e.Location); }; }
         public TreeListColumnCollection Columns { get; }
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
@@ -268,9 +268,42 @@ namespace DevExpress.XtraTreeList
                     ControlPaint.DrawCheckBox(e.Graphics, new Rectangle(bx, e.Bounds.Y + (e.Bounds.Height - 13) / 2, 13, 13), Equals(v, ck.ValueChecked) || v is true ? ButtonState.Checked | ButtonState.Flat : ButtonState.Normal | ButtonState.Flat);
                     continue;
                 }
+                // (a button editor's cell shows its button: a text box that is hidden shows no text beside it)
+                if (CellButton(n, c, x, w, e.Bounds, out var br, out var be) is DevExpress.XtraEditors.Controls.EditorButton bt)
+                {
+                    if (bt.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Combo || bt.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.DropDown) ControlPaint.DrawComboButton(e.Graphics, br, ButtonState.Normal);
+                    else { ControlPaint.DrawButton(e.Graphics, br, ButtonState.Normal); TextRenderer.DrawText(e.Graphics, string.IsNullOrEmpty(bt.Caption) ? "…" : bt.Caption, tree.Font, br, SystemColors.ControlText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter); }
+                    if (be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor) continue;
+                    end = br.Left - 2;
+                }
                 TextRenderer.DrawText(e.Graphics, n.GetDisplayText(c), e.Node.NodeFont ?? tree.Font, Rectangle.FromLTRB(left, e.Bounds.Y, end, e.Bounds.Bottom),
                     selected ? SystemColors.HighlightText : tree.ForeColor, Align(c.AppearanceCell) | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
             }
+        }
+        /// <summary>A cell's editor: the column's, or the one CustomNodeCellEdit gives that node.</summary>
+        RepositoryItem CellEdit(TreeListNode n, TreeListColumn c) { var a = new GetCustomNodeCellEditEventArgs(c, n) { RepositoryItem = c.ColumnEdit }; CustomNodeCellEdit?.Invoke(this, a); return a.RepositoryItem; }
+        /// <summary>The button a ButtonEdit cell shows (its first visible one, at the cell's right end): always, or in the focused
+        /// node's row when the column shows buttons only for the focused cell or row (the other cells show their text).</summary>
+        DevExpress.XtraEditors.Controls.EditorButton CellButton(TreeListNode n, TreeListColumn c, int x, int w, Rectangle row, out Rectangle r, out RepositoryItemButtonEdit be)
+        {
+            r = new Rectangle(x + w - 20, row.Y + 1, 18, Math.Max(1, row.Height - 2));
+            be = CellEdit(n, c) as RepositoryItemButtonEdit;
+            if (be == null || be.EditorTypeName != "ButtonEdit" || (c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedCell || c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedRow || c.ShowButtonMode == ShowButtonModeEnum.ShowOnlyInEditor) && n != focused) return null;
+            return be.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible);
+        }
+        /// <summary>A click on a cell's button presses it (the editor's ButtonClick), unless the cell can't be edited (ShowingEditor cancels).</summary>
+        void PressCellButton(Point pt)
+        {
+            if (!headers.Visible || !(tree.GetNodeAt(pt) is TreeNode tn) || !(tn.Tag is TreeListNode n)) return;
+            foreach (var (c, x, w) in ColumnPlaces())
+                if (CellButton(n, c, x, w, tn.Bounds, out var r, out var be) is DevExpress.XtraEditors.Controls.EditorButton b && r.Contains(pt))
+                {
+                    FocusedColumn = c;
+                    var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
+                    if (cancel.Cancel || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit || b.Enabled == false) return;
+                    be.RaiseButtonClick(DevExpress.XtraEditors.BaseEdit.CreateInPlace(be, n.GetValue(c)), new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(b));
+                    return;
+                }
         }
         /// <summary>The strip of column captions over the nodes, each caption in its column's place.</summary>
         sealed class ColumnHeaders : Control
