@@ -474,6 +474,10 @@ namespace DevExpress.XtraEditors
     public class ListBoxControl : ListBox, ISupportInitialize
     {
         public ListBoxControl() { }
+        /// <summary>Mono's ListBox repaints its focused or selected row, on focus and on a click, by an index that its items (as
+        /// refilled from a data source) may no longer hold, and throws: the real control has no such row, so that repaint is
+        /// skipped and the whole list is drawn again.</summary>
+        protected override void WndProc(ref Message m) { try { base.WndProc(ref m); } catch (ArgumentOutOfRangeException) { if (!IsDisposed) Invalidate(); } }
         public new object SelectedValue { get => DataSource == null && SelectedItem is DevExpress.XtraEditors.Controls.ListBoxItem li ? li.Value : base.SelectedValue; set => base.SelectedValue = value; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool HotTrackItems { get; set; }

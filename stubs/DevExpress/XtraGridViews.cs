@@ -700,7 +700,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
             var dgv = GridControl.InnerGrid;
-            choicesDrop?.Close();
+            DropChoices();
             var edited = dgv.CurrentCell == null ? null : ColumnOfGridIndex(dgv.CurrentCell.ColumnIndex);
             if (edited != null) ActiveEditor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(edited.ColumnEdit, GetRowCellValue(HandleOfIndex(dgv.CurrentCell.RowIndex), edited));
             if (!(e.Control is TextBox tb) || dgv.CurrentCell == null) return;
@@ -709,7 +709,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (choices == null || choices.Length == 0) return;
             var source = new AutoCompleteStringCollection(); source.AddRange(choices);
             tb.AutoCompleteCustomSource = source; tb.AutoCompleteSource = AutoCompleteSource.CustomSource; tb.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
-            var list = new ListBox { IntegralHeight = false, Width = Math.Max(dgv.CurrentCell.Size.Width, 160), Height = Math.Min(200, 4 + choices.Length * 16) };
+            var list = new DevExpress.XtraEditors.ListBoxControl { IntegralHeight = false, Width = Math.Max(dgv.CurrentCell.Size.Width, 160), Height = Math.Min(200, 4 + choices.Length * 16) };
             list.Items.AddRange(choices);
             list.SelectedItem = choices.FirstOrDefault(c => c == tb.Text);
             var drop = new ToolStripDropDown { AutoClose = true, Padding = Padding.Empty };
@@ -719,7 +719,17 @@ namespace DevExpress.XtraGrid.Views.Base
             var r = dgv.GetCellDisplayRectangle(dgv.CurrentCell.ColumnIndex, dgv.CurrentCell.RowIndex, false);
             dgv.BeginInvoke((Action)(() => { if (dgv.IsCurrentCellInEditMode && choicesDrop == drop) drop.Show(dgv, new Point(r.Left, r.Bottom)); }));
         }
-        internal void OnGridCellEndEdit() { choicesDrop?.Close(); choicesDrop = null; ActiveEditor?.Dispose(); ActiveEditor = null; }
+        internal void OnGridCellEndEdit() { DropChoices(); ActiveEditor?.Dispose(); ActiveEditor = null; }
+        /// <summary>The list of choices closes, and goes (disposed once the click that picked from it is over: a list left to
+        /// the garbage collector takes the program down in Mono's finalizer).</summary>
+        void DropChoices()
+        {
+            var drop = choicesDrop; choicesDrop = null;
+            if (drop == null) return;
+            drop.Close();
+            var dgv = GridControl?.InnerGrid;
+            if (dgv != null && dgv.IsHandleCreated) dgv.BeginInvoke((Action)drop.Dispose); else drop.Dispose();
+        }
         internal void OnGridCurrentCellChanged()
         {
             if (filling) return;
