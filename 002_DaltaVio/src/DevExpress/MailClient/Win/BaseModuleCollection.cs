@@ -215,7 +215,8 @@ namespace DevExpress.MailClient.Win {
                 i--;
             gridView.FocusedRowHandle = i;
             switch (tag) {
-                case "NewTask": {
+                case "NewTask":
+                case "NewMail": {      // the ribbon's New (frmMain names it as the invoices do)
                         // A new record needs CurrentKey, which ShowData sets.
                         if (CurrentKey != null) {
                             T t = new T();
