@@ -85,7 +85,10 @@ namespace DevExpress.XtraBars
         public string AccessibleName { get; set; }
         public string AccessibleDescription { get; set; }
         public List<BarItemLink> Links { get; } = new List<BarItemLink>();
-        public event ItemClickEventHandler ItemClick, ItemPress, ItemDoubleClick;
+        // ItemClick is kept in Events under the key itemClick, as the real item does (MetaData.RemoveAllClickEvents clears it there).
+        static readonly object itemClick = new object();
+        public event ItemClickEventHandler ItemClick { add => Events.AddHandler(itemClick, value); remove => Events.RemoveHandler(itemClick, value); }
+        public event ItemClickEventHandler ItemPress, ItemDoubleClick;
         public event EventHandler HyperlinkClick2;
         public event HyperlinkClickEventHandler HyperlinkClick;
         internal event EventHandler ItemChanged;
@@ -95,7 +98,7 @@ namespace DevExpress.XtraBars
         {
             var e = new ItemClickEventArgs(this, link);
             ItemPress?.Invoke(this, e);
-            ItemClick?.Invoke(this, e);
+            (Events[itemClick] as ItemClickEventHandler)?.Invoke(this, e);
             Manager?.RaiseItemClick(this, e);
             Ribbon?.RaiseItemClick(this, e);
         }

@@ -185,7 +185,7 @@ namespace DaltaVio.Mod.Invoices {
             // "ORMCode", so the bound field must hold the matching kind of key.
             DaltaVio.ORM.LOVValue_UI<LOVValue>.BindLOV(
                 tle_vatexemptioncategory.Properties,
-                tornevo.Core.PersistentData.ObjectLists_MyData.GetLOValues(MyDataListTypesEnum.TaxCategory),
+                tornevo.Core.PersistentData.ObjectLists_MyData.GetLOValues(MyDataListTypesEnum.VatExemption),
                 null, "Code", true, Resource1.CategoryExtraAmounts_NullText);
 
             BindEditor(te_withheldAmount, "invt_withheldamount", copyrepitem: false);

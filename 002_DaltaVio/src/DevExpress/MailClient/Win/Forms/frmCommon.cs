@@ -57,6 +57,23 @@ namespace DevExpress.MailClient.Win.Forms {
             StartPosition = FormStartPosition.CenterParent;
         }
 
+        /// <summary>
+        /// The ribbon items (by Tag) call the commands of the record's user control (save, saveclose, delete, ...).
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e) {
+            base.OnLoad(e);
+            MyUserControl?.Metadata?.PrepareBarItems();
+        }
+
+        /// <summary>
+        /// Closed after a save (save and close), the dialog returns OK, as the invoice dialog does, so the caller takes the saved record.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e) {
+            base.OnFormClosing(e);
+            if (!e.Cancel && DialogResult == DialogResult.Cancel && MyUserControl?.Metadata?.IsModified == ModifiedEnum.MODIFIED_SAVED)
+                DialogResult = DialogResult.OK;
+        }
+
         PanelControl AddTab(string name) {
             var page = new XtraTabPage { Name = name, PageVisible = name == "tab1" };
             var panel = new PanelControl { Dock = DockStyle.Fill, BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder };
