@@ -528,8 +528,8 @@ namespace DevExpress.XtraGrid.Views.Base
             dgv.Invalidate();
         }
         /// <summary>A column of buttons only (as the "more" button of a line): its cells show "…", a click presses the button.
-        /// (A button editor that hides its text box but has no button shows its text.) The row's own editor counts.</summary>
-        bool IsButtonsOnly(int rowHandle, GridColumn c) => CellEdit(rowHandle, c) is RepositoryItemButtonEdit be && be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor && be.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Any(b => b.Visible);
+        /// (A button editor that hides its text box but has no button shows its text.) The cell's editor (the row's own) counts.</summary>
+        static bool IsButtonsOnly(RepositoryItem edit) => edit is RepositoryItemButtonEdit be && be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor && be.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Any(b => b.Visible);
         /// <summary>The editor of a cell: the column's, or the one the view gives that row (GridView: CustomRowCellEdit).</summary>
         internal virtual RepositoryItem CellEdit(int rowHandle, GridColumn column) => column?.ColumnEdit;
         bool CanEdit(GridColumn c) => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly && c.OptionsColumn.AllowEdit && !c.OptionsColumn.ReadOnly;
@@ -662,9 +662,10 @@ namespace DevExpress.XtraGrid.Views.Base
             var col = ColumnOfGridIndex(e.ColumnIndex);
             int handle = HandleOfIndex(e.RowIndex);
             if (col == null || e.RowIndex > rows.Count || GetRow(handle) == null) return;
-            e.Value = IsButtonsOnly(handle, col) ? "…" : GetRowCellDisplayText(handle, col);
+            var edit = CellEdit(handle, col);
+            e.Value = IsButtonsOnly(edit) ? "…" : GetRowCellDisplayText(handle, col);
             // an editor that draws HTML (a hyperlink's <a href=...>text</a>) shows the text without its tags, on the cell's one line
-            if (CellEdit(handle, col)?.AllowHtmlDraw == DefaultBoolean.True && e.Value is string html) e.Value = DevExpress.XtraEditors.DialogLayout.Plain(html).Replace("\n", " ");
+            if (edit?.AllowHtmlDraw == DefaultBoolean.True && e.Value is string html) e.Value = DevExpress.XtraEditors.DialogLayout.Plain(html).Replace("\n", " ");
         }
         internal void CellValuePushed(DataGridViewCellValueEventArgs e)
         {
@@ -750,8 +751,8 @@ namespace DevExpress.XtraGrid.Views.Base
             else if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && col != null && CellEdit(e.RowIndex, col) is RepositoryItemHyperLinkEdit link)
                 link.RaiseOpenLink(DevExpress.XtraEditors.BaseEdit.CreateInPlace(link, GetRowCellValue(e.RowIndex, col)), new DevExpress.XtraEditors.Controls.OpenLinkEventArgs(GetRowCellValue(e.RowIndex, col)));
             // a click on a button cell presses the first button of the row's editor (CustomRowCellEdit may give each row its own)
-            if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count && IsButtonsOnly(e.RowIndex, col)
-                && CellEdit(e.RowIndex, col) is RepositoryItemButtonEdit buttons && buttons.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible && b.Enabled) is DevExpress.XtraEditors.Controls.EditorButton pressed)
+            if (!doubleClick && e.RowIndex >= 0 && e.RowIndex < rows.Count
+                && CellEdit(e.RowIndex, col) is RepositoryItemButtonEdit buttons && IsButtonsOnly(buttons) && buttons.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible && b.Enabled) is DevExpress.XtraEditors.Controls.EditorButton pressed)
             {
                 FocusedRowHandle = e.RowIndex;
                 buttons.RaiseButtonClick(DevExpress.XtraEditors.BaseEdit.CreateInPlace(buttons, GetRowCellValue(e.RowIndex, col)), new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(pressed));
