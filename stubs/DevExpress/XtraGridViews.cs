@@ -695,9 +695,12 @@ namespace DevExpress.XtraGrid.Views.Base
             RepositoryItemComboBox cb => cb.Items.Cast<object>().Select(i => Convert.ToString(i) ?? "").ToArray(),
             _ => null
         };
-        ToolStripDropDown choicesDrop;
-        /// <summary>Editing a look-up or combo cell: its choices complete what is typed and are listed under the cell, a pick
-        /// fills the cell (the value member is stored).</summary>
+        /// <summary>The list of a cell's choices: it takes no focus, so the cell's editor keeps the keys and stays in edit while
+        /// a choice is clicked.</summary>
+        sealed class ChoicesList : ListBox { public ChoicesList() { SetStyle(ControlStyles.Selectable, false); } }
+        ChoicesList choicesList;
+        /// <summary>Editing a look-up or combo cell: its choices complete what is typed and are listed under the cell (on the
+        /// grid's form, above its other controls), a pick fills the cell (the value member is stored).</summary>
         internal void OnEditingControlShowing(DataGridViewEditingControlShowingEventArgs e)
         {
             var dgv = GridControl.InnerGrid;
@@ -710,26 +713,34 @@ namespace DevExpress.XtraGrid.Views.Base
             if (choices == null || choices.Length == 0) return;
             var source = new AutoCompleteStringCollection(); source.AddRange(choices);
             tb.AutoCompleteCustomSource = source; tb.AutoCompleteSource = AutoCompleteSource.CustomSource; tb.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
-            var list = new DevExpress.XtraEditors.ListBoxControl { IntegralHeight = false, Width = Math.Max(dgv.CurrentCell.Size.Width, 160), Height = Math.Min(200, 4 + choices.Length * 16) };
+            var list = new ChoicesList { IntegralHeight = false, Width = Math.Max(dgv.CurrentCell.Size.Width, 160), Height = Math.Min(200, 4 + choices.Length * 16) };
             list.Items.AddRange(choices);
             list.SelectedItem = choices.FirstOrDefault(c => c == tb.Text);
-            var drop = new ToolStripDropDown { AutoClose = true, Padding = Padding.Empty };
-            drop.Items.Add(new ToolStripControlHost(list) { Padding = Padding.Empty, Margin = Padding.Empty, AutoSize = false, Size = list.Size });
-            list.Click += (s, a) => { if (list.SelectedItem is string picked) { tb.Text = picked; drop.Close(); dgv.EndEdit(); } };
-            choicesDrop = drop;
+            list.Click += (s, a) => { if (list.SelectedItem is string picked) { tb.Text = picked; dgv.EndEdit(); } };
+            // (the grid's editor goes when the edit ends or is cancelled, and its list with it)
+            tb.Disposed += (s, a) => { if (choicesList == list) DropChoices(); };
+            choicesList = list;
             var r = dgv.GetCellDisplayRectangle(dgv.CurrentCell.ColumnIndex, dgv.CurrentCell.RowIndex, false);
-            dgv.BeginInvoke((Action)(() => { if (dgv.IsCurrentCellInEditMode && choicesDrop == drop) drop.Show(dgv, new Point(r.Left, r.Bottom)); }));
+            dgv.BeginInvoke((Action)(() =>
+            {
+                var form = dgv.FindForm();
+                if (!dgv.IsCurrentCellInEditMode || choicesList != list || form == null) return;
+                var at = form.PointToClient(dgv.PointToScreen(new Point(r.Left, r.Bottom)));
+                if (at.Y + list.Height > form.ClientSize.Height) at.Y = Math.Max(0, at.Y - r.Height - list.Height);     // (above the cell where the form ends first)
+                list.Location = at;
+                form.Controls.Add(list);
+                list.BringToFront();
+            }));
         }
         internal void OnGridCellEndEdit() { DropChoices(); ActiveEditor?.Dispose(); ActiveEditor = null; }
-        /// <summary>The list of choices closes, and goes (disposed once the click that picked from it is over: a list left to
-        /// the garbage collector takes the program down in Mono's finalizer).</summary>
+        /// <summary>The list of choices is hidden, and goes once the click that picked from it is over.</summary>
         void DropChoices()
         {
-            var drop = choicesDrop; choicesDrop = null;
-            if (drop == null) return;
-            drop.Close();
+            var list = choicesList; choicesList = null;
+            if (list == null) return;
+            list.Visible = false;
             var dgv = GridControl?.InnerGrid;
-            if (dgv != null && dgv.IsHandleCreated) dgv.BeginInvoke((Action)drop.Dispose); else drop.Dispose();
+            if (dgv != null && dgv.IsHandleCreated) dgv.BeginInvoke((Action)list.Dispose); else list.Dispose();
         }
         internal void OnGridCurrentCellChanged()
         {
