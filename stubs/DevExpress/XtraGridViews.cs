@@ -578,6 +578,7 @@ namespace DevExpress.XtraGrid.Views.Base
             // (a grid look-up's popup view shows the look-up's rows)
             var source = gc != null ? gc.DataSource : LookUpOwner.DataSource;
             var all = DevExpress.XtraEditors.Repository.LookUpRows.Of(source, gc?.DataMember);
+            if (newRow != null && !all.Any(r => ReferenceEquals(r, newRow))) newRow = null;      // (its list is gone: the grid was bound to another list)
             props = DevExpress.XtraEditors.Repository.LookUpRows.Properties(source, gc?.DataMember);
             IEnumerable<object> list = all;
             var filters = new List<CriteriaOperator>();
