@@ -55,6 +55,10 @@ namespace DevExpress.XtraEditors
     public class XtraForm : Form
     {
         public XtraForm() { Font = WindowsFormsSettings.DefaultFont; }
+        /// <summary>A result that Mono's DialogResult doesn't name (TryAgain 10, Continue 11 of newer WinForms): the button that
+        /// has it closes the form and leaves it here, and the dialog hands it back (Mono's Form refuses it as its DialogResult).</summary>
+        internal DialogResult UnnamedResult;
+        internal DialogResult ShowDialogResult(IWin32Window owner) { UnnamedResult = DialogResult.None; var r = ShowDialog(owner); return UnnamedResult != DialogResult.None ? UnnamedResult : r; }
         /// <summary>Shows the form. A form that is visible already (an MDI child made visible before it was filled) is
         /// shown again all the same: the document manager takes an MDI child as a document when it is shown.</summary>
         public new void Show() { base.Show(); ShowCalled?.Invoke(this, EventArgs.Empty); }
@@ -145,7 +149,7 @@ namespace DevExpress.XtraEditors
         public XtraDialogArgs Message { get; set; }
         protected Size ButtonsAreaMinimumSize => bar?.PreferredSize ?? new Size(200, 40);
         protected Size GetBordersSizes() => new Size(Width - ClientSize.Width, Height - ClientSize.Height);
-        protected virtual DialogResult DoShowDialog(IWin32Window owner) => ShowDialog(owner);
+        protected virtual DialogResult DoShowDialog(IWin32Window owner) => ShowDialogResult(owner);
         protected virtual DialogResult ShowMessageBoxDialog() => DoShowDialog(Message?.Owner);
         protected DialogResult ShowMessageBoxDialog(XtraDialogArgs args)
         {
@@ -192,7 +196,7 @@ namespace DevExpress.XtraEditors
             ClientSize = new Size(Math.Max(label.Right + ContentPadding.Right, bar.PreferredSize.Width + 12), Math.Max(label.Bottom, IconRectangle.Bottom) + ContentPadding.Bottom + bar.PreferredSize.Height);
             args.RaiseShowing(this);
             if (args.AutoCloseOptions.Delay > 0) { var t = new System.Windows.Forms.Timer { Interval = args.AutoCloseOptions.Delay }; t.Tick += (s, e) => { t.Stop(); DialogResult = args.Buttons?.ElementAtOrDefault(args.DefaultButtonIndex) ?? DialogResult.OK; }; t.Start(); }
-            return ShowDialog(args.Owner);
+            return ShowDialogResult(args.Owner);
         }
     }
     public class ToolbarForm : XtraForm { }
@@ -381,7 +385,11 @@ namespace DevExpress.XtraEditors
         protected override void OnClick(EventArgs e)
         {
             var form = FindForm();
-            if (form != null && DialogResult != DialogResult.None) form.DialogResult = DialogResult;
+            if (form != null && DialogResult != DialogResult.None)
+            {
+                if (Enum.IsDefined(typeof(DialogResult), DialogResult)) form.DialogResult = DialogResult;
+                else if (form is XtraForm xf) { xf.UnnamedResult = DialogResult; xf.Close(); }
+            }
             base.OnClick(e);
         }
         protected override void OnTextChanged(EventArgs e) { inner.Text = Text; base.OnTextChanged(e); }
