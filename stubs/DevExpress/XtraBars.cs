@@ -129,6 +129,21 @@ namespace DevExpress.XtraBars
         public bool RememberLastCommand { get; set; }
         public event ItemClickEventHandler DownChanged;
         protected internal override void OnClick(BarItemLink link) { if (ButtonStyle == BarButtonStyle.Check) Down = !Down || GroupIndex != 0 && !AllowAllUp; base.OnClick(link); }
+        /// <summary>A drop-down button whose DropDownControl is a popup menu: a split button whose arrow opens the menu's items
+        /// (the whole button when ActAsDropDown).</summary>
+        public override ToolStripItem CreateToolStripItem(BarItemLink link)
+        {
+            if (!(DropDownControl is PopupMenu menu) || ButtonStyle != BarButtonStyle.DropDown && ButtonStyle != BarButtonStyle.CheckDropDown) return base.CreateToolStripItem(link);
+            ToolStripDropDownItem b = ActAsDropDown ? new ToolStripDropDownButton() : new ToolStripSplitButton();
+            b.Text = Caption ?? Name; b.Enabled = Enabled; b.Visible = Visibility != BarItemVisibility.Never; b.ToolTipText = Hint; b.Image = ImageOptions.Image; b.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+            // (Mono's overflow drop-down hands a split button no mouse-down, so its arrow there never opens: there a click opens the menu;
+            // and it stays open when an item of the menu is picked: then it closes)
+            if (b is ToolStripSplitButton split) { split.ButtonClick += (s, e) => OnClick(link); split.Click += (s, e) => { if (split.IsOnOverflow) split.ShowDropDown(); }; }
+            b.DropDownItemClicked += (s, e) => { if (b.IsOnOverflow) (b.GetCurrentParent() as ToolStripDropDown)?.Close(); };
+            menu.FillOnOpening(b);
+            ItemChanged += (s, e) => { b.Text = Caption ?? Name; b.Enabled = Enabled; b.Visible = Visibility != BarItemVisibility.Never; };
+            return b;
+        }
     }
     public class BarLargeButtonItem : BarButtonItem { }
     public class BarCheckItem : BarItem
@@ -474,19 +489,26 @@ namespace DevExpress.XtraBars
         internal ContextMenuStrip ToContextMenuStrip()
         {
             var cms = new ContextMenuStrip();
-            cms.Opening += (s, e) => { var c = new CancelEventArgs(); BeforePopup?.Invoke(this, c); if (c.Cancel) { e.Cancel = true; return; } Fill(cms); Popup?.Invoke(this, EventArgs.Empty); Visible = true; };
+            cms.Opening += (s, e) => { var c = new CancelEventArgs(); BeforePopup?.Invoke(this, c); if (c.Cancel) { e.Cancel = true; return; } Fill(cms.Items); Popup?.Invoke(this, EventArgs.Empty); Visible = true; };
             cms.Closed += (s, e) => { Visible = false; CloseUp?.Invoke(this, EventArgs.Empty); };
-            Fill(cms);
+            Fill(cms.Items);
             return cms;
         }
-        void Fill(ContextMenuStrip cms)
+        /// <summary>The menu as the drop-down of a button (a drop-down BarButtonItem): filled again each time it opens.</summary>
+        internal void FillOnOpening(ToolStripDropDownItem owner)
         {
-            cms.Items.Clear();
+            owner.DropDownOpening += (s, e) => { var c = new CancelEventArgs(); BeforePopup?.Invoke(this, c); Fill(owner.DropDownItems); if (c.Cancel) { owner.DropDownItems.Clear(); return; } Popup?.Invoke(this, EventArgs.Empty); Visible = true; };
+            owner.DropDownClosed += (s, e) => { Visible = false; CloseUp?.Invoke(this, EventArgs.Empty); };
+            Fill(owner.DropDownItems);
+        }
+        void Fill(ToolStripItemCollection items)
+        {
+            items.Clear();
             foreach (var l in ItemLinks.Concat(LinksPersistInfo.Select(p => new BarItemLink(p.Item) { BeginGroup = p.BeginGroup })))
             {
                 if (l.Item == null || l.Item.Visibility == BarItemVisibility.Never) continue;
-                if (l.BeginGroup && cms.Items.Count > 0) cms.Items.Add(new ToolStripSeparator());
-                cms.Items.Add(BarSubItem.MenuItemOf(l));
+                if (l.BeginGroup && items.Count > 0) items.Add(new ToolStripSeparator());
+                items.Add(BarSubItem.MenuItemOf(l));
             }
         }
         public void ShowPopup(Point screenPoint) { var c = ToContextMenuStrip(); c.Show(screenPoint); }
