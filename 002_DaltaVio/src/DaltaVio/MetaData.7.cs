@@ -359,9 +359,11 @@ namespace DaltaVio
                        // open control are ignored, and an empty args matches any open control of
                        // that type.
                        // A tab opened for a new record (-1) that has since been saved holds that record:
-                       // it is no longer the blank form asked for.
+                       // it is no longer the blank form asked for. A new record handed over as an object
+                       // (a new invoice with its voucher type chosen) is a document of its own.
                        if (myuc.GetType() == uc && (args.Except(myuc.Args, new ObjectComparer()).Count() == 0)
-                           && !(args.Contains(-1) && myuc.Metadata != null && myuc.Metadata.SelectedCode != -1))
+                           && !(args.Contains(-1) && myuc.Metadata != null && myuc.Metadata.SelectedCode != -1)
+                           && !args.Any(a => a is tornevo.Core.ORM.Model.ORMObject o && o.Code <= 0))
                            return true;
                        return false;
                    });
