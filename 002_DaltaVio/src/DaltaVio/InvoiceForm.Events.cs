@@ -57,6 +57,7 @@ namespace DaltaVio
             Metadata.OnDataChanged += Metadata_OnDataChanged;
             Metadata.ApplyDefaultFormButtons("save");
             Metadata.FormButtons.Add(new FormButton("Record", "record", true, true, RecordInvoice, o => !CheckForRecordedInvoice(), null));
+            Metadata.FormButtons.Add(new FormButton("Preview", "preview", true, true, (s, e) => PrintPreviewInvoices(new[] { Current_ORMObject }, false), o => SelectedCode > 0, null));
 
             if (parentform != null)
                 SetEndInitOnFormShown(parentform);

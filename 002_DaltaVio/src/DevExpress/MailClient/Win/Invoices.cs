@@ -176,6 +176,7 @@ namespace DevExpress.MailClient.Win {
                 metadata.FormButtons.Add(new FormButton("creditinvoice", "creditinvoice", true, true, CreateRelativeVoucher, CheckRowForRelativeVoucher, typeof(InvoiceForm), TransformInvoiceEnum.Credit) { DisableIfInReadOnly = true, ShowOnGrid = true });
                 metadata.BindRibbonButton("sendemail", async item => { await sendEmail_Click(); },CheckForRecordedInvoice);
                 metadata.BindRibbonButton("printpreview", async item => { await PrintCopy(); }, metadata.AlwaysTrue);
+                metadata.BindRibbonButton("preview", item => { InvoiceForm.PrintPreviewInvoices(GetSelectedInvoices(), false); }, metadata.AlwaysTrue);
                 metadata.BindRibbonButton("linktoprovider",   item => { OpenProviderLink(); }, CheckInvoiceForProviderUrl);
                 metadata.FormButtons.Add(new FormButton("viewcontact", "viewcontact", true, true, ViewContact, CheckforRealCustomerPresent, typeof(CustomerForm)) { DisableIfInReadOnly = false });
 
