@@ -376,7 +376,12 @@ namespace DevExpress.XtraRichEdit
     /// <summary>Converts between plain text, RTF and HTML: the text is kept in a RichTextBox.</summary>
     public class RichEditDocumentServer : IDisposable
     {
-        public void MailMerge(MailMergeOptions options, RichEditDocumentServer target) => target.Text = Text;
+        /// <summary>Each record of the data source gives a copy of the text with its merge fields (shown as «Name») filled
+        /// with the record's property of that name.</summary>
+        public void MailMerge(MailMergeOptions options, RichEditDocumentServer target) => target.Text = options?.DataSource is IEnumerable records
+            ? string.Join("\n", records.Cast<object>().Select(r => System.Text.RegularExpressions.Regex.Replace(Text, "«(\\w+)»",
+                m => r.GetType().GetProperty(m.Groups[1].Value) is System.Reflection.PropertyInfo p ? Convert.ToString(p.GetValue(r)) : m.Value)))
+            : Text;
         public MailMergeOptions CreateMailMergeOptions() => new MailMergeOptions();
         internal readonly RichTextBox box;
         public RichEditDocumentServer() : this(new RichTextBox()) { }
@@ -384,7 +389,17 @@ namespace DevExpress.XtraRichEdit
         public RichEditControlOptions Options { get; } = new RichEditControlOptions();
         public DevExpress.XtraRichEdit.API.Native.Document Document { get; }
         public string Text { get => box.Text; set => box.Text = value ?? ""; }
-        public string RtfText { get => box.Rtf; set { try { box.Rtf = value; } catch (Exception) { box.Text = value ?? ""; } } }
+        /// <summary>The text as RTF, every letter past ASCII as a \u escape (Mono's RichTextBox writes a Greek letter as a
+        /// \' escape of three digits, which reads back as other letters). Fields given keep their shown result (Mono's
+        /// RichTextBox drops a field whole).</summary>
+        public string RtfText
+        {
+            get => "{\\rtf1\\ansi\\deff0{\\fonttbl{\\f0 " + box.Font.Name + ";}}\\f0 " + string.Concat(box.Text.Select(c => c == '\\' || c == '{' || c == '}' ? "\\" + c
+                : c == '\n' ? "\\par\n" : c > 127 ? "\\u" + (short)c + "?" : c.ToString())) + "}";
+            set { try { box.Rtf = value == null ? null : RtfField.Replace(value, "$1"); } catch (Exception) { box.Text = value ?? ""; } }
+        }
+        static readonly System.Text.RegularExpressions.Regex RtfField = new System.Text.RegularExpressions.Regex(
+            @"\{\\field\s*\{\\\*\\fldinst(?:[^{}]|\{(?:[^{}]|\{[^{}]*\})*\})*\}\s*\{\\fldrslt\s?((?:[^{}]|\{(?:[^{}]|\{[^{}]*\})*\})*)\}\s*\}");
         public string HtmlText { get => "<html><body>" + System.Net.WebUtility.HtmlEncode(box.Text).Replace("\n", "<br/>") + "</body></html>"; set => box.Text = HtmlToText(value); }
 
         public bool Modified { get; set; }

@@ -105,6 +105,35 @@ namespace DaltaVio.API
 
 			message.Body = builder.ToMessageBody();
 
+			// The settings' third way of sending (opt_mail_sendtype 2): the SMTP server they name.
+			var options = Configuration2.options;
+			if (options?.opt_mail_sendtype == 2)
+			{
+				if (Out.ShowDialog(string.Format(Resource1.EmailClient_ConfirmSendEmail, string.Join("\n", message.To.Select(p => p.Name).ToArray()) + (message.Cc.Count > 0 ? "\n" + string.Join("\n", message.Cc.Select(p => p.Name + " (cc)").ToArray()) : "")), Resource1.Common_Warning, OutChoices.OKCancel, DialogType.Warning) == OutResult.Cancel)
+				{
+					result.Items.Add(new ResultItem() { Tag = "usercancel" });
+					return (result);
+				}
+				try
+				{
+					Configuration.Out.LoadingApp(null);
+					using (var smtp = new MailKit.Net.Smtp.SmtpClient())
+					{
+						smtp.Connect(options.opt_mail_smtphost, options.opt_mail_smtpport, MailKit.Security.SecureSocketOptions.Auto);
+						if (!string.IsNullOrEmpty(options.opt_mail_smtpusername))
+							smtp.Authenticate(options.opt_mail_smtpusername, options.opt_mail_smtppassword);
+						smtp.Send(message);
+						smtp.Disconnect(true);
+					}
+				}
+				catch (Exception ex)
+				{
+					Utils.Exc(ex);
+					result.Items.Add(new ResultItem() { Message = Resource1.EmailClient_CannotSendEmail + "\n" + ex.Message });
+				}
+				return (result);
+			}
+
 			SendRawEmailRequest request = null;
 
 			request = new SendRawEmailRequest();
@@ -114,7 +143,7 @@ namespace DaltaVio.API
 
 			if (awslambda == null)
 			{
-				result.Items.Add(new ResultItem() { Tag = "awslambda=null" });
+				result.Items.Add(new ResultItem() { Tag = "awslambda=null", Message = Resource1.EmailClient_CannotSendEmail });
 				return (result);
 			}
 

@@ -22,7 +22,9 @@ namespace DaltaVio.DX.Forms
     {
         public class AttachmentRow
         {
+            [DisplayName("Αρχείο")]
             public string FileName { get; set; }
+            [DisplayName("Περιγραφή")]
             public string Description { get; set; }
         }
 
