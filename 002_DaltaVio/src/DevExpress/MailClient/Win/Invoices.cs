@@ -245,6 +245,9 @@ namespace DevExpress.MailClient.Win {
 
 
                 RaiseUpdateTreeViewMessages();
+                // The tree read the invoices when the main window was built; the first show reads them again, as
+                // Ανανέωση does, so invoices recorded since then are listed.
+                ManualReload();
                 if (uctree != null) uctree.ExpandAllNodesNow();
 
                 // Closing the viewer hides the panel and keeps the ribbon toggle in step with it.
