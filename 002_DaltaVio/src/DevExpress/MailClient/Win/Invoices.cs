@@ -176,6 +176,7 @@ namespace DevExpress.MailClient.Win {
                 metadata.FormButtons.Add(new FormButton("creditinvoice", "creditinvoice", true, true, CreateRelativeVoucher, CheckRowForRelativeVoucher, typeof(InvoiceForm), TransformInvoiceEnum.Credit) { DisableIfInReadOnly = true, ShowOnGrid = true });
                 metadata.BindRibbonButton("sendemail", async item => { await sendEmail_Click(); },CheckForRecordedInvoice);
                 metadata.BindRibbonButton("printpreview", async item => { await PrintCopy(); }, metadata.AlwaysTrue);
+                metadata.BindRibbonButton("preview", item => { InvoiceForm.PrintPreviewInvoices(GetSelectedInvoices(), false); }, metadata.AlwaysTrue);
                 metadata.BindRibbonButton("linktoprovider",   item => { OpenProviderLink(); }, CheckInvoiceForProviderUrl);
                 metadata.FormButtons.Add(new FormButton("viewcontact", "viewcontact", true, true, ViewContact, CheckforRealCustomerPresent, typeof(CustomerForm)) { DisableIfInReadOnly = false });
 
@@ -244,6 +245,9 @@ namespace DevExpress.MailClient.Win {
 
 
                 RaiseUpdateTreeViewMessages();
+                // The tree read the invoices when the main window was built; the first show reads them again, as
+                // Ανανέωση does, so invoices recorded since then are listed.
+                ManualReload();
                 if (uctree != null) uctree.ExpandAllNodesNow();
 
                 // Closing the viewer hides the panel and keeps the ribbon toggle in step with it.
