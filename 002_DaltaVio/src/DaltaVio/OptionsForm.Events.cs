@@ -343,6 +343,14 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			lu_providers.Properties.ValueMember = "value";
 			lu_providers.Properties.DisplayMember = "caption";
 			lu_providers.EditValue = Invoices._UseMyDATAProvider;
+			lu_providers.EditValueChanged += (o, e) =>
+			{
+				if (lu_providers.EditValue is MyDATAProviders provider)
+				{
+					Invoices.GetProviderOptionItem().SetValue((int)provider);
+					Invoices.GetProviderOptionItem().SaveChanges();
+				}
+			};
 
 			lue_prov_sendmethod.Properties.DataSource = EnumUtils.GetAllValues<NotifySendMethod>()
 				.Select(p => new { value = (int)p, caption = TranslateUtils.TranslateEnum(p) }).ToList();

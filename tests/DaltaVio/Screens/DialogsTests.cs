@@ -83,6 +83,40 @@ public class DialogsTests
         Assert.True(asked && keptOpen);
     });
 
+    [Fact] // the e-invoicing provider picked in the options is stored: the send path uses it, and the options show it again
+    public void TheProviderPickedInTheOptionsIsStored() => ScreenUi.Run(ui =>
+    {
+        object shown = null;
+        ui.OnModal = f =>
+        {
+            var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
+            if (form == null) return false;
+            f.BeginInvoke((System.Action)(() =>
+            {
+                ScreenUi.Pump(1000);
+                var providers = (LookUpEdit)Named(form, "lu_ecos");
+                if (shown == null) providers.EditValue = tornevo.Core.ORM.Model.MyDATAProviders.Provider_Welnevex;
+                shown = providers.EditValue;
+                form.Metadata.ByPassRequestClosing = true;
+                f.Close();
+            }));
+            return true;
+        };
+        try
+        {
+            FromMain("options_Click");
+            Assert.Equal(tornevo.Core.ORM.Model.MyDATAProviders.Provider_Welnevex, tornevo.Core.API.Invoices._UseMyDATAProvider);
+            shown = "reopened";
+            FromMain("options_Click");
+            Assert.Equal(tornevo.Core.ORM.Model.MyDATAProviders.Provider_Welnevex, shown);
+        }
+        finally
+        {
+            tornevo.Core.API.Invoices.GetProviderOptionItem().SetValue(0);     // the other tests send as the program's default (ΑΑΔΕ)
+            tornevo.Core.API.Invoices.GetProviderOptionItem().SaveChanges();
+        }
+    });
+
     [Fact] // "Voucher series" opens the options on their vouchers page alone, which lists the voucher types by name
     public void VoucherSeriesOpenOnTheVouchersPageWithTheVoucherTypes() => ScreenUi.Run(ui =>
     {
