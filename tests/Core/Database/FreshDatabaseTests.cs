@@ -39,6 +39,27 @@ public class FreshDatabaseTests
         Configuration.conn.QueryScriptList("SELECT cust_code, invi_code, tcud_debit, tcud_credit, tcud_date FROM T_CustomersDebit", null, null, true);
     }
 
+    [Fact] // issue 27: a base-database build cut short leaves no base database behind, so the next start builds it again
+    public void DbInit_BuildCutShort_LeavesNoBaseDatabase_ForTheNextStart()
+    {
+        TestDb.Start();
+        var saved = Configuration.startup_dir;
+        var data = Path.Combine(Path.GetTempPath(), "dbinit_" + Guid.NewGuid().ToString("N"), "Data");
+        Directory.CreateDirectory(data);
+        var seed = Path.Combine(data, DaltaVio.DbInit.DbInitBuilder.SeedFilename);
+        File.WriteAllText(seed, "{ \"rows\": "); // the build stops after making its file
+        try
+        {
+            Configuration.startup_dir = Path.GetDirectoryName(data);
+            Assert.True(DaltaVio.DbInit.DbInitBuilder.EnsureDbInit().HasErrors);
+            Assert.Equal(new[] { seed }, Directory.GetFiles(data));
+        }
+        finally
+        {
+            Configuration.startup_dir = saved;
+        }
+    }
+
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)
         .Where(t => !t.Name.StartsWith("sqlite_")).Select(t => t.Name + ": " + string.Join(", ", t.TableFields.Select(f => f.NAME).OrderBy(n => n))).OrderBy(t => t).ToArray();
 

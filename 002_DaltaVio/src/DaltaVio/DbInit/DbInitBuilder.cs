@@ -41,7 +41,19 @@ namespace DaltaVio.DbInit
                 if (File.Exists(file))
                     return r;
                 Directory.CreateDirectory(dir);
-                Build(file, InitPassword);
+                // The build takes minutes: it goes to a file of its own, which takes the base
+                // database's name only when complete (a start cut short, or one beside it, finds
+                // no half-built base database there).
+                var building = file + "." + Guid.NewGuid().ToString("N") + ".tmp";
+                try
+                {
+                    Build(building, InitPassword);
+                    File.Move(building, file);
+                }
+                finally
+                {
+                    File.Delete(building);
+                }
                 r.Object = file;
             }
             catch (Exception e)
@@ -97,7 +109,7 @@ namespace DaltaVio.DbInit
             var (otherdatasource, init_cs, password, datadirectory) = (conn.OtherDatasource, settings.DB_INITConnectionString, conn.Password, AppDomain.CurrentDomain.GetData("DataDirectory"));
             // The SQLite connection reads DB_INIT from the data folder (<DataDirectory>/Data): the copy goes in one of its own.
             var root = Path.Combine(Path.GetTempPath(), "DB_INIT_" + Guid.NewGuid().ToString("N"));
-            var source = Path.Combine(Directory.CreateDirectory(Path.Combine(root, "Data")).FullName, Path.GetFileName(file));
+            var source = Path.Combine(Directory.CreateDirectory(Path.Combine(root, "Data")).FullName, Configuration.ConnDefaultDB_INITFilename);
             File.Copy(file, source, true);
             AppDomain.CurrentDomain.SetData("DataDirectory", root);
             conn.OtherDatasource = file;
