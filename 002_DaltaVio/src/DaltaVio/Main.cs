@@ -202,6 +202,10 @@ public class Main : MyRibbonForm
 
 	private void Main_FormClosed(object sender, FormClosedEventArgs e)
 	{
+		// Closing the main window (after its questions) ends the program: the modules window is the form the
+		// program runs. A new start that the first-run wizard asks for (Retry) builds both windows again.
+		if (DialogResult != DialogResult.Retry)
+			_Program.mainFormNew?.Close();
 	}
 
 	public Rectangle Screen { get; set; }
@@ -727,6 +731,13 @@ public class Main : MyRibbonForm
 		Close();
 	}
 
+	private void modulesRButton_ItemClick(object sender, ItemClickEventArgs e)
+	{
+		// The modules window (navigator, desktop, lists and reports) comes in front of the documents.
+		_Program.mainFormNew.BringToFront();
+		_Program.mainFormNew.Activate();
+	}
+
 	private void ribbon_MouseClick(object sender, MouseEventArgs e)
 	{
 		if (e.Button == MouseButtons.Right)
@@ -820,6 +831,8 @@ public class Main : MyRibbonForm
 		this.rpgDocuments = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
 		this.rpgSettings = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
 		this.rpgView = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+		this.rpgModules = new DevExpress.XtraBars.Ribbon.RibbonPageGroup();
+		this.modulesRButton = new DevExpress.XtraBars.BarButtonItem();
 		this.newInvoiceRButton = new DevExpress.XtraBars.BarButtonItem();
 		this.newCustomerRButton = new DevExpress.XtraBars.BarButtonItem();
 		this.newItemRButton = new DevExpress.XtraBars.BarButtonItem();
@@ -1046,6 +1059,7 @@ public class Main : MyRibbonForm
 		// 
 		this.ribbon.ApplicationButtonDropDownControl = this.applicationMenu1;
 		this.ribbon.Items.AddRange(new DevExpress.XtraBars.BarItem[] {
+            this.modulesRButton,
             this.newInvoiceRButton,
             this.newCustomerRButton,
             this.newItemRButton,
@@ -1066,6 +1080,7 @@ public class Main : MyRibbonForm
 		// homeRibbonPage
 		// 
 		this.homeRibbonPage.Groups.AddRange(new DevExpress.XtraBars.Ribbon.RibbonPageGroup[] {
+            this.rpgModules,
             this.ribbonPageGroup1,
             this.rpgDocuments,
             this.rpgSettings,
@@ -1073,6 +1088,13 @@ public class Main : MyRibbonForm
 		this.homeRibbonPage.Name = "homeRibbonPage";
 		this.homeRibbonPage.Text = "Αρχική";
 		this.homeRibbonPage.Tag = this.WelcomeTabPage;
+		this.rpgModules.ItemLinks.Add(this.modulesRButton);
+		this.rpgModules.Name = "rpgModules";
+		this.rpgModules.Text = "Ενότητες";
+		this.modulesRButton.Caption = "Ενότητες";
+		this.modulesRButton.Name = "modulesRButton";
+		this.modulesRButton.RibbonStyle = DevExpress.XtraBars.Ribbon.RibbonItemStyles.Large;
+		this.modulesRButton.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.modulesRButton_ItemClick);
 		this.ribbonPageGroup1.ItemLinks.Add(this.newInvoiceRButton);
 		this.ribbonPageGroup1.ItemLinks.Add(this.newCustomerRButton);
 		this.ribbonPageGroup1.ItemLinks.Add(this.newItemRButton);
@@ -1158,6 +1180,7 @@ public class Main : MyRibbonForm
 		this.Name = "Main";
 		this.Load += new System.EventHandler(this.Main_Load);
 		this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Main_FormClosing);
+		this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Main_FormClosed);
 		this.menuStrip1.ResumeLayout(false);
 		this.menuStrip1.PerformLayout();
 		((System.ComponentModel.ISupportInitialize)(this.MainTabControl)).EndInit();
@@ -1253,6 +1276,10 @@ public class Main : MyRibbonForm
 	private RibbonPageGroup rpgSettings;
 
 	private RibbonPageGroup rpgView;
+
+	private RibbonPageGroup rpgModules;
+
+	private BarButtonItem modulesRButton;
 
 	private BarButtonItem newInvoiceRButton;
 
