@@ -88,6 +88,7 @@ namespace DevExpress.MailClient.Win {
                 // them.
                 this.metadata = new MetaData(new MyUserControl(), this.OwnerForm, false);
                 metadata.Gridview = gridView;
+                metadata.ApplyDefaultFormButtons("delete#DeleteItem"); // the ribbon's Delete deletes the focused record
                 metadata.DoGridControlSize(gridControl);
                 EditorHelper.MetaData = this.metadata;
                 ListPresenter = new ListPresenter<T>(gridControl, null, this);
