@@ -53,4 +53,14 @@ public class SqliteConnectivityTests
             conn.ExecuteScript(sql, cs);
         Assert.Equal(2m, Convert.ToDecimal(conn.SelectLocalRecords("Notes", null, null, null, cs)[0]["note_amount"]));
     });
+
+    [Fact] // A8 `dbkind:Sqlite`, a new customer on the first start: the custom fields asked for before the database file is made (the first start's check reads DB_INIT first) are read once it is made
+    public void ConnSqlite_CustomFields_AskedForBeforeTheFileIsMade() => OnANewFile((conn, cs) =>
+    {
+        ConnBase.schemas.Clear();
+        Assert.Null(conn.LoadCustomFields());
+        conn.CreateDbTable("CustomFields", "cufi_code", new ColumnDefinition[] { ("[cufi_entity]", "nvarchar(100) NULL"), ("[cufi_visible]", "bit NULL DEFAULT 1") }, null, 1000, cs);
+        conn.InsertRecord(cs, "CustomFields", new[] { conn.Db.DbParameter("@cufi_entity", "Customers") }, IdentityInsert.No, usecreated: false);
+        Assert.Equal(new[] { "customers" }, conn.LoadCustomFields().Keys);
+    });
 }

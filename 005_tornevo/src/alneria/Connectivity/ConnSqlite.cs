@@ -126,6 +126,14 @@ namespace alneria.Connectivity
             int res = ExecuteScript("VACUUM;", cstring);
         }
 
+        public override Dictionary<string, CustomField[]> LoadCustomFields()
+        {
+            // Not before the database file is made (the first start reads DB_INIT first): its schema
+            // would be read empty and kept so.
+            if (!DBFileExists(GetFullDBFilename())) return null;
+            else return base.LoadCustomFields();
+        }
+
         public override void SetIdentityInsert(DbCommand command, string table, bool on)
         {
             // intentionally
