@@ -63,4 +63,8 @@ public class SqliteConnectivityTests
         conn.InsertRecord(cs, "CustomFields", new[] { conn.Db.DbParameter("@cufi_entity", "Customers") }, IdentityInsert.No, usecreated: false);
         Assert.Equal(new[] { "customers" }, conn.LoadCustomFields().Keys);
     });
+
+    [Fact] // A8 `dbkind:Sqlite`, a new item or customer: the next code's query pads the codes with the kind's own SQL (SQLite has no replicate)
+    public void ConnSqlite_PadLeftText() => OnANewFile((conn, cs) =>
+        Assert.Equal("000042", conn.QueryScriptList("SELECT " + conn.PadLeftText("0", 6, "'42'") + " AS p", null, cs, true)[0]["p"]));
 }

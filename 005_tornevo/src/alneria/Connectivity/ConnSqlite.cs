@@ -46,6 +46,8 @@ namespace alneria.Connectivity
 
         public override string LastInsertedId => "SELECT last_insert_rowid(); ";
         public override string ConcatOp => " || ";
+        // SQLite has no replicate(): count zero bytes, written in hex ('00' each), each '00' replaced by the character.
+        public override string ReplicateText(string character, string count) => $"replace(hex(zeroblob({count})), '00', '{character}')";
         public override string Password { get => password; set { if (password != value) { password = value; } } }
         public virtual string DBFilename => "DB" + DBFile_Extension;
         public virtual string DB_INITFilename => "DB_INIT" + DBFile_Extension;
