@@ -135,6 +135,7 @@ namespace DevExpress.XtraGrid
         public void ExportToHtml(string path) => (mainView as ColumnView)?.ExportToCsv(path);
         IEnumerable<string> DevExpress.XtraPrinting.IPrintableLines.GetPrintLines() => (mainView as ColumnView)?.TextLines("\t") ?? Enumerable.Empty<string>();
         protected override void OnLoad(EventArgs e) { base.OnLoad(e); Load?.Invoke(this, e); }
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); if (Visible) (mainView as DevExpress.XtraGrid.Views.Tile.TileView)?.ShowGroups(); }
     }
     public class ViewOperationEventArgs : EventArgs { public ViewOperationEventArgs(BaseView view) { View = view; } public BaseView View { get; } }
     public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);

@@ -562,7 +562,9 @@ namespace DevExpress.XtraGrid.Views.Tile
     public enum TileItemSizeMode { Default, Fixed, Auto }
     public enum TileViewLayoutMode { Default, List, Kanban }
     public enum TileViewItemAutoHeight { }
-    public class TileViewOptionsKanban { public List<KanbanGroup> Groups { get; } = new List<KanbanGroup>();  public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; }   public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton();  public DevExpress.Utils.ContextItemCollection GroupHeaderContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); }
+    public class TileViewOptionsKanban { public KanbanGroupCollection Groups { get; } = new KanbanGroupCollection();  public DefaultBoolean ShowGroupBackground { get; set; } public KanbanGroupLayout GroupLayout { get; set; }   public KanbanGroupFooterButton GroupFooterButton { get; } = new KanbanGroupFooterButton();  public DevExpress.Utils.ContextItemCollection GroupHeaderContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); }
+    /// <summary>The kanban groups; an added group is shown by the view (Changed).</summary>
+    public class KanbanGroupCollection : List<KanbanGroup> { internal Action Changed; public new void Add(KanbanGroup group) { base.Add(group); Changed?.Invoke(); } }
     public class KanbanGroupFooterButton { public DefaultBoolean Visible { get; set; } public string Text { get; set; } }
     public enum KanbanGroupLayout { Default, Fixed, Auto, All }
     public class KanbanGroup { public KanbanGroup() { } public KanbanGroup(object value) { GroupValue = value; } public object GroupValue { get; set; } public string Caption { get; set; } public bool Visible { get; set; } = true; public DevExpress.Utils.ContextItemCollection ContextButtons { get; } = new DevExpress.Utils.ContextItemCollection(); public object Tag { get; set; } public string Name { get; set; } }
@@ -581,8 +583,36 @@ namespace DevExpress.XtraGrid.Views.Tile
         public event DevExpress.XtraGrid.Views.Grid.EditFormPreparedEventHandler EditFormPrepared;
         public DevExpress.Utils.Html.HtmlTemplate TileHtmlTemplate { get; } = new DevExpress.Utils.Html.HtmlTemplate();
         public void ShowEditForm() { }
-        public TileView() { }
-        public TileView(GridControl grid) : base(grid) { }
+        public TileView() { OptionsKanban.Groups.Changed = () => { if (GridControl?.IsHandleCreated == true) GridControl.BeginInvoke((Action)ShowGroups); }; }
+        public TileView(GridControl grid) : this() { GridControl = grid; }
+        Panel groupBar;
+        /// <summary>The kanban groups (OptionsKanban.Groups) stand above the tiles, a line each: the group's caption and the
+        /// count of its tiles (their group column's value is the group's), its header buttons and the footer button; a
+        /// button raises GroupHeaderContextButtonClick or GroupFooterButtonClick with the group.</summary>
+        internal void ShowGroups()
+        {
+            var gc = GridControl;
+            var groups = OptionsKanban.Groups.Where(g => g.Visible).ToList();
+            if (gc == null || gc.MainView != this || groupBar == null && groups.Count == 0) return;
+            if (groupBar == null) { groupBar = new Panel { Dock = DockStyle.Top }; gc.Controls.Add(groupBar); }
+            groupBar.SuspendLayout();
+            foreach (var c in groupBar.Controls.Cast<Control>().ToList()) c.Dispose();
+            foreach (var g in Enumerable.Reverse(groups))     // (lines docked to the top: the one added last stands first)
+            {
+                var line = new Panel { Dock = DockStyle.Top, Height = 30, Padding = new Padding(4, 3, 4, 3) };
+                int count = ColumnSet.GroupColumn == null ? 0 : Enumerable.Range(0, RowCount).Count(h => Equals(GetRowCellValue(h, ColumnSet.GroupColumn), g.GroupValue));
+                line.Controls.Add(new Label { Text = $"{g.Caption} ({count})", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true, Font = new Font(gc.Font, FontStyle.Bold) });
+                void AddButton(string text, Action click) { var b = new Button { Text = text, AutoSize = true, Dock = DockStyle.Right }; b.Click += (s, e) => click(); line.Controls.Add(b); }
+                foreach (var item in OptionsKanban.GroupHeaderContextButtons)
+                    AddButton(item.Caption ?? item.ToolTip ?? item.Name, () => GroupHeaderContextButtonClick?.Invoke(this, new ContextItemClickEventArgs { Item = item, KanbanGroup = g, GroupValue = g.GroupValue }));
+                if (OptionsKanban.GroupFooterButton.Visible == DefaultBoolean.True)
+                    AddButton(OptionsKanban.GroupFooterButton.Text, () => GroupFooterButtonClick?.Invoke(this, new TileViewGroupFooterButtonClickEventArgs { Group = g, GroupValue = g.GroupValue }));
+                groupBar.Controls.Add(line);
+            }
+            groupBar.Height = 30 * groups.Count;
+            groupBar.ResumeLayout();
+        }
+        public override void RefreshData() { base.RefreshData(); ShowGroups(); }
         public TileViewOptionsTiles OptionsTiles { get; } = new TileViewOptionsTiles();
         public TileViewOptionsKanban OptionsKanban { get; } = new TileViewOptionsKanban();
         public TileViewElementCollection TileTemplate { get; } = new TileViewElementCollection();
