@@ -279,7 +279,7 @@ namespace DaltaVio
                         // Credentials are prompted for and kept only in memory (saveToDb: false).
                         // The grid refresh is started without awaiting it.
                         InvoiceDocReport.CheckProviderCredentials(true, groupItem, saveToDb: false);
-                        var updateResult = AsyncHelperUI.NonBlockingWithUIUpdate(() => UpdateUIPaymentProviders());
+                        var updateResult = AsyncHelperUI.NonBlockingWithUIUpdate([AsyncExecutionOptions(AsyncExecutionOptions.NonBlocking)] () => UpdateUIPaymentProviders());
                     })),
                     ("Διαγραφή σύνδεσης", new Action<PaymentsNSPsEnum>((PaymentsNSPsEnum groupItem) =>
                     {
@@ -290,7 +290,7 @@ namespace DaltaVio
                         {
                             Log.WriteLine(clearResult.ErrorsToString);
                         }
-                        var removeResult = AsyncHelperUI.NonBlockingWithUIUpdate(() => RemovePaymentsProviderCredsFromStore(groupItem, Configuration.AppCredentialsStore));
+                        var removeResult = AsyncHelperUI.NonBlockingWithUIUpdate([AsyncExecutionOptions(AsyncExecutionOptions.NonBlocking)] () => RemovePaymentsProviderCredsFromStore(groupItem, Configuration.AppCredentialsStore));
                     }))
                 );
 
@@ -318,7 +318,7 @@ namespace DaltaVio
                             }
 
                             var store = Configuration.AppCredentialsStore;
-                            var updateResult = AsyncHelperUI.NonBlockingWithUIUpdate(() => UpdateUIPaymentProviders());
+                            var updateResult = AsyncHelperUI.NonBlockingWithUIUpdate([AsyncExecutionOptions(AsyncExecutionOptions.NonBlocking)] () => UpdateUIPaymentProviders());
                         }
                     }
                 }
