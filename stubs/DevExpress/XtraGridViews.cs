@@ -921,14 +921,16 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             var list = ListBindingHelper.GetList(GridControl?.DataSource, GridControl?.DataMember ?? "") as IBindingList;
             if (list == null || !list.AllowNew) return;
-            var row = list.AddNew();
-            // The new row is initialized before it is added (InitNewRow may set what a filter of the list asks for).
-            RefreshData();
-            int h = rows.IndexOf(row);
-            if (h >= 0) { FocusedRowHandle = h; InitNewRow?.Invoke(this, new DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs(h)); }
+            object row;
+            addingNew = true;
+            try { row = list.AddNew(); } finally { addingNew = false; }
+            // The new row is initialized (as the new-item row) before it is shown: InitNewRow may set what a filter of the list
+            // asks for, and what the row's display texts read.
+            newRow = row;
+            try { InitNewRow?.Invoke(this, new DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs(GridControl.NewItemRowHandle)); } finally { newRow = null; }
             (row as IEditableObject)?.EndEdit();
             RefreshData();
-            h = rows.IndexOf(row);
+            int h = rows.IndexOf(row);
             if (h >= 0) FocusedRowHandle = h;
         }
         public void DeleteRow(int rowHandle)
