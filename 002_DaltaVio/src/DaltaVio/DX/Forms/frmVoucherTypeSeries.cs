@@ -50,6 +50,7 @@ namespace DaltaVio.DX.Forms
             Controls.Add(layoutControl1);
 
             voucherTypeSeriesView_UI1.Init(vt);
+            voucherTypeSeriesView_UI1.ReloadView();
             Metadata = new MetaData(this, this, false, false);
             Metadata.SetAsModal = true;
             SetButtonActions(lcg_seriesgrid);
