@@ -62,14 +62,14 @@ namespace DevExpress.XtraLayout
         public string AccessibleDescription { get; set; }
         public string AccessibleName { get; set; }
         Point location; Size size = new Size(100, 24); LayoutVisibility visibility; string text; bool textVisible = true;
-        internal bool locationSet; internal int row = -1;
+        internal bool locationSet, sizeSet; internal int row = -1;
         public BaseLayoutItem() { }
         public string Name { get; set; }
         public virtual string Text { get => text ?? Name ?? ""; set { text = value; Changed(); } }   // as DevExpress: an item given no text is captioned by its name
         public string CustomizationFormText { get; set; }
         public object Tag { get; set; }
         public Point Location { get => location; set { location = value; locationSet = true; Changed(); } }
-        public Size Size { get => size; set { size = value; Changed(); } }
+        public Size Size { get => size; set { size = value; sizeSet = true; Changed(); } }
         public int Width { get => size.Width; set => Size = new Size(value, size.Height); }
         public int Height { get => size.Height; set => Size = new Size(size.Width, value); }
         public int X { get => location.X; set => Location = new Point(value, location.Y); }
@@ -500,7 +500,8 @@ namespace DevExpress.XtraLayout
             bool hasCaption = g.TextVisible && g.GroupBordersVisible && !isRoot && g.tabOwner == null;
             if (hasCaption) { captions.Add((bounds, g)); PlaceHeaderButtons(g, bounds, shown); }
             if (!g.Expanded) return;
-            bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0);
+            // (a designer's single item has its size, and its place 0,0 unwritten; one added by code, with neither, flows as the others)
+            bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0) && kids[0].sizeSet;
             if (explicitLayout)
             {
                 var hidden = kids.Count < g.Items.Count;
@@ -547,12 +548,20 @@ namespace DevExpress.XtraLayout
                 int y = bounds.Y + (hasCaption ? 22 : g.Padding.Top);
                 int innerW = bounds.Width - (isRoot ? g.Padding.Width : 8);
                 int x0 = bounds.X + (isRoot ? g.Padding.Left : 4);
-                foreach (var row in kids.GroupBy(k => k.row < 0 ? kids.IndexOf(k) + 1000 : k.row).OrderBy(r => r.Key))
+                var rows = kids.GroupBy(k => k.row < 0 ? kids.IndexOf(k) + 1000 : k.row).OrderBy(r => r.Key).Select(r => r.ToList()).ToList();
+                var heights = rows.Select(r => r.Max(PreferredHeight)).ToList();
+                // the rows fill the group's height (the root's: the control's; another's: what its group gave it beyond its own need):
+                // the rows that can stretch (a group, a list, a panel, an empty space; not an editor, a button or an item of fixed
+                // height) share what is over or short, so the rows after them (a dialog's buttons) stay inside
+                int room = isRoot ? bounds.Bottom - y - g.Padding.Bottom - heights.Sum() : bounds.Height - PreferredHeight(g);
+                var stretch = Enumerable.Range(0, rows.Count).Where(i => rows[i].All(Stretches)).ToList();
+                for (int i = 0; i < stretch.Count && room != 0; i++) heights[stretch[i]] = Math.Max(24, heights[stretch[i]] + room / stretch.Count + (i == 0 ? room % stretch.Count : 0));
+                for (int ri = 0; ri < rows.Count; ri++)
                 {
-                    var items = row.ToList();
-                    int h = items.Max(PreferredHeight);
+                    var items = rows[ri];
+                    int h = heights[ri];
                     int w = innerW / items.Count, x = x0;
-                    foreach (var k in items) { PlaceItem(k, new Rectangle(x, y, w, h), sx, shown, shownLabels); x += w; }
+                    foreach (var k in items) { PlaceItem(k, new Rectangle(x, y, k.SizeConstraintsType == SizeConstraintsType.Custom && k.MaxSize.Width > 0 ? Math.Min(w, k.MaxSize.Width) : w, h), sx, shown, shownLabels); x += w; }
                     y += h;
                 }
             }
@@ -585,7 +594,14 @@ namespace DevExpress.XtraLayout
             foreach (var k in r.Keys.ToList()) { var a = r[k]; var x = r.Where(o => o.Key != k && OverY(o.Value, a) && o.Value.Right <= a.Left).Select(o => o.Value.Right).DefaultIfEmpty(left).Max(); r[k] = Rectangle.FromLTRB(x, a.Top, a.Right, a.Bottom); }
             return r;
         }
+        static bool Stretches(BaseLayoutItem k) => !(k.SizeConstraintsType == SizeConstraintsType.Custom && k.MaxSize.Height > 0)
+            && (k is LayoutGroup || k is TabbedGroup || k is EmptySpaceItem || k is LayoutControlItem li && li.Control != null && (li.Control is DevExpress.XtraEditors.MemoEdit || !(li.Control is DevExpress.XtraEditors.BaseEdit || li.Control is ButtonBase || li.Control is DevExpress.XtraEditors.SimpleButton || li.Control is Label || li.Control is DevExpress.XtraEditors.LabelControl)));
         int PreferredHeight(BaseLayoutItem k)
+        {
+            if (k.SizeConstraintsType == SizeConstraintsType.Custom && k.MaxSize.Height > 0) return Math.Min(k.MaxSize.Height, PreferredHeightOf(k));
+            return PreferredHeightOf(k);
+        }
+        int PreferredHeightOf(BaseLayoutItem k)
         {
             if (k is LayoutControlItem li && li.Control != null)
             {
