@@ -92,7 +92,12 @@ namespace DevExpress.XtraTreeList
         public object GetRow(int nodeId) => FindNodeByID(nodeId)?.Data;
         internal readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true };
         object dataSource; bool filling; TreeListNode focused;
-        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); tree.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) PressCellButton(e.Location); }; }
+        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyCode == Keys.Space && focused != null && FocusedColumn != null && CellEdit(focused, FocusedColumn) is RepositoryItemCheckEdit) { e.Handled = true; ShowEditor(); } }; tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); tree.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) ClickCell(e.Location); };
+            // (a node the user or the code opens or closes asks BeforeExpand / BeforeCollapse first, and keeps its state for a reload)
+            tree.BeforeExpand += (s, e) => { if (filling || !(e.Node?.Tag is TreeListNode n)) return; var a = new BeforeExpandEventArgs(n); BeforeExpand?.Invoke(this, a); e.Cancel = !a.CanExpand; if (e.Cancel) n.expanded = false; };
+            tree.BeforeCollapse += (s, e) => { if (filling || !(e.Node?.Tag is TreeListNode n)) return; var a = new BeforeCollapseEventArgs(n); BeforeCollapse?.Invoke(this, a); e.Cancel = !a.CanCollapse; if (e.Cancel) n.expanded = true; };
+            tree.AfterExpand += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.expanded = true; AfterExpand?.Invoke(this, new NodeEventArgs(n)); } };
+            tree.AfterCollapse += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.expanded = false; AfterCollapse?.Invoke(this, new NodeEventArgs(n)); } }; }
         public TreeListColumnCollection Columns { get; }
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
@@ -177,21 +182,32 @@ namespace DevExpress.XtraTreeList
             foreach (PropertyDescriptor p in DevExpress.XtraEditors.Repository.LookUpRows.Properties(dataSource, DataMember))
                 if (p.Name != KeyFieldName && p.Name != ParentFieldName && p.IsBrowsable) { var c = Columns.AddField(p.Name); c.Caption = p.DisplayName; c.VisibleIndex = i++; }
         }
+        /// <summary>The nodes of the data source's rows. A reload keeps what the user sees: the rows (or keys) that were open stay
+        /// open, the focused row stays focused.</summary>
         void LoadFromDataSource()
         {
             if (dataSource == null) return;
+            var before = GetNodeList();
+            var openRows = new HashSet<object>(before.Where(n => n.Expanded && n.Data != null).Select(n => n.Data));
+            var openKeys = new HashSet<object>(before.Where(n => n.Expanded).Select(n => DevExpress.XtraEditors.Repository.LookUpRows.Value(n.Data, KeyFieldName)).Where(k => k != null));
+            var focusedRow = focused?.Data; var focusedKey = DevExpress.XtraEditors.Repository.LookUpRows.Value(focusedRow, KeyFieldName);
             BeginUnboundLoad();
             Nodes.ClearInternal();
             var rows = DevExpress.XtraEditors.Repository.LookUpRows.Of(dataSource, DataMember);
             var byKey = new Dictionary<object, TreeListNode>();
             var created = new List<(object row, TreeListNode node)>();
             int id = 0;
-            foreach (var r in rows) { var n = new TreeListNode(id++, this) { Data = r }; created.Add((r, n)); var key = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; }
+            foreach (var r in rows) { var n = new TreeListNode(id++, this) { Data = r }; created.Add((r, n)); var key = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; n.expanded = openRows.Contains(r) || key != null && openKeys.Contains(key); }
             foreach (var (row, node) in created)
             {
                 var parent = DevExpress.XtraEditors.Repository.LookUpRows.Value(row, ParentFieldName);
                 if (parent != null && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, RootValue) && byKey.TryGetValue(parent, out var p) && p != node) p.Nodes.AddInternal(node);
                 else Nodes.AddInternal(node);
+            }
+            if (focused != null)
+            {
+                var same = created.FirstOrDefault(c => ReferenceEquals(c.row, focusedRow)).node ?? (focusedKey == null ? null : created.FirstOrDefault(c => DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(DevExpress.XtraEditors.Repository.LookUpRows.Value(c.row, KeyFieldName), focusedKey)).node);
+                if (same != null) focused = same; else SetFocused(null);
             }
             EndUnboundLoad();
         }
@@ -291,19 +307,37 @@ namespace DevExpress.XtraTreeList
             if (be == null || be.EditorTypeName != "ButtonEdit" || (c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedCell || c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedRow || c.ShowButtonMode == ShowButtonModeEnum.ShowOnlyInEditor) && n != focused) return null;
             return be.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible);
         }
-        /// <summary>A click on a cell's button presses it (the editor's ButtonClick), unless the cell can't be edited (ShowingEditor cancels).</summary>
-        void PressCellButton(Point pt)
+        /// <summary>A click on a cell focuses its column; on the cell's button it presses the button (the editor's ButtonClick), elsewhere
+        /// it edits the cell (ShowEditor). Neither when the cell can't be edited (ShowingEditor cancels).</summary>
+        void ClickCell(Point pt)
         {
-            if (!headers.Visible || !(tree.GetNodeAt(pt) is TreeNode tn) || !(tn.Tag is TreeListNode n)) return;
+            if (!headers.Visible || !(tree.GetNodeAt(pt) is TreeNode tn) || !(tn.Tag is TreeListNode n) || n != focused) return;
             foreach (var (c, x, w) in ColumnPlaces())
-                if (CellButton(n, c, x, w, tn.Bounds, out var r, out var be) is DevExpress.XtraEditors.Controls.EditorButton b && r.Contains(pt))
+            {
+                if (pt.X < x || pt.X >= x + w) continue;
+                FocusedColumn = c;
+                if (CellButton(n, c, x, w, tn.Bounds, out var r, out var be) is DevExpress.XtraEditors.Controls.EditorButton b)
                 {
-                    FocusedColumn = c;
+                    if (!r.Contains(pt) && be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor) return;
+                    if (!r.Contains(pt)) { ShowEditor(); return; }
                     var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
                     if (cancel.Cancel || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit || b.Enabled == false) return;
                     be.RaiseButtonClick(DevExpress.XtraEditors.BaseEdit.CreateInPlace(be, n.GetValue(c)), new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(b));
-                    return;
                 }
+                else ShowEditor();
+                return;
+            }
+        }
+        /// <summary>Edits the focused cell, unless it can't be edited (the tree, the column or the editor read-only, ShowingEditor
+        /// cancels): a check or toggle cell takes its other value.</summary>
+        public void ShowEditor()
+        {
+            var n = focused; var c = FocusedColumn;
+            if (n?.tvNode == null || c == null || !c.Visible || !headers.Visible || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly) return;
+            var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
+            var item = CellEdit(n, c);
+            if (cancel.Cancel || item?.ReadOnly == true) return;
+            if (item is RepositoryItemCheckEdit ck) { var v = n.GetValue(c); n.SetValue(c, Equals(v, ck.ValueChecked) || v is true ? ck.ValueUnchecked : ck.ValueChecked); return; }
         }
         /// <summary>The strip of column captions over the nodes, each caption in its column's place.</summary>
         sealed class ColumnHeaders : Control
@@ -382,7 +416,6 @@ namespace DevExpress.XtraTreeList
         public void ForceInitialize() { }
         public bool PostEditor() => true;
         public void CloseEditor() { }
-        public void ShowEditor() { }
         public void HideEditor() { }
         public void CancelCurrentEdit() { }
         public void EndCurrentEdit() { }
@@ -488,7 +521,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool HasChildren => Nodes.Count > 0;
         public bool HasAsParent(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public bool Expanded { get => expanded; set { expanded = value; if (tvNode != null) { if (value) tvNode.Expand(); else tvNode.Collapse(); } } }
-        bool expanded;
+        internal bool expanded;
         public bool Visible { get; set; } = true;
         public bool Selected { get; set; }
         public bool Focused => TreeList?.FocusedNode == this;
