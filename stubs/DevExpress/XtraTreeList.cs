@@ -102,8 +102,13 @@ namespace DevExpress.XtraTreeList
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object DataSource { get => dataSource; set { if (dataSource is IBindingList old) old.ListChanged -= DataSourceReset; dataSource = value; if (value is IBindingList list) list.ListChanged += DataSourceReset; if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns(); LoadFromDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
-        /// <summary>A list whose content is replaced (a BindingSource given its data after the tree was bound to it) is loaded again.</summary>
-        void DataSourceReset(object sender, ListChangedEventArgs e) { if (e.ListChangedType == ListChangedType.Reset) LoadFromDataSource(); }
+        /// <summary>A list whose content is replaced (a BindingSource given its data after the tree was bound to it), or that gets
+        /// or loses a row, is loaded again; a row that changes is drawn again.</summary>
+        void DataSourceReset(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.ItemChanged) { var row = e.NewIndex >= 0 && e.NewIndex < ((IList)sender).Count ? ((IList)sender)[e.NewIndex] : null; var n = GetNodeList().FirstOrDefault(x => ReferenceEquals(x.Data, row)); if (n != null) RefreshNode(n); }
+            else if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.ItemMoved) LoadFromDataSource();
+        }
         public string DataMember { get; set; }
         public string KeyFieldName { get; set; } = "ID";
         public string ParentFieldName { get; set; } = "ParentID";
@@ -138,7 +143,7 @@ namespace DevExpress.XtraTreeList
         public DevExpress.Data.Filtering.CriteriaOperator ActiveFilterCriteria { get; set; }
         public string ActiveFilterString { get; set; }
         public TreeListColumn FocusedColumn { get; set; }
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => editor;
         public TreeListSelection Selection => new TreeListSelection(focused == null ? new List<TreeListNode>() : new List<TreeListNode> { focused });
         public int AllNodesCount => GetNodeList().Count;
         public int VisibleNodesCount => AllNodesCount;
@@ -187,6 +192,7 @@ namespace DevExpress.XtraTreeList
         void LoadFromDataSource()
         {
             if (dataSource == null) return;
+            CloseEditor();
             var before = GetNodeList();
             var openRows = new HashSet<object>(before.Where(n => n.Expanded && n.Data != null).Select(n => n.Data));
             var openKeys = new HashSet<object>(before.Where(n => n.Expanded).Select(n => DevExpress.XtraEditors.Repository.LookUpRows.Value(n.Data, KeyFieldName)).Where(k => k != null));
@@ -200,8 +206,9 @@ namespace DevExpress.XtraTreeList
             foreach (var r in rows) { var n = new TreeListNode(id++, this) { Data = r }; created.Add((r, n)); var key = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; n.expanded = openRows.Contains(r) || key != null && openKeys.Contains(key); }
             foreach (var (row, node) in created)
             {
+                // (a row that names itself as its parent is a root: rows not saved yet may share one key, -1 say, as key and parent)
                 var parent = DevExpress.XtraEditors.Repository.LookUpRows.Value(row, ParentFieldName);
-                if (parent != null && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, RootValue) && byKey.TryGetValue(parent, out var p) && p != node) p.Nodes.AddInternal(node);
+                if (parent != null && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, RootValue) && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, DevExpress.XtraEditors.Repository.LookUpRows.Value(row, KeyFieldName)) && byKey.TryGetValue(parent, out var p) && p != node) p.Nodes.AddInternal(node);
                 else Nodes.AddInternal(node);
             }
             if (focused != null)
@@ -259,7 +266,7 @@ namespace DevExpress.XtraTreeList
             var mode = show ? TreeViewDrawMode.OwnerDrawText : TreeViewDrawMode.Normal;
             if (tree.DrawMode != mode) tree.DrawMode = mode;
             headers.Visible = show;
-            if (show) headers.Height = headers.NeededHeight();
+            if (show) { headers.Height = headers.NeededHeight(); tree.Invalidate(); }   // (the cells move with the columns' places)
             headers.Invalidate();
         }
         static TextFormatFlags Align(AppearanceObject a) => a.TextOptions.HAlignment == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : a.TextOptions.HAlignment == HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
@@ -328,16 +335,49 @@ namespace DevExpress.XtraTreeList
                 return;
             }
         }
+        DevExpress.XtraEditors.BaseEdit editor; TreeListNode editedNode; TreeListColumn editedColumn;
         /// <summary>Edits the focused cell, unless it can't be edited (the tree, the column or the editor read-only, ShowingEditor
-        /// cancels): a check or toggle cell takes its other value.</summary>
+        /// cancels): a check or toggle cell takes its other value; another cell gets its editor over it, which Enter or leaving
+        /// it posts and Esc drops.</summary>
         public void ShowEditor()
         {
             var n = focused; var c = FocusedColumn;
-            if (n?.tvNode == null || c == null || !c.Visible || !headers.Visible || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly) return;
+            if (editor != null || n?.tvNode == null || c == null || !c.Visible || !headers.Visible || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly) return;
             var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
             var item = CellEdit(n, c);
             if (cancel.Cancel || item?.ReadOnly == true) return;
             if (item is RepositoryItemCheckEdit ck) { var v = n.GetValue(c); n.SetValue(c, Equals(v, ck.ValueChecked) || v is true ? ck.ValueUnchecked : ck.ValueChecked); return; }
+            var (_, x, w) = ColumnPlaces().First(p => p.column == c);
+            var row = n.tvNode.Bounds;
+            int left = Math.Max(x, row.X);
+            editor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(item, n.GetValue(c));
+            editedNode = n; editedColumn = c;
+            editor.EditValue = editor.EditValue;   // (shows the value in the control underneath)
+            editor.Bounds = new Rectangle(left, row.Y, Math.Max(x + w - left, 20), Math.Max(row.Height, editor.Height));
+            if (editor.InnerControl != null) editor.InnerControl.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape) e.IsInputKey = true; };   // (the cell's, not the dialog's default button)
+            editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; CloseEditor(); tree.Focus(); } else if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); tree.Focus(); } };
+            editor.Leave += (s, e) => { if (OptionsBehavior.CloseEditorOnLostFocus) CloseEditor(); };
+            tree.Controls.Add(editor);
+            editor.Focus();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+        /// <summary>Writes the editor's value into its cell (CellValueChanged).</summary>
+        public bool PostEditor()
+        {
+            if (editor == null) return true;
+            var value = editor.EditValue;
+            if (!Equals(value, editedNode.GetValue(editedColumn))) editedNode.SetValue(editedColumn, value);
+            return true;
+        }
+        /// <summary>Posts the editor's value and closes it.</summary>
+        public void CloseEditor() { if (editor == null) return; PostEditor(); HideEditor(); }
+        /// <summary>Closes the editor without posting its value.</summary>
+        public void HideEditor()
+        {
+            var e = editor; if (e == null) return;
+            editor = null; editedNode = null; editedColumn = null;
+            tree.Controls.Remove(e); e.Dispose();
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         /// <summary>The strip of column captions over the nodes, each caption in its column's place.</summary>
         sealed class ColumnHeaders : Control
@@ -414,9 +454,6 @@ namespace DevExpress.XtraTreeList
         public void BestFitColumns() { }
         public void BestFitColumns(bool applyAutoWidth) { }
         public void ForceInitialize() { }
-        public bool PostEditor() => true;
-        public void CloseEditor() { }
-        public void HideEditor() { }
         public void CancelCurrentEdit() { }
         public void EndCurrentEdit() { }
         public void MoveFirst() => FocusedNode = Nodes.FirstNode;
@@ -536,7 +573,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode FirstNode => Nodes.FirstNode;
         public TreeListNode LastNode => Nodes.LastNode;
         public object this[object column] { get => column is TreeListColumn c ? GetValue(c) : GetValue(Convert.ToString(column)); set { if (column is TreeListColumn c) SetValue(c, value); else SetValue(Convert.ToString(column), value); } }
-        public object GetValue(TreeListColumn column) => column == null ? null : GetValue(column.FieldName ?? column.Name);
+        /// <summary>A cell's value: a bound column's field of the node's row, or the value set for it; a column bound to no field
+        /// (a column of buttons) holds only what is set for it, nothing by default.</summary>
+        public object GetValue(TreeListColumn column) => column == null ? null : string.IsNullOrEmpty(column.FieldName) ? (values.TryGetValue(column.Name ?? "", out var v) ? v : null) : GetValue(column.FieldName);
         public object GetValue(string fieldName) => values.TryGetValue(fieldName ?? "", out var v) ? v : DevExpress.XtraEditors.Repository.LookUpRows.Value(Data, fieldName);
         public object GetValue(int columnIndex) => TreeList != null && columnIndex >= 0 && columnIndex < TreeList.Columns.Count ? GetValue(TreeList.Columns[columnIndex]) : null;
         public string GetDisplayText(TreeListColumn column)
@@ -547,7 +586,7 @@ namespace DevExpress.XtraTreeList.Nodes
         }
         public string GetDisplayText(string fieldName) { var c = TreeList?.Columns[fieldName]; return c != null ? GetDisplayText(c) : Convert.ToString(GetValue(fieldName)); }
         public string GetDisplayText(int columnIndex) => TreeList != null && columnIndex >= 0 && columnIndex < TreeList.Columns.Count ? GetDisplayText(TreeList.Columns[columnIndex]) : null;
-        internal void SetValueInternal(TreeListColumn column, object value) => values[column.FieldName ?? column.Name ?? ""] = value;
+        internal void SetValueInternal(TreeListColumn column, object value) => values[string.IsNullOrEmpty(column.FieldName) ? column.Name ?? "" : column.FieldName] = value;
         public void SetValue(TreeListColumn column, object value)
         {
             if (column == null) return;
