@@ -361,8 +361,18 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>An editor with a drop-down part.</summary>
-    public class PopupBaseEdit : ButtonEdit
+    public class PopupBaseEdit : ButtonEdit, DevExpress.Utils.Win.IPopupControl
     {
+        /// <summary>The drop-down window as the program sizes it (in its Popup handler): a drop-down list's size is the size of
+        /// the list it drops (Mono lays the list out before Popup, so a size set there shows from the next opening).</summary>
+        public virtual Control PopupWindow => inner is ComboBox c ? popupWindow ??= new DropDownSize(c) : null;
+        Control popupWindow;
+        sealed class DropDownSize : Control
+        {
+            readonly ComboBox combo;
+            public DropDownSize(ComboBox combo) { this.combo = combo; }
+            protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); combo.IntegralHeight = false; combo.DropDownWidth = Math.Max(1, Width); combo.DropDownHeight = Math.Max(1, Height); }
+        }
         public override string EditorTypeName => "PopupBaseEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
