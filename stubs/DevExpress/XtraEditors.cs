@@ -767,7 +767,9 @@ namespace DevExpress.XtraEditors
 
     public class PopupContainerEdit : PopupBaseEdit
     {
-        readonly ToolStripDropDown drop = new ToolStripDropDown();
+        // (made when first shown, so on the thread that shows it: a form built on a worker thread would own its window there,
+        // and Mono would neither place nor size it, leaving it at the screen's corner)
+        ToolStripDropDown drop;
         public override string EditorTypeName => "PopupContainerEdit";
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
         public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
@@ -779,14 +781,24 @@ namespace DevExpress.XtraEditors
             base.ShowPopup();
             var pc = Properties.PopupControl;
             if (pc == null) return;
+            if (drop == null)
+            {
+                drop = new ToolStripDropDown();
+                drop.Closed += (s, e) => { var r = new QueryResultValueEventArgs { Value = EditValue }; QueryResultValue?.Invoke(this, r); r.Value = Properties.RaiseQueryResultValue(this, r.Value); EditValue = r.Value; RaiseClosed(PopupCloseMode.Normal); };
+            }
             drop.Items.Clear();
             pc.OwnerEdit = this;
-            drop.Items.Add(new ToolStripControlHost(pc) { AutoSize = false, Size = pc.Size });
+            drop.Items.Add(new ToolStripControlHost(pc) { AutoSize = false, Size = new Size(Math.Max(pc.Width, Width), pc.Height) });   // (as wide as the editor at least)
             pc.Visible = true;
-            drop.Closed += (s, e) => { var r = new QueryResultValueEventArgs { Value = EditValue }; QueryResultValue?.Invoke(this, r); r.Value = Properties.RaiseQueryResultValue(this, r.Value); EditValue = r.Value; RaiseClosed(PopupCloseMode.Normal); };
-            drop.Show(this, new Point(0, Height));
+            // under the editor (above it when the screen has no room below), moved left as far as the screen needs
+            var need = drop.GetPreferredSize(Size.Empty);
+            var screen = Screen.FromControl(this).WorkingArea;
+            var at = PointToScreen(new Point(0, Height));
+            if (at.Y + need.Height > screen.Bottom) at.Y = Math.Max(screen.Top, at.Y - Height - need.Height);
+            at.X = Math.Max(screen.Left, Math.Min(at.X, screen.Right - need.Width));
+            drop.Show(at);
         }
-        public override void ClosePopup() { drop.Close(); }
+        public override void ClosePopup() { drop?.Close(); }
     }
     public class PopupContainerControl : PanelControl
     {

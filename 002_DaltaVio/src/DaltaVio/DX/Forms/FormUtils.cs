@@ -172,6 +172,9 @@ namespace DaltaVio.DX.Forms
             X = Math.Max(0, myScreenWorkArea.Left + (parent != null ? parent.Left : 0) + (myScreenWorkArea.Width - size.Width) / 2);
             Y = Math.Max(0, (parent != null ? parent.Top : 0) + (myScreenWorkArea.Height - size.Height) / 2);
             form.Size = size;
+            // The form goes where X and Y place it, kept within the working area.
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = new Point(Math.Max(myScreenWorkArea.Left, Math.Min(X, myScreenWorkArea.Right - size.Width)), Math.Max(myScreenWorkArea.Top, Math.Min(Y, myScreenWorkArea.Bottom - size.Height)));
         }
 
         public static Form? GetTopForm()
