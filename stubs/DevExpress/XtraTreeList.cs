@@ -92,13 +92,23 @@ namespace DevExpress.XtraTreeList
         public object GetRow(int nodeId) => FindNodeByID(nodeId)?.Data;
         internal readonly TreeView tree = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true };
         object dataSource; bool filling; TreeListNode focused;
-        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => OnKeyDown(e); tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); tree.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) PressCellButton(e.Location); }; }
+        public TreeList() { Columns = new TreeListColumnCollection(this); Nodes = new TreeListNodes(this, null); headers = new ColumnHeaders(this); Controls.Add(tree); Controls.Add(headers); tree.DrawNode += DrawNodeCells; tree.Resize += (s, e) => ShowHeaders(); tree.AfterSelect += (s, e) => { if (headers.Visible) tree.Invalidate(); if (!filling) SetFocused(e.Node?.Tag as TreeListNode); }; tree.AfterCheck += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.checkState = e.Node.Checked ? CheckState.Checked : CheckState.Unchecked; AfterCheckNode?.Invoke(this, new NodeEventArgs(n)); } }; tree.NodeMouseDoubleClick += (s, e) => OnDoubleClick(e); tree.KeyDown += (s, e) => { OnKeyDown(e); if (!e.Handled && e.KeyCode == Keys.Space && focused != null && FocusedColumn != null && CellEdit(focused, FocusedColumn) is RepositoryItemCheckEdit) { e.Handled = true; ShowEditor(); } }; tree.MouseDown += (s, e) => OnMouseDown(e); tree.Click += (s, e) => OnClick(e); tree.MouseUp += (s, e) => { if (e.Button == MouseButtons.Left) ClickCell(e.Location); };
+            // (a node the user or the code opens or closes asks BeforeExpand / BeforeCollapse first, and keeps its state for a reload)
+            tree.BeforeExpand += (s, e) => { if (filling || !(e.Node?.Tag is TreeListNode n)) return; var a = new BeforeExpandEventArgs(n); BeforeExpand?.Invoke(this, a); e.Cancel = !a.CanExpand; if (e.Cancel) n.expanded = false; };
+            tree.BeforeCollapse += (s, e) => { if (filling || !(e.Node?.Tag is TreeListNode n)) return; var a = new BeforeCollapseEventArgs(n); BeforeCollapse?.Invoke(this, a); e.Cancel = !a.CanCollapse; if (e.Cancel) n.expanded = true; };
+            tree.AfterExpand += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.expanded = true; AfterExpand?.Invoke(this, new NodeEventArgs(n)); } };
+            tree.AfterCollapse += (s, e) => { if (!filling && e.Node?.Tag is TreeListNode n) { n.expanded = false; AfterCollapse?.Invoke(this, new NodeEventArgs(n)); } }; }
         public TreeListColumnCollection Columns { get; }
         public TreeListNodes Nodes { get; }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public object DataSource { get => dataSource; set { if (dataSource is IBindingList old) old.ListChanged -= DataSourceReset; dataSource = value; if (value is IBindingList list) list.ListChanged += DataSourceReset; if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns) PopulateColumns(); LoadFromDataSource(); DataSourceChanged?.Invoke(this, EventArgs.Empty); } }
-        /// <summary>A list whose content is replaced (a BindingSource given its data after the tree was bound to it) is loaded again.</summary>
-        void DataSourceReset(object sender, ListChangedEventArgs e) { if (e.ListChangedType == ListChangedType.Reset) LoadFromDataSource(); }
+        /// <summary>A list whose content is replaced (a BindingSource given its data after the tree was bound to it), or that gets
+        /// or loses a row, is loaded again; a row that changes is drawn again.</summary>
+        void DataSourceReset(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.ItemChanged) { var row = e.NewIndex >= 0 && e.NewIndex < ((IList)sender).Count ? ((IList)sender)[e.NewIndex] : null; var n = GetNodeList().FirstOrDefault(x => ReferenceEquals(x.Data, row)); if (n != null) RefreshNode(n); }
+            else if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.ItemMoved) LoadFromDataSource();
+        }
         public string DataMember { get; set; }
         public string KeyFieldName { get; set; } = "ID";
         public string ParentFieldName { get; set; } = "ParentID";
@@ -133,7 +143,7 @@ namespace DevExpress.XtraTreeList
         public DevExpress.Data.Filtering.CriteriaOperator ActiveFilterCriteria { get; set; }
         public string ActiveFilterString { get; set; }
         public TreeListColumn FocusedColumn { get; set; }
-        public DevExpress.XtraEditors.BaseEdit ActiveEditor => null;
+        public DevExpress.XtraEditors.BaseEdit ActiveEditor => editor;
         public TreeListSelection Selection => new TreeListSelection(focused == null ? new List<TreeListNode>() : new List<TreeListNode> { focused });
         public int AllNodesCount => GetNodeList().Count;
         public int VisibleNodesCount => AllNodesCount;
@@ -177,21 +187,34 @@ namespace DevExpress.XtraTreeList
             foreach (PropertyDescriptor p in DevExpress.XtraEditors.Repository.LookUpRows.Properties(dataSource, DataMember))
                 if (p.Name != KeyFieldName && p.Name != ParentFieldName && p.IsBrowsable) { var c = Columns.AddField(p.Name); c.Caption = p.DisplayName; c.VisibleIndex = i++; }
         }
+        /// <summary>The nodes of the data source's rows. A reload keeps what the user sees: the rows (or keys) that were open stay
+        /// open, the focused row stays focused.</summary>
         void LoadFromDataSource()
         {
             if (dataSource == null) return;
+            CloseEditor();
+            var before = GetNodeList();
+            var openRows = new HashSet<object>(before.Where(n => n.Expanded && n.Data != null).Select(n => n.Data));
+            var openKeys = new HashSet<object>(before.Where(n => n.Expanded).Select(n => DevExpress.XtraEditors.Repository.LookUpRows.Value(n.Data, KeyFieldName)).Where(k => k != null));
+            var focusedRow = focused?.Data; var focusedKey = DevExpress.XtraEditors.Repository.LookUpRows.Value(focusedRow, KeyFieldName);
             BeginUnboundLoad();
             Nodes.ClearInternal();
             var rows = DevExpress.XtraEditors.Repository.LookUpRows.Of(dataSource, DataMember);
             var byKey = new Dictionary<object, TreeListNode>();
             var created = new List<(object row, TreeListNode node)>();
             int id = 0;
-            foreach (var r in rows) { var n = new TreeListNode(id++, this) { Data = r }; created.Add((r, n)); var key = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; }
+            foreach (var r in rows) { var n = new TreeListNode(id++, this) { Data = r }; created.Add((r, n)); var key = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, KeyFieldName); if (key != null && !byKey.ContainsKey(key)) byKey[key] = n; n.expanded = openRows.Contains(r) || key != null && openKeys.Contains(key); }
             foreach (var (row, node) in created)
             {
+                // (a row that names itself as its parent is a root: rows not saved yet may share one key, -1 say, as key and parent)
                 var parent = DevExpress.XtraEditors.Repository.LookUpRows.Value(row, ParentFieldName);
-                if (parent != null && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, RootValue) && byKey.TryGetValue(parent, out var p) && p != node) p.Nodes.AddInternal(node);
+                if (parent != null && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, RootValue) && !DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(parent, DevExpress.XtraEditors.Repository.LookUpRows.Value(row, KeyFieldName)) && byKey.TryGetValue(parent, out var p) && p != node) p.Nodes.AddInternal(node);
                 else Nodes.AddInternal(node);
+            }
+            if (focused != null)
+            {
+                var same = created.FirstOrDefault(c => ReferenceEquals(c.row, focusedRow)).node ?? (focusedKey == null ? null : created.FirstOrDefault(c => DevExpress.XtraEditors.Repository.LookUpRows.KeyEquals(DevExpress.XtraEditors.Repository.LookUpRows.Value(c.row, KeyFieldName), focusedKey)).node);
+                if (same != null) focused = same; else SetFocused(null);
             }
             EndUnboundLoad();
         }
@@ -243,7 +266,7 @@ namespace DevExpress.XtraTreeList
             var mode = show ? TreeViewDrawMode.OwnerDrawText : TreeViewDrawMode.Normal;
             if (tree.DrawMode != mode) tree.DrawMode = mode;
             headers.Visible = show;
-            if (show) headers.Height = headers.NeededHeight();
+            if (show) { headers.Height = headers.NeededHeight(); tree.Invalidate(); }   // (the cells move with the columns' places)
             headers.Invalidate();
         }
         static TextFormatFlags Align(AppearanceObject a) => a.TextOptions.HAlignment == HorzAlignment.Center ? TextFormatFlags.HorizontalCenter : a.TextOptions.HAlignment == HorzAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left;
@@ -291,19 +314,70 @@ namespace DevExpress.XtraTreeList
             if (be == null || be.EditorTypeName != "ButtonEdit" || (c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedCell || c.ShowButtonMode == ShowButtonModeEnum.ShowForFocusedRow || c.ShowButtonMode == ShowButtonModeEnum.ShowOnlyInEditor) && n != focused) return null;
             return be.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().FirstOrDefault(b => b.Visible);
         }
-        /// <summary>A click on a cell's button presses it (the editor's ButtonClick), unless the cell can't be edited (ShowingEditor cancels).</summary>
-        void PressCellButton(Point pt)
+        /// <summary>A click on a cell focuses its column; on the cell's button it presses the button (the editor's ButtonClick), elsewhere
+        /// it edits the cell (ShowEditor). Neither when the cell can't be edited (ShowingEditor cancels).</summary>
+        void ClickCell(Point pt)
         {
-            if (!headers.Visible || !(tree.GetNodeAt(pt) is TreeNode tn) || !(tn.Tag is TreeListNode n)) return;
+            if (!headers.Visible || !(tree.GetNodeAt(pt) is TreeNode tn) || !(tn.Tag is TreeListNode n) || n != focused) return;
             foreach (var (c, x, w) in ColumnPlaces())
-                if (CellButton(n, c, x, w, tn.Bounds, out var r, out var be) is DevExpress.XtraEditors.Controls.EditorButton b && r.Contains(pt))
+            {
+                if (pt.X < x || pt.X >= x + w) continue;
+                FocusedColumn = c;
+                if (CellButton(n, c, x, w, tn.Bounds, out var r, out var be) is DevExpress.XtraEditors.Controls.EditorButton b)
                 {
-                    FocusedColumn = c;
+                    if (!r.Contains(pt) && be.TextEditStyle == DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor) return;
+                    if (!r.Contains(pt)) { ShowEditor(); return; }
                     var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
                     if (cancel.Cancel || !OptionsBehavior.Editable || !c.OptionsColumn.AllowEdit || b.Enabled == false) return;
                     be.RaiseButtonClick(DevExpress.XtraEditors.BaseEdit.CreateInPlace(be, n.GetValue(c)), new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(b));
-                    return;
                 }
+                else ShowEditor();
+                return;
+            }
+        }
+        DevExpress.XtraEditors.BaseEdit editor; TreeListNode editedNode; TreeListColumn editedColumn;
+        /// <summary>Edits the focused cell, unless it can't be edited (the tree, the column or the editor read-only, ShowingEditor
+        /// cancels): a check or toggle cell takes its other value; another cell gets its editor over it, which Enter or leaving
+        /// it posts and Esc drops.</summary>
+        public void ShowEditor()
+        {
+            var n = focused; var c = FocusedColumn;
+            if (editor != null || n?.tvNode == null || c == null || !c.Visible || !headers.Visible || !OptionsBehavior.Editable || OptionsBehavior.ReadOnly || !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly) return;
+            var cancel = new CancelEventArgs(); ShowingEditor?.Invoke(this, cancel);
+            var item = CellEdit(n, c);
+            if (cancel.Cancel || item?.ReadOnly == true) return;
+            if (item is RepositoryItemCheckEdit ck) { var v = n.GetValue(c); n.SetValue(c, Equals(v, ck.ValueChecked) || v is true ? ck.ValueUnchecked : ck.ValueChecked); return; }
+            var (_, x, w) = ColumnPlaces().First(p => p.column == c);
+            var row = n.tvNode.Bounds;
+            int left = Math.Max(x, row.X);
+            editor = DevExpress.XtraEditors.BaseEdit.CreateInPlace(item, n.GetValue(c));
+            editedNode = n; editedColumn = c;
+            editor.EditValue = editor.EditValue;   // (shows the value in the control underneath)
+            editor.Bounds = new Rectangle(left, row.Y, Math.Max(x + w - left, 20), Math.Max(row.Height, editor.Height));
+            if (editor.InnerControl != null) editor.InnerControl.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape) e.IsInputKey = true; };   // (the cell's, not the dialog's default button)
+            editor.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.Handled = true; CloseEditor(); tree.Focus(); } else if (e.KeyCode == Keys.Escape) { e.Handled = true; HideEditor(); tree.Focus(); } };
+            editor.Leave += (s, e) => { if (OptionsBehavior.CloseEditorOnLostFocus) CloseEditor(); };
+            tree.Controls.Add(editor);
+            editor.Focus();
+            ShownEditor?.Invoke(this, EventArgs.Empty);
+        }
+        /// <summary>Writes the editor's value into its cell (CellValueChanged).</summary>
+        public bool PostEditor()
+        {
+            if (editor == null) return true;
+            var value = editor.EditValue;
+            if (!Equals(value, editedNode.GetValue(editedColumn))) editedNode.SetValue(editedColumn, value);
+            return true;
+        }
+        /// <summary>Posts the editor's value and closes it.</summary>
+        public void CloseEditor() { if (editor == null) return; PostEditor(); HideEditor(); }
+        /// <summary>Closes the editor without posting its value.</summary>
+        public void HideEditor()
+        {
+            var e = editor; if (e == null) return;
+            editor = null; editedNode = null; editedColumn = null;
+            tree.Controls.Remove(e); e.Dispose();
+            HiddenEditor?.Invoke(this, EventArgs.Empty);
         }
         /// <summary>The strip of column captions over the nodes, each caption in its column's place.</summary>
         sealed class ColumnHeaders : Control
@@ -380,10 +454,6 @@ namespace DevExpress.XtraTreeList
         public void BestFitColumns() { }
         public void BestFitColumns(bool applyAutoWidth) { }
         public void ForceInitialize() { }
-        public bool PostEditor() => true;
-        public void CloseEditor() { }
-        public void ShowEditor() { }
-        public void HideEditor() { }
         public void CancelCurrentEdit() { }
         public void EndCurrentEdit() { }
         public void MoveFirst() => FocusedNode = Nodes.FirstNode;
@@ -488,7 +558,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool HasChildren => Nodes.Count > 0;
         public bool HasAsParent(TreeListNode node) { for (var p = ParentNode; p != null; p = p.ParentNode) if (p == node) return true; return false; }
         public bool Expanded { get => expanded; set { expanded = value; if (tvNode != null) { if (value) tvNode.Expand(); else tvNode.Collapse(); } } }
-        bool expanded;
+        internal bool expanded;
         public bool Visible { get; set; } = true;
         public bool Selected { get; set; }
         public bool Focused => TreeList?.FocusedNode == this;
@@ -503,7 +573,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode FirstNode => Nodes.FirstNode;
         public TreeListNode LastNode => Nodes.LastNode;
         public object this[object column] { get => column is TreeListColumn c ? GetValue(c) : GetValue(Convert.ToString(column)); set { if (column is TreeListColumn c) SetValue(c, value); else SetValue(Convert.ToString(column), value); } }
-        public object GetValue(TreeListColumn column) => column == null ? null : GetValue(column.FieldName ?? column.Name);
+        /// <summary>A cell's value: a bound column's field of the node's row, or the value set for it; a column bound to no field
+        /// (a column of buttons) holds only what is set for it, nothing by default.</summary>
+        public object GetValue(TreeListColumn column) => column == null ? null : string.IsNullOrEmpty(column.FieldName) ? (values.TryGetValue(column.Name ?? "", out var v) ? v : null) : GetValue(column.FieldName);
         public object GetValue(string fieldName) => values.TryGetValue(fieldName ?? "", out var v) ? v : DevExpress.XtraEditors.Repository.LookUpRows.Value(Data, fieldName);
         public object GetValue(int columnIndex) => TreeList != null && columnIndex >= 0 && columnIndex < TreeList.Columns.Count ? GetValue(TreeList.Columns[columnIndex]) : null;
         public string GetDisplayText(TreeListColumn column)
@@ -514,7 +586,7 @@ namespace DevExpress.XtraTreeList.Nodes
         }
         public string GetDisplayText(string fieldName) { var c = TreeList?.Columns[fieldName]; return c != null ? GetDisplayText(c) : Convert.ToString(GetValue(fieldName)); }
         public string GetDisplayText(int columnIndex) => TreeList != null && columnIndex >= 0 && columnIndex < TreeList.Columns.Count ? GetDisplayText(TreeList.Columns[columnIndex]) : null;
-        internal void SetValueInternal(TreeListColumn column, object value) => values[column.FieldName ?? column.Name ?? ""] = value;
+        internal void SetValueInternal(TreeListColumn column, object value) => values[string.IsNullOrEmpty(column.FieldName) ? column.Name ?? "" : column.FieldName] = value;
         public void SetValue(TreeListColumn column, object value)
         {
             if (column == null) return;
