@@ -453,14 +453,15 @@ AND       lval_typename = '{0}'";
                 string shippingPurposeDefaultName = PersistentData.ObjectLists.GetVoucherDetail(invoice_type).DefaultShippingPurpose;
                 var vouchertype = VoucherType.GetFirstInitialOrThis() ?? VoucherType;
                 // Exportation types, checked against the first initial voucher when there is one,
-                // never show a shipping purpose. Without a default the purpose is disabled,
-                // otherwise it is mandatory.
+                // never show a shipping purpose. Without a default the purpose is disabled (unless
+                // the voucher type can be a delivery note, which needs one), otherwise it is mandatory.
                 if (vouchertype.IsCommon(VoucherTypeCommon.ExportationWithBreakDown) || vouchertype.IsCommon(VoucherTypeCommon.ExportationWithoutBreakDown)) 
                     lue_shippingpurpose.HideAndForget();
                 else if (shippingPurposeDefaultName is null)
-                    lue_shippingpurpose.Enabled = false;
+                    lue_shippingpurpose.Enabled = Current_ORMObject.IsDeliveryNoteFromInvoiceType(true) is null;
                 else Metadata.SetMandatory(lue_shippingpurpose);
-                if (shippingPurposeDefaultName is not null)
+                // (a stored invoice shows its purpose also when its voucher type has no default)
+                if (shippingPurposeDefaultName is not null || SelectedCode > 0)
                 {
                     SetMyDataListTypeValue(lue_shippingpurpose, myDATA.MyDataListTypesEnum.ShippingPurpose, shippingPurposeDefaultName, Current_ORMObject.ShippingPurpose);
                 }
