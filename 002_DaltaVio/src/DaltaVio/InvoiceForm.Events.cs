@@ -65,13 +65,16 @@ namespace DaltaVio
         }
 
         /// <summary>The lists the customer and line editors offer: the contacts, the items the voucher type takes and the units
-        /// of measurement; and the shipping purposes of a delivery note.</summary>
+        /// of measurement; the shipping purposes of a delivery note and the voucher type's series.</summary>
         void BindLookupLists()
         {
             customersBindingSource.DataSource = ObjectLists.Customers.ToList();
             SetItemsBindDataSource();
             UnitMeasurementsUI.SetupLookupEdit(rlue_unitmeasurement, false, null);
             ShippingPurposeUI.SetupLookupEdit(lue_shippingpurpose.Properties, true, null);
+            lue_series.Properties.DataSource = VoucherType.Series;
+            lue_series.Properties.DisplayMember = nameof(VoucherTypeSeries.Name);
+            lue_series.Properties.ValueMember = nameof(VoucherTypeSeries.Code);
         }
 
         #region Payments and totals
