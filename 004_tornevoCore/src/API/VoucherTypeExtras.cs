@@ -117,6 +117,10 @@ namespace tornevo.Core.API
                     extra.vtxt_ggpsid = vtyp_ggpsid;
                     if (userid != null)
                         extra.UserId = userid;
+                    // A new record takes the default transmission channels, as version 2.04.18
+                    // gave every record that existed then.
+                    if (extra.Code == -1)
+                        extra.SetDefault(true);
                     DataChange dc = extra.SaveChanges(false, false, false, cstring);
                 }
             }
