@@ -489,7 +489,7 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 			{
 				var notes = ObjectLists.TemplateNotes.Select(n => new CodeCaptionPair { Code = n.Code, Caption = n.TemplateName ?? n.Text }).ToList();
 				var pick = Out.ShowLookup(lcg_inv_comments.Text, notes, lcg_inv_comments.Text);
-				if (pick.Item2 != OutResult.Yes || pick.Item1 == null) return;
+				if (pick.Item2 != OutResult.OK || pick.Item1 == null) return;
 				note = ObjectLists.TemplateNotes.FirstOrDefault(n => n.Code == pick.Item1.Code);
 				if (note == null) return;
 			}

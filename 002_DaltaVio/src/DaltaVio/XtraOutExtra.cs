@@ -78,7 +78,7 @@ namespace DaltaVio
         }
 
         /// <summary>
-        /// A drop-down of the items (their columns, else their text) with the buttons of choices;
+        /// A drop-down of the items (their columns, else their caption) with the buttons of choices;
         /// returns the picked item and the button pressed.
         /// </summary>
         public static (T value, OutResult choice) ShowListLookup<T>(string bodytext, List<T> datasource, string title = null, Form parentform = null, OutChoices choices = OutChoices.OKCancel, string[] columns = null)
@@ -87,6 +87,7 @@ namespace DaltaVio
             {
                 var lookup = new LookUpEdit { Dock = DockStyle.Top };
                 lookup.Properties.DataSource = datasource;
+                lookup.Properties.DisplayMember = nameof(tornevo.Core.ORM.Model.CodeCaptionPair.Caption);
                 if (columns != null)
                     foreach (var c in columns) lookup.Properties.Columns.Add(new DevExpress.XtraEditors.Controls.LookUpColumnInfo(c, c));
                 if (datasource.Count > 0) lookup.EditValue = datasource[0];
@@ -104,12 +105,12 @@ namespace DaltaVio
             }
         }
 
-        /// <summary>A list of the items; a double click or OK picks one.</summary>
+        /// <summary>A list of the items (their captions); a double click or OK picks one.</summary>
         public static T ShowTileLookup<T>(string bodytext, List<T> datasource, string title = null, Form parentform = null)
         {
             using (var form = NewDialog(bodytext, title))
             {
-                var list = new ListBoxControl { Dock = DockStyle.Fill };
+                var list = new ListBoxControl { Dock = DockStyle.Fill, DisplayMember = nameof(tornevo.Core.ORM.Model.CodeCaptionPair.Caption) };
                 foreach (var item in datasource) list.Items.Add(item);
                 if (datasource.Count > 0) list.SelectedIndex = 0;
                 list.DoubleClick += (o, e) => form.DialogResult = DialogResult.OK;

@@ -27,7 +27,7 @@ namespace tornevo.Core.API
             // result's items are appended as disabled entries, each keeping its item for display.
             var list = all.Object?.Select(p => new CaptionValuePair<MyDATAProviders>(p.Name, p.Provider) { Description = p.CommonTransmittionDescription }).Union(all.Items.Select(r => { var p = r.Object as ProviderAttribute; return new CaptionValuePair<MyDATAProviders>(p.Name, p.Provider, r) { Description = p.CommonTransmittionDescription, Disabled = true }; })).ToList();
             var look_res = Out.ShowLookup(new string[] { "Επιλέξτε το κανάλι για τη διαβίβαση ", "του παραστατικού" }.ToTextLines(), list, "Επιλογή Καναλιού Διαβίβασης", null);
-            if (look_res.Item1 != null && look_res.Item2 == tornevo.Core.OutResult.Yes)
+            if (look_res.Item1 != null && look_res.Item2 == tornevo.Core.OutResult.OK)
             {
                 res.Object = look_res.Item1.Value;
             }
