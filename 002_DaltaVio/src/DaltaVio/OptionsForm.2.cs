@@ -86,6 +86,9 @@ namespace DaltaVio
 			this.taxa_codeLookUpEdit.Properties.DisplayMember = "Name";
 			this.taxa_codeLookUpEdit.Properties.ValueMember = "Code";
 
+			// The company's tax type, from the tax types as the customer form lists them.
+			LOVValue_UI<LOVValue>.BindLOVCaption(this.cust_taxtypeSpinEdit.Properties, ObjectLists.GetListOfValues("taxtype").Where(x => x.Name != "TaxTypeNone"));
+
 			this.colOtherMyDataProvider.Tag = this.te_mydataproviders;
 
 			// The voucher type grid offers every transmission channel except NONE. mydataproviders
