@@ -460,6 +460,8 @@ public class Main : MyRibbonForm
 
 	private void View_DocumentClosed(object sender, DocumentEventArgs e)
 	{
+		// a closed screen's ribbon items call it no more (the screen in front binds them)
+		(e.Document.Control as UserContainer)?.GetMyUserControl?.Metadata.ReleaseBarItems();
 	}
 
 	private void View_DocumentClosing(object sender, DocumentCancelEventArgs e)
