@@ -57,6 +57,9 @@ namespace DaltaVio
             Metadata.OnDataChanged += Metadata_OnDataChanged;
             Metadata.ApplyDefaultFormButtons("save");
             Metadata.FormButtons.Add(new FormButton("Record", "record", true, true, RecordInvoice, o => !CheckForRecordedInvoice(), null));
+            // The invoice dialog's (frmEditInvoice) "send to myDATA" and "B2G status" items.
+            Metadata.FormButtons.Add(new FormButton("sendmydata", "sendmydata", true, true, async (s, e) => await SendInvoiceMydata(), Metadata.KeepEnabled, null));
+            Metadata.FormButtons.Add(new FormButton("b2gstatus", "b2gstatus", true, true, async (s, e) => await EditB2GDetails(true), o => IsValidForB2G(), null));
 
             if (parentform != null)
                 SetEndInitOnFormShown(parentform);

@@ -197,8 +197,12 @@ namespace DevExpress.MailClient.Win {
             }
         }
 
+        /// <summary>
+        /// The ribbon items (by Tag) call the invoice's commands (record, save, send to myDATA, B2G status, ...).
+        /// </summary>
         private void FrmEditInvoice_Load(object sender, EventArgs e) {
             FormUtils.LogFormStatus(this, "Load");
+            myc?.Metadata?.PrepareBarItems();
         }
 
         private void FrmEditInvoice_Shown(object sender, EventArgs e) {
