@@ -423,13 +423,26 @@ namespace DevExpress.XtraEditors
         public bool ShowArrowButton { get; set; } = true;
         public bool ActAsDropDown { get; set; }
         public event EventHandler ArrowButtonClick, ShowDropDownControl2;
+        const int ArrowWidth = 18;
+        int downX = -1;
+        /// <summary>The arrow part (the right end of the button, marked by a triangle) opens the drop-down, as DevExpress's does.</summary>
+        bool HasArrow => ShowArrowButton && DropDownArrowStyle != DropDownArrowStyle.Hide && DropDownControl != null;
+        public DropDownButton()
+        {
+            inner.Paint += (s, e) => { if (HasArrow) { int x = inner.Width - ArrowWidth / 2, y = inner.Height / 2; e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x - 4, y - 2), new Point(x + 4, y - 2), new Point(x, y + 2) }); } };
+        }
+        protected override void OnMouseDown(MouseEventArgs e) { downX = e.X; base.OnMouseDown(e); }
         public void ShowDropDown()
         {
             if (DropDownControl is DevExpress.XtraBars.PopupMenu pm) pm.ShowPopup(this, new Point(0, Height));
             else if (DropDownControl is DevExpress.Utils.Menu.DXPopupMenu dx) dx.ShowPopup(this, new Point(0, Height));
             else if (DropDownControl is ContextMenuStrip cms) cms.Show(this, new Point(0, Height));
         }
-        protected override void OnClick(EventArgs e) { base.OnClick(e); if (ActAsDropDown) ShowDropDown(); }
+        protected override void OnClick(EventArgs e)
+        {
+            if (HasArrow && !ActAsDropDown && downX >= Width - ArrowWidth) { ArrowButtonClick?.Invoke(this, e); ShowDropDown(); return; }
+            base.OnClick(e); if (ActAsDropDown) ShowDropDown();
+        }
     }
 
     public class SplitContainerControl : SplitContainer

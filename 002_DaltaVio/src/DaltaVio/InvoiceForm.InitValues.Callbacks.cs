@@ -493,6 +493,7 @@ AND       lval_typename = '{0}'";
                 }
 
                 if (Current_ORMObject is not null) te_vouchertype_name.Text = Current_ORMObject.VoucherTypeName;
+                PopulateTemplateNotes();
                 this.customFields_UI_Invoice1.Init("invoices", Metadata, Current_ORMObject, 3);
                 this.customFields_UI_Invoice1.BindCustomFieldViews();
                 // New or edited custom fields are allowed only while the invoice is not recorded
