@@ -67,11 +67,13 @@ namespace DaltaVio
             Load += _InvoiceForm_Load;
         }
 
-        /// <summary>The lists the customer and line editors offer: the contacts, the items the voucher type takes and the units
-        /// of measurement; the shipping purposes of a delivery note and the voucher type's series.</summary>
+        /// <summary>The lists the customer and line editors offer: the contacts, the associates (sales persons), the items the
+        /// voucher type takes and the units of measurement; the shipping purposes of a delivery note and the voucher type's series.</summary>
         void BindLookupLists()
         {
             customersBindingSource.DataSource = ObjectLists.Customers.ToList();
+            salesPersonsBindingSource.DataMember = null;
+            salesPersonsBindingSource.DataSource = ObjectLists.Associates.ToList();
             SetItemsBindDataSource();
             UnitMeasurementsUI.SetupLookupEdit(rlue_unitmeasurement, false, null);
             ShippingPurposeUI.SetupLookupEdit(lue_shippingpurpose.Properties, true, null);
