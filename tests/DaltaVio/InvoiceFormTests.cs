@@ -93,4 +93,33 @@ public class InvoiceFormTests
         // (hidden again: the options screen previews the latest invoice, and a fresh database has no print layout for it)
         Configuration.conn.ExecuteScript("UPDATE [Invoices] SET [invi_visible] = 0 WHERE [invi_code] = @c", Configuration.conn.GetCS(), dbparameters: new[] { Configuration.conn.Db.DbParameter("@c", inv.Code) });
     });
+
+    [Fact] // B5: after an invoice's tab is closed, the ribbon's Καταχώρηση records the invoice in front (the closed tab's
+           // screen no longer answers it: before, the click recorded the closed, already recorded invoice first)
+    public void AClosedInvoiceTab_NoLongerAnswersTheRibbon() => ScreenUi.Run(ui =>
+    {
+        ui.OnModal = f => NewFromMainTests.PickVoucherType(f, 505);
+        NewFromMainTests.AwaitsResumeHere();
+        var main = _Program.mainForm = new Main();
+        _ = main.Handle;
+        Configuration.Out.RestoreApp();
+        ModulesAccess.Init(null, isdemo: true);
+        var before = Application.OpenForms.OfType<UserContainer>().ToList();
+        var first = NewFromMainTests.NewInvoiceTab(main, before);
+        var second = NewFromMainTests.NewInvoiceTab(main, before);
+        var recorded = new System.Collections.Generic.List<InvoiceForm>();
+        foreach (var form in new[] { first, second })
+            form.Metadata.GetButtonByName("Record").postevent = (s, e) => recorded.Add(form);     // (whose Record the click reaches)
+
+        first.Metadata.PrepareBarItems();       // the first invoice in front
+        var record = Assert.IsAssignableFrom<DevExpress.XtraBars.BarItem>(first.Metadata.GetButtonByName("Record").control);   // (the ribbon's Καταχώρηση)
+        typeof(Main).GetMethod("View_DocumentClosed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(main, new object[] { main.DocManager.View, new DevExpress.XtraBars.Docking2010.Views.DocumentEventArgs(main.DocManager.View.Documents.First(d => (d.Control as UserContainer)?.GetMyUserControl == first)) });
+        second.Metadata.PrepareBarItems();      // its tab closed, the second comes to the front
+        record.PerformClick();
+        main.Dispose();
+        _Program.mainForm = null;
+
+        Assert.Equal(new[] { second }, recorded);
+    });
 }

@@ -136,6 +136,53 @@ public class NewFromMainTests
         Assert.NotEqual(0, customers.Count);
     });
 
+    /// <summary>As the user picks a voucher type in New invoice's first dialog (answering the picker only).</summary>
+    internal static bool PickVoucherType(Form f, int code)
+    {
+        var list = ScreenUi.All(f).OfType<ListBox>().FirstOrDefault();
+        if (list == null) return false;
+        list.SelectedItem = list.Items.Cast<tornevo.Core.ORM.Model.VoucherType>().First(v => v.Code == code);
+        ScreenUi.All(f).OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+        return true;
+    }
+
+    /// <summary>The main window's New invoice: the invoice it opens, held in a tab of the main window (null when none opens).</summary>
+    internal static InvoiceForm NewInvoiceTab(Main main, System.Collections.Generic.List<UserContainer> before)
+    {
+        for (int i = 0; i < 50 && !Configuration.Out.Loaded; i++) ScreenUi.Pump(100);
+        typeof(Main).GetMethod("newInvoice_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
+        UserContainer made = null;
+        for (int i = 0; i < 50 && made == null; i++)
+        {
+            ScreenUi.Pump(100);
+            made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is InvoiceForm);
+        }
+        if (made == null) return null;
+        before.Add(made);
+        main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
+        return (InvoiceForm)made.GetMyUserControl;
+    }
+
+    [Fact] // B5: with an invoice open, New invoice opens the new invoice (the open one is another document, not the one asked for)
+    public void NewInvoiceWhileAnInvoiceIsOpen_OpensANewOne() => ScreenUi.Run(ui =>
+    {
+        ui.OnModal = f => PickVoucherType(f, 505);
+        AwaitsResumeHere();
+        var main = _Program.mainForm = new Main();
+        _ = main.Handle;
+        Configuration.Out.RestoreApp();
+        ModulesAccess.Init(null, isdemo: true);
+        var before = Application.OpenForms.OfType<UserContainer>().ToList();
+        var first = NewInvoiceTab(main, before);
+        var second = NewInvoiceTab(main, before);
+        main.Dispose();
+        _Program.mainForm = null;
+
+        Assert.NotNull(first);
+        Assert.NotNull(second);
+        Assert.NotSame(first.Current_ORMObject, second.Current_ORMObject);
+    });
+
     [Fact] // B17: Options opens the company details in a dialog; the user fills them in and Save stores the owner
     public void OptionsSaveTheCompanyDetails() => ScreenUi.Run(ui =>
     {
