@@ -458,7 +458,9 @@ AND       lval_typename = '{0}'";
                 if (vouchertype.IsCommon(VoucherTypeCommon.ExportationWithBreakDown) || vouchertype.IsCommon(VoucherTypeCommon.ExportationWithoutBreakDown)) 
                     lue_shippingpurpose.HideAndForget();
                 else if (shippingPurposeDefaultName is null)
-                    lue_shippingpurpose.Enabled = Current_ORMObject.IsDeliveryNoteFromInvoiceType(true) is null;
+                {
+                    if (Current_ORMObject.IsDeliveryNoteFromInvoiceType(true) is not null) lue_shippingpurpose.Enabled = false;
+                }
                 else Metadata.SetMandatory(lue_shippingpurpose);
                 // (a stored invoice shows its purpose also when its voucher type has no default)
                 if (shippingPurposeDefaultName is not null || SelectedCode > 0)
