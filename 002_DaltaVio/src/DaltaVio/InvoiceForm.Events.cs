@@ -58,6 +58,9 @@ namespace DaltaVio
             Metadata.ApplyDefaultFormButtons("save");
             Metadata.FormButtons.Add(new FormButton("Record", "record", true, true, RecordInvoice, o => !CheckForRecordedInvoice(), null));
             Metadata.FormButtons.Add(new FormButton("Preview", "preview", true, true, (s, e) => PrintPreviewInvoices(new[] { Current_ORMObject }, false), o => SelectedCode > 0, null));
+            // The invoice dialog's (frmEditInvoice) "send to myDATA" and "B2G status" items.
+            Metadata.FormButtons.Add(new FormButton("sendmydata", "sendmydata", true, true, async (s, e) => await SendInvoiceMydata(), Metadata.KeepEnabled, null));
+            Metadata.FormButtons.Add(new FormButton("b2gstatus", "b2gstatus", true, true, async (s, e) => await EditB2GDetails(true), o => IsValidForB2G(), null));
 
             if (parentform != null)
                 SetEndInitOnFormShown(parentform);
@@ -65,14 +68,19 @@ namespace DaltaVio
             Load += _InvoiceForm_Load;
         }
 
-        /// <summary>The lists the customer and line editors offer: the contacts, the items the voucher type takes and the units
-        /// of measurement; and the shipping purposes of a delivery note.</summary>
+        /// <summary>The lists the customer and line editors offer: the contacts, the associates (sales persons), the items the
+        /// voucher type takes and the units of measurement; the shipping purposes of a delivery note and the voucher type's series.</summary>
         void BindLookupLists()
         {
             customersBindingSource.DataSource = ObjectLists.Customers.ToList();
+            salesPersonsBindingSource.DataMember = null;
+            salesPersonsBindingSource.DataSource = ObjectLists.Associates.ToList();
             SetItemsBindDataSource();
             UnitMeasurementsUI.SetupLookupEdit(rlue_unitmeasurement, false, null);
             ShippingPurposeUI.SetupLookupEdit(lue_shippingpurpose.Properties, true, null);
+            lue_series.Properties.DataSource = VoucherType.Series;
+            lue_series.Properties.DisplayMember = nameof(VoucherTypeSeries.Name);
+            lue_series.Properties.ValueMember = nameof(VoucherTypeSeries.Code);
         }
 
         #region Payments and totals
