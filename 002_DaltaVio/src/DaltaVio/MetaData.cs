@@ -128,7 +128,7 @@ namespace DaltaVio
 
 		public void Init()
 		{
-			mandatory_field_is_empty = tornevo.Core.Translations.S("mandatory_field_is_empty");
+			mandatory_field_is_empty = Resource1.mandatory_field_is_empty;
 			controls_with_issues = new Dictionary<string, object>();
 			popup = new PopupMenu();
 			link = new CompositeLink(new DevExpress.XtraPrinting.PrintingSystem());

@@ -364,6 +364,11 @@ namespace DaltaVio
 			{
 				this.HandleEnglishTab();
 			}
+			// Until the English details are made (their tab shown), nothing of them is saved, so their fields are not required.
+			else
+			{
+				this.SetEnglishDetailsMandatory(false);
+			}
 
 
 			if (latestclouddb != null)
@@ -590,6 +595,14 @@ namespace DaltaVio
 			ddw.BindControls(false);
 
 			layoutControl1.EndUpdate();
+
+			SetEnglishDetailsMandatory(true);
+		}
+
+		private void SetEnglishDetailsMandatory(bool mandatory)
+		{
+			foreach (var c in new Control[] { textEdit2, textEdit6, te_cust_english_doy, memoEdit1, textEdit10, textEdit8 })
+				Metadata.SetMandatory(c, mandatory);
 		}
 
 

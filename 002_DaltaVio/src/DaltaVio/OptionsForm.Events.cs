@@ -111,7 +111,11 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 				var res_owner = Customers.Edit(new Provider<Individual>(owner, CurrentVersion), EditOptions.Default);
 				if (!res_owner.Finished && !res_owner.Handled)
 				{
-					Metadata.Validate(res_owner);
+					// On the company's page only: the lists of the other pages hold other records, whose columns bear the
+					// company's property names (the associates' Name).
+					Metadata.Validate(tableLayoutPanel1ConvertedLayout, res_owner);
+					if (!res_owner.Handled)
+						Out.ShowDialog(res_owner.Items.First());
 					return true;
 				}
 

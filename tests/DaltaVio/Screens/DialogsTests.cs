@@ -117,6 +117,40 @@ public class DialogsTests
         }
     });
 
+    [Fact] // the options' error list names each empty field once, in Greek, and on the next attempt only the fields still empty
+    public void TheOptionsErrorListNamesTheFieldsStillEmptyOnce() => ScreenUi.Run(ui =>
+    {
+        ui.OnModal = f =>
+        {
+            var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
+            if (form == null) return false;     // the error list: recorded, closed
+            f.BeginInvoke((System.Action)(() =>
+            {
+                ScreenUi.Pump(1000);
+                Type(form, "cust_afmTextEdit", "094014201");     // (a change, whatever the company holds)
+                Type(form, "cust_nameTextEdit", "");
+                Type(form, "cust_areaTextEdit", "");
+                ((SimpleButton)Named(f, "TopBar_Save")).PerformClick();
+                ScreenUi.Pump();
+                Type(form, "cust_nameTextEdit", "Καφεκοπτείο Β.Ε.");
+                ((SimpleButton)Named(f, "TopBar_Save")).PerformClick();
+                ScreenUi.Pump();
+                form.Metadata.ByPassRequestClosing = true;
+                f.Close();
+            }));
+            return true;
+        };
+        FromMain("options_Click");
+
+        static int Count(string text, string name) => System.Text.RegularExpressions.Regex.Matches(text, name + "\\b").Count;
+        var lists = ui.Dialogs.Where(d => d.Contains(Resource1.Cannot_Save_Please_Check_Errors)).ToArray();
+        Assert.Equal(2, lists.Length);
+        Assert.All(lists, l => Assert.DoesNotContain("mandatory_field_is_empty", l));
+        Assert.Equal((1, 1), (Count(lists[0], "Επωνυμία"), Count(lists[0], "Πόλη")));
+        Assert.Equal((0, 1), (Count(lists[1], "Επωνυμία"), Count(lists[1], "Πόλη")));
+        Assert.Equal(0, Count(lists[0], "Όνομα"));     // (the associates' list, of the finance page, shares the company's property names)
+    });
+
     [Fact] // "Voucher series" opens the options on their vouchers page alone, which lists the voucher types by name
     public void VoucherSeriesOpenOnTheVouchersPageWithTheVoucherTypes() => ScreenUi.Run(ui =>
     {
