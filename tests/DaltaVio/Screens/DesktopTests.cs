@@ -42,6 +42,30 @@ public class DesktopTests
         Assert.Contains(ui.Dialogs, d => d.Contains(Resource1.BackupInReadOnlyMode) || d.Contains(Resource1.BackupRestoreInTrialMode));
     });
 
+    [Fact] // issue 32: the notifications widget lists the notifications stored in the Notifications table; its ⟳ reads them again
+    public void TheNotificationsWidgetListsTheStoredNotifications() => ScreenUi.Run(ui =>
+    {
+        var widget = Widget<NotificationsView_UI>(ScreenUi.MainWindow());
+        var conn = tornevo.Core.Configuration.conn;
+        conn.InsertLocalRecord("Notifications", new System.Data.Common.DbParameter[] {     // a row as the clock check stores it
+            conn.Db.DbParameter("@noti_type", (int)tornevo.Core.ORM.Model.NotificationTypesEnum.Local),
+            conn.Db.DbParameter("@noti_kind", (int)tornevo.Core.ORM.Model.NotificationKindEnum.Local_LocalClockTimeOff),
+            conn.Db.DbParameter("@noti_notes", "issue 32"),
+            conn.Db.DbParameter("@noti_date_created", System.DateTime.Now),
+            conn.Db.DbParameter("@noti_visible", true) });
+        try
+        {
+            widget.ReloadView();
+            ScreenUi.Pump();
+
+            Assert.Contains(((System.Collections.IEnumerable)widget.GridControl.DataSource).Cast<tornevo.Core.ORM.Model.Notification>(), n => n.Notes == "issue 32");
+        }
+        finally
+        {
+            conn.ExecuteScript("DELETE FROM Notifications WHERE noti_notes = @noti_notes", null, false, new[] { conn.Db.DbParameter("@noti_notes", "issue 32") });
+        }
+    });
+
     [Fact] // B49 [LIC]: the help widget offers support, but sending the data to the accountant or to a new PC needs a licence
     public void TheHelpWidgetSendsNoDataWithoutALicence() => ScreenUi.Run(ui =>
     {

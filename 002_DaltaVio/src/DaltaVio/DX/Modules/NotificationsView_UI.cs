@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using DaltaVio.DX.Modules.Reports;
 using tornevo.Core;
+using tornevo.Core.ORM.ListViews;
 using tornevo.Core.ORM.Model;
 
 namespace DaltaVio.DX.Modules
@@ -29,6 +31,15 @@ namespace DaltaVio.DX.Modules
                 // A widget that cannot read its list stays empty instead of breaking the desktop.
                 Log.Exc(e);
             }
+        }
+
+        /// <summary>
+        /// The notifications the program stores (the local ones, such as the clock check, and the
+        /// public and private ones it downloads), newest first.
+        /// </summary>
+        internal override IEnumerable<ITimeValue> GetData(DateTime? from, DateTime? to, DataEntityEnum? datatype = null)
+        {
+            return Configuration.conn.ORMListObject<Notification>("", null, new[] { "noti_date_created desc" }, nocache: true, maxlimit: MaxNotifications);
         }
 
         public void ReloadView()
