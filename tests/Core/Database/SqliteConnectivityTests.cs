@@ -67,4 +67,14 @@ public class SqliteConnectivityTests
     [Fact] // A8 `dbkind:Sqlite`, a new item or customer: the next code's query pads the codes with the kind's own SQL (SQLite has no replicate)
     public void ConnSqlite_PadLeftText() => OnANewFile((conn, cs) =>
         Assert.Equal("000042", conn.QueryScriptList("SELECT " + conn.PadLeftText("0", 6, "'42'") + " AS p", null, cs, true)[0]["p"]));
+
+    [Fact] // A8 `dbkind:Sqlite`, a new invoice: the rows of a list (ObjectLists.GetCustomers) carry integers as int, as SQL CE's do
+    public void ConnSqlite_QueryScriptToDataRows_IntegersAsInt() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 2m) }, IdentityInsert.No, usecreated: false);
+        var row = conn.QueryScriptToDataRows("SELECT note_code, note_amount FROM Notes", null, cs, true)[0];
+        Assert.Equal(1001, (int)row["note_code"]);
+        Assert.Equal(2m, (decimal)row["note_amount"]);
+    });
 }

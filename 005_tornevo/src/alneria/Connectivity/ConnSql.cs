@@ -368,6 +368,7 @@ namespace alneria.Connectivity
 
                             read_schema.Columns.Add(reader.GetName(i), type);
                         }
+                        ConvertColumnsType(read_schema.Columns, reader); // the kind's own column types (SQLite: integers as int)
 
                         // mark logging context
                         logCommandContext.PostConversion();
