@@ -77,4 +77,15 @@ public class SqliteConnectivityTests
         Assert.Equal(1001, (int)row["note_code"]);
         Assert.Equal(2m, (decimal)row["note_amount"]);
     });
+
+    [Fact] // A8 `dbkind:Sqlite`, recording an invoice: a version step that widens a column (Upgrade_2_03_62 on InvoiceSigning) leaves the table its key, numbering and rows
+    public void ConnSqlite_ModifyColumn_KeepsTheKeyNumberingAndRows() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(20) NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", "α") }, IdentityInsert.No, usecreated: false);
+        Assert.False(conn.ModifyDbTableColumn("Notes", "note_text", "nvarchar(250) NULL", cs).HasErrors);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", "β") }, IdentityInsert.No, usecreated: false);
+        var rows = conn.SelectLocalRecords("Notes", null, null, new[] { "note_code" }, cs);
+        Assert.Equal(new object[] { 1001, "α", 1002, "β" }, new[] { rows[0]["note_code"], rows[0]["note_text"], rows[1]["note_code"], rows[1]["note_text"] });
+    });
 }

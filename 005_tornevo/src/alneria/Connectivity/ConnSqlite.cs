@@ -351,28 +351,19 @@ namespace alneria.Connectivity
             Result result = new Result();
             try
             {
-                if (onlyIfExists && !TableExists(tableName, cstring))
+                if (onlyIfExists && !TableColumnExists(tableName, columnName, cstring))
                 {
-                    result.AddError($"Table [" + tableName + "] does not exist. Execution is skipped.", visibility: MessageVisibility.User);
+                    result.AddError($"Column [" + columnName + "] does not exist in table [" + tableName + "]. Execution is skipped.", visibility: MessageVisibility.User);
                     return result;
                 }
-                // SQLite cannot alter a column's type in place, so the table is rebuilt: copy the
-                // definition, drop the table, then recreate it with the changed column. The
-                // rebuilt table has no identity column and no foreign keys, because null and an
-                // empty array are passed.
-                var duptable = "temp_" + tableName;
-                // Only the name and the declared type are carried over; NOT NULL, defaults and
-                // primary-key flags are not.
-                var current_fields = GetTableFieldsResult(tableName, cstring).Select(col => new ColumnDefinition(col["COLUMN_NAME"].ToString(), col["DATA_TYPE"].ToString())).ToArray();
-                // duplicate the table              
-                CreateDbTable(duptable, null, current_fields, Array.Empty<ForeignKeyDefinition>(), cstring: cstring, identity_specification: null, onlyifnotexists: false);
-                // drop the current one
-                ExecuteScript("DROP TABLE [" + tableName + "]", cstring);
-                // Create a new one with appropriate new column specification
-                var new_fields = current_fields.Select(col => col.Column != columnName ? col : new ColumnDefinition(columnName, specification)).ToArray();
-                CreateDbTable(tableName, null, new_fields, Array.Empty<ForeignKeyDefinition>(), cstring: cstring, identity_specification: null, onlyifnotexists: false);
-                // Drop the duplicated    
-                ExecuteScript("DROP TABLE [" + duptable + "]", cstring);
+                // SQLite cannot alter a column in place: the column is added again with the new
+                // specification, its values moved over, and the old one dropped, so the table keeps
+                // its key and numbering, its other columns' definitions, its indices and its rows.
+                var tmpcolumn = columnName + "_tmp";
+                ExecuteScript($"ALTER TABLE [{tableName}] ADD COLUMN [{tmpcolumn}] {specification}", cstring);
+                ExecuteScript($"UPDATE [{tableName}] SET [{tmpcolumn}] = [{columnName}]", cstring);
+                ExecuteScript($"ALTER TABLE [{tableName}] DROP COLUMN [{columnName}]", cstring);
+                ExecuteScript($"ALTER TABLE [{tableName}] RENAME COLUMN [{tmpcolumn}] TO [{columnName}]", cstring);
             }
             catch (Exception E)
             {
