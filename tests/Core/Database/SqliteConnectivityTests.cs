@@ -88,4 +88,14 @@ public class SqliteConnectivityTests
         var rows = conn.SelectLocalRecords("Notes", null, null, new[] { "note_code" }, cs);
         Assert.Equal(new object[] { 1001, "α", 1002, "β" }, new[] { rows[0]["note_code"], rows[0]["note_text"], rows[1]["note_code"], rows[1]["note_text"] });
     });
+
+    [Fact] // A8 `dbkind:Sqlite`, the Sales report: a computed amount (-1 * a money column) is decimal in the rows, as SQL CE gives it, also where SQLite holds a whole amount as an integer; a count stays int
+    public void ConnSqlite_QueryScriptToDataRows_ComputedAmountsAsDecimal() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 20m) }, IdentityInsert.No, usecreated: false);
+        var row = conn.QueryScriptToDataRows("SELECT -1 * note_amount AS negative, COUNT(*) AS n FROM Notes", null, cs, true)[0];
+        Assert.Equal(-20m, (decimal)row["negative"]);
+        Assert.Equal(1, (int)row["n"]);
+    });
 }

@@ -326,7 +326,7 @@ namespace alneria.Connectivity
 
         protected abstract tornevo.Core.Dict[] GetTableFieldsResult(string table, string cstring);
 
-        public virtual void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader)
+        public virtual void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader, string query = null)
         {
         }
 

@@ -368,7 +368,7 @@ namespace alneria.Connectivity
 
                             read_schema.Columns.Add(reader.GetName(i), type);
                         }
-                        ConvertColumnsType(read_schema.Columns, reader); // the kind's own column types (SQLite: integers as int)
+                        ConvertColumnsType(read_schema.Columns, reader, query); // the kind's own column types (SQLite: integers as int, amounts as decimal)
 
                         // mark logging context
                         logCommandContext.PostConversion();

@@ -8,6 +8,7 @@ using System.Data.SqlTypes;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.XPath;
 using DevExpress.Data.Filtering;
@@ -178,12 +179,24 @@ namespace alneria.Connectivity
         }
 
 
-        public override void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader)
+        public override void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader, string query = null)
         {
+            HashSet<string> numeric = null;
+            // The columns the tables declare numeric, decimal, float or money (read when a computed column asks).
+            Func<string, bool> isNumeric = name => (numeric ??= new HashSet<string>(GetTableFieldsResult(null)
+                .Where(f => Regex.IsMatch(f["DATA_TYPE"] as string ?? "", "numeric|decimal|float|real|money", RegexOptions.IgnoreCase))
+                .Select(f => f["COLUMN_NAME"] as string), StringComparer.OrdinalIgnoreCase)).Contains(name);
             columns.Cast<DataColumn>().ToList().
               ForEach(x =>
               {
-                  if (System.Type.GetTypeCode(x.DataType) == System.TypeCode.Int64)
+                  // A computed column (no declared type) holding a real number, or a SUM or AVG, or one
+                  // that reads a numeric or money column (-1 * i.invi_net) is decimal, as SQL CE gives it;
+                  // SQLite gives a whole amount as an integer (and a column whose first value is null as object).
+                  if (query != null && reader.GetDataTypeName(x.Ordinal) == "" && (x.DataType == typeof(double) || (x.DataType == typeof(long) || x.DataType == typeof(object))
+                      && SelectExpressions(query, x.ColumnName).Any(e => Regex.IsMatch(e, @"\b(sum|avg)\s*\(", RegexOptions.IgnoreCase)
+                          || Regex.Matches(e, @"\w+").Cast<Match>().Any(w => isNumeric(w.Value)))))
+                      x.DataType = typeof(decimal);
+                  else if (System.Type.GetTypeCode(x.DataType) == System.TypeCode.Int64)
                   {
                       // Every Int64 column becomes Int32 whatever its data, unlike
                       // ConvertColumnValue, which keeps long for out-of-range values.
@@ -195,6 +208,20 @@ namespace alneria.Connectivity
               });
 
         }
+        /// <summary>
+        /// The select-list expressions of a column, one per part of a union: the text before
+        /// "as name", back to its comma or opening parenthesis.
+        /// </summary>
+        static IEnumerable<string> SelectExpressions(string query, string column) =>
+            Regex.Matches(query, @"\bas\s+\[?" + Regex.Escape(column) + @"\]?(?!\w)", RegexOptions.IgnoreCase)
+            .Cast<Match>().Select(m =>
+            {
+                int start = m.Index - 1;
+                for (int depth = 0; start >= 0 && !(depth == 0 && (query[start] == ',' || query[start] == '(')); start--)
+                    depth += query[start] == ')' ? 1 : query[start] == '(' ? -1 : 0;
+                return query.Substring(start + 1, m.Index - start - 1);
+            });
+
         public override Result CreateDbTable(string table, string column_identity_name, ColumnDefinition[] columns, ForeignKeyDefinition[] foreign_keys, int init_seed = 1000, string cstring = null, string identity_specification = null, bool onlyifnotexists = true)
         {
             // The default identity makes the column SQLite's rowid alias with AUTOINCREMENT, which

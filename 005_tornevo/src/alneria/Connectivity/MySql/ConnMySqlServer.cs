@@ -238,7 +238,7 @@ namespace alneria.Connectivity.MySql
             return (type, val);
         }
 
-        public override void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader)
+        public override void ConvertColumnsType(DataColumnCollection columns, DbDataReader reader, string query = null)
         {
             columns.Cast<DataColumn>()
             .ToList()
