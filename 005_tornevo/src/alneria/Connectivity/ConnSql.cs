@@ -2034,7 +2034,7 @@ ON            {table}
         }
         public override string GetCS(bool usetrialpass = false, string datasource = null)
         {
-            return "Properties.Settings.Default.DBConnectionStringRemote";
+            return tornevo.Core.Properties.Settings.Default.DBConnectionStringRemote;
         }
 
         public override string GetCS_INIT()

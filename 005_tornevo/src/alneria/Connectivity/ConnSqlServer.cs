@@ -19,6 +19,36 @@ public class ConnSqlServer : ConnSql
 {
 	public SqlCredentials Credentials { get; set; }
 
+	/// <summary>
+	/// The server of the settings (DBConnectionStringRemote), reached through its connection string's
+	/// own client (MySqlConnector).
+	/// </summary>
+	public ConnSqlServer()
+	{
+		Db = new alneria.Connectivity.MySql.MySqlDb();
+		DatabaseKind = DatabaseKindEnum.SqlServer;
+		ConnBase.RemoteDB = true;
+	}
+
+	/// <summary>
+	/// The kind's connection (Configuration.ConnCreate), reached once here: when the server the settings
+	/// name can't be reached the start says so, and goes on to the splash.
+	/// </summary>
+	public static ConnBase Create()
+	{
+		var conn = new ConnSqlServer();
+		try
+		{
+			using (var c = new MySqlConnection(conn.GetCS())) c.Open();
+		}
+		catch (Exception ex)
+		{
+			tornevo.Core.Log.Exc(ex);
+			tornevo.Core.Configuration.Out?.ShowError(Resource1.Common_UnableToConnectToServer + " (" + GetValue(conn.GetCS(), "Server") + "): " + ex.Message);
+		}
+		return conn;
+	}
+
 	public override string[] PROXYPROC_Names => _PROXYPROC_Names;
 
 	private static readonly string PROXYPROC_UPDATE = "Proc_ProxyUpdate";
