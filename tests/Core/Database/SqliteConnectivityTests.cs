@@ -67,4 +67,35 @@ public class SqliteConnectivityTests
     [Fact] // A8 `dbkind:Sqlite`, a new item or customer: the next code's query pads the codes with the kind's own SQL (SQLite has no replicate)
     public void ConnSqlite_PadLeftText() => OnANewFile((conn, cs) =>
         Assert.Equal("000042", conn.QueryScriptList("SELECT " + conn.PadLeftText("0", 6, "'42'") + " AS p", null, cs, true)[0]["p"]));
+
+    [Fact] // A8 `dbkind:Sqlite`, a new invoice: the rows of a list (ObjectLists.GetCustomers) carry integers as int, as SQL CE's do
+    public void ConnSqlite_QueryScriptToDataRows_IntegersAsInt() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 2m) }, IdentityInsert.No, usecreated: false);
+        var row = conn.QueryScriptToDataRows("SELECT note_code, note_amount FROM Notes", null, cs, true)[0];
+        Assert.Equal(1001, (int)row["note_code"]);
+        Assert.Equal(2m, (decimal)row["note_amount"]);
+    });
+
+    [Fact] // A8 `dbkind:Sqlite`, recording an invoice: a version step that widens a column (Upgrade_2_03_62 on InvoiceSigning) leaves the table its key, numbering and rows
+    public void ConnSqlite_ModifyColumn_KeepsTheKeyNumberingAndRows() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_text]", "nvarchar(20) NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", "α") }, IdentityInsert.No, usecreated: false);
+        Assert.False(conn.ModifyDbTableColumn("Notes", "note_text", "nvarchar(250) NULL", cs).HasErrors);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_text", "β") }, IdentityInsert.No, usecreated: false);
+        var rows = conn.SelectLocalRecords("Notes", null, null, new[] { "note_code" }, cs);
+        Assert.Equal(new object[] { 1001, "α", 1002, "β" }, new[] { rows[0]["note_code"], rows[0]["note_text"], rows[1]["note_code"], rows[1]["note_text"] });
+    });
+
+    [Fact] // A8 `dbkind:Sqlite`, the Sales report: a computed amount (-1 * a money column) is decimal in the rows, as SQL CE gives it, also where SQLite holds a whole amount as an integer; a count stays int
+    public void ConnSqlite_QueryScriptToDataRows_ComputedAmountsAsDecimal() => OnANewFile((conn, cs) =>
+    {
+        conn.CreateDbTable("Notes", "note_code", new ColumnDefinition[] { ("[note_amount]", "money NULL") }, null, 1000, cs);
+        conn.InsertRecord(cs, "Notes", new[] { conn.Db.DbParameter("@note_amount", 20m) }, IdentityInsert.No, usecreated: false);
+        var row = conn.QueryScriptToDataRows("SELECT -1 * note_amount AS negative, COUNT(*) AS n FROM Notes", null, cs, true)[0];
+        Assert.Equal(-20m, (decimal)row["negative"]);
+        Assert.Equal(1, (int)row["n"]);
+    });
 }

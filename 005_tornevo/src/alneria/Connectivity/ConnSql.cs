@@ -368,6 +368,7 @@ namespace alneria.Connectivity
 
                             read_schema.Columns.Add(reader.GetName(i), type);
                         }
+                        ConvertColumnsType(read_schema.Columns, reader, query); // the kind's own column types (SQLite: integers as int, amounts as decimal)
 
                         // mark logging context
                         logCommandContext.PostConversion();
@@ -2033,7 +2034,7 @@ ON            {table}
         }
         public override string GetCS(bool usetrialpass = false, string datasource = null)
         {
-            return "Properties.Settings.Default.DBConnectionStringRemote";
+            return tornevo.Core.Properties.Settings.Default.DBConnectionStringRemote;
         }
 
         public override string GetCS_INIT()
