@@ -1,7 +1,8 @@
 // Stand-in for DevExpress (v24.2 API): DevExpress.XtraReports (reports, bands, report controls, parameters, layout
 // storage) and DevExpress.DataAccess.ObjectBinding. A plain stand-in: the objects hold what the code sets;
 // CreateDocument lays the texts of the bands (with [Field] placeholders filled from the data source rows) on a page,
-// which the printing system writes as text, PDF or image. Layouts save to and load from XML.
+// where the layout places their controls (PageLayout), which the printing system shows and prints, and writes as text,
+// PDF or image. Layouts save to and load from XML.
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
@@ -291,7 +292,7 @@ namespace DevExpress.XtraReports.UI
             if (binding != null) text = ReportData.Format(ReportData.Value(row, binding.DataMember), binding.FormatString ?? TextFormatString);
             var expr = ExpressionBindings.FirstOrDefault(b => b.PropertyName == "Text");
             if (expr != null) text = ReportData.Format(ReportData.Evaluate(expr.Expression, row), TextFormatString);
-            if (!string.IsNullOrWhiteSpace(text) && !(this is XRTableRow) && !(this is XRTable)) yield return text;
+            if (!string.IsNullOrWhiteSpace(text) && !(this is XRTableRow) && !(this is XRTable)) { PageLayout.Current?.Print(this, text); yield return text; }
             if (this is XRTableRow tr) { var cells = tr.Cells.Cast<XRControl>().SelectMany(c => c.PrintLines(row)).ToList(); if (cells.Count > 0) yield return string.Join("\t", cells); }
             else foreach (var c in Controls.OrderBy(c => c.TopF).ThenBy(c => c.LeftF)) foreach (var l in c.PrintLines(row)) yield return l;
             RaiseAfterPrint();
@@ -374,14 +375,13 @@ namespace DevExpress.XtraReports.UI
         {
             if (!Visible || !RaiseBeforePrint()) yield break;
             var t = PageInfo switch { PageInfo.DateTime => FormatInfo(DateTime.Now), PageInfo.UserName => Environment.UserName, PageInfo.Number => "1", PageInfo.NumberOfTotal => FormatInfo(1, 1), _ => Text };
-            if (!string.IsNullOrEmpty(t)) yield return t;
+            if (!string.IsNullOrEmpty(t)) { PageLayout.Current?.Print(this, t); yield return t; }
         }
         string FormatInfo(params object[] args) => string.IsNullOrEmpty(TextFormatString) ? string.Join(" / ", args) : string.Format(TextFormatString, args);
     }
-    public class XRPanel : XRControl { public PointF LocationF { get; set; } }
+    public class XRPanel : XRControl { }
     public class XRLine : XRControl
     {
-        public DevExpress.Utils.PointFloat LocationF { get; set; }
         public LineDirection LineDirection { get; set; }
         public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; }
         public float LineWidth { get; set; } = 1;
@@ -434,7 +434,9 @@ namespace DevExpress.XtraReports.UI
         internal override IEnumerable<string> PrintLines(object row)
         {
             if (!Visible || !RaiseBeforePrint() || ReportSource == null) return Enumerable.Empty<string>();
-            return ReportSource.BuildLines();
+            var layout = PageLayout.Current;
+            layout?.BeginSubreport(this);
+            try { return ReportSource.BuildLines(); } finally { layout?.EndSubreport(this); }
         }
     }
     public class ParameterBinding
@@ -451,7 +453,6 @@ namespace DevExpress.XtraReports.UI
 
         public ProcessHiddenCellMode ProcessHiddenCellMode { get; set; }
 
-        public DevExpress.Utils.PointFloat LocationF { get; set; }
         public XRTable() { Rows = new XRTableRowCollection(this); }
         public XRTableRowCollection Rows { get; }
         public void AdjustSize() { }
@@ -644,7 +645,7 @@ namespace DevExpress.XtraReports.UI
             var rows = ReportData.Rows(DataSource, DataMember).ToList();
             var first = rows.FirstOrDefault();
             CurrentRow = first;
-            void Emit(BandKind kind, object row) { foreach (var b in Bands.Where(b => b.BandKind == kind)) lines.AddRange(b.BandLines(row)); }
+            void Emit(BandKind kind, object row) { foreach (var b in Bands.Where(b => b.BandKind == kind)) { lines.AddRange(b.BandLines(row)); PageLayout.Current?.PlaceBand(b); } }
             Emit(BandKind.TopMargin, first); Emit(BandKind.ReportHeader, first); Emit(BandKind.PageHeader, first);
             var detail = Bands.Where(b => b.BandKind == BandKind.Detail).ToList();
             var details = Bands.OfType<DetailReportBand>().ToList();
@@ -654,7 +655,7 @@ namespace DevExpress.XtraReports.UI
             {
                 if (filter is not null && row != null && !new DevExpress.Data.Filtering.ExpressionEvaluator(TypeDescriptor.GetProperties(row), filter).Fit(row)) continue;
                 CurrentRow = row; CurrentRowIndex = index++;
-                foreach (var b in detail) lines.AddRange(b.BandLines(row));
+                foreach (var b in detail) { lines.AddRange(b.BandLines(row)); PageLayout.Current?.PlaceBand(b); }
                 // A detail report on the report's own source (or the designer's type-only object source) lists the row's member.
                 foreach (var d in details) { if ((d.DataSource == null || d.DataSource == DataSource || d.DataSource is DevExpress.DataAccess.ObjectBinding.ObjectDataSource { DataSource: Type }) && d.DataMember != null && row != null) d.DataSource = ReportData.Value(row, d.DataMember); lines.AddRange(d.BuildLines()); }
             }
@@ -719,8 +720,9 @@ namespace DevExpress.XtraReports.UI
         {
             DataSourceDemanded?.Invoke(this, EventArgs.Empty);
             PrintingSystem.Pages.Clear();
-            var page = new Page { PageSize = new SizeF(PageWidth, PageHeight), Watermark = Watermark };
-            page.Lines.AddRange(BuildLines());
+            var page = new Page { PageSize = new SizeF(PageWidth, PageHeight), Watermark = Watermark, Dpi = Dpi };
+            var layout = PageLayout.Begin(this);
+            try { page.Lines.AddRange(BuildLines()); } finally { page.Texts.AddRange(layout.End()); }
             PrintingSystem.Pages.Add(page);
         }
         public Task CreateDocumentAsync(System.Threading.CancellationToken token = default) { CreateDocument(); return Task.CompletedTask; }
@@ -774,6 +776,136 @@ namespace DevExpress.XtraReports.UI
         public static XtraReport FromStream(Stream stream) => FromStream(stream, true);
         PrintingSystemBase IDocumentSource.PrintingSystem => PrintingSystem;
         string IDocumentSource.Name => Name;
+    }
+
+    /// <summary>
+    /// Places the texts of the document being created on its page as the layout places their controls: the bands one under
+    /// the other from the top of the page (the top margin band as high as the top margin, the page footer and the bottom
+    /// margin band at the foot of the page), their left edge on the left margin; a control at its place and in its size in
+    /// its band or container (a panel), a table's rows and cells sharing the table's size by their weights, a subreport's
+    /// bands inside the subreport. A control the layout gives no place (it stays at 0,0, where every control starts) goes
+    /// under what its container shows already; one it gives no size (it keeps the 100 x 23 every control starts with)
+    /// reaches to the container's right edge and is as high as its text: so no text lies over another.
+    /// </summary>
+    internal sealed class PageLayout
+    {
+        [ThreadStatic] static PageLayout current;
+        internal static PageLayout Current => current;
+        /// <summary>The bands placed into one area: the page, or a subreport (texts from the area's top left corner).</summary>
+        sealed class Area { public float Left, Width, Cursor; public readonly List<PageText> Texts = new List<PageText>(); public readonly Dictionary<XRControl, object> Printed = new Dictionary<XRControl, object>(); }
+        readonly Stack<Area> areas = new Stack<Area>();
+        readonly XtraReport report;
+        readonly PageLayout outer;
+        readonly Graphics measure = Graphics.FromImage(new Bitmap(1, 1));
+        PageLayout(XtraReport report) { this.report = report; outer = current; }
+        internal static PageLayout Begin(XtraReport report)
+        {
+            var layout = new PageLayout(report);
+            var m = report.Margins;
+            layout.areas.Push(new Area { Left = m.Left, Width = Math.Max(1, report.PageWidth - m.Left - m.Right) });
+            current = layout;
+            return layout;
+        }
+        internal List<PageText> End() { current = outer; measure.Dispose(); return areas.Last().Texts; }
+        /// <summary>A control printed its text in the band being printed.</summary>
+        internal void Print(XRControl control, string text) => areas.Peek().Printed[control] = control is XRLabel { AllowMarkupText: true } ? DevExpress.XtraEditors.DialogLayout.Plain(text) : text;
+        internal void BeginSubreport(XRSubreport s) => areas.Push(new Area { Width = HasSize(s) ? s.WidthF : areas.Peek().Width - s.LeftF });
+        internal void EndSubreport(XRSubreport s) { var area = areas.Pop(); areas.Peek().Printed[s] = area; }
+        static bool HasPlace(XRControl c) => c.LocationFloat.X != 0 || c.LocationFloat.Y != 0;
+        static bool HasSize(XRControl c) => c.SizeF != new SizeF(100, 23);
+        /// <summary>The band just printed goes under the bands before it (its printed texts where its controls stand).</summary>
+        internal void PlaceBand(Band band)
+        {
+            var area = areas.Peek();
+            var texts = new List<PageText>();
+            float height = 0;
+            if (band.Visible) height = Math.Max(band.HeightF, LayOut(band, 0, 0, area.Width, texts, area.Printed));
+            float top = area.Cursor;
+            if (areas.Count == 1)
+            {
+                var m = report.Margins;
+                if (band is TopMarginBand) height = Math.Max(height, m.Top);
+                else if (band is PageFooterBand) top = Math.Max(top, report.PageHeight - m.Bottom - height);
+                else if (band is BottomMarginBand) top = Math.Max(top, report.PageHeight - m.Bottom);
+            }
+            foreach (var t in texts) { t.Bounds.Offset(area.Left, top); area.Texts.Add(t); }
+            area.Cursor = top + height;
+            area.Printed.Clear();
+        }
+        /// <summary>Lays out the children of a control from (x, y) in a width; returns the bottom of what they show.</summary>
+        float LayOut(XRControl container, float x, float y, float width, List<PageText> texts, Dictionary<XRControl, object> printed)
+        {
+            float cursor = y, bottom = y;
+            foreach (var c in container.Controls.OrderBy(c => c.TopF).ThenBy(c => c.LeftF))
+            {
+                if (!c.Visible || c is Band) continue;
+                bool sized = HasSize(c), placed = sized || HasPlace(c);
+                var r = new RectangleF(x + c.LeftF, placed ? y + c.TopF : cursor, sized ? c.WidthF : Math.Max(1, width - c.LeftF), 0);
+                float h = 0;
+                if (c is XRTable table) h = LayOutTable(table, r, sized, texts, printed);
+                else if (printed.TryGetValue(c, out var p) && p is Area sub)
+                {
+                    foreach (var t in sub.Texts) { t.Bounds.Offset(r.X, r.Y); texts.Add(t); }
+                    h = sub.Cursor;
+                }
+                else
+                {
+                    if (p is string text) { h = Measure(c, text, r.Width); texts.Add(Text(c, text, new RectangleF(r.X, r.Y, r.Width, sized ? Math.Max(c.HeightF, h) : h))); }
+                    h = Math.Max(h, LayOut(c, r.X, r.Y + (sized ? 0 : h), r.Width, texts, printed) - r.Y);
+                }
+                if (sized) h = Math.Max(h, c.HeightF);
+                cursor = Math.Max(cursor, r.Y + h);
+                bottom = Math.Max(bottom, r.Y + h);
+            }
+            return bottom;
+        }
+        /// <summary>A table's rows one under the other and their cells side by side, sharing the table's height and width by
+        /// their weights (a row grows to its cells' texts; a table the layout gives no size has rows as high as their texts).</summary>
+        float LayOutTable(XRTable table, RectangleF r, bool sized, List<PageText> texts, Dictionary<XRControl, object> printed)
+        {
+            var rows = table.Rows.Where(row => row.Visible).ToList();
+            double rowWeights = rows.Sum(row => row.Weight);
+            float y = r.Y;
+            foreach (var row in rows)
+            {
+                float rowHeight = sized && rowWeights > 0 ? (float)(table.HeightF * row.Weight / rowWeights) : 0;
+                var cells = row.Cells.ToList();
+                double cellWeights = cells.Sum(c => c.Weight);
+                var laid = new List<(XRTableCell cell, RectangleF bounds, string text)>();
+                float x = r.X;
+                foreach (var cell in cells)
+                {
+                    float w = cellWeights > 0 ? (float)(r.Width * cell.Weight / cellWeights) : 0;
+                    if (cell.Visible && printed.TryGetValue(cell, out var p) && p is string text)
+                    {
+                        rowHeight = Math.Max(rowHeight, Measure(cell, text, w));
+                        laid.Add((cell, new RectangleF(x, y, w, 0), text));
+                    }
+                    x += w;
+                }
+                foreach (var (cell, bounds, text) in laid) texts.Add(Text(cell, text, new RectangleF(bounds.X, bounds.Y, bounds.Width, rowHeight)));
+                y += rowHeight;
+            }
+            return y - r.Y;
+        }
+        static Font FontOf(XRControl c)
+        {
+            for (var k = c; k != null; k = k.Parent) if (k.Font != null) return k.Font.ToFont();
+            return new DXFont("Arial", 9).ToFont();
+        }
+        static Color ColorOf(XRControl c)
+        {
+            for (var k = c; k != null; k = k.Parent) if (!k.ForeColor.IsEmpty) return k.ForeColor;
+            return Color.Black;
+        }
+        PageText Text(XRControl c, string text, RectangleF bounds) => new PageText { Bounds = bounds, Text = text, Font = FontOf(c), Alignment = c.TextAlignment, ForeColor = ColorOf(c), WordWrap = c.WordWrap };
+        /// <summary>The height of a text in a width (report units: the report's Dpi to the inch).</summary>
+        float Measure(XRControl c, string text, float width)
+        {
+            float dpi = report.Dpi > 0 ? report.Dpi : 100;
+            var size = measure.MeasureString(text, FontOf(c), c.WordWrap ? Math.Max(1, (int)(width * measure.DpiX / dpi)) : int.MaxValue);
+            return size.Height * dpi / measure.DpiY;
+        }
     }
 
     /// <summary>Saves a report's control tree (types, names and simple properties) as XML, and reads it back.</summary>
