@@ -45,6 +45,14 @@ namespace tornevo.Core.API
             if (useprovider == MyDATAProviders.Provider_ParochosGR
                 || useprovider == MyDATAProviders.Provider_Welnevex)
             {
+                // The provider's client (the provider and credentials Options keeps), logged in before
+                // the first call that reads it; a failed login is the answer, and nothing is sent.
+                if (APIClient == null && await GetAPIClient() is { HasErrors: true } login)
+                {
+                    Result failed = useprovider == MyDATAProviders.Provider_Welnevex ? new ProviderResultResponse() : new ParochosResultResponse();
+                    failed.Merge(login);
+                    return (ISigningResult)failed;
+                }
 
 
                 if (requestType == TransmissionTypes.SubmitPayments

@@ -294,6 +294,8 @@ namespace tornevo.Core.API
             ORM.Model.ProviderSave[] search_invoices_ar = default;
             var r = new WebRequests.MyData.MyDataResult<ORM.Model.InvoiceSigning[]>(ORM.Model.InvRequestKind.myDATAtornevo_SearchInvoices);
             List<ORM.Model.InvoiceSigning> list = new List<ORM.Model.InvoiceSigning>();
+            // The provider's client, logged in before the search reads it (GetAPIClient).
+            if (APIClient == null && r.Check(await GetAPIClient()).HasErrors) return r;
             foreach (var invorm in invorm_list)
             {
                 var res_search = await APIClient.SearchInvoiceProviderOne<ORM.Model.ProviderSave[]>(failed, failedCause, invorm);

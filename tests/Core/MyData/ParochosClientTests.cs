@@ -9,6 +9,10 @@ using tornevo.Core.WebRequests;
 using tornevo.Core.WebRequests.Parochos;
 using tornevo.External.API.Parochos;
 using Xunit;
+using System.Collections.Generic;
+using Core.Tests.Record;
+using tornevo.Core.ORM.Model.myDATA;
+using static Core.Tests.Invoicing.InvoiceTotalsTests;
 
 namespace Core.Tests.MyData;
 
@@ -73,5 +77,43 @@ public class ParochosClientTests
 
         Assert.True(r.HasErrors);
         Assert.Contains("Invoice not found", r.GetFirstError.Message);
+    }
+
+    [Fact] // C16: with Parochos chosen in the options and no client yet, sending a recorded invoice (SendInvoices' send, behind its trial check) logs in with the options' credentials, sends it with the token and reads back its mark; a failed login is the answer and nothing is sent
+    public void Send_WithParochosChosen_LogsIn_SendsWithTheToken_AndReadsTheMark()
+    {
+        TestDb.Start();
+        var inv = RecordTests.Draft("200000092", Line(1, 10, 0.24m));
+        Assert.True(RecordTests.Record(inv).result.Finished);
+        var back = RecordTests.Reloaded(inv);
+        var doc = Invoices.CreateInvoiceDocObject(back, true, MyDATAProviders.Provider_ParochosGR, null);
+        using var api = new LocalHttp((_, _) => (200, "application/json", "{\"ExternalSystemId\":\"X\",\"Uid\":\"U1\",\"Mark\":400000000000077,\"Status\":\"Completed\"}"));
+        var loggedIn = "{\"Jwt\":\"jwt-3\",\"JwtExpiration\":\"2030-01-01T00:00:00\",\"Url1\":\"" + api.Url.TrimEnd('/') + "\"}";
+        var loginAnswer = (status: 401, body: "{\"Status\":\"Failed\",\"ErrorCode\":\"E401\",\"ErrorMessage\":\"Invalid credentials\"}");
+        using var account = new LocalHttp((_, _) => (loginAnswer.status, "application/json", loginAnswer.body));
+        Invoices.GetProviderOptionItem().SetValue((int)MyDATAProviders.Provider_ParochosGR);                   // the options screen's provider and credentials
+        Configuration.options.GetItem(OptItems.MyDataProvider_Parochos_Creds_UserId).SetValue("user@example.gr");
+        Configuration.options.GetItem(OptItems.MyDataProvider_Parochos_Creds_ApiKey).SetValue("key-1 secret-1");
+        ParochosDeploymentInfo.SetEndpoint(account.Url.TrimEnd('/'), ServiceKindEnum.APIAuthentication);
+        Func<ParochosResultResponse> send = () => (ParochosResultResponse)Invoices.DecideSendInvoices(new List<Invoice> { back }, new List<InvoicesDocDataObject> { doc.Object },
+            TransmissionTypes.IssueInvoice, MyDATAProviders.Provider_ParochosGR, false).GetAwaiter().GetResult();
+        var client = Configuration.APIClient;
+        try
+        {
+            Configuration.APIClient = null;
+            var refused = send();
+            Assert.True(refused.HasErrors);
+            Assert.Equal("/api/account/loginToSubscription", Assert.Single(account.Requests).path);
+            Assert.Empty(api.Requests);
+
+            (Configuration.APIClient, loginAnswer) = (null, (200, loggedIn));
+            var r = send();
+
+            Assert.True(r.Finished, r.ErrorsToString);
+            Assert.Equal(2, account.Requests.Count);
+            Assert.Equal(("/api/send", "Bearer jwt-3"), (Assert.Single(api.Requests).path, api.Requests[0].headers["Authorization"]));
+            Assert.Equal(400000000000077, Assert.IsType<InvoiceTransmissionResponse>(r.Object.Response).Mark);
+        }
+        finally { Configuration.APIClient = client; }
     }
 }
