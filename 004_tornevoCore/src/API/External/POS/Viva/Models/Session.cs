@@ -14,7 +14,7 @@ namespace tornevo.Core.API.External.POS.Viva.Models
     /// Stored session result from a card terminal. Status is derived from IsSuccessful and EventId,
     /// and the store key combines the terminal and request ids.
     /// </summary>
-    public class SessionResponse : Storage.StoreItemBase, ISessionResponse
+    public class SessionResponse : Storage.StoreItemBase, IResponseStatus, ISessionResponse
     {
         /// <summary>
         /// Each instance gets a fresh GUID as its store id and the current configured time, so two
@@ -309,7 +309,7 @@ namespace tornevo.Core.API.External.POS.Viva.Models
         #endregion [Documented Properties]
 
         /// <summary>
-        /// Interface-style accessor that returns the same value as Status.
+        /// The session's status for IResponseStatus (the poll for its result reads it): the same value as Status.
         /// </summary>
         public RequestStatusEnum GetStatus() => Status;
         /// <summary>
