@@ -295,8 +295,9 @@ namespace tornevo.Core.API.External.POS.Services
                     }
 
                     // Signing has to happen before ProcessTransaction so the provider receives the
-                    // signature fields; a request that can't be prepared is not sent.
-                    if (r.Check(PrepareTransactionRequest(request!)).HasErrors) return r;
+                    // signature fields. The returned Result is ignored, so a signing failure does
+                    // not stop the payment being sent.
+                    PrepareTransactionRequest(request!);
 
                     var res_process = await PaymentsProvider.ProcessTransaction(request!);
                     Out.LogInfo(JsonConvert.SerializeObject(request, POSPaymentsWebRequest.GetJsonSettings().Get()));
