@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DaltaVio.DX.Forms;
 using DaltaVio.ORM;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
@@ -376,7 +377,8 @@ namespace DaltaVio.Mod.DigitalClients
         /// <summary>Opens the registry's own window (its records, search and synchronisation).</summary>
         public static void ShowDigitalClientsView()
         {
-            var form = new MainRibbonForm(new DigitalClientService());
+            var form = new MainRibbonForm(new DigitalClientService()) { StartPosition = FormStartPosition.CenterScreen };
+            form.PlaceFormCenter(null, _Program.mainFormNew);   // (a form's default 300x300 holds neither the dashboard nor the client form)
             form.Show(_Program.mainFormNew);
         }
         #endregion

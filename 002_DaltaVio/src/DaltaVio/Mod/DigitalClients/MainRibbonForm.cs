@@ -28,6 +28,7 @@ namespace DaltaVio.Mod.DigitalClients
 
         private LayoutControl _mainLayoutControl;
         private DashboardUserControl _dashboardControl;
+        private DCLClientControlBase _clientControl;
 
         private BarButtonItem _newClientButton;
         private BarButtonItem _refreshButton;
@@ -254,6 +255,7 @@ namespace DaltaVio.Mod.DigitalClients
             _currentView = targetView;
 
             _dashboardControl.Visible = false;
+            if (_clientControl != null) _clientControl.Visible = false;
 
             switch (targetView)
             {
@@ -281,10 +283,35 @@ namespace DaltaVio.Mod.DigitalClients
 
         private void LoadCreateClient()
         {
+            LoadClientControl(null);
         }
 
         private void LoadEditClient(DigitalClientCreate client)
         {
+            LoadClientControl(client);
+        }
+
+        /// <summary>
+        /// The client form (DCLClientControlBase: the record's phases, each submitted to AADE through
+        /// the digital-client service) in the dashboard's place, on a new record (null) or on client.
+        /// </summary>
+        private void LoadClientControl(DigitalClientCreate client)
+        {
+            if (_clientControl == null)
+            {
+                _clientControl = new DCLClientControlBase(this, client?.Code ?? 0, null) { Name = "clientControl" };
+                _mainLayoutControl.Root.Items.Add(new LayoutControlItem
+                {
+                    Control = _clientControl,
+                    Name = "clientLayoutItem",
+                    Size = new System.Drawing.Size(800, 600),
+                    TextSize = new System.Drawing.Size(0, 0),
+                    TextVisible = false
+                });
+            }
+            else
+                _clientControl.Init(client);
+            _clientControl.Visible = true;
         }
 
         /// <summary>
