@@ -170,7 +170,7 @@ namespace DaltaVio.Mod.DigitalClients
                 _generatedItems.Clear();
                 dxErrorProvider1.ClearErrors();
 
-                _propertyControlsCommon = SetupProperties<DigitalClientCreateData, DigitalClientCreateData>(_createData, new[] { lcgBasic, lcg_common_foreign }, true, true, true);
+                _propertyControlsCommon = SetupProperties<DigitalClientCreate, DigitalClientCreateData>(_createData, new[] { lcgBasic, lcg_main }, true, true, true);
                 ts_foreign.IsOn = _createData.IsForeignVehicleRegistrationNumber;
                 SetupServiceTypeGroups();
                 SetupCreateServiceInvoicing(lcg_TabPage_1, _createData);
