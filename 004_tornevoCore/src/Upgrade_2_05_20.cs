@@ -167,7 +167,7 @@ namespace tornevo.Core
                         new ValueTuple<string, string>("dcls_correlateddclid", "BIGINT NULL"),
 
                         // Transmission failure flag
-                        new ValueTuple<string, string>("dcls_transmissionfailure", conn.TypeDecl_Bool(false, false)),
+                        new ValueTuple<string, string>("dcls_transmissionfailure", conn.TypeDecl_Enum(true)),
                         
                         // Comments
                         new ValueTuple<string, string>("dcls_comments", conn.TypeDecl_Text(true, 150)),

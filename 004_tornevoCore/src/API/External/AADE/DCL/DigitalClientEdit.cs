@@ -232,9 +232,9 @@ namespace tornevo.Core.API.External.AADE.DCL
                 int cd = saveResult.AffectedCode;
                 var getResult = DigitalClientEdit.GetByCode<T>(cd);
 
-                // CheckValue also fails when the read-back object is missing; no explicit
-                // assignment to Object appears after it.
-                if (result.CheckValue(getResult).HasErrors)
+                // CheckValue also fails when the read-back object is missing; the read-back
+                // record is the result's object (the callers send it on to AADE).
+                if (result.CheckValue(getResult, true).HasErrors)
                     return result;
             }
             catch (Exception ex)
