@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using DaltaVio.DX.Forms;
 using DaltaVio.ORM;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
@@ -169,7 +170,7 @@ namespace DaltaVio.Mod.DigitalClients
                 _generatedItems.Clear();
                 dxErrorProvider1.ClearErrors();
 
-                _propertyControlsCommon = SetupProperties<DigitalClientCreateData, DigitalClientCreateData>(_createData, new[] { lcgBasic, lcg_common_foreign }, true, true, true);
+                _propertyControlsCommon = SetupProperties<DigitalClientCreate, DigitalClientCreateData>(_createData, new[] { lcgBasic, lcg_main }, true, true, true);
                 ts_foreign.IsOn = _createData.IsForeignVehicleRegistrationNumber;
                 SetupServiceTypeGroups();
                 SetupCreateServiceInvoicing(lcg_TabPage_1, _createData);
@@ -376,7 +377,8 @@ namespace DaltaVio.Mod.DigitalClients
         /// <summary>Opens the registry's own window (its records, search and synchronisation).</summary>
         public static void ShowDigitalClientsView()
         {
-            var form = new MainRibbonForm(new DigitalClientService());
+            var form = new MainRibbonForm(new DigitalClientService()) { StartPosition = FormStartPosition.CenterScreen };
+            form.PlaceFormCenter(null, _Program.mainFormNew);   // (a form's default 300x300 holds neither the dashboard nor the client form)
             form.Show(_Program.mainFormNew);
         }
         #endregion
