@@ -178,7 +178,7 @@ namespace DevExpress.XtraLayout
         public BaseLayoutItem this[string name] => InnerList.Cast<BaseLayoutItem>().FirstOrDefault(i => i.Name == name);
         public int Add(BaseLayoutItem item) { if (List.Contains(item)) return List.IndexOf(item); item.Parent?.Items.Remove(item); item.parent = owner; var i = List.Add(item); owner.ItemAdded(item); return i; }
         public void AddRange(BaseLayoutItem[] items) { foreach (var i in items) Add(i); }
-        public void Remove(BaseLayoutItem item) { if (List.Contains(item)) { List.Remove(item); item.parent = null; owner.Owner?.RequestLayout(); } }
+        public void Remove(BaseLayoutItem item) { if (List.Contains(item)) { var layout = owner.Owner; List.Remove(item); item.parent = null; if (item is LayoutControlItem li && li.Control != null && li.Control.Parent == layout) li.Control.Visible = false; layout?.RequestLayout(); } }   // (a removed item's control is not shown, as its caption is not)
         public bool Contains(BaseLayoutItem item) => List.Contains(item);
         public int IndexOf(BaseLayoutItem item) => List.IndexOf(item);
         public BaseLayoutItem FindByName(string name) => this[name];
@@ -500,7 +500,7 @@ namespace DevExpress.XtraLayout
             bool hasCaption = g.TextVisible && g.GroupBordersVisible && !isRoot && g.tabOwner == null;
             if (hasCaption) { captions.Add((bounds, g)); PlaceHeaderButtons(g, bounds, shown); }
             if (!g.Expanded) return;
-            bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0);
+            bool explicitLayout = kids.Any(k => k.locationSet) || kids.Count == 1 && !kids.Any(k => k.row >= 0) && g.LayoutMode != LayoutMode.Flow;   // (a flow group's items run in rows)
             if (explicitLayout)
             {
                 var hidden = kids.Count < g.Items.Count;
@@ -532,7 +532,7 @@ namespace DevExpress.XtraLayout
                 {
                     var d = place[k];
                     int dy = grown.Where(x => d.Y >= x.bottom).Sum(x => x.extra);
-                    int h = d.Height + (extra > 0 && d.Bottom >= cs.Height && (k as LayoutControlItem)?.Control is DevExpress.XtraGrid.GridControl or DevExpress.XtraPivotGrid.PivotGridControl or DevExpress.XtraTreeList.TreeList or DevExpress.XtraEditors.MemoEdit ? extra : 0);
+                    int h = d.Height + (extra > 0 && d.Bottom >= cs.Height && ((k as LayoutControlItem)?.Control is DevExpress.XtraGrid.GridControl or DevExpress.XtraPivotGrid.PivotGridControl or DevExpress.XtraTreeList.TreeList or DevExpress.XtraEditors.MemoEdit or LayoutControl || k is LayoutGroup && g.LayoutMode == LayoutMode.Table) ? extra : 0);   // (and a nested layout, and a table's cell)
                     var r = new Rectangle(bounds.X + (int)((off.Width + d.X) * sx), bounds.Y + off.Height + d.Y + dy, (int)(d.Width * sx), h);
                     if (k is LayoutControlItem li && li.Control is DevExpress.XtraEditors.LabelControl label && label.AutoSizeMode == DevExpress.XtraEditors.LabelAutoSizeMode.Vertical)
                     {

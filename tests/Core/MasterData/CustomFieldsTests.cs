@@ -2,7 +2,9 @@ using System.Linq;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model;
+using tornevo.Core.ORM.Model.myDATA;
 using Xunit;
+using static Core.Tests.Invoicing.InvoiceTotalsTests;
 
 namespace Core.Tests.MasterData;
 
@@ -38,5 +40,25 @@ public class CustomFieldsTests
         tornevo.Core.PersistentData.CommonLists.ResetCustomFields();     // as the custom-fields screen does after a change
 
         Assert.True(CustomFields.Create("Χρώμα", "items", null, CustomFieldsTypesEnum.Text, false, CustomFieldsListTypesEnum.SingleField).HasErrors);
+    }
+
+    [Fact] // a field added from an invoice is offered to the next invoice of its voucher type (to no other), takes a value, and the value is saved
+    public void InvoiceField_IsOfferedToTheNextInvoiceOfItsType_AndItsValueIsSaved()
+    {
+        TestDb.Start();
+        Assert.True(CustomFields.Create("Αρ. παραγγελίας", "invoices", Sales(InvoiceType.Item11), CustomFieldsTypesEnum.Text, false, CustomFieldsListTypesEnum.SingleField).Finished);
+        tornevo.Core.PersistentData.CommonLists.ResetCustomFields();     // as the custom-fields panel does after a change
+
+        var customer = CustomerEditTests.Saved(CustomerEditTests.Company("800123468"));
+        var inv = Sales(InvoiceType.Item11, Line(1, 10, 0.24m));
+        (inv.CustomerCode, inv.Billto) = (customer.Code, customer.Address);
+        Assert.Contains(inv.GetAllowedCustomFieldsForRecord("invoices"), f => f.cufi_name == "Αρ. παραγγελίας");
+        Assert.DoesNotContain(Sales(InvoiceType.Item21).GetAllowedCustomFieldsForRecord("invoices") ?? new CustomField[0], f => f.cufi_name == "Αρ. παραγγελίας");
+
+        inv.SetCustomFieldValue("Αρ. παραγγελίας", "ΠΑΡ-7");
+        var r = Invoices.Edit(new Provider<Invoice>(inv, 0));
+
+        Assert.True(r.Finished, r.ErrorsToString);
+        Assert.Equal("ΠΑΡ-7", Configuration.conn.ORMObject<Invoice>("invi_code = " + inv.Code, nocache: true).GetCustomFieldValue("Αρ. παραγγελίας"));
     }
 }

@@ -170,7 +170,7 @@ namespace DaltaVio.DX.Controls
 
             // A null argument keeps the previous column count, which is 0 before the first call.
             NumColumns = numcolumns ?? NumColumns;
-            var ui = new ORMObject_UI<T>(this.lcg_customfields, ormobject, tornevo.Core.ORM.FieldTypesEnum.None);
+            var ui = new ORMObject_UI<T>(this.lcg_customfields, ormobject, tornevo.Core.ORM.FieldTypesEnum.CustomFieldsOnly);
 
             // Layout items must exist before metadata.Do runs on lc_inner, and controls are bound
             // before PostDo.
@@ -178,7 +178,7 @@ namespace DaltaVio.DX.Controls
 
             metadata.Do(lc_inner);
 
-            ui.BindControls();
+            ui.BindControls(false);
             metadata.PostDo(lc_inner);
         }
 

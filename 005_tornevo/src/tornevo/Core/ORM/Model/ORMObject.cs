@@ -782,21 +782,31 @@ namespace tornevo.Core.ORM.Model
         }
 
         /// <summary>
-        /// The custom field definitions of entity (sorted as the slots _custom00.. are filled).
-        /// The definitions come from CommonLists.CustomFields, loaded once; forcereload changes
-        /// nothing here.
+        /// The custom field definitions of entity (sorted as the slots _custom00.. are filled) that
+        /// the record allows (ISupportCustomFields.IsAllowedCustomField: an invoice's, those of its
+        /// voucher type). The definitions come from CommonLists.CustomFields, loaded once;
+        /// forcereload changes nothing here.
         /// </summary>
         public CustomField[] GetAllowedCustomFieldsForRecord(string entity, bool forcereload = false)
-            => string.IsNullOrEmpty(entity) ? null : GetSortedcustomfields_ForEntity(entity);
+            => string.IsNullOrEmpty(entity) ? null : GetSortedcustomfields_ForEntity(entity)?.Where(cf => !(this is ISupportCustomFields s) || s.IsAllowedCustomField(cf)).ToArray();
 
         /// <summary>
-        /// Makes sure the slot attributes of this type are read; the slots are tied to the
-        /// definitions by index, so nothing else is to set up.
+        /// Makes sure the slot attributes of this type are read, and that a record that supports
+        /// custom fields knows which definition each slot holds (Cf_PropCode, what Save writes the
+        /// values by): one read without custom values (a new record, or one with none stored yet)
+        /// ties its slots to the definitions by index, as the constructor does for one read with
+        /// values.
         /// </summary>
         public void SetupAllowedCustomFieldsIfEmpty()
         {
             if (!ModelAttributes.ContainsKey(GetType()))
                 GetOrderedProps();
+            if (this is ISupportCustomFields && (Cf_PropCode ??= new List<Tuple<string, int>>()).Count == 0 && DBMetaData.Table != null)
+            {
+                var defs = GetSortedcustomfields_ForEntity(DBMetaData.Table) ?? new CustomField[0];
+                foreach (var p in ModelAttributes[GetType()].Where(p => p.Value.IsCustomField && int.Parse(p.Value.Field) < defs.Length))
+                    Cf_PropCode.Add(new Tuple<string, int>(p.Key.Name, defs[int.Parse(p.Value.Field)].Code));
+            }
         }
 
         /// <summary>
@@ -986,8 +996,7 @@ namespace tornevo.Core.ORM.Model
         {
             conn = conn ?? Configuration.conn;
             var Db = conn.Db;
-            if (!ModelAttributes.ContainsKey(GetType()))
-                this.GetOrderedProps();
+            SetupAllowedCustomFieldsIfEmpty();
                 
             var props = ModelAttributes[GetType()];
 
