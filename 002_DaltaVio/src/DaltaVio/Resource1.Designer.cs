@@ -507,6 +507,24 @@ namespace DaltaVio {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Πίνακας τιμών.
+        /// </summary>
+        internal static string CustomFields_ListType_Grid {
+            get {
+                return ResourceManager.GetString("CustomFields_ListType_Grid", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Μία τιμή.
+        /// </summary>
+        internal static string CustomFields_ListType_SingleField {
+            get {
+                return ResourceManager.GetString("CustomFields_ListType_SingleField", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Πελάτης.
         /// </summary>
         internal static string Customer {

@@ -46,11 +46,15 @@ namespace DaltaVio.DX.Controls
                 var te_name = new TextEdit { Text = cf?.cufi_name ?? "" };
                 te_name.Properties.MaxLength = 50;
                 var ic_type = new ImageComboBoxEdit();
-                ic_type.Properties.Items.AddRange(ControlUtils.CreateImageComboBoxItemsForEnumAttr(typeof(CustomFieldsTypesEnum)));
+                // the kinds the program names (their Description marks them; names in the core's resources)
+                ic_type.Properties.Items.AddRange(Enum.GetValues(typeof(CustomFieldsTypesEnum)).Cast<CustomFieldsTypesEnum>()
+                    .Where(t => typeof(CustomFieldsTypesEnum).GetField(t.ToString()).IsDefined(typeof(System.ComponentModel.DescriptionAttribute), false))
+                    .Select(t => new DevExpress.XtraEditors.Controls.ImageComboBoxItem(tornevo.Core.API.Utils.TranslateUtils.TranslateEnum("CustomFields", t), t, -1)).ToArray());
                 ic_type.EditValue = cf?.cufi_type ?? CustomFieldsTypesEnum.Text;
                 ic_type.Enabled = isnew; // the kind of stored values cannot change
                 var ic_list = new ImageComboBoxEdit();
-                ic_list.Properties.Items.AddRange(ControlUtils.CreateImageComboBoxItemsForEnumAttr(typeof(CustomFieldsListTypesEnum)));
+                ic_list.Properties.Items.AddRange(new[] { new DevExpress.XtraEditors.Controls.ImageComboBoxItem(Resource1.CustomFields_ListType_SingleField, CustomFieldsListTypesEnum.SingleField, -1),
+                    new DevExpress.XtraEditors.Controls.ImageComboBoxItem(Resource1.CustomFields_ListType_Grid, CustomFieldsListTypesEnum.Grid, -1) });
                 ic_list.EditValue = cf?.cufi_list ?? default(CustomFieldsListTypesEnum);
                 ic_list.Enabled = isnew;
                 var ce_required = new CheckEdit { Checked = cf?.cufi_required ?? false };
