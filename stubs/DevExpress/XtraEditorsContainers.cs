@@ -61,12 +61,13 @@ namespace DevExpress.XtraEditors
         internal event EventHandler ShowCalled;
         /// <summary>Under Mono, ShowDialog disables every open form that has a handle before its loop, the forms placed inside
         /// this dialog (TopLevel = false: a UserContainer) too; they are part of the dialog and take input with it.</summary>
-        protected override void OnVisibleChanged(EventArgs e)
+        /// (Before the dialog shows: its controls load as it shows, and take their enabled state then.)
+        protected override void SetVisibleCore(bool value)
         {
-            if (Visible && Modal)
+            if (value && Modal)
                 foreach (var inner in Application.OpenForms.Cast<Form>().Where(f => !f.TopLevel && !f.Enabled && f.TopLevelControl == this).ToList())
                     inner.Enabled = true;
-            base.OnVisibleChanged(e);
+            base.SetVisibleCore(value);
         }
         public override Font Font { get => base.Font; set => base.Font = WindowsFormsSettings.FitSubstitute(value); }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel => DevExpress.LookAndFeel.UserLookAndFeel.Default;

@@ -613,6 +613,7 @@ namespace DevExpress.XtraLayout
                         var page = t.SelectedTabPage;
                         if (page != null)
                         {
+                            PlaceHeaderButtons(page, new Rectangle(r.X, r.Y, r.Width, 22), shown);   // (the page's header buttons: on the tab strip's right)
                             var pr = new Rectangle(r.X, r.Y + 24, r.Width, Math.Max(0, r.Height - 24));
                             var pageKids = page.Items.Where(Shows).ToList();
                             if (pageKids.Any(p => p.locationSet))

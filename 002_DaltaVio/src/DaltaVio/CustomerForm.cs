@@ -479,6 +479,13 @@ WHERE     [cust_code] = " + default(int).ToString());
             EditorHelper.MetaData = Metadata;
             this.InitProvider();
 
+            // The customers' custom fields: their tab shows them, with the new / edit field buttons on its header.
+            FinanceTabPage.Visibility = layoutControlItem3.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+            layoutControlItem3.TextVisible = false;
+            customFields_UI_Customer1.SetEnableNewAction(o => true);
+            customFields_UI_Customer1.SetEnableEditAction(o => true);
+            customFields_UI_Customer1.SetButtonActions(FinanceTabPage);
+
             // The handler is detached while the stored option is applied. This keeps the initial
             // value from running the change logic; it is reattached afterwards, so only user
             // changes trigger it.
