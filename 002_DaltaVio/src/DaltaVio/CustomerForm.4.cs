@@ -301,7 +301,7 @@ WHERE     cust_code = " + Metadata.SelectedCode, null, MetaData.T_MASTER);
             lue_sendmethod.EditValueChanged += lue_sendmethod_EditValueChanged;
         }
 
-        private tornevo.Core.ORM.Model.OptionsItemValue Provider_OptionsSendMethod => tornevo.Core.Configuration.options.GetItem(OptItems.MyDataProvider_Selected);
+        private tornevo.Core.ORM.Model.OptionsItemValue Provider_OptionsSendMethod => tornevo.Core.Configuration.options.GetItem(OptItems.MyDataProvider_tornevo_SendMethod);
 
         private void LoadProvider()
         {
