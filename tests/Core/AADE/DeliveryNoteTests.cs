@@ -5,6 +5,11 @@ using tornevo.Core.ORM.Model.External.AADE.DDN;
 using tornevo.Core.Services.AADE.DigitalDeliveryNote;
 using tornevo.Core.Services.AADE.DigitalDeliveryNote.Integration;
 using Xunit;
+using Core.Tests.MasterData;
+using Core.Tests.Record;
+using tornevo.Core.ORM.Model.myDATA;
+using tornevo.Core.PersistentData;
+using static Core.Tests.Invoicing.InvoiceTotalsTests;
 
 namespace Core.Tests.AADE;
 
@@ -50,5 +55,20 @@ public class DeliveryNoteTests
         Assert.True(r.HasErrors);
         Assert.Contains(r.Items, x => x.Message == "Unknown QR" && x.Code == "312");
         Assert.False(r.Object.IsSyncedWithAADE);
+    }
+
+    [Fact] // a delivery note (9.3: no self-pricing rule of myDATA) with its move purpose is recorded as the invoice form records it
+    public void DeliveryNote_WithItsMovePurpose_IsRecorded()
+    {
+        TestDb.Start();
+        var note = RecordTests.Draft("200000055", Line(2, 25, 0.24m));
+        note.VoucherType = ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == InvoiceType.Item93).Code;
+        (note.IsNotDeliveryNote, note.ShippingPurpose) = (false, ObjectLists.ListOfValues.First(x => x.Type == "shipping_purpose").Code);
+        note.Items[0].UnitMeasurementCode = ObjectLists.ListOfValues.First(x => x.Type == "unitmeasurement").Code;
+
+        var (r, _) = RecordTests.Record(note);
+
+        Assert.True(r.Finished, r.ErrorsToString);
+        Assert.True(RecordTests.Reloaded(note).IsFinal);
     }
 }

@@ -339,7 +339,7 @@ namespace tornevo.Core.ORM.Model
 
         public bool IsIncome => IsSales;
 
-        public bool AllowsSelfPricing => MyDataInvoiceType != null && PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceType.Value, EntityEnum.SelfPricing).Condition != RuleEnum.Empty;
+        public bool AllowsSelfPricing => MyDataInvoiceType != null && (PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceType.Value, EntityEnum.SelfPricing)?.Condition ?? RuleEnum.Empty) != RuleEnum.Empty;
 
         public bool AllowsSelfPricingInEu => MyDataInvoiceTypeInEU != null && PersistentData.ObjectLists_MyData.GetEntityRule(MyDataInvoiceTypeInEU.Value, EntityEnum.SelfPricing).Condition != RuleEnum.Empty;
 
