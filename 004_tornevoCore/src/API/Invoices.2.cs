@@ -112,6 +112,8 @@ namespace tornevo.Core.API
                 newinvoice.VoucherType = invi_type.Value;
                 newinvoice.VoucherTypeSeriesCode = newinvoice.GetVoucherType().DefaultSeriesCode;
                 newinvoice.rel_inv_init_2 = invoice_source.Code;
+                // The invoice of a delivery note moves no goods (the note did), so it is no delivery note itself.
+                newinvoice.IsNotDeliveryNote = true;
                 if (invoice_source.Payments != null)
                     newinvoice.Payments = invoice_source.Payments.Select(x => x.Copy(true)).ToList();
                 if (invoice_source.Items != null)

@@ -503,7 +503,7 @@ namespace DevExpress.MailClient.Win {
             if (AllowTrans(invoices, transdetail)) {
                 // The target type is taken from the first transformation entry, so the array must
                 // not be empty once AllowTrans has passed.
-                var result = tornevo.Core.API.Invoices.Transform(new Provider<tornevo.Core.ORM.Model.Invoice>(invoice, 0L), TransformInvoiceEnum.Transform, transdetail.First().NewVT, null, null);
+                var result = tornevo.Core.API.Invoices.Transform(new Provider<tornevo.Core.ORM.Model.Invoice>(invoice, 0L), TransformInvoiceEnum.CopyChangeType, transdetail.First().NewVT, null, null);
                 if (result.Finished) {
                     EditInvoice(result.Object, true);
                 } else if (!result.Handled) {
@@ -515,7 +515,7 @@ namespace DevExpress.MailClient.Win {
             tornevo.Core.ORM.Model.Invoice[] invoices = GetSelectedInvoices();
             if (invoices == null || invoices.Length > 1) return;
             if (AllowTrans(invoices, transdetail)) {
-                var result = tornevo.Core.API.Invoices.TransformMultiple(invoices, TransformInvoiceEnum.Transform, transdetail.First().NewVT);
+                var result = tornevo.Core.API.Invoices.TransformMultiple(invoices, TransformInvoiceEnum.CopyChangeType, transdetail.First().NewVT);
                 if (result.Finished) {
                     EditInvoice(result.Object, true);
                 } else if (!result.Handled) {
@@ -532,7 +532,7 @@ namespace DevExpress.MailClient.Win {
                 if (invoices != null && invoices.Length == 1) {
                     CopyVoucher(invi_type);
                 } else if (AllowTrans(invoices, TransFromDA)) {
-                    var result = tornevo.Core.API.Invoices.TransformMultiple(invoices, TransformInvoiceEnum.Transform, invi_type);
+                    var result = tornevo.Core.API.Invoices.TransformMultiple(invoices, TransformInvoiceEnum.CopyChangeType, invi_type);
                     if (result.Finished) {
                         EditInvoice(result.Object, true);
                     } else if (!result.Handled) {
@@ -550,7 +550,7 @@ namespace DevExpress.MailClient.Win {
             if (inv == null) return;
             // Passing a target type means a transform into that type. Without one, a same-type
             // copy is made and the confirmation text has no target name.
-            TransformInvoiceEnum kind = invi_type.HasValue ? TransformInvoiceEnum.Transform : TransformInvoiceEnum.Copy;
+            TransformInvoiceEnum kind = invi_type.HasValue ? TransformInvoiceEnum.CopyChangeType : TransformInvoiceEnum.Copy;
             string target = invi_type.HasValue ? tornevo.Core.ORM.Model.VoucherType.GetDisplayName(invi_type.Value, false) : "";
             // The confirmation text is looked up by the kind's name, so every TransformInvoiceEnum
             // used here needs a matching translation key.
