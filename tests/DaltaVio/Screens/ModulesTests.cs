@@ -83,6 +83,88 @@ public class ModulesTests
         Assert.Contains("INV-LIST", File.ReadAllText(pdf));
     }
 
+    [Fact] // B12: the list's Προεπισκόπηση shows the focused invoice on its layout in the print preview, whose PDF holds the invoice
+    public void TheInvoicesPreviewShowsTheInvoiceOnItsLayout()
+    {
+        var inv = DaltaVio.Tests.Screens.ReportsTests.Issued("300000415", "INV-PRV");
+        AppAppearance.InitFonts();                             // the program's fonts, as its start sets them (the preview's report helper reads them)
+        var pdf = Path.Combine(Configuration.app_temp_dir, "preview-" + inv.Code + ".pdf");
+        string text = null;
+        ScreenUi.Run(ui =>
+        {
+            ui.OnModal = f =>
+            {
+                if (!(f is DevExpress.XtraPrinting.Preview.PrintPreviewFormEx preview)) return false;
+                text = preview.PrintingSystem.GetText();
+                preview.PrintingSystem.ExportToPdf(pdf);      // its Export to PDF, past the file dialog
+                return false;
+            };
+            var main = ScreenUi.MainWindow();
+            var module = ScreenUi.Show(main, main.nbgInvoices);
+            var rows = (DevExpress.XtraGrid.Views.Grid.GridView)ScreenUi.All(module).OfType<DevExpress.XtraGrid.GridControl>().First().MainView;
+            rows.FocusedRowHandle = rows.GetRowHandle(ScreenUi.Rows(module).Cast<Invoice>().ToList().FindIndex(i => i.Code == inv.Code));
+
+            main.Getbbi("preview").PerformClick();
+        });
+        var number = Core.Tests.Record.RecordTests.Reloaded(inv).InternalCode;
+        Assert.Contains("INV-PRV", text);                  // the line
+        Assert.Contains("300000415", text);                // the customer's VAT number
+        Assert.Contains(number, text);
+        Assert.Contains("INV-PRV", File.ReadAllText(pdf));
+        Assert.Contains(number, File.ReadAllText(pdf));
+    }
+
+    [Fact] // B11: the invoices' e-mail is sent, with the invoice's PDF attached, through the SMTP server that the settings name
+    public void TheInvoiceEmailIsSentThroughTheSettingsSmtpServer()
+    {
+        var inv = DaltaVio.Tests.Screens.ReportsTests.Issued("300000427", "INV-MAIL");
+        var pdf = InvoiceForm.ExportAllInvoices(new[] { inv }, tornevo.Core.API.CombinationMethod.Pdf).GetAwaiter().GetResult().Object.Single().Item1;
+        var received = new System.Collections.Generic.List<string>();
+        var server = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        server.Start();
+        new System.Threading.Thread(() =>
+        {
+            using var client = server.AcceptTcpClient();
+            using var stream = client.GetStream();
+            var reader = new StreamReader(stream);
+            var writer = new StreamWriter(stream) { NewLine = "\r\n", AutoFlush = true };
+            writer.WriteLine("220 localhost");
+            for (string line; (line = reader.ReadLine()) != null;)
+            {
+                if (line == "DATA") { writer.WriteLine("354 go on"); for (string l; (l = reader.ReadLine()) != "."; ) lock (received) received.Add(l); writer.WriteLine("250 queued"); }
+                else if (line == "QUIT") { writer.WriteLine("221 bye"); break; }
+                else writer.WriteLine("250 ok");
+            }
+        }) { IsBackground = true }.Start();
+        var cs = Configuration.conn.GetCS();
+        Configuration.conn.ExecuteScript("UPDATE [Options] SET [opt_mail_sendtype] = 2, [opt_mail_smtphost] = @host, [opt_mail_smtpport] = @port", cs,
+            dbparameters: new[] { Configuration.conn.Db.DbParameter("@host", "127.0.0.1"), Configuration.conn.Db.DbParameter("@port", ((System.Net.IPEndPoint)server.LocalEndpoint).Port) });
+        tornevo.Core.Program.Init();
+        Configuration.options.UpdateOptionsObjects();
+        var auto = ConsoleOut.AutoResult;
+        ConsoleOut.AutoResult = OutResult.OK;                  // the user confirms the recipients
+        try
+        {
+            var r = DaltaVio.API.EmailClient.Send("Εκδότης", null, "owner@example.com", "customer@example.com", "Αποστολή παραστατικού", "Κείμενο", "<p>Κείμενο</p>", null, new[] { pdf });
+
+            Assert.True(r.Finished, r.ErrorsToString);
+        }
+        finally
+        {
+            ConsoleOut.AutoResult = auto;
+            Configuration.conn.ExecuteScript("UPDATE [Options] SET [opt_mail_sendtype] = NULL", cs);
+            tornevo.Core.Program.Init();
+            Configuration.options.UpdateOptionsObjects();
+            server.Stop();
+        }
+        var message = MimeKit.MimeMessage.Load(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(string.Join("\r\n", received) + "\r\n")));
+        Assert.Equal("customer@example.com", message.To.Mailboxes.Single().Address);
+        var attached = (MimeKit.MimePart)message.Attachments.Single();
+        using var content = new MemoryStream();
+        attached.Content.DecodeTo(content);
+        Assert.Contains("INV-MAIL", System.Text.Encoding.ASCII.GetString(content.ToArray()));
+    }
+
     [Fact] // B43: the digital client register opens from the invoices' ribbon on its dashboard of the stored records
     public void TheDigitalClientRegisterOpensFromTheInvoices() => ScreenUi.Run(ui =>
     {
