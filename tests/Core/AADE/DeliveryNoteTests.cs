@@ -61,7 +61,7 @@ public class DeliveryNoteTests
     public void DeliveryNote_WithItsMovePurpose_IsRecorded()
     {
         TestDb.Start();
-        var note = RecordTests.Draft("200000055", Line(2, 25, 0.24m));
+        var note = RecordTests.Draft("200000608", Line(2, 25, 0.24m));
         note.VoucherType = ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == InvoiceType.Item93).Code;
         (note.IsNotDeliveryNote, note.ShippingPurpose) = (false, ObjectLists.ListOfValues.First(x => x.Type == "shipping_purpose").Code);
         note.Items[0].UnitMeasurementCode = ObjectLists.ListOfValues.First(x => x.Type == "unitmeasurement").Code;
