@@ -112,8 +112,10 @@ namespace DaltaVio.DX.Modules
 						return;
 					}
 				}
-				// Voucher type caches are reset so other screens see the changed series.
+				// Voucher type and series caches are reset so this list and other screens see the
+				// changed series.
 				ObjectLists.ResetVoucherTypes();
+				ObjectLists.ResetVoucherTypeRelated();
 				Reload();
 			}
         }
@@ -258,6 +260,7 @@ namespace DaltaVio.DX.Modules
 				tornevo.Core.Configuration.Out.ShowError(res.GetFirstError.Message, OutChoices.OK);
 			}
 			ObjectLists.ResetVoucherTypes();
+			ObjectLists.ResetVoucherTypeRelated();
 		}
 
 		private BindingList<VoucherTypeSeries> GetDataSourceList()
