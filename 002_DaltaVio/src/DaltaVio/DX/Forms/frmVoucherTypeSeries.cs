@@ -65,6 +65,7 @@ namespace DaltaVio.DX.Forms
             Configuration.Out.LoadingApp();
             voucherTypeSeriesView_UI1.ReloadView();
             Metadata.SetModifiedIfNotDisabled(ModifiedEnum.MODIFIED_NO);
+            voucherTypeSeriesView_UI1.Metadata.SetModifiedIfNotDisabled(ModifiedEnum.MODIFIED_NO);
             Configuration.Out.RestoreApp();
         }
 
