@@ -72,6 +72,21 @@ public class ReportsTests
         Assert.Contains(cells, c => c.Contains("300000206"));
     }
 
+    [Fact] // B29: the sales book lists the recorded invoices of the period (its rows are a union's, whose first part gives its columns no type: the flags and dates take the model's)
+    public void SalesBookListsTheRecordedInvoices()
+    {
+        var code = RecordTests.Reloaded(Issued("300000403", "RPT-BOOK")).InternalCode.Trim();
+        ScreenUi.Run(ui =>
+        {
+            tornevo.Core.ModulesAccess.Init(null, isdemo: true);     // the unregistered start's modules
+
+            var hub = Report(ui, "SalesBookReport");
+
+            var pivot = ScreenUi.All(hub).OfType<DevExpress.XtraPivotGrid.PivotGridControl>().First();
+            Assert.Contains(((System.Collections.IEnumerable)pivot.DataSource).Cast<ReportDataObject>(), r => r.InvoiceCode?.Trim() == code);
+        });
+    }
+
     /// <summary>Answers a save dialog with the file, as a user typing its name and pressing Save.</summary>
     static void SaveAs(Form dialog, string file)
     {

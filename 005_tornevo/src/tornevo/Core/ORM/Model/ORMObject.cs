@@ -353,9 +353,13 @@ namespace tornevo.Core.ORM.Model
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }
                             // A nullable enum takes the stored number as the enum (as the CLR unboxes it);
-                            // an enum saved by name (SaveEnumAsString) takes it back from the name.
+                            // an enum saved by name (SaveEnumAsString) takes it back from the name. A value of
+                            // another type (a union's column, that its first part gives no type: a flag read as a
+                            // number, a date as text) takes the property's type, as SQL CE types the column.
                             var enumtype = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-                            p.SetValue(this, !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
+                            p.SetValue(this, !enumtype.IsEnum && !enumtype.IsInstanceOfType(row[ma.Field]) && row[ma.Field] is IConvertible && typeof(IConvertible).IsAssignableFrom(enumtype)
+                                ? Convert.ChangeType(row[ma.Field], enumtype, System.Globalization.CultureInfo.InvariantCulture)
+                                : !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
                                 : row[ma.Field] is string name ? Enum.Parse(enumtype, name) : Enum.ToObject(enumtype, row[ma.Field]), null);
                         }
                     }
@@ -443,9 +447,13 @@ namespace tornevo.Core.ORM.Model
                                 row[ma.Field] = Decimal.Round((decimal)row[ma.Field], ma.RoundingDecimals, MidpointRounding.AwayFromZero);
                             }                                
                             // A nullable enum takes the stored number as the enum (as the CLR unboxes it);
-                            // an enum saved by name (SaveEnumAsString) takes it back from the name.
+                            // an enum saved by name (SaveEnumAsString) takes it back from the name. A value of
+                            // another type (a union's column, that its first part gives no type: a flag read as a
+                            // number, a date as text) takes the property's type, as SQL CE types the column.
                             var enumtype = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-                            p.SetValue(this, !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
+                            p.SetValue(this, !enumtype.IsEnum && !enumtype.IsInstanceOfType(row[ma.Field]) && row[ma.Field] is IConvertible && typeof(IConvertible).IsAssignableFrom(enumtype)
+                                ? Convert.ChangeType(row[ma.Field], enumtype, System.Globalization.CultureInfo.InvariantCulture)
+                                : !enumtype.IsEnum || row[ma.Field] is Enum ? row[ma.Field]
                                 : row[ma.Field] is string name ? Enum.Parse(enumtype, name) : Enum.ToObject(enumtype, row[ma.Field]), null);
                         }
                     }
