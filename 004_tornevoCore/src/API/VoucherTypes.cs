@@ -154,9 +154,10 @@ public class VoucherTypes:APIClass
 				return res;
 
 			// When no credit name is given, the generic name becomes the translated
-			// "CreditVoucher" followed by the primary's generic name.
-			var names_voucher=(!string.IsNullOrEmpty(provider.CreditName)?provider.CreditName:(Translations.S("CreditVoucher")+" "+res.Object.NameGen));
-			VoucherTypes.UpdateNames(cstring,vtyp_credit.Code,vtyp_credit.IsSales,null,names_voucher,null,"Credit for "+res.Object.NameEnglish,null,null);
+			// "CreditVoucher" followed by the primary's generic name, as the provider gives it
+			// (the names CreateVoucherType has just written are not in the cached messages yet).
+			var names_voucher=(!string.IsNullOrEmpty(provider.CreditName)?provider.CreditName:(Translations.S("CreditVoucher")+" "+provider.NameGen?.Replace("#","")));
+			VoucherTypes.UpdateNames(cstring,vtyp_credit.Code,vtyp_credit.IsSales,null,names_voucher,null,"Credit for "+provider.NameEnglish,null,null);
 			vtyp_credit.vtyp_cancel_voucher=provider.Object.Code;
 			vtyp_credit.SaveChanges(false,false,false,cstring);
 		}
@@ -220,19 +221,19 @@ public class VoucherTypes:APIClass
 			// An explicit newcode overrides the next free code. The same value becomes both the
 			// ListOfValues code and the VoucherTypes code, so the two rows share one key.
 			int code=newcode??GetNext500Code(cstring);
-			int lval_code=connserver.InsertRecord(cstring,"ListOfValues",[
-					connserver.Db.DbParameter("@lval_code",code),
-					connserver.Db.DbParameter("@lval_name",(vtyp.IsSales?1:0)+"_..."),
-					connserver.Db.DbParameter("@lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
+			int lval_code=conn.InsertRecord(cstring,"ListOfValues",[
+					conn.Db.DbParameter("@lval_code",code),
+					conn.Db.DbParameter("@lval_name",(vtyp.IsSales?1:0)+"_..."),
+					conn.Db.DbParameter("@lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
 				],IdentityInsert.IncludePrimaryKey);
 
 			// The identity returned by the insert is dropped; with IdentityInsert.IncludePrimaryKey the row takes
 			// the explicit code, and later lookups rely on that.
 			lval_code=code;
 
-			connserver.InsertRecord(cstring,"VoucherTypes",[
-					connserver.Db.DbParameter("@vtyp_code",code),
-					connserver.Db.DbParameter("@lval_code",lval_code)
+			conn.InsertRecord(cstring,"VoucherTypes",[
+					conn.Db.DbParameter("@vtyp_code",code),
+					conn.Db.DbParameter("@lval_code",lval_code)
 				],IdentityInsert.IncludePrimaryKey);
 
 			vtyp.Code=code;
@@ -246,10 +247,10 @@ public class VoucherTypes:APIClass
 		// and its cancel companion gives "1_512_Cancel". The ListOfValues name is overwritten with
 		// it, replacing the "1_..." placeholder written at insert.
 		var name=(vtyp.IsSales ? 1 : 0)+"_"+code_.ToString()+(iscancel ? "_Cancel" : "")+(iscredit ? "_Credit" : "");
-		var count=connserver.UpdateRecords(cstring,"ListOfValues","lval_code ="+code_.ToString(),[
-				connserver.Db.DbParameter("lval_name",name),
-				connserver.Db.DbParameter("lval_visible",vtyp.Visible),
-				connserver.Db.DbParameter("lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
+		var count=conn.UpdateRecords(cstring,"ListOfValues","lval_code ="+code_.ToString(),[
+				conn.Db.DbParameter("lval_name",name),
+				conn.Db.DbParameter("lval_visible",vtyp.Visible),
+				conn.Db.DbParameter("lval_typename",(vtyp.IsSales ? "invoicetype" : "invoicetype_expenses"))
 			],out updcode,false);
 		
 		// Copies, menu group and names are set up only for a primary type outside migration.

@@ -32,6 +32,15 @@ public class DbUpgradeTests
         finally { Configuration.startup_dir = savedStartup; }
     }
 
+    [Fact] // C44: the 2.04.70 cherry-pick runs step 2.02.36 again on a database that ran it: its custom fields are written again, not refused
+    public void Step_2_02_36_RunsAgainOnADatabaseThatRanIt()
+    {
+        TestDb.Start();
+        Upgrade_2_02_36.Upgrade_Source_2_02_36(Configuration.conn.GetCS());
+
+        Assert.Equal(3, Configuration.conn.QueryScriptList("SELECT cufi_code FROM CustomFields WHERE cufi_code IN (17, 18, 19) AND cufi_visible = 1", null, null, true).Count());
+    }
+
     [Fact] // C44: only the script sections newer than the database's version run, then the new version is recorded
     public void IsFirstRun_RunsTheSectionsNewerThanTheInstalledVersion()
     {

@@ -39,6 +39,20 @@ public class FreshDatabaseTests
         Configuration.conn.QueryScriptList("SELECT cust_code, invi_code, tcud_debit, tcud_credit, tcud_date FROM T_CustomersDebit", null, null, true);
     }
 
+    [Fact] // C44: every version step does its work on the base database the first start builds
+    public void FirstStart_HoldsWhatEveryVersionStepMakes()
+    {
+        TestDb.Start();
+        var conn = Configuration.conn;
+        var vt = ObjectLists.VoucherTypes.ToDictionary(v => v.Code);
+        Assert.NotNull(vt[583].vtyp_credit_voucher);                                               // 2.02.35: ESAETA (a copy of 658), its cancel and credit
+        Assert.Contains(ObjectLists.ItemCategories, c => c.Code == 139);                            // and its category
+        Assert.Equal(3, conn.QueryScriptList("SELECT cufi_code FROM CustomFields WHERE cufi_code IN (17, 18, 19)", null, null, true).Count()); // 2.02.36
+        Assert.Single(conn.QueryScriptList("SELECT flst_code FROM FlowSteps WHERE flst_name = 'SignBoxDllVersion'", null, null, true));  // 2.03.15
+        Assert.Subset(vt.Keys.ToHashSet(), new[] { 662, 666, 700, 704, 708, 712 }.ToHashSet());      // 2.03.38
+        Assert.Single(conn.QueryScriptList("SELECT lval_code FROM ListOfValues WHERE lval_code = 730", null, null, true));             // 2.04.70
+    }
+
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)
         .Where(t => !t.Name.StartsWith("sqlite_")).Select(t => t.Name + ": " + string.Join(", ", t.TableFields.Select(f => f.NAME).OrderBy(n => n))).OrderBy(t => t).ToArray();
 

@@ -86,6 +86,7 @@ namespace DaltaVio.DbInit
                 .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string))
                 .Select(m => (method: m, attr: m.GetCustomAttributes(typeof(UpgradeDbAttribute), true).Cast<UpgradeDbAttribute>().FirstOrDefault()))
                 .Where(m => m.attr != null && (m.attr.Kind & (UpgradeKind.OncePerDb | UpgradeKind.GlobalData | UpgradeKind.AfterUpgrade)) != 0)
+                .Where(m => m.method.DeclaringType != typeof(Upgrade_2_05_77)) // the code's own test of the upgrade runner (it always throws)
                 .OrderBy(m => VersionKey(m.attr.Version))
                 .ThenBy(m => m.attr.Kind.HasFlag(UpgradeKind.OncePerDb) ? 0 : 1)
                 .ToList();
@@ -105,6 +106,7 @@ namespace DaltaVio.DbInit
             settings[nameof(settings.DB_INITConnectionString)] = $"Data Source={source};Password=;Persist Security Info=True";
             try
             {
+                LoadVoucherCopies(conn);
                 foreach (var (method, attr) in steps)
                 {
                     try
@@ -144,6 +146,17 @@ namespace DaltaVio.DbInit
                 tornevo.Core.PersistentData.ObjectLists.ResetItems();
                 tornevo.Core.PersistentData.ObjectLists.ResetInvoiceTypeItems();
             }
+        }
+
+        /// <summary>
+        /// The voucher copies' list values, as the program holds them (Data.Init) when a step makes a voucher
+        /// type; read once DB_INIT is the build's copy (Data's first use reads DB_INIT).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void LoadVoucherCopies(alneria.Connectivity.ConnBase conn)
+        {
+            foreach (var c in conn.QueryScriptList("select lval_code, lval_name from [ListOfValues] where lval_visible = 1 and lval_typename = 'invoicecopy'", null, conn.GetCS(), true))
+                tornevo.Core.Data.VoucherCopies[(VoucherCopiesEnum)Enum.Parse(typeof(VoucherCopiesEnum), (string)c["lval_name"], true)] = (int)c["lval_code"];
         }
 
         /// <summary>A version ("2.04.14b", "Master_2_01_25") as a sortable key.</summary>

@@ -1233,7 +1233,8 @@ WHERE       1 = 1 " +
                 {
                     command.Transaction = CurrentTransaction;
 
-                    if (useidentityinsert == IdentityInsert.IncludePrimaryKey)
+                    // The given key is written; without one, the next internal code is.
+                    if (useidentityinsert == IdentityInsert.IncludePrimaryKey && !@params.Any(x => x.ParameterName.TrimStart('@').EqNoCase(GetPrimaryKey(cstring, table))))
                     {
                         List<DbParameter> p = new List<DbParameter>(@params);
                         var nextCodeAr = GetNextInternalCode(table, cstring);

@@ -23,6 +23,18 @@ namespace alneria.API.DBTasks.Upgrade
             this.NewCode = cufi_newcode;
         }
 
+        /// <summary>
+        /// A field of the step's code for the same entity is the step's own, from an earlier run (the
+        /// 2.04.70 cherry-pick runs 2.02.36 again on a database that ran it): it is written again, as
+        /// ExecuteMethod writes it (an upsert keyed on cufi_code); another field of that code fails the check.
+        /// </summary>
+        public override Result<bool> Check(string cs, bool? stopiftrue = null)
+        {
+            var own = conn.ORMObject<CustomField>($"cufi_code = {NewCode} AND cufi_entity = @cufi_entity",
+                new() { { "@cufi_entity", InputObj?.cufi_entity?.ToLower() ?? string.Empty } }, null, cs);
+            return own != null ? new Result<bool>() : base.Check(cs, stopiftrue);
+        }
+
         public override Result<CustomField> ExecuteMethod(string cs)
         {
             var d = new Result<CustomField>();

@@ -77,9 +77,15 @@ public class Flow : ORMObject
     public static FlowsEnum GetByFlowStepName(FlowStepsEnum flowstep)
     {
         // Drops the first and last underscore-separated parts of the step name and prefixes
-        // "FLOW_"; First throws when no FlowsEnum value matches.
-        var search_name = "FLOW_" + flowstep.ToString().Split("_").Skip(1).SkipLast(1).ToText("_");
-        var ret = EnumUtils.GetAllValues<FlowsEnum>().First(x => x.ToString() == search_name);
+        // "FLOW_". A step that no flow is named after is of the flow its name begins with: the
+        // service provider's sending steps (STEP_SERVICEPROVIDER_SEND_*) of FLOW_SERVICEPROVIDER_INVOICES,
+        // the sign box's check (SignBoxDllVersion) of SignBox; First throws when none matches.
+        var name = flowstep.ToString();
+        var search_name = "FLOW_" + name.Split("_").Skip(1).SkipLast(1).ToText("_");
+        var flows = EnumUtils.GetAllValues<FlowsEnum>();
+        var ret = flows.FirstOrDefault(x => x.ToString() == search_name);
+        if (ret.ToString() != search_name)
+            ret = flows.First(x => name.StartsWith(x.ToString()) || x.ToString().StartsWith("FLOW_" + name.Split("_").ElementAtOrDefault(1) + "_"));
         return ret;
     }
 }
