@@ -39,7 +39,7 @@ public class FreshDatabaseTests
         Configuration.conn.QueryScriptList("SELECT cust_code, invi_code, tcud_debit, tcud_credit, tcud_date FROM T_CustomersDebit", null, null, true);
     }
 
-    [Fact] // C44: every version step does its work on the base database the first start builds
+    [Fact] // C44: every version step does its work on the base database the first start builds, and the voucher types the code names by code are there
     public void FirstStart_HoldsWhatEveryVersionStepMakes()
     {
         TestDb.Start();
@@ -51,6 +51,8 @@ public class FreshDatabaseTests
         Assert.Single(conn.QueryScriptList("SELECT flst_code FROM FlowSteps WHERE flst_name = 'SignBoxDllVersion'", null, null, true));  // 2.03.15
         Assert.Subset(vt.Keys.ToHashSet(), new[] { 662, 666, 700, 704, 708, 712 }.ToHashSet());      // 2.03.38
         Assert.Single(conn.QueryScriptList("SELECT lval_code FROM ListOfValues WHERE lval_code = 730", null, null, true));             // 2.04.70
+        // the items' default voucher types (Items.DecideDefaultVoucherTypes)
+        Assert.Subset(vt.Keys.ToHashSet(), tornevo.Core.API.Items.DefaultVoucherTypesForSales_ProductsGoods.Concat(tornevo.Core.API.Items.DefaultVoucherTypesForPurchases_ProductsGoods).ToHashSet());
     }
 
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)

@@ -1,3 +1,4 @@
+using System.Linq;
 using tornevo.Core;
 using tornevo.Core.API;
 using tornevo.Core.ORM.Model.myDATA;
@@ -26,5 +27,21 @@ public class InventoryTests
             Assert.Contains(ModulesAccess.GetProductDescription(), refused.GetFirstError.Message);
         }
         finally { ModulesAccess.Init(null, isdemo: true); }
+    }
+
+    [Fact] // C34: a goods item's purchase pair ('Δημιουργία είδους αγορών') is made with the purchases' default voucher types (Items.DefaultVoucherTypesForPurchases_ProductsGoods)
+    public void GoodsItem_GetsItsPurchasePair()
+    {
+        TestDb.Start();
+        ModulesAccess.Init(null, isdemo: true);
+        var item = new tornevo.Core.ORM.Model.Item { Visible = true, IsSales = true, CodeName = "INV-PAIR", Description = "Είδος αποθήκης", CategoryBooks = 224 };
+        var saved = Items.Edit(new Provider<tornevo.Core.ORM.Model.Item>(item, 0), false);
+        Assert.True(saved.Finished, saved.ErrorsToString);
+
+        var pair = Items.ProcessItemPairCreationForInventory(item, false);
+
+        Assert.True(pair.Finished, pair.ErrorsToString);
+        Assert.False(pair.Object.IsSales);
+        Assert.Equal(Items.DefaultVoucherTypesForPurchases_ProductsGoods.OrderBy(c => c), pair.Object.IncludeinInvoices.Split(',').Select(int.Parse).OrderBy(c => c));
     }
 }
