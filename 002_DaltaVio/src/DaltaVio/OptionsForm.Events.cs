@@ -70,7 +70,8 @@ WHERE     [opt_code] = {0}", null, MetaData.T_DETAILS);
 
 			// The name column shows each voucher type's lval_code by the voucher type's name.
 			repositoryItemLookUpEdit3.DataSource = ObjectLists.VoucherTypes.Select(p => new { p.lval_code, lval_name = p.Name }).ToList();
-			voucherTypesBindingSource.DataSource = ObjectLists.VoucherTypes;
+			// A type's cancel and credit vouchers are set on its row (their start numbers' columns), not listed.
+			voucherTypesBindingSource.DataSource = ObjectLists.VoucherTypes.Where(v => v.vtyp_relative == null).ToList();
 			treeListVoucherTypes.ExpandAll();
 
 			ResetAssociatesDatasource();

@@ -51,8 +51,9 @@ public class FreshDatabaseTests
         Assert.Single(conn.QueryScriptList("SELECT flst_code FROM FlowSteps WHERE flst_name = 'SignBoxDllVersion'", null, null, true));  // 2.03.15
         Assert.Subset(vt.Keys.ToHashSet(), new[] { 662, 666, 700, 704, 708, 712 }.ToHashSet());      // 2.03.38
         Assert.Single(conn.QueryScriptList("SELECT lval_code FROM ListOfValues WHERE lval_code = 730", null, null, true));             // 2.04.70
-        // the items' default voucher types (Items.DecideDefaultVoucherTypes)
+        // the items' default voucher types (Items.DecideDefaultVoucherTypes), and an invoice's cancel and credit
         Assert.Subset(vt.Keys.ToHashSet(), tornevo.Core.API.Items.DefaultVoucherTypesForSales_ProductsGoods.Concat(tornevo.Core.API.Items.DefaultVoucherTypesForPurchases_ProductsGoods).ToHashSet());
+        Assert.True(vt[505].HasCreditVoucher?.Enabled == true && vt[505].HasCancelVoucher?.Enabled == true);
     }
 
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)

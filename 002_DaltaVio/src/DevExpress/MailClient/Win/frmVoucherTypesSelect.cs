@@ -7,7 +7,8 @@ namespace DevExpress.MailClient.Win {
     using tornevo.Core.PersistentData;
 
     /// <summary>
-    /// Picks the voucher type of a new invoice from the flat list of the active voucher types.
+    /// Picks the voucher type of a new invoice from the flat list of the active voucher types (not the
+    /// cancel and credit vouchers, which an invoice's Cancel and Credit make).
     /// OK (or a double click) returns the type in Code.
     /// </summary>
     public class frmVoucherTypesSelect : MyNotDirectXForm, ICaption<int> {
@@ -18,7 +19,7 @@ namespace DevExpress.MailClient.Win {
             Size = new System.Drawing.Size(480, 620);
             StartPosition = FormStartPosition.CenterParent;
             list.DisplayMember = nameof(VoucherType.Caption);
-            list.DataSource = ObjectLists.VoucherTypes.Where(v => v.Enabled && !v.IsNotActiveByUser && v.AvailableInModuleResult.Finished).ToList();
+            list.DataSource = ObjectLists.VoucherTypes.Where(v => v.IsInitial && v.Enabled && !v.IsNotActiveByUser && v.AvailableInModuleResult.Finished).ToList();
             list.DoubleClick += (s, e) => { if (list.SelectedItem != null) { DialogResult = DialogResult.OK; Close(); } };
             var buttons = new PanelControl { Dock = DockStyle.Bottom, Height = 40 };
             var ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right, Width = 100 };
