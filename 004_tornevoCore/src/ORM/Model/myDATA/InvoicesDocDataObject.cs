@@ -126,6 +126,7 @@ namespace tornevo.Core.ORM.Model.myDATA
             if (orminvoice is Invoice invoice)
             {
                 DocumentType = invoice.DocumentType;
+                CustomerName = invoice.CustomerFK?.FullName;
                 // B2G needs both a provider with B2G enabled and a finished B2G validation of the
                 // invoice. A missing provider counts as not enabled.
                 IsB2G = (invoice.GetActualProvider()?.B2GEnabled ?? false) && invoice.IsValidForB2G().Finished;
@@ -657,10 +658,16 @@ namespace tornevo.Core.ORM.Model.myDATA
             get => this.AadeBookInvoiceType?.counterpart != null ? this.AadeBookInvoiceType.counterpart.vatNumber : "-";
         }
 
+        /// <summary>
+        /// A Greek counterpart is sent without its name (Invoices.CreatePartyTypeBase): the invoice's customer is shown.
+        /// </summary>
         public string master_counterPart_name
         {
-            get => this.AadeBookInvoiceType?.counterpart != null ? this.AadeBookInvoiceType.counterpart.name : "-";
+            get => this.AadeBookInvoiceType?.counterpart != null ? this.AadeBookInvoiceType.counterpart.name ?? CustomerName : "-";
         }
+
+        /// <summary>The name of the invoice's customer (the ORM invoice the document is made of).</summary>
+        public string CustomerName { get; private set; }
 
         public decimal master_totalNetValue
         {

@@ -1397,11 +1397,11 @@ namespace DaltaVio.DX.Modules.Reports
                 }
                 
             }
-            else if (!e.IsColumn && e.ValueType == PivotGridValueType.Value && e.Field != null && (((DevExpress.XtraPivotGrid.PivotGridField)(e.Field)).Caption == "ReportSalesMonthBook" || ((DevExpress.XtraPivotGrid.PivotGridField)(e.Field)).Caption == "ReportPurchasesMonthBook"))
+            else if (!e.IsColumn && e.ValueType == PivotGridValueType.Value && e.Field != null && e.Field.FieldName == "MonthBook")
             {
                 e.DisplayText = string.Empty;
             }
-            else if (!e.IsColumn && e.ValueType == PivotGridValueType.Value && e.Field != null && (((DevExpress.XtraPivotGrid.PivotGridField)(e.Field)).Caption == "ReportSalesPeriodBook" || ((DevExpress.XtraPivotGrid.PivotGridField)(e.Field)).Caption == "ReportPurchasesPeriodBook"))
+            else if (!e.IsColumn && e.ValueType == PivotGridValueType.Value && e.Field != null && e.Field.FieldName == "PeriodBook")
             {
                 e.DisplayText = string.Empty;
             }
