@@ -56,6 +56,25 @@ public class FreshDatabaseTests
         Assert.True(vt[505].HasCreditVoucher?.Enabled == true && vt[505].HasCancelVoucher?.Enabled == true);
     }
 
+    [Fact] // B9: the base database keeps the keys its model declares (Invoices.cust_code -> Customers), through which a customer's delete finds its invoices and is refused (MetaData.CheckForRelativeRecords: the keys to a customer)
+    public void FirstStart_KeepsTheKeysTheModelDeclares()
+    {
+        var inv = DaltaVio.Tests.Screens.ReportsTests.Issued("300000704", "KEYS-1");
+        var customers = Configuration.conn.GetTable("Customers", null, false, null, alneria.Connectivity.TableTypeEnum.Table);
+        customers.LoadTableReferencedFK();
+        Assert.Contains(customers.TableReferencedFK, k => k.TABLE_NAME == "Invoices" && k.COLUMN_NAME == "cust_code" && k.RelationshipType == tornevo.Core.ORM.RelationshipType.IndividualFK);
+
+        var shown = new ScriptedOut();
+        var saved = Configuration.Out;
+        Configuration.Out = shown;
+        try
+        {
+            Assert.True(new DaltaVio.MetaData(new DaltaVio.MyUserControl(), null).CheckForRelativeRecords("cust_code", inv.CustomerCode, null, "Customers"));
+            Assert.Contains(shown.Shown, s => s.text.Contains("δεν μπορεί να διαγραφεί"));
+        }
+        finally { Configuration.Out = saved; }
+    }
+
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)
         .Where(t => !t.Name.StartsWith("sqlite_")).Select(t => t.Name + ": " + string.Join(", ", t.TableFields.Select(f => f.NAME).OrderBy(n => n))).OrderBy(t => t).ToArray();
 

@@ -248,6 +248,7 @@ namespace DaltaVio.DbInit
         {
             var assemblies = new[] { typeof(ORMObject).Assembly, typeof(DbInitBuilder).Assembly }.Distinct();
             var tables = new Dictionary<string, (string key, Dictionary<string, string> columns, string versions)>(StringComparer.OrdinalIgnoreCase);
+            var references = new List<(string table, string column, Type type)>();
             foreach (var type in assemblies.SelectMany(SafeTypes))
             {
                 if (!typeof(ORMObject).IsAssignableFrom(type) || type.IsGenericTypeDefinition)
@@ -288,6 +289,10 @@ namespace DaltaVio.DbInit
                         continue;
                     if (!t.columns.ContainsKey(field))
                         t.columns[field] = SqlType(kv.Key.PropertyType, ma);
+                    // The record a field names (ReferencedEntityType): a foreign key, where the field may hold
+                    // none (null; a field that can't writes 0 for none, which no key would take).
+                    if (ma.ReferencedEntityType != null && Nullable.GetUnderlyingType(kv.Key.PropertyType) != null)
+                        references.Add((meta.Table, field, ma.ReferencedEntityType));
                 }
             }
 
@@ -319,7 +324,11 @@ namespace DaltaVio.DbInit
                 var cols = kv.Value.columns.Where(c => !string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)).ToList();
                 if (key == null && cols.Count == 0)
                     continue;
-                script.Add(CreateTable(kv.Key, key, cols, null));
+                var keys = references.Where(r => string.Equals(r.table, kv.Key, StringComparison.OrdinalIgnoreCase))
+                    .Select(r => (r.column, table: ORMObject.GetDBMetadata(r.type)?.Table)).Distinct()
+                    .Where(r => r.table != null && tables.TryGetValue(r.table, out var rt) && rt.key != null)
+                    .Select(r => (r.column, r.table, key: tables[r.table].key)).ToList();
+                script.Add(CreateTable(kv.Key, key, cols, null, keys));
                 if (!string.IsNullOrEmpty(kv.Value.versions) && !tables.ContainsKey(kv.Value.versions))
                 {
                     // The versions table keeps every state of a record: its own identity, the
@@ -341,7 +350,7 @@ namespace DaltaVio.DbInit
             catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
         }
 
-        static string CreateTable(string table, string key, List<KeyValuePair<string, string>> columns, string versionsOf)
+        static string CreateTable(string table, string key, List<KeyValuePair<string, string>> columns, string versionsOf, List<(string column, string table, string key)> references = null)
         {
             var sb = new StringBuilder();
             sb.Append("CREATE TABLE [").Append(table).Append("] (");
@@ -352,6 +361,9 @@ namespace DaltaVio.DbInit
             // the owner and its options with only a key and reads them back as visible ones
             // (Deployment.CreateNewOwnerRecord), and the model unboxes flags as bool.
             parts.AddRange(columns.Select(ColumnDecl));
+            // The keys of the records its fields name, as SQL CE keeps them (named <table>_<column>).
+            parts.AddRange((references ?? new List<(string column, string table, string key)>()).Select(r =>
+                $"CONSTRAINT [{table.ToLowerInvariant()}_{r.column}] FOREIGN KEY ([{r.column}]) REFERENCES [{r.table}] ([{r.key}])"));
             sb.Append(string.Join(", ", parts)).Append(")");
             return sb.ToString();
         }

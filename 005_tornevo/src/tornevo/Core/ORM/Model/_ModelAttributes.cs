@@ -306,6 +306,9 @@ public class ModelAttributes : DescriptionAttribute, Attributes.IGroupAttributeA
     {
       if (RelationshipType == RelationshipType.None)
         return RelationshipType.Association;
+      // A key to a customer (an Individual): the references a customer's delete looks for (MetaData.CheckForRelativeRecords).
+      else if (RelationshipType == RelationshipType.FK && typeof(Individual).IsAssignableFrom(ReferencedEntityType))
+        return RelationshipType.IndividualFK;
 
       else
         return RelationshipType;
