@@ -577,10 +577,11 @@ namespace tornevo.Core.ORM.Model
                 }
                 else
                 {
-                    var totalsub = TransactionToCustomer == TransactionTypeEnum.NegativeDebit ? true : false;
-                    // The result is Send when positive amounts meet a non-NegativeDebit type, or
-                    // negative amounts meet NegativeDebit. Otherwise it is Receive. For example,
-                    // NegativeCredit gives 0 == 1, which is false, so it returns Receive.
+                    // The goods go the way of the amounts: out with a debit (a sale), in with a credit
+                    // (a purchase, a credit to the supplier), and back with a negative one (a sale's
+                    // cancel or credit, NegativeDebit, takes them in; a purchase's, NegativeCredit,
+                    // sends them back).
+                    var totalsub = TransactionToCustomer == TransactionTypeEnum.Credit || TransactionToCustomer == TransactionTypeEnum.NegativeCredit;
                     if ((HasPositiveAmounts() ? 1 : 0) == (totalsub ? 0 : 1))
                         return QuantityTransaction.Send;
                     else
