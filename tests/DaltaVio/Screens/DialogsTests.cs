@@ -103,7 +103,7 @@ public class DialogsTests
         FromMain("voucherStartRBItem_ItemClick");
 
         Assert.Equal(new[] { "VouchersTabPage", "VouchersTabPage" }, pages);
-        Assert.Equal(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Select(v => v.Name).OrderBy(n => n), names.OrderBy(n => n));   // (the tree lists each under its group)
+        Assert.Equal(tornevo.Core.PersistentData.ObjectLists.VoucherTypes.Where(v => v.vtyp_relative == null).Select(v => v.Name).OrderBy(n => n), names.OrderBy(n => n));   // (the tree lists each under its group; a cancel or credit voucher is its type's row's)
         Assert.Contains("Τιμολόγιο Πώλησης", names);
     });
 
