@@ -60,6 +60,42 @@ public class FreshDatabaseTests
         }
     }
 
+    [Fact] // C44: every version step does its work on the base database the first start builds, and the voucher types the code names by code are there
+    public void FirstStart_HoldsWhatEveryVersionStepMakes()
+    {
+        TestDb.Start();
+        var conn = Configuration.conn;
+        var vt = ObjectLists.VoucherTypes.ToDictionary(v => v.Code);
+        Assert.NotNull(vt[583].vtyp_credit_voucher);                                               // 2.02.35: ESAETA (a copy of 658), its cancel and credit
+        Assert.Contains(ObjectLists.ItemCategories, c => c.Code == 139);                            // and its category
+        Assert.Equal(3, conn.QueryScriptList("SELECT cufi_code FROM CustomFields WHERE cufi_code IN (17, 18, 19)", null, null, true).Count()); // 2.02.36
+        Assert.Single(conn.QueryScriptList("SELECT flst_code FROM FlowSteps WHERE flst_name = 'SignBoxDllVersion'", null, null, true));  // 2.03.15
+        Assert.Subset(vt.Keys.ToHashSet(), new[] { 662, 666, 700, 704, 708, 712 }.ToHashSet());      // 2.03.38
+        Assert.Single(conn.QueryScriptList("SELECT lval_code FROM ListOfValues WHERE lval_code = 730", null, null, true));             // 2.04.70
+        // the items' default voucher types (Items.DecideDefaultVoucherTypes), and an invoice's cancel and credit
+        Assert.Subset(vt.Keys.ToHashSet(), tornevo.Core.API.Items.DefaultVoucherTypesForSales_ProductsGoods.Concat(tornevo.Core.API.Items.DefaultVoucherTypesForPurchases_ProductsGoods).ToHashSet());
+        Assert.True(vt[505].HasCreditVoucher?.Enabled == true && vt[505].HasCancelVoucher?.Enabled == true);
+    }
+
+    [Fact] // B9: the base database keeps the keys its model declares (Invoices.cust_code -> Customers), through which a customer's delete finds its invoices and is refused (MetaData.CheckForRelativeRecords: the keys to a customer)
+    public void FirstStart_KeepsTheKeysTheModelDeclares()
+    {
+        var inv = DaltaVio.Tests.Screens.ReportsTests.Issued("300000704", "KEYS-1");
+        var customers = Configuration.conn.GetTable("Customers", null, false, null, alneria.Connectivity.TableTypeEnum.Table);
+        customers.LoadTableReferencedFK();
+        Assert.Contains(customers.TableReferencedFK, k => k.TABLE_NAME == "Invoices" && k.COLUMN_NAME == "cust_code" && k.RelationshipType == tornevo.Core.ORM.RelationshipType.IndividualFK);
+
+        var shown = new ScriptedOut();
+        var saved = Configuration.Out;
+        Configuration.Out = shown;
+        try
+        {
+            Assert.True(new DaltaVio.MetaData(new DaltaVio.MyUserControl(), null).CheckForRelativeRecords("cust_code", inv.CustomerCode, null, "Customers"));
+            Assert.Contains(shown.Shown, s => s.text.Contains("δεν μπορεί να διαγραφεί"));
+        }
+        finally { Configuration.Out = saved; }
+    }
+
     static string[] Tables(alneria.Connectivity.ConnBase conn, string cs) => conn.GetTables(null, alneria.Connectivity.TableTypeEnum.Table, null, cs, true)
         .Where(t => !t.Name.StartsWith("sqlite_")).Select(t => t.Name + ": " + string.Join(", ", t.TableFields.Select(f => f.NAME).OrderBy(n => n))).OrderBy(t => t).ToArray();
 

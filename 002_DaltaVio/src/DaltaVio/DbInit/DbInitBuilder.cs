@@ -98,6 +98,7 @@ namespace DaltaVio.DbInit
                 .Where(m => m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(string))
                 .Select(m => (method: m, attr: m.GetCustomAttributes(typeof(UpgradeDbAttribute), true).Cast<UpgradeDbAttribute>().FirstOrDefault()))
                 .Where(m => m.attr != null && (m.attr.Kind & (UpgradeKind.OncePerDb | UpgradeKind.GlobalData | UpgradeKind.AfterUpgrade)) != 0)
+                .Where(m => m.method.DeclaringType != typeof(Upgrade_2_05_77)) // the code's own test of the upgrade runner (it always throws)
                 .OrderBy(m => VersionKey(m.attr.Version))
                 .ThenBy(m => m.attr.Kind.HasFlag(UpgradeKind.OncePerDb) ? 0 : 1)
                 .ToList();
@@ -117,6 +118,7 @@ namespace DaltaVio.DbInit
             settings[nameof(settings.DB_INITConnectionString)] = $"Data Source={source};Password=;Persist Security Info=True";
             try
             {
+                LoadVoucherCopies(conn);
                 foreach (var (method, attr) in steps)
                 {
                     try
@@ -156,6 +158,17 @@ namespace DaltaVio.DbInit
                 tornevo.Core.PersistentData.ObjectLists.ResetItems();
                 tornevo.Core.PersistentData.ObjectLists.ResetInvoiceTypeItems();
             }
+        }
+
+        /// <summary>
+        /// The voucher copies' list values, as the program holds them (Data.Init) when a step makes a voucher
+        /// type; read once DB_INIT is the build's copy (Data's first use reads DB_INIT).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void LoadVoucherCopies(alneria.Connectivity.ConnBase conn)
+        {
+            foreach (var c in conn.QueryScriptList("select lval_code, lval_name from [ListOfValues] where lval_visible = 1 and lval_typename = 'invoicecopy'", null, conn.GetCS(), true))
+                tornevo.Core.Data.VoucherCopies[(VoucherCopiesEnum)Enum.Parse(typeof(VoucherCopiesEnum), (string)c["lval_name"], true)] = (int)c["lval_code"];
         }
 
         /// <summary>A version ("2.04.14b", "Master_2_01_25") as a sortable key.</summary>
@@ -247,6 +260,7 @@ namespace DaltaVio.DbInit
         {
             var assemblies = new[] { typeof(ORMObject).Assembly, typeof(DbInitBuilder).Assembly }.Distinct();
             var tables = new Dictionary<string, (string key, Dictionary<string, string> columns, string versions)>(StringComparer.OrdinalIgnoreCase);
+            var references = new List<(string table, string column, Type type)>();
             foreach (var type in assemblies.SelectMany(SafeTypes))
             {
                 if (!typeof(ORMObject).IsAssignableFrom(type) || type.IsGenericTypeDefinition)
@@ -287,6 +301,10 @@ namespace DaltaVio.DbInit
                         continue;
                     if (!t.columns.ContainsKey(field))
                         t.columns[field] = SqlType(kv.Key.PropertyType, ma);
+                    // The record a field names (ReferencedEntityType): a foreign key, where the field may hold
+                    // none (null; a field that can't writes 0 for none, which no key would take).
+                    if (ma.ReferencedEntityType != null && Nullable.GetUnderlyingType(kv.Key.PropertyType) != null)
+                        references.Add((meta.Table, field, ma.ReferencedEntityType));
                 }
             }
 
@@ -318,7 +336,11 @@ namespace DaltaVio.DbInit
                 var cols = kv.Value.columns.Where(c => !string.Equals(c.Key, key, StringComparison.OrdinalIgnoreCase)).ToList();
                 if (key == null && cols.Count == 0)
                     continue;
-                script.Add(CreateTable(kv.Key, key, cols, null));
+                var keys = references.Where(r => string.Equals(r.table, kv.Key, StringComparison.OrdinalIgnoreCase))
+                    .Select(r => (r.column, table: ORMObject.GetDBMetadata(r.type)?.Table)).Distinct()
+                    .Where(r => r.table != null && tables.TryGetValue(r.table, out var rt) && rt.key != null)
+                    .Select(r => (r.column, r.table, key: tables[r.table].key)).ToList();
+                script.Add(CreateTable(kv.Key, key, cols, null, keys));
                 if (!string.IsNullOrEmpty(kv.Value.versions) && !tables.ContainsKey(kv.Value.versions))
                 {
                     // The versions table keeps every state of a record: its own identity, the
@@ -340,7 +362,7 @@ namespace DaltaVio.DbInit
             catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
         }
 
-        static string CreateTable(string table, string key, List<KeyValuePair<string, string>> columns, string versionsOf)
+        static string CreateTable(string table, string key, List<KeyValuePair<string, string>> columns, string versionsOf, List<(string column, string table, string key)> references = null)
         {
             var sb = new StringBuilder();
             sb.Append("CREATE TABLE [").Append(table).Append("] (");
@@ -351,6 +373,9 @@ namespace DaltaVio.DbInit
             // the owner and its options with only a key and reads them back as visible ones
             // (Deployment.CreateNewOwnerRecord), and the model unboxes flags as bool.
             parts.AddRange(columns.Select(ColumnDecl));
+            // The keys of the records its fields name, as SQL CE keeps them (named <table>_<column>).
+            parts.AddRange((references ?? new List<(string column, string table, string key)>()).Select(r =>
+                $"CONSTRAINT [{table.ToLowerInvariant()}_{r.column}] FOREIGN KEY ([{r.column}]) REFERENCES [{r.table}] ([{r.key}])"));
             sb.Append(string.Join(", ", parts)).Append(")");
             return sb.ToString();
         }
