@@ -533,7 +533,7 @@ namespace DevExpress.XtraLayout
                 {
                     var d = place[k];
                     int dy = grown.Where(x => d.Y >= x.bottom).Sum(x => x.extra);
-                    int h = d.Height + (extra > 0 && d.Bottom >= cs.Height && ((k as LayoutControlItem)?.Control is DevExpress.XtraGrid.GridControl or DevExpress.XtraPivotGrid.PivotGridControl or DevExpress.XtraTreeList.TreeList or DevExpress.XtraEditors.MemoEdit or LayoutControl || k is LayoutGroup && g.LayoutMode == LayoutMode.Table) ? extra : 0);   // (and a nested layout, and a table's cell)
+                    int h = d.Height + (extra > 0 && d.Bottom >= cs.Height && ((k as LayoutControlItem)?.Control is DevExpress.XtraGrid.GridControl or DevExpress.XtraPivotGrid.PivotGridControl or DevExpress.XtraTreeList.TreeList or DevExpress.XtraEditors.MemoEdit or LayoutControl || (k as LayoutControlItem)?.Control is UserControl uc && uc.Controls.OfType<LayoutControl>().Any() && Stretches(k) || k is LayoutGroup && g.LayoutMode == LayoutMode.Table) ? extra : 0);   // (and a nested layout, one in a user control too, and a table's cell)
                     var r = new Rectangle(bounds.X + (int)((off.Width + d.X) * sx), bounds.Y + off.Height + d.Y + dy, (int)(d.Width * sx), h);
                     if (k is LayoutControlItem li && li.Control is DevExpress.XtraEditors.LabelControl label && label.AutoSizeMode == DevExpress.XtraEditors.LabelAutoSizeMode.Vertical)
                     {

@@ -171,6 +171,14 @@ namespace DaltaVio
 
                 DaltaVio.DX.Controls.DXTokenEdit.Setup(te_item_usercat.Properties, tornevo.Core.PersistentData.ObjectLists.ItemTags, false);
 
+                // The items' custom fields: their area shows them, with the new / edit field buttons on its group's header.
+                layoutControlItem2.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
+                layoutControlItem2.TextVisible = false;
+                layoutControlItem2.SizeConstraintsType = DevExpress.XtraLayout.SizeConstraintsType.Default;   // (designed 25 px high at most: the fields take the group's height below the warehouse's)
+                customFields_UI_Item1.SetEnableNewAction(o => true);
+                customFields_UI_Item1.SetEnableEditAction(o => true);
+                customFields_UI_Item1.SetButtonActions(lcg_itemspair);
+
                 tornevo.Core.API.Utils.AsyncHelperUI.RunAsync(async () => await InitCPVCodes());
             }
             Metadata.EditValueChanged += new MetaData.BaseEditHandler(EditValueChanged);
@@ -256,10 +264,11 @@ namespace DaltaVio
                 item.WithheldAmount = (decimal?)this.te_withheldAmount.EditValue;
 
                 // VATAmountOnly, IgnoreAutoCodeName and the sales and purchases pair codes have no
-                // editors on this form. They are carried over from the loaded object so that
-                // Assign in SaveAll does not reset them.
+                // editors on this form, and the custom fields' editors are bound to the loaded object.
+                // They are carried over from the loaded object so that Assign in SaveAll does not reset them.
                 if (Current_ORMObject != null)
                 {
+                    item.CopyAllCustomFields(Current_ORMObject);
                     item.VATAmountOnly = Current_ORMObject.VATAmountOnly;
                     item.IgnoreAutoCodeName = Current_ORMObject.IgnoreAutoCodeName;
                     item.item_code_purchases = Current_ORMObject.item_code_purchases;
@@ -539,6 +548,7 @@ namespace DaltaVio
                     // row.
                     Current_ORMObject = GetORMObjectFromCurrentForm();
                 }
+                customFields_UI_Item1.Init("items", Metadata, Current_ORMObject, 2);
 
                 HandleInvoiceTypeList();
 

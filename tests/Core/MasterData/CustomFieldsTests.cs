@@ -61,4 +61,22 @@ public class CustomFieldsTests
         Assert.True(r.Finished, r.ErrorsToString);
         Assert.Equal("ΠΑΡ-7", Configuration.conn.ORMObject<Invoice>("invi_code = " + inv.Code, nocache: true).GetCustomFieldValue("Αρ. παραγγελίας"));
     }
+
+    [Fact] // a field added from the item form is offered to items, takes a value, and the value is saved and read back with the item
+    public void ItemField_IsOfferedToItems_AndItsValueIsSaved()
+    {
+        TestDb.Start();
+        Assert.True(CustomFields.Create("Μέγεθος", "items", null, CustomFieldsTypesEnum.Text, false, CustomFieldsListTypesEnum.SingleField).Finished);
+        tornevo.Core.PersistentData.CommonLists.ResetCustomFields();     // as the custom-fields panel does after a change
+
+        var item = new Item { Visible = true, IsSales = true, CodeName = "ΠΡΣ-1", Description = "Είδος ΠΡΣ-1", CategoryBooks = 224,
+            IncludeinInvoices = tornevo.Core.PersistentData.ObjectLists.VoucherTypes.First(v => v.MyDataInvoiceType == InvoiceType.Item11).lval_code.ToString() };
+        Assert.Contains(item.GetAllowedCustomFieldsForRecord("items"), f => f.cufi_name == "Μέγεθος");
+
+        item.SetCustomFieldValue("Μέγεθος", "XL");
+        var r = Items.Edit(new Provider<Item>(item, 0), false);
+
+        Assert.True(r.Finished, r.ErrorsToString);
+        Assert.Equal("XL", Configuration.conn.ORMObject<Item>("item_code = " + item.Code, nocache: true).GetCustomFieldValue("Μέγεθος"));
+    }
 }

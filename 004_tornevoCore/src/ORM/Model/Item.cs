@@ -9,7 +9,7 @@ using System.Linq;
 namespace tornevo.Core.ORM.Model
 {
     [ClassAttributes(TableName = "Items", IsApiProviderReady = true)]
-    public class Item : ORMObjectSave, IAPI_ORMObject
+    public class Item : ORMObjectCustomFieldsSave, IAPI_ORMObject, ISupportCustomFields
     {
         private string unitmeasurementname = null;
         private LOVValue incomeclassificationpairLOV = null;
@@ -35,7 +35,7 @@ namespace tornevo.Core.ORM.Model
         {
         }
 
-        public Item(Dict row) : base(row, null, true)
+        public Item(Dict row) : this(row, null, true)
         {
         }
 
@@ -61,6 +61,8 @@ namespace tornevo.Core.ORM.Model
         #endregion
 
         public string ObjectDesctiption() => Description;
+
+        public bool IsAllowedCustomField(CustomField customfield) => true;
 
         public InvoiceTypeItem[] InvoiceTypes { get; set; }
 
