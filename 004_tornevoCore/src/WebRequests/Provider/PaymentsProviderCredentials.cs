@@ -11,8 +11,12 @@ namespace tornevo.Core.WebRequests.Provider {
         public PaymentsProviderCredentials(PaymentsNSPsEnum providerNSP, string friendlyname, string userid, (string, string) env_var, StageEnum? stage, ServiceKindEnum? serviceKind) : base(providerNSP, friendlyname, userid, env_var, stage, serviceKind) {}
         public PaymentsProviderCredentials(PaymentsNSPsEnum providerNSP, string friendlyname, string userid, string apikey, StageEnum? stage, ServiceKindEnum? serviceKind) : base(providerNSP, friendlyname, userid, apikey, stage, serviceKind) {}
 
+        /// <summary>
+        /// The provider's address setting (its credentials url option, e.g. app.cardlink.credentials.url);
+        /// null when it is not set.
+        /// </summary>
         public static string GetPaymentProviderAPIUrl<T>(T entity) where T : Enum {
-            var res = "";
+            var res = Configuration2.options?.GetItemValue(entity, OptCommonItems.Credentials_Url, false);
             return res;
         }
 

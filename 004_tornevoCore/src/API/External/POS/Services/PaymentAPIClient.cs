@@ -11,6 +11,7 @@ using Task = System.Threading.Tasks.Task;
 using tornevo.Core.Model.POS;
 using tornevo.Core.ORM.Enums;
 using tornevo.Core.WebRequests;
+using tornevo.Core.WebRequests.Provider;
 using tornevo.Core.API.Utils.URI;
 using tornevo.Core.API.Utils;
 using tornevo.Core.API.Utils.Reflection;
@@ -148,6 +149,11 @@ public  abstract  class
         RequestAuthorization credentials = RequestAuthorization.Create(Context.GetCredentials(endPoint.ServiceKind));
 
         url = CreateUrl(endPoint.Url, url);
+        // A provider whose address setting is set is called there instead of its endpoint's host
+        // (the path stays the endpoint's).
+        if ((Context.CredentialsAuth as PaymentsProviderCredentials)?.Provider is PaymentsNSPsEnum nsp &&
+            PaymentsProviderCredentials.GetPaymentProviderAPIUrl(nsp) is string apiurl && !string.IsNullOrWhiteSpace(apiurl))
+            url = CreateUrl(apiurl, new Uri(url).PathAndQuery);
 
         var req = new RequestDetailsAPI<TRequest>(url, method ?? HttpMethods.POST, credentials,
                             requestBody, POSPaymentsWebRequest.GetJsonSettings(),
