@@ -35,7 +35,9 @@ public class MigrationExportTests
                 var notes = conn.QueryScriptList("SELECT invn_code, invn_notes FROM Notes", null, conn.GetCS(), nocache: true).ToList();
                 var code = notes.Single(r => r["invn_notes"] as string == "Σημείωμα Α")["invn_code"];
                 Assert.Matches($@"INSERT INTO \[Notes\] \(\[invn_code\], \[invn_notes\], .*\) VALUES \({code}, N'Σημείωμα Α', .*, -99, N'{code}'\)", script); // code kept, staging user, source id
-                Assert.Matches($@"""Notes"": \{{[^}}]*""AllRecords"": {notes.Count},", File.ReadAllText(Directory.GetFiles(temp, "results_*.txt").Single()));
+                var userNotes = notes.Count(r => Convert.ToInt32(r["invn_code"]) >= alneria.Connectivity.ConnBase.GetMaxInternalCode("Notes")); // the base rows (codes below the seed, as the empty note 1) are the program's own: neither scripted nor counted
+                Assert.Equal(userNotes, System.Text.RegularExpressions.Regex.Matches(script, @"INSERT INTO \[Notes\] ").Count);
+                Assert.Matches($@"""Notes"": \{{[^}}]*""AllRecords"": {userNotes},", File.ReadAllText(Directory.GetFiles(temp, "results_*.txt").Single()));
                 Assert.DoesNotContain(conn.QueryScriptList("SELECT * FROM Notes", null, conn.GetCS(), nocache: true).First().Keys, k => k.EndsWith("_sourceid")); // the source file is not changed
             }
             finally { Configuration.app_temp_dir = savedTemp; }
