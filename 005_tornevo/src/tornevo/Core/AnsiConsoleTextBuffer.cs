@@ -27,6 +27,11 @@ namespace tornevo.Core
                     ColorSystem = ColorSystemSupport.Detect,
                     Out = new AnsiConsoleOutput(new StringWriter(TextBuffer)),
                 });
+                // A text line is as wide as its content needs. With the writer's default 80 columns a wide
+                // table (the task measurements' comparison, a column per run: the reports' reload after a
+                // dozen openings) squeezed its columns below a 2-cell glyph, where the paragraph's line
+                // splitting never ends and the program hung.
+                Console.Profile.Width = 1000;
             }
             else
                 Console = null;
