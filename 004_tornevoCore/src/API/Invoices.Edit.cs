@@ -331,15 +331,16 @@ namespace tornevo.Core.API
 
 
         /// <summary>
-        /// Only rows whose invr_code is an int are kept, since those codes are joined into the SQL
-        /// conditions below.
+        /// Every relation row of these types to the initial, also the ones not (yet) the latest final
+        /// (a draft's), so that a voucher's own row is replaced and the latest one found. Only rows
+        /// whose invr_code is an int are kept, since those codes are joined into the SQL conditions below.
         /// </summary>
         private static Dict[] GetAllRelativesOfInit(int init_invoicecode, TransformInvoiceEnum[] reltypes)
         {
             return Configuration.conn.QueryScriptList(
                     Invoice.Queries.AllRelativesOfInit(init_invoicecode,
                         null,
-                        true,
+                        false,
                         reltypes.SelectToArray(x => (int)x))
                     ).Where(x => x["invr_code"] is int).ToArray();
         }

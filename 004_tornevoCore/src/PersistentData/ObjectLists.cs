@@ -378,8 +378,8 @@ namespace tornevo.Core.PersistentData
 
         /// <summary>
         /// Same replace rules as UpdateContact, applied to the temporary invoice list. Unlike
-        /// contacts, this list is not loaded on demand. It must have been created by
-        /// ResetTempInvoices first, otherwise Add or RemoveAll runs on null.
+        /// contacts, this list is not loaded on demand: ResetTempInvoices creates it (a report's
+        /// run), and without it an invoice loaded on the way is kept nowhere.
         /// </summary>
         public static void UpdateOtherInvoice(Invoice newInvoice, int? existingCode = null, bool onlyIfMissing = false)
         {
@@ -394,7 +394,7 @@ namespace tornevo.Core.PersistentData
                 invoices.RemoveAll(x => x.Code == existingCode.Value);
 
             if (newInvoice != null)
-                invoices.Add(newInvoice);
+                invoices?.Add(newInvoice);
         }
 
         #endregion
