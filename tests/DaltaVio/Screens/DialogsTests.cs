@@ -151,6 +151,41 @@ public class DialogsTests
         Assert.Equal(0, Count(lists[0], "Όνομα"));     // (the associates' list, of the finance page, shares the company's property names)
     });
 
+    [Fact] // issue 31: the comment templates' Διαγραφή in the options goes on with the template picked in the look-up (its OK) and deletes it
+    public void TheCommentTemplatePickedInTheLookupIsDeleted() => ScreenUi.Run(ui =>
+    {
+        var note = new tornevo.Core.ORM.Model.Note { Code = -1, Type = tornevo.Core.ORM.Model.NotesTypeEnum.Template, Visible = true, Text = "Εξόφληση σε 30 ημέρες", TemplateName = "Εξόφληση 30" };
+        Assert.True(tornevo.Core.API.Notes.Edit(new tornevo.Core.API.Provider<tornevo.Core.ORM.Model.Note>(note)).Finished);
+        tornevo.Core.PersistentData.ObjectLists.ResetTemplateNotes();
+        ui.OnModal = f =>
+        {
+            var form = ScreenUi.All(f).OfType<OptionsForm>().FirstOrDefault();
+            if (form == null)
+            {
+                // the look-up: the new template picked; the confirmation: OK
+                if (ScreenUi.All(f).OfType<LookUpEdit>().FirstOrDefault() is LookUpEdit lookup)
+                    lookup.EditValue = ((System.Collections.Generic.IEnumerable<tornevo.Core.ORM.Model.CodeCaptionPair>)lookup.Properties.DataSource).First(p => p.Code == note.Code);
+                f.DialogResult = DialogResult.OK;
+                return true;
+            }
+            f.BeginInvoke((System.Action)(() =>
+            {
+                ScreenUi.Pump(1000);
+                var group = (DevExpress.XtraLayout.LayoutControlGroup)typeof(OptionsForm).GetField("lcg_inv_comments", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+                typeof(OptionsForm).GetMethod("lcg_inv_comments_CustomButtonClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { group, new DevExpress.XtraBars.Docking2010.BaseButtonEventArgs(group.CustomHeaderButtons[1]) });   // Διαγραφή
+                ScreenUi.Pump();
+                form.Metadata.ByPassRequestClosing = true;
+                f.Close();
+            }));
+            return true;
+        };
+        FromMain("options_Click");
+
+        tornevo.Core.PersistentData.ObjectLists.ResetTemplateNotes();
+        Assert.DoesNotContain(tornevo.Core.PersistentData.ObjectLists.TemplateNotes, n => n.Code == note.Code);
+    });
+
     [Fact] // "Voucher series" opens the options on their vouchers page alone, which lists the voucher types by name
     public void VoucherSeriesOpenOnTheVouchersPageWithTheVoucherTypes() => ScreenUi.Run(ui =>
     {
