@@ -391,6 +391,7 @@ namespace DaltaVio
                     reload = true;
 
                 Metadata.SelectedCode = Current_ORMObject.Code;
+                tornevo.Core.PersistentData.ObjectLists.ResetContacts();   // the invoices' customer lists take the saved customer, as ItemForm resets the items
 
                 invoicesloaded = false;
                 ReloadData();
