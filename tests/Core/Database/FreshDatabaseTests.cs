@@ -72,6 +72,10 @@ public class FreshDatabaseTests
         Assert.Single(conn.QueryScriptList("SELECT flst_code FROM FlowSteps WHERE flst_name = 'SignBoxDllVersion'", null, null, true));  // 2.03.15
         Assert.Subset(vt.Keys.ToHashSet(), new[] { 662, 666, 700, 704, 708, 712 }.ToHashSet());      // 2.03.38
         Assert.Single(conn.QueryScriptList("SELECT lval_code FROM ListOfValues WHERE lval_code = 730", null, null, true));             // 2.04.70
+        CommonLists.PopulateMessages(true);                                                          // as the splash reads them
+        Assert.Equal("β) ασφάλιστρα κλάδου ζωής 4%", Translations.S("othertaxes_mydata_3"));      // not one of the messages 194, 195 that 2.02.52 and 2.03.38 rewrite
+        Assert.Equal("γ) ασφάλιστρα λοιπών κλάδων 15%", Translations.S("othertaxes_mydata_4"));
+        Assert.Equal("Παραστατικά Πωλήσεων", vt[525].Name);                                          // a group's name: the message under its Latin name, which has spaces
         // the items' default voucher types (Items.DecideDefaultVoucherTypes), and an invoice's cancel and credit
         Assert.Subset(vt.Keys.ToHashSet(), tornevo.Core.API.Items.DefaultVoucherTypesForSales_ProductsGoods.Concat(tornevo.Core.API.Items.DefaultVoucherTypesForPurchases_ProductsGoods).ToHashSet());
         Assert.True(vt[505].HasCreditVoucher?.Enabled == true && vt[505].HasCancelVoucher?.Enabled == true);

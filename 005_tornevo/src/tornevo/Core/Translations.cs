@@ -65,7 +65,8 @@ namespace tornevo.Core
 
 			if (!Configuration.AvoidDbUsage)
 			{
-				var tx = TranslateUtils.TryGetTranslation(resourcekeyname, lang);
+				// A message is also found under its own name (the voucher-type groups' names have spaces).
+				var tx = TranslateUtils.TryGetTranslation(resourcekeyname, lang) ?? (name != resourcekeyname ? TranslateUtils.TryGetTranslation(name, lang) : null);
 				if (tx != null) return tx;
 			}
 			
