@@ -615,6 +615,7 @@ namespace DevExpress.XtraGrid.Views.Base
             {
                 if (GridControl.InnerGrid.Columns.Count != ShownColumns.Count) BuildGridColumns();
                 var dgv = GridControl.InnerGrid;
+                dgv.ColumnHeadersVisible = (this as DevExpress.XtraGrid.Views.Grid.GridView)?.OptionsView.ShowColumnHeaders ?? this is not DevExpress.XtraGrid.Views.Tile.TileView; // (set after the columns were made)
                 filling = true;
                 // (Mono's grid takes no rows while it has no columns: they are shown once columns are visible)
                 try { dgv.RowCount = 0; if (dgv.Columns.Count > 0) dgv.RowCount = GridRowCount; } finally { filling = false; }
@@ -965,7 +966,16 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool HasColumnErrors => columnErrors;
         public string GetColumnError(GridColumn column) => null;
         public void ClearColumnErrors() { columnErrors = false; var dgv = GridControl?.InnerGrid; if (dgv == null) return; foreach (DataGridViewRow r in dgv.Rows) { r.ErrorText = ""; foreach (DataGridViewCell c in r.Cells) c.ErrorText = ""; } }
-        public void BestFitColumns() => GridControl?.InnerGrid.AutoResizeColumns();
+        public void BestFitColumns()
+        {
+            var dgv = GridControl?.InnerGrid;
+            if (dgv == null) return;
+            // the columns take their best widths, no longer filling the view's width: the columns past its right edge
+            // are reached with the horizontal scroll bar (the view of columns that fill the width has none)
+            dgv.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.None;
+            dgv.ScrollBars = ScrollBars.Both;
+            dgv.AutoResizeColumns();
+        }
         public void BestFitColumns(bool fitToVisible) => BestFitColumns();
         public void ExpandAllGroups() { }
         public void CollapseAllGroups() { }
