@@ -1,5 +1,5 @@
 // Stand-in for DevExpress (v24.2 API): DevExpress.XtraPivotGrid. The pivot grid is a plain stand-in: a DataGridView
-// that lists the data source's rows in the fields' order (row, column and data fields), without cross-tabulation.
+// that lists the data source's rows in the fields' order (row, column and data fields; a row or column value as FieldValueDisplayText gives it), without cross-tabulation.
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
@@ -154,7 +154,10 @@ namespace DevExpress.XtraPivotGrid
             foreach (var f in fields) dgv.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = f.Caption ?? f.FieldName, Width = Math.Max(5, f.Width), Tag = f });
             if (fields.Count == 0) return;
             foreach (var r in Rows())
-                dgv.Rows.Add(fields.Select(f => { var v = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, (f.DataBinding as DataSourceColumnBinding)?.ColumnName ?? f.FieldName); var fmt = f.Area == PivotArea.DataArea ? f.CellFormat : f.ValueFormat; return (object)(fmt.IsEmpty ? Convert.ToString(v) : fmt.GetDisplayText(v)); }).ToArray());
+                dgv.Rows.Add(fields.Select(f => { var v = DevExpress.XtraEditors.Repository.LookUpRows.Value(r, (f.DataBinding as DataSourceColumnBinding)?.ColumnName ?? f.FieldName); var fmt = f.Area == PivotArea.DataArea ? f.CellFormat : f.ValueFormat; var text = fmt.IsEmpty ? Convert.ToString(v) : fmt.GetDisplayText(v);
+                    // a row or column field's value shows as the handlers of its display text give it
+                    if (f.Area != PivotArea.DataArea && FieldValueDisplayText != null) { var e = new PivotFieldDisplayTextEventArgs(f, v) { DisplayText = text, IsColumn = f.Area == PivotArea.ColumnArea }; FieldValueDisplayText(this, e); text = e.DisplayText; }
+                    return (object)text; }).ToArray());
         }
         IEnumerable<string> DevExpress.XtraPrinting.IPrintableLines.GetPrintLines()
         {

@@ -124,7 +124,7 @@ namespace tornevo.Core.PersistentData
                     list.Add(new LOVValue_MyData
                     {
                         ListType = MyDataListTypesEnum.InvoiceType,
-                        MyDataCode = invoicetypes.Item1.Value.ToString(),
+                        MyDataCode = InvoiceTypeCodeName[invoicetypes.Item1.Value],     // the myDATA code (1.1)
                         Caption = InvoiceTypeCaption[invoicetypes.Item1.Value],
                         ORMCode = invoicetypes.Item2.Code
                     });

@@ -226,7 +226,7 @@ public class ItemsInventoryDataObject : BaseDataObject
         tornevo.Core.API.ItemsInventoryEdit.GetSnapshotDate(FullDatetime) :
         tornevo.Core.API.ItemsInventoryEdit.GetSnapshotDate(InventoryRecordDate);
 
-    public string PeriodCaption => Period != null ? Period.GetCaption(null, null) : "";
+    public string PeriodCaption => Period != null ? Period.GetCaption("SnapshotDatesCaption", null) : "";     // SnapshotDatesCaption_Resolution_<resolution>: "Έτος {1}"
 
     public void SetFromPair(InventoryPair pair)
     {

@@ -21,10 +21,10 @@ namespace tornevo.Core.ORM.Model.myDATA
         public DateTime invoiceHeader_issueDate => invoiceHeader.issueDate;
 
         /// <summary>
-        /// Enum values are looked up by their name in the myDATA lists and formatted as caption
+        /// Enum values are looked up by their myDATA code in the myDATA lists and formatted as caption
         /// plus code.
         /// </summary>
-        public string invoiceHeader_invoiceType => Utils.CaptionCode(ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.InvoiceType, invoiceHeader.invoiceType.ToString()));
+        public string invoiceHeader_invoiceType => Utils.CaptionCode(ObjectLists_MyData.GetFromMydata(MyDataListTypesEnum.InvoiceType, ObjectLists_MyData.InvoiceTypeCodeName[invoiceHeader.invoiceType]));
 
         public bool invoiceHeader_vatPaymentSuspension { get => invoiceHeader.vatPaymentSuspension; set => invoiceHeader.vatPaymentSuspension = value; }
 
