@@ -364,9 +364,10 @@ namespace DaltaVio
             {
                 components.Dispose();
             }
-            // Runs on both disposing and finalizer paths, after components and before the base, so
-            // children are still accessible.
-            this.OnDisposing();
+            // After components and before the base, so children are still accessible. Not on the
+            // finalizer path: the children are finalized on their own there.
+            if (disposing)
+                this.OnDisposing();
             base.Dispose(disposing);
         }
 
