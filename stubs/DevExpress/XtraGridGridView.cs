@@ -133,8 +133,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         /// <summary>
         /// The focused row's edit form in a dialog: the custom layout (OptionsEditForm.CustomEditFormLayout) in an
-        /// EditFormContainer with a panel of Update and Cancel buttons; its bound editors show the row's values, Update writes
-        /// what they hold into the row's fields, Cancel puts the row back.
+        /// EditFormContainer with a panel of Update and Cancel buttons; its bound editors show the row's values and put what the
+        /// user gives into the row's fields, Update writes what they hold, Cancel puts the row back.
         /// </summary>
         public void ShowEditForm()
         {
@@ -153,11 +153,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             var cancel = new DevExpress.XtraEditors.SimpleButton { Text = "Cancel", Location = new Point(98, 8) };
             // (the buttons end the form as the grid does, hiding it: what the form's own closing would ask is the grid's to answer)
             var result = DialogResult.Cancel;
+            void Post(object editor, EventArgs e)
+            {
+                var edit = (DevExpress.XtraEditors.BaseEdit)editor;
+                if (row != null && row.Row.Table.Columns.Contains(layout.GetBoundFieldName(edit)) && !Equals(row[layout.GetBoundFieldName(edit)], edit.EditValue ?? DBNull.Value))
+                    row[layout.GetBoundFieldName(edit)] = edit.EditValue ?? DBNull.Value;
+            }
             update.Click += (s, e) =>
             {
                 foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
-                    if (row != null && row.Row.Table.Columns.Contains(layout.GetBoundFieldName(editor)) && !Equals(row[layout.GetBoundFieldName(editor)], editor.EditValue ?? DBNull.Value))
-                        row[layout.GetBoundFieldName(editor)] = editor.EditValue ?? DBNull.Value;
+                    Post(editor, e);
                 result = DialogResult.OK; form.Ending = true; form.Hide();
             };
             cancel.Click += (s, e) => { form.Ending = true; form.Hide(); };
@@ -170,7 +175,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
                 editor.EditValue = GetRowCellValue(handle, layout.GetBoundFieldName(editor));
             EditFormPrepared?.Invoke(this, new EditFormPreparedEventArgs { Panel = panel, RowHandle = handle });
+            // (a value the user gives goes into the row at once, as the grid's bindings put it: the form's own checks read the row)
+            foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
+                editor.EditValueChanged += Post;
             form.ShowDialog(GridControl?.FindForm());
+            foreach (var editor in layout.BoundEditors.OfType<DevExpress.XtraEditors.BaseEdit>())
+                editor.EditValueChanged -= Post;
             if (result != DialogResult.OK && row != null) row.Row.ItemArray = before;
             panel.Controls.Remove(layout);      // (the layout is shown again the next time)
             EditFormHidden?.Invoke(this, new EditFormHiddenEventArgs { Result = result });
