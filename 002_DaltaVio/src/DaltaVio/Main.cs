@@ -464,8 +464,10 @@ public class Main : MyRibbonForm
 
 	private void View_DocumentClosed(object sender, DocumentEventArgs e)
 	{
-		// a closed screen's ribbon items call it no more (the screen in front binds them)
-		(e.Document.Control as UserContainer)?.GetMyUserControl?.Metadata.ReleaseBarItems();
+		// a closed screen's ribbon items call it no more (the screen in front binds them); one disposed with the main window
+		// has no controls left
+		if (e.Document.Control is UserContainer container && !container.IsDisposed)
+			container.GetMyUserControl?.Metadata.ReleaseBarItems();
 	}
 
 	private void View_DocumentClosing(object sender, DocumentCancelEventArgs e)
