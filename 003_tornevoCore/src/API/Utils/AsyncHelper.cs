@@ -283,9 +283,14 @@ namespace tornevo.Core.API.Utils
                }
                else
                {
-                  // Blocking on the UI thread without a thread-pool hop. An await that resumes on
-                  // the UI context can hang here.
-                  result = func().GetAwaiter().GetResult();
+                  // Blocking on the UI thread: the task starts here without the UI's context, so its
+                  // awaits resume on the thread pool, not on this thread that waits for them.
+                  var uiContext = System.Threading.SynchronizationContext.Current;
+                  System.Threading.SynchronizationContext.SetSynchronizationContext(null);
+                  Task<T> task;
+                  try { task = func(); }
+                  finally { System.Threading.SynchronizationContext.SetSynchronizationContext(uiContext); }
+                  result = task.GetAwaiter().GetResult();
                }
             }
             else
