@@ -90,22 +90,7 @@ public class NewFromMainTests
         Configuration.Out.RestoreApp();
         ModulesAccess.Init(null, isdemo: true);
         var before = Application.OpenForms.OfType<UserContainer>().ToList();
-        ItemForm NewItem()
-        {
-            for (int i = 0; i < 50 && !Configuration.Out.Loaded; i++) ScreenUi.Pump(100);    // as the user waits for the form before: a command while loading is ignored
-            typeof(Main).GetMethod("newItem_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
-            UserContainer made = null;
-            for (int i = 0; i < 50 && made == null; i++)
-            {
-                ScreenUi.Pump(100);
-                made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is ItemForm);
-            }
-            if (made == null) return null;
-            before.Add(made);
-            // the main window's tabs hold each form it opens (they take them when the main window is shown)
-            main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
-            return (ItemForm)made.GetMyUserControl;
-        }
+        ItemForm NewItem() => NewTab<ItemForm>(main, before, "newItem_Click");
         var first = NewItem();
         first.Metadata.SelectedCode = 7;    // as its save leaves it: the code of the item saved
 
@@ -120,14 +105,7 @@ public class NewFromMainTests
     [Fact] // B5: New invoice asks the voucher type first, as the invoices list does; the invoice form opens with it and lists the customers
     public void NewInvoiceOpensWithTheChosenVoucherType() => ScreenUi.Run(ui =>
     {
-        ui.OnModal = f =>
-        {
-            var list = ScreenUi.All(f).OfType<ListBox>().FirstOrDefault();
-            if (list == null) return false;
-            list.SelectedItem = list.Items.Cast<tornevo.Core.ORM.Model.VoucherType>().First(v => v.Code == 505);
-            ScreenUi.All(f).OfType<DevExpress.XtraEditors.SimpleButton>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
-            return true;
-        };
+        ui.OnModal = f => PickVoucherType(f, 505);
         var form = Open<InvoiceForm>("newInvoice_Click");
 
         Assert.Single(ui.Dialogs);      // the voucher type picker, no error
@@ -147,20 +125,24 @@ public class NewFromMainTests
     }
 
     /// <summary>The main window's New invoice: the invoice it opens, held in a tab of the main window (null when none opens).</summary>
-    internal static InvoiceForm NewInvoiceTab(Main main, System.Collections.Generic.List<UserContainer> before)
+    internal static InvoiceForm NewInvoiceTab(Main main, System.Collections.Generic.List<UserContainer> before) => NewTab<InvoiceForm>(main, before, "newInvoice_Click");
+
+    /// <summary>A New command of the main window (its click handler's name): the form it opens, held in a tab of the main window (null when none opens).</summary>
+    static T NewTab<T>(Main main, System.Collections.Generic.List<UserContainer> before, string click) where T : DaltaVio.MyUserControl
     {
         for (int i = 0; i < 50 && !Configuration.Out.Loaded; i++) ScreenUi.Pump(100);
-        typeof(Main).GetMethod("newInvoice_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
+        typeof(Main).GetMethod(click, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
         UserContainer made = null;
         for (int i = 0; i < 50 && made == null; i++)
         {
             ScreenUi.Pump(100);
-            made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is InvoiceForm);
+            made = Application.OpenForms.OfType<UserContainer>().Except(before).FirstOrDefault(c => c.GetMyUserControl is T);
         }
         if (made == null) return null;
         before.Add(made);
+        // the main window's tabs hold each form it opens (they take them when the main window is shown)
         main.DocManager.View.Documents.Add(new DevExpress.XtraBars.Docking2010.Views.BaseDocument { Control = made });
-        return (InvoiceForm)made.GetMyUserControl;
+        return (T)made.GetMyUserControl;
     }
 
     [Fact] // B5: with an invoice open, New invoice opens the new invoice (the open one is another document, not the one asked for)
